@@ -1,0 +1,27 @@
+using com.alvirel.ee.agent.appagent.kernel.bootimpl;
+
+namespace AlviRel.Agent.Interceptors.MongoDB
+{
+    /// <summary>
+    /// Sync variant for the v2.5.0 signature with the namespace and command at arguments 2 and 3.
+    /// Its name and id are the same as the older sync variant.
+    /// </summary>
+    class MongoDbChannelCommandSyncV250Interceptor : AMongoDbChannelSyncInterceptor
+    {
+        public override string getName()
+        {
+            return "MongoDB Channel Command Sync";
+        }
+
+        public override int getInterceptorId()
+        {
+            return FastInterceptorClassRegistry.getInterceptorId(FastInterceptorClassRegistry.Id.MongoChannelCommandSync);
+        }
+
+        protected override AMongoDbChannelInterceptorHelper CreateInterceptorHelper(string className, string methodName, object invokedObject,
+            object[] paramValues)
+        {
+            return new MongoDbChannelCommandInterceptorHelper(2, 3, className, methodName, invokedObject, paramValues);
+        }
+    }
+}

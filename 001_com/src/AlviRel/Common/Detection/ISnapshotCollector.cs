@@ -1,0 +1,7 @@
+namespace AlviRel.Common.Detection
+{
+    internal interface ISnapshotCollector
+    {
+        ISnapshotInfo Collect(IMethodContext methodContext);
+    }
+}

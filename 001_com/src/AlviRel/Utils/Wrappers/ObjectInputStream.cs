@@ -1,0 +1,32 @@
+using System;
+
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Every read method throws NotImplementedException, so no object deserialization happens
+    /// through this type.
+    /// </summary>
+    class ObjectInputStream
+    {
+        public virtual void defaultReadObject()
+        {
+            throw new NotImplementedException();
+        }
+        public virtual bool readBoolean()
+        {
+            throw new NotImplementedException(); 
+        }
+        public virtual object readObject()
+        {
+            throw new NotImplementedException();
+        }
+        public virtual int readInt()
+        {
+            throw new NotImplementedException();
+        }
+        public virtual long readLong()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

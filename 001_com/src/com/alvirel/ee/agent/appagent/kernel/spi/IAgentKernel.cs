@@ -1,0 +1,27 @@
+using System;
+using System.ServiceModel;
+using com.alvirel.ee.agent.appagent.kernel.spi.data;
+
+namespace com.alvirel.ee.agent.appagent.kernel.spi
+{
+    /// <summary>
+    /// The directory getters are obsolete; the install manager supplies the same directories.
+    /// </summary>
+    public interface IAgentKernel : IKernel
+    {
+        [Obsolete]
+        String getAgentRuntimeDir();
+
+        [Obsolete]
+        String getConfDir();
+
+        [Obsolete]
+        String getRuntimeConfDir();
+
+        [Obsolete]
+        String getBaseConfDir();
+
+        [Obsolete]
+        String getNodeDirName();
+    }
+}

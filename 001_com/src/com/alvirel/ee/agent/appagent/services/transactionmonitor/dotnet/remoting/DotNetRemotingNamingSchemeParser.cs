@@ -1,0 +1,19 @@
+using System;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml;
+
+namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.remoting
+{
+    /// <summary>
+    /// Resolves remoting naming schemes from configuration text; the result is null when the name
+    /// is not recognised.
+    /// </summary>
+    public class DotNetRemotingNamingSchemeParser : INamingSchemeParser
+    {
+
+        public virtual INamingScheme parseNamingScheme(String namingSchemeType)
+        {
+            return DotNetRemotingNamingSchemeMappings.getNamingScheme(namingSchemeType);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Xml.Serialization;
+using AlviRel.ProtoBufNet;
+
+namespace com.ralbevel.ee.dto.pb
+{
+    /// <summary>
+    /// Caller stack of a snapshot, sent as an ordered list of call elements; list order is the wire
+    /// order.
+    /// </summary>
+    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CallerStack")]
+    [global::System.Serializable]
+    internal class CallerStack : global::AlviRel.ProtoBufNet.IExtensible
+    {
+        
+        /// <summary>
+        /// Created eagerly and never replaced, so callElements is never null and an empty stack
+        /// sends no elements.
+        /// </summary>
+        private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement> _callElements = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement>();
+        
+        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"callElements", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement> callElements
+        {
+            get { return _callElements; }
+        }
+  
+        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) 
+        { 
+            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+    }
+}

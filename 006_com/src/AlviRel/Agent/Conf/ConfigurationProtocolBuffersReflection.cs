@@ -1,0 +1,248 @@
+#pragma warning disable 1591, 0612, 3021
+#region Designer generated code
+
+using pb = global::Google.Protobuf;
+using pbc = global::Google.Protobuf.Collections;
+using pbr = global::Google.Protobuf.Reflection;
+using scg = global::System.Collections.Generic;
+namespace AlviRel.Agent.Conf {
+
+  /// <summary>Holder for reflection information.</summary>
+  public static class ConfigurationProtocolBuffersReflection {
+    #region Descriptor
+    /// <summary>
+    /// Set once by the static constructor and never reassigned, so every message type in this
+    /// namespace shares one descriptor instance.
+    /// </summary>
+    private static pbr::FileDescriptor descriptor;
+
+    /// <summary>
+    /// Reading this property runs the static constructor first, so callers always see the built
+    /// descriptor. If that constructor threw, every later access throws TypeInitializationException
+    /// for the rest of the AppDomain instead of returning null.
+    /// </summary>
+    public static pbr::FileDescriptor Descriptor {
+      get { return descriptor; }
+    }
+    /// <summary>
+    /// The CLR runs this at most once and blocks other threads until it finishes, so building the
+    /// descriptor needs no extra locking.
+    /// </summary>
+    static ConfigurationProtocolBuffersReflection() {
+      // The encoded descriptor is split into many literals and joined before decoding. A malformed
+      // chunk makes FromBase64String throw FormatException, which surfaces as a type
+      // initialization failure on first use of any message here.
+      byte[] descriptorData = global::System.Convert.FromBase64String(
+          string.Concat(
+            "Cihwcm90by9Db25maWd1cmF0aW9uUHJvdG9jb2xCdWZmZXJzLnByb3RvEhZB",
+            "cHBEeW5hbWljcy5BZ2VudC5Db25mGidDb25maWd1cmF0aW9uRW51bXNQcm90",
+            "b2NvbEJ1ZmZlcnMucHJvdG8iLAoOU3RyaW5nQm9vbFBhaXISCwoDa2V5GAEg",
+            "ASgJEg0KBXZhbHVlGAIgASgIIncKC1N0cmluZ01hdGNoEgwKBHRleHQYASAB",
+            "KAkSDAoEbGlzdBgCIAMoCRI7CgptYXRjaF90eXBlGAMgASgOMicuQXBwRHlu",
+            "YW1pY3MuQWdlbnQuQ29uZi5TdHJpbmdNYXRjaFR5cGUSDwoHaW52ZXJzZRgE",
+            "IAEoCCK8AQoTRmlsdGVyQ29uZmlndXJhdGlvbhIyCgVtYXRjaBgBIAEoCzIj",
+            "LkFwcER5bmFtaWNzLkFnZW50LkNvbmYuU3RyaW5nTWF0Y2gSNQoHb25fdHlw",
+            "ZRgCIAEoDjIkLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuRmlsdGVyT25UeXBl",
+            "EigKIGluY2x1ZGVfZnVuY3Rpb25faWZfcnVsZV9hcHBsaWVzGAMgASgIEhAK",
+            "CGV4cGxpY2l0GAQgASgIIsUBCgdFTFRSdWxlEjgKCm1hdGNoX3R5cGUYASAB",
+            "KA4yJC5BcHBEeW5hbWljcy5BZ2VudC5Db25mLkZpbHRlck9uVHlwZRI5Cght",
+            "YXRjaF9vcBgCIAEoDjInLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuU3RyaW5n",
+            "TWF0Y2hUeXBlEjcKCXJ1bGVfdHlwZRgDIAEoDjIkLkFwcER5bmFtaWNzLkFn",
+            "ZW50LkNvbmYuRmlsdGVyQWN0aW9uEgwKBHRleHQYBCABKAkimAEKEEVMVENv",
+            "bmZpZ3VyYXRpb24SIQoZdXNlX2luc3RydW1lbnRvcl90cmlnZ2VycxgBIAEo",
+            "CBIQCghsb2dfcGF0aBgCIAEoCRINCgVkZWxheRgDIAEoBRIQCghkdXJhdGlv",
+            "bhgEIAEoBRIuCgVydWxlcxgFIAMoCzIfLkFwcER5bmFtaWNzLkFnZW50LkNv",
+            "bmYuRUxUUnVsZSKBAQoUTWV0aG9kVHJhbnNmb3JtYXRpb24SPgoEdHlwZRgB",
+            "IAEoDjIwLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuTWV0aG9kVHJhbnNmb3Jt",
+            "YXRpb25UeXBlEhQKDGludGVyY2VwdG9ycxgCIAMoCRITCgtjb250ZXh0X2lk",
+            "cxgDIAMoBSKIAgoPSW5zdHJ1bWVudGF0aW9uEgwKBG5hbWUYASABKAkSDwoH",
+            "ZW5hYmxlZBgCIAEoCBI6Cg1jbGFzc19pZ25vcmVzGAMgAygLMiMuQXBwRHlu",
+            "YW1pY3MuQWdlbnQuQ29uZi5TdHJpbmdNYXRjaBI5Cg1jbGFzc19tYXRjaGVz",
+            "GAQgAygLMiIuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5DbGFzc01hdGNoEgwK",
+            "BGFyZ3MYBSABKAkSFgoOYWxsb3dfbXVsdGlwbGUYBiABKAgSOQoEbW9kZRgH",
+            "IAEoDjIrLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuSW5zdHJ1bWVudGF0aW9u",
+            "TW9kZSJeChlJbnN0cnVtZW50YXRpb25Db2xsZWN0aW9uEkEKEGluc3RydW1l",
+            "bnRhdGlvbnMYASADKAsyJy5BcHBEeW5hbWljcy5BZ2VudC5Db25mLkluc3Ry",
+            "dW1lbnRhdGlvbiKSAgoKQ2xhc3NNYXRjaBI3CgpuYW1lX21hdGNoGAEgASgL",
+            "MiMuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5TdHJpbmdNYXRjaBI6Cgp0eXBl",
+            "X21hdGNoGAIgASgOMiYuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5DbGFzc01h",
+            "dGNoVHlwZRI7Cg5tZXRob2RfbWF0Y2hlcxgDIAMoCzIjLkFwcER5bmFtaWNz",
+            "LkFnZW50LkNvbmYuTWV0aG9kTWF0Y2gSPwoQYXNzZW1ibHlfdmVyc2lvbhgE",
+            "IAEoDjIlLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuRG90TmV0VmVyc2lvbhIR",
+            "CglydWxlX25hbWUYBSABKAkiyQEKC01ldGhvZE1hdGNoEjcKCm5hbWVfbWF0",
+            "Y2gYASABKAsyIy5BcHBEeW5hbWljcy5BZ2VudC5Db25mLlN0cmluZ01hdGNo",
+            "EjsKCnR5cGVfbWF0Y2gYAiABKA4yJy5BcHBEeW5hbWljcy5BZ2VudC5Db25m",
+            "Lk1ldGhvZE1hdGNoVHlwZRJECg50cmFuc2Zvcm1hdGlvbhgDIAEoCzIsLkFw",
+            "cER5bmFtaWNzLkFnZW50LkNvbmYuTWV0aG9kVHJhbnNmb3JtYXRpb24inQEK",
+            "GENvb3JkaW5hdG9yQ29uZmlndXJhdGlvbhI/Cghwcm9maWxlchgBIAEoCzIt",
+            "LkFwcER5bmFtaWNzLkFnZW50LkNvbmYuUHJvZmlsZXJDb25maWd1cmF0aW9u",
+            "EkAKCWFwcF9hZ2VudBgCIAEoCzItLkFwcER5bmFtaWNzLkFnZW50LkNvbmYu",
+            "QXBwQWdlbnRDb25maWd1cmF0aW9uIt8MChVQcm9maWxlckNvbmZpZ3VyYXRp",
+            "b24SGAoQY2FsbF9ncmFwaF9ob29rcxgBIAEoCBIcChRjYWxsX2dyYXBoX3dh",
+            "dGNoX2RvZxgCIAEoCBJnCiR0cmVhdF92ZXJpZmljYXRpb25fZXhjZXB0aW9u",
+            "X21ldGhvZHMYAyABKA4yOS5BcHBEeW5hbWljcy5BZ2VudC5Db25mLlRyZWF0",
+            "VmVyaWZpY2F0aW9uRXhjZXB0aW9uTWV0aG9kcxIPCgdlbmFibGVkGAQgASgI",
+            "EiAKGGluc3RydW1lbnRfZGVmYXVsdGRvbWFpbhgFIAEoCBIfChdjYWxsX2dy",
+            "YXBoX292ZXJyaWRlX2RzcxgGIAEoCBIhChljYWxsX2dyYXBoX292ZXJyaWRl",
+            "X2hvb2tzGAcgASgIEkAKE2Fzc2VtYmx5X3doaXRlX2xpc3QYCCADKAsyIy5B",
+            "cHBEeW5hbWljcy5BZ2VudC5Db25mLlN0cmluZ01hdGNoEkgKE2Fzc2VtYmx5",
+            "X2JsYWNrX2xpc3QYCSADKAsyKy5BcHBEeW5hbWljcy5BZ2VudC5Db25mLkZp",
+            "bHRlckNvbmZpZ3VyYXRpb24SNwoLbmdlbl9vcHRpb24YCiABKA4yIi5BcHBE",
+            "eW5hbWljcy5BZ2VudC5Db25mLk5HRU5PcHRpb24SFwoPbmdlbl9hc3NlbWJs",
+            "aWVzGAsgAygJEkMKEWVsdF9jb25maWd1cmF0aW9uGAwgASgLMiguQXBwRHlu",
+            "YW1pY3MuQWdlbnQuQ29uZi5FTFRDb25maWd1cmF0aW9uEhwKFHN1Y2Nlc3Nm",
+            "dWxfZXhpdF9jb2RlGA0gASgFEiUKHWNhbGxfZ3JhcGhfaG9va3NfZmFzdF9y",
+            "ZWxlYXNlGA4gASgIEhcKCmV2ZW50X21hc2sYDyABKARIAIgBARJBChBpbnN0",
+            "cnVtZW50YXRpb25zGBAgAygLMicuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5J",
+            "bnN0cnVtZW50YXRpb24SGgoSbG9nX2xldmVsc19lbmFibGVkGBEgASgNEhUK",
+            "DXJlaml0X2VuYWJsZWQYEiABKAgSFgoOcmVqaXRfaW50ZXJ2YWwYEyABKA0S",
+            "GQoRcmVqaXRfcHVsbF9jb25maWcYFCABKAgSIQoZcmVqaXRfY29uZmlnX3Vw",
+            "ZGF0ZV9yZXRyeRgVIAEoDRIeChZhZGRfYXNzZW1ibHlfcmVmZXJlbmNlGBYg",
+            "ASgIEhgKEHZlcmlmeV9zdGFja3dhbGsYFyABKAgSIwobcG9jb19pbnN0cnVt",
+            "ZW50YXRpb25zX2xpbWl0GBggASgFEh8KF2Z1bGxfbm9fZGVwZW5kZW5jeV9t",
+            "b2RlGBkgASgIEiMKG2NhbGxfZ3JhcGhfbW9kdWxlX2JsYWNrbGlzdBgaIAMo",
+            "CRIQCghzZWVkX2RzcxgbIAEoCBIvCidpbnN0cnVtZW50YXRpb25fbGF1bmNo",
+            "Y29uZGl0aW9uX2VuYWJsZWQYHCABKAgSWgopaW5zdHJ1bWVudGF0aW9uX2xh",
+            "dW5jaGNvbmRpdGlvbl93aGl0ZWxpc3QYHSADKAsyJy5BcHBEeW5hbWljcy5B",
+            "Z2VudC5Db25mLkxhdW5jaENvbmRpdGlvbhJgCiFhZ2VudF9ib290c3RyYXBf",
+            "c3VwcGxlbWVudGFsX2xpc3QYHiADKAsyNS5BcHBEeW5hbWljcy5BZ2VudC5D",
+            "b25mLkFnZW50Qm9vdHN0cmFwSW5zdHJ1bWVudGF0aW9uEhUKDWluamVjdF9m",
+            "aWVsZHMYHyABKAgSEwoLdmFsaWRhdGVfaWwYICABKAgSHAoUc3lzdGVtX2hv",
+            "b2tzX2VuYWJsZWQYISABKAgSHgoRZXZlbnRfbWFza19maWx0ZXIYIiABKARI",
+            "AYgBARJeChRldmVudF9tYXNrX292ZXJyaWRlcxgjIAEoCzJALkFwcER5bmFt",
+            "aWNzLkFnZW50LkNvbmYuUHJvZmlsZXJDb25maWd1cmF0aW9uLkV2ZW50TWFz",
+            "a092ZXJyaWRlcxpMChJFdmVudE1hc2tPdmVycmlkZXMSNgoIaW5saW5pbmcY",
+            "ASABKA4yJC5BcHBEeW5hbWljcy5BZ2VudC5Db25mLklubGluaW5nTW9kZUIN",
+            "CgtfZXZlbnRfbWFza0IUChJfZXZlbnRfbWFza19maWx0ZXIivwQKF0NvbnRy",
+            "b2xsZXJDb25maWd1cmF0aW9uEhkKEWFwcGxpY2F0aW9uX25hbWVzGAEgAygJ",
+            "EgwKBGhvc3QYAiABKAkSDAoEcG9ydBgDIAEoBRIPCgd1c2Vfc3NsGAQgASgI",
+            "EhAKCHVzZXJuYW1lGAUgASgJEhAKCHBhc3N3b3JkGAYgASgJEhEKCXVzZV9w",
+            "cm94eRgHIAEoCBISCgpwcm94eV9ob3N0GAggASgJEhIKCnByb3h5X3BvcnQY",
+            "CSABKAUSIAoYdXNlX3Byb3h5X2F1dGhlbnRpY2F0aW9uGAogASgIEhcKD3By",
+            "b3h5X3VzZXJfbmFtZRgLIAEoCRIWCg5wcm94eV9wYXNzd29yZBgMIAEoCRIU",
+            "Cgxwcm94eV9kb21haW4YDSABKAkSGwoTZGVmYXVsdF9hcHBsaWNhdGlvbhgO",
+            "IAEoCRIcChR1c2VfaGlnaGF2YWlsYWJpbGl0eRgPIAEoCBIUCgxlbmFibGVf",
+            "dGxzMTIYECABKAgSIAoYZW5hYmxlX2NvbmZpZ19kZXBsb3ltZW50GBEgASgI",
+            "Eh4KFmZvcmNlX2h0dHBfd2ViX3JlcXVlc3QYEiABKAgSGwoTdXNlX3NzbF9t",
+            "dXR1YWxfYXV0aBgTIAEoCBIjChtzc2xfbXV0dWFsX2F1dGhfY2VydGlmaWNh",
+            "dGUYFCABKAkSHAoUc3NsX2NlcnRpZmljYXRlX2ZpbGUYFSABKAkSIQoZc3Ns",
+            "X2NlcnRpZmljYXRlX2RpcmVjdG9yeRgWIAEoCSJMChhQZXJmQ291bnRlckNv",
+            "bmZpZ3VyYXRpb24SEAoIY2F0ZWdvcnkYASABKAkSDAoEbmFtZRgCIAEoCRIQ",
+            "CghpbnN0YW5jZRgDIAEoCSL/BQoZTWFjaGluZUFnZW50Q29uZmlndXJhdGlv",
+            "bhJRChhjb250cm9sbGVyX2NvbmZpZ3VyYXRpb24YASABKAsyLy5BcHBEeW5h",
+            "bWljcy5BZ2VudC5Db25mLkNvbnRyb2xsZXJDb25maWd1cmF0aW9uEhEKCXRp",
+            "ZXJfbmFtZRgCIAEoCRIRCglub2RlX25hbWUYAyABKAkSQwoTaW5zdHJ1bWVu",
+            "dG9yX3N0YXR1cxgEIAMoCzImLkFwcER5bmFtaWNzLkFnZW50LkNvbmYuU3Ry",
+            "aW5nQm9vbFBhaXISIwobcGVyZl9jb3VudGVyc19jYWNoZV90aW1lb3V0GAUg",
+            "ASgFEiUKHXBlcmZfY291bnRlcnNfdXBkYXRlX2ludGVydmFsGAYgASgFEkcK",
+            "DXBlcmZfY291bnRlcnMYByADKAsyMC5BcHBEeW5hbWljcy5BZ2VudC5Db25m",
+            "LlBlcmZDb3VudGVyQ29uZmlndXJhdGlvbhIdChVibGFja2xpc3RfYWZ0ZXJf",
+            "bG9hZHMYCCABKAUSKAogaGlzdG9yaWNhbF9ub2RlX3VwZGF0ZXJfaW50ZXJ2",
+            "YWwYCSABKAUSVAoWc25hcHNob3RfY29uZmlndXJhdGlvbhgKIAEoCzI0LkFw",
+            "cER5bmFtaWNzLkFnZW50LkNvbmYuTWFjaGluZVNuYXBzaG90Q29uZmlndXJh",
+            "dGlvbhJgCiBjbHJjcmFzaF9yZXBvcnRpbmdfY29uZmlndXJhdGlvbhgLIAEo",
+            "CzI2LkFwcER5bmFtaWNzLkFnZW50LkNvbmYuQ2xyQ3Jhc2hSZXBvcnRpbmdD",
+            "b25maWd1cmF0aW9uEloKHXByb2Nlc3NfbW9uaXRvcl9jb25maWd1cmF0aW9u",
+            "GAwgASgLMjMuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5Qcm9jZXNzTW9uaXRv",
+            "ckNvbmZpZ3VyYXRpb24SEwoLbWF4X21ldHJpY3MYDSABKAUSHQoVcGVyZl9j",
+            "b3VudGVyc19lbmFibGVkGA4gASgIIoABCgNJcGMSIAoYcmVzcG9uc2VfdGlt",
+            "ZW91dF9kZWZhdWx0GAEgASgFEi0KJXJlc3BvbnNlX3RpbWVvdXRfcGVyZm9y",
+            "bWFuY2VfY291bnRlcnMYAiABKAUSKAogcmVzcG9uc2VfdGltZW91dF9pbnN0",
+            "YW5jZV9jb3VudHMYAyABKAUi7gEKFEN1c3RvbVRyYW5zZm9ybWF0aW9uEhMK",
+            "C29yaWdpbmFsX2lkGAEgASgDElMKBHR5cGUYAiABKA4yRS5BcHBEeW5hbWlj",
+            "cy5BZ2VudC5Db25mLkN1c3RvbVRyYW5zZm9ybWF0aW9uLkN1c3RvbVRyYW5z",
+            "Zm9ybWF0aW9uVHlwZSJsChhDdXN0b21UcmFuc2Zvcm1hdGlvblR5cGUSFQoR",
+            "Q1VTVE9NX0VYSVRfUE9JTlQQABIRCg1DVVNUT01fTE9HR0VSEAESDgoKSU5G",
+            "T19QT0lOVBACEhYKElBPQ09fREFUQV9HQVRIRVJFUhADIp8GChVBcHBBZ2Vu",
+            "dENvbmZpZ3VyYXRpb24SUQoYY29udHJvbGxlcl9jb25maWd1cmF0aW9uGAEg",
+            "ASgLMi8uQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5Db250cm9sbGVyQ29uZmln",
+            "dXJhdGlvbhIPCgdlbmFibGVkGAIgASgIEhEKCXRpZXJfbmFtZRgDIAEoCRIR",
+            "Cglub2RlX25hbWUYBCABKAkSEwoLZXVtX2VuYWJsZWQYBSABKAgSHAoUbWFy",
+            "a19ub2RlX2hpc3RvcmljYWwYBiABKAgSHgoWY29udHJvbGxlcl9hcHBsaWNh",
+            "dGlvbhgHIAEoCRIVCg1hcHBfYWdlbnRfeG1sGAggASgJEhYKDmFjdGl2aXRp",
+            "ZXNfeG1sGAkgASgJEigKA2lwYxgKIAEoCzIbLkFwcER5bmFtaWNzLkFnZW50",
+            "LkNvbmYuSXBjEiEKGWlpc0FwcGxpY2F0aW9uTmFtZUVuYWJsZWQYCyABKAgS",
+            "FQoNY29tcHV0ZXJfbmFtZRgMIAEoCRIcChRzZWN1cmVfZ2V0dGVyX2NoYWlu",
+            "cxgNIAEoCBIfChdmdWxsX25vX2RlcGVuZGVuY3lfbW9kZRgOIAEoCBIYChBs",
+            "b2dfcHVsbF90aW1lb3V0GA8gASgFEhkKEWFnZW50X3B1c2hfY29uZmlnGBAg",
+            "ASgIEmgKFmN1c3RvbV90cmFuc2Zvcm1hdGlvbnMYESADKAsySC5BcHBEeW5h",
+            "bWljcy5BZ2VudC5Db25mLkFwcEFnZW50Q29uZmlndXJhdGlvbi5DdXN0b21U",
+            "cmFuc2Zvcm1hdGlvbnNFbnRyeRIuCiZjdXN0b21fdHJhbnNmb3JtYXRpb25z",
+            "X3VwZGF0ZV9pbnRlcnZhbBgTIAEoDRIcChRjb25maWdfb3ZlcnJpZGVfcGF0",
+            "aBgUIAEoCRpqChpDdXN0b21UcmFuc2Zvcm1hdGlvbnNFbnRyeRILCgNrZXkY",
+            "ASABKAUSOwoFdmFsdWUYAiABKAsyLC5BcHBEeW5hbWljcy5BZ2VudC5Db25m",
+            "LkN1c3RvbVRyYW5zZm9ybWF0aW9uOgI4ASLtAQocTWFjaGluZVNuYXBzaG90",
+            "Q29uZmlndXJhdGlvbhIPCgdlbmFibGVkGAEgASgIEhMKC3RpbWVfd2luZG93",
+            "GAIgASgFEhoKEnNhbXBsZXNfcGVyX3dpbmRvdxgDIAEoBRIdChV2aW9sYXRp",
+            "b25zX3Blcl93aW5kb3cYBCABKAUSFwoPbWF4X3BlcmNlbnRfY3B1GAUgASgF",
+            "EhoKEm1heF9wZXJjZW50X21lbW9yeRgGIAEoBRIaChJtYXhfcXVldWVfaXRl",
+            "bV9hZ2UYByABKAUSGwoTcGVyaW9kaWNfY29sbGVjdGlvbhgIIAEoBSIxCh5D",
+            "bHJDcmFzaFJlcG9ydGluZ0NvbmZpZ3VyYXRpb24SDwoHZW5hYmxlZBgBIAEo",
+            "CCI/ChtQcm9jZXNzTW9uaXRvckNvbmZpZ3VyYXRpb24SIAoYcmVwb3J0X2Fs",
+            "bF9paXNfcHJvY2Vzc2VzGAEgASgIIi8KEUNvbmZpZ0xhc3RVcGRhdGVkEhoK",
+            "EmNvbmZpZ19sYXN0dXBkYXRlZBgXIAEoAyI/Cg9MYXVuY2hDb25kaXRpb24S",
+            "EwoLcHJvY2Vzc05hbWUYASABKAkSFwoPbGF1bmNoQ29uZGl0aW9uGAIgASgJ",
+            "IpsBCh1BZ2VudEJvb3RzdHJhcEluc3RydW1lbnRhdGlvbhIbChNmdWxsTWV0",
+            "aG9kU2lnbmF0dXJlGAEgASgJEg8KB2VuYWJsZWQYAiABKAgSTAoSdHJhbnNm",
+            "b3JtYXRpb25UeXBlGAMgASgOMjAuQXBwRHluYW1pY3MuQWdlbnQuQ29uZi5N",
+            "ZXRob2RUcmFuc2Zvcm1hdGlvblR5cGUiYQocSW5zdHJ1bWVudGF0aW9uQ29u",
+            "ZmlndXJhdGlvbhJBChBpbnN0cnVtZW50YXRpb25zGAEgAygLMicuQXBwRHlu",
+            "YW1pY3MuQWdlbnQuQ29uZi5JbnN0cnVtZW50YXRpb24i2AEKF0xvZ0NhcHR1",
+            "cmVDb25maWd1cmF0aW9uEhIKCmxvZ1BhdHRlcm4YASABKAkSNgoIbG9nTGV2",
+            "ZWwYAiABKA4yJC5BcHBEeW5hbWljcy5BZ2VudC5Db25mLkxvZ0xldmVsVHlw",
+            "ZRIaChJsb2dEdXJhdGlvbk1pbnV0ZXMYAyABKAUSEAoIZmV0Y2hBbGwYBCAB",
+            "KAgSEgoKdGFyZ2V0R1VJRBgFIAEoCRISCgptYXhMb2dTaXplGAYgASgFEhsK",
+            "E2xvZ0ZpbGVOYXRpdmVIYW5kbGUYByABKAMqPgoNRG90TmV0VmVyc2lvbhIP",
+            "CgtET1RfTkVUX0FOWRAAEg0KCURPVF9ORVRfMhABEg0KCURPVF9ORVRfNBAC",
+            "KnIKD1N0cmluZ01hdGNoVHlwZRIPCgtTVEFSVFNfV0lUSBAAEg0KCUVORFNf",
+            "V0lUSBABEgwKCENPTlRBSU5TEAISCgoGRVFVQUxTEAMSCQoFUkVHRVgQBBIL",
+            "CgdJTl9MSVNUEAUSDQoJTk9UX0VNUFRZEAYqQgoTSW5zdHJ1bWVudGF0aW9u",
+            "TW9kZRILCgdEZWZhdWx0EAASHgoaQXNzZW1ibHlMb2FkSml0Q29tcGlsYXRp",
+            "b24QASrZAQoOQ2xhc3NNYXRjaFR5cGUSDAoISVNfQ0xBU1MQABIQCgxJU19T",
+            "VUJfQ0xBU1MQARIQCgxJU19OQU1FU1BBQ0UQAhIYChRJTVBMRU1FTlRTX0lO",
+            "VEVSRkFDRRADEiMKH0lNUExFTUVOVFNfSU5URVJGQUNFX1NFQVJDSF9BTEwQ",
+            "BBIkCiBJTVBMRU1FTlRTX0lOVEVSRkFDRV9TRUFSQ0hfQkFTRRAFEhcKE0lO",
+            "SEVSSVRTX1NFQVJDSF9BTEwQBhIXChNDTEFTU19IQVNfQVRUUklCVVRFEAcq",
+            "RwoPTWV0aG9kTWF0Y2hUeXBlEggKBE5BTUUQABINCglTSUdOQVRVUkUQARIM",
+            "CghGVUxMTkFNRRACEg0KCUFUVFJJQlVURRADKoMBCg5QYXJhbWV0ZXJBcnJh",
+            "eRIGCgJJZBAAEggKBFRoaXMQARIUChBUcmFuc2Zvcm1hdGlvbklkEAISFAoQ",
+            "SW50ZXJjZXB0b3JTdGF0ZRADEg0KCUV4Y2VwdGlvbhAEEg8KC1JldHVyblZh",
+            "bHVlEAUSEwoPUGFyYW1TdGFydEluZGV4EAZiBnByb3RvMw=="
+            )
+          );
+      descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
+          new pbr::FileDescriptor[] { global::AlviRel.Agent.Conf.ConfigurationEnumsProtocolBuffersReflection.Descriptor, },
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::AlviRel.Agent.Conf.DotNetVersion), typeof(global::AlviRel.Agent.Conf.StringMatchType), typeof(global::AlviRel.Agent.Conf.InstrumentationMode), typeof(global::AlviRel.Agent.Conf.ClassMatchType), typeof(global::AlviRel.Agent.Conf.MethodMatchType), typeof(global::AlviRel.Agent.Conf.ParameterArray), }, null, new pbr::GeneratedClrTypeInfo[] {
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.StringBoolPair), global::AlviRel.Agent.Conf.StringBoolPair.Parser, new[]{ "Key", "Value" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.StringMatch), global::AlviRel.Agent.Conf.StringMatch.Parser, new[]{ "Text", "List", "MatchType", "Inverse" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.FilterConfiguration), global::AlviRel.Agent.Conf.FilterConfiguration.Parser, new[]{ "Match", "OnType", "IncludeFunctionIfRuleApplies", "Explicit" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ELTRule), global::AlviRel.Agent.Conf.ELTRule.Parser, new[]{ "MatchType", "MatchOp", "RuleType", "Text" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ELTConfiguration), global::AlviRel.Agent.Conf.ELTConfiguration.Parser, new[]{ "UseInstrumentorTriggers", "LogPath", "Delay", "Duration", "Rules" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.MethodTransformation), global::AlviRel.Agent.Conf.MethodTransformation.Parser, new[]{ "Type", "Interceptors", "ContextIds" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.Instrumentation), global::AlviRel.Agent.Conf.Instrumentation.Parser, new[]{ "Name", "Enabled", "ClassIgnores", "ClassMatches", "Args", "AllowMultiple", "Mode" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.InstrumentationCollection), global::AlviRel.Agent.Conf.InstrumentationCollection.Parser, new[]{ "Instrumentations" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ClassMatch), global::AlviRel.Agent.Conf.ClassMatch.Parser, new[]{ "NameMatch", "TypeMatch", "MethodMatches", "AssemblyVersion", "RuleName" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.MethodMatch), global::AlviRel.Agent.Conf.MethodMatch.Parser, new[]{ "NameMatch", "TypeMatch", "Transformation" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.CoordinatorConfiguration), global::AlviRel.Agent.Conf.CoordinatorConfiguration.Parser, new[]{ "Profiler", "AppAgent" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ProfilerConfiguration), global::AlviRel.Agent.Conf.ProfilerConfiguration.Parser, new[]{ "CallGraphHooks", "CallGraphWatchDog", "TreatVerificationExceptionMethods", "Enabled", "InstrumentDefaultdomain", "CallGraphOverrideDss", "CallGraphOverrideHooks", "AssemblyWhiteList", "AssemblyBlackList", "NgenOption", "NgenAssemblies", "EltConfiguration", "SuccessfulExitCode", "CallGraphHooksFastRelease", "EventMask", "Instrumentations", "LogLevelsEnabled", "RejitEnabled", "RejitInterval", "RejitPullConfig", "RejitConfigUpdateRetry", "AddAssemblyReference", "VerifyStackwalk", "PocoInstrumentationsLimit", "FullNoDependencyMode", "CallGraphModuleBlacklist", "SeedDss", "InstrumentationLaunchconditionEnabled", "InstrumentationLaunchconditionWhitelist", "AgentBootstrapSupplementalList", "InjectFields", "ValidateIl", "SystemHooksEnabled", "EventMaskFilter", "EventMaskOverrides" }, new[]{ "EventMask", "EventMaskFilter" }, null, null, new pbr::GeneratedClrTypeInfo[] { new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ProfilerConfiguration.Types.EventMaskOverrides), global::AlviRel.Agent.Conf.ProfilerConfiguration.Types.EventMaskOverrides.Parser, new[]{ "Inlining" }, null, null, null, null)}),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ControllerConfiguration), global::AlviRel.Agent.Conf.ControllerConfiguration.Parser, new[]{ "ApplicationNames", "Host", "Port", "UseSsl", "Username", "Password", "UseProxy", "ProxyHost", "ProxyPort", "UseProxyAuthentication", "ProxyUserName", "ProxyPassword", "ProxyDomain", "DefaultApplication", "UseHighavailability", "EnableTls12", "EnableConfigDeployment", "ForceHttpWebRequest", "UseSslMutualAuth", "SslMutualAuthCertificate", "SslCertificateFile", "SslCertificateDirectory" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.PerfCounterConfiguration), global::AlviRel.Agent.Conf.PerfCounterConfiguration.Parser, new[]{ "Category", "Name", "Instance" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.MachineAgentConfiguration), global::AlviRel.Agent.Conf.MachineAgentConfiguration.Parser, new[]{ "ControllerConfiguration", "TierName", "NodeName", "InstrumentorStatus", "PerfCountersCacheTimeout", "PerfCountersUpdateInterval", "PerfCounters", "BlacklistAfterLoads", "HistoricalNodeUpdaterInterval", "SnapshotConfiguration", "ClrcrashReportingConfiguration", "ProcessMonitorConfiguration", "MaxMetrics", "PerfCountersEnabled" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.Ipc), global::AlviRel.Agent.Conf.Ipc.Parser, new[]{ "ResponseTimeoutDefault", "ResponseTimeoutPerformanceCounters", "ResponseTimeoutInstanceCounts" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.CustomTransformation), global::AlviRel.Agent.Conf.CustomTransformation.Parser, new[]{ "OriginalId", "Type" }, null, new[]{ typeof(global::AlviRel.Agent.Conf.CustomTransformation.Types.CustomTransformationType) }, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.AppAgentConfiguration), global::AlviRel.Agent.Conf.AppAgentConfiguration.Parser, new[]{ "ControllerConfiguration", "Enabled", "TierName", "NodeName", "EumEnabled", "MarkNodeHistorical", "ControllerApplication", "AppAgentXml", "ActivitiesXml", "Ipc", "IisApplicationNameEnabled", "ComputerName", "SecureGetterChains", "FullNoDependencyMode", "LogPullTimeout", "AgentPushConfig", "CustomTransformations", "CustomTransformationsUpdateInterval", "ConfigOverridePath" }, null, null, null, new pbr::GeneratedClrTypeInfo[] { null, }),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.MachineSnapshotConfiguration), global::AlviRel.Agent.Conf.MachineSnapshotConfiguration.Parser, new[]{ "Enabled", "TimeWindow", "SamplesPerWindow", "ViolationsPerWindow", "MaxPercentCpu", "MaxPercentMemory", "MaxQueueItemAge", "PeriodicCollection" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ClrCrashReportingConfiguration), global::AlviRel.Agent.Conf.ClrCrashReportingConfiguration.Parser, new[]{ "Enabled" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ProcessMonitorConfiguration), global::AlviRel.Agent.Conf.ProcessMonitorConfiguration.Parser, new[]{ "ReportAllIisProcesses" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.ConfigLastUpdated), global::AlviRel.Agent.Conf.ConfigLastUpdated.Parser, new[]{ "ConfigLastupdated" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.LaunchCondition), global::AlviRel.Agent.Conf.LaunchCondition.Parser, new[]{ "ProcessName", "LaunchCondition_" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.AgentBootstrapInstrumentation), global::AlviRel.Agent.Conf.AgentBootstrapInstrumentation.Parser, new[]{ "FullMethodSignature", "Enabled", "TransformationType" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.InstrumentationConfiguration), global::AlviRel.Agent.Conf.InstrumentationConfiguration.Parser, new[]{ "Instrumentations" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::AlviRel.Agent.Conf.LogCaptureConfiguration), global::AlviRel.Agent.Conf.LogCaptureConfiguration.Parser, new[]{ "LogPattern", "LogLevel", "LogDurationMinutes", "FetchAll", "TargetGUID", "MaxLogSize", "LogFileNativeHandle" }, null, null, null, null)
+          }));
+    }
+    #endregion
+  }
+}
+
+#endregion

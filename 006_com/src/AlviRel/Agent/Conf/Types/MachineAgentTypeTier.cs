@@ -1,0 +1,19 @@
+namespace AlviRel.Agent.Conf.Types
+{
+    using System;
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("XmlSchemaClassGenerator", "2.0.425.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute("MachineAgentTypeTier", AnonymousType=true, Namespace="")]
+    public class MachineAgentTypeTier {
+        
+        [System.Xml.Serialization.XmlAttributeAttribute("name")]
+        public string Name {
+            get;
+            set;
+        }
+    }
+}

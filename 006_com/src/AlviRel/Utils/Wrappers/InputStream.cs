@@ -1,0 +1,19 @@
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Holds only the File it was built from and offers no read methods.
+    /// </summary>
+    class InputStream
+    {
+        private File _file;
+        public virtual File file
+        {
+            get { return _file; }
+        }
+        public InputStream(File file)
+        {
+            _file = file;
+
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Has no state and no members beyond a default constructor.
+    /// </summary>
+    public class KeyStore
+	{
+		public KeyStore()
+        {
+
+        }
+	}
+}

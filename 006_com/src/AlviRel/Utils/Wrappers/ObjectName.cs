@@ -1,0 +1,14 @@
+namespace AlviRel.Utils.Wrappers
+{
+    class ObjectName
+    {
+      
+        /// <summary>
+        /// The name argument is discarded, so instances carry no state.
+        /// </summary>
+        public ObjectName(string name)
+        {
+         
+        }
+    }
+}

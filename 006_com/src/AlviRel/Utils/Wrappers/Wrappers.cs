@@ -1,0 +1,15 @@
+namespace AlviRel.Utils.Wrappers
+{
+    internal interface FileFilter
+    {
+        bool accept(File pathname);
+    }
+
+    internal interface Observer
+    {
+        /// <summary>
+        /// Receives the Observable that notified plus an extra argument object.
+        /// </summary>
+        void update(Observable o, object arg);
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.ComponentModel;
+using System.Xml.Serialization;
+using AlviRel.ProtoBufNet;
+
+namespace com.ralbevel.ee.dto.pb
+{
+    /// <summary>
+    /// Custom logger description: parent, defining method, name, disable flag and the parameter
+    /// positions of the message and the exception.
+    /// </summary>
+    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CustomLoggerDefinition")]
+    internal class CustomLoggerDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    {
+	    public CustomLoggerDefinition() {}
+	    private global::com.alvirel.ee.controller.api.dto.APersistentObject _parent;
+        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(global::com.alvirel.ee.controller.api.dto.APersistentObject))]
+        public global::com.alvirel.ee.controller.api.dto.APersistentObject parent
+        {
+            get { return _parent; }
+            set { _parent = value; }
+        }
+        private global::alvirel.pb.POJOMethodDefinition _definition;
+        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(default(global::alvirel.pb.POJOMethodDefinition))]
+        public global::alvirel.pb.POJOMethodDefinition definition
+        {
+            get { return _definition; }
+            set { _definition = value; }
+        }
+        private int? _methodParamExceptionIndex;
+        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"methodParamExceptionIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        public int methodParamExceptionIndex
+        {
+            // Reads 0 when unset, which is also a valid parameter position; use
+            // methodParamExceptionIndexSpecified to tell them apart.
+            get { return _methodParamExceptionIndex ?? default(int); }
+            set { _methodParamExceptionIndex = value; }
+        }
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool methodParamExceptionIndexSpecified
+        {
+            get { return _methodParamExceptionIndex != null; }
+            // Setting true on an unset value stores 0; setting false clears it. A matching flag
+            // leaves the value alone.
+            set { if(value == (_methodParamExceptionIndex==null)) _methodParamExceptionIndex = value ? this.methodParamExceptionIndex : (int?)null; }
+        }
+        /// <summary>
+        /// The serializer finds these ShouldSerialize and Reset methods by name, so renaming a
+        /// property needs the matching methods renamed too.
+        /// </summary>
+        private bool ShouldSerializemethodParamExceptionIndex() { return methodParamExceptionIndexSpecified; }
+        private void ResetMethodParamExceptionIndex() { methodParamExceptionIndexSpecified = false; }
+
+        private string _name;
+        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        public string name
+        {
+            // An unset name reads as an empty string but stays unset, so nameSpecified is false
+            // and the name is not written.
+            get { return _name ?? ""; }
+            set { _name = value; }
+        }
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool nameSpecified
+        {
+            get { return _name != null; }
+            // Making the name specified stores the current reading, an empty string, and it is
+            // written from then on.
+            set { if(value == (_name==null)) _name = value ? this.name : (string)null; }
+        }
+        private bool ShouldSerializename() { return nameSpecified; }
+        private void ResetName() { nameSpecified = false; }
+
+        private bool? _disable;
+        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"disable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        public bool disable
+        {
+            // An unset disable reads as false; only disableSpecified shows whether false was sent.
+            get { return _disable ?? default(bool); }
+            set { _disable = value; }
+        }
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool disableSpecified
+        {
+            get { return _disable != null; }
+            set { if(value == (_disable==null)) _disable = value ? this.disable : (bool?)null; }
+        }
+        private bool ShouldSerializedisable() { return disableSpecified; }
+        private void ResetDisable() { disableSpecified = false; }
+
+        private int? _methodParamMessageIndex;
+        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"methodParamMessageIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        public int methodParamMessageIndex
+        {
+            // Same as the exception index: 0 means either unset or the first parameter.
+            get { return _methodParamMessageIndex ?? default(int); }
+            set { _methodParamMessageIndex = value; }
+        }
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool methodParamMessageIndexSpecified
+        {
+            get { return _methodParamMessageIndex != null; }
+            set { if(value == (_methodParamMessageIndex==null)) _methodParamMessageIndex = value ? this.methodParamMessageIndex : (int?)null; }
+        }
+        private bool ShouldSerializemethodParamMessageIndex() { return methodParamMessageIndexSpecified; }
+        private void ResetMethodParamMessageIndex() { methodParamMessageIndexSpecified = false; }
+
+  private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+}

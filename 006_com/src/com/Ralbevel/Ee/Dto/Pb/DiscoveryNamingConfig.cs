@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.ralbevel.ee.dto.pb
+{
+	/// <summary>
+	/// Message with an optional naming scheme and a repeated list of name/value properties; unknown
+	/// fields are kept in the extension object so they survive a round trip.
+	/// </summary>
+	[Serializable]
+	[global::AlviRel.ProtoBufNet.ProtoContract(Name="DiscoveryNamingConfig")]
+	internal class DiscoveryNamingConfig : global::AlviRel.ProtoBufNet.IExtensible
+	{
+		private string _namingSchemeType;
+		private readonly List<global::alvirel.pb.Common.NameValuePair> _properties = new List<global::alvirel.pb.Common.NameValuePair>();
+		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		public DiscoveryNamingConfig()
+		{
+		}
+		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="namingSchemeType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		public string NamingSchemeType
+		{
+			get
+			{
+				// An unset scheme reads as "SOURCE" but stays null, so it is still treated as
+				// unspecified and not written.
+				return this._namingSchemeType ?? "SOURCE";
+			}
+			set
+			{
+				this._namingSchemeType = value;
+			}
+		}
+		[global::System.ComponentModel.Browsable(false), global::System.Xml.Serialization.XmlIgnore]
+		public bool NamingSchemeTypeSpecified
+		{
+			get
+			{
+				return this._namingSchemeType != null;
+			}
+			set
+			{
+				// Setting true pins the current effective value, so an unset field becomes
+				// explicitly "SOURCE"; setting false clears it back to null.
+				this._namingSchemeType = (value ? this.NamingSchemeType : null);
+			}
+		}
+		private bool ShouldSerializeNamingSchemeType()
+		{
+			return this.NamingSchemeTypeSpecified;
+		}
+		private void ResetNamingSchemeType()
+		{
+			this.NamingSchemeTypeSpecified = false;
+		}
+		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name="properties", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		public List<global::alvirel.pb.Common.NameValuePair> properties
+		{
+			get
+			{
+				return this._properties;
+			}
+		}
+		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		{
+			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+		}
+	}
+}

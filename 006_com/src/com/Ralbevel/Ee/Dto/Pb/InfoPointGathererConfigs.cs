@@ -1,0 +1,67 @@
+using System;
+namespace com.ralbevel.ee.dto.pb
+{
+	/// <summary>
+	/// Timestamped batch of info-point collector configurations.
+	/// </summary>
+	[global::AlviRel.ProtoBufNet.ProtoContract(Name="InfoPointGathererConfigs")]
+	[global::System.Serializable]
+	internal class InfoPointGathererConfigs : global::AlviRel.ProtoBufNet.IExtensible
+	{
+		public InfoPointGathererConfigs()
+		{
+		}
+		
+		#region global::AlviRel.ProtoBufNet.IExtensible Members
+		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		{
+			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		}
+		#endregion
+
+		#region Other/private Members
+		private long? _timestamp;
+
+		[global::System.Xml.Serialization.XmlIgnore]
+		[global::System.ComponentModel.Browsable(false)]
+		public bool TimestampSpecified
+		{ // used to XmlSerializer - not really unused
+			get { return _timestamp != null; }
+			// Setting true with no value stored makes the default 0 explicit, so it is then
+			// serialized. Setting false clears the value back to null.
+			set { if (value == (_timestamp == null)) _timestamp = value ? (long?)this.Timestamp : null; }
+		}
+		private bool ShouldSerializeTimestamp() { return TimestampSpecified; }
+		private void ResetTimestamp() { TimestampSpecified = false; }
+		
+		#endregion
+		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		
+		
+		#region Properties
+		/// <summary>
+		/// TwosComplement uses plain varint encoding, so a negative timestamp takes ten bytes on
+		/// the wire.
+		/// </summary>
+		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		public long Timestamp
+		{
+			// An unset timestamp reads as 0. Only TimestampSpecified can tell it apart from an
+			// explicit 0.
+			get { return _timestamp ?? 0L; }
+			set { _timestamp = value; }
+		}
+		
+		/// <summary>
+		/// Created eagerly and readonly. Callers add to it and cannot replace it.
+		/// </summary>
+		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig> _infoPointGathererConfigs = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig>();
+		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name="infoPointGathererConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig> InfoPointGathererConfigList
+		{
+			get { return _infoPointGathererConfigs; }
+		}
+		#endregion
+	}
+	
+}

@@ -1,0 +1,44 @@
+#pragma warning disable CS1591, CS0612, CS3021, IDE1006
+namespace com.ralbevel.ee.rest.controller.proto.request
+{
+
+    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"IntegerPB")]
+    internal class IntegerPB : global::AlviRel.ProtoBufNet.IExtensible
+    {
+        public IntegerPB() {}
+        
+        /// <summary>
+        /// Null means unset, which keeps a stored 0 distinct from an absent field.
+        /// </summary>
+        private int? _entry;
+        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        public int entry
+        {
+            get { return _entry ?? default(int); }
+            set { _entry = value; }
+        }
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.ComponentModel.Browsable(false)]
+        public bool entrySpecified
+        {
+            get { return _entry != null; }
+            set
+            {
+                // Acts only on a change of state. Setting true stores 0, and setting false
+                // discards the value.
+                if (value == (_entry == null)) _entry = value ? this.entry : (int?)null;
+            }
+        }
+        /// <summary>
+        /// protobuf-net finds this by name and emits field 1 only when a value is set.
+        /// </summary>
+        private bool ShouldSerializeentry() => entrySpecified;
+        private void Resetentry() => entrySpecified = false;
+
+        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+}
+
+#pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -1,0 +1,11 @@
+using System;
+namespace com.alvirel.apm.appagent.api.debug
+{
+	/// <summary>
+	/// Used by waitForConfig and notifyOnConfigChange in IAgentCommunicator.
+	/// </summary>
+	public interface IConfigMatcher
+	{
+	  bool configMatches(com.alvirel.ee.util.csspecific.collections.ns<String, Object> payload);
+	}
+}

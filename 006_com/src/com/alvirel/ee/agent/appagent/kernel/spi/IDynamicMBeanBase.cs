@@ -1,0 +1,15 @@
+using AlviRel.Utils.Wrappers;
+
+namespace com.alvirel.ee.agent.appagent.kernel.spi
+{
+	/// <summary>
+	/// Both the enabled flag and the ba object name can be changed after creation.
+	/// </summary>
+	public interface IDynamicMBeanBase : DoNotObfuscate
+	{
+	  ba getObjectName();
+	  bool isEnabled();
+	  void setEnabled(bool enabled);
+	  void setObjectName(ba on);
+	}
+}

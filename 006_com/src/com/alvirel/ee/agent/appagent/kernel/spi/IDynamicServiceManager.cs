@@ -1,0 +1,24 @@
+using System;
+using AlviRel.Utils.Wrappers;
+using com.alvirel.util.org.apache.log4j;
+using com.alvirel.apm.appagent.api;
+
+namespace com.alvirel.ee.agent.appagent.kernel.spi
+{
+
+	public interface IDynamicServiceManager
+	{
+	  /// <summary>
+	  /// deregisterMBean takes the same ba type that registerMBean returns.
+	  /// </summary>
+	  ba registerMBean(IDynamicMBeanBase mbean, ba on,IDynamicService associatedService);
+	  void deregisterMBean(ba on);
+	  String[] getMBeanServerDomainNames();
+
+	  dd createLogger(String name);
+
+	  ba getObjectName();
+	  String getNodeProperty(String key);
+
+	}
+}

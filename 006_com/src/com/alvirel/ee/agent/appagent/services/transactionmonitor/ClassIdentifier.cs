@@ -1,0 +1,34 @@
+using com.alvirel.agent.threading.services;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies.costmodel;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies.varresolver;
+using com.alvirel.ee.agent.util;
+using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.controller.api.dto.textmatch;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo.jexl;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo.xpath;
+using com.alvirel.ee.pointinstrumentor.util;
+using com.alvirel.ee.util.cache;
+using com.alvirel.impinstrument;
+using com.alvirel.util.org.apache.log4j;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
+{
+	public class ClassIdentifier
+	{
+		/// <summary>
+		/// Always returns a new empty list, whatever target and frames are, including null; callers
+		/// must handle an empty collection.
+		/// </summary>
+		internal static System.Collections.Generic.ICollection<com.alvirel.ee.agent.appagent.services.transactionmonitor.common.StackElement> getStackElements(AlviRel.Utils.Wrappers.bg target, AlviRel.Utils.Wrappers.bm[] frames)
+		{
+      return new List<com.alvirel.ee.agent.appagent.services.transactionmonitor.common.StackElement>();
+		}
+	}
+}

@@ -1,0 +1,75 @@
+namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
+{
+	/// <summary>
+	/// Counter kinds reported per business transaction. Renaming or reordering values changes their
+	/// names and ordinal numbers.
+	/// </summary>
+	public enum BTPerformanceCounterType
+	{
+		CALLS_PER_MIN,
+		AVERAGE_RESPONSE_TIME,
+		/// <summary>
+		/// Same measure as AVERAGE_RESPONSE_TIME, but in nanoseconds.
+		/// </summary>
+		AVERAGE_RESPONSE_TIME_IN_NANOS,
+		ADVANCED_AVERAGE_RESPONSE_TIME,
+		INFRASTRUCTURE_ERRORS_PER_MIN,
+		ERRORS_PER_MIN,
+		TRANSACTIONS_VIOLATING_WARNING_SLA,
+		TRANSACTIONS_VIOLATING_CRITICAL_SLA,
+		NUMBER_OF_STALLS,
+		AVERAGE_CPU_USED,
+		AVERAGE_WAIT_TIME,
+		AVERAGE_BLOCK_TIME,
+		NETWORK_BYTES_READ,
+		DISK_BYTES_WRITTEN,
+		NETWORK_BYTES_WRITTEN,
+		DISK_BYTES_READ,
+		SHALLOW_SIZE,
+		INSTANCE_COUNT,
+		DEEP_SIZE,
+		GROWTH_FACTOR,
+		COLLECTION_SIZE,
+		CUSTOM_AVERAGE,
+		CUSTOM_SUM,
+		AVERAGE_END_TO_END_LATENCY,
+		NUMBER_OF_SLOW_END_TO_END_MESSAGES,
+		END_TO_END_MESSAGES_RATE,
+		NORMAL_ART,
+		/// <summary>
+		/// Values prefixed EUM hold end-user monitoring measurements.
+		/// </summary>
+		EUM_EUART,
+		EUM_SLOW,
+		EUM_VSLOW,
+		EUM_RENDERTIME,
+		EUM_NETWORK_ART,
+		EUM_DOWNLOAD_TIME,
+		EUM_DOWNLOAD_SIZE,
+		CONTENT_LENGTH,
+		HOTSPOT_CALLCOUNT,
+		HOTSPOT_SNAP_COUNT,
+		HOTSPOT_SNAP_SENT_COUNT,
+		HOTSPOT_SNAP_DROP_COUNT,
+		HTTP_ERRORS_PER_MIN,
+		EXCEPTIONS_PER_MIN,
+		ERROR_PAGE_REDIRECTS_PER_MIN,
+		PHP_MAX_REQUEST_MEMORY_SIZE,
+		PERCENTILE_RESPONSE_TIME,
+		/// <summary>
+		/// The socket values split reads and writes into separate counts, times and bytes.
+		/// </summary>
+		SOCKET_READ_COUNT,
+		SOCKET_READ_TIME,
+		SOCKET_READ_BYTES,
+		SOCKET_WRITE_COUNT,
+		SOCKET_WRITE_TIME,
+		SOCKET_WRITE_BYTES,
+		AVERAGE_ASYNC_PROCESSING_TIME,
+		AVERAGE_END_TO_END_LATENCY_TIME,
+		SLOW_END_TO_END_LATENCY_COUNT,
+		VERY_SLOW_END_TO_END_LATENCY_COUNT,
+		STALL_END_TO_END_LATENCY_COUNT,
+		NUM_END_TO_END_COUNT
+	}
+}

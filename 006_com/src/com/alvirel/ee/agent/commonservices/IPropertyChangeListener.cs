@@ -1,0 +1,11 @@
+namespace com.alvirel.ee.agent.commonservices
+{
+	internal interface IPropertyChangeListener
+	{
+		/// <summary>
+		/// Only the new value is passed, so keep the old value yourself if you need it.
+		/// </summary>
+		void propertyChanged(string propertyName, string newPropertyValue);
+	}
+
+}

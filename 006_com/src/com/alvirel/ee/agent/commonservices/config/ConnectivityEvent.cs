@@ -1,0 +1,10 @@
+namespace com.alvirel.ee.agent.commonservices.config
+{
+	internal enum ConnectivityEvent
+	{
+		/// <summary>
+		/// This is the only member. Listeners receive it as a nullable value.
+		/// </summary>
+		RECONNECTED
+	}
+}

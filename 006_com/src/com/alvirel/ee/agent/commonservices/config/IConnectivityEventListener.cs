@@ -1,0 +1,16 @@
+namespace com.alvirel.ee.agent.commonservices.config
+{
+	/// <summary>
+	/// ConnectivityEventListener interface.
+	/// </summary>
+	internal interface IConnectivityEventListener
+	{
+
+        /// <summary>
+        /// The parameter is nullable, so implementations must handle a null event.
+        /// </summary>
+        void notifyChannelListener(ConnectivityEvent? connectivityEvent);
+
+	}
+
+}

@@ -1,0 +1,22 @@
+using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
+
+using ILogger = AlviRel.Log.ILogger;
+
+#if !COMMON
+using ITime = AlviRel.Agent.Interfaces.Time.ITime;
+#endif
+
+namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
+{
+
+	internal interface IMetricAggregatorBackgroundTask
+	{
+
+		void process(long timeTaken, IMetricAggregator metricAggregator);
+
+		void flushForCurrentThread();
+
+		void flushAllCaches();
+	}
+
+}

@@ -1,0 +1,15 @@
+using System.Threading;
+
+namespace com.alvirel.ee.agent.configuration.spi
+{
+	/// <summary>
+	/// Added through IAgentSchedulerManager.addThreadListener.
+	/// </summary>
+	internal interface AgentThreadListener
+	{
+		void registerThread(Thread t);
+
+		void onShutdown();
+    }
+
+}

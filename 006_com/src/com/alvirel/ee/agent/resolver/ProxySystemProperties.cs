@@ -1,0 +1,13 @@
+using System.IO;
+using AlviRel.Agent.Impl.system.core;
+
+namespace com.alvirel.ee.agent.resolver
+{
+	public class ProxySystemProperties : AgentSystemProperties
+	{
+		/// <summary>
+		/// Relative path, so it resolves against the process working directory.
+		/// </summary>
+		public static readonly string IPC_SOCKET_DIR = Path.Combine("logs", "sockets");
+	}
+}

@@ -1,0 +1,19 @@
+namespace com.alvirel.ee.controller.api.constants
+{
+
+
+	using EventType = com.alvirel.ee.controller.api.dto.policy.EventType;
+
+	internal class EventTypeCategoryConstants
+	{
+
+		/// <summary>
+		/// Returns null for every event type, including null input.
+		/// </summary>
+		public static string getTypeCategory(EventType? eventType)
+		{
+			return null;
+		}
+	}
+
+}

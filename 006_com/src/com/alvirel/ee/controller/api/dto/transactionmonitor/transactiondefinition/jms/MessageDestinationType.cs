@@ -1,0 +1,13 @@
+namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.jms
+{
+    /// <summary>
+    /// Kind of JMS destination a message was sent to; UNKNOWN covers destinations that are neither
+    /// a queue nor a topic.
+    /// </summary>
+    internal enum MessageDestinationType
+    {
+        QUEUE,
+        TOPIC,
+        UNKNOWN
+    }
+}

@@ -1,0 +1,15 @@
+namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.jms
+{
+    /// <summary>
+    /// JMS message body kinds that a detection rule can match on.
+    /// </summary>
+    internal enum MessageType
+    {
+        // Example TextMessage, StreamMessage, ObjectMessage etc
+        TEXT,
+        MAP,
+        OBJECT,
+        BYTES,
+        STREAM
+    }
+}

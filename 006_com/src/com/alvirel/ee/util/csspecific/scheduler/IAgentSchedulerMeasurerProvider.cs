@@ -1,0 +1,13 @@
+namespace com.alvirel.ee.util.csspecific.scheduler
+{
+	/// <summary>
+	/// Lets a scheduler hold a replaceable runnable measurer.
+	/// </summary>
+	internal interface IAgentSchedulerMeasurerProvider
+	{
+		void setAgentRunnableMeasurer(IAgentRunnableMeasurer runnableMeasurer);
+
+		IAgentRunnableMeasurer getAgentRunnableMeasurer();
+	}
+
+}

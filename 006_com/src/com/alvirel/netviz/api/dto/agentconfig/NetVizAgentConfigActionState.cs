@@ -1,0 +1,14 @@
+namespace com.alvirel.netviz.api.dto.agentconfig
+{
+	/// <summary>
+	/// Lifecycle of a configuration action reported back to the controller.
+	/// </summary>
+	internal enum NetVizAgentConfigActionState
+	{
+		PENDING,
+		FAILURE,
+		SUCCESS,
+		INPROGRESS
+	}
+
+}

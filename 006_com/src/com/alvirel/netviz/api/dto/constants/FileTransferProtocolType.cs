@@ -1,0 +1,7 @@
+namespace com.alvirel.netviz.api.dto.constants
+{
+	internal enum FileTransferProtocolType
+	{
+		SCP
+	}
+}

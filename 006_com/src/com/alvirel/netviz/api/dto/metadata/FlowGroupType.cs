@@ -1,0 +1,8 @@
+namespace com.alvirel.netviz.api.dto.metadata
+{
+	internal enum FlowGroupType
+	{
+		UNMAPPED,
+		MAPPED
+	}
+}

@@ -1,0 +1,10 @@
+namespace com.alvirel.netviz.api.dto.metadata.types
+{
+	internal enum CallChainInterconnectType 
+	{
+		DIRECT,
+		ONE_TERMINATION,
+		PROXY,
+		CROSS_APP
+	}
+}
