@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using AlviRel.Agent.Conf.Types;
 
 namespace AlviRel.Agent.Conf

@@ -1,9 +1,9 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf {
 
     [System.Serializable, ProtoContract(Name=@"ControllerConfigurationContext")]  
-    public class ControllerConfigurationContext : global::AlviRel.ProtoBufNet.IExtensible
+    public class ControllerConfigurationContext : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Starting at "" keeps Equals and GetHashCode working after the parameterless constructor.
@@ -59,21 +59,21 @@ namespace AlviRel.Agent.Conf {
 			return $"{tier} {application}";
         }
 
-        [ProtoMember(1, IsRequired = false, Name=@"tier", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue("")]
+        [ProtoMember(1, IsRequired = false, Name=@"tier", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue("")]
         public string tier
         {
             get { return _tier; }
             set { _tier = value; }
         }
-        [ProtoMember(2, IsRequired = false, Name=@"application", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue("")]
+        [ProtoMember(2, IsRequired = false, Name=@"application", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue("")]
         public string application
         {
             get { return _application; }
             set { _application = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Conf
         {
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = "match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = "match", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch match
         {
@@ -55,7 +55,7 @@ namespace AlviRel.Agent.Conf
             set { _match = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = "on_type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = "on_type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(FilterOnType.FUNCTION)]
         public FilterOnType on_type
         {
@@ -63,7 +63,7 @@ namespace AlviRel.Agent.Conf
             set { _on_type = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = "include_function_if_rule_applies", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = "include_function_if_rule_applies", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool include_function_if_rule_applies
         {
@@ -71,7 +71,7 @@ namespace AlviRel.Agent.Conf
             set { _include_function_if_rule_applies = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = "explicit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = "explicit", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(true)]
         public bool @explicit
         {

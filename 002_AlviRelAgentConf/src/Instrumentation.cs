@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
@@ -132,7 +132,7 @@ namespace AlviRel.Agent.Conf
             _args = "";
         }
 
-      [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name="name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name="name", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue("")]
       public string name
       {
@@ -140,7 +140,7 @@ namespace AlviRel.Agent.Conf
         set { _name = value; }
       }
 
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(true)]
       public bool enabled
       {
@@ -152,19 +152,19 @@ namespace AlviRel.Agent.Conf
       /// Read-only list without a setter: the deserializer and callers must add to the existing
       /// instance and cannot replace it.
       /// </summary>
-      [global::AlviRel.ProtoBufNet.ProtoMember(3, Name="class_ignores", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(3, Name="class_ignores", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<StringMatch> class_ignores
       {
           get { return _class_ignores; }
       }
 
-      [global::AlviRel.ProtoBufNet.ProtoMember(4, Name="class_matches", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(4, Name="class_matches", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<ClassMatch> class_matches
       {
         get { return _class_matches; }
       }
 
-      [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name="args", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name="args", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue("")]
       public string args
       {
@@ -175,7 +175,7 @@ namespace AlviRel.Agent.Conf
       /// <summary>
       /// Field numbers 1 to 6 are the wire identity; renumbering breaks data written earlier.
       /// </summary>
-      [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name="allow_multiple", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="allow_multiple", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(false)]
       public bool allow_multiple
       {
@@ -183,13 +183,13 @@ namespace AlviRel.Agent.Conf
         set { _allow_multiple = value; }
       }
 
-      global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+      global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       {
-        return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
 
       private bool _allow_multiple;
-      private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+      private global::ProtoBuf.IExtension extensionObject;
       private string _name = "";
       private bool _enabled = true;
       private readonly List<StringMatch> _class_ignores = new List<StringMatch>();

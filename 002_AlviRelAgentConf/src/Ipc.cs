@@ -1,12 +1,12 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
     /// <summary>
     /// Timeouts for talking to the agent process, copied from the app agent settings.
     /// </summary>
-    [Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="Ipc")]
+    [Serializable, global::ProtoBuf.ProtoContract(Name="Ipc")]
     public class Ipc : IExtensible
 	{
         /// <summary>
@@ -31,7 +31,7 @@ namespace AlviRel.Agent.Conf
         /// connect_timeout is unsigned, unlike the response timeouts, so it can never hold a
         /// negative value.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = "connect_timeout", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = "connect_timeout", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(10000u)]
         public uint connect_timeout
         {
@@ -39,7 +39,7 @@ namespace AlviRel.Agent.Conf
             set { _connect_timeout = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = "response_timeout_default", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = "response_timeout_default", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(10000)]
         public int response_timeout_default
         {
@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Conf
             set { _response_timeout_default = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = "response_timeout_performance_counters", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = "response_timeout_performance_counters", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(10000)]
         public int response_timeout_performance_counters
         {
@@ -58,7 +58,7 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// Defaults to -1, unlike the other response timeouts, which default to 10000 or 60000.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = "response_timeout_instance_counts", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = "response_timeout_instance_counts", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(-1)]
         public int response_timeout_instance_counts
         {
@@ -70,7 +70,7 @@ namespace AlviRel.Agent.Conf
         /// The log pull timeout default of 60000 is six times the 10000 used for the other
         /// requests.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = "response_timeout_log_pull", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = "response_timeout_log_pull", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(60000)]
         public int response_timeout_log_pull
         {

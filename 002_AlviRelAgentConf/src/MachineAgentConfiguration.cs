@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
@@ -128,7 +128,7 @@ namespace AlviRel.Agent.Conf
             this._perf_counters_enabled = true;
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = "controller_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = "controller_configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public ControllerConfiguration controller_configuration
         {
@@ -136,7 +136,7 @@ namespace AlviRel.Agent.Conf
             set { _controller_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = "tier_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = "tier_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("Machine Agent")]
         public string tier_name
         {
@@ -144,7 +144,7 @@ namespace AlviRel.Agent.Conf
             set { _tier_name = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = "node_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = "node_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string node_name
         {
@@ -155,7 +155,7 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// Read-only list; deserialization appends to the existing instance.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, Name = "instrumentor_status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, Name = "instrumentor_status", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<StringBoolPair> instrumentor_status
         {
             get { return _instrumentor_status; }
@@ -165,7 +165,7 @@ namespace AlviRel.Agent.Conf
         /// Both counter timings are whole seconds, matching the insecs source values: a 1 second
         /// cache and a 60 second update interval.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = "perf_counters_cache_timeout", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = "perf_counters_cache_timeout", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(1)]
         public int perf_counters_cache_timeout
         {
@@ -173,7 +173,7 @@ namespace AlviRel.Agent.Conf
             set { _perf_counters_cache_timeout = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name = "perf_counters_update_interval", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name = "perf_counters_update_interval", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(60)]
         public int perf_counters_update_interval
         {
@@ -181,13 +181,13 @@ namespace AlviRel.Agent.Conf
             set { _perf_counters_update_interval = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, Name = "perf_counters", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, Name = "perf_counters", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<PerfCounterConfiguration> perf_counters
         {
             get { return _perf_counters; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name = "blacklist_after_loads", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = "blacklist_after_loads", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(0)]
         public int blacklist_after_loads
         {
@@ -198,7 +198,7 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// Interval in seconds, also from an insecs setting; 300 is five minutes.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name = "historical_node_updater_interval", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = "historical_node_updater_interval", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(300)]
         public int historical_node_updater_interval
         {
@@ -206,7 +206,7 @@ namespace AlviRel.Agent.Conf
             set { _historical_node_updater_interval = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name = "snapshot_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name = "snapshot_configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public MachineSnapshotConfiguration snapshot_configuration
         {
@@ -214,7 +214,7 @@ namespace AlviRel.Agent.Conf
             set { _snapshot_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name = "clrcrash_reporting_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name = "clrcrash_reporting_configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public ClrCrashReportingConfiguration clrcrash_reporting_configuration
         {
@@ -222,7 +222,7 @@ namespace AlviRel.Agent.Conf
             set { _clrcrash_reporting_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name = "process_monitor_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name = "process_monitor_configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public ProcessMonitorConfiguration process_monitor_configuration
         {
@@ -230,7 +230,7 @@ namespace AlviRel.Agent.Conf
             set { _process_monitor_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name = "max_metrics", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name = "max_metrics", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(200)]
         public int max_metrics
         {
@@ -238,7 +238,7 @@ namespace AlviRel.Agent.Conf
             set { _max_metrics = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name = "perf_counters_enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name = "perf_counters_enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(true)]
         public bool perf_counters_enabled
         {

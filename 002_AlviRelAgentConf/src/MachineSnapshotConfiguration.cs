@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -13,7 +13,7 @@ namespace AlviRel.Agent.Conf
     /// </summary>
     [Serializable()]
     [ProtoContract(Name = @"MachineSnapshotConfiguration")]
-    public class MachineSnapshotConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    public class MachineSnapshotConfiguration : global::ProtoBuf.IExtensible
     {
         private static Logger _log = AgentInformation.GetClassLogger();
         /// <summary>
@@ -143,7 +143,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private bool _enabled = true;
-        [ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(true)]
         public bool enabled
         {
@@ -156,7 +156,7 @@ namespace AlviRel.Agent.Conf
         /// TwosComplement encodes the value as a plain varint rather than zigzag. The ProtoMember
         /// tag numbers 1 to 8 fix the wire format and must not be renumbered.
         /// </summary>
-        [ProtoMember(2, IsRequired = false, Name = @"time_window", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"time_window", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(600)]
         public int time_window
         {
@@ -165,7 +165,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _samples_per_window = 60;
-        [ProtoMember(3, IsRequired = false, Name = @"samples_per_window", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"samples_per_window", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(60)]
         public int samples_per_window
         {
@@ -174,7 +174,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _violations_per_window = 6;
-        [ProtoMember(4, IsRequired = false, Name = @"violations_per_window", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(4, IsRequired = false, Name = @"violations_per_window", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(6)]
         public int violations_per_window
         {
@@ -183,7 +183,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _max_percent_cpu = 80;
-        [ProtoMember(5, IsRequired = false, Name = @"max_percent_cpu", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(5, IsRequired = false, Name = @"max_percent_cpu", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(80)]
         public int max_percent_cpu
         {
@@ -192,7 +192,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _max_percent_memory = 80;
-        [ProtoMember(6, IsRequired = false, Name = @"max_percent_memory", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(6, IsRequired = false, Name = @"max_percent_memory", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(80)]
         public int max_percent_memory
         {
@@ -201,7 +201,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _max_queue_item_age = 100;
-        [ProtoMember(7, IsRequired = false, Name = @"max_queue_item_age", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(7, IsRequired = false, Name = @"max_queue_item_age", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(100)]
         public int max_queue_item_age
         {
@@ -210,17 +210,17 @@ namespace AlviRel.Agent.Conf
         }
 
         private int _periodic_collection = 600;
-        [ProtoMember(8, IsRequired = false, Name = @"periodic_collection", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(8, IsRequired = false, Name = @"periodic_collection", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(600)]
         public int periodic_collection
         {
             get { return _periodic_collection; }
             set { _periodic_collection = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

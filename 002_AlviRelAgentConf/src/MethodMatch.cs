@@ -1,14 +1,14 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using AlviRel.Agent.Conf.Types;
 
 namespace AlviRel.Agent.Conf
 {
     [Serializable()]
     [ProtoContract(Name = @"MethodMatch")]
-    public class MethodMatch : global::AlviRel.ProtoBufNet.IExtensible
+    public class MethodMatch : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Shorthand for a signature match with a single interceptor. A contextId of -1 is passed
@@ -60,7 +60,7 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// The tag numbers 1 to 3 define the wire format and must stay stable.
         /// </summary>
-        [ProtoMember(1, IsRequired = false, Name = @"name_match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"name_match", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public StringMatch name_match
         {
@@ -69,7 +69,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private MethodMatchType _type_match = MethodMatchType.NAME;
-        [ProtoMember(2, IsRequired = false, Name = @"type_match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"type_match", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(MethodMatchType.NAME)]
         public MethodMatchType type_match
         {
@@ -78,7 +78,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private MethodTransformation _transformation = null;
-        [ProtoMember(3, IsRequired = false, Name = @"transformation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name = @"transformation", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public MethodTransformation transformation
         {
@@ -86,10 +86,10 @@ namespace AlviRel.Agent.Conf
             set { _transformation = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
@@ -8,7 +8,7 @@ namespace AlviRel.Agent.Conf
 {
     [Serializable()]
     [ProtoContract(Name = @"MethodTransformation")]
-    public class MethodTransformation : global::AlviRel.ProtoBufNet.IExtensible
+    public class MethodTransformation : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Shorthand for a CLASSIC transformation with one interceptor.
@@ -33,7 +33,7 @@ namespace AlviRel.Agent.Conf
         }
 
         private MethodTransformationType _type = MethodTransformationType.CLASSIC;
-        [ProtoMember(1, IsRequired = false, Name = @"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name = @"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(MethodTransformationType.CLASSIC)]
         public MethodTransformationType type
         {
@@ -46,7 +46,7 @@ namespace AlviRel.Agent.Conf
         /// instead of replacing it.
         /// </summary>
         private readonly List<String> _interceptors = new List<String>();
-        [ProtoMember(2, Name = @"interceptors", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, Name = @"interceptors", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<String> interceptors
         {
             get { return _interceptors; }
@@ -57,16 +57,16 @@ namespace AlviRel.Agent.Conf
         /// TwosComplement keeps -1 as a 10-byte varint rather than a zigzag encoding. That matters
         /// for peers that use the same schema.
         /// </summary>
-        [ProtoMember(3, Name = @"context_ids", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, Name = @"context_ids", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public List<int> context_ids
         {
             get { return _context_ids; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -1,5 +1,5 @@
 using AlviRel.Agent.Conf.Types;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 

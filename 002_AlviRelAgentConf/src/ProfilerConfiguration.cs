@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using AlviRel.Agent.Conf.Types;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
@@ -403,7 +403,7 @@ namespace AlviRel.Agent.Conf
         /// If callgraph hooking is enabled.
         /// <para>Default: true</para> 
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name="call_graph_hooks", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(true)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name="call_graph_hooks", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(true)]
         public bool call_graph_hooks
         {
             get { return this._call_graph_hooks; }
@@ -414,7 +414,7 @@ namespace AlviRel.Agent.Conf
         /// If callgraph watchdog system is enabled.
         /// <para>Default: true</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="call_graph_watch_dog", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(true)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="call_graph_watch_dog", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(true)]
         public bool call_graph_watch_dog
         {
             get { return this._call_graph_watch_dog; }
@@ -426,7 +426,7 @@ namespace AlviRel.Agent.Conf
         /// have a method detail transparency flag of transparent but that hidden field just isn't visible via external
         /// methods. Values are: DO_NOT_TREAT (default), USE_PROFILER_FLAG_COR_PRF_DISABLE_TRANSPARENCY_CHECKS_UNDER_FULL_TRUST (CLR-22378/AGENT-954)
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="treat_verification_exception_methods", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue(TreatVerificationExceptionMethods.DO_NOT_TREAT)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="treat_verification_exception_methods", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue(TreatVerificationExceptionMethods.DO_NOT_TREAT)]
         public TreatVerificationExceptionMethods treat_verification_exception_methods
         {
             get { return this._treat_verification_exception_methods; }
@@ -437,7 +437,7 @@ namespace AlviRel.Agent.Conf
         /// If the agent is enabled at all.
         /// <para>Default: true</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(true)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="enabled", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(true)]
         public bool enabled
         {
             get { return this._enabled; }
@@ -448,7 +448,7 @@ namespace AlviRel.Agent.Conf
         /// If the appdomain instrumentation is enabled. Appdomain wont be instrumented.
         /// <para>Default: false</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name="instrument_defaultdomain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name="instrument_defaultdomain", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool instrument_defaultdomain
         {
             get { return this._instrument_defaultdomain; }
@@ -459,7 +459,7 @@ namespace AlviRel.Agent.Conf
         /// If we wish to override that the profiler has been told about recent versions of the dss assembly.
         /// <para>Default: false</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name="call_graph_override_dss", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="call_graph_override_dss", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool call_graph_override_dss
         {
             get { return this._call_graph_override_dss; }
@@ -474,7 +474,7 @@ namespace AlviRel.Agent.Conf
         /// incompatible with the hooks.
         /// <para>Default: false</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name="call_graph_override_hooks", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name="call_graph_override_hooks", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool call_graph_override_hooks
         {
             get { return this._call_graph_override_hooks; }
@@ -486,7 +486,7 @@ namespace AlviRel.Agent.Conf
         /// or use the new stricter logic.
         /// <para>Default: false</para>
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name="legacy_instrumentation_decisions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name="legacy_instrumentation_decisions", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool legacy_instrumentation_decisions
         {
             get { return this._legacy_instrumentation_decisions; }
@@ -497,74 +497,74 @@ namespace AlviRel.Agent.Conf
         /// Getter-only list properties are filled in place by the serializer, so the backing lists
         /// must never be null.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, Name="classes_to_instrument", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, Name="classes_to_instrument", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [Obsolete]
         public List<ClassMatch> classes_to_instrument
         {
           get { return this._classes_to_instrument; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, Name="assembly_white_list", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, Name="assembly_white_list", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<StringMatch> assembly_white_list
         {
           get { return this._assembly_white_list; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, Name="assembly_black_list", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(11, Name="assembly_black_list", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<FilterConfiguration> assembly_black_list
         {
             get { return this._assembly_black_list; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name="ngen_option", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue(NGENOption.DISABLED)]
+        [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name="ngen_option", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue(NGENOption.DISABLED)]
         public NGENOption ngen_option
         {
             get { return this._ngen_option; }
             set { this._ngen_option = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, Name="ngen_assemblies", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(13, Name="ngen_assemblies", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<string> ngen_assemblies
         {
           get { return this._ngen_assemblies; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name="elt_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name="elt_configuration", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public ELTConfiguration elt_configuration
         {
             get { return this._elt_configuration; }
             set { this._elt_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name="successful_exit_code", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue(0)]
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name="successful_exit_code", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue(0)]
         public int successful_exit_code
         {
             get { return this._successful_exit_code; }
             set { this._successful_exit_code = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(16, IsRequired = false, Name="dump_configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name="dump_configuration", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public DumpConfiguration dump_configuration
         {
             get { return this._dump_configuration; }
             set { this._dump_configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(17, IsRequired = false, Name="call_graph_hooks_fast_release", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name="call_graph_hooks_fast_release", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool call_graph_hooks_fast_release
         {
             get { return this._call_graph_hooks_fast_release; }
             set { this._call_graph_hooks_fast_release = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(18, IsRequired = false, Name="event_mask", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue((uint)0L)]
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name="event_mask", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue((uint)0L)]
         public uint event_mask
         {
             get { return this._event_mask; }
             set { this._event_mask = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(19, Name="instrumentations", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(19, Name="instrumentations", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<Instrumentation> instrumentations 
         {
             get { return this._instrumentations; }
@@ -573,14 +573,14 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// Marked required, so it is always written, even when zero.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(20, IsRequired = true, Name="log_levels_enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(20, IsRequired = true, Name="log_levels_enabled", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public uint log_levels_enabled 
         {
             get { return this._log_levels_enabled; }
             set { this._log_levels_enabled = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(21, IsRequired = false, Name="rejit_enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name="rejit_enabled", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool rejit_enabled 
         {
             get { return this._rejit_enabled; }
@@ -590,46 +590,46 @@ namespace AlviRel.Agent.Conf
         /// <summary>
         /// 1000 * 60 = 60000 ms, the same value as the field initializer.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(22, IsRequired = false, Name="rejit_interval", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue((uint)(1000 * 60))]
+        [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name="rejit_interval", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue((uint)(1000 * 60))]
         public uint rejit_interval 
         {
             get { return this._rejit_interval; }
             set { this._rejit_interval = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(23, Name="contexts", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(23, Name="contexts", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<ControllerConfigurationContext> contexts
         {
           get { return this._contexts; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(24, IsRequired = false, Name="add_assembly_reference", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(true)]
+        [global::ProtoBuf.ProtoMember(24, IsRequired = false, Name="add_assembly_reference", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(true)]
         public bool add_assembly_reference
         {
             get { return this._add_assembly_reference; }
             set { this._add_assembly_reference = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(25, IsRequired = false, Name="verify_stackwalk", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(true)]
+        [global::ProtoBuf.ProtoMember(25, IsRequired = false, Name="verify_stackwalk", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(true)]
         public bool verify_stackwalk { 
             get { return this._verify_stackwalk; }
             set { this._verify_stackwalk = value; }
         }
 
-       [global::AlviRel.ProtoBufNet.ProtoMember(27, IsRequired = false, Name="full_no_dependency_mode", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+       [global::ProtoBuf.ProtoMember(27, IsRequired = false, Name="full_no_dependency_mode", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool full_no_dependency_mode {
             get { return this._full_no_dependency_mode; }
             set { this._full_no_dependency_mode = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Holds fields from the message that this class does not map, so they are not lost when
         /// the message is read and written again.
         /// </summary>
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
         #endregion
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf {
 
@@ -61,10 +61,10 @@ namespace AlviRel.Agent.Conf {
             return true;
         }
 
-        [ProtoMember(1, IsRequired = false, Name=@"name_match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(1, IsRequired = false, Name=@"name_match", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public StringMatch name_match  { get; set; }
 
-        [ProtoMember(2, IsRequired = false, Name=@"type_match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue(ClassMatchType.IS_CLASS)]
+        [ProtoMember(2, IsRequired = false, Name=@"type_match", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue(ClassMatchType.IS_CLASS)]
         public ClassMatchType type_match { get; set; }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace AlviRel.Agent.Conf {
         /// rather than replace it.
         /// </summary>
         private readonly List<MethodMatch> _method_matches = new List<MethodMatch>();
-        [ProtoMember(3, Name=@"method_matches", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, Name=@"method_matches", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<MethodMatch> method_matches {
             get { return _method_matches; }
         }
@@ -82,7 +82,7 @@ namespace AlviRel.Agent.Conf {
         /// DOT_NET_ANY is the declared default. A value equal to it is treated as the default by
         /// the serializer.
         /// </summary>
-        [ProtoMember(4, IsRequired = false, Name=@"assembly_version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), DefaultValue(DotNetVersion.DOT_NET_ANY)]
+        [ProtoMember(4, IsRequired = false, Name=@"assembly_version", DataFormat = global::ProtoBuf.DataFormat.TwosComplement), DefaultValue(DotNetVersion.DOT_NET_ANY)]
         public DotNetVersion assembly_version
         {
             get { return _assembly_version; }

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Conf
 {
@@ -20,14 +20,14 @@ namespace AlviRel.Agent.Conf
 
         private bool _value;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = "key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = "key", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue("")]
         public string key
         {
             get { return this._key; }
             set { this._key = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = "value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = "value", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(false)]
         public bool value
         {
             get { return this._value; }
@@ -37,13 +37,13 @@ namespace AlviRel.Agent.Conf
 
         #region Extensible
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Keeps unknown fields so they survive deserialization followed by serialization.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
         #endregion
     }

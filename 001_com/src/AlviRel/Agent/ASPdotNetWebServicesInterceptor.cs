@@ -1,8 +1,6 @@
 using System;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.interceptor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.matchrule;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;
 using com.alvirel.ee.controller.api.constants;

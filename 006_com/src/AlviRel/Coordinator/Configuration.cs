@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.Conf;
 using AlviRel.Log;
-using com.alvirel.agent.threadDump;
 using com.alvirel.ee.agent.appagent.kernel.spi.exception;
 using com.alvirel.ee.util.csspecific.collections;
 

@@ -1,4 +1,3 @@
-using AlviRel.Common.Utils.Logging;
 
 namespace AlviRel.Log
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using com.alvirel.common.util.logging;
 using Microsoft.Win32;
 
 namespace AlviRel.Shared

@@ -1,6 +1,5 @@
 using System;
 using AlviRel.Agent.Logging;
-using AlviRel.Dynamic;
 
 namespace AlviRel.Agent.Conf
 {

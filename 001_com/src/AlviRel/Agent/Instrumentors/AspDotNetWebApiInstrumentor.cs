@@ -3,7 +3,6 @@
 using System.Reflection;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Logging;
-using AlviRel.Dexter;
 
 #endregion
 

@@ -2,13 +2,10 @@ using System.Collections.ObjectModel;
 using System.Net;
 
 
-using AlviRel.Common.Diagnostics;
-using AlviRel.Common.Utilities.Collections;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Agent.Interceptors;
-using AlviRel.Agent.Interceptors.Data;
 
 namespace AlviRel.Agent.Instrumentors
 {

@@ -1,16 +1,11 @@
 using System.Web;
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.kernel.config.common;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.configuration;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.methodexecution;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.shared.interceptor.spi;
-using com.alvirel.ee.agent.appagent.shared.services;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using AlviRel.Agent.Interceptors.NoDependency.Task;

@@ -2,17 +2,11 @@ using System;
 using System.Diagnostics.Tracing;
 using AlviRel;
 using AlviRel.Agent.Instrumentors;
-using AlviRel.Agent.Interceptors.SOCKET;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.config;
-using com.alvirel.ee.agent.appagent.kernel.exceptions;
 using com.alvirel.ee.agent.appagent.services.bciengine;
-using com.alvirel.ee.agent.appagent.services.common;
-using com.alvirel.ee.agent.appagent.services.common.singletons;
-using com.alvirel.ee.agent.appagent.services.logging;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.network.socketevents;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.backend;
 
 namespace AlviRel.Agent.Interceptors
 {

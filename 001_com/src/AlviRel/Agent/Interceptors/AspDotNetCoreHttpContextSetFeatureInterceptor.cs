@@ -5,10 +5,7 @@ using AlviRel.Agent.Instrumentors;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.config;
-using com.alvirel.ee.agent.appagent.kernel.services.debugging;
 using com.alvirel.ee.agent.appagent.services.bciengine;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.support;
-using com.alvirel.ee.agent.appagent.services.common;
 using AlviRel.Agent.Services.TransactionMonitor.AspDotNetCore;
 using AlviRel.Common.Utilities.TypeUtils;
 

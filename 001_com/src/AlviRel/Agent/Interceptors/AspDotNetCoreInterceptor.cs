@@ -4,7 +4,6 @@ using AlviRel.Agent.Interceptors.NoDependency.Task;
 using AlviRel.Agent.Interceptors.Reflectors;
 using AlviRel.Common.Detection;
 using AlviRel.Common.Utilities;
-using AlviRel.EUM.Types;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
@@ -19,7 +18,6 @@ using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.agent.util.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using AlviRel.Agent.EUMUtil;
-using AlviRel.Agent.Interceptors.Reflectors.AspDotNetCore;
 
 namespace AlviRel.Agent.Interceptors
 {

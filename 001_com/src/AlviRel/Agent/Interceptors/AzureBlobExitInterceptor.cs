@@ -2,15 +2,12 @@ using System;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.kernel.config.common;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.shared.interceptor.spi;
-using com.alvirel.ee.agent.appagent.shared.services;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 
 namespace AlviRel.Agent.Interceptors

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using com.alvirel.ee.agent.appagent.kernel.instrumentationengine.spi;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.config.interceptor.transactionentrypoint;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.constants;

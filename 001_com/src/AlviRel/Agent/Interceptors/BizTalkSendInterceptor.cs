@@ -1,8 +1,6 @@
 using System;
-using com.alvirel.ee.agent.appagent.kernel.instrumentationengine.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.config.interceptor.transactionentrypoint;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;

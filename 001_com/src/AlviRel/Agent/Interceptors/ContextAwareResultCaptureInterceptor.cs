@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.kernel.instrumentationengine.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using AlviRel.Log;
 

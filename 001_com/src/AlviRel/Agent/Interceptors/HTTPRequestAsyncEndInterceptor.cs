@@ -3,7 +3,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.correlation;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.util;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using AlviRel.Agent.Interceptors.Async;
 using AlviRel.Agent.Interceptors.BackendResolvers;

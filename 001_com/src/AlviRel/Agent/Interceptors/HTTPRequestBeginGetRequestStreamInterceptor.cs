@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.session;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.util;
 using com.alvirel.ee.controller.api.dto;
 using AlviRel.Agent.Interceptors.Async;
 using AlviRel.Agent.Interceptors.BackendResolvers;

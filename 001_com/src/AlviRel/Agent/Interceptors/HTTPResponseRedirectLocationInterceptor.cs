@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.api;
 
 namespace AlviRel.Agent.Interceptors
 {

@@ -3,7 +3,6 @@ using AlviRel.Log;
 using com.alvirel.ee.agent;
 using com.alvirel.ee.agent.appagent;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.services.logger;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
@@ -13,7 +12,6 @@ using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using ContextStoreValue = System.Object;
 using AlviRel.Agent.Interceptors.BackendResolvers;
-using com.alvirel.ee.agent.comon.appagent.services.transactionmonitor.common;
 
 namespace AlviRel.Agent.Interceptors
 {

@@ -1,7 +1,6 @@
 using System;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.impl.healthrule;
 
 namespace AlviRel.Agent.Interceptors
 {

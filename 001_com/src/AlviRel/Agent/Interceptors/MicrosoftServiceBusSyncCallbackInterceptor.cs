@@ -1,6 +1,5 @@
 using AlviRel.Agent;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.agent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;

@@ -1,7 +1,6 @@
 using AlviRel.Agent.Interceptors.loggers;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Log;
-using com.alvirel.common.framework;
 using System;
 using System.Reflection;
 

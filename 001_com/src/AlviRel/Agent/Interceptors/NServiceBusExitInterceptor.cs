@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.agent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;

@@ -1,6 +1,5 @@
 using System;
 using AlviRel.Common.Utilities.Injection;
-using AlviRel.Shim.Reflection;
 using AlviRel.Agent.Services;
 
 namespace AlviRel.Agent.Interceptors

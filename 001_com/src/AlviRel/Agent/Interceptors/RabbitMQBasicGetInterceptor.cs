@@ -1,4 +1,3 @@
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using CallType = com.alvirel.ee.controller.api.constants.CallType;
 using JMSMessageReflector = com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message.JMSMessageReflector;

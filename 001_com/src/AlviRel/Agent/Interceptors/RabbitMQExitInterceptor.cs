@@ -6,14 +6,11 @@ using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using CallType = com.alvirel.ee.controller.api.constants.CallType;
 using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
 using TransactionEntryPointTypeString = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionEntryPointTypeString;
-using AlviRel.Dynamic;
 using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 using System;
 using AlviRel.Agent.Interceptors.BackendResolvers;
-using AlviRel.Agent.Instrumentors.RabbitMQ;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using TransactionIdentificationContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.TransactionIdentificationContext;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.rabbitmq;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Interceptors

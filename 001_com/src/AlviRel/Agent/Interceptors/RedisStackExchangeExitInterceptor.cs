@@ -9,12 +9,10 @@ using CallType = com.alvirel.ee.controller.api.constants.CallType;
 using InterceptorGroups = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.InterceptorGroups;
 using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 using SnapshotExitCall = com.alvirel.ee.controller.api.dto.transactionmonitor.SnapshotExitCall;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.utils;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using AlviRel.Common.Utilities;
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.cm;
-using AlviRel.Agent.Instrumentors.Redis;
+using static AlviRel.Agent.Instrumentors.Redis;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 
 namespace AlviRel.Agent.Interceptors

@@ -4,7 +4,6 @@ using AlviRel.Agent;
 using AlviRel.Agent.Interceptors;
 using AlviRel.Agent.Interceptors.Loggers.Serilog;
 using AlviRel.Agent.Injectors.Log;
-using AlviRel.Agent.Logging.Log;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Common.Utilities.Reflection;
@@ -17,7 +16,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.threads;
 using com.alvirel.ee.agent.util.scrub;
 using static AlviRel.Agent.Interceptors.SerilogInterceptor;
 

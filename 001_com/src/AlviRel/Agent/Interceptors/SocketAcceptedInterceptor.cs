@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.netvizagent.utils.callinfo;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 
 namespace AlviRel.Agent.Interceptors {

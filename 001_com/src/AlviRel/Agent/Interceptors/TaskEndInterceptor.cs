@@ -1,12 +1,9 @@
 using com.alvirel.apm.appagent.api;
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.async2;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.async2.trackers;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segment;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.apm.util;
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.cm;
 using System.Threading;
 
 namespace AlviRel.Agent.Interceptors

@@ -6,7 +6,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.agent.util.transactionmonitor;
 using com.alvirel.ee.controller.api.constants;
 

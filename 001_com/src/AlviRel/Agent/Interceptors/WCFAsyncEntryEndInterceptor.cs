@@ -1,6 +1,5 @@
 using System;
 
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.util;
 using AlviRel.Agent.Interceptors.AsyncUtils;
 

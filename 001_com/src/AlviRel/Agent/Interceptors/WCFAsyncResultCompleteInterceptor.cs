@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.utilities;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;

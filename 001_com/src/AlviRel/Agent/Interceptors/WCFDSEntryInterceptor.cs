@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.ServiceModel.Channels;
 
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;

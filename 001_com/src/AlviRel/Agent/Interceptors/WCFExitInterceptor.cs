@@ -1,11 +1,9 @@
 using AlviRel.Agent.Interceptors.BackendResolvers;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.kernel.instrumentation.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices.wcf.converter;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using System;
 using System.Linq;

@@ -2,15 +2,9 @@ namespace AlviRel.Agent.Interceptors;
 
 using System;
 using AlviRel.Agent;
-using AlviRel.Agent.DDM;
 using AlviRel.Common.Utilities;
-using com.alvirel.agent.threading.threadbehavior;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.match.constructors;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.transform.context;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.transform.inst.ext;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.config;
-using com.alvirel.ee.agent.appagent.kernel.helpers.transaction;
 using com.alvirel.ee.agent.appagent.services;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
@@ -18,19 +12,13 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.wcf;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.io;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.controller.api.dto.analytics;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using Conf;
-using EUM.InjectionModule;
-using EUM.Monitor;
-using Interceptors.AppAgent.Helpers;
-using NMS;
 
 /// <summary>
 /// Entry point for ActiveMQ listener callbacks; the received message is the first argument and

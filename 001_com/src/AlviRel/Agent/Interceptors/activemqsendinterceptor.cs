@@ -1,8 +1,6 @@
 namespace AlviRel.Agent.Interceptors;
 
 using System;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.match.constructors;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.transform.context;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using com.alvirel.ee.agent.appagent.services;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
@@ -10,14 +8,12 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.wcf;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.io;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using Conf;
-using Interceptors.AppAgent.Helpers;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 
 /// <summary>

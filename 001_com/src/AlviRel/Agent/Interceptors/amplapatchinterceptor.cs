@@ -1,10 +1,8 @@
 namespace AlviRel.Agent.Interceptors;
 
 using System.Collections.Generic;
-using com.alvirel.ee.agent.appagent.instrumentation.instrumentationmodel.match.constructors;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using AlviRel.Agent;
-using Interceptors.AppAgent.Helpers;
 
     class AmplaPatchInterceptor : IInterceptor {
 

@@ -1,6 +1,4 @@
 using AlviRel.Agent.Interceptors.loggers;
-using com.alvirel.apm.appagent.api.exec;
-using com.alvirel.common.framework;
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using AlviRel.Agent.Conf;
-using AlviRel.Resolution.Reflection.Static;
 using Path = System.IO.Path;
 
 namespace AlviRel.Agent.ManagedAPI

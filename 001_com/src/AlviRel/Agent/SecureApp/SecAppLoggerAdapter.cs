@@ -1,6 +1,5 @@
 using System;
 using AlviRel.Log;
-using AlviRel.SecApp.Core;
 
 namespace AlviRel.Agent.SecureApp
 {

@@ -1,6 +1,4 @@
 using System;
-using AlviRel.Common.MetricPublisher;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Common.Detection
 {

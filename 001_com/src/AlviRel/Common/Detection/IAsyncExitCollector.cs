@@ -1,5 +1,4 @@
 using AlviRel.Common.Utilities;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Common.Detection
 {

@@ -1,6 +1,5 @@
 using System;
 using AlviRel.Common.Utilities;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Common.Detection
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AlviRel.Common.Utilities;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Common.Detection
 {

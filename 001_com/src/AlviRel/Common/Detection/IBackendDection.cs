@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AlviRel.Common.Detection;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Common.Detection
 {

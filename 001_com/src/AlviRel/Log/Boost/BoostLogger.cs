@@ -1,4 +1,3 @@
-using AlviRel.LogApi;
 using System;
 using System.Collections.Generic;
 using System.Linq;

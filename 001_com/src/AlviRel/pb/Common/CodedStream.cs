@@ -4,10 +4,10 @@ namespace alvirel.pb.Common
     /// Wire contract for a string match rule. Type is required, so a message with no type field
     /// fails to deserialize. An empty MatchStrings list is valid on the wire.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"StringMatchCondition")]
-    internal class StringMatchCondition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"StringMatchCondition")]
+    internal class StringMatchCondition : global::ProtoBuf.IExtensible
     {
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name = @"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public StringMatchCondition.MatchType Type
         {
             get { return _type; }
@@ -20,7 +20,7 @@ namespace alvirel.pb.Common
         /// </summary>
         private readonly global::System.Collections.Generic.List<string> _matchStrings = new global::System.Collections.Generic.List<string>();
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"matchStrings", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name = @"matchStrings", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> MatchStrings
         {
             get { return _matchStrings; }
@@ -31,7 +31,7 @@ namespace alvirel.pb.Common
         /// false, but IsNotSet stays false until a value is assigned.
         /// </summary>
         private bool? _isNot;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"isNot", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"isNot", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool IsNot
         {
             get { return _isNot ?? false; }
@@ -50,9 +50,9 @@ namespace alvirel.pb.Common
         private bool HasIsNot() {return IsNotSet; }
         private void ClearIsNot() { IsNotSet = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         /// <summary>
         /// The numeric values are the wire encoding. Renumbering an entry changes how messages
         /// already sent or stored are read.
@@ -77,11 +77,11 @@ namespace alvirel.pb.Common
 
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"NameValuePair")]
-    internal class NameValuePair : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"NameValuePair")]
+    internal class NameValuePair : global::ProtoBuf.IExtensible
     {
         private string _name;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Name
         {
             // Reads of an absent name return an empty string, so use NameSet to tell empty from
@@ -102,7 +102,7 @@ namespace alvirel.pb.Common
         private void ClearName() { NameSet = false; }
 
         private string _value;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"value", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Value
         {
             // An absent value reads as "". Assigning null through this setter also makes ValueSet
@@ -120,9 +120,9 @@ namespace alvirel.pb.Common
         private bool HasValue() {return ValueSet; }
         private void ClearValue() { ValueSet = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
 }

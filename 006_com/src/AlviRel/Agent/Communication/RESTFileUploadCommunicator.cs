@@ -1,5 +1,4 @@
 using System.IO;
-using AlviRel.Dynamics.Config;
 using System.Xml.Serialization;
 using con = com.alvirel.ee.controller.api.dto;
 using AlviRel.Shared.Communication;

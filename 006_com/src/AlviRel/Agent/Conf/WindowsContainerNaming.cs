@@ -1,5 +1,4 @@
 using System.Management;
-using com.alvirel.common.util.logging;
 using Microsoft.Win32;
 
 namespace AlviRel.Agent.Conf

@@ -6,10 +6,8 @@ using AlviRel.Agent.InstrumentationConfiguration;
 using AlviRel.Agent.Conf.Security;
 using AlviRel.Agent.Interceptors;
 using AlviRel.Log;
-using com.alvirel.ee.configuration.instrumentation.pbd;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using AlviRel.Agent.DataGatherer.Dto;
 using com.alvirel.ee.rest.controller.request;
 
 namespace AlviRel.Agent.Instrumentors

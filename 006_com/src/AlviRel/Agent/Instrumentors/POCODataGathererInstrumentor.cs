@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Reflection;
-using AlviRel.Agent.BT;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Conf.Security;
 using AlviRel.Agent.Logging;
-using AlviRel.Shared.BT;
 using static AlviRel.Shared.DtoToConf;
-using AlviRel.Shared.Services;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using POJODataGathererConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.POJODataGathererConfig;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using AlviRel.Agent.InstrumentationConfiguration;
 using System.Collections.Generic;
-using AlviRel.Coordinator.Transport;
 
 namespace AlviRel.Coordinator.InstrumentationConfiguration
 {

@@ -3,7 +3,6 @@ namespace AlviRel.Coordinator.InstrumentationConfiguration
 	using System.Collections.Generic;
 	using System.Xml;
 
-	using AlviRel.Coordinator.InstrumentationConfiguration.Converters;
 
 	internal partial class yc : yy
 	{

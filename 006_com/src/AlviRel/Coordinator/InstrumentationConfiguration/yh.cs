@@ -4,7 +4,6 @@ namespace AlviRel.Coordinator.InstrumentationConfiguration
 	using System.Collections.Generic;
 	using System.Xml;
 	using System.Xml.XPath;
-	using AlviRel.Coordinator.InstrumentationConfiguration.Converters;
 
 	internal partial class yh : yi
 	{

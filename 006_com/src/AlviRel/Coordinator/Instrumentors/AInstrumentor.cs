@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.Instrumentors;
-using AlviRel.Coordinator.Util;
 using com.alvirel.ee.agent.util.log4j;
 using com.alvirel.ee.controller.api.dto.memory;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;

@@ -2,13 +2,10 @@ using System;
 using System.Text;
 using AlviRel.Coordinator.InstrumentationConfiguration;
 using AlviRel.Coordinator.MachineAgent.Metric;
-using AlviRel.Coordinator.MachineAgent.Metric.ExitPoint;
-using AlviRel.Coordinator.MachineAgent.Metric.POJO;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Logging.Manager;
 
 namespace AlviRel.Coordinator.Instrumentors
 {

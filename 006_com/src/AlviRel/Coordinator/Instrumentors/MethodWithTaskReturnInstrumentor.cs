@@ -1,6 +1,6 @@
 using System;
 using AlviRel.Agent.Conf;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Coordinator.Instrumentors
 {

@@ -1,5 +1,5 @@
 using AlviRel.Agent.Conf;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Coordinator.Instrumentors
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AlviRel.Coordinator.InstrumentationConfiguration;
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Logging.Manager;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 

@@ -1,7 +1,6 @@
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.InstrumentationConfiguration;
 using AlviRel.Coordinator.MachineAgent.Metric;
-using AlviRel.Coordinator.MachineAgent.Metric.RabbitMQ;
 
 
 namespace AlviRel.Coordinator.Instrumentors 

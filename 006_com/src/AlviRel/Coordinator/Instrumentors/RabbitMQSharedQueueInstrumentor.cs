@@ -1,10 +1,7 @@
 using System;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.InstrumentationConfiguration;
-using AlviRel.Agent.Logging.Manager;
 using AlviRel.Coordinator.MachineAgent.Metric;
-using AlviRel.Coordinator.MachineAgent.Metric.POJO;
-using AlviRel.Coordinator.MachineAgent.Metric.RabbitMQ;
 
 
 namespace AlviRel.Coordinator.Instrumentors 

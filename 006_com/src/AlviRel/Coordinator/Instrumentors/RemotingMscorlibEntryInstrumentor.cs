@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.InstrumentationConfiguration;
-using AlviRel.Agent.Logging.Manager;
 
 namespace AlviRel.Coordinator.Instrumentors
 {

@@ -1,10 +1,7 @@
 using System.Web;
 using AlviRel.Agent.Conf;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Coordinator.ThreadedNotificationService;
 using con = com.alvirel.ee.controller.api.dto.transactionmonitor;
-using AlviRel.Agent.Overrides;
-using AlviRel.Agent.Overrides.Time;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using AlviRel.Coordinator.MachineAgent;

@@ -2,8 +2,6 @@ using System.Web;
 using AlviRel.Agent.Conf;
 using AlviRel.Utils.Wrappers;
 using con = com.alvirel.ee.controller.api.dto.transactionmonitor;
-using AlviRel.Agent.Overrides;
-using AlviRel.Agent.Overrides.Time;
 using System.Xml.Serialization;
 using System.Collections.Concurrent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;

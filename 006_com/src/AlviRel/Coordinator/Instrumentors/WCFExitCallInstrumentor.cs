@@ -1,8 +1,6 @@
 using System.Web;
 using AlviRel.Agent.Conf;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Agent.Overrides;
-using AlviRel.Agent.Overrides.Time;
 using com.alvirel.ee.agent.util.shared.bounded.collections;
 using CoordinatorService;
 

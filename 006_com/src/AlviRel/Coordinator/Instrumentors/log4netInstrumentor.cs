@@ -1,7 +1,7 @@
 namespace AlviRel.Coordinator.Instrumentors
 {
   using AlviRel.Agent.Conf;
-  using AlviRel.ProtoBufNet;
+  using ProtoBuf;
 
   internal sealed class log4netInstrumentor : AInstrumentor
   {

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Log;
-using com.alvirel.ee.modules;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.util.csspecific.threads;
 

@@ -4,7 +4,6 @@ using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.serviceendpoint;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.controller.rest.dto.response;
 using com.alvirel.ee.rest;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.util.enums;

@@ -1,6 +1,6 @@
 namespace alvirel.pb.Common
 {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System;
     using System.ComponentModel;
     using System.Xml.Serialization;
@@ -10,7 +10,7 @@ namespace alvirel.pb.Common
     {
         private string _name;
         private string _value;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         [ProtoMember(2, IsRequired=false, Name="name", DataFormat=DataFormat.Default)]
         public string name

@@ -1,6 +1,6 @@
 namespace alvirel.pb.Common
 {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Conf.Constants;
 using AlviRel.Agent.Conf.Types;
 using AlviRel.Agent.Galvovo.ConfigurationFileHandling;
 using AlviRel.Agent.Galvovo.IIS;

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
 using AlviRel.Infrastructure.Common;
-using AlviRel.Infrastructure.Common.Filesystem;
 
 
 namespace AlviRel.Agent.Galvovo

@@ -3,7 +3,6 @@ using com.alvirel.ee.agent.appagent.services.objectmonitor.operations;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.util.csspecific.collections;
-using AlviRel.Agent.AgentOperations.Operations.LogCaptureOperation;
 using AlviRel.Utils.Collections;
 
 namespace AlviRel.Agent.AgentOperations.LogCaptureService

@@ -8,7 +8,6 @@ using AlviRel.Shared.Communication.IPC;
 
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
-using com.alvirel.ee.DotNetAgent.core.exceptions;
 
 namespace AlviRel.Agent.Communication.IPC
 {

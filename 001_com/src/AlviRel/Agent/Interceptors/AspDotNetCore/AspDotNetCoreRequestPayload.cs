@@ -1,16 +1,11 @@
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Common.Utilities.Reflection;
-using com.alvirel.ee.agent.appagent.services.core.eum.spi;
 using AlviRel.Agent.Interceptors.Reflectors;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.transaction;
-using com.alvirel.ee.agent.crossappblame.correlation;
-using com.ralbevel.ee.util.unicode;
 using java.util;
 using System;
 using System.Reflection;
-using AlviRel.Common.Utilities.Ctypes;
 using AlviRel.Common.Utilities.TypeUtils;
 
 namespace AlviRel.Agent.Interceptors.AspDotNetCore

@@ -1,4 +1,3 @@
-using AlviRel.Agent.Tracers;
 using AlviRel.Log;
 using com.alvirel.apm.appagent.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segment;

@@ -1,5 +1,4 @@
 using AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors;
-using AlviRel.Common.Diagnostics;
 
 namespace AlviRel.Agent.Interceptors.Async
 {

@@ -1,7 +1,6 @@
 using System.Web;
 using AlviRel.Agent.Interceptors.AsyncUtils;
 using AlviRel.Agent.Interceptors.NoDependency;
-using AlviRel.Dynamic.Interception;
 
 namespace AlviRel.Agent.Interceptors.Async;
 

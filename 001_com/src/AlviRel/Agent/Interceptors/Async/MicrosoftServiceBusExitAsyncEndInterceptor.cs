@@ -1,4 +1,3 @@
-using AlviRel.Agent.Interceptors.PublicSDK;
 
 namespace AlviRel.Agent.Interceptors.Async;
 

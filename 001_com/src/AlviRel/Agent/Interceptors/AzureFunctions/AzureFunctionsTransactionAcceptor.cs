@@ -5,7 +5,6 @@ using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.poco;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.stats;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
 using AlviRel;
 using AlviRel.Log;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.kernel.payload.serialize;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;

@@ -9,10 +9,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.index;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.binding;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.stacktrace;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 

@@ -10,7 +10,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
-using AlviRel.Util.Extensions;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Interceptors.BackendResolvers

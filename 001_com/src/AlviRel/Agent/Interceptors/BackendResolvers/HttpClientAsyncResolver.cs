@@ -1,6 +1,4 @@
 using AlviRel.Agent.Services.TransactionMonitor;
-using AlviRel.Agent.Services.TransactionMonitor.BackendConfig;
-using AlviRel.Agent.Services.TransactionMonitor.Common;
 using AlviRel.Common.Utilities;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;

@@ -1,14 +1,11 @@
 using AlviRel.Agent.Interceptors.BackendResolvers.ADO;
 using AlviRel.Common.Utilities.Injection;
-using AlviRel.Common.Utilities.Logging;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.util;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.reflect;
-using com.alvirel.ee.connection;
 using com.alvirel.ee.util.csspecific.collections;
 using System;
 using System.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Net;
 using AlviRel.Common.Utilities.Delegates;
-using AlviRel.Common.Utilities.Extensions;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
@@ -10,7 +9,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 using Marker=AlviRel.Common.Utilities.TypeUtils.Marker;
-using AlviRel.Agent.Instrumentors.Redis;
+using static AlviRel.Agent.Instrumentors.Redis;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Interceptors.BackendResolvers 

@@ -2,7 +2,6 @@ using System;
 using AlviRel.Common.Utilities;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
-using com.alvirel.ee.agent.appagent.services.logging;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
 using Exception = System.Exception;
 

@@ -6,8 +6,6 @@ using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.utils;
-using com.alvirel.ee.agent.appagent.services.visibility.sensitivedata;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using AlviRel.Log;
 

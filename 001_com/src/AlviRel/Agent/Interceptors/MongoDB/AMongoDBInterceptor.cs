@@ -1,7 +1,4 @@
 using System;
-using com.alvirel.ee.agent.appagent.kernel.extensions.legacy.loader;
-using com.alvirel.ee.agent.appagent.kernel.interceptor;
-using com.alvirel.ee.agent.appagent.kernel.intercepts.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;

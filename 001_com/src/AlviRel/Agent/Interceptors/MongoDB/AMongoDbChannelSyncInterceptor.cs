@@ -4,7 +4,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.generic;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.excs;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.mongodb;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using com.alvirel.ee.agent.appagent.kernel.extensions.legacy.loader;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Interceptors.MongoDB

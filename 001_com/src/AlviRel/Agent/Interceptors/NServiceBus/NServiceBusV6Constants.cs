@@ -1,12 +1,10 @@
 using AlviRel.Agent.Instrumentors;
 using AlviRel.Common;
 using AlviRel.Common.Detection;
-using AlviRel.Common.MetricPublisher;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities.TypeUtils;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 
 namespace AlviRel.Agent.Interceptors.NServiceBus
 {

@@ -1,17 +1,10 @@
 using System;
 using AlviRel.Log;
-using Ext.CLRProfiler;
-using Ext.CLRProfiler.Classes;
-using Ext.CLRProfiler.Classes.Tokens;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.constants;
-using AlviRel.Agent.Instrumentation.NoDependency;
-using AlviRel.Agent.Instrumentation;
-using AlviRel.Agent.Instrumentation.Compile;
-using AlviRel.Agent.Instrumentation.Tasks;
 
 namespace AlviRel.Agent.Interceptors.Orleans {
 

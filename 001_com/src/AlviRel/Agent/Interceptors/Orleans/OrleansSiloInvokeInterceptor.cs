@@ -1,12 +1,7 @@
 using System;
 using AlviRel.Log;
-using AlviRel.Dynamics.Extensions;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
-using AlviRel.Agent.Instrumentation;
-using AlviRel.Agent.Instrumentation.NoDependency;
-using AlviRel.Agent.Instrumentation.Compile;
-using AlviRel.Agent.Instrumentation.Tasks;
 
 namespace AlviRel.Agent.Interceptors.Orleans {
   /// <summary>

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using AlviRel.Agent.Services;
-using AlviRel.Dynamic;
 using ITransactionMonitors = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
 using STransaction = com.alvirel.ee.controller.api.constants.Constants.STransaction;
 using AssemblyUtils = AlviRel.Agent.Interceptors.Utility.AssemblyUtils;

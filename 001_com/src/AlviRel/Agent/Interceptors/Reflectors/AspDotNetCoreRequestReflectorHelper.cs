@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AlviRel.Common.Utilities.CommonSpecific.Collections;
-using AlviRel.Common.Utilities.CommonSpecific.Memoization;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Agent.Interceptors.AspDotNetCore;
-using AlviRel.Agent.Interceptors.Reflectors.Interfaces;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Log;
 using com.alvirel.ee.util.csspecific.collections;

@@ -1,9 +1,7 @@
 using System.Diagnostics.Contracts;
 using AlviRel.Common;
 using AlviRel.Common.Utilities;
-using AlviRel.Common.Utilities.CompilerServices;
 using AlviRel.Common.Utilities.Reflection.Internal;
-using AlviRel.Common.Utilities.ServiceModel;
 using AlviRel.Common.Utilities.TypeUtils;
 
 namespace AlviRel.Agent.Interceptors.Reflectors

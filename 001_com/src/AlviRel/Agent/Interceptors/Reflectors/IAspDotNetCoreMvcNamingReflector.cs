@@ -1,7 +1,5 @@
 using AlviRel.Common;
-using AlviRel.Common.Utilities.CompilerServices;
 using AlviRel.Common.Utilities.Reflection.Internal;
-using AlviRel.Common.Utilities.ServiceModel;
 using AlviRel.Common.Utilities.TypeUtils;
 
 namespace AlviRel.Agent.Interceptors.Reflectors

@@ -1,9 +1,7 @@
 using AlviRel.Common;
 using AlviRel.Common.Utilities.Reflection.Internal;
-using AlviRel.Common.Utilities.ServiceModel;
 using AlviRel.Common.Utilities.TypeUtils;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.helper;
 using AlviRel.Agent.Interceptors.AspDotNetCore;
 
 namespace AlviRel.Agent.Interceptors.Reflectors

@@ -5,7 +5,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactionidentification.exitpoint;
 using AlviRel.Agent.Interceptors.Async;
 using AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors;
 

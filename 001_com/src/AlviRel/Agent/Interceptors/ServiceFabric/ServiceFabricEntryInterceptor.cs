@@ -1,6 +1,5 @@
 using AlviRel.Agent.Interceptors.NoDependency.Task;
 using AlviRel.Agent.Interceptors.ServiceFabric.Reflectors;
-using AlviRel.Agent.Util;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.tracing;

@@ -2,7 +2,6 @@ using AlviRel.Agent.Interceptors.ServiceFabric.Reflectors;
 using AlviRel.Common.Utilities;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.exitcalls.backends;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;

@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.beans;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
 

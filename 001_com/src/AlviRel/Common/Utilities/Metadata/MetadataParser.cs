@@ -1,4 +1,3 @@
-using AlviRel.Common.Logging.Internal;
 using System;
 using AlviRel.Common.Utilities;
 

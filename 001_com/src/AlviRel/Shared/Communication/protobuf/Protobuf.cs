@@ -3,9 +3,9 @@ using global::System;
 
 namespace AlviRel.Shared.Communication.protobuf
 {
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"DotNetAppPoolRequest")]
+    [global::ProtoBuf.ProtoContract(Name = @"DotNetAppPoolRequest")]
     [global::System.Serializable]
-    internal class DotNetAppPoolRequest : global::AlviRel.ProtoBufNet.IExtensible
+    internal class DotNetAppPoolRequest : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Starts as "" to match the DefaultValue("") below, so an empty url is treated as the
@@ -13,7 +13,7 @@ namespace AlviRel.Shared.Communication.protobuf
         /// </summary>
         private string _url = "";
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"url", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"url", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string url
         {
@@ -23,7 +23,7 @@ namespace AlviRel.Shared.Communication.protobuf
 
         private string _verb = "";
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"verb", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"verb", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string verb
         {
@@ -39,7 +39,7 @@ namespace AlviRel.Shared.Communication.protobuf
         /// <summary>
         /// TwosComplement writes a plain varint, so a negative value costs ten bytes on the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"timeElapsed", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"timeElapsed", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int timeElapsed
         {
@@ -50,22 +50,22 @@ namespace AlviRel.Shared.Communication.protobuf
         /// Holds fields from the wire whose numbers this class does not declare, so they survive a
         /// read-modify-write round trip.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         /// <summary>
         /// Created lazily; with createIfMissing false it may return null when no unknown fields
         /// were read.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 
 namespace com.ralbevel.ee.dto.pb
 {
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"AAppComponentConfigObject")]
+    [global::ProtoBuf.ProtoContract(Name = @"AAppComponentConfigObject")]
     [global::System.Serializable]
-    internal class AAppComponentConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class AAppComponentConfigObject : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// The base config data is held in this nested message as field 1 rather than by
@@ -73,7 +73,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private AConfigObject _parent;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AConfigObject parent
         {
@@ -86,7 +86,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private long? _applicationComponentId;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long applicationComponentId
         {
             // A null backing field means "not sent"; the getter still hands back 0 so callers
@@ -119,20 +119,20 @@ namespace com.ralbevel.ee.dto.pb
         /// the value back to unset rather than writing zero, so the next serialize omits field 2.
         /// </summary>
         private void ResetapplicationComponentId() => applicationComponentIdSpecified = false;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"AAppConfigObject")]
+    [global::ProtoBuf.ProtoContract(Name = @"AAppConfigObject")]
     [global::System.Serializable]
-    internal class AAppConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class AAppConfigObject : global::ProtoBuf.IExtensible
     {
 
         private AConfigObject _parent;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AConfigObject parent
         {
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         private long? _applicationId;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long applicationId
         {
             get { return _applicationId ?? default(long); }
@@ -158,15 +158,15 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeapplicationId() => applicationIdSpecified;
         private void ResetapplicationId() => applicationIdSpecified = false;
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"AConfigObject")]
+    [global::ProtoBuf.ProtoContract(Name = @"AConfigObject")]
     [global::System.Serializable]
-    internal class AConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class AConfigObject : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// The persistent id and version come from this nested message, not from fields of this
@@ -175,7 +175,7 @@ namespace com.ralbevel.ee.dto.pb
         private APersistentObject _parent;
 
         [global::System.ComponentModel.DefaultValue(null)]
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public APersistentObject parent
         {
             get { return _parent; }
@@ -183,7 +183,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         private string _name;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             // Unset reads as an empty string, so an empty name and a missing name look alike here;
@@ -203,15 +203,15 @@ namespace com.ralbevel.ee.dto.pb
             set { if (value == (_name == null)) _name = value ? this.name : (string)null; }
         }
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"APersistentObject")]
+    [global::ProtoBuf.ProtoContract(Name = @"APersistentObject")]
     [global::System.Serializable]
-    internal class APersistentObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class APersistentObject : global::ProtoBuf.IExtensible
     {
         private long? _id;
 
@@ -219,7 +219,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field numbers start at 2; number 1 is never declared here, so any field 1 on the wire
         /// ends up in the extension object.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long id
         {
             get { return _id ?? default(long); }
@@ -245,7 +245,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private int? _version;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"version", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int version
         {
             get { return _version ?? default(int); }
@@ -265,20 +265,20 @@ namespace com.ralbevel.ee.dto.pb
 
         private void Resetversion() => versionSpecified = false;
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"EntityDefinition")]
+    [global::ProtoBuf.ProtoContract(Name = @"EntityDefinition")]
     [global::System.Serializable]
-    internal class EntityDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    internal class EntityDefinition : global::ProtoBuf.IExtensible
     {
         private APersistentObject _parent;
 
         [global::System.ComponentModel.DefaultValue(null)]
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public APersistentObject parent
         {
             get { return _parent; }
@@ -290,7 +290,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private string _entityType;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"entityType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"entityType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string entityType
         {
             get { return _entityType ?? ""; }
@@ -310,7 +310,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetentityType() => entityTypeSpecified = false;
         private long? _entityId;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"entityId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"entityId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long entityId
         {
             get { return _entityId ?? default(long); }
@@ -329,15 +329,15 @@ namespace com.ralbevel.ee.dto.pb
 
         private void ResetentityId() => entityIdSpecified = false;
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"NameValuePairList")]
+    [global::ProtoBuf.ProtoContract(Name = @"NameValuePairList")]
     [global::System.Serializable]
-    internal class NameValuePairList : global::AlviRel.ProtoBufNet.IExtensible
+    internal class NameValuePairList : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Readonly and created up front: the serializer adds to this list during a read instead of
@@ -349,20 +349,20 @@ namespace com.ralbevel.ee.dto.pb
         /// Repeated field 2 has no IsRequired or DefaultValue; an empty list writes nothing and
         /// reads back as empty.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"namevaluepairList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name = @"namevaluepairList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> namevaluepairList
         {
             get { return _namevaluepairList; }
         }
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"PercentileConfiguration")]
+    [global::ProtoBuf.ProtoContract(Name = @"PercentileConfiguration")]
     [global::System.Serializable]
-    internal class PercentileConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    internal class PercentileConfiguration : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Nullable so that a disabled setting (false) can still be sent and told apart from one
@@ -370,7 +370,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private bool? _enabled;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabled
         {
             // An unset flag reads as false; check enabledSpecified before treating false as an
@@ -398,16 +398,16 @@ namespace com.ralbevel.ee.dto.pb
         /// FixedSize writes each float as four bytes, so a list of 3 values takes 12 bytes of data.
         /// Changing the format breaks readers that expect this layout.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name = @"percentileValues", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(3, Name = @"percentileValues", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public global::System.Collections.Generic.List<float> percentileValues
         {
             get { return _percentileValues; }
         }
 
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using com.alvirel.deployer.api;
 using System.Xml;
-using AlviRel.Agent.Helpers;
 using AlviRel.Agent.Log;
 using AlviRel.Agent.Conf;
 
@@ -14,8 +13,8 @@ namespace com.alvirel.deployer.api
     /// an optional configuration block. Field numbers, not property names, identify data on the
     /// wire, so renumbering breaks peers.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgent")]
-    internal class JavaAgent : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgent")]
+    internal class JavaAgent : global::ProtoBuf.IExtensible
     {
         private long _timestamp;
         private JavaAgentConf _conf = null;
@@ -29,13 +28,13 @@ namespace com.alvirel.deployer.api
         /// Holds fields with numbers this class does not declare, so data from a newer peer
         /// survives a read and re-write instead of being dropped.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         /// <summary>
         /// IsRequired means the timestamp is always written, even when zero. TwosComplement encodes
         /// it as a plain varint, so negative values cost ten bytes.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long Timestamp
         {
             get { return _timestamp; }
@@ -45,7 +44,7 @@ namespace com.alvirel.deployer.api
         /// Getter only: the serializer fills the existing list, so replacing it would need a
         /// setter. Entries keep wire order, and duplicates are kept as separate items.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"agent_download", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"agent_download", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<AgentDownload> AgentDownloads
         {
             get { return _agent_download; }
@@ -56,26 +55,26 @@ namespace com.alvirel.deployer.api
         /// reads back as null.
         /// </summary>
         [global::System.ComponentModel.DefaultValue(null)]
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public JavaAgentConf Conf
         {
             get { return _conf; }
             set { _conf = value; }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
   
     /// <summary>
     /// Configuration text for the .NET agent. A null backing field marks "not sent", which is kept
     /// apart from an empty string.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAgentConf")]
-        internal class DotNetAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAgentConf")]
+        internal class DotNetAgentConf : global::ProtoBuf.IExtensible
         {        
             private string _config = null;
-            [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::ProtoBuf.DataFormat.Default)]
             [global::System.ComponentModel.DefaultValue("")]
             public string Config
             {
@@ -103,21 +102,21 @@ namespace com.alvirel.deployer.api
             private bool CheckConfigSet() { return this.HasConfig; }
             private void ClearConfig() { this.HasConfig = false; }
 			
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 			
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-                { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
         }
   
     /// <summary>
     /// Configuration text for the Java agent. It follows the same null-means-absent rule as
     /// DotNetAgentConf.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgentConf")]
-    internal class JavaAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgentConf")]
+    internal class JavaAgentConf : global::ProtoBuf.IExtensible
     {
         private string _ini = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"ini", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"ini", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string Ini
         {
@@ -138,21 +137,21 @@ namespace com.alvirel.deployer.api
         private bool CheckIniSet() { return this.HasIni; }
         private void ClearIni() { this.HasIni = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
     /// <summary>
     /// One downloadable agent build. Version and link are independent optional strings, and either
     /// one may be absent.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AgentDownload")]
-    internal class AgentDownload : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AgentDownload")]
+    internal class AgentDownload : global::ProtoBuf.IExtensible
     {
         private string _version = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string Version
         {
@@ -173,7 +172,7 @@ namespace com.alvirel.deployer.api
         private void ClearVersion() { this.HasVersion = false; }
 
         private string _download_link = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string DownloadLink
         {
@@ -194,17 +193,17 @@ namespace com.alvirel.deployer.api
         private bool CheckDownloadLinkSet() { return this.HasDownloadLink; }
         private void ClearDownloadLink() { this.HasDownloadLink = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
     /// <summary>
     /// Outcome of an operation: a required status plus optional free-text details.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"Result")]
-   internal class Result : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"Result")]
+   internal class Result : global::ProtoBuf.IExtensible
     {
         private Result.StatusCode _status;
         private string _details = null;
@@ -215,13 +214,13 @@ namespace com.alvirel.deployer.api
 	        /// different meaning. IsRequired means the status is always written, so Success (0) is
 	        /// still present on the wire.
 	        /// </summary>
-	        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+	        [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 	        public Result.StatusCode Status
 	        {
 		        get { return _status;}
 		        set { _status = value;}
 	        }
-	        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+	        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::ProtoBuf.DataFormat.Default)]
 	        public string Details
 	        {
 		        get {
@@ -242,10 +241,10 @@ namespace com.alvirel.deployer.api
 	        
 	        private bool CheckDetailsSet() { return this.HasDetails; }
 	        private void ClearDetails() { this.HasDetails = false; }
-	        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+	        private global::ProtoBuf.IExtension extensionObject;
 	        
-	        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-	        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+	        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	        
 	        /// <summary>
 	        /// The enum values travel as integers. Renumbering Success or Failure changes the
@@ -263,8 +262,8 @@ namespace com.alvirel.deployer.api
     /// <summary>
     /// Account credentials. All three fields are optional strings that read as "" when absent.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Account")]
-    internal class Account : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Account")]
+    internal class Account : global::ProtoBuf.IExtensible
     {
 
         /// <summary>
@@ -272,7 +271,7 @@ namespace com.alvirel.deployer.api
         /// presence for Key is tracked only through HasKey.
         /// </summary>
         private string _key = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Key
         {
             get { return _key ?? ""; }
@@ -290,7 +289,7 @@ namespace com.alvirel.deployer.api
         }
 
         private string _name = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Name
         {
             get { return _name ?? ""; }
@@ -309,7 +308,7 @@ namespace com.alvirel.deployer.api
         private void ClearName() { this.HasName = false; }
 
         private string _access_key = null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string AccessKey
         {
             get { return _access_key ?? ""; }
@@ -329,9 +328,9 @@ namespace com.alvirel.deployer.api
         private bool CheckAccessKeySet() { return this.HasAccessKey; }
         private void ClearAccessKey() { this.HasAccessKey = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

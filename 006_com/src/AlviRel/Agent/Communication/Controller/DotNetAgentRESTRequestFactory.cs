@@ -1,17 +1,11 @@
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.kernel.nonboot.request;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.commonservices;
-using com.alvirel.ee.agent.commonservices.httpexecution;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.rest.controller.request.spi;
-using com.alvirel.ee.shared.customimpls;
 using com.alvirel.ee.util.spi;
-using com.ralbevel.ee.agent.appagent.services.transport;
 using com.ralbevel.ee.rest.controller.request;
 using AlviRel.Coordinator;
-using com.alvirel.ee.agent.commonservices.communication.http;
-using com.alvirel.ee.agent.commonservices.transport.data;
 using AlviRel.Controller_api.Communication.Http;
 using AlviRel.Shared.customimpls.com.alvirel.ee.rest.controller.request;
 

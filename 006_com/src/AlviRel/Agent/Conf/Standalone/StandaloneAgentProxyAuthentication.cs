@@ -1,4 +1,3 @@
-using AlviRel.Agent.netcore.Logging;
 using Newtonsoft.Json;
 
 namespace AlviRel.Agent.Conf.Standalone

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using AlviRel.Dto;
 using AlviRel.Log;
 using System.Threading;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
-using AlviRel.Dto;
 
 namespace AlviRel.Common.Utilities.Injection {
     /// <summary>

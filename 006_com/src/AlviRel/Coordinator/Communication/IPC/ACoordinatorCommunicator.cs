@@ -1,7 +1,6 @@
 using System.Management;
 using AlviRel.Agent.Communication.IPC.Proto;
 using AlviRel.Agent.Conf;
-using AlviRel.APM.Logging;
 using AlviRel.Coordinator.CLRPerfCounters;
 using AlviRel.Coordinator.MachineAgent;
 using AlviRel.Log;

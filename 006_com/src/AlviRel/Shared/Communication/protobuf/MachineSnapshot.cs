@@ -4,17 +4,17 @@ namespace AlviRel.Shared.Communication.protobuf {
   /// Error payload. Both strings default to empty, and an empty string matches DefaultValue(""), so
   /// it is left off the wire. A reader cannot tell an unset message from an explicitly empty one.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"TestErrorMessage")]
-  internal class TestErrorMessage : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"TestErrorMessage")]
+  internal class TestErrorMessage : global::ProtoBuf.IExtensible {
     private string _errorMessage = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"errorMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"errorMessage", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string errorMessage {
       get { return _errorMessage; }
       set { _errorMessage = value; }
     }
     private string _errorDetails = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"errorDetails", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"errorDetails", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string errorDetails {
       get { return _errorDetails; }
@@ -24,73 +24,73 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// Holds fields this contract does not declare, so a message from a newer sender keeps them
     /// when it is read and written back out.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
   /// <summary>
   /// Wrapper for a repeated field: a bare list cannot be a top-level protobuf message, so a batch
   /// of snapshots travels inside this object.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotDataList")]
-  internal class MachineSnapshotDataList : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotDataList")]
+  internal class MachineSnapshotDataList : global::ProtoBuf.IExtensible {
     /// <summary>
     /// The list is readonly and has no setter, so protobuf-net adds decoded items to this instance.
     /// Deserializing into a reused object appends to what is already there. An empty list writes
     /// nothing.
     /// </summary>
     private readonly global::System.Collections.Generic.List<MachineSnapshotData> _machineSnapshotDataList = new global::System.Collections.Generic.List<MachineSnapshotData>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"machineSnapshotDataList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"machineSnapshotDataList", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<MachineSnapshotData> machineSnapshotDataList {
       get { return _machineSnapshotDataList; }
     }
   
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
   /// <summary>
   /// One snapshot: the summary holds scalar figures and the contents hold the bulk data. Either may
   /// be null, and a null member is omitted on the wire.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotData")]
-  internal class MachineSnapshotData : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotData")]
+  internal class MachineSnapshotData : global::ProtoBuf.IExtensible {
     private MachineSnapshotDataSummary _machineSnapshotDataSummary = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"machineSnapshotDataSummary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"machineSnapshotDataSummary", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public MachineSnapshotDataSummary machineSnapshotDataSummary {
       get { return _machineSnapshotDataSummary; }
       set { _machineSnapshotDataSummary = value; }
     }
     private MachineSnapshotContents _machineSnapshotContents = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"machineSnapshotContents", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"machineSnapshotContents", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public MachineSnapshotContents machineSnapshotContents {
       get { return _machineSnapshotContents; }
       set { _machineSnapshotContents = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
   /// <summary>
   /// The figures may travel as the object graph or as compressedData. The defaults false, 0 and
   /// null are all omitted when written, so an absent field reads back as that default.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotContents")]
-  internal class MachineSnapshotContents : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotContents")]
+  internal class MachineSnapshotContents : global::ProtoBuf.IExtensible {
     private DotNetMachineSnapshotState _dotNetMachineSnapshotState = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"dotNetMachineSnapshotState", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"dotNetMachineSnapshotState", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public DotNetMachineSnapshotState dotNetMachineSnapshotState {
       get { return _dotNetMachineSnapshotState; }
       set { _dotNetMachineSnapshotState = value; }
     }
     private bool _isCompressed = default(bool);
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"isCompressed", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"isCompressed", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(bool))]
     public bool isCompressed {
       get { return _isCompressed; }
@@ -101,7 +101,7 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// stay short.
     /// </summary>
     private int _originalLength = default(int);
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"originalLength", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"originalLength", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int originalLength {
       get { return _originalLength; }
@@ -111,62 +111,62 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// Raw bytes are carried as-is; the contract itself never compresses or expands them.
     /// </summary>
     private byte[] _compressedData = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"compressedData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"compressedData", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public byte[] compressedData {
       get { return _compressedData; }
       set { _compressedData = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetMachineSnapshotState")]
-  internal class DotNetMachineSnapshotState : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetMachineSnapshotState")]
+  internal class DotNetMachineSnapshotState : global::ProtoBuf.IExtensible {
     /// <summary>
     /// Like the other readonly lists, decoding appends to it. Process and pool entries are
     /// independent lists with no pairing by index.
     /// </summary>
     private readonly global::System.Collections.Generic.List<DotNetProcessInformation> _processInfo = new global::System.Collections.Generic.List<DotNetProcessInformation>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"processInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"processInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<DotNetProcessInformation> processInfo {
       get { return _processInfo; }
     }
   
     private readonly global::System.Collections.Generic.List<DotNetAppPoolInformation> _poolInfo = new global::System.Collections.Generic.List<DotNetAppPoolInformation>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"poolInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"poolInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<DotNetAppPoolInformation> poolInfo {
       get { return _poolInfo; }
     }
   
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetProcessInformation")]
-  internal class DotNetProcessInformation : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetProcessInformation")]
+  internal class DotNetProcessInformation : global::ProtoBuf.IExtensible {
     /// <summary>
     /// Field numbers, not property names, identify members on the wire. Renaming is harmless, but
     /// renumbering breaks compatibility with peers already deployed.
     /// </summary>
     private uint _processId = default(uint);
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(uint))]
     public uint processId {
       get { return _processId; }
       set { _processId = value; }
     }
     private string _processName = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"processName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"processName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string processName {
       get { return _processName; }
       set { _processName = value; }
     }
     private string _description = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"description", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"description", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string description {
       get { return _description; }
@@ -176,39 +176,39 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// An unsigned 64-bit varint. Zero equals the default and is not written.
     /// </summary>
     private ulong _cpuUsage = default(ulong);
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"cpuUsage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"cpuUsage", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong cpuUsage {
       get { return _cpuUsage; }
       set { _cpuUsage = value; }
     }
     private ulong _memoryUsage = default(ulong);
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"memoryUsage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"memoryUsage", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong memoryUsage {
       get { return _memoryUsage; }
       set { _memoryUsage = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
   /// <summary>
   /// Every scalar here is omitted when it equals its default, so a zero or false value and a
   /// missing one look the same to the receiver.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotDataSummary")]
-  internal class MachineSnapshotDataSummary : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotDataSummary")]
+  internal class MachineSnapshotDataSummary : global::ProtoBuf.IExtensible {
     private long _localStartTime = default(long);
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"localStartTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"localStartTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(long))]
     public long localStartTime {
       get { return _localStartTime; }
       set { _localStartTime = value; }
     }
     private long _machineId = default(long);
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"machineId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"machineId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(long))]
     public long machineId {
       get { return _machineId; }
@@ -219,14 +219,14 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// check, because values above int.MaxValue overflow.
     /// </summary>
     private int _cpuUsage = default(int);
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"cpuUsage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"cpuUsage", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int cpuUsage {
       get { return _cpuUsage; }
       set { _cpuUsage = value; }
     }
     private int _memoryUsage = default(int);
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"memoryUsage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"memoryUsage", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int memoryUsage {
       get { return _memoryUsage; }
@@ -237,7 +237,7 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// treats the snapshot as PERIODIC.
     /// </summary>
     private MachineSnapshotType _snapshotType = MachineSnapshotType.PERIODIC;
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"snapshotType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"snapshotType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(MachineSnapshotType.PERIODIC)]
     public MachineSnapshotType snapshotType {
       get { return _snapshotType; }
@@ -248,7 +248,7 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// policyEventType CPU too, so only trust this field when snapshotType is POLICY_VIOLATION.
     /// </summary>
     private MachineSnapshotPolicyEventType _policyEventType = MachineSnapshotPolicyEventType.CPU;
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"policyEventType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"policyEventType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(MachineSnapshotPolicyEventType.CPU)]
     public MachineSnapshotPolicyEventType policyEventType {
       get { return _policyEventType; }
@@ -258,35 +258,35 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// A zero id is indistinguishable from an unset one after a round trip.
     /// </summary>
     private long _id = default(long);
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(long))]
     public long id {
       get { return _id; }
       set { _id = value; }
     }
     private long _controllerTime = default(long);
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"controllerTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"controllerTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(long))]
     public long controllerTime {
       get { return _controllerTime; }
       set { _controllerTime = value; }
     }
     private bool _archived = default(bool);
-    [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"archived", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"archived", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(bool))]
     public bool archived {
       get { return _archived; }
       set { _archived = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAppPoolInformation")]
-  internal class DotNetAppPoolInformation : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAppPoolInformation")]
+  internal class DotNetAppPoolInformation : global::ProtoBuf.IExtensible {
     private string _name = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string name {
       get { return _name; }
@@ -296,21 +296,21 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// The rate and age counters are unsigned varints that default to 0 and are omitted when zero.
     /// </summary>
     private ulong _requestsPerSec = default(ulong);
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"requestsPerSec", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"requestsPerSec", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong requestsPerSec {
       get { return _requestsPerSec; }
       set { _requestsPerSec = value; }
     }
     private ulong _arrivalRate = default(ulong);
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"arrivalRate", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"arrivalRate", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong arrivalRate {
       get { return _arrivalRate; }
       set { _arrivalRate = value; }
     }
     private ulong _maxQueueItemAge = default(ulong);
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"maxQueueItemAge", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"maxQueueItemAge", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong maxQueueItemAge {
       get { return _maxQueueItemAge; }
@@ -321,27 +321,27 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// list.
     /// </summary>
     private readonly global::System.Collections.Generic.List<DotNetAppPoolRequest> _executingRequests = new global::System.Collections.Generic.List<DotNetAppPoolRequest>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, Name=@"executingRequests", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, Name=@"executingRequests", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<DotNetAppPoolRequest> executingRequests {
       get { return _executingRequests; }
     }
   
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAppPoolRequest")]
-  internal class DotNetAppPoolRequest : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAppPoolRequest")]
+  internal class DotNetAppPoolRequest : global::ProtoBuf.IExtensible {
     private string _url = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"url", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"url", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string url {
       get { return _url; }
       set { _url = value; }
     }
     private string _verb = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"verb", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"verb", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string verb {
       get { return _verb; }
@@ -351,15 +351,15 @@ namespace AlviRel.Shared.Communication.protobuf {
     /// Signed 32-bit. Zero is omitted, and negative values take ten bytes as a varint.
     /// </summary>
     private int _timeElapsed = default(int);
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"timeElapsed", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"timeElapsed", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int timeElapsed {
       get { return _timeElapsed; }
       set { _timeElapsed = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>

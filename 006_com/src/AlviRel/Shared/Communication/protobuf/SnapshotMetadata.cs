@@ -2,28 +2,28 @@
 
 namespace AlviRel.Shared.Communication.protobuf
 {
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotType")]
+    [global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotType")]
     internal enum MachineSnapshotType
     {
             
-      [global::AlviRel.ProtoBufNet.ProtoEnum(Name=@"PERIODIC", Value=0)]
+      [global::ProtoBuf.ProtoEnum(Name=@"PERIODIC", Value=0)]
       PERIODIC = 0,
             
-      [global::AlviRel.ProtoBufNet.ProtoEnum(Name=@"POLICY_TRIGGERED", Value=1)]
+      [global::ProtoBuf.ProtoEnum(Name=@"POLICY_TRIGGERED", Value=1)]
       POLICY_TRIGGERED = 1
     }
   
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MachineSnapshotPolicyEventType")]
+    [global::ProtoBuf.ProtoContract(Name=@"MachineSnapshotPolicyEventType")]
     internal enum MachineSnapshotPolicyEventType
     {
             
-      [global::AlviRel.ProtoBufNet.ProtoEnum(Name=@"CPU", Value=0)]
+      [global::ProtoBuf.ProtoEnum(Name=@"CPU", Value=0)]
       CPU = 0,
             
-      [global::AlviRel.ProtoBufNet.ProtoEnum(Name=@"RAM", Value=1)]
+      [global::ProtoBuf.ProtoEnum(Name=@"RAM", Value=1)]
       RAM = 1,
             
-      [global::AlviRel.ProtoBufNet.ProtoEnum(Name=@"IIS", Value=2)]
+      [global::ProtoBuf.ProtoEnum(Name=@"IIS", Value=2)]
       IIS = 2
     }
   

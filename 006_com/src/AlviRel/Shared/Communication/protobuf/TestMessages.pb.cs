@@ -1,6 +1,6 @@
 namespace AlviRel.Shared.Communication.protobuf
 {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System;
     using System.ComponentModel;
     using System.Xml.Serialization;

@@ -7,15 +7,15 @@ namespace com.alvirel.deployer.api
   /// <summary>
   /// Top-level wrapper for a repeated field, so the whole set can be sent as one message.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"EnvironmentIdentities")]
-  internal class EnvironmentIdentities : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"EnvironmentIdentities")]
+  internal class EnvironmentIdentities : global::ProtoBuf.IExtensible
   {
     /// <summary>
     /// The list is created once, is read-only and has no setter, so protobuf-net adds decoded items
     /// into it. If nothing is received it stays empty rather than null.
     /// </summary>
     private readonly global::System.Collections.Generic.List<EnvironmentIdentity> _identities = new global::System.Collections.Generic.List<EnvironmentIdentity>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"identities", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"identities", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<EnvironmentIdentity> identities
     {
       get { return _identities; }
@@ -26,28 +26,28 @@ namespace com.alvirel.deployer.api
     /// taken through serialization keeps it. It is created only when GetExtensionObject asks for
     /// it.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Configurations")]
-  internal class Configurations : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Configurations")]
+  internal class Configurations : global::ProtoBuf.IExtensible
   {
     private readonly global::System.Collections.Generic.List<Configuration> _configurations = new global::System.Collections.Generic.List<Configuration>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"configurations", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"configurations", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<Configuration> configurations
     {
       get { return _configurations; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"EnvironmentIdentity")]
-  internal class EnvironmentIdentity : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"EnvironmentIdentity")]
+  internal class EnvironmentIdentity : global::ProtoBuf.IExtensible
   {
     
     /// <summary>
@@ -59,25 +59,25 @@ namespace com.alvirel.deployer.api
     /// Required: a missing name fails deserialization, but a null name set by code is not checked
     /// until it is written.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string name
     {
       get { return _name; }
       set { _name = value; }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"java_identity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"java_identity", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<JavaProcessIdentity> java_identity
     {
       get { return _java_identity; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaProcessIdentity")]
-  internal class JavaProcessIdentity : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaProcessIdentity")]
+  internal class JavaProcessIdentity : global::ProtoBuf.IExtensible
   {
 
     private readonly global::System.Collections.Generic.List<string> _process_args = new global::System.Collections.Generic.List<string>();
@@ -86,29 +86,29 @@ namespace com.alvirel.deployer.api
     /// Required: a JavaProcessIdentity without process_name cannot be read. process_args keeps
     /// argument order and may be empty.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"process_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"process_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string process_name
     {
       get { return _process_name; }
       set { _process_name = value; }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"process_args", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"process_args", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<string> process_args
     {
       get { return _process_args; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// A single configuration: one optional .NET agent and any number of Java agents, under a
   /// required timestamp.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Configuration")]
-  internal class Configuration : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Configuration")]
+  internal class Configuration : global::ProtoBuf.IExtensible
   {
 
     private readonly global::System.Collections.Generic.List<JavaAgent> _java_agent = new global::System.Collections.Generic.List<JavaAgent>();
@@ -122,7 +122,7 @@ namespace com.alvirel.deployer.api
     /// Required: protobuf-net fails to read a Configuration that lacks a timestamp. TwosComplement
     /// writes it as a plain varint, so a negative value takes the full ten bytes.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long timestamp
     {
       get { return _timestamp; }
@@ -133,46 +133,46 @@ namespace com.alvirel.deployer.api
     /// for null before using dot_net_agent.
     /// </summary>
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"dot_net_agent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"dot_net_agent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public DotNetAgent dot_net_agent
     {
       get { return _dot_net_agent; }
       set { _dot_net_agent = value; }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"java_agent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, Name=@"java_agent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<JavaAgent> java_agent
     {
       get { return _java_agent; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// The value is required and written as a plain varint, the same encoding used by the timestamp
   /// fields on Configuration and the agents.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Timestamp")]
-  internal class Timestamp : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Timestamp")]
+  internal class Timestamp : global::ProtoBuf.IExtensible
   {
 
     private long _value;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long value
     {
       get { return _value; }
       set { _value = value; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAgent")]
-  internal class DotNetAgent : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAgent")]
+  internal class DotNetAgent : global::ProtoBuf.IExtensible
   {
 
     /// <summary>
@@ -181,34 +181,34 @@ namespace com.alvirel.deployer.api
     private AgentDownload _agent_download = null;
     private DotNetAgentConf _conf = null;
     private long _timestamp;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long timestamp
     {
       get { return _timestamp; }
       set { _timestamp = value; }
     }
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"agent_download", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"agent_download", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public AgentDownload agent_download
     {
       get { return _agent_download; }
       set { _agent_download = value; }
     }
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public DotNetAgentConf conf
     {
       get { return _conf; }
       set { _conf = value; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgent")]
-  internal class JavaAgent : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgent")]
+  internal class JavaAgent : global::ProtoBuf.IExtensible
   {
 
     /// <summary>
@@ -217,37 +217,37 @@ namespace com.alvirel.deployer.api
     private readonly global::System.Collections.Generic.List<AgentDownload> _agent_download = new global::System.Collections.Generic.List<AgentDownload>();
     private JavaAgentConf _conf = null;
     private long _timestamp;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long timestamp
     {
       get { return _timestamp; }
       set { _timestamp = value; }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"agent_download", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"agent_download", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<AgentDownload> agent_download
     {
       get { return _agent_download; }
     }
 
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public JavaAgentConf conf
     {
       get { return _conf; }
       set { _conf = value; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAgentConf")]
-  internal class DotNetAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAgentConf")]
+  internal class DotNetAgentConf : global::ProtoBuf.IExtensible
   {
 
     private string _config;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string config
     {
       // Null means the field was never set or was cleared. Readers get "" in that case, so use
@@ -274,17 +274,17 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializeconfig() { return configSpecified; }
     private void Resetconfig() { configSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgentConf")]
-  internal class JavaAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgentConf")]
+  internal class JavaAgentConf : global::ProtoBuf.IExtensible
   {
 
     private string _ini;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"ini", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ini", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ini
     {
       get { return _ini ?? ""; }
@@ -302,18 +302,18 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializeini() { return iniSpecified; }
     private void Resetini() { iniSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AgentDownload")]
-  internal class AgentDownload : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AgentDownload")]
+  internal class AgentDownload : global::ProtoBuf.IExtensible
   {
 
     private string _version = null;
     private string _download_link = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string version
     {
       // A missing version and an empty version both read as "". Check versionSpecified before
@@ -333,7 +333,7 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializeversion() { return versionSpecified; }
     private void Resetversion() { versionSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string download_link
     {
       // A missing download_link reads as "". Callers that build a download from this value need
@@ -351,23 +351,23 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializedownload_link() { return download_linkSpecified; }
     private void Resetdownload_link() { download_linkSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Result")]
-  internal class Result : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Result")]
+  internal class Result : global::ProtoBuf.IExtensible
   {
     private string _details = null;
     /// <summary>
     /// The tags here are 2 and 3, and there is no tag 1. The numbers are the wire contract with the
     /// peer and must not be renumbered to close the gap.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public Status status { get; set; }
   
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string details
     {
       get { return _details ?? ""; }
@@ -384,9 +384,9 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializedetails() { return detailsSpecified; }
     private void Resetdetails() { detailsSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 
     /// <summary>
     /// The enum is written as a plain integer (TwosComplement on status). OK is 0, which is also

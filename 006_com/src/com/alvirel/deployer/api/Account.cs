@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using AlviRel.Agent.Conf;
 
 namespace com.alvirel.deployer.api
@@ -9,16 +9,16 @@ namespace com.alvirel.deployer.api
   /// Message for a deployment account. Each string field separates "never set" (null) from "set to
   /// empty", so a field is written only if something assigned it.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Account")]
-  internal class Account : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Account")]
+  internal class Account : global::ProtoBuf.IExtensible
   {
     private string _key;
     private string _name;
     private string _access_key;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     public Account() { }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string key
     {
       // Readers never see null. An unset key reads as "", so use keySpecified to tell unset from
@@ -38,7 +38,7 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializekey() { return keySpecified; }
     private void Resetkey() { keySpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string name
     {
       // Same null-to-empty rule as key. nameSpecified is the only way to see whether name was set.
@@ -55,7 +55,7 @@ namespace com.alvirel.deployer.api
     private bool ShouldSerializename() { return nameSpecified; }
     private void Resetname() { nameSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string access_key
     {
       get { return _access_key ?? ""; }
@@ -69,7 +69,7 @@ namespace com.alvirel.deployer.api
       get { return _access_key != null; }
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 }

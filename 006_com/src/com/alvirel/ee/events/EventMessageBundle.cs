@@ -1,5 +1,4 @@
 using System;
-using com.alvirel.ee.agent.core.log;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.csspecific.collections;
 using static com.alvirel.ee.events.EventMessage;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using AlviRel.Common.Utilities.Extensions;
 
 namespace AlviRel.Agent.Galvovo.Model
 {

@@ -1,4 +1,3 @@
-using AlviRel.Common.Utilities.Extensions;
 
 namespace AlviRel.Agent.Galvovo.Registry
 {

@@ -8,10 +8,7 @@ namespace AlviRel.Agent.Galvovo.Registry
     using System.Globalization;
     using System.IO;
     using System.Linq;
-    using AlviRel.Agent.Galvovo.Configuration.AgentConfigurationFile;
-    using AlviRel.Agent.Galvovo.Services;
     using AlviRel.Infrastructure.Common;
-    using AlviRel.Infrastructure.Common.Configuration.BackEndConfiguration;
     using AlviRel.Infrastructure.Common.Logging;
     using AlviRel.Properties;
     using Microsoft.Win32;

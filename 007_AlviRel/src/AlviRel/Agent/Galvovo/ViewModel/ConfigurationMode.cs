@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using AlviRel.Common.Utilities.Extensions;
 
 namespace AlviRel.Agent.Galvovo.ViewModel
 {

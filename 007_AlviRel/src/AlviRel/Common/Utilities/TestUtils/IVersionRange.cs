@@ -1,4 +1,3 @@
-using AlviRel.Common.Utilities.Versioning;
 
 namespace AlviRel.Common.Utilities.TestUtils
 {

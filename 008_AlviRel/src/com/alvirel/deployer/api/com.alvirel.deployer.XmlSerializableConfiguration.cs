@@ -1,12 +1,12 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Collections.Generic;
 namespace com.alvirel.deployer.api
 {
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Configurations")]
-	internal sealed partial class Configurations : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Configurations")]
+	internal sealed partial class Configurations : global::ProtoBuf.IExtensible
 	{
 		public Configurations() {}
 		
@@ -15,19 +15,19 @@ namespace com.alvirel.deployer.api
 		/// Field numbers, not property names, identify members on the wire. Renumbering breaks
 		/// compatibility with data that is already stored or in flight.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"configurations", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, Name=@"configurations", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<Configuration> configurations
 		{
 			get { return _configurations; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"EnvironmentIdentity")]
-	internal sealed partial class EnvironmentIdentity : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"EnvironmentIdentity")]
+	internal sealed partial class EnvironmentIdentity : global::ProtoBuf.IExtensible
 	{
 		public EnvironmentIdentity() {}
 		
@@ -36,7 +36,7 @@ namespace com.alvirel.deployer.api
 		/// Because this is required, the field is always written. A reader that expects it treats
 		/// its absence as invalid.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string name
 		{
 			get { return _name; }
@@ -47,24 +47,24 @@ namespace com.alvirel.deployer.api
 		/// order.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<JavaProcessIdentity> _java_identity = new global::System.Collections.Generic.List<JavaProcessIdentity>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"java_identity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, Name=@"java_identity", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<JavaProcessIdentity> java_identity
 		{
 			get { return _java_identity; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaProcessIdentity")]
-	internal sealed partial class JavaProcessIdentity : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaProcessIdentity")]
+	internal sealed partial class JavaProcessIdentity : global::ProtoBuf.IExtensible
 	{
 		public JavaProcessIdentity() {}
 		
 		private string _process_name;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"process_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"process_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string process_name
 		{
 			get { return _process_name; }
@@ -74,19 +74,19 @@ namespace com.alvirel.deployer.api
 		/// Arguments are kept in the order they were received, and duplicates are kept as well.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<string> _process_args = new global::System.Collections.Generic.List<string>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"process_args", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, Name=@"process_args", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<string> process_args
 		{
 			get { return _process_args; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Configuration")]
-	internal sealed partial class Configuration : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Configuration")]
+	internal sealed partial class Configuration : global::ProtoBuf.IExtensible
 	{
 		public Configuration() {}
 		
@@ -95,7 +95,7 @@ namespace com.alvirel.deployer.api
 		/// TwosComplement encodes as a plain varint. A negative long always takes 10 bytes, while a
 		/// small positive value such as 1 takes one.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp
 		{
 			get { return _timestamp; }
@@ -106,7 +106,7 @@ namespace com.alvirel.deployer.api
 		/// Optional nested message: null writes nothing, and a missing field leaves the property
 		/// null when read.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"dot_net_agent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"dot_net_agent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(DotNetAgent))]
 		public DotNetAgent dot_net_agent
 		{
@@ -118,19 +118,19 @@ namespace com.alvirel.deployer.api
 		/// configuration.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<JavaAgent> _java_agent = new global::System.Collections.Generic.List<JavaAgent>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"java_agent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name=@"java_agent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<JavaAgent> java_agent
 		{
 			get { return _java_agent; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Timestamp")]
-	internal sealed partial class Timestamp : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Timestamp")]
+	internal sealed partial class Timestamp : global::ProtoBuf.IExtensible
 	{
 		public Timestamp() {}
 		
@@ -138,32 +138,32 @@ namespace com.alvirel.deployer.api
 		/// <summary>
 		/// This is required, so it is written even when it is 0.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long value
 		{
 			get { return _value; }
 			set { _value = value; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAgent")]
-	internal sealed partial class DotNetAgent : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAgent")]
+	internal sealed partial class DotNetAgent : global::ProtoBuf.IExtensible
 	{
 		public DotNetAgent() {}
 		
 		private long _timestamp;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp
 		{
 			get { return _timestamp; }
 			set { _timestamp = value; }
 		}
 		private AgentDownload _agent_download;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"agent_download", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"agent_download", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(AgentDownload))]
 		public AgentDownload agent_download
 		{
@@ -171,7 +171,7 @@ namespace com.alvirel.deployer.api
 			set { _agent_download = value; }
 		}
 		private DotNetAgentConf _conf;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(DotNetAgentConf))]
 		public DotNetAgentConf conf
 		{
@@ -179,18 +179,18 @@ namespace com.alvirel.deployer.api
 			set { _conf = value; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgent")]
-	internal sealed partial class JavaAgent : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgent")]
+	internal sealed partial class JavaAgent : global::ProtoBuf.IExtensible
 	{
 		public JavaAgent() {}
 		
 		private long _timestamp;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp
 		{
 			get { return _timestamp; }
@@ -200,14 +200,14 @@ namespace com.alvirel.deployer.api
 		/// Unlike DotNetAgent, this holds a list of downloads rather than a single optional one.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<AgentDownload> _agent_download = new global::System.Collections.Generic.List<AgentDownload>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"agent_download", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, Name=@"agent_download", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<AgentDownload> agent_download
 		{
 			get { return _agent_download; }
 		}
   
 		private JavaAgentConf _conf;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"conf", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(JavaAgentConf))]
 		public JavaAgentConf conf
 		{
@@ -215,13 +215,13 @@ namespace com.alvirel.deployer.api
 			set { _conf = value; }
 		}
   
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotNetAgentConf")]
-	internal sealed partial class DotNetAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DotNetAgentConf")]
+	internal sealed partial class DotNetAgentConf : global::ProtoBuf.IExtensible
 	{
 		public DotNetAgentConf() {}
 		
@@ -229,7 +229,7 @@ namespace com.alvirel.deployer.api
 		/// <summary>
 		/// Optional string: only a non-null backing field is serialized.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"config", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string config
 		{
 			// The getter turns null into an empty string, so it cannot tell "absent" from "empty".
@@ -257,18 +257,18 @@ namespace com.alvirel.deployer.api
 			}
 		}
   
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"JavaAgentConf")]
-	internal sealed partial class JavaAgentConf : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"JavaAgentConf")]
+	internal sealed partial class JavaAgentConf : global::ProtoBuf.IExtensible
 	{
 		public JavaAgentConf() {}
 		
 		private string _ini;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"ini", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ini", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string ini
 		{
 			// Same rule as DotNetAgentConf.config: null reads back as "", and iniSpecified reveals
@@ -289,18 +289,18 @@ namespace com.alvirel.deployer.api
 			}
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AgentDownload")]
-	internal sealed partial class AgentDownload : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AgentDownload")]
+	internal sealed partial class AgentDownload : global::ProtoBuf.IExtensible
 	{
 		public AgentDownload() {}
 		
 		private string _version;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"version", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string version
 		{
 			// An absent version reads as "", so test versionSpecified before treating the empty
@@ -321,7 +321,7 @@ namespace com.alvirel.deployer.api
 			}
 		}
 		private string _download_link;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"download_link", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string download_link
 		{
 			get { return _download_link ?? ""; }
@@ -338,13 +338,13 @@ namespace com.alvirel.deployer.api
 			get { return _download_link != null; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Result")]
-	internal sealed partial class Result : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Result")]
+	internal sealed partial class Result : global::ProtoBuf.IExtensible
 	{
 		public Result() {}
 		
@@ -353,14 +353,14 @@ namespace com.alvirel.deployer.api
 		/// The status is field 2, and no member uses field 1. Field numbers must stay as they are
 		/// to match peers.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public Result_status status
 		{
 			get { return _status; }
 			set { _status = value; }
 		}
 		private string _details;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"details", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string details
 		{
 			// An absent details value reads as "". Use detailsSpecified to tell it apart from an
@@ -379,13 +379,13 @@ namespace com.alvirel.deployer.api
 			}
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Account")]
-	internal sealed partial class Account : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Account")]
+	internal sealed partial class Account : global::ProtoBuf.IExtensible
 	{
 		public Account() {}
 		
@@ -394,7 +394,7 @@ namespace com.alvirel.deployer.api
 		/// All three account strings are optional and independent. Each one reads as "" when unset
 		/// and has its own Specified flag.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"key", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string key
 		{
 			get { return _key ?? ""; }
@@ -413,7 +413,7 @@ namespace com.alvirel.deployer.api
 			}
 		}
 		private string _name;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string name
 		{
 			get { return _name ?? ""; }
@@ -430,7 +430,7 @@ namespace com.alvirel.deployer.api
 			}
 		}
 		private string _access_key;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"access_key", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string access_key
 		{
 			get { return _access_key ?? ""; }
@@ -449,9 +449,9 @@ namespace com.alvirel.deployer.api
 			}
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 }

@@ -1,10 +1,10 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 namespace com.alvirel.deployer.api
 {
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"EnvironmentIdentities")]
-	internal sealed partial class EnvironmentIdentities : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"EnvironmentIdentities")]
+	internal sealed partial class EnvironmentIdentities : global::ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// The parameterless constructor lets the serializer create the instance before it fills
@@ -17,7 +17,7 @@ namespace com.alvirel.deployer.api
 		/// instance. An empty list writes nothing, and the property is never null.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<EnvironmentIdentity> _identities = new global::System.Collections.Generic.List<EnvironmentIdentity>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"identities", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, Name=@"identities", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<EnvironmentIdentity> identities
 		{
 			get { return _identities; }
@@ -27,9 +27,9 @@ namespace com.alvirel.deployer.api
 		/// Holds fields that carry numbers this type does not declare, so a read-then-write round
 		/// trip keeps them instead of dropping them.
 		/// </summary>
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 }

@@ -1,18 +1,17 @@
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Helpers;
 using AlviRel.Agent.Log;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto {
     /// <summary>
     /// Header placed before an IPC message. It carries a command code and the size of the body that
     /// follows.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"RequestHeader")]
-    internal class RequestHeader : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"RequestHeader")]
+    internal class RequestHeader : global::ProtoBuf.IExtensible
         {
             private int _cmd;
 			
@@ -21,7 +20,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
             /// length does not change with the values. This lets a reader take the header before
             /// knowing the body size.
             /// </summary>
-            [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+            [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
             public int Command
             {
                 get { return _cmd; }
@@ -33,25 +32,25 @@ namespace AlviRel.Agent.Communication.IPC.proto {
             /// The number of body bytes the reader should consume after this header. A negative or
             /// oversized value is not guarded against here.
             /// </summary>
-            [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+            [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
             public int SizeOfMessage
             {
                 get { return _sizeOfMessage; }
                 set { _sizeOfMessage = value; }
             }
 
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 			
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-                { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
         }
 
     /// <summary>
     /// Reply header with the same fixed-width layout as RequestHeader: a status code followed by
     /// the size of the body.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ResponseHeader")]
-    internal class ResponseHeader : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ResponseHeader")]
+    internal class ResponseHeader : global::ProtoBuf.IExtensible
     {
         private int _status;
 	        
@@ -59,7 +58,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// Fixed width, like the request header. Changing it to varint would make the header length
         /// depend on the status value.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public int Status
         {
             get { return _status; }
@@ -67,21 +66,21 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
         private int _sizeOfMessage;
 	        
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public int SizeOfMessage
         {
             get { return _sizeOfMessage; }
             set { _sizeOfMessage = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 	        
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ProfilerConfigurationArgs")]
-    internal class ProfilerConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ProfilerConfigurationArgs")]
+    internal class ProfilerConfigurationArgs : global::ProtoBuf.IExtensible
     {
         
         /// <summary>
@@ -89,7 +88,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// not written, so the reader sees it as absent and it reads back as 0.
         /// </summary>
         private int _processId = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -102,7 +101,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// reach the serializer as null.
         /// </summary>
         private string _appPoolId = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AppPoolId
         {
@@ -112,22 +111,22 @@ namespace AlviRel.Agent.Communication.IPC.proto {
 
 
 	   
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
     /// <summary>
     /// Diagnostic batch. Messages and Levels are parallel lists that travel as separate repeated
     /// fields, so they pair only by index.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"SendDiagnosticArgs")]
-    internal class SendDiagnosticArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SendDiagnosticArgs")]
+    internal class SendDiagnosticArgs : global::ProtoBuf.IExtensible
     {
 
         private readonly global::System.Collections.Generic.List<string> _message = new global::System.Collections.Generic.List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"message", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, Name=@"message", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> Messages
         {
             get { return _message; }
@@ -138,20 +137,20 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// Levels go as varint enum values, so renumbering LogLevelType changes how the other side
         /// reads them.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"level", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<LogLevelType> Levels
         {
             get { return _level; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"SendDiagnosticResponse")]
-    internal class SendDiagnosticResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SendDiagnosticResponse")]
+    internal class SendDiagnosticResponse : global::ProtoBuf.IExtensible
         {
 
             /// <summary>
@@ -159,7 +158,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
             /// therefore cannot distinguish "disabled" from "field missing".
             /// </summary>
             private uint _enabled = default(uint);
-            [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
             [global::System.ComponentModel.DefaultValue(default(uint))]
             public uint Enabled
             {
@@ -167,22 +166,22 @@ namespace AlviRel.Agent.Communication.IPC.proto {
                 set { _enabled = value; }
             }
 
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 			
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-                { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+                { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
         }
 
     /// <summary>
     /// Registration details for one application domain in a process. Every field is optional, and
     /// any field equal to its default (0 or "") is left out.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AppAgentConfigurationArgs")]
-    internal class AppAgentConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AppAgentConfigurationArgs")]
+    internal class AppAgentConfigurationArgs : global::ProtoBuf.IExtensible
     {
         
         private int _processId = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -191,7 +190,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
         
         private string _appDomainName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"appDomainName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"appDomainName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AppDomainName
         {
@@ -200,7 +199,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
         
         private int _appDomainId = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"appDomainId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"appDomainId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int AppDomainId
         {
@@ -209,7 +208,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
         
         private string _appName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"appName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"appName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AppName
         {
@@ -218,7 +217,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
 	
         private string _siteName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"siteName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"siteName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string SiteName
         {
@@ -231,7 +230,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// through unchanged.
         /// </summary>
         private string _port = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"port", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"port", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string Port
         {
@@ -240,7 +239,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         }
 	
         private string _appPoolId = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AppPoolId
         {
@@ -252,7 +251,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
         /// Empty by default; the full command line of the process when the sender provides it.
         /// </summary>
         private string _commandLine = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"commandLine", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"commandLine", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string CommandLine
         {
@@ -260,9 +259,9 @@ namespace AlviRel.Agent.Communication.IPC.proto {
             set { _commandLine = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 	        
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

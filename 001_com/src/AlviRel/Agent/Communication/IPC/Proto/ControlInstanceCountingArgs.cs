@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto {
   /// <summary>
@@ -8,8 +8,8 @@ namespace AlviRel.Agent.Communication.IPC.proto {
   /// CLR major and minor numbers travel with it so the profiler knows which runtime it is dealing
   /// with.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ControlInstanceCountingArgs")]
-  internal class ControlInstanceCountingArgs : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ControlInstanceCountingArgs")]
+  internal class ControlInstanceCountingArgs : global::ProtoBuf.IExtensible
   {
     public ControlInstanceCountingArgs() {}
     
@@ -18,7 +18,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// Field numbers are the wire contract with the native side, so renumbering or reusing one
     /// breaks decoding on the other end; add new fields under fresh numbers.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"enable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"enable", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(bool))]
     public bool enable
     {
@@ -30,7 +30,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// TwosComplement writes a plain varint, so a negative value costs ten bytes on the wire;
     /// process ids are expected to be zero or positive.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int processId
     {
@@ -38,7 +38,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set { _processId = value; }
     }
     private int _clrMajorVersion;
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"clrMajorVersion", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"clrMajorVersion", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int clrMajorVersion
     {
@@ -46,33 +46,33 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set { _clrMajorVersion = value; }
     }
     private int _clrMinorVersion;
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"clrMinorVersion", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"clrMinorVersion", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int clrMinorVersion
     {
       get { return _clrMinorVersion; }
       set { _clrMinorVersion = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// Keeps fields this class does not know, so a newer peer's message can be read and its extra
     /// fields are not lost.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// Reply to the toggle: enabled reports the state after the request, and msg carries any text
   /// from the profiler.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ControlInstanceCountingResponse")]
-  internal class ControlInstanceCountingResponse : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ControlInstanceCountingResponse")]
+  internal class ControlInstanceCountingResponse : global::ProtoBuf.IExtensible
   {
     public ControlInstanceCountingResponse() {}
     
     private bool _enabled;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(bool))]
     public bool enabled
     {
@@ -83,28 +83,28 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// Starts as an empty string so a reply without field 2 still reads as "" rather than null.
     /// </summary>
     private string _msg = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"msg", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"msg", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string msg
     {
       get { return _msg; }
       set { _msg = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// One row of a counts reply: a class name, its shallow size and how many live instances it has.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"InstanceInfo")]
-  internal class InstanceInfo : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"InstanceInfo")]
+  internal class InstanceInfo : global::ProtoBuf.IExtensible
   {
     public InstanceInfo() {}
     
     private string _className = "";
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string className
     {
@@ -116,7 +116,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// Unsigned values sent as TwosComplement; the native side has to use the same varint encoding
     /// or large counts will decode wrongly.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong shallowSize
     {
@@ -124,29 +124,29 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set { _shallowSize = value; }
     }
     private ulong _count;
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(ulong))]
     public ulong count
     {
       get { return _count; }
       set { _count = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// Asks for counts for one process; the architecture field picks 32- or 64-bit handling on the
   /// profiler side.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetInstanceCountsArgs")]
-  internal class GetInstanceCountsArgs : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetInstanceCountsArgs")]
+  internal class GetInstanceCountsArgs : global::ProtoBuf.IExtensible
   {
     public GetInstanceCountsArgs() {}
     
     private int _processId;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int processId
     {
@@ -158,20 +158,20 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// 2 and the receiver still reads X86.
     /// </summary>
     private Architecture _architecture = Architecture.X86;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"architecture", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"architecture", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(Architecture.X86)]
     public Architecture architecture
     {
       get { return _architecture; }
       set { _architecture = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetInstanceCountsResponse")]
-  internal class GetInstanceCountsResponse : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetInstanceCountsResponse")]
+  internal class GetInstanceCountsResponse : global::ProtoBuf.IExtensible
   {
     public GetInstanceCountsResponse() {}
     
@@ -180,30 +180,30 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// reply gives an empty list, never null.
     /// </summary>
     private readonly global::System.Collections.Generic.List<InstanceInfo> _instances = new global::System.Collections.Generic.List<InstanceInfo>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"instances", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"instances", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<InstanceInfo> instances
     {
       get { return _instances; }
     }
   
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
   /// <summary>
   /// Has no fields; the request is identified by the command code GET_PROFILER_CONFIG_LASTUPDATE
   /// alone.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetConfigLastUpdatedArgs")]
-  internal class GetConfigLastUpdatedArgs : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetConfigLastUpdatedArgs")]
+  internal class GetConfigLastUpdatedArgs : global::ProtoBuf.IExtensible
   {
     public GetConfigLastUpdatedArgs() {}
     
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
     /// <summary>

@@ -3,7 +3,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 	using System;
 	using System.Collections.Generic;
 	using AlviRel.Agent.Conf;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Reply that lists the configuration contexts. The list stays empty when nothing is returned.

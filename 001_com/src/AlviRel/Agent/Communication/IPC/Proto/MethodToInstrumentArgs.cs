@@ -2,7 +2,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 {
 	using System;
 	using System.ComponentModel;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Asks whether a method should be instrumented. It names the method by path and name and also

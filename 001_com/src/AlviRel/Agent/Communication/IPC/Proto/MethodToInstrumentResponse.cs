@@ -4,7 +4,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using AlviRel.Agent.Conf;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Instrumentation decision for one method. It says whether to instrument, how to transform,

@@ -4,7 +4,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 	using System.ComponentModel;
 	using System.Diagnostics;
 	using System.Text;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Wire contract for one performance counter. Field numbers 1 to 5 are the protobuf tags, so

@@ -2,7 +2,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 {
 	using System;
 	using System.Collections.Generic;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Request that carries the counters to read in a single batch.

@@ -2,7 +2,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 {
 	using System;
 	using System.ComponentModel;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Asks for logs to be prepared for upload for a node and an application agent identity.

@@ -2,7 +2,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 {
 	using System;
 	using System.ComponentModel;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Reply that gives the path of the zip file produced for upload.

@@ -2,7 +2,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 {
 	using System;
 	using System.ComponentModel;
-	using AlviRel.ProtoBufNet;
+	using ProtoBuf;
 
 	/// <summary>
 	/// Registers one assembly path. An empty path is the default and is not written to the wire.

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities;
-using AlviRel.Common.Diagnostics;
 
 namespace AlviRel.Agent.Interceptors.AzureMessagingServiceBus.Reflectors
 {

@@ -1,4 +1,3 @@
-using AlviRel.Dynamics.Extensions;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;
 using com.alvirel.ee.agent.util.reflect;

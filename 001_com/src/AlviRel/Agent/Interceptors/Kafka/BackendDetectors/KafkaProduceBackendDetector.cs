@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.Agent.Interceptors.ExtensionMethods;
 using AlviRel.Agent.Interceptors.Kafka.Reflectors;
 using AlviRel.Common.Detection;
 using AlviRel.Common.Utilities;

@@ -1,4 +1,3 @@
-using AlviRel.Agent.Interceptors.Kafka.Raw.Dispatch;
 using AlviRel.Common.Utilities.Reflection.Internal;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;

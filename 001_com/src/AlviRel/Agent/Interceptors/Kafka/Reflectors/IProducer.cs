@@ -2,7 +2,6 @@ using AlviRel.Agent.Instrumentors;
 using AlviRel.Common.Utilities.Reflection.Internal;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;
-using AlviRel.Agent.Interceptors.Kafka.Raw.Dispatch;
 using System;
 
 namespace AlviRel.Agent.Interceptors.Kafka.Reflectors

@@ -3,7 +3,6 @@ using AlviRel.Common.Utilities.Reflection.Internal;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;
 using System.Threading.Tasks;
-using AlviRel.Agent.Interceptors.Kafka.Raw.Dispatch;
 
 namespace AlviRel.Agent.Interceptors.Kafka.Reflectors
 {

@@ -1,4 +1,3 @@
-using AlviRel.Agent.Interceptors.ExtensionMethods;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Common.Utilities.TypeUtils;

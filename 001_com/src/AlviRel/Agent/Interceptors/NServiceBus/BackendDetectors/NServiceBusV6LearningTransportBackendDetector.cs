@@ -3,7 +3,6 @@ using System.Transactions;
 using AlviRel.Agent.Interceptors.NServiceBus.Reflectors;
 using AlviRel.Agent.Interceptors.NServiceBus.Utils;
 using AlviRel.Common.Detection;
-using AlviRel.Common.UbiElements;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Common.Utilities.Reflection;

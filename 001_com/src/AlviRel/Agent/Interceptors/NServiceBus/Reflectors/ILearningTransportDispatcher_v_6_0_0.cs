@@ -2,7 +2,6 @@ using AlviRel.Common.Utilities.Reflection.Internal;
 using System.Threading.Tasks;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;
-using AlviRel.Agent.Interceptors.NServiceBus.Raw.Dispatch;
 
 namespace AlviRel.Agent.Interceptors.NServiceBus.Reflectors
 {

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using AlviRel.Common.Utilities.TestUtils;
 using AlviRel.Common.Utilities.TypeUtils;
-using AlviRel.Agent.Interceptors.NServiceBus.Raw.Dispatch;
 
 namespace AlviRel.Agent.Interceptors.NServiceBus.Reflectors
 {

@@ -1,4 +1,3 @@
-using Calliper;
 
 namespace AlviRel.Agent.Services.TransactionMonitor.AspDotNetCore
 {

@@ -1,7 +1,5 @@
 using System.Reflection.Emit;
 using AlviRel.Common;
-using AlviRel.Common.CodeInjection;
-using AlviRel.Common.Logging.Internal;
 using AlviRel.Common.Utilities.TypeUtils;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;

@@ -1,6 +1,5 @@
 using com.alvirel.ee.util.csspecific.threads;
 using AlviRel.Log;
-using com.alvirel.ee.agent.resolver.messages;
 
 namespace com.alvirel.ee.agent.resolver {
 	/// <summary>

@@ -2,7 +2,6 @@ using com.alvirel.ee.util.csspecific.threads;
 using AlviRel.Log;
 using AlviRel.Common.Translation;
 using System.Net.Http;
-using AlviRel.dex.util.logging;
 
 namespace com.alvirel.ee.agent.resolver {
 	/// <summary>

@@ -1,13 +1,7 @@
 using AlviRel.Log;
-using AlviRel.Dexter;
 using com.alvirel.ee.agent.appagent.kernel;
 using AlviRel.Common.Translation;
-using AlviRel.Common.Platform;
-using com.alvirel.ee.agent.appagent.kernel.interceptor.type.impl;
-using com.alvirel.ee.agent.resolver.messages;
 using com.alvirel.ee.util.csspecific.threads;
-using AlviRel.Utils.Helpers;
-using AlviRel.Common.Providers;
 
 namespace com.alvirel.ee.agent.resolver {
 	internal class DefaultHostIdentifierResolverHelper {

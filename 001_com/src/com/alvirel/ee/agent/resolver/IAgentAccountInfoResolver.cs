@@ -1,4 +1,3 @@
-using com.alvirel.ee.resolver;
 using com.alvirel.ee.util.csspecific.threads;
 
 namespace com.alvirel.ee.agent.resolver

@@ -17,7 +17,6 @@ using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.stringop;
 using AlviRel.Log;
-using AlviRel.Log.Factory;
 using com.alvirel.ee.agent;
 using com.alvirel.ee.service.analytics.workspace;
 using com.alvirel.ee.util.csspecific.collections;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.controller.api.constants;
-using com.alvirel.ee.service.netviz.agent.comm;
 using com.alvirel.ee.service.netviz.dto;
 using com.alvirel.ee.service.netviz.dto.metrics;
 using com.alvirel.ee.service.netviz.metadata;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlviRel.CslCapabilities;
 using AlviRel.Utils.Collections;
 
 namespace com.alvirel.ee.util.cache

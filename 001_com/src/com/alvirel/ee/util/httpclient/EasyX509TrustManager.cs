@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using com.alvirel.ee.util.config;
 
 
 namespace com.alvirel.ee.util.httpclient

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using com.alvirel.ee.controller.api.requests;
 
 
 namespace com.alvirel.ee.util.thread

@@ -1,13 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// Data gatherer settings. The three flags are tri-state: unset, false or true.
     /// </summary>
-    [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name=@"ADataGathererConfig")]
-    internal class ADataGathererConfig : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, ProtoBuf.ProtoContract(Name=@"ADataGathererConfig")]
+    internal class ADataGathererConfig : global::ProtoBuf.IExtensible {
         private AAppConfigObject _parent=null;
         /// <summary>
         /// Only a value given explicitly is sent, so a receiver can keep its own default for any
@@ -16,13 +16,13 @@ namespace com.ralbevel.ee.dto.pb {
         private bool? _attachToNewDiscoveredBTs=null;
         private bool? _enabledForApm=null;
         private bool? _enabledForAnalytics=null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AAppConfigObject parent {
             get { return _parent; }
             set { _parent = value; }
         }
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"attachToNewDiscoveredBTs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"attachToNewDiscoveredBTs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool attachToNewDiscoveredBTs {
             // Reads as false when unset; use the matching Specified property to detect absence.
             get { return _attachToNewDiscoveredBTs ?? default(bool); }
@@ -44,7 +44,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// </summary>
         private bool ShouldSerializeattachToNewDiscoveredBTs() { return attachToNewDiscoveredBTsSpecified; }
         private void ResetattachToNewDiscoveredBTs() { attachToNewDiscoveredBTsSpecified = false; }
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"enabledForApm", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"enabledForApm", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabledForApm {
             get { return _enabledForApm ?? default(bool); }
             set { _enabledForApm = value; }
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
         private bool ShouldSerializeenabledForApm() { return enabledForApmSpecified; }
         private void ResetenabledForApm() { enabledForApmSpecified = false; }
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"enabledForAnalytics", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"enabledForAnalytics", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabledForAnalytics {
             get { return _enabledForAnalytics ?? default(bool); }
             set { _enabledForAnalytics = value; }
@@ -74,9 +74,9 @@ namespace com.ralbevel.ee.dto.pb {
         }
         private bool ShouldSerializeenabledForAnalytics() { return enabledForAnalyticsSpecified; }
         private void ResetenabledForAnalytics() { enabledForAnalyticsSpecified = false; }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
   
 }

@@ -1,23 +1,23 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// Named sub-node of a hierarchical configuration. Its base data nests under tag 1 as a
     /// message.
     /// </summary>
-    [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name=@"ASubHierarchicalConfigObject")]
-    internal class ASubHierarchicalConfigObject : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, ProtoBuf.ProtoContract(Name=@"ASubHierarchicalConfigObject")]
+    internal class ASubHierarchicalConfigObject : global::ProtoBuf.IExtensible {
         private AHierarchicalConfigObject _parent=null;
         private string _name=null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AHierarchicalConfigObject parent {
             get { return _parent; }
             set { _parent = value; }
         }
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name {
             // Missing names read as "", so lookups by name see an empty key, not null.
             get { return _name ?? ""; }
@@ -35,9 +35,9 @@ namespace com.ralbevel.ee.dto.pb {
         }
         private bool ShouldSerializename() { return nameSpecified; }
         private void Resetname() { nameSpecified = false; }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
   
 }

@@ -2,7 +2,7 @@
 #region Designer generated code
 
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -15,15 +15,15 @@ namespace com.ralbevel.ee.dto.pb
     /// harmless, but changing or reusing a number breaks compatibility with data already written.
     /// Number 2 is not used by any member here.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AccountProfile")]
-    internal class AccountProfile : AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AccountProfile")]
+    internal class AccountProfile : ProtoBuf.IExtensible
     {
         private int? _dataRetentionInMinutes;
         /// <summary>
         /// TwosComplement writes the int as a plain varint. A negative value therefore takes the
         /// full ten bytes on the wire, unlike ZigZag encoding.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"dataRetentionInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"dataRetentionInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int dataRetentionInMinutes
         {
             // A missing value reads as 0, so a caller cannot tell "unset" from "explicitly 0"
@@ -69,14 +69,14 @@ namespace com.ralbevel.ee.dto.pb
         /// A repeated field has no Specified or ShouldSerialize pair; presence is just whether the
         /// list holds any items. Duplicate strings are kept as separate entries in order.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"agentTypesSupported", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name=@"agentTypesSupported", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<string> agentTypesSupported
         {
             get { return _agentTypesSupported; }
         }
 
         private bool? _automationEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"automationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"automationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool automationEnabled
         {
             // An unset switch reads as false, the same as a switch explicitly turned off; check
@@ -101,7 +101,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetautomationEnabled() { automationEnabledSpecified = false; }
 
         private bool? _azureAutoScalingEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"azureAutoScalingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"azureAutoScalingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool azureAutoScalingEnabled
         {
             get { return _azureAutoScalingEnabled ?? default(bool); }
@@ -118,7 +118,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetazureAutoScalingEnabled() { azureAutoScalingEnabledSpecified = false; }
 
         private bool? _systemsPanelEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"systemsPanelEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"systemsPanelEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool systemsPanelEnabled
         {
             get { return _systemsPanelEnabled ?? default(bool); }
@@ -135,7 +135,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetsystemsPanelEnabled() { systemsPanelEnabledSpecified = false; }
 
         private bool? _memoryMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"memoryMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"memoryMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool memoryMonitoringEnabled
         {
             get { return _memoryMonitoringEnabled ?? default(bool); }
@@ -156,7 +156,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Stored and sent as a long with TwosComplement encoding. No unit or epoch is fixed by
         /// this type; an unset start reads as 0.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"startDateOfTrial", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"startDateOfTrial", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long startDateOfTrial
         {
             // A missing start and an explicit 0 read the same here; use startDateOfTrialSpecified
@@ -179,7 +179,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Same encoding as startDateOfTrial. Nothing here checks that the end comes after the
         /// start, so both orders survive a round trip unchanged.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"endDateOfTrial", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"endDateOfTrial", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long endDateOfTrial
         {
             get { return _endDateOfTrial ?? default(long); }
@@ -200,7 +200,7 @@ namespace com.ralbevel.ee.dto.pb
         /// An unset limit reads as 0, which is indistinguishable from a limit of 0 without
         /// businessTransactionLimitSpecified. Negative values are accepted and kept as they are.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"businessTransactionLimit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"businessTransactionLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int businessTransactionLimit
         {
             get { return _businessTransactionLimit ?? default(int); }
@@ -221,7 +221,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Same rules as businessTransactionLimit: optional, 0 when unset, and no range check on
         /// set.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"nodeLimit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"nodeLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int nodeLimit
         {
             get { return _nodeLimit ?? default(int); }
@@ -238,7 +238,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetnodeLimit() { nodeLimitSpecified = false; }
 
         private bool? _transactionCorrelationEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name=@"transactionCorrelationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name=@"transactionCorrelationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool transactionCorrelationEnabled
         {
             get { return _transactionCorrelationEnabled ?? default(bool); }
@@ -255,7 +255,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResettransactionCorrelationEnabled() { transactionCorrelationEnabledSpecified = false; }
 
         private bool? _snapshotsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name=@"snapshotsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"snapshotsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool snapshotsEnabled
         {
             get { return _snapshotsEnabled ?? default(bool); }
@@ -272,7 +272,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetsnapshotsEnabled() { snapshotsEnabledSpecified = false; }
 
         private bool? _snapshotsWithFullCallGraphsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name=@"snapshotsWithFullCallGraphsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"snapshotsWithFullCallGraphsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool snapshotsWithFullCallGraphsEnabled
         {
             get { return _snapshotsWithFullCallGraphsEnabled ?? default(bool); }
@@ -289,7 +289,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetsnapshotsWithFullCallGraphsEnabled() { snapshotsWithFullCallGraphsEnabledSpecified = false; }
 
         private bool? _automaticSnapshotsForSlowAndErrorRequestsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name=@"automaticSnapshotsForSlowAndErrorRequestsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"automaticSnapshotsForSlowAndErrorRequestsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool automaticSnapshotsForSlowAndErrorRequestsEnabled
         {
             get { return _automaticSnapshotsForSlowAndErrorRequestsEnabled ?? default(bool); }
@@ -306,7 +306,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetautomaticSnapshotsForSlowAndErrorRequestsEnabled() { automaticSnapshotsForSlowAndErrorRequestsEnabledSpecified = false; }
 
         private bool? _sqlDiagnosticsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(16, IsRequired = false, Name=@"sqlDiagnosticsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name=@"sqlDiagnosticsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool sqlDiagnosticsEnabled
         {
             get { return _sqlDiagnosticsEnabled ?? default(bool); }
@@ -323,7 +323,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetsqlDiagnosticsEnabled() { sqlDiagnosticsEnabledSpecified = false; }
 
         private bool? _hardwareMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(17, IsRequired = false, Name=@"hardwareMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name=@"hardwareMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool hardwareMonitoringEnabled
         {
             get { return _hardwareMonitoringEnabled ?? default(bool); }
@@ -340,7 +340,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResethardwareMonitoringEnabled() { hardwareMonitoringEnabledSpecified = false; }
 
         private bool? _jvmMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(18, IsRequired = false, Name=@"jvmMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"jvmMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool jvmMonitoringEnabled
         {
             get { return _jvmMonitoringEnabled ?? default(bool); }
@@ -357,7 +357,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetjvmMonitoringEnabled() { jvmMonitoringEnabledSpecified = false; }
 
         private bool? _clrMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(19, IsRequired = false, Name=@"clrMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(19, IsRequired = false, Name=@"clrMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool clrMonitoringEnabled
         {
             get { return _clrMonitoringEnabled ?? default(bool); }
@@ -374,7 +374,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetclrMonitoringEnabled() { clrMonitoringEnabledSpecified = false; }
 
         private bool? _endUserExperienceMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(20, IsRequired = false, Name=@"endUserExperienceMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name=@"endUserExperienceMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool endUserExperienceMonitoringEnabled
         {
             get { return _endUserExperienceMonitoringEnabled ?? default(bool); }
@@ -391,7 +391,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetendUserExperienceMonitoringEnabled() { endUserExperienceMonitoringEnabledSpecified = false; }
 
         private bool? _backendDetectionEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(21, IsRequired = false, Name=@"backendDetectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name=@"backendDetectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool backendDetectionEnabled
         {
             get { return _backendDetectionEnabled ?? default(bool); }
@@ -408,7 +408,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetbackendDetectionEnabled() { backendDetectionEnabledSpecified = false; }
 
         private bool? _errorMonitoringEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(22, IsRequired = false, Name=@"errorMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name=@"errorMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool errorMonitoringEnabled
         {
             get { return _errorMonitoringEnabled ?? default(bool); }
@@ -425,7 +425,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ReseterrorMonitoringEnabled() { errorMonitoringEnabledSpecified = false; }
 
         private bool? _customDashboardsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(23, IsRequired = false, Name=@"customDashboardsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(23, IsRequired = false, Name=@"customDashboardsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool customDashboardsEnabled
         {
             get { return _customDashboardsEnabled ?? default(bool); }
@@ -442,7 +442,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetcustomDashboardsEnabled() { customDashboardsEnabledSpecified = false; }
 
         private bool? _reportingEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(24, IsRequired = false, Name=@"reportingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(24, IsRequired = false, Name=@"reportingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool reportingEnabled
         {
             get { return _reportingEnabled ?? default(bool); }
@@ -459,7 +459,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetreportingEnabled() { reportingEnabledSpecified = false; }
 
         private bool? _baselinesEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(25, IsRequired = false, Name=@"baselinesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(25, IsRequired = false, Name=@"baselinesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool baselinesEnabled
         {
             get { return _baselinesEnabled ?? default(bool); }
@@ -476,7 +476,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetbaselinesEnabled() { baselinesEnabledSpecified = false; }
 
         private bool? _advancedAnalysisEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(26, IsRequired = false, Name=@"advancedAnalysisEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(26, IsRequired = false, Name=@"advancedAnalysisEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool advancedAnalysisEnabled
         {
             get { return _advancedAnalysisEnabled ?? default(bool); }
@@ -493,7 +493,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetadvancedAnalysisEnabled() { advancedAnalysisEnabledSpecified = false; }
 
         private bool? _policiesEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(27, IsRequired = false, Name=@"policiesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(27, IsRequired = false, Name=@"policiesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool policiesEnabled
         {
             get { return _policiesEnabled ?? default(bool); }
@@ -510,7 +510,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetpoliciesEnabled() { policiesEnabledSpecified = false; }
 
         private bool? _alertingEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(28, IsRequired = false, Name=@"alertingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(28, IsRequired = false, Name=@"alertingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool alertingEnabled
         {
             get { return _alertingEnabled ?? default(bool); }
@@ -527,7 +527,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetalertingEnabled() { alertingEnabledSpecified = false; }
 
         private bool? _informationPointsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(29, IsRequired = false, Name=@"informationPointsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(29, IsRequired = false, Name=@"informationPointsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool informationPointsEnabled
         {
             get { return _informationPointsEnabled ?? default(bool); }
@@ -544,7 +544,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetinformationPointsEnabled() { informationPointsEnabledSpecified = false; }
 
         private bool? _topCallsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(30, IsRequired = false, Name=@"topCallsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(30, IsRequired = false, Name=@"topCallsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool topCallsEnabled
         {
             get { return _topCallsEnabled ?? default(bool); }
@@ -561,7 +561,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResettopCallsEnabled() { topCallsEnabledSpecified = false; }
 
         private bool? _problemsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(31, IsRequired = false, Name=@"problemsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(31, IsRequired = false, Name=@"problemsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool problemsEnabled
         {
             get { return _problemsEnabled ?? default(bool); }
@@ -578,7 +578,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetproblemsEnabled() { problemsEnabledSpecified = false; }
 
         private bool? _informationalEventsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(32, IsRequired = false, Name=@"informationalEventsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(32, IsRequired = false, Name=@"informationalEventsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool informationalEventsEnabled
         {
             get { return _informationalEventsEnabled ?? default(bool); }
@@ -595,7 +595,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetinformationalEventsEnabled() { informationalEventsEnabledSpecified = false; }
 
         private bool? _metricBrowserEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(33, IsRequired = false, Name=@"metricBrowserEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(33, IsRequired = false, Name=@"metricBrowserEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool metricBrowserEnabled
         {
             get { return _metricBrowserEnabled ?? default(bool); }
@@ -615,7 +615,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// A long with TwosComplement encoding like the trial dates; it reads as 0 when unset.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(34, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(34, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp
         {
             get { return _timestamp ?? default(long); }
@@ -632,7 +632,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resettimestamp() { timestampSpecified = false; }
 
         private bool? _dataCollectorsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(35, IsRequired = false, Name=@"dataCollectorsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(35, IsRequired = false, Name=@"dataCollectorsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool dataCollectorsEnabled
         {
             get { return _dataCollectorsEnabled ?? default(bool); }
@@ -649,7 +649,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetdataCollectorsEnabled() { dataCollectorsEnabledSpecified = false; }
 
         private bool? _customExitPointsEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(36, IsRequired = false, Name=@"customExitPointsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(36, IsRequired = false, Name=@"customExitPointsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool customExitPointsEnabled
         {
             get { return _customExitPointsEnabled ?? default(bool); }
@@ -670,7 +670,7 @@ namespace com.ralbevel.ee.dto.pb
         /// The string is stored as given. Assigning null clears presence the same way as setting
         /// editionSpecified to false.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(37, IsRequired = false, Name=@"edition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(37, IsRequired = false, Name=@"edition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string edition
         {
             // A missing edition reads as an empty string, so the getter never returns null even
@@ -699,13 +699,13 @@ namespace com.ralbevel.ee.dto.pb
         /// be written back out again. It is created lazily, only when asked for with
         /// createIfMissing.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Explicit interface implementation; protobuf-net reaches it through IExtensible, and it
         /// is not visible as a public member of the class.
         /// </summary>
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
 }

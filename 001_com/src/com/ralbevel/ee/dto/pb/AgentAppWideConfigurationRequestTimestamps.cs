@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 using System;
 using System.ComponentModel;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using com.ralbevel.ee.rest.controller.proto.request;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -12,7 +12,7 @@ namespace com.ralbevel.ee.dto.pb
     /// renumbering or reusing one breaks exchange with peers that still use the old numbers.
     /// </summary>
     [Serializable, ProtoContract(Name = @"AgentEventData")]
-    internal class AgentEventData : AlviRel.ProtoBufNet.IExtensible
+    internal class AgentEventData : ProtoBuf.IExtensible
     {
       public AgentEventData() {}
         
@@ -21,7 +21,7 @@ namespace com.ralbevel.ee.dto.pb
       /// Specified flag tells the two apart.
       /// </summary>
       private long? _timestamp;
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public long timestamp
       {
         get { return _timestamp ?? default(long); }
@@ -47,7 +47,7 @@ namespace com.ralbevel.ee.dto.pb
       /// wire, not where the field sits in the class.
       /// </summary>
       private string _notificationSeverity;
-      [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name = @"notificationSeverity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name = @"notificationSeverity", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public string notificationSeverity
       {
         // Reading an unset severity returns "INFO" but stays unspecified, so nothing is written
@@ -66,7 +66,7 @@ namespace com.ralbevel.ee.dto.pb
       private void resetnotificationSeverity() { notificationSeveritySpecified = false; }
 
       private string _type;
-      [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public string type
       {
         // An unset type reads as "NOT_APPLICABLE". Assigning that value explicitly makes it
@@ -85,7 +85,7 @@ namespace com.ralbevel.ee.dto.pb
       private void resettype() { typeSpecified = false; }
 
       private string _summary;
-      [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"summary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"summary", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public string summary
       {
         // An unset summary reads as the empty string. Assigning "" marks it specified, unlike
@@ -108,7 +108,7 @@ namespace com.ralbevel.ee.dto.pb
       /// DefaultValue(null) keeps null from being written.
       /// </summary>
       private Entries _eventDetails;
-      [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = @"eventDetails", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"eventDetails", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public Entries eventDetails
       {
@@ -120,14 +120,14 @@ namespace com.ralbevel.ee.dto.pb
       /// list writes nothing.
       /// </summary>
       private readonly List<long> _errorIDs = new List<long>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(6, Name = @"errorIDs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(6, Name = @"errorIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public List<long> errorIDs
       {
         get { return _errorIDs; }
       }
 
       private Entries _correlationMap;
-      [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name = @"correlationMap", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"correlationMap", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public Entries correlationMap
       {
@@ -140,7 +140,7 @@ namespace com.ralbevel.ee.dto.pb
       /// which also reads as false.
       /// </summary>
       private bool? _archived;
-      [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name = @"archived", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"archived", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool archived
       {
         get { return _archived ?? default(bool); }
@@ -157,7 +157,7 @@ namespace com.ralbevel.ee.dto.pb
       private void resetarchived() { archivedSpecified = false; }
 
       private long? _endTime;
-      [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name = @"endTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"endTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public long endTime
       {
         get { return _endTime ?? default(long); }
@@ -174,7 +174,7 @@ namespace com.ralbevel.ee.dto.pb
       private void resetendTime() { endTimeSpecified = false; }
 
       private string _guid;
-      [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name = @"guid", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"guid", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public string guid
       {
         // Like type, an unset guid reads as "NOT_APPLICABLE" without being serialized.
@@ -192,7 +192,7 @@ namespace com.ralbevel.ee.dto.pb
       private void resetguid() { guidSpecified = false; }
 
       private string _subType;
-      [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name = @"subType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"subType", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public string subType
       {
         get { return _subType ?? "NOT_APPLICABLE"; }
@@ -217,7 +217,7 @@ namespace com.ralbevel.ee.dto.pb
       /// filled in at once.
       /// </summary>
       private EntityDefinition _triggeredEntity;
-      [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name = @"triggeredEntity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name = @"triggeredEntity", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public EntityDefinition triggeredEntity
       {
@@ -225,7 +225,7 @@ namespace com.ralbevel.ee.dto.pb
         set { _triggeredEntity = value; }
       }
       private readonly List<EntityDefinition> _triggeredEntities = new List<EntityDefinition>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(14, Name = @"triggeredEntities", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(14, Name = @"triggeredEntities", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<EntityDefinition> triggeredEntities
       {
         get { return _triggeredEntities; }
@@ -235,8 +235,8 @@ namespace com.ralbevel.ee.dto.pb
       /// Keeps unknown fields seen during deserialization, so re-serializing does not drop data
       /// from a newer schema.
       /// </summary>
-      global::AlviRel.ProtoBufNet.IExtension extensionObject;
-      global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+      global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

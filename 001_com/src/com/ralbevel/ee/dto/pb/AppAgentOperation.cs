@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using global::AlviRel.ProtoBufNet;
+using global::ProtoBuf;
 using global::alvirel.pb.Common;
 using global::System.ComponentModel;
 using global::System.Xml.Serialization;
@@ -11,11 +11,11 @@ namespace com.ralbevel.ee.dto.pb
 	/// backing field to mean "not set", so a default value that was sent and a field that was never
 	/// sent stay distinct on the wire.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="AppAgentOperation")]
-	internal class AppAgentOperation : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name="AppAgentOperation")]
+	internal class AppAgentOperation : global::ProtoBuf.IExtensible
 	{
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name="parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name="parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public APersistentObject parent
 		{
@@ -29,7 +29,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="operationName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="operationName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string operationName
 		{
 			get
@@ -74,7 +74,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		
 		[global::System.ComponentModel.DefaultValue(null)]
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="affectedEntity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="affectedEntity", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public EntityDefinition affectedEntity
 		{
 			get
@@ -91,7 +91,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// ZigZag keeps small negative ids short on the wire: -1 is written as 1, which takes one
 		/// byte instead of ten.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long applicationComponentNodeId
 		{
 			get
@@ -132,7 +132,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Always non-null and starts empty. There is no setter, so callers add to this list and
 		/// deserialization appends into it. As a repeated field, an empty list writes nothing.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, Name="properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(5, Name="properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public List<global::alvirel.pb.Common.NameValuePair> properties
 		{
 			get
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name="status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="status", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string status
 		{
 			get
@@ -178,7 +178,7 @@ namespace com.ralbevel.ee.dto.pb
 			statusSpecified = false;
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name="startTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name="startTime", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long startTime
 		{
 			get
@@ -201,7 +201,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name="description", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name="description", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string description
 		{
 			get
@@ -249,8 +249,8 @@ namespace com.ralbevel.ee.dto.pb
 		/// Holds fields this contract does not declare, so they survive a read followed by a write.
 		/// It is created only when requested with createIfMissing.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

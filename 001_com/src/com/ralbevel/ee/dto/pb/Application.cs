@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using global::AlviRel.ProtoBufNet;
+using global::ProtoBuf;
 using global::alvirel.pb.Common;
 using global::System.ComponentModel;
 using global::System.Xml.Serialization;
@@ -11,11 +11,11 @@ namespace com.ralbevel.ee.dto.pb
 	/// read as "", false or 0, so check the matching *Specified flag before treating a value as one
 	/// the peer sent.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="Application")]
-	internal class Application : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name="Application")]
+	internal class Application : global::ProtoBuf.IExtensible
 	{
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name="parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name="parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public AScopedConfigObject parent
 		{
@@ -29,7 +29,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="description", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="description", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string description
 		{
 			get
@@ -70,7 +70,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// A bool? backs this, so a template value sent as false can be told apart from no value at
 		/// all. Both read as false.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="template", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="template", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public bool template
 		{
 			get
@@ -114,7 +114,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Reads false when unset, so runningSpecified is what tells a stopped application from a
 		/// state that was never reported.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="running", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="running", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public bool running
 		{
 			get
@@ -155,7 +155,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// ZigZag encoding: a value n &gt;= 0 goes out as 2n and a negative n as -2n-1, so -3 is
 		/// written as 5.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name="runningSince", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name="runningSince", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long runningSince
 		{
 			get
@@ -192,7 +192,7 @@ namespace com.ralbevel.ee.dto.pb
 			runningSinceSpecified = false;
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name="deployWorkflowId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="deployWorkflowId", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long deployWorkflowId
 		{
 			get
@@ -229,7 +229,7 @@ namespace com.ralbevel.ee.dto.pb
 			deployWorkflowIdSpecified = false;
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name="undeployWorkflowId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name="undeployWorkflowId", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long undeployWorkflowId
 		{
 			get
@@ -270,7 +270,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Null means not set, and nothing is written for it.
 		/// </summary>
 		[global::System.ComponentModel.DefaultValue(null)]
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name="visualization", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name="visualization", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public ApplicationVisualization visualization
 		{
 			get
@@ -287,7 +287,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Never null and has no setter, so fill it with Add. Incoming entries are appended to
 		/// whatever the list already holds.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, Name="environmentProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(9, Name="environmentProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public List<global::alvirel.pb.Common.NameValuePair> environmentProperties
 		{
 			get
@@ -307,8 +307,8 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Fields this contract does not declare are kept here and written back out unchanged.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

@@ -1,5 +1,5 @@
 using System;
-using global::AlviRel.ProtoBufNet;
+using global::ProtoBuf;
 using global::alvirel.pb.Common;
 using global::System.ComponentModel;
 using global::System.Xml.Serialization;
@@ -9,11 +9,11 @@ namespace com.ralbevel.ee.dto.pb
 	/// Link between two application components, given by their ids. Tag numbers 2 and 3 identify
 	/// these fields on the wire and must not change.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="ApplicationComponentRelationship")]
-	internal class ApplicationComponentRelationship : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name="ApplicationComponentRelationship")]
+	internal class ApplicationComponentRelationship : global::ProtoBuf.IExtensible
 	{
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="component1Id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="component1Id", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long component1Id
 		{
 			get
@@ -56,7 +56,7 @@ namespace com.ralbevel.ee.dto.pb
 			component1IdSpecified = false;
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="component2Id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="component2Id", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
 		public long component2Id
 		{
 			get
@@ -94,8 +94,8 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		private long? _component1Id;
 		private long? _component2Id;
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 
 namespace com.ralbevel.ee.dto.pb
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
   /// or reference field, so null means "not set" and such a field is left off the wire.
   /// </summary>
   [System.Serializable, ProtoContract(Name=@"ApplicationDiagnosticData")]
-  internal class ApplicationDiagnosticData : AlviRel.ProtoBufNet.IExtensible
+  internal class ApplicationDiagnosticData : ProtoBuf.IExtensible
   {
     #region PB Data
     /// <summary>
@@ -44,7 +44,7 @@ namespace com.ralbevel.ee.dto.pb
 
     #endregion
 
-    [ProtoMember(1, IsRequired=false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(1, IsRequired=false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public AAppComponentConfigObject parent
     {
@@ -53,7 +53,7 @@ namespace com.ralbevel.ee.dto.pb
       set { _parent = value; }
     }
 
-    [ProtoMember(2, IsRequired=false, Name=@"summary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, IsRequired=false, Name=@"summary", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string summary
     {
       // Reading an unset string gives "" but leaves the field unset, so summarySpecified stays
@@ -83,14 +83,14 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializesummary() { return summarySpecified; }
     private void ResetSummary() { summarySpecified = false; }
 
-    [ProtoMember(3, Name=@"metaInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, Name=@"metaInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> metaInfo
     {
       get { return _metaInfo; }
     }
     
 
-    [ProtoMember(4, IsRequired=false, Name=@"key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, IsRequired=false, Name=@"key", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string key
     {
       get { return _key ?? ""; }
@@ -112,7 +112,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializekey() { return keySpecified; }
     private void ResetKey() { keySpecified = false; }
 
-    [ProtoMember(5, IsRequired=false, Name=@"excluded", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(5, IsRequired=false, Name=@"excluded", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool excluded
     {
       // An unset flag reads as false, the same as an explicit false; only excludedSpecified tells
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// TwosComplement writes a plain varint; a negative id therefore takes ten bytes on the wire.
     /// </summary>
-    [ProtoMember(6, IsRequired=false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(6, IsRequired=false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long applicationComponentNodeId
     {
       // An unset id reads as 0, so 0 cannot be told from "absent" without the Specified property.
@@ -164,7 +164,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeapplicationComponentNodeId() { return applicationComponentNodeIdSpecified; }
     private void ResetApplicationComponentNodeId() { applicationComponentNodeIdSpecified = false; }
 
-    [ProtoMember(7, IsRequired=false, Name=@"applicationComponentDiagnosticData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(7, IsRequired=false, Name=@"applicationComponentDiagnosticData", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool applicationComponentDiagnosticData
     {
       get { return _applicationComponentDiagnosticData ?? default(bool); }
@@ -189,7 +189,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Written as a plain varint like the node id; unset reads as 0.
     /// </summary>
-    [ProtoMember(8, IsRequired=false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(8, IsRequired=false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long createdOn
     {
       get { return _createdOn ?? default(long); }
@@ -211,7 +211,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializecreatedOn() { return createdOnSpecified; }
     private void ResetCreatedOn() { createdOnSpecified = false; }
 
-    [ProtoMember(9, IsRequired=false, Name=@"diagnosticType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(9, IsRequired=false, Name=@"diagnosticType", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string diagnosticType
     {
       get { return _diagnosticType ?? ""; }
@@ -237,14 +237,14 @@ namespace com.ralbevel.ee.dto.pb
     /// Field numbers are the wire identity; renumbering any member breaks compatibility with the
     /// other end.
     /// </summary>
-    [ProtoMember(10, Name=@"configEntities", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(10, Name=@"configEntities", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<EntityDefinition> configEntities
     {
       get { return _configEntities; }
     }
     
 
-    [ProtoMember(11, IsRequired=false, Name=@"details", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(11, IsRequired=false, Name=@"details", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public byte[] details
     {
       // Returns the stored array itself, so changes through it show up in this object.
@@ -273,7 +273,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Holds fields from the wire that this class does not know, so they survive a read and
     /// rewrite.
     /// </summary>
-    IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     private IExtension extensionObject;
   }

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 
 namespace com.ralbevel.ee.dto.pb
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
   /// a bare list.
   /// </summary>
   [System.Serializable, ProtoContract(Name=@"ApplicationDiagnosticDataList")]
-  internal class ApplicationDiagnosticDataList : AlviRel.ProtoBufNet.IExtensible
+  internal class ApplicationDiagnosticDataList : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Created once and read-only, so deserialized entries are appended to this same list.
@@ -19,14 +19,14 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Field number 2 is fixed by the contract; there is no field 1 in this message.
     /// </summary>
-    [ProtoMember(2, Name=@"applicationdiagnosticdataList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, Name=@"applicationdiagnosticdataList", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<ApplicationDiagnosticData> applicationdiagnosticdataList
     {
       get { return _applicationdiagnosticdataList; }
     }
     
 
-    IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     private IExtension extensionObject;
   }

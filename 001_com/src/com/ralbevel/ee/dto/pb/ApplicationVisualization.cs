@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 
 namespace com.ralbevel.ee.dto.pb
@@ -8,7 +8,7 @@ namespace com.ralbevel.ee.dto.pb
   /// Message carrying the relationships between application components.
   /// </summary>
   [System.Serializable, ProtoContract(Name=@"ApplicationVisualization")]
-  internal class ApplicationVisualization : AlviRel.ProtoBufNet.IExtensible
+  internal class ApplicationVisualization : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Never null; an empty list means no relationships and writes nothing.
@@ -18,14 +18,14 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Field number 2 is part of the wire contract; do not renumber it.
     /// </summary>
-    [ProtoMember(2, Name=@"applicationComponentRelationships", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, Name=@"applicationComponentRelationships", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<ApplicationComponentRelationship> applicationComponentRelationships
     {
       get { return _applicationComponentRelationships; }
     }
     
 
-    IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     private IExtension extensionObject;
   }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -9,12 +9,12 @@ namespace com.ralbevel.ee.dto.pb
     /// inherited.
     /// </summary>
     [Serializable, ProtoContract(Name = @"BTEventData")]
-    internal class BTEventData : AlviRel.ProtoBufNet.IExtensible
+    internal class BTEventData : ProtoBuf.IExtensible
     {
       public BTEventData() {}
         
       private AgentEventData _parent;
-      [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public AgentEventData parent
       {
@@ -25,14 +25,14 @@ namespace com.ralbevel.ee.dto.pb
       /// Read-only repeated field. Incoming IDs are appended and duplicates are kept.
       /// </summary>
       private readonly List<long> _btIDs = new List<long>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"btIDs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(2, Name = @"btIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public List<long> btIDs
       {
         get { return _btIDs; }
       }
 
-      global::AlviRel.ProtoBufNet.IExtension extensionObject;
-      global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+      global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

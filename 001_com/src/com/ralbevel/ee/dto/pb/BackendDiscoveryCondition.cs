@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {

@@ -7,8 +7,8 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Configuration of BT and related entities
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransaction")]
-    internal class BusinessTransaction : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BusinessTransaction")]
+    internal class BusinessTransaction : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// The parent reference has no Specified companion; being a reference, null already means
@@ -32,7 +32,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// reference to the parent app component (or tier)
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public ABusinessTransactionObject parent
         {
@@ -40,7 +40,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string entryPointType
         {
             // Reading an unset string yields "" rather than null, so callers cannot tell unset
@@ -65,7 +65,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeentryPointType() { return entryPointTypeSpecified; }
         private void ResetentryPointType() { entryPointTypeSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"internalName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"internalName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string internalName
         {
             get { return _internalName ?? ""; }
@@ -85,7 +85,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint, so a negative id costs ten bytes; switching to
         /// ZigZag would change the wire format and break the other side.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"componentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"componentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long componentId
         {
             // An unset id reads as 0, which may collide with a real id of 0; check
@@ -105,7 +105,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializecomponentId() { return componentIdSpecified; }
         private void ResetcomponentId() { componentIdSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"matchCriteria", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"matchCriteria", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public MatchCriteria matchCriteria
         {
@@ -117,7 +117,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Repeated fields are never null and have no Specified flag; an empty list is simply not
         /// written, so empty and absent arrive the same.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, Name=@"dataGathererConfigIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, Name=@"dataGathererConfigIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> dataGathererConfigIds
         {
             // Getter only: deserialization appends into this same list instance, so fill it with
@@ -130,7 +130,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Stored as a raw long with no unit conversion here; its meaning is whatever the sender
         /// put on the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long createdOn
         {
             get { return _createdOn ?? default(long); }
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializecreatedOn() { return createdOnSpecified; }
         private void ResetcreatedOn() { createdOnSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"background", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"background", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool background
         {
             get { return _background ?? default(bool); }
@@ -163,7 +163,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializebackground() { return backgroundSpecified; }
         private void Resetbackground() { backgroundSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public BusinessTransactionConfiguration configuration
         {
@@ -171,7 +171,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _configuration = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"analyticsDataCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"analyticsDataCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool analyticsDataCollectionEnabled
         {
             get { return _analyticsDataCollectionEnabled ?? default(bool); }
@@ -191,7 +191,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field numbers, not property names, identify members on the wire; changing 11 or reusing
         /// any number breaks exchange with peers using the current numbering.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, Name=@"async2ConfigurationIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(11, Name=@"async2ConfigurationIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> async2ConfigurationIds
         {
             get { return _async2ConfigurationIds; }
@@ -201,8 +201,8 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds fields from the wire that this contract does not declare, so they survive a read
         /// followed by a write instead of being dropped.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

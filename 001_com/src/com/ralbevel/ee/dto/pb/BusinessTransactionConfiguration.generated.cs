@@ -6,8 +6,8 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// BT instance specific configuration
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransactionConfiguration")]
-    internal class BusinessTransactionConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BusinessTransactionConfiguration")]
+    internal class BusinessTransactionConfiguration : global::ProtoBuf.IExtensible
     {
         private SnapshotCollectionPolicy _snapshotCollectionPolicy;
         private BTRequestThresholds _requestThresholds;
@@ -16,7 +16,7 @@ namespace com.ralbevel.ee.dto.pb
         /// All three members are optional references; null means absent, and DefaultValue(null)
         /// keeps unset ones off the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public APersistentObject parent
         {
@@ -27,7 +27,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// policy that describes when snapshots should be collected
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"snapshotCollectionPolicy", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"snapshotCollectionPolicy", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public SnapshotCollectionPolicy snapshotCollectionPolicy
         {
@@ -35,7 +35,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _snapshotCollectionPolicy = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"requestThresholds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"requestThresholds", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public BTRequestThresholds requestThresholds
         {
@@ -47,7 +47,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Undeclared fields received from the peer are kept here and written back on
         /// reserialization.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -7,8 +7,8 @@ namespace com.ralbevel.ee.dto.pb
     /// Transport holder for collection of BusinessTransactions
     /// </summary>
     [global::System.Serializable]
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransactionList")]
-    internal class BusinessTransactionList : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name=@"BusinessTransactionList")]
+    internal class BusinessTransactionList : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Readonly and created up front, so the list is never null even for a message with no
@@ -19,14 +19,14 @@ namespace com.ralbevel.ee.dto.pb
         /// Field number 2 is the wire identity of this list; there is no field 1 here, and reusing
         /// or renumbering breaks peers.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"businesstransactionList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"businesstransactionList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<BusinessTransaction> businesstransactionList
         {
             get { return _businesstransactionList; }
         }
         
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
   
 }

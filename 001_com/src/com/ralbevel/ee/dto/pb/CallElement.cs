@@ -4,11 +4,11 @@ namespace com.ralbevel.ee.dto.pb
     /// Wire field numbers are the contract with the reader: 3 to 13 and 16 to 19 are used here, so
     /// new fields need unused numbers and existing numbers must not be reassigned.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CallElement")]
-    internal class CallElement : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CallElement")]
+    internal class CallElement : global::ProtoBuf.IExtensible
     {
         private string _type;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string type
         {
             // An unset type reads as the value returned by ic.r, yet typeSpecified stays false, so
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resettype() { typeSpecified = false; }
 
         private string _name;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             get { return _name ?? AlviRel.Agent.Interceptors.ic.r(1004335569, 4, null); }
@@ -67,14 +67,14 @@ namespace com.ralbevel.ee.dto.pb
         /// empty, so empty and absent cannot be told apart.
         /// </summary>
         private readonly global::System.Collections.Generic.List<string> _names = new global::System.Collections.Generic.List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, Name=@"names", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, Name=@"names", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> names
         {
             get { return _names; }
         }
 
         private string _className;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string className
         {
             get { return _className ?? AlviRel.Agent.Interceptors.ic.r(1004335570, 7, null); }
@@ -92,7 +92,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private string _methodName;
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"methodName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"methodName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string methodName
         {
             get { return _methodName ?? AlviRel.Agent.Interceptors.ic.r(1004335568, 5, null); }
@@ -119,7 +119,7 @@ namespace com.ralbevel.ee.dto.pb
         /// ZigZag keeps negative values short on the wire, e.g. -1 encodes as 1 and 1 as 2, instead
         /// of a ten-byte varint; reader and writer must agree on this format.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"lineNumber", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"lineNumber", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public int lineNumber
         {
             // Unset reads as 0, so a real line 0 is distinguishable only through
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetlineNumber() { lineNumberSpecified = false; }
 
         private bool? _loop;
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"loop", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"loop", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool loop
         {
             // Unset reads as false; check loopSpecified to tell an explicit false from an absent
@@ -171,7 +171,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetloop() { loopSpecified = false; }
 
         private int? _loopCount;
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"loopCount", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"loopCount", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public int loopCount
         {
             get { return _loopCount ?? 0; }
@@ -192,7 +192,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetloopCount() { loopCountSpecified = false; }
 
         private int? _timeSpentInMilliSec;
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"timeSpentInMilliSec", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"timeSpentInMilliSec", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public int timeSpentInMilliSec
         {
             get { return _timeSpentInMilliSec ?? 0; }
@@ -210,7 +210,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _properties = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, Name=@"properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(12, Name=@"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> properties
         {
             get { return _properties; }
@@ -220,14 +220,14 @@ namespace com.ralbevel.ee.dto.pb
         /// Children nest CallElement recursively, so serialized depth grows with call-tree depth.
         /// </summary>
         private readonly global::System.Collections.Generic.List<CallElement> _children = new global::System.Collections.Generic.List<CallElement>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, Name=@"children", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(13, Name=@"children", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<CallElement> children
         {
             get { return _children; }
         }
 
         private readonly global::System.Collections.Generic.List<SnapshotExitCall> _exitCalls = new global::System.Collections.Generic.List<SnapshotExitCall>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(16, Name=@"exitCalls", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(16, Name=@"exitCalls", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<SnapshotExitCall> exitCalls
         {
             get { return _exitCalls; }
@@ -237,7 +237,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Declared long unlike the int time fields, so ZigZag here encodes 64-bit values.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(17, IsRequired = false, Name=@"blockTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name=@"blockTime", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public long blockTime
         {
             get { return _blockTime ?? 0; }
@@ -258,7 +258,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetblockTime() { blockTimeSpecified = false; }
 
         private long? _waitTime;
-        [global::AlviRel.ProtoBufNet.ProtoMember(18, IsRequired = false, Name=@"waitTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"waitTime", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public long waitTime
         {
             get { return _waitTime ?? 0; }
@@ -280,7 +280,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Each id is ZigZag-encoded individually; the list carries no Specified flag and order is
         /// kept as added.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(19, Name=@"serviceEndPointIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMember(19, Name=@"serviceEndPointIds", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         public global::System.Collections.Generic.List<long> serviceEndPointIds
         {
             get { return _serviceEndPointIds; }
@@ -291,8 +291,8 @@ namespace com.ralbevel.ee.dto.pb
         /// read-then-write round trip; created lazily by Extensible.GetExtensionObject when
         /// createIfMissing is true.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

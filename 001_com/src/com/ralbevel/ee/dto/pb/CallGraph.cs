@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -13,9 +13,9 @@ namespace com.ralbevel.ee.dto.pb
     /// set" differs from "set to the default"; only set fields are written, so a receiver can tell
     /// false or zero from absent.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CallGraph")]
+    [global::ProtoBuf.ProtoContract(Name=@"CallGraph")]
     [global::System.Serializable]
-    internal class CallGraph : global::AlviRel.ProtoBufNet.IExtensible
+    internal class CallGraph : global::ProtoBuf.IExtensible
     {
         
         private global::com.ralbevel.ee.dto.pb.CallElement _root;
@@ -31,8 +31,8 @@ namespace com.ralbevel.ee.dto.pb
         private string _excludedPackages;
         private int? _totalElementCount;
         private bool? _cpuTimeEnabled;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"root", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        private global::ProtoBuf.IExtension extensionObject;
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"root", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.CallElement root
         {
@@ -40,7 +40,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _root = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"customSerialized", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"customSerialized", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool customSerialized
         {
             get { return _customSerialized ?? false; }
@@ -66,7 +66,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializecustomSerialized() { return customSerializedSpecified; }
         private void ResetcustomSerialized() { customSerializedSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"dataTruncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"dataTruncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool dataTruncated
         {
             get { return _dataTruncated ?? false; }
@@ -86,7 +86,7 @@ namespace com.ralbevel.ee.dto.pb
         /// The getter returns "" when unset, so an empty message and an absent one look the same to
         /// callers; use dataTruncationMessageSpecified to tell them apart.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"dataTruncationMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"dataTruncationMessage", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string dataTruncationMessage
         {
             get { return _dataTruncationMessage ?? ""; }
@@ -102,7 +102,7 @@ namespace com.ralbevel.ee.dto.pb
             set { if (value == (_dataTruncationMessage == null)) _dataTruncationMessage = value ? dataTruncationMessage : (string)null; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"excludedPackages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"excludedPackages", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string excludedPackages
         {
             get { return _excludedPackages ?? ""; }
@@ -122,7 +122,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint, so a negative count would take ten bytes on the
         /// wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"totalElementCount", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"totalElementCount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int totalElementCount
         {
             get { return _totalElementCount ?? default(int); }
@@ -142,13 +142,13 @@ namespace com.ralbevel.ee.dto.pb
         /// Repeated field with no setter: the deserializer adds to the existing list, and callers
         /// fill it in place rather than swapping it out.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, Name=@"nameValuePair", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(8, Name=@"nameValuePair", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> nameValuePair
         {
             get { return _nameValuePair; }
         }
   
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired = false, Name=@"cpuTimeEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name=@"cpuTimeEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool cpuTimeEnabled
         {
             get { return _cpuTimeEnabled ?? false; }
@@ -169,7 +169,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Keeps unknown fields from newer senders so they survive a read and rewrite.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 
 namespace com.ralbevel.ee.dto.pb
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
   /// property to tell "not sent" from an explicit zero or false.
   /// </summary>
   [System.Serializable, ProtoContract(Name=@"CallGraphConfiguration")]
-  internal class CallGraphConfiguration : AlviRel.ProtoBufNet.IExtensible
+  internal class CallGraphConfiguration : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Null means the rate was not sent. Reading samplingRateInMilliSeconds then gives 0, which is
@@ -34,7 +34,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Message field numbers start at 2; the numbers must match the other side's schema.
     /// </summary>
-    [ProtoMember(2, IsRequired=false, Name=@"samplingRateInMilliSeconds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(2, IsRequired=false, Name=@"samplingRateInMilliSeconds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int samplingRateInMilliSeconds
     {
       get { return _samplingRateInMilliSeconds ?? default(int); }
@@ -61,14 +61,14 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializesamplingRateInMilliSeconds() { return samplingRateInMilliSecondsSpecified; }
     private void ResetSamplingRateInMilliSeconds() { samplingRateInMilliSecondsSpecified = false; }
 
-    [ProtoMember(3, Name=@"excludedPackages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, Name=@"excludedPackages", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<string> excludedPackages
     {
       get { return _excludedPackages; }
     }
     
 
-    [ProtoMember(4, Name=@"includedPackages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, Name=@"includedPackages", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<string> includedPackages
     {
       get { return _includedPackages; }
@@ -78,7 +78,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Plain varint, so a negative value takes ten bytes. An unset value reads as 0.
     /// </summary>
-    [ProtoMember(5, IsRequired=false, Name=@"minDurationForJDBCCallsInMilliSeconds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(5, IsRequired=false, Name=@"minDurationForJDBCCallsInMilliSeconds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int minDurationForJDBCCallsInMilliSeconds
     {
       get { return _minDurationForJDBCCallsInMilliSeconds ?? default(int); }
@@ -100,7 +100,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeminDurationForJDBCCallsInMilliSeconds() { return minDurationForJDBCCallsInMilliSecondsSpecified; }
     private void ResetMinDurationForJDBCCallsInMilliSeconds() { minDurationForJDBCCallsInMilliSecondsSpecified = false; }
 
-    [ProtoMember(6, IsRequired=false, Name=@"rawSQL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(6, IsRequired=false, Name=@"rawSQL", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool rawSQL
     {
       // An unset flag reads as false; rawSQLSpecified tells an explicit false apart from "not
@@ -124,7 +124,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializerawSQL() { return rawSQLSpecified; }
     private void ResetRawSQL() { rawSQLSpecified = false; }
 
-    [ProtoMember(7, IsRequired=false, Name=@"hotspotsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(7, IsRequired=false, Name=@"hotspotsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool hotspotsEnabled
     {
       // Unset reads as false, the same as disabled.
@@ -150,7 +150,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Keeps unknown fields so a newer peer's data is passed through unchanged.
     /// </summary>
-    IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     private IExtension extensionObject;
   }

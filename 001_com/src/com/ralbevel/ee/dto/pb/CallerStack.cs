@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -10,9 +10,9 @@ namespace com.ralbevel.ee.dto.pb
     /// Caller stack of a snapshot, sent as an ordered list of call elements; list order is the wire
     /// order.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CallerStack")]
+    [global::ProtoBuf.ProtoContract(Name=@"CallerStack")]
     [global::System.Serializable]
-    internal class CallerStack : global::AlviRel.ProtoBufNet.IExtensible
+    internal class CallerStack : global::ProtoBuf.IExtensible
     {
         
         /// <summary>
@@ -21,16 +21,16 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement> _callElements = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement>();
         
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"callElements", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        private global::ProtoBuf.IExtension extensionObject;
+        [global::ProtoBuf.ProtoMemberAttribute(2, Name=@"callElements", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.CallElement> callElements
         {
             get { return _callElements; }
         }
   
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) 
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) 
         { 
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

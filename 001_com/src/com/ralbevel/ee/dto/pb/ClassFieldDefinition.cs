@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -9,11 +9,11 @@ namespace com.ralbevel.ee.dto.pb
     /// Wire message naming a class and one of its static fields; the contract name must stay equal
     /// to the peer's message name for the two sides to match.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ClassFieldDefinition")]
-    internal  class ClassFieldDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"ClassFieldDefinition")]
+    internal  class ClassFieldDefinition : global::ProtoBuf.IExtensible
     {
         private APersistentObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(APersistentObject))]
         public APersistentObject Parent
         {
@@ -21,7 +21,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private string _className;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string ClassName
         {
             // Reads never return null: an unset name comes back as "", so callers must test
@@ -46,7 +46,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetClassName() { ClassNameSpecified = false; }
 
         private string _staticFieldName;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"staticFieldName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"staticFieldName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string StaticFieldName
         {
             get { return _staticFieldName ?? ""; }
@@ -66,8 +66,8 @@ namespace com.ralbevel.ee.dto.pb
         /// Keeps fields with unknown tags read from the wire so they round-trip instead of being
         /// lost.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

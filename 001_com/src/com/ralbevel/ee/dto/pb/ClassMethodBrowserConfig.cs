@@ -5,8 +5,8 @@ namespace com.ralbevel.ee.dto.pb
     /// not property order, fix the encoding, so renumbering a member breaks peers built from the
     /// same schema.
     /// </summary>
-    [System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="ClassMethodBrowserConfig")]
-    internal class ClassMethodBrowserConfig : global::AlviRel.ProtoBufNet.IExtensible
+    [System.Serializable, global::ProtoBuf.ProtoContract(Name="ClassMethodBrowserConfig")]
+    internal class ClassMethodBrowserConfig : global::ProtoBuf.IExtensible
     {
         private string _matchType = string.Empty;
         private string _targetClassName = string.Empty;
@@ -19,13 +19,13 @@ namespace com.ralbevel.ee.dto.pb
         private bool _allInstrumentedClasses;
         private string _transientSessionId = string.Empty;
         private string _transientSessionOpId = string.Empty;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         /// <summary>
         /// DefaultValue null marks the nested message as optional. A null filter is left off the
         /// wire entirely.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="packageFilter", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="packageFilter", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
         public StringMatch packageFilter
         {
             get
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Strings start as empty and carry DefaultValue "", so an unset or empty value matches the
         /// default and is not written. A receiver cannot tell an empty string from a missing one.
         /// </summary>
-        [System.ComponentModel.DefaultValue(""), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="matchType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(""), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="matchType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string matchType
         {
             get
@@ -55,7 +55,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [System.ComponentModel.DefaultValue(""), global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="targetClassName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(""), global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="targetClassName", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string targetClassName
         {
             get
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
         /// With DefaultValue false, false is not written. An absent field and an explicit false
         /// decode the same.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired=false, Name="methodInfoOperation", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue(false)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired=false, Name="methodInfoOperation", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue(false)]
         public bool methodInfoOperation
         {
             get
@@ -85,7 +85,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [System.ComponentModel.DefaultValue(false), global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired=false, Name="allInstrumentedClasses", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(false), global::ProtoBuf.ProtoMember(5, IsRequired=false, Name="allInstrumentedClasses", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool allInstrumentedClasses
         {
             get
@@ -101,7 +101,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Together with transientSessionOpId, this ties the settings to one session and operation.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired=false, Name="transientSessionId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(6, IsRequired=false, Name="transientSessionId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string transientSessionId
         {
             get
@@ -114,7 +114,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired=false, Name="transientSessionOpId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(7, IsRequired=false, Name="transientSessionOpId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string transientSessionOpId
         {
             get
@@ -131,9 +131,9 @@ namespace com.ralbevel.ee.dto.pb
         /// Keeps fields this contract does not know, so a message from a newer peer survives a read
         /// and rewrite without losing them.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

@@ -2,7 +2,7 @@ namespace com.ralbevel.ee.dto.pb {
     using System;
     using System.ComponentModel;
     using System.Collections.Generic;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.Xml.Serialization;
     
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -10,11 +10,11 @@ namespace com.ralbevel.ee.dto.pb
     /// Wire message for a custom outbound-call rule: where to instrument, how to identify the call,
     /// and its flags. Tag numbers 1 to 6 are the contract and must not be reused or renumbered.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"CustomExitPointDefinition")]
-    internal  class CustomExitPointDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"CustomExitPointDefinition")]
+    internal  class CustomExitPointDefinition : global::ProtoBuf.IExtensible
     {
         private AAppComponentConfigObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(AAppComponentConfigObject))]
         public AAppComponentConfigObject Parent
         {
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private InstrumentationPoint _instrumentationPoint;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"instrumentationPoint", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"instrumentationPoint", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(InstrumentationPoint))]
         public InstrumentationPoint InstrumentationPoint
         {
@@ -38,14 +38,14 @@ namespace com.ralbevel.ee.dto.pb
         /// No IsRequired or Specified pair here: presence of a repeated field is just whether the
         /// list has items.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name=@"exitPointIdentifiers", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name=@"exitPointIdentifiers", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<MethodInvocationDataGathererConfig> ExitPointIdentifiers
         {
             get { return _exitPointIdentifiers; }
         }
 
         private bool? _enabled;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool Enabled
         {
             // Null and false read the same; EnabledSpecified is the only way to see that the peer
@@ -66,7 +66,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetEnabled() { EnabledSpecified = false; }
 
         private string _type;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Type
         {
             // Unset reads as "", so an empty type and a missing type look alike unless
@@ -85,7 +85,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetType() { TypeSpecified = false; }
 
         private bool? _turboExit;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"turboExit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"turboExit", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool TurboExit
         {
             // Defaults to false when not sent; an explicit false is still kept and re-sent because
@@ -105,8 +105,8 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeTurboExit() { return TurboExitSpecified; }
         private void ResetTurboExit() { TurboExitSpecified = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -18,7 +18,7 @@ namespace com.ralbevel.ee.dto.pb
 		{
 		}
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"methodParamExceptionIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"methodParamExceptionIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public  int methodParamExceptionIndex
         {
             // Reads 0 when unset, which is also a valid parameter position; check
@@ -43,7 +43,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializemethodParamExceptionIndex() { return methodParamExceptionIndexSpecified; }
         private void ResetmethodParamExceptionIndexSpecified() { methodParamExceptionIndexSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             // An unset name reads as DEFAULT_CUSTOM_LOGGER_NAME rather than null, yet
@@ -65,7 +65,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"disable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"disable", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disable
         {
             // Unset reads as false, so a logger counts as enabled unless disable was explicitly
@@ -88,7 +88,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializedisable() { return disableSpecified; }
         private void ResetdisableSpecified() { disableSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"methodParamMessageIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"methodParamMessageIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public  int methodParamMessageIndex
         {
             // Reads 0 when unset; check methodParamMessageIndexSpecified before trusting 0 as a
@@ -114,7 +114,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field number 1, declared after fields 3 to 6; the tag numbers, not declaration order,
         /// define the wire layout.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public APersistentObject parent
         {
@@ -122,7 +122,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public POJOMethodDefinition definition
         {

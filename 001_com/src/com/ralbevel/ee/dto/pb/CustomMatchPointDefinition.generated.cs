@@ -10,8 +10,8 @@ namespace com.ralbevel.ee.dto.pb
     /// policies. Agents identified using class are responsible for
     /// setting business transaction names at runtime
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CustomMatchPointDefinition")]
-    internal class CustomMatchPointDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CustomMatchPointDefinition")]
+    internal class CustomMatchPointDefinition : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Every optional field tracks presence through a null value so an unset flag is not
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// reference to the parent class match point definition config object
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AAppComponentConfigObject parent
         {
@@ -39,7 +39,7 @@ namespace com.ralbevel.ee.dto.pb
         /// [BT Name] or [Class Name]|[BT Name] depending on whether method
         /// resolution is enabled
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"businessTransactionName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"businessTransactionName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string businessTransactionName
         {
             // Returns "" when unset; use businessTransactionNameSpecified to tell unset from an
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field number 3 is not used in this contract; the numbers 4, 5 and 6 must stay as they
         /// are for wire compatibility, and 3 should not be reused carelessly.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string entryPointType
         {
             get { return _entryPointType ?? ""; }
@@ -79,7 +79,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeentryPointType() { return entryPointTypeSpecified; }
         private void ResetentryPointType() { entryPointTypeSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"background", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"background", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool background
         {
             get { return _background ?? default(bool); }
@@ -95,7 +95,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializebackground() { return backgroundSpecified; }
         private void Resetbackground() { backgroundSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabled
         {
             // Unset reads as false, the same as an explicit false; only enabledSpecified shows
@@ -119,7 +119,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeenabled() { return enabledSpecified; }
         private void Resetenabled() { enabledSpecified = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

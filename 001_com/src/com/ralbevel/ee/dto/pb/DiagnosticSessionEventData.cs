@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -9,12 +9,12 @@ namespace com.ralbevel.ee.dto.pb
     /// transaction IDs in field 2.
     /// </summary>
     [Serializable, ProtoContract(Name = @"DiagnosticSessionEventData")]
-    internal class DiagnosticSessionEventData : AlviRel.ProtoBufNet.IExtensible
+    internal class DiagnosticSessionEventData : ProtoBuf.IExtensible
     {
       public DiagnosticSessionEventData() {}
         
       private AgentEventData _parent;
-      [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public AgentEventData parent
       {
@@ -26,14 +26,14 @@ namespace com.ralbevel.ee.dto.pb
       /// replace it.
       /// </summary>
       private readonly List<long> _businessTransactionIds = new List<long>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"businessTransactionIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(2, Name = @"businessTransactionIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public List<long> businessTransactionIds
       {
         get { return _businessTransactionIds; }
       }
 
-      global::AlviRel.ProtoBufNet.IExtension extensionObject;
-      global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+      global::ProtoBuf.IExtension extensionObject;
+      global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -7,8 +7,8 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// DiscoveryNamingConfig
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DiscoveryNamingConfig")]
-    internal class DiscoveryNamingConfig : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DiscoveryNamingConfig")]
+    internal class DiscoveryNamingConfig : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// The naming scheme is a free string; this contract does not restrict its values.
@@ -23,7 +23,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field number 2 with no field 1 declared; these numbers are the wire identity and must
         /// not change.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"namingSchemeType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"namingSchemeType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string namingSchemeType
         {
             get { return _namingSchemeType ?? ""; }
@@ -41,7 +41,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializenamingSchemeType() { return namingSchemeTypeSpecified; }
         private void ResetnamingSchemeType() { namingSchemeTypeSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name=@"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> properties
         {
             // Never null and read-only as a reference; the deserializer appends into this list, so
@@ -52,8 +52,8 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Keeps unknown incoming fields so a round trip through this type does not lose them.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

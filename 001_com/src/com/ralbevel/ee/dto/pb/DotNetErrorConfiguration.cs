@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -9,14 +9,14 @@ namespace com.ralbevel.ee.dto.pb
     /// Switches that turn off error capture from each source; every flag defaults to false when
     /// absent, so capture stays on unless a flag is sent as true.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"DotNetErrorConfiguration")]
-    internal  class DotNetErrorConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"DotNetErrorConfiguration")]
+    internal  class DotNetErrorConfiguration : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Parent is a nested message at tag 1; a null parent is simply not written.
         /// </summary>
         private ErrorConfiguration _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(ErrorConfiguration))]
         public ErrorConfiguration Parent
         {
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private bool? _disableSystemTrace;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"disableSystemTrace", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"disableSystemTrace", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool DisableSystemTrace
         {
             // A missing flag and an explicit false both read false, but only the explicit one is
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetDisableSystemTrace() { DisableSystemTraceSpecified = false; }
 
         private bool? _disableEventLog;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"disableEventLog", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"disableEventLog", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool DisableEventLog
         {
             // Same default rule as DisableSystemTrace: absent means the event log is still
@@ -68,7 +68,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetDisableEventLog() { DisableEventLogSpecified = false; }
 
         private bool? _disableNLog;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"disableNLog", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"disableNLog", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool DisableNLog
         {
             // Absent reads as false, so NLog errors are captured unless the server sends true.
@@ -86,7 +86,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetDisableNLog() { DisableNLogSpecified = false; }
 
         private bool? _disableLog4NetLogging;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"disableLog4NetLogging", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"disableLog4NetLogging", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool DisableLog4NetLogging
         {
             // Absent reads as false, so log4net errors are captured unless the server sends true.
@@ -105,8 +105,8 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeDisableLog4NetLogging() { return DisableLog4NetLoggingSpecified; }
         private void ResetDisableLog4NetLogging() { DisableLog4NetLoggingSpecified = false; }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

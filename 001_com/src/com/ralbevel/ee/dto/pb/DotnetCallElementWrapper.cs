@@ -3,16 +3,16 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
     /// <summary>
     /// Pairs one call element with its child count, so a tree can be sent as a flat list.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotnetCallElementWrapper")]
+    [global::ProtoBuf.ProtoContract(Name=@"DotnetCallElementWrapper")]
     [global::System.Serializable]
-    internal class DotnetCallElementWrapper : global::AlviRel.ProtoBufNet.IExtensible
+    internal class DotnetCallElementWrapper : global::ProtoBuf.IExtensible
     {
         
         private global::com.ralbevel.ee.dto.pb.CallElement _callElement;
@@ -22,8 +22,8 @@ namespace com.ralbevel.ee.dto.pb
         /// when set to 0.
         /// </summary>
         private int? _numOfChildren;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"callElement", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        private global::ProtoBuf.IExtension extensionObject;
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"callElement", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.CallElement callElement
         {
@@ -31,7 +31,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _callElement = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"numOfChildren", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"numOfChildren", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int numOfChildren
         {
             get { return _numOfChildren ?? default(int); }
@@ -46,9 +46,9 @@ namespace com.ralbevel.ee.dto.pb
             // any stored count.
             set { if (value == (_numOfChildren == null)) _numOfChildren = value ? numOfChildren : (int?)null; }
         }
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) 
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) 
         { 
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

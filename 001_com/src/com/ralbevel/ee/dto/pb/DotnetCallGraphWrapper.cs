@@ -3,16 +3,16 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
     /// <summary>
     /// Holds the call graph plus a flat list of wrapped elements with child counts.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotnetCallGraphWrapper")]
+    [global::ProtoBuf.ProtoContract(Name=@"DotnetCallGraphWrapper")]
     [global::System.Serializable]
-    internal class DotnetCallGraphWrapper : global::AlviRel.ProtoBufNet.IExtensible
+    internal class DotnetCallGraphWrapper : global::ProtoBuf.IExtensible
     {
         
         /// <summary>
@@ -22,8 +22,8 @@ namespace com.ralbevel.ee.dto.pb
         private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.DotnetCallElementWrapper> _callElementWrappers = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.DotnetCallElementWrapper>();
         
         private global::com.ralbevel.ee.dto.pb.CallGraph _callGraph;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"callElementWrappers", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        private global::ProtoBuf.IExtension extensionObject;
+        [global::ProtoBuf.ProtoMemberAttribute(2, Name=@"callElementWrappers", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.DotnetCallElementWrapper> callElementWrappers
         {
             get { return _callElementWrappers; }
@@ -32,16 +32,16 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// May be null; with DefaultValue(null) a missing graph is simply not written.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"callGraph", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"callGraph", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.CallGraph callGraph
         {
             get { return _callGraph; }
             set { _callGraph = value; }
         }
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) 
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) 
         { 
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

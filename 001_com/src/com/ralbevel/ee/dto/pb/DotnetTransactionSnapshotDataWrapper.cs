@@ -2,26 +2,26 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
     /// <summary>
     /// Top-level snapshot message that combines the call graph wrapper and the caller stack.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DotnetTransactionSnapshotDataWrapper")]
+    [global::ProtoBuf.ProtoContract(Name=@"DotnetTransactionSnapshotDataWrapper")]
     [global::System.Serializable]
-    internal class DotnetTransactionSnapshotDataWrapper : global::AlviRel.ProtoBufNet.IExtensible
+    internal class DotnetTransactionSnapshotDataWrapper : global::ProtoBuf.IExtensible
     {
         
         private global::com.ralbevel.ee.dto.pb.DotnetCallGraphWrapper _cgWrapper;
         
         private global::com.ralbevel.ee.dto.pb.CallerStack _callerStack;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Both parts are optional and may be null after a read; callers check before use.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"cgWrapper", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"cgWrapper", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.DotnetCallGraphWrapper cgWrapper
         {
@@ -29,16 +29,16 @@ namespace com.ralbevel.ee.dto.pb
             set { _cgWrapper = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"callerStack", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"callerStack", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.CallerStack callerStack
         {
             get { return _callerStack; }
             set { _callerStack = value; }
         }
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) 
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) 
         {
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

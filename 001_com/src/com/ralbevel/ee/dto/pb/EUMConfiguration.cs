@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.dto.pb
 /// Renumbering or reusing a number breaks exchange with the controller.
 /// </summary>
 [Serializable, ProtoContract(Name=@"EUMConfiguration")]
-internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+internal class EUMConfiguration : global::ProtoBuf.IExtensible
 {
       private APersistentObject _parent;
       private bool? _enabled;
@@ -32,7 +32,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     /// <summary>
     /// DefaultValue(null) marks null as the default, so an absent parent is simply omitted.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [DefaultValue(null)]
     public APersistentObject parent
     {
@@ -40,7 +40,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
         set { _parent = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool enabled
     {
         // The fallback hides null from callers. Reading this property never marks the field as
@@ -70,7 +70,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     /// </summary>
     private bool ShouldSerializeenabled() { return enabledSpecified; }
     private void Resetenabled() { enabledSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"injectedJSTemplate", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"injectedJSTemplate", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string injectedJSTemplate
     {
         get { return _injectedJSTemplate ?? ""; }
@@ -88,7 +88,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializeinjectedJSTemplate() { return injectedJSTemplateSpecified; }
     private void ResetinjectedJSTemplate() { injectedJSTemplateSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"externalJSFetchURL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"externalJSFetchURL", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string externalJSFetchURL
     {
         get { return _externalJSFetchURL ?? ""; }
@@ -102,7 +102,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializeexternalJSFetchURL() { return externalJSFetchURLSpecified; }
     private void ResetexternalJSFetchURL() { externalJSFetchURLSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"heartBeatURL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"heartBeatURL", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string heartBeatURL
     {
         get { return _heartBeatURL ?? ""; }
@@ -116,7 +116,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializeheartBeatURL() { return heartBeatURLSpecified; }
     private void ResetheartBeatURL() { heartBeatURLSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"automatic", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"automatic", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool automatic
     {
         get { return _automatic ?? false; }
@@ -132,7 +132,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
            if(value == (_automatic==null)) _automatic = value ? automatic : (bool?)null;
        }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"manual", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"manual", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool manual
     {
         get { return _manual ?? false; }
@@ -150,7 +150,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializemanual() { return manualSpecified; }
     private void Resetmanual() { manualSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"eumCloudApplicationKey", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"eumCloudApplicationKey", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string eumCloudApplicationKey
     {
         get { return _eumCloudApplicationKey ?? ""; }
@@ -164,7 +164,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializeeumCloudApplicationKey() { return eumCloudApplicationKeySpecified; }
     private void ReseteumCloudApplicationKey() { eumCloudApplicationKeySpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"eumBeaconUrl", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"eumBeaconUrl", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string eumBeaconUrl
     {
         get { return _eumBeaconUrl ?? ""; }
@@ -177,7 +177,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
         set { if(value == (_eumBeaconUrl==null)) _eumBeaconUrl = value ? eumBeaconUrl : null; }
     }
     private void ReseteumBeaconUrl() { eumBeaconUrlSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"eumJSUrl", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"eumJSUrl", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string eumJSUrl
     {
         get { return _eumJSUrl ?? ""; }
@@ -194,7 +194,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     /// <summary>
     /// Each id is written as a plain varint, so negative ids cost ten bytes each.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(11, Name=@"targetTierIDs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(11, Name=@"targetTierIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public List<long> targetTierIDs
     {
         // There is no setter. The deserializer adds into this existing list, and callers fill it
@@ -202,7 +202,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
         get { return _targetTierIDs; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(12, Name=@"excludeRules", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(12, Name=@"excludeRules", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<ServletMatchRule> excludeRules
     {
         // Getter only. Rules are read and written in list order, and an empty list is sent as no
@@ -210,14 +210,14 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
         get { return _excludeRules; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(13, Name=@"includeRules", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(13, Name=@"includeRules", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<ServletMatchRule> includeRules
     {
         // Getter only, like excludeRules. Entries are appended in the order they arrive.
         get { return _includeRules; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name=@"frameworksToEnableAttributeInjection", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"frameworksToEnableAttributeInjection", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string frameworksToEnableAttributeInjection
     {
         get { return _frameworksToEnableAttributeInjection ?? ""; }
@@ -231,7 +231,7 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     }
     private bool ShouldSerializeframeworksToEnableAttributeInjection() { return frameworksToEnableAttributeInjectionSpecified; }
     private void ResetframeworksToEnableAttributeInjection() { frameworksToEnableAttributeInjectionSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name=@"mobileEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"mobileEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool mobileEnabled
     {
         get { return _mobileEnabled ?? false; }
@@ -251,12 +251,12 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
     /// Holds fields whose numbers this class does not declare, so they survive a read and a later
     /// write.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// When createIfMissing is false and no unknown field was read, this can return null.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
 }
 /// <summary>
@@ -264,13 +264,13 @@ internal class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
 /// as in EUMConfiguration.
 /// </summary>
 [Serializable, ProtoContract(Name=@"InfoPointGathererConfig")]
-internal class InfoPointGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
+internal class InfoPointGathererConfig : global::ProtoBuf.IExtensible
 {
     private AAppConfigObject _parent;
     private POJOMethodDefinition _methodDefinition;
     private readonly List<InfoPointMetricDefinition> _metricDefinitions = new List<InfoPointMetricDefinition>();
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [DefaultValue(null)]
     public AAppConfigObject parent
     {
@@ -278,7 +278,7 @@ internal class InfoPointGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
         set { _parent = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"methodDefinition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"methodDefinition", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [DefaultValue(null)]
     public POJOMethodDefinition methodDefinition
     {
@@ -286,34 +286,34 @@ internal class InfoPointGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
         set { _methodDefinition = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, Name = @"metricDefinitions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, Name = @"metricDefinitions", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<InfoPointMetricDefinition> metricDefinitions
     {
         // Getter only. Incoming definitions are appended to this list, which is never null.
         get { return _metricDefinitions; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
 
     /// <summary>
     /// Stays null until an unknown field arrives or a caller asks with createIfMissing set.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) =>
-        global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) =>
+        global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 }
 
 /// <summary>
 /// One metric gathered by an info point, keyed by metricId and rolled up by metricTimeRollupType.
 /// </summary>
 [Serializable, ProtoContract(Name=@"InfoPointMetricDefinition")]
-internal class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensible
+internal class InfoPointMetricDefinition : global::ProtoBuf.IExtensible
 {
     private AConfigObject _parent;
     private MethodInvocationDataGathererConfig _methodDataGathererConfig;
     private long? _metricId;
     private string _metricTimeRollupType;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [DefaultValue(null)]
     public AConfigObject parent
     {
@@ -321,7 +321,7 @@ internal class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensib
         set { _parent = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"methodDataGathererConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"methodDataGathererConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [DefaultValue(null)]
     public MethodInvocationDataGathererConfig methodDataGathererConfig
     {
@@ -333,7 +333,7 @@ internal class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensib
     /// TwosComplement writes a plain varint. A negative id such as -1 therefore takes ten bytes on
     /// the wire instead of one or two.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"metricId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"metricId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long metricId
     {
         // An unset id reads 0, so 0 alone does not show whether the controller sent an id. Check
@@ -354,7 +354,7 @@ internal class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensib
     }
     private bool ShouldSerializemetricId() { return metricIdSpecified; }
     private void ResetmetricId() { metricIdSpecified = false; }
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"metricTimeRollupType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"metricTimeRollupType", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string metricTimeRollupType
     {
         // Unset reads as the empty string, just like an empty value that was sent.
@@ -372,9 +372,9 @@ internal class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensib
     /// <summary>
     /// Keeps fields this class does not declare, so they are written back out unchanged.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
 }
 }

@@ -8,8 +8,8 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// One discovered exit point together with the call stack that reached it.
     /// </summary>
-    [System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="EntryPointDiscoveryInfo")]
-    internal class EntryPointDiscoveryInfo : global::AlviRel.ProtoBufNet.IExtensible
+    [System.Serializable, global::ProtoBuf.ProtoContract(Name="EntryPointDiscoveryInfo")]
+    internal class EntryPointDiscoveryInfo : global::ProtoBuf.IExtensible
     {
         private string _exitPoint = string.Empty;
         /// <summary>
@@ -17,9 +17,9 @@ namespace com.ralbevel.ee.dto.pb
         /// of replacing it.
         /// </summary>
         private readonly List<EntryPointDiscoveryStackElement> _stack = new List<EntryPointDiscoveryStackElement>();
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="exitPoint", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="exitPoint", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string exitPoint
         {
             get
@@ -36,7 +36,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Repeated field. Element order on the wire follows list order, so the stack order is kept
         /// as built.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="stack", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="stack", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<EntryPointDiscoveryStackElement> stack
         {
             get
@@ -45,9 +45,9 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

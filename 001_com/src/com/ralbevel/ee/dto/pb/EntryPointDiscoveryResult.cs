@@ -8,17 +8,17 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Wraps the entry points found by one discovery operation.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="EntryPointDiscoveryResult"), System.Serializable]
-    internal class EntryPointDiscoveryResult : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="EntryPointDiscoveryResult"), System.Serializable]
+    internal class EntryPointDiscoveryResult : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Never null. An empty list writes nothing, so it decodes back the same as a missing
         /// field.
         /// </summary>
         private readonly List<EntryPointDiscoveryInfo> _entryPointsInfo = new List<EntryPointDiscoveryInfo>();
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="entryPointsInfo", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="entryPointsInfo", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<EntryPointDiscoveryInfo> entryPointsInfo
         {
             get
@@ -27,9 +27,9 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

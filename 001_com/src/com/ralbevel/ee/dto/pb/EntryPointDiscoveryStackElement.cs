@@ -7,19 +7,19 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// One frame of a discovery call stack: call type, class and method name.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="EntryPointDiscoveryStackElement"), System.Serializable]
-    internal class EntryPointDiscoveryStackElement : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="EntryPointDiscoveryStackElement"), System.Serializable]
+    internal class EntryPointDiscoveryStackElement : global::ProtoBuf.IExtensible
     {
         private string _callType = string.Empty;
         private string _className = string.Empty;
         private string _methodName = string.Empty;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         /// <summary>
         /// All three strings default to "" and are skipped on the wire when empty. A frame with
         /// every field empty encodes to zero bytes but still counts as a list element.
         /// </summary>
-        [System.ComponentModel.DefaultValue(""), global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="callType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(""), global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="callType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string callType
         {
             get
@@ -32,7 +32,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [System.ComponentModel.DefaultValue(""), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="className", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(""), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="className", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string className
         {
             get
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="methodName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="methodName", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string methodName
         {
             get
@@ -61,9 +61,9 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Keeps unknown fields read from the wire so that re-encoding preserves them.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

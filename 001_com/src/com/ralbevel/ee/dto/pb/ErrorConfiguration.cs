@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,8 +11,8 @@ namespace com.ralbevel.ee.dto.pb
     /// default" stay distinct; the getters hide this by returning false or 0 when unset.
     /// </summary>
     [Serializable()]
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"ErrorConfiguration")]
-    internal class ErrorConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name = @"ErrorConfiguration")]
+    internal class ErrorConfiguration : global::ProtoBuf.IExtensible
     {
         private bool? _disableJavaLogging;
         private bool? _disableLog4JLogging;
@@ -37,19 +37,19 @@ namespace com.ralbevel.ee.dto.pb
         /// Proto tag numbers fix the wire format; renumbering or reusing one breaks exchange with
         /// peers that hold the old numbering.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"ignoreExceptions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name = @"ignoreExceptions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> ignoreExceptions
         {
             get { return _ignoreExceptions; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name = @"ignoreLoggerNames", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name = @"ignoreLoggerNames", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> ignoreLoggerNames
         {
             get { return _ignoreLoggerNames; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, Name = @"customerLoggerDefinitions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, Name = @"customerLoggerDefinitions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<CustomLoggerDefinition> customerLoggerDefinitions
         {
             get
@@ -58,7 +58,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, Name = @"httpErrorReturnCodes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, Name = @"httpErrorReturnCodes", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<HttpErrorReturnCode> httpErrorReturnCodes
         {
             get
@@ -67,13 +67,13 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, Name = @"errorRedirectPages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, Name = @"errorRedirectPages", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<ErrorRedirectPage> errorRedirectPages
         {
             get { return _errorRedirectPages; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name = @"disableJavaLogging", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"disableJavaLogging", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disableJavaLogging
         {
             // Reads false when unset; use disableJavaLoggingSpecified to tell unset from an
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.dto.pb
             get { return _disableJavaLogging != null; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name = @"disableLog4JLogging", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"disableLog4JLogging", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disableLog4JLogging
         {
             get { return _disableLog4JLogging ?? false; }
@@ -126,7 +126,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private void ResetdisableLog4JLogging() { disableLog4JLoggingSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name = @"disableDefaultHTTPErrorCode", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"disableDefaultHTTPErrorCode", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disableDefaultHTTPErrorCode
         {
             get { return _disableDefaultHTTPErrorCode ?? false; }
@@ -148,13 +148,13 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializedisableDefaultHTTPErrorCode() { return disableDefaultHTTPErrorCodeSpecified; }
         private void ResetdisableDefaultHTTPErrorCode() { disableDefaultHTTPErrorCodeSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, Name = @"ignoreExceptionMsgPatterns", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, Name = @"ignoreExceptionMsgPatterns", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<StringMatch> ignoreExceptionMsgPatterns
         {
             get { return _ignoreExceptionMsgPatterns; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name = @"captureLoggerErrorAndFatalMessages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"captureLoggerErrorAndFatalMessages", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool captureLoggerErrorAndFatalMessages
         {
             get { return _captureLoggerErrorAndFatalMessages ?? false; }
@@ -178,7 +178,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializecaptureLoggerErrorAndFatalMessages() { return captureLoggerErrorAndFatalMessagesSpecified; }
         private void ResetcaptureLoggerErrorAndFatalMessages() { captureLoggerErrorAndFatalMessagesSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, Name = @"ignoreLoggerMsgPatterns", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(12, Name = @"ignoreLoggerMsgPatterns", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<StringMatch> ignoreLoggerMsgPatterns
         {
             get { return _ignoreLoggerMsgPatterns; }
@@ -188,7 +188,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement encodes as a plain varint, so a negative value takes ten bytes on the
         /// wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name = @"maxFramesInRootCause", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name = @"maxFramesInRootCause", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int maxFramesInRootCause
         {
             // 0 is both the unset reading and a value that can be sent explicitly; check
@@ -214,7 +214,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializemaxFramesInRootCause() { return maxFramesInRootCauseSpecified; }
         private void ResetmaxFramesInRootCause() { maxFramesInRootCauseSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name = @"stackTraceLineLimit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name = @"stackTraceLineLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int stackTraceLineLimit
         {
             // As with maxFramesInRootCause, 0 is returned when unset, so a real limit of 0 needs
@@ -238,7 +238,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializestackTraceLineLimit() { return stackTraceLineLimitSpecified; }
         private void ResetstackTraceLineLimit() { stackTraceLineLimitSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name = @"markTransactionAsErrorOnErrorMessageLog", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name = @"markTransactionAsErrorOnErrorMessageLog", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool markTransactionAsErrorOnErrorMessageLog
         {
             get { return _markTransactionAsErrorOnErrorMessageLog ?? false; }
@@ -260,7 +260,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializemarkTransactionAsErrorOnErrorMessageLog() { return markTransactionAsErrorOnErrorMessageLogSpecified; }
         private void ResetmarkTransactionAsErrorOnErrorMessageLog() { markTransactionAsErrorOnErrorMessageLogSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(16, IsRequired = false, Name = @"disableSLF4JLogging", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name = @"disableSLF4JLogging", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disableSLF4JLogging
         {
             get { return _disableSLF4JLogging ?? false; }
@@ -288,10 +288,10 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds fields with unknown tags so they can be carried through a round trip rather than
         /// dropped.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
 }

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -10,14 +10,14 @@ namespace com.ralbevel.ee.dto.pb
     /// DefaultValue, so null means absent.
     /// </summary>
     [Serializable()]
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"ErrorRedirectPage")]
-    internal class ErrorRedirectPage : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name = @"ErrorRedirectPage")]
+    internal class ErrorRedirectPage : global::ProtoBuf.IExtensible
     {
         private APersistentObject _parent;
         private string _name;
         private StringMatch _match;
         private bool? _disable;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public APersistentObject parent
         {
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             // An unset name reads as empty, so a name explicitly set to "" and an unset name look
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializename() { return nameSpecified; }
         private void Resetname() { nameSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"match", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch match
         {
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _match = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"disable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"disable", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disable
         {
             get { return _disable ?? false; }
@@ -86,10 +86,10 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Keeps unrecognised fields from the wire so they survive a round trip.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
 }

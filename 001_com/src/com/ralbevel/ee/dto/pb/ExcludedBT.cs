@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 using AlviRel.Agent.Interceptors;
 
@@ -11,9 +11,9 @@ namespace com.ralbevel.ee.dto.pb {
 	/// unset field reads back as a default instead of null.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name=@"ExcludedBT")]
-	internal class ExcludedBT : global::AlviRel.ProtoBufNet.IExtensible {
+	internal class ExcludedBT : global::ProtoBuf.IExtensible {
 		private string _name;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string name {
 			// An unset name reads as the value from ic.r, so a non-null result does not mean the
 			// server sent one; check isNameSpecified for that.
@@ -35,7 +35,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetName() => this.isNameSpecified = false;
 
 		private string _entryPointType;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string entryPointType {
 			// Same rule as name: an absent entry point type reads as the ic.r value.
 			get => this._entryPointType ?? ic.r(1004335571,6,null);
@@ -49,13 +49,13 @@ namespace com.ralbevel.ee.dto.pb {
 		private bool ShouldSerializeentryPointType() => this.isEntryPointTypeSpecified;
 		private void ResetEntryPointType() => this.isEntryPointTypeSpecified = false;
 
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		/// <summary>
 		/// Keeps fields with unknown tags from the wire so they are not lost when the message is
 		/// written again.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 
 	}

@@ -2,19 +2,19 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
     [Serializable, ProtoContract(Name="HTTPRequestDataGathererConfig")]
-    internal partial class HTTPRequestDataGathererConfig : AlviRel.ProtoBufNet.IExtensible
+    internal partial class HTTPRequestDataGathererConfig : ProtoBuf.IExtensible
     {
         /// <summary>
         /// Unlike the flags below, this message field has no Specified pair; null means absent, and
         /// the DefaultValue(null) attribute marks null as its default.
         /// </summary>
         private com.ralbevel.ee.dto.pb.ADataGathererConfig _parent;
-        [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.ADataGathererConfig parent
         {
@@ -26,14 +26,14 @@ namespace com.ralbevel.ee.dto.pb
         /// rather than replacing it; an absent field leaves it empty, never null.
         /// </summary>
         private readonly System.Collections.Generic.List<com.ralbevel.ee.dto.pb.HTTPRequestParameter> _requestParameters = new System.Collections.Generic.List<com.ralbevel.ee.dto.pb.HTTPRequestParameter>();
-        [ProtoMember(2, Name=@"requestParameters", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, Name=@"requestParameters", DataFormat = ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<com.ralbevel.ee.dto.pb.HTTPRequestParameter> requestParameters
         {
             get { return _requestParameters; }
         }
   
         private bool? _gatherURL;
-        [ProtoMember(3, IsRequired = false, Name=@"gatherURL", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name=@"gatherURL", DataFormat = ProtoBuf.DataFormat.Default)]
         public bool gatherURL
         {
             // An unset flag reads as false, so a caller cannot tell unset from an explicit false
@@ -61,7 +61,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetgatherURL() { gatherURLSpecified = false; }
 
         private bool? _gatherSessionId;
-        [ProtoMember(4, IsRequired = false, Name=@"gatherSessionId", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(4, IsRequired = false, Name=@"gatherSessionId", DataFormat = ProtoBuf.DataFormat.Default)]
         public bool gatherSessionId
         {
             get { return _gatherSessionId ?? false; }
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetgatherSessionId() { gatherSessionIdSpecified = false; }
 
         private bool? _gatherUserPrincipal;
-        [ProtoMember(5, IsRequired = false, Name=@"gatherUserPrincipal", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(5, IsRequired = false, Name=@"gatherUserPrincipal", DataFormat = ProtoBuf.DataFormat.Default)]
         public bool gatherUserPrincipal
         {
             get { return _gatherUserPrincipal ?? false; }
@@ -97,28 +97,28 @@ namespace com.ralbevel.ee.dto.pb
         /// kept as given.
         /// </summary>
         private readonly System.Collections.Generic.List<string> _cookieNames = new System.Collections.Generic.List<string>();
-        [ProtoMember(6, Name=@"cookieNames", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(6, Name=@"cookieNames", DataFormat = ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> cookieNames
         {
             get { return _cookieNames; }
         }
   
         private readonly System.Collections.Generic.List<string> _sessionKeys = new System.Collections.Generic.List<string>();
-        [ProtoMember(7, Name=@"sessionKeys", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(7, Name=@"sessionKeys", DataFormat = ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> sessionKeys
         {
             get { return _sessionKeys; }
         }
   
         private readonly System.Collections.Generic.List<string> _headers = new System.Collections.Generic.List<string>();
-        [ProtoMember(8, Name=@"headers", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(8, Name=@"headers", DataFormat = ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> headers
         {
             get { return _headers; }
         }
   
         private string _userPrincipalEvalExpression;
-        [ProtoMember(9, IsRequired = false, Name=@"userPrincipalEvalExpression", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(9, IsRequired = false, Name=@"userPrincipalEvalExpression", DataFormat = ProtoBuf.DataFormat.Default)]
         public string userPrincipalEvalExpression
         {
             // An unset expression reads as an empty string, so code that must tell unset from
@@ -141,8 +141,8 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds field numbers this class does not declare, so unknown data read from the wire can
         /// be kept with the object.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -10,10 +10,10 @@ namespace com.ralbevel.ee.dto.pb
     /// harmless but changing a number breaks existing data.
     /// </summary>
     [Serializable, ProtoContract(Name="HTTPRequestParameter")]
-    internal class HTTPRequestParameter : AlviRel.ProtoBufNet.IExtensible
+    internal class HTTPRequestParameter : ProtoBuf.IExtensible
     {
         private string _name;
-        [ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = ProtoBuf.DataFormat.Default)]
         public string name
         {
             // Unset name and displayName both read as empty strings; nameSpecified tells an absent
@@ -33,7 +33,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetname() { nameSpecified = false; }
 
         private string _displayName;
-        [ProtoMember(3, IsRequired = false, Name=@"displayName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name=@"displayName", DataFormat = ProtoBuf.DataFormat.Default)]
         public string displayName
         {
             get { return _displayName ?? ""; }
@@ -49,8 +49,8 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializedisplayName() { return displayNameSpecified; }
         private void ResetdisplayName() { displayNameSpecified = false; }
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

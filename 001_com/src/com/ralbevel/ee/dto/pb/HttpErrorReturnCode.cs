@@ -1,5 +1,5 @@
 namespace com.ralbevel.ee.dto.pb {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     
     
     [System.SerializableAttribute()]
@@ -184,7 +184,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// Keeps unknown protobuf fields here so they survive a read and re-write; the store is
         /// created lazily only when asked with createIfMissing.
         /// </summary>
-        IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
+        IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
             IExtension result = Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             return result;
         }

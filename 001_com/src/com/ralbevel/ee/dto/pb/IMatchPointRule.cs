@@ -1,18 +1,18 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
     [Serializable, ProtoContract(Name="IMatchPointRule")]
-    internal partial class IMatchPointRule : AlviRel.ProtoBufNet.IExtensible
+    internal partial class IMatchPointRule : ProtoBuf.IExtensible
     {
         /// <summary>
         /// An unset enabled reads as false, so a rule with no enabled field behaves as disabled.
         /// </summary>
         private bool? _enabled;
-        [ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = ProtoBuf.DataFormat.Default)]
         public bool enabled
         {
             get { return _enabled ?? false; }
@@ -32,7 +32,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint: a negative priority takes ten bytes on the wire,
         /// unlike ZigZag encoding.
         /// </summary>
-        [ProtoMember(3, IsRequired = false, Name=@"priority", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name=@"priority", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         public int priority
         {
             // Unset priority reads as 0, the same as an explicit 0; prioritySpecified separates
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetpriority() { prioritySpecified = false; }
 
         private bool? _excluded;
-        [ProtoMember(4, IsRequired = false, Name=@"excluded", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(4, IsRequired = false, Name=@"excluded", DataFormat = ProtoBuf.DataFormat.Default)]
         public bool excluded
         {
             // Unset excluded reads as false, so a rule without the field is not treated as an
@@ -70,8 +70,8 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeexcluded() { return excludedSpecified; }
         private void Resetexcluded() { excludedSpecified = false; }
 
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

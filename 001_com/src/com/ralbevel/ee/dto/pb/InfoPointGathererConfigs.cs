@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 
 namespace com.ralbevel.ee.dto.pb {
@@ -10,9 +10,9 @@ namespace com.ralbevel.ee.dto.pb {
 	/// Set of data-collection gatherer configs with an optional timestamp.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name=@"InfoPointGathererConfigs")]
-	internal class InfoPointGathererConfigs : global::AlviRel.ProtoBufNet.IExtensible {
+	internal class InfoPointGathererConfigs : global::ProtoBuf.IExtensible {
 		private long? _timestamp;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp {
 			// An unsent timestamp reads as 0; use isTimestampSpecified to tell it apart from a
 			// real 0.
@@ -35,14 +35,14 @@ namespace com.ralbevel.ee.dto.pb {
 		/// Never null; repeated tag 3 entries are appended in wire order.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<InfoPointGathererConfig> _infoPointGathererConfigs = new global::System.Collections.Generic.List<InfoPointGathererConfig>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name=@"infoPointGathererConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, Name=@"infoPointGathererConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<InfoPointGathererConfig> infoPointGathererConfigs {
 			get => _infoPointGathererConfigs;
 		}
 	  
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 
 	}

@@ -1,7 +1,7 @@
 namespace com.ralbevel.ee.dto.pb {
     using System;
     using System.ComponentModel;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.Xml.Serialization;
     
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 using alvirel.pb.Common;
 using System.Xml.Schema;
@@ -9,7 +9,7 @@ using System.Xml.Schema;
 
 namespace com.ralbevel.ee.dto.pb {
   [Serializable, ProtoContract(Name=@"InstrumentationPoint")]
-  internal partial class InstrumentationPoint : AlviRel.ProtoBufNet.IExtensible
+  internal partial class InstrumentationPoint : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Reading a message fills this instance through its properties; members left out of the
@@ -19,7 +19,7 @@ namespace com.ralbevel.ee.dto.pb {
 
     private APersistentObject _parent = null;
     [DefaultValue(null)]
-    [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = ProtoBuf.DataFormat.Default)]
     public APersistentObject parent
     {
       get { return _parent; }
@@ -27,7 +27,7 @@ namespace com.ralbevel.ee.dto.pb {
     }
     private POJOMethodDefinition _methodDefinition = null;
     [DefaultValue(null)]
-    [ProtoMember(2, IsRequired = false, Name=@"methodDefinition", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, IsRequired = false, Name=@"methodDefinition", DataFormat = ProtoBuf.DataFormat.Default)]
     public POJOMethodDefinition methodDefinition
     {
       get { return _methodDefinition; }
@@ -38,21 +38,21 @@ namespace com.ralbevel.ee.dto.pb {
     /// empty list puts nothing on the wire.
     /// </summary>
     private readonly List<InfoPointMetricDefinition> _customMetricDefinitions = new List<InfoPointMetricDefinition>();
-    [ProtoMember(3, Name=@"customMetricDefinitions", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, Name=@"customMetricDefinitions", DataFormat = ProtoBuf.DataFormat.Default)]
     public List<InfoPointMetricDefinition> customMetricDefinitions
     {
       get { return _customMetricDefinitions; }
     }
   
     private readonly List<MethodInvocationDataGathererConfig> _dataGathererConfigurations = new List<MethodInvocationDataGathererConfig>();
-    [ProtoMember(4, Name=@"dataGathererConfigurations", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, Name=@"dataGathererConfigurations", DataFormat = ProtoBuf.DataFormat.Default)]
     public List<MethodInvocationDataGathererConfig> dataGathererConfigurations
     {
       get { return _dataGathererConfigurations; }
     }
   
     private bool? _applyForAllTransactions;
-    [ProtoMember(5, IsRequired = false, Name=@"applyForAllTransactions", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(5, IsRequired = false, Name=@"applyForAllTransactions", DataFormat = ProtoBuf.DataFormat.Default)]
     public bool applyForAllTransactions
     {
       // Unset reads as false, so this getter cannot tell "never sent" from "sent false"; use
@@ -90,7 +90,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// TwosComplement writes each id as a plain varint, so small positive ids are short while any
     /// negative id takes ten bytes.
     /// </summary>
-    [ProtoMember(6, Name=@"businessTransactionIds", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(6, Name=@"businessTransactionIds", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
     public List<long> businessTransactionIds
     {
       get { return _businessTransactionIds; }
@@ -105,7 +105,7 @@ namespace com.ralbevel.ee.dto.pb {
   }
   
   [Serializable, ProtoContract(Name=@"NodeResolutionInfo")]
-  internal partial class NodeResolutionInfo : AlviRel.ProtoBufNet.IExtensible
+  internal partial class NodeResolutionInfo : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Tags 2 to 4 identify these members on the wire; a tag must not be reused for another member
@@ -115,7 +115,7 @@ namespace com.ralbevel.ee.dto.pb {
 
 
     private string _exitPointType;
-    [ProtoMember(2, IsRequired = false, Name=@"exitPointType", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, IsRequired = false, Name=@"exitPointType", DataFormat = ProtoBuf.DataFormat.Default)]
     public string exitPointType
     {
       // Unset reads as an empty string; exitPointTypeSpecified separates that from a value that
@@ -133,14 +133,14 @@ namespace com.ralbevel.ee.dto.pb {
     private void ResetexitPointType() { _exitPointType = null; }
   
     private readonly List<NameValuePair> _properties = new List<NameValuePair>();
-    [ProtoMember(3, Name=@"properties", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, Name=@"properties", DataFormat = ProtoBuf.DataFormat.Default)]
     public List<NameValuePair> properties
     {
       get { return _properties; }
     }
   
     private string _exitPointSubtype;
-    [ProtoMember(4, IsRequired = false, Name=@"exitPointSubtype", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, IsRequired = false, Name=@"exitPointSubtype", DataFormat = ProtoBuf.DataFormat.Default)]
     public string exitPointSubtype
     {
       get { return _exitPointSubtype ?? ""; }
@@ -167,7 +167,7 @@ namespace com.ralbevel.ee.dto.pb {
   }
   
   [Serializable, ProtoContract(Name=@"NodeResolutionInfoList")]
-  internal partial class NodeResolutionInfoList : AlviRel.ProtoBufNet.IExtensible
+  internal partial class NodeResolutionInfoList : ProtoBuf.IExtensible
   {
     public NodeResolutionInfoList() {}
 
@@ -175,7 +175,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// Decoding appends each repeated entry to this existing list, in wire order.
     /// </summary>
     private readonly List<NodeResolutionInfo> _noderesolutioninfoList = new List<NodeResolutionInfo>();
-    [ProtoMember(2, Name=@"noderesolutioninfoList", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, Name=@"noderesolutioninfoList", DataFormat = ProtoBuf.DataFormat.Default)]
     public List<NodeResolutionInfo> noderesolutioninfoList
     {
       get { return _noderesolutioninfoList; }
@@ -187,7 +187,7 @@ namespace com.ralbevel.ee.dto.pb {
   }
   
   [Serializable, ProtoContract(Name=@"POJOObjectConfiguration")]
-  internal partial class POJOObjectConfiguration : AlviRel.ProtoBufNet.IExtensible
+  internal partial class POJOObjectConfiguration : ProtoBuf.IExtensible
   {
     public POJOObjectConfiguration() {}
 
@@ -197,14 +197,14 @@ namespace com.ralbevel.ee.dto.pb {
     /// </summary>
     private APersistentObject _parent = null;
     [DefaultValue(null)]
-    [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = ProtoBuf.DataFormat.Default)]
     public APersistentObject parent
     {
       get { return _parent; }
       set { _parent = value; }
     }
     private string _objectType;
-    [ProtoMember(2, IsRequired = false, Name=@"objectType", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(2, IsRequired = false, Name=@"objectType", DataFormat = ProtoBuf.DataFormat.Default)]
     public string objectType
     {
       get { return _objectType ?? ""; }
@@ -227,7 +227,7 @@ namespace com.ralbevel.ee.dto.pb {
   
     private ClassFieldDefinition _classField = null;
     [DefaultValue(null)]
-    [ProtoMember(3, IsRequired = false, Name=@"classField", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, IsRequired = false, Name=@"classField", DataFormat = ProtoBuf.DataFormat.Default)]
     public ClassFieldDefinition classField
     {
       get { return _classField; }
@@ -235,7 +235,7 @@ namespace com.ralbevel.ee.dto.pb {
     }
     private POJOMethodDefinition _pojoMethod = null;
     [DefaultValue(null)]
-    [ProtoMember(4, IsRequired = false, Name=@"pojoMethod", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, IsRequired = false, Name=@"pojoMethod", DataFormat = ProtoBuf.DataFormat.Default)]
     public POJOMethodDefinition pojoMethod
     {
       get { return _pojoMethod; }
@@ -243,14 +243,14 @@ namespace com.ralbevel.ee.dto.pb {
     }
     private ObjectDataTransformer _identifyingName = null;
     [DefaultValue(null)]
-    [ProtoMember(5, IsRequired = false, Name=@"identifyingName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(5, IsRequired = false, Name=@"identifyingName", DataFormat = ProtoBuf.DataFormat.Default)]
     public ObjectDataTransformer identifyingName
     {
       get { return _identifyingName; }
       set { _identifyingName = value; }
     }
     private bool? _trackInstanceCount;
-    [ProtoMember(6, IsRequired = false, Name=@"trackInstanceCount", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(6, IsRequired = false, Name=@"trackInstanceCount", DataFormat = ProtoBuf.DataFormat.Default)]
     public bool trackInstanceCount
     {
       // Unset reads as false, the same as an explicit false; check trackInstanceCountSpecified to
@@ -277,7 +277,7 @@ namespace com.ralbevel.ee.dto.pb {
   }
   
   [Serializable, ProtoContract(Name=@"ReregisterNodeTicket")]
-  internal partial class ReregisterNodeTicket : AlviRel.ProtoBufNet.IExtensible
+  internal partial class ReregisterNodeTicket : ProtoBuf.IExtensible
   {
     /// <summary>
     /// The current names describe where the node is registered now and the new names where it
@@ -289,7 +289,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// TwosComplement writes the id as a plain varint, so a negative id costs ten bytes.
     /// </summary>
-    [ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
     public long nodeId
     {
       // Unset reads as 0; nodeIdSpecified tells whether an id was actually sent.
@@ -306,7 +306,7 @@ namespace com.ralbevel.ee.dto.pb {
     private void ResetnodeId() { _nodeId = null; }
   
     private bool? _moveNode;
-    [ProtoMember(3, IsRequired = false, Name=@"moveNode", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(3, IsRequired = false, Name=@"moveNode", DataFormat = ProtoBuf.DataFormat.Default)]
     public bool moveNode
     {
       // Unset reads as false; moveNodeSpecified tells whether the flag was sent.
@@ -323,7 +323,7 @@ namespace com.ralbevel.ee.dto.pb {
     private void ResetmoveNode() { _moveNode = null; }
   
     private string _currentApplicationName;
-    [ProtoMember(4, IsRequired = false, Name=@"currentApplicationName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(4, IsRequired = false, Name=@"currentApplicationName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string currentApplicationName
     {
       get { return _currentApplicationName ?? ""; }
@@ -346,7 +346,7 @@ namespace com.ralbevel.ee.dto.pb {
     private void ResetcurrentApplicationName() { currentApplicationNameSpecified = false; }
   
     private string _currentComponentName;
-    [ProtoMember(5, IsRequired = false, Name=@"currentComponentName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(5, IsRequired = false, Name=@"currentComponentName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string currentComponentName
     {
       get { return _currentComponentName ?? ""; }
@@ -359,7 +359,7 @@ namespace com.ralbevel.ee.dto.pb {
       get { return _currentComponentName != null; }
     }
     private string _currentNodeName;
-    [ProtoMember(6, IsRequired = false, Name=@"currentNodeName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(6, IsRequired = false, Name=@"currentNodeName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string currentNodeName
     {
       get { return _currentNodeName ?? ""; }
@@ -383,7 +383,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// matches tags, not declaration order, so moving this member changes nothing.
     /// </summary>
     private string _nodeUniqueLocalId;
-    [ProtoMember(10, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(10, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = ProtoBuf.DataFormat.Default)]
     public string nodeUniqueLocalId
     {
       // Unset reads as an empty string, the same as a value that was sent empty;
@@ -398,7 +398,7 @@ namespace com.ralbevel.ee.dto.pb {
       get { return _nodeUniqueLocalId != null; }
     }
     private string _newApplicationName;
-    [ProtoMember(7, IsRequired = false, Name=@"newApplicationName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(7, IsRequired = false, Name=@"newApplicationName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string newApplicationName
     {
       get { return _newApplicationName ?? ""; }
@@ -413,7 +413,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializenewApplicationName() { return newApplicationNameSpecified; }
     private void ResetnewApplicationName() { _newApplicationName = null; }
     private string _newComponentName;
-    [ProtoMember(8, IsRequired = false, Name=@"newComponentName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(8, IsRequired = false, Name=@"newComponentName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string newComponentName
     {
       get { return _newComponentName ?? ""; }
@@ -428,7 +428,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializenewComponentName() { return newComponentNameSpecified; }
     private void ResetnewComponentName() { _newComponentName = null; }
     private string _newNodeName;
-    [ProtoMember(9, IsRequired = false, Name=@"newNodeName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+    [ProtoMember(9, IsRequired = false, Name=@"newNodeName", DataFormat = ProtoBuf.DataFormat.Default)]
     public string newNodeName
     {
       get { return _newNodeName ?? ""; }

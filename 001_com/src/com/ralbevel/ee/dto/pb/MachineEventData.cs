@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -8,12 +8,12 @@ namespace com.ralbevel.ee.dto.pb
     /// is not written.
     /// </summary>
     [Serializable, ProtoContract(Name = @"MachineEventData")]
-    internal class MachineEventData : AlviRel.ProtoBufNet.IExtensible
+    internal class MachineEventData : ProtoBuf.IExtensible
     {
       public MachineEventData() {}
         
       private AgentEventData _parent;
-      [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public AgentEventData parent
       {
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
       /// read as 0 through the getter.
       /// </summary>
       private long? _machineID;
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"machineID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"machineID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public long machineID
       {
         get { return _machineID ?? default(long); }
@@ -45,8 +45,8 @@ namespace com.ralbevel.ee.dto.pb
       private bool ShouldSerializeMachineID() { return machineIDSpecified; }
       private void ResetMachineID() { machineIDSpecified = false; }
 
-        global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 using AlviRel.Agent.Interceptors;
 
@@ -11,9 +11,9 @@ namespace com.ralbevel.ee.dto.pb {
 	/// optional and tracks whether it was sent through its nullable backing field.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name=@"MachinesIPPortConfig")]
-	internal class MachinesIPPortConfig : global::AlviRel.ProtoBufNet.IExtensible {
+	internal class MachinesIPPortConfig : global::ProtoBuf.IExtensible {
 		private long? _timestamp;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp {
 			// Reads 0 when not sent.
 			get => _timestamp ?? default(long);
@@ -32,14 +32,14 @@ namespace com.ralbevel.ee.dto.pb {
 		/// lets the serializer skip them.
 		/// </summary>
 		private com.ralbevel.ee.rest.controller.proto.request.Entries _componentIdVsNodeIdVsResolutionInfo;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"componentIdVsNodeIdVsResolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"componentIdVsNodeIdVsResolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public com.ralbevel.ee.rest.controller.proto.request.Entries componentIdVsNodeIdVsResolutionInfo {
 			get => _componentIdVsNodeIdVsResolutionInfo;
 			set => _componentIdVsNodeIdVsResolutionInfo = value;
 		}
 		private long? _currentNodeComponentId;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"currentNodeComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"currentNodeComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long currentNodeComponentId {
 			// Both IDs read 0 when absent. A real ID of 0 can only be told apart through the
 			// Specified flag.
@@ -56,7 +56,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetCurrentNodeComponentId() => isCurrentNodeComponentIdSpecified = false;
 
 		private long? _applicationId;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationId {
 			get => _applicationId ?? default(long);
 			set => _applicationId = value;
@@ -70,7 +70,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetApplicationId() => isApplicationIdSpecified = false;
 
 		private string _nodeName;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"nodeName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"nodeName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string nodeName {
 			// An absent node name reads as the ic.r value; only isNodeNameSpecified shows whether
 			// one was sent.
@@ -88,7 +88,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetNodeName() => this.isNodeNameSpecified = false;
 
 		private string _nodeUniqueLocalId;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string nodeUniqueLocalId {
 			// Same default-on-read rule as nodeName, with its own ic.r value.
 			get => this._nodeUniqueLocalId?? ic.r(1004335569,4,null);
@@ -106,7 +106,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetNodeUniqueLocalId() => this.isNodeUniqueLocalIdSpecified = false;
 
 		private com.ralbevel.ee.rest.controller.proto.request.Entries _componentIdVsUnresolvedIdVsResolutionInfo;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired = false, Name=@"componentIdVsUnresolvedIdVsResolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name=@"componentIdVsUnresolvedIdVsResolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public com.ralbevel.ee.rest.controller.proto.request.Entries componentIdVsUnresolvedIdVsResolutionInfo {
 			get => _componentIdVsUnresolvedIdVsResolutionInfo;
@@ -115,9 +115,9 @@ namespace com.ralbevel.ee.dto.pb {
 		/// <summary>
 		/// Unknown fields are kept here so they survive a round trip.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 
 	}

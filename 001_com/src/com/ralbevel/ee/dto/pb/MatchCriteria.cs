@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -10,10 +10,10 @@ namespace com.ralbevel.ee.dto.pb
     /// is not written.
     /// </summary>
     [Serializable, ProtoContract(Name="MatchCriteria")]
-    internal class MatchCriteria : AlviRel.ProtoBufNet.IExtensible
+    internal class MatchCriteria : ProtoBuf.IExtensible
     {
         private com.ralbevel.ee.dto.pb.CustomMatchPointDefinition _matchRule;
-        [ProtoMember(2, IsRequired = false, Name=@"matchRule", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name=@"matchRule", DataFormat = ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.CustomMatchPointDefinition matchRule
         {
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _matchRule = value; }
         }
         private com.ralbevel.ee.dto.pb.DiscoveryNamingConfig _namingConfig;
-        [ProtoMember(3, IsRequired = false, Name=@"namingConfig", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name=@"namingConfig", DataFormat = ProtoBuf.DataFormat.Default)]
         [DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.DiscoveryNamingConfig namingConfig
         {
@@ -30,8 +30,8 @@ namespace com.ralbevel.ee.dto.pb
             get { return _namingConfig; }
             set { _namingConfig = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

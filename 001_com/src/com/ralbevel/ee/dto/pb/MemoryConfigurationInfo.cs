@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 
 namespace com.ralbevel.ee.dto.pb {
@@ -11,9 +11,9 @@ namespace com.ralbevel.ee.dto.pb {
 	/// of instance-tracker configs.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name=@"MemoryConfigurationInfo")]
-	internal class MemoryConfigurationInfo : global::AlviRel.ProtoBufNet.IExtensible {
+	internal class MemoryConfigurationInfo : global::ProtoBuf.IExtensible {
 		private long? _timestamp;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long timestamp {
 			// An absent timestamp reads as 0.
 			get => _timestamp ?? default(long);
@@ -31,7 +31,7 @@ namespace com.ralbevel.ee.dto.pb {
 		/// Null when not sent; callers must check for null before reading the nested settings.
 		/// </summary>
 		private global::com.ralbevel.ee.dto.pb.MemoryConfiguration _memoryConfiguration;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"memoryConfiguration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"memoryConfiguration", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public global::com.ralbevel.ee.dto.pb.MemoryConfiguration memoryConfiguration {
 			get => _memoryConfiguration;
@@ -42,17 +42,17 @@ namespace com.ralbevel.ee.dto.pb {
 		/// they arrive.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration> _instanceTrackerConfigs = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name=@"instanceTrackerConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(4, Name=@"instanceTrackerConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration> instanceTrackerConfigs {
 			get => _instanceTrackerConfigs;
 		}
 	  
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		/// <summary>
 		/// Keeps unknown tags so they are not dropped when the message is written again.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 
 	}

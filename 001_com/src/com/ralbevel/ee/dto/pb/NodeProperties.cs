@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 
@@ -20,7 +20,7 @@ namespace com.ralbevel.ee.dto.pb
 		{
 		}
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public  long timestamp
         {
             // An unset timestamp reads as 0, so use timestampSpecified to tell "never set" apart
@@ -49,7 +49,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Getter only: callers fill the list in place and the serializer appends into it, so it is
         /// never null and starts empty.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name = @"nameValuePairs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name = @"nameValuePairs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<global::alvirel.pb.Common.NameValuePair> nameValuePairs
         {
             get { return _nameValuePairs; }

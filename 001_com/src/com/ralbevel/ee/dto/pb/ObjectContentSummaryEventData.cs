@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -8,12 +8,12 @@ namespace com.ralbevel.ee.dto.pb
     /// an entity ID.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ObjectContentSummaryEventData")]
-    internal class ObjectContentSummaryEventData : AlviRel.ProtoBufNet.IExtensible
+    internal class ObjectContentSummaryEventData : ProtoBuf.IExtensible
     {
       public ObjectContentSummaryEventData() {}
         
       private AgentEventData _parent;
-      [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
       [global::System.ComponentModel.DefaultValue(null)]
       public AgentEventData parent
       {
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
       /// real ID.
       /// </summary>
       private long? _affectedEntityAddId;
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"affectedEntityAddId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"affectedEntityAddId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public long affectedEntityAddId
       {
         get { return _affectedEntityAddId ?? default(long); }
@@ -42,8 +42,8 @@ namespace com.ralbevel.ee.dto.pb
       private bool shouldSerializeaffectedEntityAddId() { return affectedEntityAddIdSpecified; }
       private void resetaffectedEntityAddId() { affectedEntityAddIdSpecified = false; }
 
-        global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

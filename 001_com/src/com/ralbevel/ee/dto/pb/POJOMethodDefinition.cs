@@ -1,5 +1,5 @@
 using AlviRel.Agent.Interceptors;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Message for matching code methods by class, method name and parameter types. Unknown fields
     /// land in extensionObject, so a read-then-write round trip keeps them.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="POJOMethodDefinition")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="POJOMethodDefinition")]
     internal class POJOMethodDefinition : IExtensible
     {
         /// <summary>
@@ -24,14 +24,14 @@ namespace com.ralbevel.ee.dto.pb
         private readonly List<MethodInvocationDataMatchCondition> _matchConditions = new List<MethodInvocationDataMatchCondition>();
         private IExtension extensionObject;
 
-        [global::System.ComponentModel.DefaultValue(null), global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null), global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public global::com.ralbevel.ee.dto.pb.APersistentObject parent
         {
             get { return _parent; }
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="matchType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="matchType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string matchType
         {
             // An unset field reads as a value from ic.r rather than null. Check matchTypeSpecified
@@ -56,7 +56,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializematchType() { return matchTypeSpecified; }
         private void ResetmatchType() { matchTypeSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="className", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="className", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string className
         {
             get { return _className ?? global::AlviRel.Agent.Interceptors.ic.r(1004335581, 8, null); }
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeclassName() { return classNameSpecified; }
         private void ResetclassName() { classNameSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired=false, Name="methodName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired=false, Name="methodName", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string methodName
         {
             // This uses the same ic.r arguments as matchType, so both fall back to the same value
@@ -92,13 +92,13 @@ namespace com.ralbevel.ee.dto.pb
         /// list is never null. An empty list writes nothing, and each element is a repeated tag 5
         /// entry.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, Name="methodParameterTypes", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, Name="methodParameterTypes", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<string> methodParameterTypes
         {
             get { return _methodParameterTypes; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, Name="matchConditions", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, Name="matchConditions", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<MethodInvocationDataMatchCondition> matchConditions
         {
             get { return _matchConditions; }
@@ -106,9 +106,9 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Lazily creates the store for unrecognised fields only when createIfMissing is true.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

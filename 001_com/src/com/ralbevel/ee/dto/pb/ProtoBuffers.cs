@@ -1,7 +1,7 @@
 namespace com.ralbevel.ee.dto.pb
 {
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"HTTPParameterMatchData")]
-	internal class HTTPParameterMatchData : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"HTTPParameterMatchData")]
+	internal class HTTPParameterMatchData : global::ProtoBuf.IExtensible
 	{
 		public HTTPParameterMatchData() {}
 		
@@ -10,7 +10,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Tag 2 is the lowest tag in this class. Tag 1 is not used, so incoming data under tag 1
 		/// goes to the extension object rather than to a property.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"matchType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"matchType", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string MatchType
 		{
 			// A null backing field means "not sent". The getter still returns the empty string so
@@ -38,7 +38,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetMatchType() { MatchTypeSpecified = false; }
 		
 		private StringMatch _name = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch Name
 		{
@@ -46,25 +46,25 @@ namespace com.ralbevel.ee.dto.pb
 			set { _name = value; }
 		}
 		private StringMatch _value = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch Value
 		{
 			get { return _value; }
 			set { _value = value; }
 		}
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		/// <summary>
 		/// Holds unknown tags read from the wire so they are written back out unchanged when the
 		/// message is reserialized. It is created lazily only when createIfMissing is true.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	  
 	}
 	
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ServletMatchRule")]
-	internal class ServletMatchRule : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ServletMatchRule")]
+	internal class ServletMatchRule : global::ProtoBuf.IExtensible
 	{
 		public ServletMatchRule() {}
 		
@@ -74,7 +74,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// 9) are declared before httpMethod (2). Reordering the members is harmless, but changing
 		/// any tag number breaks messages from existing peers.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public IMatchPointRule Parent
 		{
@@ -86,21 +86,21 @@ namespace com.ralbevel.ee.dto.pb
 		/// Read-only list with no setter. protobuf-net fills it by Add during deserialization, so
 		/// the list is never null and an empty message leaves it empty.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, Name=@"parameters", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<HTTPParameterMatchData> Parameters
 		{
 			get { return _parameters; }
 		}
 	  
 		private readonly global::System.Collections.Generic.List<CookieMatchData> _cookies = new global::System.Collections.Generic.List<CookieMatchData>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, Name=@"cookies", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(9, Name=@"cookies", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<CookieMatchData> Cookies
 		{
 			get { return _cookies; }
 		}
 	  
 		private string _httpMethod;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"httpMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"httpMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string HttpMethod
 		{
 			// Returns the empty string when no method was received; check HttpMethodSpecified to
@@ -121,7 +121,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetHttpMethod() { HttpMethodSpecified = false; }
 		
 		private StringMatch _className = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch ClassName
 		{
@@ -129,7 +129,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _className = value; }
 		}
 		private StringMatch _servletName = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"servletName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"servletName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch ServletName
 		{
@@ -137,7 +137,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _servletName = value; }
 		}
 		private StringMatch _uri = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"uri", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"uri", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch Uri
 		{
@@ -145,7 +145,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _uri = value; }
 		}
 		private StringMatch _host = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"host", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"host", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch Host
 		{
@@ -153,7 +153,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _host = value; }
 		}
 		private StringMatch _port = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"port", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"port", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public StringMatch Port
 		{
@@ -161,7 +161,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _port = value; }
 		}
 		private readonly global::System.Collections.Generic.List<XPathExpressionConfig> _xpathExpressionConfig = new global::System.Collections.Generic.List<XPathExpressionConfig>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(10, Name=@"xpathExpressionConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(10, Name=@"xpathExpressionConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<XPathExpressionConfig> XpathExpressionConfig
 		{
 			get { return _xpathExpressionConfig; }
@@ -172,7 +172,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Single nested message. A null value is skipped entirely, and a received empty message
 		/// yields a non-null object with default members.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"xmlJavaBindingConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"xmlJavaBindingConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public XMLJavaBindingConfig XmlJavaBindingConfig
 		{
@@ -180,7 +180,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _xmlJavaBindingConfig = value; }
 		}
 		private MethodTransactionSplitConfig _methodSplitConfig = null;
-		[global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name=@"methodSplitConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(12, IsRequired = false, Name=@"methodSplitConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public MethodTransactionSplitConfig MethodSplitConfig
 		{
@@ -188,7 +188,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _methodSplitConfig = value; }
 		}
 		private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _ruleProperties = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(13, Name=@"ruleProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(13, Name=@"ruleProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> RuleProperties
 		{
 			get { return _ruleProperties; }
@@ -199,20 +199,20 @@ namespace com.ralbevel.ee.dto.pb
 		/// Headers reuse HTTPParameterMatchData, so each header rule carries the same matchType,
 		/// name and value fields as a parameter rule.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(14, Name=@"headers", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(14, Name=@"headers", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<HTTPParameterMatchData> Headers
 		{
 			get { return _headers; }
 		}
 	  
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	  
 	}
 	
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AsyncTransactionConfigs")]
-	internal class AsyncTransactionConfigs : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AsyncTransactionConfigs")]
+	internal class AsyncTransactionConfigs : global::ProtoBuf.IExtensible
 	{
 		public AsyncTransactionConfigs() {}
 		
@@ -221,7 +221,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Tag 3 is used here while the only other member takes tag 2. Tag 1 is not used by this
 		/// class, so a sender that uses it ends up in the extension object.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"asyncTransactionConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name=@"asyncTransactionConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<AsyncTransactionConfig> Configs
 		{
 			get { return _asyncTransactionConfigs; }
@@ -232,7 +232,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// TwosComplement writes a plain varint, so a negative timestamp takes the full ten bytes
 		/// on the wire.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long Timestamp
 		{
 			// An absent timestamp reads as 0, the same as an explicit 0. Only TimestampSpecified
@@ -252,14 +252,14 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		private bool ShouldSerializeTimestamp() { return TimestampSpecified; }
 		private void ResetTimestamp() { TimestampSpecified = false; }
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	  
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ClassBrowseInfo")]
-	internal class ClassBrowseInfo : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ClassBrowseInfo")]
+	internal class ClassBrowseInfo : global::ProtoBuf.IExtensible
 	{
 		public ClassBrowseInfo() {}
 
@@ -269,7 +269,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// one reads back as "".
 		/// </summary>
 		private string _name = "";
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue("")]
 		public string Name
 		{
@@ -281,7 +281,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Zero equals the declared default, so a node id of 0 is not written and comes back as 0
 		/// on read.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		[global::System.ComponentModel.DefaultValue(default(long))]
 		public long NodeId
 		{
@@ -293,24 +293,24 @@ namespace com.ralbevel.ee.dto.pb
 		/// Bools with DefaultValue(false) are only written when true, so "absent" and "false"
 		/// cannot be told apart.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"instrumented", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"instrumented", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool Instrumented
 		{
 			get { return _instrumented; }
 			set { _instrumented = value; }
 		}
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ClassBrowseOperationResult")]
-	internal class ClassBrowseOperationResult : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ClassBrowseOperationResult")]
+	internal class ClassBrowseOperationResult : global::ProtoBuf.IExtensible
 	{
 		public ClassBrowseOperationResult() {}
 		private readonly global::System.Collections.Generic.List<ClassBrowseInfo> _classesInfo = new global::System.Collections.Generic.List<ClassBrowseInfo>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"classesInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, Name=@"classesInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<ClassBrowseInfo> ClassesInfo
 		{
 			get { return _classesInfo; }
@@ -321,25 +321,25 @@ namespace com.ralbevel.ee.dto.pb
 		/// Set when ClassesInfo holds only part of the classes found; receivers should not treat
 		/// the list as complete when this is true.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"truncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"truncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool Truncated
 		{
 			get { return _truncated; }
 			set { _truncated = value; }
 		}
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MethodBrowseInfo")]
-	internal class MethodBrowseInfo : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MethodBrowseInfo")]
+	internal class MethodBrowseInfo : global::ProtoBuf.IExtensible
 	{
 		public MethodBrowseInfo() {}
 
 		private string _name = "";
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue("")]
 		public string Name
 		{
@@ -347,7 +347,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _name = value; }
 		}
 		private string _returnType = "";
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"returnType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"returnType", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue("")]
 		public string ReturnType
 		{
@@ -359,7 +359,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// may disagree.
 		/// </summary>
 		private int _paramLength = default(int);
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"paramLength", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"paramLength", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		[global::System.ComponentModel.DefaultValue(default(int))]
 		public int ParamLength
 		{
@@ -370,14 +370,14 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Ordered parameter type names. Order is preserved on the wire, and duplicates are kept.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, Name=@"params", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, Name=@"params", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<string> Params
 		{
 			get { return _params; }
 		}
 
 		private bool _instrumented = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"instrumented", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"instrumented", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool Instrumented
 		{
@@ -389,7 +389,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Each modifier is a separate flag with no exclusivity check, so any combination of
 		/// private, protected and public can be set.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"abstractMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"abstractMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool AbstractMethod
 		{
@@ -397,7 +397,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _abstractMethod = value; }
 		}
 		private bool _finalMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"finalMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"finalMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool FinalMethod
 		{
@@ -405,7 +405,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _finalMethod = value; }
 		}
 		private bool _nativeMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"nativeMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"nativeMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool NativeMethod
 		{
@@ -413,7 +413,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _nativeMethod = value; }
 		}
 		private bool _staticMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"staticMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"staticMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool StaticMethod
 		{
@@ -421,7 +421,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _staticMethod = value; }
 		}
 		private bool _synchronizedMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"synchronizedMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"synchronizedMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool SynchronizedMethod
 		{
@@ -429,7 +429,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _synchronizedMethod = value; }
 		}
 		private bool _privateMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"privateMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"privateMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool PrivateMethod
 		{
@@ -437,7 +437,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _privateMethod = value; }
 		}
 		private bool _protectedMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name=@"protectedMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(12, IsRequired = false, Name=@"protectedMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool ProtectedMethod
 		{
@@ -445,7 +445,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _protectedMethod = value; }
 		}
 		private bool _publicMethod = default(bool);
-		[global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name=@"publicMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"publicMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool PublicMethod
 		{
@@ -457,24 +457,24 @@ namespace com.ralbevel.ee.dto.pb
 		/// The empty string is the default and is never written, so a method without an interceptor
 		/// sends no field 14.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name=@"interceptorDescription", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"interceptorDescription", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue("")]
 		public string InterceptorDescription
 		{
 			get { return _interceptorDescription; }
 			set { _interceptorDescription = value; }
 		}
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MethodBrowseOperationResult")]
-	internal class MethodBrowseOperationResult : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MethodBrowseOperationResult")]
+	internal class MethodBrowseOperationResult : global::ProtoBuf.IExtensible
 	{
 		public MethodBrowseOperationResult() {}
 		private readonly global::System.Collections.Generic.List<MethodBrowseInfo> _methodsInfo = new global::System.Collections.Generic.List<MethodBrowseInfo>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"methodsInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, Name=@"methodsInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<MethodBrowseInfo> MethodsInfo
 		{
 			get { return _methodsInfo; }
@@ -484,15 +484,15 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Same meaning as ClassBrowseOperationResult.Truncated, applied to MethodsInfo.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"truncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"truncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(default(bool))]
 		public bool Truncated
 		{
 			get { return _truncated; }
 			set { _truncated = value; }
 		}
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

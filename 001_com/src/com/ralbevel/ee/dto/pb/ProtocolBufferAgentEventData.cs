@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
     /// so field 2 is the lowest number in the contract.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ProtocolBufferAgentEventData")]
-    internal class ProtocolBufferAgentEventData : global::AlviRel.ProtoBufNet.IExtensible
+    internal class ProtocolBufferAgentEventData : global::ProtoBuf.IExtensible
     {
       public ProtocolBufferAgentEventData() {}
 
@@ -18,31 +18,31 @@ namespace com.ralbevel.ee.dto.pb
       /// is already there instead of replacing it.
       /// </summary>
       private readonly List<ActivityTraceEventData> _aedList = new List<ActivityTraceEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"aedList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(2, Name = @"aedList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<ActivityTraceEventData> aedList
       {
         get { return _aedList; }
       }
       private readonly List<BTEventData> _bteList = new List<BTEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(3, Name = @"bteList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(3, Name = @"bteList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<BTEventData> bteList
       {
         get { return _bteList; }
       }
       private readonly List<MachineEventData> _medList = new List<MachineEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(4, Name = @"medList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(4, Name = @"medList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<MachineEventData> medList
       {
         get { return _medList; }
       }
       private readonly List<ObjectContentSummaryEventData> _oedList = new List<ObjectContentSummaryEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(5, Name = @"oedList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(5, Name = @"oedList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<ObjectContentSummaryEventData> oedList
       {
         get { return _oedList; }
       }
       private readonly List<DiagnosticSessionEventData> _dedList = new List<DiagnosticSessionEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(6, Name = @"dedList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(6, Name = @"dedList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<DiagnosticSessionEventData> dedList
       {
         get { return _dedList; }
@@ -52,14 +52,14 @@ namespace com.ralbevel.ee.dto.pb
       /// data inside parent, in their own lists.
       /// </summary>
       private readonly List<AgentEventData> _agentedList = new List<AgentEventData>();
-      [global::AlviRel.ProtoBufNet.ProtoMember(7, Name = @"agentedList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [global::ProtoBuf.ProtoMember(7, Name = @"agentedList", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public List<AgentEventData> agentedList
       {
         get { return _agentedList; }
       }
 
-        global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,5 +1,5 @@
 namespace com.ralbevel.ee.dto.pb {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     
     
     /// <summary>
@@ -50,7 +50,7 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
+        IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
             IExtension result = Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             return result;
         }

@@ -1,5 +1,5 @@
 namespace com.ralbevel.ee.dto.pb {
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     
     
     [System.SerializableAttribute()]
@@ -300,7 +300,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// Holds fields this contract does not declare so they are carried through when the message
         /// is written again.
         /// </summary>
-        IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
+        IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
             IExtension result = Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             return result;
         }

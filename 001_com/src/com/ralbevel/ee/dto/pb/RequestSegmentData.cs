@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -12,8 +12,8 @@ namespace com.ralbevel.ee.dto.pb
   /// that difference and the Has* properties expose it. Tag numbers are the wire identity:
   /// renumbering or reusing one breaks exchange with any peer built against the current layout.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"RequestSegmentData")]
-  internal class RequestSegmentData : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestSegmentData")]
+  internal class RequestSegmentData : global::ProtoBuf.IExtensible
   {
     /// <summary>
     /// Null means absent. The public getters return a fallback instead, so code that must know
@@ -70,7 +70,7 @@ namespace com.ralbevel.ee.dto.pb
     /// </summary>
     private IExtension extensionObject;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Id
     {
       // An unset id reads as 0, the same as an id explicitly set to 0. Use HasId to tell the two
@@ -85,20 +85,20 @@ namespace com.ralbevel.ee.dto.pb
     /// as nothing.
     /// </summary>
     private readonly List<UserComment> _userComments = new List<UserComment>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"userComments", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, Name=@"userComments", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<UserComment> UserComments
     {
       get { return _userComments; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"archived", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"archived", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool Archived
     {
       get { return _archived ?? default(bool); }
       set { _archived = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"requestGUID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"requestGUID", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string RequestGuid
     {
       // An unset string returns the value from ic.r in place of null, so callers never see null
@@ -108,42 +108,42 @@ namespace com.ralbevel.ee.dto.pb
       set { _requestGUID = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"businessTransactionId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"businessTransactionId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long BusinessTransactionId
     {
       get { return _businessTransactionId ?? default(long); }
       set { _businessTransactionId = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long ApplicationId
     {
       get { return _applicationId ?? default(long); }
       set { _applicationId = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long ApplicationComponentId
     {
       get { return _applicationComponentId ?? default(long); }
       set { _applicationComponentId = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long ApplicationComponentNodeId
     {
       get { return _applicationComponentNodeId ?? default(long); }
       set { _applicationComponentNodeId = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"async", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"async", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool Async
     {
       get { return _async ?? default(bool); }
       set { _async = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"threadID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"threadID", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ThreadId
     {
       // A thread that was never recorded returns the fallback string, not null. Check HasThreadId
@@ -152,84 +152,84 @@ namespace com.ralbevel.ee.dto.pb
       set { _threadID = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name=@"threadName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name=@"threadName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ThreadName
     {
       get { return _threadName ?? global::AlviRel.Agent.Interceptors.ic.r(1004335572, 1, null); }
       set { _threadName = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name=@"localStartTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"localStartTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long LocalStartTime
     {
       get { return _localStartTime ?? default(long); }
       set { _localStartTime = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name=@"serverStartTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"serverStartTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long ServerStartTime
     {
       get { return _serverStartTime ?? default(long); }
       set { _serverStartTime = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name=@"firstInChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"firstInChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool FirstInChain
     {
       get { return _firstInChain ?? default(bool); }
       set { _firstInChain = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(16, IsRequired = false, Name=@"callChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name=@"callChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string CallChain
     {
       get { return _callChain ?? global::AlviRel.Agent.Interceptors.ic.r(1004335570, 7, null); }
       set { _callChain = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(17, IsRequired = false, Name=@"localID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name=@"localID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int LocalId
     {
       get { return _localID ?? default(int); }
       set { _localID = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(18, IsRequired = false, Name=@"errorOccured", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"errorOccured", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool ErrorOccured
     {
       get { return _errorOccured ?? default(bool); }
       set { _errorOccured = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(19, IsRequired = false, Name=@"hasDeepDiveData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(19, IsRequired = false, Name=@"hasDeepDiveData", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool HasDeepDiveData
     {
       get { return _hasDeepDiveData ?? default(bool); }
       set { _hasDeepDiveData = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(20, IsRequired = false, Name=@"userExperience", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name=@"userExperience", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string UserExperience
     {
       get { return _userExperience ?? global::AlviRel.Agent.Interceptors.ic.r(1004335574, 3, null); }
       set { _userExperience = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(21, IsRequired = false, Name=@"timeTakenInMilliSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name=@"timeTakenInMilliSecs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int TimeTakenInMilliSecs
     {
       get { return _timeTakenInMilliSecs ?? default(int); }
       set { _timeTakenInMilliSecs = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(22, IsRequired = false, Name=@"cpuTimeTakenInMilliSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name=@"cpuTimeTakenInMilliSecs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long CpuTimeTakenInMilliSecs
     {
       get { return _cpuTimeTakenInMilliSecs ?? default(long); }
       set { _cpuTimeTakenInMilliSecs = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(23, IsRequired = false, Name=@"warningThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(23, IsRequired = false, Name=@"warningThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string WarningThreshold
     {
       // Thresholds are carried as strings, not numbers. Any parsing happens outside this type, and
@@ -238,49 +238,49 @@ namespace com.ralbevel.ee.dto.pb
       set { _warningThreshold = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(24, IsRequired = false, Name=@"criticalThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(24, IsRequired = false, Name=@"criticalThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string CriticalThreshold
     {
       get { return _criticalThreshold ?? global::AlviRel.Agent.Interceptors.ic.r(1004335571, 6, null); }
       set { _criticalThreshold = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(25, IsRequired = false, Name=@"summary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(25, IsRequired = false, Name=@"summary", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string Summary
     {
       get { return _summary ?? global::AlviRel.Agent.Interceptors.ic.r(1004335568, 5, null); }
       set { _summary = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(26, IsRequired = false, Name=@"errorSummary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(26, IsRequired = false, Name=@"errorSummary", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ErrorSummary
     {
       get { return _errorSummary ?? global::AlviRel.Agent.Interceptors.ic.r(1004335581, 8, null); }
       set { _errorSummary = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(27, IsRequired = false, Name=@"diagnosticSessionGUID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(27, IsRequired = false, Name=@"diagnosticSessionGUID", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string DiagnosticSessionGuid
     {
       get { return _diagnosticSessionGUID ?? global::AlviRel.Agent.Interceptors.ic.r(1004335571, 6, null); }
       set { _diagnosticSessionGUID = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(28, IsRequired = false, Name=@"deepDivePolicy", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(28, IsRequired = false, Name=@"deepDivePolicy", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string DeepDivePolicy
     {
       get { return _deepDivePolicy ?? global::AlviRel.Agent.Interceptors.ic.r(1004335571, 6, null); }
       set { _deepDivePolicy = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(29, IsRequired = false, Name=@"delayedDeepDive", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(29, IsRequired = false, Name=@"delayedDeepDive", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool DelayedDeepDive
     {
       get { return _delayedDeepDive ?? default(bool); }
       set { _delayedDeepDive = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(30, IsRequired = false, Name=@"delayedDeepDiveOffSet", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(30, IsRequired = false, Name=@"delayedDeepDiveOffSet", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int DelayedDeepDiveOffSet
     {
       // The offset defaults to 0 when absent. Check HasDelayedDeepDiveOffSet before reading 0 as a
@@ -295,21 +295,21 @@ namespace com.ralbevel.ee.dto.pb
     /// callers must check for it.
     /// </summary>
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMember(31, IsRequired = false, Name=@"snapshotData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(31, IsRequired = false, Name=@"snapshotData", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public TransactionSnapshotData SnapshotData
     {
       get { return _snapshotData; }
       set { _snapshotData = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(32, IsRequired = false, Name=@"stallDump", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(32, IsRequired = false, Name=@"stallDump", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string StallDump
     {
       get { return _stallDump ?? global::AlviRel.Agent.Interceptors.ic.r(1004335575, 2, null); }
       set { _stallDump = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(33, IsRequired = false, Name=@"snapshotExitSequence", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(33, IsRequired = false, Name=@"snapshotExitSequence", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string SnapshotExitSequence
     {
       get { return _snapshotExitSequence ?? global::AlviRel.Agent.Interceptors.ic.r(1004335581, 8, null); }
@@ -321,41 +321,41 @@ namespace com.ralbevel.ee.dto.pb
     /// ExitCallsDataTruncated and its message.
     /// </summary>
     private readonly List<SnapshotExitCall> _snapshotExitCalls = new List<SnapshotExitCall>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(34, Name=@"snapshotExitCalls", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(34, Name=@"snapshotExitCalls", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<SnapshotExitCall> SnapshotExitCalls
     {
       get { return _snapshotExitCalls; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(35, IsRequired = false, Name=@"exitCallsDataTruncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(35, IsRequired = false, Name=@"exitCallsDataTruncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool ExitCallsDataTruncated
     {
       get { return _exitCallsDataTruncated ?? default(bool); }
       set { _exitCallsDataTruncated = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(36, IsRequired = false, Name=@"exitCallsDataTruncationMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(36, IsRequired = false, Name=@"exitCallsDataTruncationMessage", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ExitCallsDataTruncationMessage
     {
       get { return _exitCallsDataTruncationMessage ?? global::AlviRel.Agent.Interceptors.ic.r(1004335575, 2, null); }
       set { _exitCallsDataTruncationMessage = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(37, IsRequired = false, Name=@"URL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(37, IsRequired = false, Name=@"URL", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string Url
     {
       get { return _URL ?? global::AlviRel.Agent.Interceptors.ic.r(1004335569, 4, null); }
       set { _URL = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(38, IsRequired = false, Name=@"httpSessionID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(38, IsRequired = false, Name=@"httpSessionID", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string HttpSessionId
     {
       get { return _httpSessionID ?? global::AlviRel.Agent.Interceptors.ic.r(1004335572, 1, null); }
       set { _httpSessionID = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(39, IsRequired = false, Name=@"securityID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(39, IsRequired = false, Name=@"securityID", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string SecurityId
     {
       get { return _securityID ?? global::AlviRel.Agent.Interceptors.ic.r(1004335581, 8, null); }
@@ -367,83 +367,83 @@ namespace com.ralbevel.ee.dto.pb
     /// TwosComplement writes each id as a plain varint, so a negative id takes the full ten bytes
     /// rather than being zigzag encoded. The same holds for ServiceEndPointIds.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(40, Name=@"errorIDs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(40, Name=@"errorIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public List<long> ErrorIds
     {
       get { return _errorIDs; }
     }
   
     private readonly List<global::alvirel.pb.Common.NameValuePair> _errorDetails = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(41, Name=@"errorDetails", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(41, Name=@"errorDetails", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> ErrorDetails
     {
       get { return _errorDetails; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _httpParameters = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(42, Name=@"httpParameters", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(42, Name=@"httpParameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> HttpParameters
     {
       get { return _httpParameters; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _businessData = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(43, Name=@"businessData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(43, Name=@"businessData", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> BusinessData
     {
       get { return _businessData; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _cookies = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(44, Name=@"cookies", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(44, Name=@"cookies", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> Cookies
     {
       get { return _cookies; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _httpHeaders = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(45, Name=@"httpHeaders", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(45, Name=@"httpHeaders", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> HttpHeaders
     {
       get { return _httpHeaders; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _sessionKeys = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(46, Name=@"sessionKeys", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(46, Name=@"sessionKeys", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> SessionKeys
     {
       get { return _sessionKeys; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _responseHeaders = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(47, Name=@"responseHeaders", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(47, Name=@"responseHeaders", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> ResponseHeaders
     {
       get { return _responseHeaders; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _logMessages = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(48, Name=@"logMessages", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(48, Name=@"logMessages", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> LogMessages
     {
       get { return _logMessages; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _transactionProperties = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(49, Name=@"transactionProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(49, Name=@"transactionProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> TransactionProperties
     {
       get { return _transactionProperties; }
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _transactionEvents = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(50, Name=@"transactionEvents", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(50, Name=@"transactionEvents", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> TransactionEvents
     {
       get { return _transactionEvents; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(51, IsRequired = false, Name=@"unresolvedCallInCallChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(51, IsRequired = false, Name=@"unresolvedCallInCallChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool UnresolvedCallInCallChain
     {
       get { return _unresolvedCallInCallChain ?? default(bool); }
@@ -451,27 +451,27 @@ namespace com.ralbevel.ee.dto.pb
     }
 
     private readonly List<global::alvirel.pb.Common.NameValuePair> _dotnetProperty = new List<global::alvirel.pb.Common.NameValuePair>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(52, Name=@"dotnetProperty", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(52, Name=@"dotnetProperty", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<global::alvirel.pb.Common.NameValuePair> DotnetProperty
     {
       get { return _dotnetProperty; }
     }
 
     private readonly List<StackTrace> _stackTraces = new List<StackTrace>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(53, Name=@"stackTraces", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(53, Name=@"stackTraces", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<StackTrace> StackTraces
     {
       get { return _stackTraces; }
     }
 
     private readonly List<long> _serviceEndPointIds = new List<long>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(54, Name=@"serviceEndPointIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(54, Name=@"serviceEndPointIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public List<long> ServiceEndPointIds
     {
       get { return _serviceEndPointIds; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(55, IsRequired = false, Name=@"endToEndLatency", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(55, IsRequired = false, Name=@"endToEndLatency", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long EndToEndLatency
     {
       // An unmeasured latency reads as 0. HasEndToEndLatency separates that from a measured 0.
@@ -479,7 +479,7 @@ namespace com.ralbevel.ee.dto.pb
       set { _endToEndLatency = value; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(56, IsRequired = false, Name=@"endToEndUserExperience", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(56, IsRequired = false, Name=@"endToEndUserExperience", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string EndToEndUserExperience
     {
       get { return _endToEndUserExperience ?? global::AlviRel.Agent.Interceptors.ic.r(1004335575, 2, null); }
@@ -742,8 +742,8 @@ namespace com.ralbevel.ee.dto.pb
     /// holder on first use; the helper updates the field through ref, so it is created once per
     /// object.
     /// </summary>
-    IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -10,7 +10,7 @@ namespace com.ralbevel.ee.dto.pb
 	/// valid, and the only field uses tag 2.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name="RequestSegmentDataList")]
-	internal class RequestSegmentDataList : global::AlviRel.ProtoBufNet.IExtensible
+	internal class RequestSegmentDataList : global::ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// The list is readonly and has no setter, so callers and the deserializer add to this one
@@ -30,9 +30,9 @@ namespace com.ralbevel.ee.dto.pb
 		/// GetExtensionObject is asked to create it.
 		/// </summary>
 		private IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

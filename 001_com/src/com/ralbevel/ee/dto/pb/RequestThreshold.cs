@@ -1,6 +1,6 @@
 namespace com.ralbevel.ee.dto.pb
 {
-    using global::AlviRel.ProtoBufNet;
+    using global::ProtoBuf;
     using System;
     using System.ComponentModel;
     using global::AlviRel.Agent.Interceptors;
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Limits for when a request counts as slow. Tags start at 2, and tag numbers must stay fixed
     /// for peers to decode the message.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="RequestThreshold")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="RequestThreshold")]
     internal class RequestThreshold : IExtensible
     {
         private string _evaluationType;
@@ -17,9 +17,9 @@ namespace com.ralbevel.ee.dto.pb
         private int? _percentageThresholdEvaluationMinutes;
         private int? _staticThresholdInMillis;
         private float? _standardDeviationThreshold;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="evaluationType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="evaluationType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string evaluationType
         {
             // An unset field reads as the ic.r value, not null. Use evaluationTypeSpecified to
@@ -39,7 +39,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// TwosComplement is a plain varint, so a negative value costs 10 bytes on the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="percentageThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="percentageThreshold", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public int percentageThreshold
         {
             // An unset field reads as 0, just like an explicit 0. Only
@@ -57,7 +57,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializepercentageThreshold() { return percentageThresholdSpecified; }
         private void ResetpercentageThreshold() { percentageThresholdSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired=false, Name="percentageThresholdEvaluationMinutes", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired=false, Name="percentageThresholdEvaluationMinutes", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public int percentageThresholdEvaluationMinutes
         {
             get { return _percentageThresholdEvaluationMinutes ?? 0; }
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializepercentageThresholdEvaluationMinutes() { return percentageThresholdEvaluationMinutesSpecified; }
         private void ResetpercentageThresholdEvaluationMinutes() { percentageThresholdEvaluationMinutesSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired=false, Name="staticThresholdInMillis", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired=false, Name="staticThresholdInMillis", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public int staticThresholdInMillis
         {
             // Milliseconds. Unset reads as 0, so callers that compare against this without
@@ -90,7 +90,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// FixedSize encodes the float as exactly 4 bytes whatever its value.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired=false, Name="standardDeviationThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired=false, Name="standardDeviationThreshold", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
         public float standardDeviationThreshold
         {
             // Unset reads as 0F. Presence is only visible through
@@ -108,7 +108,7 @@ namespace com.ralbevel.ee.dto.pb
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

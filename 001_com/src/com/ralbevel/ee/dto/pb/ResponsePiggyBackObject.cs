@@ -9,16 +9,16 @@ namespace com.ralbevel.ee.dto.pb
     /// Carries transient events returned inside another response. It is shaped like
     /// TransientEventDataList but is a separate contract.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="ResponsePiggyBackObject"), System.Serializable]
-    internal class ResponsePiggyBackObject : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="ResponsePiggyBackObject"), System.Serializable]
+    internal class ResponsePiggyBackObject : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Never null. Callers add to the list instead of assigning it.
         /// </summary>
         private readonly List<TransientEventData> _events = new List<TransientEventData>();
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="events", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="events", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<TransientEventData> events
         {
             get
@@ -27,9 +27,9 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace com.ralbevel.ee.dto.pb
 {
-    using global::AlviRel.ProtoBufNet;
+    using global::ProtoBuf;
     using System;
     using System.ComponentModel;
 
@@ -8,14 +8,14 @@ namespace com.ralbevel.ee.dto.pb
     /// Service levels for average response time and errors per minute. Each one is a Threshold
     /// submessage, and tag 1 is unused.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="SLA")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="SLA")]
     internal class SLA : IExtensible
     {
         private global::com.ralbevel.ee.dto.pb.Threshold _averageResponseTimeThreshold;
         private global::com.ralbevel.ee.dto.pb.Threshold _errorsPerMinuteThreshold;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="averageResponseTimeThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="averageResponseTimeThreshold", DataFormat=global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.Threshold averageResponseTimeThreshold
         {
             // Null means the threshold was not sent. DefaultValue(null) keeps a null value out of
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _averageResponseTimeThreshold = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="errorsPerMinuteThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="errorsPerMinuteThreshold", DataFormat=global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
         public global::com.ralbevel.ee.dto.pb.Threshold errorsPerMinuteThreshold
         {
             get { return _errorsPerMinuteThreshold; }
@@ -36,7 +36,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -1,5 +1,5 @@
 using AlviRel.Agent.Interceptors;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 namespace com.ralbevel.ee.dto.pb
@@ -8,7 +8,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Rules for collecting database query data. The base settings are nested in parent under tag
     /// 1, alongside a StringMatch and an exclude type.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="SQLDataGathererConfig")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="SQLDataGathererConfig")]
     internal class SQLDataGathererConfig : IExtensible
     {
         /// <summary>
@@ -18,23 +18,23 @@ namespace com.ralbevel.ee.dto.pb
         private global::com.ralbevel.ee.dto.pb.ADataGathererConfig _parent;
         private global::com.ralbevel.ee.dto.pb.StringMatch _match;
         private string _excludeType;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::System.ComponentModel.DefaultValue(null), global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null), global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public global::com.ralbevel.ee.dto.pb.ADataGathererConfig parent
         {
             get { return _parent; }
             set { _parent = value; }
         }
 
-        [global::System.ComponentModel.DefaultValue(null), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="match", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="match", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public global::com.ralbevel.ee.dto.pb.StringMatch match
         {
             get { return _match; }
             set { _match = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="excludeType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="excludeType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string excludeType
         {
             // Unset reads as the ic.r value. Use excludeTypeSpecified to tell whether the sender
@@ -55,7 +55,7 @@ namespace com.ralbevel.ee.dto.pb
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -21,7 +21,7 @@ namespace com.ralbevel.ee.dto.pb
       /// Field 2 is the lowest number used in this contract. Any new member must take a number not
       /// already listed here.
       /// </summary>
-      [ProtoMember(2, IsRequired = false, Name=@"collectingOnDemandSnapshots", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(2, IsRequired = false, Name=@"collectingOnDemandSnapshots", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool collectingOnDemandSnapshots
       {
         // An unset field reads as false, the same as an explicit false; only
@@ -49,7 +49,7 @@ namespace com.ralbevel.ee.dto.pb
       /// TwosComplement writes a plain varint, so small non-negative values take one or two bytes,
       /// while any negative value always takes ten bytes.
       /// </summary>
-      [ProtoMember(3, IsRequired = false, Name=@"onDemandSnapshotCollectionDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(3, IsRequired = false, Name=@"onDemandSnapshotCollectionDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int onDemandSnapshotCollectionDurationInMinutes
       {
         // An unset field reads as 0. A caller checking for a zero duration must also check the
@@ -81,7 +81,7 @@ namespace com.ralbevel.ee.dto.pb
       private void ResetonDemandSnapshotCollectionDurationInMinutes() { onDemandSnapshotCollectionDurationInMinutesSpecified = false; }
 
       private int? _onDemandSnapshotCollectionRemainingDurationInMinutes;
-      [ProtoMember(4, IsRequired = false, Name=@"onDemandSnapshotCollectionRemainingDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(4, IsRequired = false, Name=@"onDemandSnapshotCollectionRemainingDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int onDemandSnapshotCollectionRemainingDurationInMinutes
       {
         get { return this._onDemandSnapshotCollectionRemainingDurationInMinutes ?? default(int); }
@@ -97,7 +97,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private int? _numberOfOnDemandSnapshotsToCollect;
-      [ProtoMember(5, IsRequired = false, Name=@"numberOfOnDemandSnapshotsToCollect", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(5, IsRequired = false, Name=@"numberOfOnDemandSnapshotsToCollect", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int numberOfOnDemandSnapshotsToCollect
       {
         get { return this._numberOfOnDemandSnapshotsToCollect ?? default(int); }
@@ -113,7 +113,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private bool? _collectSnapshotOnSLAViolationEnabled;
-      [ProtoMember(6, IsRequired = false, Name=@"collectSnapshotOnSLAViolationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(6, IsRequired = false, Name=@"collectSnapshotOnSLAViolationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool collectSnapshotOnSLAViolationEnabled
       {
         get { return this._collectSnapshotOnSLAViolationEnabled ?? default(bool); }
@@ -138,7 +138,7 @@ namespace com.ralbevel.ee.dto.pb
       private void ResetcollectSnapshotOnSLAViolationEnabled() { collectSnapshotOnSLAViolationEnabledSpecified = false; }
 
       private bool? _onWarningThresholdViolation;
-      [ProtoMember(7, IsRequired = false, Name=@"onWarningThresholdViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(7, IsRequired = false, Name=@"onWarningThresholdViolation", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool onWarningThresholdViolation
       {
         get { return this._onWarningThresholdViolation ?? default(bool); }
@@ -157,7 +157,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private bool? _collectOutliersOnlyOnSLAViolation;
-      [ProtoMember(8, IsRequired = false, Name=@"collectOutliersOnlyOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(8, IsRequired = false, Name=@"collectOutliersOnlyOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool collectOutliersOnlyOnSLAViolation
       {
         get { return this._collectOutliersOnlyOnSLAViolation ?? default(bool); }
@@ -173,7 +173,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private int? _maxAttemptsForOutliersOnSLAViolation;
-      [ProtoMember(9, IsRequired = false, Name=@"maxAttemptsForOutliersOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(9, IsRequired = false, Name=@"maxAttemptsForOutliersOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int maxAttemptsForOutliersOnSLAViolation
       {
         get { return this._maxAttemptsForOutliersOnSLAViolation ?? default(int); }
@@ -196,7 +196,7 @@ namespace com.ralbevel.ee.dto.pb
       private bool ShouldSerializemaxAttemptsForOutliersOnSLAViolation() { return maxAttemptsForOutliersOnSLAViolationSpecified; }
       private void ResetmaxAttemptsForOutliersOnSLAViolation() { maxAttemptsForOutliersOnSLAViolationSpecified = false; }
       private int? _onSLAViolationSnapshotCollectionDurationInMinutes;
-      [ProtoMember(10, IsRequired = false, Name=@"onSLAViolationSnapshotCollectionDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(10, IsRequired = false, Name=@"onSLAViolationSnapshotCollectionDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int onSLAViolationSnapshotCollectionDurationInMinutes
       {
         get { return this._onSLAViolationSnapshotCollectionDurationInMinutes ?? default(int); }
@@ -212,7 +212,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private int? _numberOfSnapshotsToCollectOnSLAViolation;
-      [ProtoMember(11, IsRequired = false, Name=@"numberOfSnapshotsToCollectOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(11, IsRequired = false, Name=@"numberOfSnapshotsToCollectOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int numberOfSnapshotsToCollectOnSLAViolation
       {
         get { return this._numberOfSnapshotsToCollectOnSLAViolation ?? default(int); }
@@ -237,7 +237,7 @@ namespace com.ralbevel.ee.dto.pb
       /// the serialized name.
       /// </summary>
       private bool? _occuranceSnapshotCollectionEnabled;
-      [ProtoMember(12, IsRequired = false, Name=@"occuranceSnapshotCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(12, IsRequired = false, Name=@"occuranceSnapshotCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool occuranceSnapshotCollectionEnabled
       {
         get { return this._occuranceSnapshotCollectionEnabled ?? default(bool); }
@@ -258,7 +258,7 @@ namespace com.ralbevel.ee.dto.pb
       private void ResetoccuranceSnapshotCollectionEnabled() { occuranceSnapshotCollectionEnabledSpecified = false; }
 
       private int? _nthOccurance;
-      [ProtoMember(13, IsRequired = false, Name=@"nthOccurance", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(13, IsRequired = false, Name=@"nthOccurance", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int nthOccurance
       {
         get { return this._nthOccurance ?? default(int); }
@@ -274,7 +274,7 @@ namespace com.ralbevel.ee.dto.pb
       }
 
       private bool? _collectSnapshotForEveryNMinutesEnabled;
-      [ProtoMember(14, IsRequired = false, Name=@"collectSnapshotForEveryNMinutesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(14, IsRequired = false, Name=@"collectSnapshotForEveryNMinutesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool collectSnapshotForEveryNMinutesEnabled
       {
         get { return this._collectSnapshotForEveryNMinutesEnabled ?? default(bool); }
@@ -295,7 +295,7 @@ namespace com.ralbevel.ee.dto.pb
       private void ResetcollectSnapshotForEveryNMinutesEnabled() { collectSnapshotForEveryNMinutesEnabledSpecified = false; }
 
       private int? _minuteFrequency;
-      [ProtoMember(15, IsRequired = false, Name=@"minuteFrequency", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(15, IsRequired = false, Name=@"minuteFrequency", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int minuteFrequency
       {
         get { return this._minuteFrequency ?? default(int); }
@@ -318,7 +318,7 @@ namespace com.ralbevel.ee.dto.pb
       private void ResetminuteFrequency() { minuteFrequencySpecified = false; }
 
       private bool? _automaticCollectionEnabled;
-      [ProtoMember(16, IsRequired = false, Name=@"automaticCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+      [ProtoMember(16, IsRequired = false, Name=@"automaticCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
       public bool automaticCollectionEnabled
       {
         get { return this._automaticCollectionEnabled ?? default(bool); }
@@ -343,7 +343,7 @@ namespace com.ralbevel.ee.dto.pb
       /// The threshold is stored as a plain int, and no range is checked here, so values outside 0
       /// to 100 are kept and serialized as given.
       /// </summary>
-      [ProtoMember(17, IsRequired = false, Name=@"automaticSlowVolumePercentageThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(17, IsRequired = false, Name=@"automaticSlowVolumePercentageThreshold", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int automaticSlowVolumePercentageThreshold
       {
         get { return this._automaticSlowVolumePercentageThreshold ?? default(int); }
@@ -368,7 +368,7 @@ namespace com.ralbevel.ee.dto.pb
       /// No range is checked here either, so values outside 0 to 100 are kept and serialized as
       /// given, and an unset value reads as 0.
       /// </summary>
-      [ProtoMember(18, IsRequired = false, Name=@"automaticErrorVolumePercentageThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+      [ProtoMember(18, IsRequired = false, Name=@"automaticErrorVolumePercentageThreshold", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
       public int automaticErrorVolumePercentageThreshold
       {
         get { return this._automaticErrorVolumePercentageThreshold ?? default(int); }
@@ -392,13 +392,13 @@ namespace com.ralbevel.ee.dto.pb
     /// This holds fields the contract does not know, so that reading and then writing a message
     /// keeps them instead of dropping them. It is created lazily and stays null until needed.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// This is implemented explicitly, so it is reachable only through an IExtensible reference.
     /// createIfMissing decides whether a missing store is allocated or null is returned.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
 }

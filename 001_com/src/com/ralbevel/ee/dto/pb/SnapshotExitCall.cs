@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using alvirel.pb.Common;
 using System.Xml.Serialization;
 
@@ -13,7 +13,7 @@ namespace com.ralbevel.ee.dto.pb
 	/// "never set" differs from a default value.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name="SnapshotExitCall")]
-	internal class SnapshotExitCall : global::AlviRel.ProtoBufNet.IExtensible
+	internal class SnapshotExitCall : global::ProtoBuf.IExtensible
 	{
 		private string _type;
 		private long? _customExitPointId;
@@ -414,9 +414,9 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this.HasTimestamp = false;
 		}
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.dto.pb
 	/// when the field is unset.
 	/// </summary>
 	[global::System.Serializable, ProtoContract(Name="StackTrace")]
-	internal class StackTrace : global::AlviRel.ProtoBufNet.IExtensible
+	internal class StackTrace : global::ProtoBuf.IExtensible
 	{
 		private long? _applicationDiagnosticDataId;
 		private string _applicationDiagnosticDataName;
@@ -141,9 +141,9 @@ namespace com.ralbevel.ee.dto.pb
 		/// This keeps fields from newer senders so they are not lost when the record is
 		/// reserialized.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

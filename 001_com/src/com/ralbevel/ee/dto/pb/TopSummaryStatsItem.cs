@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="TopSummaryStatsItem")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="TopSummaryStatsItem")]
     class TopSummaryStatsItem : IExtensible
     {
         /// <summary>
@@ -18,7 +18,7 @@ namespace com.ralbevel.ee.dto.pb
         /// not by name. TwosComplement writes a plain varint, so a negative id takes ten bytes on
         /// the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long Id
         {
             // The getter returns 0 when the field is absent, so read HasId before treating 0 as a
@@ -34,7 +34,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private string _type;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Type
         {
             // Returns "" when unset, so only HasType can tell an empty type from a missing one.
@@ -49,7 +49,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private int? _rollupType;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"rollupType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"rollupType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int RollupType
         {
             get { return _rollupType ?? default(int); }
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _fromComponentId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"fromComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"fromComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long FromComponentId
         {
             get { return _fromComponentId ?? default(long); }
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _startTime;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"startTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"startTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long StartTime
         {
             get { return _startTime ?? default(long); }
@@ -91,7 +91,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private string _detailString;
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"detailString", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"detailString", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string DetailString
         {
             get { return _detailString ?? ""; }
@@ -105,7 +105,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _detailStringId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"detailStringId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"detailStringId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long DetailStringId
         {
             get { return _detailStringId ?? default(long); }
@@ -123,7 +123,7 @@ namespace com.ralbevel.ee.dto.pb
         /// times can exceed int range only in TotalTime.
         /// </summary>
         private int? _maxTime;
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"maxTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"maxTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int MaxTime
         {
             get { return _maxTime ?? default(int); }
@@ -137,7 +137,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private int? _minTime;
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"minTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"minTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int MinTime
         {
             get { return _minTime ?? default(int); }
@@ -151,7 +151,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _totalTime;
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name=@"totalTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name=@"totalTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long TotalTime
         {
             get { return _totalTime ?? default(long); }
@@ -169,7 +169,7 @@ namespace com.ralbevel.ee.dto.pb
         /// changing the value.
         /// </summary>
         private int? _count;
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name=@"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int Count
         {
             get { return _count ?? default(int); }
@@ -192,7 +192,7 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private TransactionFlowItemIdentifier _toIdentifier;
         [global::System.ComponentModel.DefaultValue(null)]
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name=@"toIdentifier", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"toIdentifier", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public TransactionFlowItemIdentifier ToIdentifier
         {
             get { return _toIdentifier; }
@@ -207,14 +207,14 @@ namespace com.ralbevel.ee.dto.pb
         /// A repeated field with no IsRequired setting: an empty list writes nothing, and duplicate
         /// ids are kept as given.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, Name=@"snapshotIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(14, Name=@"snapshotIds", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> SnapshotIds
         {
             get { return _snapshotIds; }
         }
 
         private string _snapshotsMerged;
-        [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name=@"snapshotsMerged", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"snapshotsMerged", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string SnapshotsMerged
         {
             get { return _snapshotsMerged ?? ""; }
@@ -228,7 +228,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _applicationId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(16, IsRequired = false, Name=@"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(16, IsRequired = false, Name=@"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long ApplicationId
         {
             get { return _applicationId ?? default(long); }
@@ -242,7 +242,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _applicationComponentId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(17, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(17, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long ApplicationComponentId
         {
             get { return _applicationComponentId ?? default(long); }
@@ -256,7 +256,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private long? _applicationComponentNodeId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(18, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long ApplicationComponentNodeId
         {
             get { return _applicationComponentNodeId ?? default(long); }
@@ -278,6 +278,6 @@ namespace com.ralbevel.ee.dto.pb
         /// With createIfMissing false this may return null when no unknown fields were read.
         /// </summary>
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

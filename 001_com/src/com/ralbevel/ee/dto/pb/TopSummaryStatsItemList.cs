@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -8,7 +8,7 @@ namespace com.ralbevel.ee.dto.pb
     /// A wrapper message whose only field is a list, so several items can be sent as one protobuf
     /// message.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="TopSummaryStatsItemList")]
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="TopSummaryStatsItemList")]
     class TopSummaryStatsItemList : IExtensible
     {
         /// <summary>
@@ -16,7 +16,7 @@ namespace com.ralbevel.ee.dto.pb
         /// nothing.
         /// </summary>
         private readonly global::System.Collections.Generic.List<TopSummaryStatsItem> _topsummarystatsitemList = new global::System.Collections.Generic.List<TopSummaryStatsItem>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"topsummarystatsitemList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"topsummarystatsitemList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<TopSummaryStatsItem> Items
         {
             get { return _topsummarystatsitemList; }
@@ -27,6 +27,6 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,15 +1,15 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// Wire contract for one transaction snapshot. Field numbers start at 2 and the gap at 1 must
     /// stay unused, since a peer reading tag 1 with another meaning would misparse old or new
     /// payloads.
     /// </summary>
-    [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name=@"TransactionSnapshotData")]
-    internal class TransactionSnapshotData : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, ProtoBuf.ProtoContract(Name=@"TransactionSnapshotData")]
+    internal class TransactionSnapshotData : global::ProtoBuf.IExtensible {
         private CallGraph _callGraph=null;
         private CallerStack _callerStack=null;
         /// <summary>
@@ -19,19 +19,19 @@ namespace com.ralbevel.ee.dto.pb {
         private bool? _isCompressed=null;
         private byte[] _compressedData=null;
         private int? _originalLength=null;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"callGraph", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"callGraph", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public CallGraph callGraph {
             get { return _callGraph; }
             set { _callGraph = value; }
         }
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"callerStack", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"callerStack", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public CallerStack callerStack {
             get { return _callerStack; }
             set { _callerStack = value; }
         }
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"isCompressed", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"isCompressed", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool isCompressed {
             // An unset flag reads as false, so callers must check isCompressedSpecified to tell
             // "not compressed" from "not sent".
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
         private bool ShouldSerializeisCompressed() { return isCompressedSpecified; }
         private void ResetisCompressed() { isCompressedSpecified = false; }
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"compressedData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"compressedData", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public byte[] compressedData {
             // Unlike the string fields, an unset payload reads as null, not empty, so readers must
             // null-check.
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// TwosComplement writes a plain varint, so a negative length would cost ten bytes on the
         /// wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"originalLength", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"originalLength", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int originalLength {
             // An unset length reads as 0, which cannot be told from a real zero without
             // originalLengthSpecified.
@@ -89,13 +89,13 @@ namespace com.ralbevel.ee.dto.pb {
         }
         private bool ShouldSerializeoriginalLength() { return originalLengthSpecified; }
         private void ResetoriginalLength() { originalLengthSpecified = false; }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Keeps fields with unknown tags so they survive a read and re-write by a peer with an
         /// older or newer contract.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
   
 }

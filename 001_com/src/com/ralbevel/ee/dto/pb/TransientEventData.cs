@@ -9,8 +9,8 @@ namespace com.ralbevel.ee.dto.pb
     /// One transient session event: identifiers, operation name, request parameters in npv and
     /// results in data.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="TransientEventData"), System.Serializable]
-    internal class TransientEventData : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="TransientEventData"), System.Serializable]
+    internal class TransientEventData : global::ProtoBuf.IExtensible
     {
         private string _sessionId = string.Empty;
         private string _sessionType = string.Empty;
@@ -24,9 +24,9 @@ namespace com.ralbevel.ee.dto.pb
         private string _transientBTSessionOperationId = string.Empty;
         private readonly List<OperationParameter> _npv = new List<OperationParameter>();
         private readonly List<OperationResult> _data = new List<OperationResult>();
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="sessionId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="sessionId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string sessionId
         {
             get
@@ -39,7 +39,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [System.ComponentModel.DefaultValue(""), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="sessionType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [System.ComponentModel.DefaultValue(""), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="sessionType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string sessionType
         {
             get
@@ -52,7 +52,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="operation", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="operation", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string operation
         {
             get
@@ -69,7 +69,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement sends a plain varint. A negative id therefore takes ten bytes, where a
         /// zigzag format would not.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired=false, Name="nodeId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement), System.ComponentModel.DefaultValue(0L)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired=false, Name="nodeId", DataFormat=global::ProtoBuf.DataFormat.TwosComplement), System.ComponentModel.DefaultValue(0L)]
         public long nodeId
         {
             get
@@ -82,7 +82,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired=false, Name="opId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(5, IsRequired=false, Name="opId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string opId
         {
             get
@@ -95,7 +95,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired=false, Name="transientBTSessionId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(6, IsRequired=false, Name="transientBTSessionId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string transientBTSessionId
         {
             get
@@ -108,7 +108,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired=false, Name="transientBTSessionOperationId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue("")]
+        [global::ProtoBuf.ProtoMember(7, IsRequired=false, Name="transientBTSessionOperationId", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue("")]
         public string transientBTSessionOperationId
         {
             get
@@ -124,7 +124,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Repeated parameter messages. Each one so far carries only an optional browser config.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired=false, Name="npv", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired=false, Name="npv", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<OperationParameter> npv
         {
             get
@@ -137,7 +137,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Each result usually fills one of its three optional sub-results. Nothing here stops
         /// several from being set or all from being null.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired=false, Name="data", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired=false, Name="data", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<OperationResult> data
         {
             get
@@ -146,25 +146,25 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
 
         /// <summary>
         /// A parameter wrapper around an optional ClassMethodBrowserConfig. It stays null unless
         /// assigned or decoded.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoContract(Name="OperationParameter"), Serializable]
-        public class OperationParameter : global::AlviRel.ProtoBufNet.IExtensible
+        [global::ProtoBuf.ProtoContract(Name="OperationParameter"), Serializable]
+        public class OperationParameter : global::ProtoBuf.IExtensible
         {
             private ClassMethodBrowserConfig _classMethodBrowserConfig;
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 
             /// <summary>
             /// A null config is not serialized. An empty parameter still occupies a list slot.
             /// </summary>
-            [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="classMethodBrowserConfig", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
+            [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="classMethodBrowserConfig", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
             public ClassMethodBrowserConfig classMethodBrowserConfig
             {
                 get
@@ -177,9 +177,9 @@ namespace com.ralbevel.ee.dto.pb
                 }
             }
 
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             {
-                return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+                return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             }
         }
 
@@ -187,18 +187,18 @@ namespace com.ralbevel.ee.dto.pb
         /// A holder for one kind of operation result. Field numbers 1 to 3 identify the kind on the
         /// wire.
         /// </summary>
-        [Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="OperationResult")]
-        public class OperationResult : global::AlviRel.ProtoBufNet.IExtensible
+        [Serializable, global::ProtoBuf.ProtoContract(Name="OperationResult")]
+        public class OperationResult : global::ProtoBuf.IExtensible
         {
             private ClassBrowseOperationResult _classBrowseOperationResult;
             private MethodBrowseOperationResult _methodBrowseOperationResult;
             private EntryPointDiscoveryResult _entryPointDiscoveryResult;
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 
             /// <summary>
             /// The null default lets an unset result be skipped. Readers must test each property.
             /// </summary>
-            [System.ComponentModel.DefaultValue((string) null), global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="classBrowseOperationResult", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+            [System.ComponentModel.DefaultValue((string) null), global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="classBrowseOperationResult", DataFormat=global::ProtoBuf.DataFormat.Default)]
             public ClassBrowseOperationResult classBrowseOperationResult
             {
                 get
@@ -211,7 +211,7 @@ namespace com.ralbevel.ee.dto.pb
                 }
             }
 
-            [System.ComponentModel.DefaultValue((string) null), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="methodBrowseOperationResult", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+            [System.ComponentModel.DefaultValue((string) null), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="methodBrowseOperationResult", DataFormat=global::ProtoBuf.DataFormat.Default)]
             public MethodBrowseOperationResult methodBrowseOperationResult
             {
                 get
@@ -224,7 +224,7 @@ namespace com.ralbevel.ee.dto.pb
                 }
             }
 
-            [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="entryPointDiscoveryResult", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
+            [global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="entryPointDiscoveryResult", DataFormat=global::ProtoBuf.DataFormat.Default), System.ComponentModel.DefaultValue((string) null)]
             public EntryPointDiscoveryResult entryPointDiscoveryResult
             {
                 get
@@ -237,9 +237,9 @@ namespace com.ralbevel.ee.dto.pb
                 }
             }
 
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             {
-                return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+                return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             }
         }
     }

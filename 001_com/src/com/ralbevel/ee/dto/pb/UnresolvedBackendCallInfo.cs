@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="UnresolvedBackendCallInfo")]
-  internal class UnresolvedBackendCallInfo : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="UnresolvedBackendCallInfo")]
+  internal class UnresolvedBackendCallInfo : global::ProtoBuf.IExtensible
   {
     private com.ralbevel.ee.dto.pb.APersistentObject _parent;
     private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _metaInfo = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
@@ -27,13 +27,13 @@ namespace com.ralbevel.ee.dto.pb
     
     private long? _destinationApplicationId;
     
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     
     public UnresolvedBackendCallInfo()
     {
     }
 
-    [global::System.ComponentModel.DefaultValue(null), global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null), global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public com.ralbevel.ee.dto.pb.APersistentObject parent
     {
       get
@@ -46,7 +46,7 @@ namespace com.ralbevel.ee.dto.pb
       }
     }
 
-    [global::System.ComponentModel.DefaultValue(null), global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="resolutionInfo", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null), global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="resolutionInfo", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public com.ralbevel.ee.dto.pb.NodeResolutionInfo resolutionInfo
     {
       get
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Get-only and created with the object: never null, and the serializer adds decoded items to
     /// this same list. An empty list writes nothing.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, Name="metaInfo", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, Name="metaInfo", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> metaInfo
     {
       get
@@ -73,10 +73,10 @@ namespace com.ralbevel.ee.dto.pb
     }
     
     /// <summary>
-    /// FixedSigned writes every value as a full 8 bytes, so this tag must keep that format on both
+    /// FixedSize writes every value as a full 8 bytes, so this tag must keep that format on both
     /// ends or existing data will not decode.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired=false, Name="applicationId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSigned)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired=false, Name="applicationId", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
     public long applicationId
     {
       // An unset field reads as 0, so 0 cannot be told apart from absent here; check
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.dto.pb
       get { return _applicationId != null; }
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired=false, Name="createdOn", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSigned)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired=false, Name="createdOn", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
     public long createdOn
     {
       get { return _createdOn ?? default(long); }
@@ -113,7 +113,7 @@ namespace com.ralbevel.ee.dto.pb
       }
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired=false, Name="displayName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired=false, Name="displayName", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public string displayName
     {
       // Unset reads as an empty string, not null; only displayNameSpecified tells an empty name
@@ -147,7 +147,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// Same rule as metaInfo: always present, filled in place when decoding.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, Name="visualizationProperties", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(7, Name="visualizationProperties", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> visualizationProperties
     {
       get
@@ -156,7 +156,7 @@ namespace com.ralbevel.ee.dto.pb
       }
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired=false, Name="applicationComponentNodeId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSigned)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired=false, Name="applicationComponentNodeId", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
     public long applicationComponentNodeId
     {
       get { return _applicationComponentNodeId ?? default(long); }
@@ -175,7 +175,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeapplicationComponentNodeId() { return applicationComponentNodeIdSpecified; }
     private void ResetapplicationComponentNodeId() { applicationComponentNodeIdSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired=false, Name="applicationComponentId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSigned)]
+    [global::ProtoBuf.ProtoMember(9, IsRequired=false, Name="applicationComponentId", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
     public long applicationComponentId
     {
       get { return _applicationComponentId ?? default(long); }
@@ -194,7 +194,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeapplicationComponentId() { return applicationComponentIdSpecified; }
     private void ResetapplicationComponentId() { applicationComponentIdSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired=false, Name="destinationApplicationId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.FixedSigned)]
+    [global::ProtoBuf.ProtoMember(10, IsRequired=false, Name="destinationApplicationId", DataFormat=global::ProtoBuf.DataFormat.FixedSize)]
     public long destinationApplicationId
     {
       get { return _destinationApplicationId ?? default(long); }
@@ -216,9 +216,9 @@ namespace com.ralbevel.ee.dto.pb
     /// Holds tags this version does not know, so they survive a decode and re-encode instead of
     /// being dropped.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     {
-      return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+      return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
   }
   
@@ -226,28 +226,28 @@ namespace com.ralbevel.ee.dto.pb
   /// Wrapper so a batch of calls travels as one message; its only member uses tag 2, and the sender
   /// must use the same number.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="UnresolvedBackendCallInfoList")]
-  internal class UnresolvedBackendCallInfoList : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="UnresolvedBackendCallInfoList")]
+  internal class UnresolvedBackendCallInfoList : global::ProtoBuf.IExtensible
   {
     /// <summary>
     /// Readonly and never null; the serializer appends decoded entries to this list.
     /// </summary>
     private readonly global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> _unresolvedbackendcallinfoList = new global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo>();
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     
     public UnresolvedBackendCallInfoList()
     {
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name="unresolvedbackendcallinfoList", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name="unresolvedbackendcallinfoList", DataFormat=global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> unresolvedbackendcallinfoList
     {
       get { return _unresolvedbackendcallinfoList; }
     }
     
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
     {
-      return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+      return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
   }
 

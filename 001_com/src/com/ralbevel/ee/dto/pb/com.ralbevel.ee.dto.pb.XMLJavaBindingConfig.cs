@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 namespace com.ralbevel.ee.dto.pb {
 }

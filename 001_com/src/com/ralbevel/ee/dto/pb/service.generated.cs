@@ -1,7 +1,7 @@
 namespace com.ralbevel.ee.dto.pb
 {
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"RawMetricValue")]
-  internal class RawMetricValue : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RawMetricValue")]
+  internal class RawMetricValue : global::ProtoBuf.IExtensible
   {
     private long? _sum;
     private long? _count;
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
     private long? _max;
     private long? _current;
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"sum", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"sum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long sum
     {
       get { return _sum ?? default(long); }
@@ -30,7 +30,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializesum() { return sumSpecified; }
     private void ResetSum() { sumSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long count
     {
       get { return _count ?? default(long); }
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializecount() { return countSpecified; }
     private void ResetCount() { countSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"min", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"min", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long min
     {
       get { return _min ?? default(long); }
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializemin() { return minSpecified; }
     private void ResetMin() { minSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"max", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"max", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long max
     {
       get { return _max ?? default(long); }
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializemax() { return maxSpecified; }
     private void ResetMax() { maxSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"current", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"current", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long current
     {
       get { return _current ?? default(long); }
@@ -113,25 +113,25 @@ namespace com.ralbevel.ee.dto.pb
     }
     private bool ShouldSerializecurrent() { return currentSpecified; }
     private void ResetCurrent() { currentSpecified = false; }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AsyncTransactionConfig")]
-  internal class AsyncTransactionConfig : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AsyncTransactionConfig")]
+  internal class AsyncTransactionConfig : global::ProtoBuf.IExtensible
   {
     private AAppConfigObject _parent;
     private string _configType;
     private POJOMethodDefinition _methodDefinition;
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
     public AAppConfigObject parent
     {
       get { return _parent; }
       set { _parent = value; }
     }
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"configType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"configType", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string configType
     {
 #if NET40 || DNXCORE50_PLUS || NET45
@@ -166,26 +166,26 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeconfigType() => configTypeSpecified;
     private void ResetConfigType() => configTypeSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"methodDefinition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"methodDefinition", DataFormat = global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValue(null)]
     public POJOMethodDefinition methodDefinition
     {
       get { return _methodDefinition; }
       set { _methodDefinition = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ADStackTraceElement")]
-  internal class ADStackTraceElement : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ADStackTraceElement")]
+  internal class ADStackTraceElement : global::ProtoBuf.IExtensible
   {
     private string _className;
     private string _methodName;
     private string _fileName;
     private int? _lineNumber;
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string className
     {
       get { return _className ?? ""; }
@@ -206,7 +206,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeclassName() { return classNameSpecified; }
     private void ResetClassName() { classNameSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"methodName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"methodName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string methodName
     {
       get { return _methodName ?? ""; }
@@ -227,7 +227,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializemethodName() { return methodNameSpecified; }
     private void ResetMethodName() { methodNameSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"fileName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"fileName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string fileName
     {
 #if NET40 || DNXCORE50_PLUS || NET45
@@ -262,7 +262,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializefileName() => fileNameSpecified;
     private void ResetFileName() => fileNameSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"lineNumber", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"lineNumber", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int lineNumber
     {
       get { return _lineNumber ?? default(int); }
@@ -282,18 +282,18 @@ namespace com.ralbevel.ee.dto.pb
     }
     private bool ShouldSerializelineNumber() { return lineNumberSpecified; }
     private void ResetLineNumber() { lineNumberSpecified = false; }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ADThrowable")]
-  internal class ADThrowable : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ADThrowable")]
+  internal class ADThrowable : global::ProtoBuf.IExtensible
   {
     private readonly global::System.Collections.Generic.List<ADStackTraceElement> _adStackTraceElements = new global::System.Collections.Generic.List<ADStackTraceElement>();
     private string _className;
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string className
     {
       get { return _className ?? ""; }
@@ -314,27 +314,27 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeclassName() { return classNameSpecified; }
     private void ResetClassName() { classNameSpecified = false; }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"adStackTraceElements", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, Name=@"adStackTraceElements", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<ADStackTraceElement> adStackTraceElements
     {
       get { return _adStackTraceElements; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ADThrowableList")]
-  internal class ADThrowableList : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ADThrowableList")]
+  internal class ADThrowableList : global::ProtoBuf.IExtensible
   {
     private readonly global::System.Collections.Generic.List<ADThrowable> _adthrowableList = new global::System.Collections.Generic.List<ADThrowable>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"adthrowableList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"adthrowableList", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<ADThrowable> adthrowableList
     {
       get { return _adthrowableList; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 }

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 
 namespace AlviRel.Agent.Communication.IPC.proto
@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public PerfCounterValuesArgs() {}
         
-        [ProtoMember(1, Name = @"definitions", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, Name = @"definitions", DataFormat = ProtoBuf.DataFormat.Default)]
         public List<PerfCounterMetricDefinition> Definitions
         {
             get { return _definitions; }
@@ -42,7 +42,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public PerfCounterValuesResponse() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"values", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"values", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(byte[]))]
         public byte[] Values
         {
@@ -68,7 +68,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// TwosComplement writes a plain varint, so a negative id takes ten bytes on the wire; a
         /// zero id matches the default and is not written.
         /// </summary>
-        [ProtoMember(1, IsRequired = false, Name = @"interceptorContextId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name = @"interceptorContextId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int InterceptorContextId
         {
@@ -76,7 +76,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _interceptorContextId = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -84,7 +84,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _processId = value; }
         }
 
-        [ProtoMember(3, IsRequired = false, Name = @"threadId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"threadId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ThreadId
         {
@@ -108,7 +108,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public InterceptorContextResponse() {}
         
-        [ProtoMember(1, Name = @"contexts", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, Name = @"contexts", DataFormat = ProtoBuf.DataFormat.Default)]
         public List<Conf.ControllerConfigurationContext> Contexts
         {
             get { return _contexts; }
@@ -134,7 +134,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public MethodToInstrumentArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"assemblyPath", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"assemblyPath", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AssemblyPath
         {
@@ -142,7 +142,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _assemblyPath = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"fullMethodName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name = @"fullMethodName", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string FullMethodName
         {
@@ -154,14 +154,14 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Tokens are uint but sent as varints, so a token with the high bit set still round-trips
         /// without sign trouble.
         /// </summary>
-        [ProtoMember(3, IsRequired = false, Name = @"classToken", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"classToken", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(uint))]
         public uint ClassToken
         {
             get { return _classToken; }
             set { _classToken = value; }
         }
-        [ProtoMember(4, IsRequired = false, Name = @"methodToken", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(4, IsRequired = false, Name = @"methodToken", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(uint))]
         public uint MethodToken
         {
@@ -185,7 +185,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public MethodToInstrumentResponse() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"shouldInstrument", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"shouldInstrument", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool ShouldInstrument
         {
@@ -193,7 +193,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _shouldInstrument = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"shouldInstrumentClass", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name = @"shouldInstrumentClass", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool ShouldInstrumentClass
         {
@@ -205,7 +205,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Tag 4 is declared before tag 3; the wire order follows the tag numbers, not the member
         /// order, and neither number may be reused for another field.
         /// </summary>
-        [ProtoMember(4, Name = @"interceptorClassNames", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(4, Name = @"interceptorClassNames", DataFormat = ProtoBuf.DataFormat.Default)]
         public List<string> InterceptorClassNames
         {
             get { return _interceptorClassNames; }
@@ -215,7 +215,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// The enum travels as its integer value, so renumbering a member of
         /// MethodTransformationType changes what the other side reads.
         /// </summary>
-        [ProtoMember(3, IsRequired = false, Name = @"transformationType", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"transformationType", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(Conf.MethodTransformationType))]
         public Conf.MethodTransformationType TransformationType
         {
@@ -227,7 +227,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Not packed: each id is written with its own tag, which a reader must accept the same
         /// way.
         /// </summary>
-        [ProtoMember(5, Name = @"transformationContextIds", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(5, Name = @"transformationContextIds", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         public List<int> TransformationContextIds
         {
             get { return _transformationContextIds; }
@@ -245,7 +245,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public RegisterAssemblyPathArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"path", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"path", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string Path
         {
@@ -271,7 +271,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public RegisterNodeArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -279,7 +279,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _processId = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"nodeId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"nodeId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(long))]
         public long NodeId
         {
@@ -287,7 +287,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _nodeId = value; }
         }
 
-        [ProtoMember(3, IsRequired = false, Name = @"markHistorical", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name = @"markHistorical", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool MarkHistorical
         {
@@ -307,7 +307,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public RegisterProfilerShutdownArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -328,7 +328,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public PrepareLogsForUploadArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"nodeName", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"nodeName", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string NodeName
         {
@@ -336,7 +336,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _nodeName = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"appAgentIdentity", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name = @"appAgentIdentity", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string AppAgentIdentity
         {
@@ -356,7 +356,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public PrepareLogsForUploadResponse() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"pathToZipFile", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"pathToZipFile", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string PathToZipFile
         {
@@ -383,7 +383,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public ControlInstanceCountingArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"enable", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"enable", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool Enable
         {
@@ -391,7 +391,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _enable = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -399,7 +399,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _processId = value; }
         }
 
-        [ProtoMember(3, IsRequired = false, Name = @"clrMajorVersion", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"clrMajorVersion", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ClrMajorVersion
         {
@@ -407,7 +407,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _clrMajorVersion = value; }
         }
 
-        [ProtoMember(4, IsRequired = false, Name = @"clrMinorVersion", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(4, IsRequired = false, Name = @"clrMinorVersion", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ClrMinorVersion
         {
@@ -432,7 +432,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public ControlInstanceCountingResponse() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool Enabled
         {
@@ -440,7 +440,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _enabled = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"msg", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, IsRequired = false, Name = @"msg", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string Msg
         {
@@ -466,7 +466,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public InstanceInfo() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"className", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, IsRequired = false, Name = @"className", DataFormat = ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string ClassName
         {
@@ -474,7 +474,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _className = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"shallowSize", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"shallowSize", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong ShallowSize
         {
@@ -482,7 +482,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _shallowSize = value; }
         }
 
-        [ProtoMember(3, IsRequired = false, Name = @"count", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(3, IsRequired = false, Name = @"count", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong Count
         {
@@ -507,7 +507,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public GetInstanceCountsArgs() {}
         
-        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int ProcessId
         {
@@ -519,7 +519,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Changing this default without changing the enum's zero value would let a sender and
         /// reader disagree on an omitted field.
         /// </summary>
-        [ProtoMember(2, IsRequired = false, Name = @"architecture", DataFormat = AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(2, IsRequired = false, Name = @"architecture", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(Architecture.X86)]
         public Architecture Architecture
         {
@@ -539,7 +539,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private IExtension extensionObject;
         public GetInstanceCountsResponse() {}
         
-        [ProtoMember(1, Name = @"instances", DataFormat = AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(1, Name = @"instances", DataFormat = ProtoBuf.DataFormat.Default)]
         public List<InstanceInfo> Instances
         {
             get { return _instances; }

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using AlviRel.Agent.Conf;
 
 namespace AlviRel.Agent.Communication.IPC.proto {
@@ -20,17 +20,17 @@ namespace AlviRel.Agent.Communication.IPC.proto {
   /// Both fields are FixedSize, so each one always takes 4 bytes whatever its value. The encoded
   /// header length stays constant, and a reader can take the header before it knows the body size.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"RequestHeader")]
-  internal class RequestHeader : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestHeader")]
+  internal class RequestHeader : global::ProtoBuf.IExtensible {
     private int _cmd;
     private int _sizeOfMessage;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     public RequestHeader() {}
 
     /// <summary>
     /// Required: deserializing a header without cmd fails instead of falling back to 0.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
     public int cmd {
       get {return _cmd;}
       set {_cmd = value;}
@@ -39,50 +39,50 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// <summary>
     /// Byte length of the message that follows this header.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
     public int sizeOfMessage {
       get {return _sizeOfMessage;}
       set {_sizeOfMessage = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
   
   /// <summary>
   /// Uses the same fixed-width layout as RequestHeader, so both headers encode to the same length.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ResponseHeader")]
-  internal class ResponseHeader : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ResponseHeader")]
+  internal class ResponseHeader : global::ProtoBuf.IExtensible {
     private int _status;
     private int _sizeOfMessage;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
 
     public ResponseHeader() { }
 
     /// <summary>
     /// Holds a CommandResult value, sent as a plain int.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
     public int status {
       get {return _status;}
       set {_status = value;}
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
     public int sizeOfMessage {
       get {return _sizeOfMessage;}
       set {_sizeOfMessage = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
   
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ProfilerConfigurationArgs")]
-  public class ProfilerConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ProfilerConfigurationArgs")]
+  public class ProfilerConfigurationArgs : global::ProtoBuf.IExtensible {
     private int _processId;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     private string _appPoolId = "";
 
     public ProfilerConfigurationArgs() { }
@@ -91,7 +91,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// A value equal to DefaultValue is not written, so processId 0 and a missing field read back
     /// the same.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int processId {
       get {return _processId;}
@@ -102,24 +102,24 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// Starts as "" rather than null to match DefaultValue. An empty appPoolId is omitted on the
     /// wire.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string appPoolId {
       get {return _appPoolId;}
       set {_appPoolId = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
 
   /// <summary>
   /// Batch of diagnostic log entries as two repeated fields, message and level.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"SendDiagnosticArgs")]
-  internal class SendDiagnosticArgs : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SendDiagnosticArgs")]
+  internal class SendDiagnosticArgs : global::ProtoBuf.IExtensible
   {
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// Getter-only list: deserialization appends to this instance. It is never null, and an empty
     /// batch serializes to no fields.
@@ -128,7 +128,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
 
     public SendDiagnosticArgs() {}
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"message", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, Name=@"message", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<string> message
     {
       get {return _message;}
@@ -138,28 +138,28 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// <summary>
     /// Each level is written as a varint of the enum's integer value.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"level", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public global::System.Collections.Generic.List<global::AlviRel.Agent.Conf.LogLevelType> level
     {
       get { return _level; }
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
 
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"SendDiagnosticResponse")]
-  public class SendDiagnosticResponse : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SendDiagnosticResponse")]
+  public class SendDiagnosticResponse : global::ProtoBuf.IExtensible
   {
     /// <summary>
     /// Zero is the default and is not written, so an absent field reads as 0.
     /// </summary>
     private uint _enabled;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
 
     public SendDiagnosticResponse() {}
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(uint))]
     public uint enabled
     {
@@ -167,20 +167,20 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_enabled = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
 
   /// <summary>
   /// Per-process and per-app-domain settings request. Every string starts as "" to match its
   /// DefaultValue, so unset strings read as empty, never null, and are left off the wire.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AppAgentConfigurationArgs")]
-  public class AppAgentConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AppAgentConfigurationArgs")]
+  public class AppAgentConfigurationArgs : global::ProtoBuf.IExtensible
   {
     private int _processId;
     private int _appDomainId;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     private string _appDomainName = "";
     private string _appName = "";
     private string _siteName = "";
@@ -190,7 +190,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
 
     public AppAgentConfigurationArgs() {}
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int processId
     {
@@ -198,7 +198,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_processId = value;}
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"appDomainName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"appDomainName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string appDomainName
     {
@@ -209,14 +209,14 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// <summary>
     /// Zero is not sent, so appDomainId 0 is indistinguishable from no value.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"appDomainId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"appDomainId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int appDomainId {
       get {return _appDomainId;}
       set {_appDomainId = value;}
     }
       
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"appName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"appName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string appName
     {
@@ -224,7 +224,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_appName = value;}
     }
 
-     [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"siteName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+     [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"siteName", DataFormat = global::ProtoBuf.DataFormat.Default)]
      [global::System.ComponentModel.DefaultValue("")]
      public string siteName
      {
@@ -235,14 +235,14 @@ namespace AlviRel.Agent.Communication.IPC.proto {
     /// <summary>
     /// Port travels as a string, not a number.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"port", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"port", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string port {
       get {return _port;}
       set {_port = value;}
     }
      
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string appPoolId
     {
@@ -250,34 +250,34 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_appPoolId = value;}
     }
       
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"commandLine", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"commandLine", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string commandLine {
       get {return _commandLine;}
       set {_commandLine = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
   }
   
   /// <summary>
   /// Identifies one performance counter to read. Equality and hashing cover pid, category, name,
   /// single_read and report_name together.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"PerfCounterMetricDefinition")]
-  internal class PerfCounterMetricDefinition : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PerfCounterMetricDefinition")]
+  internal class PerfCounterMetricDefinition : global::ProtoBuf.IExtensible
   {
     private string _category = "";
     private string _name = "";
     private string _report_name = "";
     private int _pid;
     private bool _single_read;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
 
     public PerfCounterMetricDefinition() { }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"category", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"category", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string category
     {
@@ -285,7 +285,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_category = value;}
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string name
     {
@@ -293,7 +293,7 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_name = value;}
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"report_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"report_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue("")]
     public string report_name
     {
@@ -301,22 +301,22 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       set {_report_name = value;}
     }
            
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"pid", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"pid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     [global::System.ComponentModel.DefaultValue(default(int))]
     public int pid {
       get {return _pid;}
       set {_pid = value;}
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"single_read", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"single_read", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(bool))]
     public bool single_read {
       get {return _single_read;}
       set {_single_read = value;}
     }
 
-    global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-    {return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
+    global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+    {return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);}
 
     public PerfCounterMetricDefinition ( string cat, string counter, int processId, bool singleRead) 
     {

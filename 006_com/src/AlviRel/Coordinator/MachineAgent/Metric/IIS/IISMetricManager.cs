@@ -3,9 +3,7 @@ using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.CLRPerfCounters;
 using AlviRel.Log;
 using com.alvirel.ee.util.spi;
-using AlviRel.Coordinator.WinServices;
 using java.util;
-using AlviRel.Coordinator.HostInfo;
 
 namespace AlviRel.Coordinator.MachineAgent.Metric.IIS
 {

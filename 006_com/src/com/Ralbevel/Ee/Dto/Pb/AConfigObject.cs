@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,16 +11,16 @@ namespace com.ralbevel.ee.dto.pb
     /// so renumbering breaks peers that already exchange this message.
     /// </summary>
     [Serializable, ProtoContract(Name=@"AConfigObject")]
-    internal class AConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class AConfigObject : global::ProtoBuf.IExtensible
     {
         private com.ralbevel.ee.dto.pb.APersistentObject _parent;
         private string _name;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         public AConfigObject() {}
 
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.APersistentObject parent
         {
@@ -28,7 +28,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             // A missing name reads as empty string, so callers cannot tell unset from empty here;
@@ -69,7 +69,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
     }
 

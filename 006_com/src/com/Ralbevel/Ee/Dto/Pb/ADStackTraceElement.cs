@@ -1,17 +1,17 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.Meta;
+using ProtoBuf;
+using ProtoBuf.Meta;
 
 namespace com.ralbevel.ee.dto.pb {
   /// <summary>
   /// One stack frame. Tag 1 is not used by this contract, so fields start at 2.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name = @"ADStackTraceElement")]
-  internal class ADStackTraceElement : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"ADStackTraceElement")]
+  internal class ADStackTraceElement : global::ProtoBuf.IExtensible {
     public ADStackTraceElement() {}
     private string _className;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name = @"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name = @"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ClassName {
       // An unset name reads as the empty string, and an explicit empty string cannot be told from
       // it without HasClassName.
@@ -28,7 +28,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsClassNameSet() { return HasClassName; }
     private void ClearClassName() { HasClassName = false; }
     private string _methodName;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name = @"methodName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = @"methodName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string MethodName {
       get { return _methodName ?? ""; }
       set { _methodName = value; }
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsMethodNameSet() { return HasMethodName; }
     private void ClearMethodName() { HasMethodName = false; }
     private string _fileName;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name = @"fileName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name = @"fileName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string FileName {
       get { return _fileName ?? ""; }
       set { _fileName = value; }
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// TwosComplement encoding makes a negative line number cost ten bytes on the wire.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name = @"lineNumber", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = @"lineNumber", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int LineNumber {
       // An unset line number reads as 0. A frame with no line and one reported at line 0 differ
       // only by HasLineNumber.
@@ -69,8 +69,8 @@ namespace com.ralbevel.ee.dto.pb {
     [global::System.ComponentModel.Browsable(false)]
     [global::System.Xml.Serialization.XmlIgnore]
     public bool HasLineNumber { get { return _lineNumber != null; } }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing){ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing){ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
 }

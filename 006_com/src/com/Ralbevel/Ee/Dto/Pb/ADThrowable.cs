@@ -1,18 +1,18 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.Meta;
+using ProtoBuf;
+using ProtoBuf.Meta;
 
 namespace com.ralbevel.ee.dto.pb {
   /// <summary>
   /// One recorded exception: its class name plus its frames in list order.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name = @"ADThrowable")]
-  internal class ADThrowable : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"ADThrowable")]
+  internal class ADThrowable : global::ProtoBuf.IExtensible {
     public ADThrowable() {}
     private string _className;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name = @"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name = @"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ClassName {
       get { return _className ?? ""; }
       set { _className = value; }
@@ -33,11 +33,11 @@ namespace com.ralbevel.ee.dto.pb {
     /// <summary>
     /// Repeated field with no IsRequired, so an empty list writes nothing.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name = @"adStackTraceElements", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(3, Name = @"adStackTraceElements", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public List<ADStackTraceElement> StackTraceElements {
       get { return _adStackTraceElements; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing){ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing){ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,18 +11,18 @@ namespace com.ralbevel.ee.dto.pb
     /// must not be reused with a different meaning.
     /// </summary>
     [Serializable, ProtoContract(Name=@"APersistentObject")]
-    internal class APersistentObject : global::AlviRel.ProtoBufNet.IExtensible
+    internal class APersistentObject : global::ProtoBuf.IExtensible
     {
           
         private long? _id;
 
         private int? _version;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         public APersistentObject() {}
 
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long id
         {
             // An unset id reads as 0, indistinguishable from a real id of 0 without idSpecified.
@@ -61,7 +61,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Version is tracked separately from id, so either may be sent without the other.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"version", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"version", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int version
         {
             get { return _version ?? default(int); }
@@ -96,7 +96,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
     }
 

@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -14,7 +14,7 @@ namespace com.ralbevel.ee.dto.pb
     /// property does not.
     /// </summary>
     [System.Serializable, ProtoContract(Name="AccountProfile")]
-    internal class AccountProfile : AlviRel.ProtoBufNet.IExtensible
+    internal class AccountProfile : ProtoBuf.IExtensible
     {
     
         /// <summary>
@@ -74,7 +74,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint. Small positive values stay short, for example 1440
         /// takes 2 bytes. A negative value always takes 10 bytes, for example -1.
         /// </summary>
-        [ProtoMember(1, IsRequired = false, Name="dataRetentionInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(1, IsRequired = false, Name="dataRetentionInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int DataRetentionInMinutes
         {
             get
@@ -120,7 +120,7 @@ namespace com.ralbevel.ee.dto.pb
         /// This is a repeated field. On deserialization, items are appended to the existing list,
         /// so reading into an instance that already holds entries keeps those entries.
         /// </summary>
-        [ProtoMember(3, Name="agentTypesSupported", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, Name="agentTypesSupported", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<string> AgentTypesSupported
         {
             get
@@ -130,7 +130,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        [ProtoMember(4, IsRequired=false, Name="automationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(4, IsRequired=false, Name="automationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AutomationEnabled
         {
             get
@@ -165,7 +165,7 @@ namespace com.ralbevel.ee.dto.pb
             this.AutomationEnabled = false;
         }
 
-        [ProtoMember(5, IsRequired=false, Name="azureAutoScalingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(5, IsRequired=false, Name="azureAutoScalingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AzureAutoScalingEnabled
         {
             get
@@ -221,7 +221,7 @@ namespace com.ralbevel.ee.dto.pb
             this.AzureAutoScalingEnabledSpecified = false;
         }
 
-        [ProtoMember(6, IsRequired=false, Name="systemsPanelEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(6, IsRequired=false, Name="systemsPanelEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool SystemsPanelEnabled
         {
             get
@@ -261,7 +261,7 @@ namespace com.ralbevel.ee.dto.pb
             this.SystemsPanelEnabledSpecified = false;
         }
 
-        [ProtoMember(7, IsRequired=false, Name="memoryMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(7, IsRequired=false, Name="memoryMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool MemoryMonitoringEnabled
         {
             get
@@ -304,7 +304,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Trial dates are int64 varints carried as they are. This class does no unit or epoch
         /// conversion, so callers must agree on what the number means.
         /// </summary>
-        [ProtoMember(8, IsRequired=false, Name="startDateOfTrial", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(8, IsRequired=false, Name="startDateOfTrial", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long StartDateOfTrial
         {
             get
@@ -383,7 +383,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Tag 9 follows tag 8, the start date, even though the members are declared out of order.
         /// Only the tag numbers set the order on the wire.
         /// </summary>
-        [ProtoMember(9, IsRequired=false, Name="endDateOfTrial", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(9, IsRequired=false, Name="endDateOfTrial", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long EndDateOfTrial
         {
             get
@@ -431,7 +431,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// An int32 with TwosComplement. A negative limit costs 10 bytes on the wire.
         /// </summary>
-        [ProtoMember(10, IsRequired=false, Name="businessTransactionLimit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(10, IsRequired=false, Name="businessTransactionLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int BusinessTransactionLimit
         {
             get
@@ -473,7 +473,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Tag 11. The member declared just above is its Specified flag, and this property holds
         /// the actual value.
         /// </summary>
-        [ProtoMember(11, IsRequired=false, Name="nodeLimit", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(11, IsRequired=false, Name="nodeLimit", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int NodeLimit
         {
             get
@@ -494,7 +494,7 @@ namespace com.ralbevel.ee.dto.pb
             this.NodeLimitSpecified = false;
         }
 
-        [ProtoMember(12, IsRequired=false, Name="transactionCorrelationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(12, IsRequired=false, Name="transactionCorrelationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool TransactionCorrelationEnabled
         {
             get
@@ -533,7 +533,7 @@ namespace com.ralbevel.ee.dto.pb
             this.TransactionCorrelationEnabled = false;
         }
 
-        [ProtoMember(13, IsRequired=false, Name="snapshotsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(13, IsRequired=false, Name="snapshotsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool SnapshotsEnabled
         {
             get
@@ -568,7 +568,7 @@ namespace com.ralbevel.ee.dto.pb
             this.SnapshotsEnabled = false;
         }
 
-        [ProtoMember(14, IsRequired=false, Name="snapshotsWithFullCallGraphsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(14, IsRequired=false, Name="snapshotsWithFullCallGraphsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool SnapshotsWithFullCallGraphsEnabled
         {
             get
@@ -607,7 +607,7 @@ namespace com.ralbevel.ee.dto.pb
             this.SnapshotsWithFullCallGraphsEnabledSpecified = false;
         }
 
-        [ProtoMember(15, IsRequired=false, Name="automaticSnapshotsForSlowAndErrorRequestsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(15, IsRequired=false, Name="automaticSnapshotsForSlowAndErrorRequestsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AutomaticSnapshotsForSlowAndErrorRequestsEnabled
         {
             get
@@ -646,7 +646,7 @@ namespace com.ralbevel.ee.dto.pb
             return this.AutomaticSnapshotsForSlowAndErrorRequestsEnabledSpecified;
         }
 
-        [ProtoMember(16, IsRequired=false, Name="sqlDiagnosticsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(16, IsRequired=false, Name="sqlDiagnosticsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool SqlDiagnosticsEnabled
         {
             get
@@ -689,7 +689,7 @@ namespace com.ralbevel.ee.dto.pb
         /// 0x11 is tag 17. The hex and decimal tags in this class make one ascending sequence, so
         /// check the converted value before adding a member, to avoid reusing a tag.
         /// </summary>
-        [ProtoMember(0x11, IsRequired=false, Name="hardwareMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x11, IsRequired=false, Name="hardwareMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool HardwareMonitoringEnabled
         {
             get
@@ -731,7 +731,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x12 is tag 18.
         /// </summary>
-        [ProtoMember(0x12, IsRequired=false, Name="jvmMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x12, IsRequired=false, Name="jvmMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool JvmMonitoringEnabled
         {
             get
@@ -773,7 +773,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x13 is tag 19. The next member uses decimal 20, and 0x14 would be the same tag.
         /// </summary>
-        [ProtoMember(0x13, IsRequired=false, Name="clrMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x13, IsRequired=false, Name="clrMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool ClrMonitoringEnabled
         {
             get
@@ -815,7 +815,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Tag 20, written in decimal. It equals 0x14 and sits between 0x13 and 0x15.
         /// </summary>
-        [ProtoMember(20, IsRequired=false, Name="endUserExperienceMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(20, IsRequired=false, Name="endUserExperienceMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool EndUserExperienceMonitoringEnabled
         {
             get
@@ -857,7 +857,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x15 is tag 21.
         /// </summary>
-        [ProtoMember(0x15, IsRequired=false, Name="backendDetectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x15, IsRequired=false, Name="backendDetectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool BackendDetectionEnabled
         {
             get
@@ -899,7 +899,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x16 is tag 22.
         /// </summary>
-        [ProtoMember(0x16, IsRequired=false, Name="errorMonitoringEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x16, IsRequired=false, Name="errorMonitoringEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool ErrorMonitoringEnabled
         {
             get
@@ -941,7 +941,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x17 is tag 23.
         /// </summary>
-        [ProtoMember(0x17, IsRequired=false, Name="customDashboardsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x17, IsRequired=false, Name="customDashboardsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CustomDashboardsEnabled
         {
             get
@@ -983,7 +983,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x18 is tag 24.
         /// </summary>
-        [ProtoMember(0x18, IsRequired=false, Name="reportingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x18, IsRequired=false, Name="reportingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool ReportingEnabled
         {
             get
@@ -1025,7 +1025,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x19 is tag 25.
         /// </summary>
-        [ProtoMember(0x19, IsRequired=false, Name="baselinesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x19, IsRequired=false, Name="baselinesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool BaselinesEnabled
         {
             get
@@ -1067,7 +1067,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x1a is tag 26.
         /// </summary>
-        [ProtoMember(0x1a, IsRequired=false, Name="advancedAnalysisEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x1a, IsRequired=false, Name="advancedAnalysisEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AdvancedAnalysisEnabled
         {
             get
@@ -1109,7 +1109,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x1b is tag 27.
         /// </summary>
-        [ProtoMember(0x1b, IsRequired=false, Name="policiesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x1b, IsRequired=false, Name="policiesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool PoliciesEnabled
         {
             get
@@ -1151,7 +1151,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x1c is tag 28.
         /// </summary>
-        [ProtoMember(0x1c, IsRequired=false, Name="alertingEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x1c, IsRequired=false, Name="alertingEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AlertingEnabled
         {
             get
@@ -1193,7 +1193,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x1d is tag 29.
         /// </summary>
-        [ProtoMember(0x1d, IsRequired=false, Name="informationPointsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x1d, IsRequired=false, Name="informationPointsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool InformationPointsEnabled
         {
             get
@@ -1235,7 +1235,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Tag 30, written in decimal. It equals 0x1e, so no other member can use 0x1e.
         /// </summary>
-        [ProtoMember(30, IsRequired=false, Name="topCallsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(30, IsRequired=false, Name="topCallsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool TopCallsEnabled
         {
             get
@@ -1277,7 +1277,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x1f is tag 31.
         /// </summary>
-        [ProtoMember(0x1f, IsRequired=false, Name="problemsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x1f, IsRequired=false, Name="problemsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool ProblemsEnabled
         {
             get
@@ -1319,7 +1319,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x20 is tag 32.
         /// </summary>
-        [ProtoMember(0x20, IsRequired=false, Name="informationalEventsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x20, IsRequired=false, Name="informationalEventsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool InformationalEventsEnabled
         {
             get
@@ -1361,7 +1361,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x21 is tag 33.
         /// </summary>
-        [ProtoMember(0x21, IsRequired=false, Name="metricBrowserEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x21, IsRequired=false, Name="metricBrowserEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool MetricBrowserEnabled
         {
             get
@@ -1405,7 +1405,7 @@ namespace com.ralbevel.ee.dto.pb
         /// JavaTimestamp. Binary encoding uses only the tag, so the two names can differ without
         /// effect.
         /// </summary>
-        [ProtoMember(0x22, IsRequired=false, Name="timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(0x22, IsRequired=false, Name="timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long JavaTimestamp
         {
             get
@@ -1451,7 +1451,7 @@ namespace com.ralbevel.ee.dto.pb
         /// 0x23 is tag 35. Its Reset method is declared further down, after Edition, and
         /// protobuf-net pairs it by name regardless of position.
         /// </summary>
-        [ProtoMember(0x23, IsRequired=false, Name="dataCollectorsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x23, IsRequired=false, Name="dataCollectorsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool DataCollectorsEnabled
         {
             get
@@ -1488,7 +1488,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// 0x24 is tag 36.
         /// </summary>
-        [ProtoMember(0x24, IsRequired=false, Name="customExitPointsEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x24, IsRequired=false, Name="customExitPointsEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CustomExitPointsEnabled
         {
             get
@@ -1531,7 +1531,7 @@ namespace com.ralbevel.ee.dto.pb
         /// 0x25 is tag 37. Edition is the only string member. Null means unset, and an empty string
         /// counts as set.
         /// </summary>
-        [ProtoMember(0x25, IsRequired=false, Name="edition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(0x25, IsRequired=false, Name="edition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Edition
         {
             get
@@ -1599,12 +1599,12 @@ namespace com.ralbevel.ee.dto.pb
         /// interface that protobuf-net uses. When createIfMissing is true, the extension store is
         /// created lazily on first use and then reused for both reading and writing unknown fields.
         /// </summary>
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
             // extensionObject is passed by ref so the helper can create and assign it in place.
             // Without the ref, unknown fields read from one message would be lost before it is
             // written again.
-            return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
 
 

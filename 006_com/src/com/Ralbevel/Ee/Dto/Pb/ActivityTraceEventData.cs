@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -8,7 +8,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Trace event record wrapping an AgentEventData parent and an optional target id.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ActivityTraceEventData")]
-    internal class ActivityTraceEventData : global::AlviRel.ProtoBufNet.IExtensible
+    internal class ActivityTraceEventData : global::ProtoBuf.IExtensible
     {
         private AgentEventData _parent;
         private long? _traceTargetAddId;
@@ -16,7 +16,7 @@ namespace com.ralbevel.ee.dto.pb
 
         [DefaultValue(null)]
         [ProtoMember(1, IsRequired = false, Name = @"parent",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public AgentEventData parent
         {
             get { return _parent; }
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(2, IsRequired = false, Name = @"traceTargetAddId",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+                        DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long traceTargetAddId
         {
             // Unset reads as 0, the same as an explicit id of 0.
@@ -33,7 +33,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         [XmlIgnore, Browsable(false)]
         public bool traceTargetAddIdSpecified => _traceTargetAddId != null;
-        IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using com.ralbevel.ee.rest.controller.proto.request;
 
 namespace com.ralbevel.ee.dto.pb

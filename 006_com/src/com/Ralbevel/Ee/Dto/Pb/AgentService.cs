@@ -4,17 +4,17 @@ namespace com.ralbevel.ee.dto.pb {
   /// Unlike the snapshot types, the id uses a nullable backing field, so "not set" and 0 stay
   /// distinct on the wire.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AAppComponentConfigObject")]
-  internal class AAppComponentConfigObject : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AAppComponentConfigObject")]
+  internal class AAppComponentConfigObject : global::ProtoBuf.IExtensible {
     private AConfigObject _parent = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public AConfigObject parent {
       get { return _parent; }
       set { _parent = value; }
     }
     private long? _applicationComponentId = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long applicationComponentId {
       // Reading an unset id yields 0; check applicationComponentIdSpecified to tell that apart
       // from a real 0.
@@ -37,26 +37,26 @@ namespace com.ralbevel.ee.dto.pb {
       private bool ShouldSerializeapplicationComponentId() { return applicationComponentIdSpecified; }
     private void Resetter_applicationComponentId() { applicationComponentIdSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
   /// <summary>
   /// Same pattern as AAppComponentConfigObject: a nullable id with a Specified flag, so an explicit
   /// 0 survives a round trip.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AAppConfigObject")]
-  internal class AAppConfigObject : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AAppConfigObject")]
+  internal class AAppConfigObject : global::ProtoBuf.IExtensible {
     private AConfigObject _parent = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(null)]
     public AConfigObject parent {
       get { return _parent; }
       set { _parent = value; }
     }
     private long? _applicationId = null;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long applicationId {
       get { return _applicationId ?? default(long); }
       set { _applicationId = value; }
@@ -72,9 +72,9 @@ namespace com.ralbevel.ee.dto.pb {
       private bool ShouldSerializeapplicationId() { return applicationIdSpecified; }
     private void Resetter_applicationId() { applicationIdSpecified = false; }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
 }

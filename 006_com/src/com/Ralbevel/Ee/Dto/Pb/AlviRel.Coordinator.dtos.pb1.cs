@@ -3,7 +3,7 @@ namespace com.ralbevel.ee.dto.pb
     using System;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.Xml.Serialization;
 
     /// <summary>

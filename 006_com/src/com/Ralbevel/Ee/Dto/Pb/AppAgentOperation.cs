@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -10,8 +10,8 @@ namespace com.ralbevel.ee.dto.pb
     /// Message record for an operation run on a monitored node. Each optional scalar field keeps a
     /// nullable backing field, so "never set" stays distinct from an empty string or zero.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AppAgentOperation")]
-    internal class AppAgentOperation : AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AppAgentOperation")]
+    internal class AppAgentOperation : ProtoBuf.IExtensible
     {
         private APersistentObject _parent;
         private string _operationName;
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
         /// when the library asks with createIfMissing, and it is kept so that unknown data can be
         /// written back out.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Readonly and created up front, so the list is never null. The deserializer adds repeated
         /// entries to this same instance because the property has no setter.
@@ -34,7 +34,7 @@ namespace com.ralbevel.ee.dto.pb
 
         public AppAgentOperation() {}
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public APersistentObject parent
         {
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"operationName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"operationName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string operationName
         {
             // Reading an unset value gives an empty string, never null. Use operationNameSpecified
@@ -61,7 +61,7 @@ namespace com.ralbevel.ee.dto.pb
             set { if (value == (_operationName == null)) _operationName = value ? this.operationName : null; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"affectedEntity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"affectedEntity", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public EntityDefinition affectedEntity
         {
@@ -73,7 +73,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint. A negative id takes the full ten bytes, where a
         /// zigzag format would keep small negatives short.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long applicationComponentNodeId
         {
             // An unset id reads as 0, so callers that need to know if it was sent must check
@@ -90,13 +90,13 @@ namespace com.ralbevel.ee.dto.pb
             get { return _applicationComponentNodeId != null; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, Name=@"properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, Name=@"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<global::alvirel.pb.Common.NameValuePair> properties
         {
             get { return _properties; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string status
         {
             get { return _status ?? ""; }
@@ -116,7 +116,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializestatus() { return statusSpecified; }
         private void ResetStatus() { statusSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"startTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"startTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long startTime
         {
             get { return _startTime ?? default(long); }
@@ -140,7 +140,7 @@ namespace com.ralbevel.ee.dto.pb
             startTimeSpecified = false;
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"description", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"description", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string description
         {
             get { return _description ?? ""; }
@@ -158,7 +158,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Explicit interface member. Callers reach it through IExtensible, not through the class.
         /// </summary>
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

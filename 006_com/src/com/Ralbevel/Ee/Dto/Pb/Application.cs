@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using alvirel.pb.Common;
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,8 +11,8 @@ namespace com.ralbevel.ee.dto.pb
     /// Message record for an application. Each optional scalar field uses a nullable backing field,
     /// so a field that was absent on the wire can be told apart from false or zero.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"Application")]
-    internal class Application : AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Application")]
+    internal class Application : ProtoBuf.IExtensible
     {
         private AScopedConfigObject _parent;
         private string _description;
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Unknown fields read from the wire are stored here, so a round trip keeps data this
         /// contract does not declare. It is allocated only on request.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         private ApplicationVisualization _visualization = null;
         /// <summary>
@@ -37,7 +37,7 @@ namespace com.ralbevel.ee.dto.pb
 
         public Application() {}
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AScopedConfigObject parent
         {
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"description", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"description", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string description
         {
             // An absent description reads as an empty string. Check descriptionSpecified before
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializedescription() { return descriptionSpecified; }
         private void ResetDescription() { descriptionSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"template", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"template", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool template
         {
             // An unset flag reads as false. A false that was set on purpose is still sent, because
@@ -87,7 +87,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializetemplate() { return templateSpecified; }
         private void ResetTemplate() { templateSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"running", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"running", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool running
         {
             get { return _running ?? default(bool); }
@@ -108,7 +108,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// A varint with no zigzag, so a negative timestamp costs ten bytes on the wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"runningSince", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"runningSince", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long runningSince
         {
             get { return _runningSince ?? default(long); }
@@ -125,7 +125,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializerunningSince() { return runningSinceSpecified; }
         private void ResetrunningSince() { runningSinceSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"deployWorkflowId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"deployWorkflowId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long deployWorkflowId
         {
             get { return _deployWorkflowId ?? default(long); }
@@ -143,7 +143,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializedeployWorkflowId() { return deployWorkflowIdSpecified; }
         private void ResetDeployWorkflowId() { deployWorkflowIdSpecified = false; }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"undeployWorkflowId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"undeployWorkflowId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long undeployWorkflowId
         {
             get { return _undeployWorkflowId ?? default(long); }
@@ -159,7 +159,7 @@ namespace com.ralbevel.ee.dto.pb
             set { if (value == (_undeployWorkflowId == null)) _undeployWorkflowId = value ? this.undeployWorkflowId : (long?)null; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"visualization", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"visualization", DataFormat = global::ProtoBuf.DataFormat.Default)]
          [global::System.ComponentModel.DefaultValue(null)]
         public ApplicationVisualization visualization
         {
@@ -172,13 +172,13 @@ namespace com.ralbevel.ee.dto.pb
         /// A repeated field with no packed option. Each pair is written as its own length-delimited
         /// entry, and an empty list writes nothing.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, Name=@"environmentProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, Name=@"environmentProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<NameValuePair> environmentProperties
         {
             get { return _environmentProperties; }
         }
 
-        AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,18 +1,18 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 namespace com.ralbevel.ee.dto.pb {
 	/// <summary>
 	/// Message linking two application components by id. Each id is optional and tracked as a
 	/// nullable field, so "never set" can be told apart from "set to 0".
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ApplicationComponentRelationship")]
+	[global::ProtoBuf.ProtoContractAttribute(Name=@"ApplicationComponentRelationship")]
 	[global::System.Serializable]
-	internal class ApplicationComponentRelationship: global::AlviRel.ProtoBufNet.IExtensible {
+	internal class ApplicationComponentRelationship: global::ProtoBuf.IExtensible {
 		private long? _component1Id;
 		/// <summary>
 		/// TwosComplement writes a plain varint, so a negative id costs ten bytes on the wire.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"component1Id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"component1Id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long component1Id {
 			// An unset id reads as 0. Check component1IdSpecified before treating 0 as a real id.
 			get { return _component1Id ?? default(long); }
@@ -30,7 +30,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetComponent1Id() { component1IdSpecified = false; }
 
 		private long? _component2Id;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"component2Id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"component2Id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long component2Id {
 			get { return _component2Id ?? default(long); }
 			set { _component2Id = value; }
@@ -44,8 +44,8 @@ namespace com.ralbevel.ee.dto.pb {
 		private bool ShouldSerializecomponent2Id() { return component2IdSpecified; }
 		private void ResetComponent2Id() { component2IdSpecified = false; }
 
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			=> global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			=> global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 	}
 }

@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 namespace com.ralbevel.ee.dto.pb {
 	/// <summary>
@@ -6,22 +6,22 @@ namespace com.ralbevel.ee.dto.pb {
 	/// metadata, related config entities and raw details. Scalar and string fields keep null to
 	/// mean "not set".
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ApplicationDiagnosticData")]
+	[global::ProtoBuf.ProtoContractAttribute(Name=@"ApplicationDiagnosticData")]
 	[global::System.Serializable]
-	internal class ApplicationDiagnosticData: global::AlviRel.ProtoBufNet.IExtensible {
+	internal class ApplicationDiagnosticData: global::ProtoBuf.IExtensible {
 		private AAppComponentConfigObject _parent;
 		/// <summary>
 		/// DefaultValue(null) marks null as the default, so an absent parent stays null after
 		/// deserializing.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public AAppComponentConfigObject parent {
 			get { return _parent; }
 			set { _parent = value; }
 		}
 		private string _summary;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"summary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"summary", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string summary {
 			// Reads as "" when unset. Use summarySpecified to tell an unset summary from an empty
 			// one.
@@ -42,13 +42,13 @@ namespace com.ralbevel.ee.dto.pb {
 		/// than replacing it. Callers add to or clear the list instead of assigning a new one.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _metaInfo = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name=@"metaInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, Name=@"metaInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> metaInfo {
 			get { return _metaInfo; }
 		}
 
 		private string _key;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"key", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"key", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string key {
 			// An unset key reads as "", so two unset keys compare equal to each other and to an
 			// empty key.
@@ -65,7 +65,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetKey() { keySpecified = false; }
 
 		private bool? _excluded;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"excluded", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"excluded", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public bool excluded {
 			// Reads false when unset. excludedSpecified separates an explicit false from absence.
 			get { return _excluded ?? default(bool); }
@@ -81,7 +81,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetExcluded() { excludedSpecified = false; }
 
 		private long? _applicationComponentNodeId;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationComponentNodeId {
 			// Unset reads as 0. applicationComponentNodeIdSpecified has no setter, so presence is
 			// cleared only by setting the field again.
@@ -95,7 +95,7 @@ namespace com.ralbevel.ee.dto.pb {
 		}
 
 		private bool? _applicationComponentDiagnosticData;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"applicationComponentDiagnosticData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"applicationComponentDiagnosticData", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public bool applicationComponentDiagnosticData {
 			// This is a flag, despite its name. It reads false when unset.
 			get { return _applicationComponentDiagnosticData ?? default(bool); }
@@ -111,7 +111,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetApplicationComponentDiagnosticData() { applicationComponentDiagnosticDataSpecified = false; }
 
 		private long? _createdOn;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired = false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long createdOn {
 			// Reads 0 when unset. TwosComplement keeps a negative value representable.
 			get { return _createdOn ?? default(long); }
@@ -127,7 +127,7 @@ namespace com.ralbevel.ee.dto.pb {
 		private void ResetCreatedOn() { createdOnSpecified = false; }
 
 		private string _diagnosticType;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired = false, Name=@"diagnosticType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name=@"diagnosticType", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string diagnosticType {
 			// Reads "" when unset, like the other string fields.
 			get { return _diagnosticType ?? ""; }
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb {
 		/// Same readonly, append-on-read pattern as metaInfo. The list may be empty but never null.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.EntityDefinition> _configEntities = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.EntityDefinition>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(10, Name=@"configEntities", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(10, Name=@"configEntities", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.EntityDefinition> configEntities {
 			get { return _configEntities; }
 		}
@@ -156,7 +156,7 @@ namespace com.ralbevel.ee.dto.pb {
 		/// The array is returned and stored by reference without copying, so changing it afterwards
 		/// changes the message. null means absent.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(11, IsRequired = false, Name=@"details", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(11, IsRequired = false, Name=@"details", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public byte[] details {
 			get { return _details; }
 			set { _details = value; }
@@ -171,8 +171,8 @@ namespace com.ralbevel.ee.dto.pb {
 		/// Holds fields the contract does not name, so that unknown tags survive a read and
 		/// rewrite.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			=> global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			=> global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 	}
 }

@@ -1,12 +1,12 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 namespace com.ralbevel.ee.dto.pb {
 	/// <summary>
 	/// Wrapper that carries many diagnostic findings in one message.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ApplicationDiagnosticDataList")]
+	[global::ProtoBuf.ProtoContractAttribute(Name=@"ApplicationDiagnosticDataList")]
 	[global::System.Serializable]
-	internal class ApplicationDiagnosticDataList: global::AlviRel.ProtoBufNet.IExtensible {
+	internal class ApplicationDiagnosticDataList: global::ProtoBuf.IExtensible {
 		/// <summary>
 		/// Readonly and never null. Deserializing appends items in wire order, so items already in
 		/// the list stay ahead of the incoming ones.
@@ -16,7 +16,7 @@ namespace com.ralbevel.ee.dto.pb {
 		/// This uses field number 2. Changing it breaks compatibility with peers that expect the
 		/// existing number.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"applicationdiagnosticdataList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, Name=@"applicationdiagnosticdataList", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.ApplicationDiagnosticData> applicationdiagnosticdataList {
 			get { return _applicationdiagnosticdataList; }
 		}
@@ -24,8 +24,8 @@ namespace com.ralbevel.ee.dto.pb {
 		/// <summary>
 		/// Keeps unrecognized fields across a round trip.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			=> global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			=> global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 	}
 }

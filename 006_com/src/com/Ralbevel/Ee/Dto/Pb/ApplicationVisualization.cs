@@ -1,12 +1,12 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 namespace com.ralbevel.ee.dto.pb {
 	/// <summary>
 	/// Message carrying the set of relationships between component pairs.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ApplicationVisualization")]
+	[global::ProtoBuf.ProtoContractAttribute(Name=@"ApplicationVisualization")]
 	[global::System.Serializable]
-	internal class ApplicationVisualization: global::AlviRel.ProtoBufNet.IExtensible {
+	internal class ApplicationVisualization: global::ProtoBuf.IExtensible {
 		/// <summary>
 		/// Readonly and never null. Add to it rather than assign it. Reading into an existing
 		/// instance appends to the current items.
@@ -15,7 +15,7 @@ namespace com.ralbevel.ee.dto.pb {
 		/// <summary>
 		/// The tag number is part of the wire contract and must match the peer's definition.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"applicationComponentRelationships", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, Name=@"applicationComponentRelationships", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.ApplicationComponentRelationship> applicationComponentRelationships {
 			get { return _applicationComponentRelationships; }
 		}
@@ -23,8 +23,8 @@ namespace com.ralbevel.ee.dto.pb {
 		/// <summary>
 		/// Preserves fields unknown to this contract when the message is read and written again.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			=> global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			=> global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 	}
 }

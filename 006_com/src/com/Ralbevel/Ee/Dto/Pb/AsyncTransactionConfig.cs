@@ -1,28 +1,28 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.Meta;
+using ProtoBuf;
+using ProtoBuf.Meta;
 
 namespace com.ralbevel.ee.dto.pb {
   /// <summary>
   /// Settings for asynchronous transactions. Field 1 is a nested config object, field 2 a string
   /// type and field 3 a method definition.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name = @"AsyncTransactionConfig")]
-  internal class AsyncTransactionConfig : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"AsyncTransactionConfig")]
+  internal class AsyncTransactionConfig : global::ProtoBuf.IExtensible {
     public AsyncTransactionConfig() {}
     private AAppConfigObject _parent;
     /// <summary>
     /// Parent and MethodDefinition have no Has flag. Null means absent and is skipped on write.
     /// </summary>
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public AAppConfigObject Parent {
       get { return _parent; }
       set { _parent = value; }
     }
     private string _configType;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name = @"configType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name = @"configType", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string ConfigType {
       // An unset type reads as "Splitting" but is not sent. Changing this literal changes how old
       // unset messages are read here.
@@ -40,13 +40,13 @@ namespace com.ralbevel.ee.dto.pb {
     private void ClearConfigType() { HasConfigType = false; }
     private POJOMethodDefinition _methodDefinition;
     [global::System.ComponentModel.DefaultValue(null)]
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name = @"methodDefinition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = @"methodDefinition", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public POJOMethodDefinition MethodDefinition {
       get { return _methodDefinition; }
       set { _methodDefinition = value; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing){ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing){ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using alvirel.pb.Common;
 namespace com.ralbevel.ee.dto.pb {
   /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using ProtoBuf = AlviRel.ProtoBufNet;
 
 namespace com.ralbevel.ee.dto.pb
 {

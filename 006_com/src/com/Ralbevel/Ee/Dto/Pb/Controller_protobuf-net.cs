@@ -2,12 +2,12 @@ namespace com.ralbevel.ee.dto.pb {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     
     
-    [global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="CallGraphConfiguration")]
+    [global::ProtoBuf.ProtoContractAttribute(Name="CallGraphConfiguration")]
     [System.Serializable()]
-    internal class CallGraphConfiguration : global::AlviRel.ProtoBufNet.IExtensible {
+    internal class CallGraphConfiguration : global::ProtoBuf.IExtensible {
         
         /// <summary>
         /// Null means never set. The getter then reports 0, but SamplingRateInMilliSecondsSpecified
@@ -29,14 +29,14 @@ namespace com.ralbevel.ee.dto.pb {
         
         private bool? _hotspotsEnabled;
         
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
         /// <summary>
         /// Field numbers are the wire contract with the agent. Changing or reusing one breaks
         /// messages that are already exchanged. TwosComplement writes a plain varint, so a negative
         /// value takes ten bytes.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="samplingRateInMilliSeconds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="samplingRateInMilliSeconds", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public int SamplingRateInMilliSeconds {
             get {
                 return this._samplingRateInMilliSeconds ?? default(int);
@@ -63,21 +63,21 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name="excludedPackages", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name="excludedPackages", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> ExcludedPackages {
             get {
                 return this._excludedPackages;
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name="includedPackages", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name="includedPackages", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<string> IncludedPackages {
             get {
                 return this._includedPackages;
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired=false, Name="minDurationForJDBCCallsInMilliSeconds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired=false, Name="minDurationForJDBCCallsInMilliSeconds", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public int MinDurationForJDBCCallsInMilliSeconds {
             get {
                 return this._minDurationForJDBCCallsInMilliSeconds ?? default(int);
@@ -109,7 +109,7 @@ namespace com.ralbevel.ee.dto.pb {
             this.MinDurationForJDBCCallsInMilliSecondsSpecified = false;
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired=false, Name="rawSQL", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired=false, Name="rawSQL", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool RawSQL {
             get {
                 return this._rawSQL ?? default(bool);
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb {
             this.RawSQLSpecified = false;
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired=false, Name="hotspotsEnabled", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired=false, Name="hotspotsEnabled", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool HotspotsEnabled {
             get {
                 return this._hotspotsEnabled ?? default(bool);
@@ -181,14 +181,14 @@ namespace com.ralbevel.ee.dto.pb {
         /// Fields this class does not know are kept in extensionObject, so they survive a read and
         /// re-write. The object is only allocated when createIfMissing is true.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="ClassFieldDefinition")]
+    [global::ProtoBuf.ProtoContractAttribute(Name="ClassFieldDefinition")]
     [System.Serializable()]
-    internal class ClassFieldDefinition : global::AlviRel.ProtoBufNet.IExtensible {
+    internal class ClassFieldDefinition : global::ProtoBuf.IExtensible {
         
         private APersistentObject _parent;
         
@@ -196,12 +196,12 @@ namespace com.ralbevel.ee.dto.pb {
         
         private string _staticFieldName;
         
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
         /// <summary>
         /// With DefaultValue(null), a missing parent is not written and reads back as null.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(null)]
         public APersistentObject Parent {
             get {
@@ -212,7 +212,7 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="className", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="className", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string ClassName {
             get {
                 // An unset name reads as an empty string, so callers never get null here.
@@ -231,7 +231,7 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="staticFieldName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="staticFieldName", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string StaticFieldName {
             get {
                 // An unset name reads as "STATIC_INSTANCE_FIELD_NAME", not null. Use
@@ -272,14 +272,14 @@ namespace com.ralbevel.ee.dto.pb {
             this.StaticFieldNameSpecified = false;
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
     
-    [global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="CustomExitPointDefinition")]
+    [global::ProtoBuf.ProtoContractAttribute(Name="CustomExitPointDefinition")]
     [System.Serializable()]
-    internal class CustomExitPointDefinition : global::AlviRel.ProtoBufNet.IExtensible {
+    internal class CustomExitPointDefinition : global::ProtoBuf.IExtensible {
         
         private AAppComponentConfigObject _parent;
         
@@ -296,9 +296,9 @@ namespace com.ralbevel.ee.dto.pb {
         
         private bool? _turboExit;
         
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(null)]
         public AAppComponentConfigObject Parent {
             get {
@@ -309,7 +309,7 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="instrumentationPoint", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="instrumentationPoint", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(null)]
         public InstrumentationPoint InstrumentationPoint {
             get {
@@ -320,14 +320,14 @@ namespace com.ralbevel.ee.dto.pb {
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name="exitPointIdentifiers", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name="exitPointIdentifiers", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<MethodInvocationDataGathererConfig> ExitPointIdentifiers {
             get {
                 return this._exitPointIdentifiers;
             }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired=false, Name="enabled", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired=false, Name="enabled", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool Enabled {
             get {
                 return this._enabled ?? default(bool);
@@ -360,7 +360,7 @@ namespace com.ralbevel.ee.dto.pb {
             this.EnabledSpecified = false;
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired=false, Name="type", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired=false, Name="type", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string Type {
             get {
                 // An unset type reads as an empty string. Check TypeSpecified to know whether one
@@ -398,7 +398,7 @@ namespace com.ralbevel.ee.dto.pb {
             this.TypeSpecified = false;
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired=false, Name="turboExit", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired=false, Name="turboExit", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool TurboExit {
             get {
                 return this._turboExit ?? default(bool);
@@ -434,8 +434,8 @@ namespace com.ralbevel.ee.dto.pb {
             this.TurboExitSpecified = false;
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

@@ -11,10 +11,10 @@
 namespace com.ralbevel.ee.dto.pb {
 
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"POJODataGathererConfig")]
-    internal partial class POJODataGathererConfig : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"POJODataGathererConfig")]
+    internal partial class POJODataGathererConfig : global::ProtoBuf.IExtensible {
         private ADataGathererConfig _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(ADataGathererConfig))]
         public ADataGathererConfig Parent
         {
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb {
             set { _parent = value; }
         }
         private POJOMethodDefinition _definition;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"definition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"definition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(POJOMethodDefinition))]
         public POJOMethodDefinition Definition
         {
@@ -30,21 +30,21 @@ namespace com.ralbevel.ee.dto.pb {
             set { _definition = value; }
         }
         private readonly global::System.Collections.Generic.List<MethodInvocationDataGathererConfig> _methodDataGathererConfigs = new global::System.Collections.Generic.List<MethodInvocationDataGathererConfig>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name=@"methodDataGathererConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name=@"methodDataGathererConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<MethodInvocationDataGathererConfig> MethodDataGathererConfigs
         {
             get { return _methodDataGathererConfigs; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"POJOMethodDefinition")]
-    internal partial class POJOMethodDefinition : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"POJOMethodDefinition")]
+    internal partial class POJOMethodDefinition : global::ProtoBuf.IExtensible {
         private APersistentObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(APersistentObject))]
         public APersistentObject Parent
         {
@@ -52,7 +52,7 @@ namespace com.ralbevel.ee.dto.pb {
             set { _parent = value; }
         }
         private string _matchType;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"matchType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"matchType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string MatchType
         {
             get { return _matchType ?? default; }
@@ -69,21 +69,21 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetMatchType() => MatchTypeSpecified = false;
 
         private readonly global::System.Collections.Generic.List<string> _methodParameterTypes = new global::System.Collections.Generic.List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, Name=@"methodParameterTypes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, Name=@"methodParameterTypes", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> MethodParameterTypes
         {
             get { return _methodParameterTypes; }
         }
 
         private readonly global::System.Collections.Generic.List<MethodInvocationDataMatchCondition> _matchConditions = new global::System.Collections.Generic.List<MethodInvocationDataMatchCondition>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, Name=@"matchConditions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, Name=@"matchConditions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<MethodInvocationDataMatchCondition> MatchConditions
         {
             get { return _matchConditions; }
         }
 
         private string _className;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string ClassName
         {
             get { return _className ?? default; }
@@ -97,7 +97,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private string _methodName;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"methodName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"methodName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string MethodName
         {
             get { return _methodName ?? default; }
@@ -113,15 +113,15 @@ namespace com.ralbevel.ee.dto.pb {
         private bool ShouldSerializeMethodName() => MethodNameSpecified;
         private void ResetMethodName() => MethodNameSpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"RequestThreshold")]
-    internal partial class RequestThreshold : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"RequestThreshold")]
+    internal partial class RequestThreshold : global::ProtoBuf.IExtensible {
         private string _evaluationType;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"evaluationType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"evaluationType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string EvaluationType
         {
             get { return _evaluationType ?? default; }
@@ -138,7 +138,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetEvaluationType() => EvaluationTypeSpecified = false;
 
         private int? _percentageThreshold;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"percentageThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"percentageThreshold", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int PercentageThreshold
         {
             get { return _percentageThreshold ?? default; }
@@ -155,7 +155,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetPercentageThreshold() => PercentageThresholdSpecified = false;
 
         private int? _percentageThresholdEvaluationMinutes;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"percentageThresholdEvaluationMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"percentageThresholdEvaluationMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int PercentageThresholdEvaluationMinutes
         {
             get { return _percentageThresholdEvaluationMinutes ?? default; }
@@ -172,7 +172,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetPercentageThresholdEvaluationMinutes() => PercentageThresholdEvaluationMinutesSpecified = false;
 
         private int? _staticThresholdInMillis;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"staticThresholdInMillis", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"staticThresholdInMillis", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int StaticThresholdInMillis
         {
             get { return _staticThresholdInMillis ?? default; }
@@ -189,7 +189,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetStaticThresholdInMillis() => StaticThresholdInMillisSpecified = false;
 
         private float? _standardDeviationThreshold;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"standardDeviationThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"standardDeviationThreshold", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public float StandardDeviationThreshold
         {
             get { return _standardDeviationThreshold ?? default; }
@@ -205,15 +205,15 @@ namespace com.ralbevel.ee.dto.pb {
         private bool ShouldSerializeStandardDeviationThreshold() => StandardDeviationThresholdSpecified;
         private void ResetStandardDeviationThreshold() => StandardDeviationThresholdSpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"ObjectDataTransformer")]
-    internal partial class ObjectDataTransformer : global::AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"ObjectDataTransformer")]
+    internal partial class ObjectDataTransformer : global::ProtoBuf.IExtensible {
         private string _transformerType;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"transformerType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"transformerType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string TransformerType
         {
             get { return _transformerType ?? default; }
@@ -230,7 +230,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetTransformerType() => TransformerTypeSpecified = false;
 
         private bool? _useToString;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"useToString", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"useToString", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool UseToString
         {
             get { return _useToString ?? default; }
@@ -247,14 +247,14 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetUseToString() => UseToStringSpecified = false;
 
         private readonly global::System.Collections.Generic.List<string> _objectStateGetterMethods = new global::System.Collections.Generic.List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name=@"objectStateGetterMethods", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name=@"objectStateGetterMethods", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> ObjectStateGetterMethods
         {
             get { return _objectStateGetterMethods; }
         }
 
         private string _fieldName;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"fieldName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"fieldName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string FieldName
         {
             get { return _fieldName ?? default; }
@@ -271,7 +271,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetFieldName() => FieldNameSpecified = false;
 
         private string _userDefinedName;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"userDefinedName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"userDefinedName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string UserDefinedName
         {
             get { return _userDefinedName ?? default; }
@@ -288,7 +288,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetUserDefinedName() => UserDefinedNameSpecified = false;
 
         private string _regex;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"regex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"regex", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Regex
         {
             get { return _regex ?? default; }
@@ -304,9 +304,9 @@ namespace com.ralbevel.ee.dto.pb {
         private bool ShouldSerializeRegex() => RegexSpecified;
         private void ResetRegex() => RegexSpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006
 }

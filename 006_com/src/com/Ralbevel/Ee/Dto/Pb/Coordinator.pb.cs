@@ -5,8 +5,8 @@ namespace com.ralbevel.ee.dto.pb
     /// One name/value condition. ServletMatchRule uses this type for both query parameters and
     /// headers; name and value are each optional and stay null when not sent.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"HTTPParameterMatchData")]
-    internal class HTTPParameterMatchData : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"HTTPParameterMatchData")]
+    internal class HTTPParameterMatchData : global::ProtoBuf.IExtensible
     {
         public HTTPParameterMatchData() {}
         
@@ -15,7 +15,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field numbers are the wire contract: renumbering or reusing one breaks compatibility
         /// with peers already sending this message. Tag 1 is not used here.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"matchType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"matchType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string matchType
         {
           // When unset, readers get a computed default instead of null, so callers cannot use this
@@ -50,7 +50,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetmatchType() { matchTypeSpecified = false; }
         
         private StringMatch _name;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch name
         {
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private StringMatch _value;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"value", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch value
         {
@@ -70,9 +70,9 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds fields with unknown tag numbers so they survive a read and write round trip
         /// instead of being dropped.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
@@ -80,13 +80,13 @@ namespace com.ralbevel.ee.dto.pb
     /// parameters, cookies and headers. Each single criterion is optional and stays null when
     /// absent.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ServletMatchRule")]
-    internal class ServletMatchRule : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ServletMatchRule")]
+    internal class ServletMatchRule : global::ProtoBuf.IExtensible
     {
         public ServletMatchRule() {}
         
         private IMatchPointRule _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public IMatchPointRule parent
         {
@@ -95,7 +95,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private string _httpMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"httpMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"httpMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string httpMethod
         {
           // The fallback is computed on every read of an unset field; it is never stored unless
@@ -123,7 +123,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResethttpMethod() { httpMethodSpecified = false; }
         
         private StringMatch _className;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch className
         {
@@ -132,7 +132,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private StringMatch _servletName;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"servletName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"servletName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch servletName
         {
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private StringMatch _uri;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"uri", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"uri", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch uri
         {
@@ -150,7 +150,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private StringMatch _host;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"host", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"host", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch host
         {
@@ -159,7 +159,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private StringMatch _port;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"port", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"port", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public StringMatch port
         {
@@ -173,28 +173,28 @@ namespace com.ralbevel.ee.dto.pb
         /// written as nothing.
         /// </summary>
         private readonly global::System.Collections.Generic.List<HTTPParameterMatchData> _parameters = new global::System.Collections.Generic.List<HTTPParameterMatchData>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, Name=@"parameters", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(8, Name=@"parameters", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<HTTPParameterMatchData> parameters
         {
           get { return _parameters; }
         }
         
         private readonly global::System.Collections.Generic.List<CookieMatchData> _cookies = new global::System.Collections.Generic.List<CookieMatchData>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, Name=@"cookies", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(9, Name=@"cookies", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<CookieMatchData> cookies
         {
           get { return _cookies; }
         }
         
         private readonly global::System.Collections.Generic.List<XPathExpressionConfig> _xpathExpressionConfig = new global::System.Collections.Generic.List<XPathExpressionConfig>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(10, Name=@"xpathExpressionConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(10, Name=@"xpathExpressionConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<XPathExpressionConfig> xpathExpressionConfig
         {
           get { return _xpathExpressionConfig; }
         }
         
         private XMLJavaBindingConfig _xmlJavaBindingConfig;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(11, IsRequired = false, Name=@"xmlJavaBindingConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(11, IsRequired = false, Name=@"xmlJavaBindingConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public XMLJavaBindingConfig xmlJavaBindingConfig
         {
@@ -203,7 +203,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private MethodTransactionSplitConfig _methodSplitConfig;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(12, IsRequired = false, Name=@"methodSplitConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(12, IsRequired = false, Name=@"methodSplitConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public MethodTransactionSplitConfig methodSplitConfig
         {
@@ -216,7 +216,7 @@ namespace com.ralbevel.ee.dto.pb
         /// order is kept as received.
         /// </summary>
         private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _ruleProperties = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(13, Name=@"ruleProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(13, Name=@"ruleProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> ruleProperties
         {
           get { return _ruleProperties; }
@@ -226,21 +226,21 @@ namespace com.ralbevel.ee.dto.pb
         /// Headers reuse the parameter match type, so one name/value condition shape serves both.
         /// </summary>
         private readonly global::System.Collections.Generic.List<HTTPParameterMatchData> _headers = new global::System.Collections.Generic.List<HTTPParameterMatchData>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(14, Name=@"headers", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(14, Name=@"headers", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<HTTPParameterMatchData> headers
         {
           get { return _headers; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// A batch of asynchronous transaction settings stamped with a single timestamp.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AsyncTransactionConfigs")]
-    internal class AsyncTransactionConfigs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AsyncTransactionConfigs")]
+    internal class AsyncTransactionConfigs : global::ProtoBuf.IExtensible
     {
         public AsyncTransactionConfigs() {}
         
@@ -252,7 +252,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint, so negative values take the full ten bytes on the
         /// wire.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp
         {
           // Reads as 0 when absent; use timestampSpecified to tell a missing stamp from an
@@ -279,22 +279,22 @@ namespace com.ralbevel.ee.dto.pb
         private void Resettimestamp() { timestampSpecified = false; }
 
         private readonly global::System.Collections.Generic.List<AsyncTransactionConfig> _asyncTransactionConfigs = new global::System.Collections.Generic.List<AsyncTransactionConfig>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name=@"asyncTransactionConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name=@"asyncTransactionConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<AsyncTransactionConfig> asyncTransactionConfigs
         {
           get { return _asyncTransactionConfigs; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// One class from a browse operation, with the node it came from and whether it is already
     /// instrumented.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ClassBrowseInfo")]
-    internal class ClassBrowseInfo : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ClassBrowseInfo")]
+    internal class ClassBrowseInfo : global::ProtoBuf.IExtensible
     {
         public ClassBrowseInfo() {}
         
@@ -303,7 +303,7 @@ namespace com.ralbevel.ee.dto.pb
         /// protobuf-net skips writing the field only when the value equals "".
         /// </summary>
         private string _name = global::com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289255316, ' ', 2);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string name
         {
@@ -315,7 +315,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// DefaultValue 0 means a node id of 0 is never written and reads back as 0 when missing.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"nodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"nodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(long))]
         public long nodeId
         {
@@ -324,29 +324,29 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _instrumented;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"instrumented", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"instrumented", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool instrumented
         {
           get { return _instrumented; }
           set { _instrumented = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// The result of a class browse. When truncated is true, classesInfo holds only part of the
     /// matches.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ClassBrowseOperationResult")]
-    internal class ClassBrowseOperationResult : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ClassBrowseOperationResult")]
+    internal class ClassBrowseOperationResult : global::ProtoBuf.IExtensible
     {
         public ClassBrowseOperationResult() {}
         
         private readonly global::System.Collections.Generic.List<ClassBrowseInfo> _classesInfo = new global::System.Collections.Generic.List<ClassBrowseInfo>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, Name=@"classesInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, Name=@"classesInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<ClassBrowseInfo> classesInfo
         {
           get { return _classesInfo; }
@@ -357,29 +357,29 @@ namespace com.ralbevel.ee.dto.pb
         /// False is the default and is not written, so an older peer that lacks this field reads a
         /// result as complete.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"truncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"truncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool truncated
         {
           get { return _truncated; }
           set { _truncated = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// One method from a browse operation: signature parts, modifier flags and instrumentation
     /// state.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MethodBrowseInfo")]
-    internal class MethodBrowseInfo : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MethodBrowseInfo")]
+    internal class MethodBrowseInfo : global::ProtoBuf.IExtensible
     {
         public MethodBrowseInfo() {}
         
         private string _name = global::com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289255313, 'µ', 7);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string name
         {
@@ -392,7 +392,7 @@ namespace com.ralbevel.ee.dto.pb
         /// equals "".
         /// </summary>
         private string _returnType = global::com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289255316, '\u0016', 2);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"returnType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"returnType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string returnType
         {
@@ -405,7 +405,7 @@ namespace com.ralbevel.ee.dto.pb
         /// may differ from params.Count.
         /// </summary>
         private int _paramLength;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"paramLength", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"paramLength", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int paramLength
         {
@@ -417,14 +417,14 @@ namespace com.ralbevel.ee.dto.pb
         /// Parameter type names in declaration order; order matters for telling overloads apart.
         /// </summary>
         private readonly global::System.Collections.Generic.List<string> _params = new global::System.Collections.Generic.List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name=@"params", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name=@"params", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> @params
         {
           get { return _params; }
         }
         
         private bool _instrumented;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name=@"instrumented", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name=@"instrumented", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool instrumented
         {
@@ -437,7 +437,7 @@ namespace com.ralbevel.ee.dto.pb
         /// this type does not enforce combinations such as only one access level.
         /// </summary>
         private bool _abstractMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name=@"abstractMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name=@"abstractMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool abstractMethod
         {
@@ -446,7 +446,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _finalMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name=@"finalMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name=@"finalMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool finalMethod
         {
@@ -455,7 +455,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _nativeMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired = false, Name=@"nativeMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name=@"nativeMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool nativeMethod
         {
@@ -464,7 +464,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _staticMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired = false, Name=@"staticMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name=@"staticMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool staticMethod
         {
@@ -473,7 +473,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _synchronizedMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(10, IsRequired = false, Name=@"synchronizedMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(10, IsRequired = false, Name=@"synchronizedMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool synchronizedMethod
         {
@@ -482,7 +482,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _privateMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(11, IsRequired = false, Name=@"privateMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(11, IsRequired = false, Name=@"privateMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool privateMethod
         {
@@ -491,7 +491,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _protectedMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(12, IsRequired = false, Name=@"protectedMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(12, IsRequired = false, Name=@"protectedMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool protectedMethod
         {
@@ -500,7 +500,7 @@ namespace com.ralbevel.ee.dto.pb
         }
         
         private bool _publicMethod;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(13, IsRequired = false, Name=@"publicMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(13, IsRequired = false, Name=@"publicMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(false)]
         public bool publicMethod
         {
@@ -512,28 +512,28 @@ namespace com.ralbevel.ee.dto.pb
         /// Computed starting text; written out only when it differs from the declared default "".
         /// </summary>
         private string _interceptorDescription = global::com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289255319, '\u009F', 1);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(14, IsRequired = false, Name=@"interceptorDescription", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(14, IsRequired = false, Name=@"interceptorDescription", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string interceptorDescription
         {
           get { return _interceptorDescription; }
           set { _interceptorDescription = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// The result of a method browse. When truncated is true, methodsInfo is partial.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"MethodBrowseOperationResult")]
-    internal class MethodBrowseOperationResult : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"MethodBrowseOperationResult")]
+    internal class MethodBrowseOperationResult : global::ProtoBuf.IExtensible
     {
         public MethodBrowseOperationResult() {}
         
         private readonly global::System.Collections.Generic.List<MethodBrowseInfo> _methodsInfo = new global::System.Collections.Generic.List<MethodBrowseInfo>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, Name=@"methodsInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, Name=@"methodsInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<MethodBrowseInfo> methodsInfo
         {
           get { return _methodsInfo; }
@@ -543,16 +543,16 @@ namespace com.ralbevel.ee.dto.pb
         /// Same default rule as ClassBrowseOperationResult.truncated: false is never written.
         /// </summary>
         private bool _truncated;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"truncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"truncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool truncated
         {
           get { return _truncated; }
           set { _truncated = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
 }

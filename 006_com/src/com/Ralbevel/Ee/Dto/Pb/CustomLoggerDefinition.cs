@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -9,12 +9,12 @@ namespace com.ralbevel.ee.dto.pb
     /// Custom logger description: parent, defining method, name, disable flag and the parameter
     /// positions of the message and the exception.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CustomLoggerDefinition")]
-    internal class CustomLoggerDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CustomLoggerDefinition")]
+    internal class CustomLoggerDefinition : global::ProtoBuf.IExtensible
     {
 	    public CustomLoggerDefinition() {}
 	    private global::com.alvirel.ee.controller.api.dto.APersistentObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(global::com.alvirel.ee.controller.api.dto.APersistentObject))]
         public global::com.alvirel.ee.controller.api.dto.APersistentObject parent
         {
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private global::alvirel.pb.POJOMethodDefinition _definition;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(global::alvirel.pb.POJOMethodDefinition))]
         public global::alvirel.pb.POJOMethodDefinition definition
         {
@@ -30,7 +30,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _definition = value; }
         }
         private int? _methodParamExceptionIndex;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"methodParamExceptionIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"methodParamExceptionIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int methodParamExceptionIndex
         {
             // Reads 0 when unset, which is also a valid parameter position; use
@@ -56,7 +56,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetMethodParamExceptionIndex() { methodParamExceptionIndexSpecified = false; }
 
         private string _name;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string name
         {
             // An unset name reads as an empty string but stays unset, so nameSpecified is false
@@ -78,7 +78,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetName() { nameSpecified = false; }
 
         private bool? _disable;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"disable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"disable", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool disable
         {
             // An unset disable reads as false; only disableSpecified shows whether false was sent.
@@ -97,7 +97,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetDisable() { disableSpecified = false; }
 
         private int? _methodParamMessageIndex;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"methodParamMessageIndex", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"methodParamMessageIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int methodParamMessageIndex
         {
             // Same as the exception index: 0 means either unset or the first parameter.
@@ -115,8 +115,8 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializemethodParamMessageIndex() { return methodParamMessageIndexSpecified; }
         private void ResetMethodParamMessageIndex() { methodParamMessageIndexSpecified = false; }
 
-  private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System;

@@ -8,16 +8,16 @@ namespace com.ralbevel.ee.dto.pb
 	/// fields are kept in the extension object so they survive a round trip.
 	/// </summary>
 	[Serializable]
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="DiscoveryNamingConfig")]
-	internal class DiscoveryNamingConfig : global::AlviRel.ProtoBufNet.IExtensible
+	[global::ProtoBuf.ProtoContract(Name="DiscoveryNamingConfig")]
+	internal class DiscoveryNamingConfig : global::ProtoBuf.IExtensible
 	{
 		private string _namingSchemeType;
 		private readonly List<global::alvirel.pb.Common.NameValuePair> _properties = new List<global::alvirel.pb.Common.NameValuePair>();
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		public DiscoveryNamingConfig()
 		{
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="namingSchemeType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="namingSchemeType", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public string NamingSchemeType
 		{
 			get
@@ -53,7 +53,7 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this.NamingSchemeTypeSpecified = false;
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name="properties", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name="properties", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public List<global::alvirel.pb.Common.NameValuePair> properties
 		{
 			get
@@ -61,9 +61,9 @@ namespace com.ralbevel.ee.dto.pb
 				return this._properties;
 			}
 		}
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -225,7 +225,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Keeps fields with unknown tags from received messages so they survive a round trip.
 		/// </summary>
-		IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
 			return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}

@@ -1,11 +1,11 @@
 namespace com.ralbevel.ee.dto.pb
 {
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"EUMConfiguration")]
-    internal partial class EUMConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"EUMConfiguration")]
+    internal partial class EUMConfiguration : global::ProtoBuf.IExtensible
     {
         private APersistentObject _parent;
         [global::System.ComponentModel.DefaultValue(null)]
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public APersistentObject parent
         {
             get { return _parent; }
@@ -13,7 +13,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private bool? _enabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabled
         {
             // Reads as false while the field is unset, so false cannot tell "not sent" from "sent
@@ -39,7 +39,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetenabled() { enabledSpecified = false; }
 
         private string _injectedJSTemplate;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"injectedJSTemplate", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"injectedJSTemplate", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string injectedJSTemplate
         {
             // An unset template reads as "", so an empty string here does not mean one was sent;
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetinjectedJSTemplate() { injectedJSTemplateSpecified = false; }
 
         private string _externalJSFetchURL;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"externalJSFetchURL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"externalJSFetchURL", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string externalJSFetchURL
         {
             get { return _externalJSFetchURL ?? ""; }
@@ -75,7 +75,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private string _heartBeatURL;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"heartBeatURL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"heartBeatURL", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string heartBeatURL
         {
             get { return _heartBeatURL ?? ""; }
@@ -92,7 +92,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetheartBeatURL() { heartBeatURLSpecified = false; }
 
         private bool? _automatic;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"automatic", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"automatic", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool automatic
         {
             get { return _automatic ?? default(bool); }
@@ -111,7 +111,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetautomatic() { automaticSpecified = false; }
 
         private bool? _manual;
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"manual", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"manual", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool manual
         {
             get { return _manual ?? default(bool); }
@@ -128,7 +128,7 @@ namespace com.ralbevel.ee.dto.pb
         private void Resetmanual() { manualSpecified = false; }
 
         private string _eumCloudApplicationKey;
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"eumCloudApplicationKey", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"eumCloudApplicationKey", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string eumCloudApplicationKey
         {
             get { return _eumCloudApplicationKey ?? ""; }
@@ -145,7 +145,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ReseteumCloudApplicationKey() { eumCloudApplicationKeySpecified = false; }
 
         private string _eumBeaconUrl;
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"eumBeaconUrl", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"eumBeaconUrl", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string eumBeaconUrl
         {
             get { return _eumBeaconUrl ?? ""; }
@@ -162,7 +162,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ReseteumBeaconUrl() { eumBeaconUrlSpecified = false; }
 
         private string _eumJSUrl;
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"eumJSUrl", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"eumJSUrl", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string eumJSUrl
         {
             get { return _eumJSUrl ?? ""; }
@@ -185,7 +185,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// TwosComplement writes each id as a plain varint, so negative ids take ten bytes each.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, Name=@"targetTierIDs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(11, Name=@"targetTierIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> targetTierIDs
         {
             get { return _targetTierIDs; }
@@ -196,21 +196,21 @@ namespace com.ralbevel.ee.dto.pb
         /// would silently exchange the two lists for any peer.
         /// </summary>
         private readonly global::System.Collections.Generic.List<ServletMatchRule> _excludeRules = new global::System.Collections.Generic.List<ServletMatchRule>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(12, Name=@"excludeRules", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(12, Name=@"excludeRules", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<ServletMatchRule> excludeRules
         {
             get { return _excludeRules; }
         }
 
         private readonly global::System.Collections.Generic.List<ServletMatchRule> _includeRules = new global::System.Collections.Generic.List<ServletMatchRule>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(13, Name=@"includeRules", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(13, Name=@"includeRules", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<ServletMatchRule> includeRules
         {
             get { return _includeRules; }
         }
 
         private string _frameworksToEnableAttributeInjection;
-        [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name=@"frameworksToEnableAttributeInjection", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name=@"frameworksToEnableAttributeInjection", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string frameworksToEnableAttributeInjection
         {
             get { return _frameworksToEnableAttributeInjection ?? ""; }
@@ -227,7 +227,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private bool? _mobileEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(15, IsRequired = false, Name=@"mobileEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(15, IsRequired = false, Name=@"mobileEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool mobileEnabled
         {
             get { return _mobileEnabled ?? default(bool); }
@@ -248,8 +248,8 @@ namespace com.ralbevel.ee.dto.pb
         /// Keeps unknown fields read from the stream so they survive a read-modify-write round
         /// trip; the store is created only when createIfMissing is true.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
     }
 }

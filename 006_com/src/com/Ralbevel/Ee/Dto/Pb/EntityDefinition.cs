@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,18 +11,18 @@ namespace com.ralbevel.ee.dto.pb
     /// value means no parent is written.
     /// </summary>
     [Serializable, ProtoContract(Name=@"EntityDefinition")]
-    internal class EntityDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    internal class EntityDefinition : global::ProtoBuf.IExtensible
     {
         private com.ralbevel.ee.dto.pb.APersistentObject _parent;
         private string _entityType;
           
         private long? _entityId;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         public EntityDefinition() {}
 
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.APersistentObject parent
         {
@@ -30,7 +30,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"entityType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"entityType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string entityType
         {
             // Unset type reads as "", so an empty-string check alone does not prove the field was
@@ -67,7 +67,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"entityId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"entityId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long entityId
         {
             // An unset id yields 0; consult entityIdSpecified before treating 0 as a real entity.
@@ -103,7 +103,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
     }
 

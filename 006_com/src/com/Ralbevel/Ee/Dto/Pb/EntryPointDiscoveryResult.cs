@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using ProtoBuf = AlviRel.ProtoBufNet;
 
 namespace com.ralbevel.ee.dto.pb
 {

@@ -5,22 +5,22 @@ namespace com.ralbevel.ee.dto.pb
 	/// Protobuf contract for one excluded business transaction. Both fields are optional, and a
 	/// null backing field means the field was never set.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="ExcludedBT")]
+	[global::ProtoBuf.ProtoContract(Name="ExcludedBT")]
 	[global::System.Serializable]
-	internal class ExcludedBT : global::AlviRel.ProtoBufNet.IExtensible
+	internal class ExcludedBT : global::ProtoBuf.IExtensible
 	{
 		public ExcludedBT()
 		{
 		}
 		
-		#region global::AlviRel.ProtoBufNet.IExtensible Members
+		#region global::ProtoBuf.IExtensible Members
 		/// <summary>
 		/// Keeps unknown protobuf fields so that data from a newer contract still makes the round
 		/// trip. The extension object is created lazily only when createIfMissing is true.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 		#endregion
 
@@ -56,11 +56,11 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetEntryPointType() { EntryPointTypeSpecified = false; }
 		
 		#endregion
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		
 		
 		#region Properties
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="name", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string Name
 		{
 			// A null field reads as a fallback string rather than null. Use NameSpecified, not
@@ -69,7 +69,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _name = value; }
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string EntryPointType
 		{
 			get { return _entryPointType ?? global::com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289255326, 'C', 8); }

@@ -5,22 +5,22 @@ namespace com.ralbevel.ee.dto.pb
 	/// Exit-call resolution data split into two repeated lists, one for same-application
 	/// resolutions and one for cross-application resolutions.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="ExitCallInfo")]
+	[global::ProtoBuf.ProtoContract(Name="ExitCallInfo")]
 	[global::System.Serializable]
-	internal class ExitCallInfo : global::AlviRel.ProtoBufNet.IExtensible
+	internal class ExitCallInfo : global::ProtoBuf.IExtensible
 	{
 		public ExitCallInfo()
 		{
 		}
 		
-		#region global::AlviRel.ProtoBufNet.IExtensible Members
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		#region global::ProtoBuf.IExtensible Members
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 		#endregion
 
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		
 		
 		#region Properties
@@ -29,14 +29,14 @@ namespace com.ralbevel.ee.dto.pb
 		/// empty rather than null.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> _resolutionInfo = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name="resolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, Name="resolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> ResolutionInfo
 		{
 			get { return _resolutionInfo; }
 		}
 		
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> _crossAppResolutionInfo = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name="crossAppResolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name="crossAppResolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.UnresolvedBackendCallInfo> CrossAppResolutionInfo
 		{
 			get { return _crossAppResolutionInfo; }

@@ -8,8 +8,8 @@ namespace com.ralbevel.ee.dto.pb
 	/// from "set to false" on the wire.
 	/// </summary>
 	[Serializable]
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="HTTPRequestDataGathererConfig")]
-	internal class HTTPRequestDataGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
+	[global::ProtoBuf.ProtoContract(Name="HTTPRequestDataGathererConfig")]
+	internal class HTTPRequestDataGathererConfig : global::ProtoBuf.IExtensible
 	{
 		private ADataGathererConfig _parent;
 
@@ -27,7 +27,7 @@ namespace com.ralbevel.ee.dto.pb
 		private string _userPrincipalEvalExpression;
 
 		
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 
 		public HTTPRequestDataGathererConfig()
 		{
@@ -36,7 +36,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// A null parent is the default and is omitted when serializing.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue((string) null)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default), DefaultValue((string) null)]
 		public ADataGathererConfig parent
 		{
 			get
@@ -50,7 +50,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 
 
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name="requestParameters", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, Name="requestParameters", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public List<HTTPRequestParameter> requestParameters
 		{
 			get
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="gatherURL", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="gatherURL", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public bool GatherURL
 		{
 			get
@@ -118,7 +118,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// No ShouldSerialize or Reset pair exists for this flag, unlike GatherURL and
 		/// GatherUserPrincipal.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="gatherSessionId", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="gatherSessionId", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public bool GatherSessionId
 		{
 			get
@@ -156,7 +156,7 @@ namespace com.ralbevel.ee.dto.pb
 				this._gatherSessionId = gatherSessionId;
 			}
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name="gatherUserPrincipal", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name="gatherUserPrincipal", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public bool GatherUserPrincipal
 		{
 			get
@@ -206,7 +206,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Repeated fields are exposed as getter-only lists created once, so callers add to them
 		/// rather than replace them; empty lists write nothing.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, Name="cookieNames", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, Name="cookieNames", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public List<string> cookieNames
 		{
 			get
@@ -215,7 +215,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, Name="sessionKeys", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, Name="sessionKeys", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public List<string> sessionKeys
 		{
 			get
@@ -224,7 +224,7 @@ namespace com.ralbevel.ee.dto.pb
 			}
 		}
 
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, Name="headers", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, Name="headers", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public List<string> headers
 		{
 			get
@@ -237,7 +237,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Reads as an empty string when unset, but only a null field counts as unspecified, so an
 		/// explicit "" is still sent.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name="userPrincipalEvalExpression", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(9, IsRequired = false, Name="userPrincipalEvalExpression", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public string UserPrincipalEvalExpression
 		{
 			get
@@ -269,9 +269,9 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this._userPrincipalEvalExpression = null;
 		}
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

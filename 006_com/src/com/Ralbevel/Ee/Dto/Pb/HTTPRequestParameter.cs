@@ -6,16 +6,16 @@ namespace com.ralbevel.ee.dto.pb
 	/// A request parameter to gather, with a name and a display name; field numbering starts at 2.
 	/// </summary>
 	[Serializable]
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="HTTPRequestParameter")]
-	internal class HTTPRequestParameter : global::AlviRel.ProtoBufNet.IExtensible
+	[global::ProtoBuf.ProtoContract(Name="HTTPRequestParameter")]
+	internal class HTTPRequestParameter : global::ProtoBuf.IExtensible
 	{
 		private string _name;
 		private string _displayName;
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		public HTTPRequestParameter()
 		{
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="name", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="name", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public string name
 		{
 			get
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this.nameSpecified = false;
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="displayName", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="displayName", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public string displayName
 		{
 			get
@@ -83,9 +83,9 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this.displayNameSpecified = false;
 		}
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

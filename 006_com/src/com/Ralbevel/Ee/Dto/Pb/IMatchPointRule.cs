@@ -6,8 +6,8 @@ namespace com.ralbevel.ee.dto.pb
 	/// Rule flags and rank; each is nullable so only values that were set get serialized.
 	/// </summary>
 	[Serializable]
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="IMatchPointRule")]
-	internal class IMatchPointRule : global::AlviRel.ProtoBufNet.IExtensible
+	[global::ProtoBuf.ProtoContract(Name="IMatchPointRule")]
+	internal class IMatchPointRule : global::ProtoBuf.IExtensible
 	{
 		private bool? _enabled;
 
@@ -15,13 +15,13 @@ namespace com.ralbevel.ee.dto.pb
 
 		private bool? _excluded;
 
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		public IMatchPointRule()
 		{
 		}
 
 
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="enabled", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="enabled", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public bool enabled
 		{
 			get
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// TwosComplement encodes the priority as a plain varint; negative values therefore take
 		/// ten bytes.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="priority", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="priority", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
 		public int priority
 		{
 			get
@@ -142,7 +142,7 @@ namespace com.ralbevel.ee.dto.pb
 				this._excluded = excluded;
 			}
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="excluded", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="excluded", DataFormat=global::ProtoBuf.DataFormat.Default)]
 		public bool excluded
 		{
 			get
@@ -168,9 +168,9 @@ namespace com.ralbevel.ee.dto.pb
 		{
 			this.excludedSpecified = false;
 		}
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

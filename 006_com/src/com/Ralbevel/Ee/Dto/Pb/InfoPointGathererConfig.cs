@@ -1,13 +1,13 @@
 namespace com.ralbevel.ee.dto.pb
 {
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"InfoPointGathererConfig")]
-    internal class InfoPointGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"InfoPointGathererConfig")]
+    internal class InfoPointGathererConfig : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Declared before parent but numbered 2; protobuf-net orders by field number, not by
         /// source order, so parent (1) is still written first.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"methodDefinition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"methodDefinition", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public POJOMethodDefinition methodDefinition
         {
@@ -17,7 +17,7 @@ namespace com.ralbevel.ee.dto.pb
         private POJOMethodDefinition _methodDefinition;
 
         private AAppConfigObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AAppConfigObject parent
         {
@@ -30,7 +30,7 @@ namespace com.ralbevel.ee.dto.pb
         /// null.
         /// </summary>
         private readonly global::System.Collections.Generic.List<InfoPointMetricDefinition> _metricDefinitions = new global::System.Collections.Generic.List<InfoPointMetricDefinition>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"metricDefinitions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name=@"metricDefinitions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<InfoPointMetricDefinition> metricDefinitions
         {
             get { return _metricDefinitions; }
@@ -38,8 +38,8 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Holds fields this class does not define so they are written back out unchanged.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
     }
 }

@@ -4,18 +4,18 @@ namespace com.ralbevel.ee.dto.pb
 	/// <summary>
 	/// Timestamped batch of info-point collector configurations.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="InfoPointGathererConfigs")]
+	[global::ProtoBuf.ProtoContract(Name="InfoPointGathererConfigs")]
 	[global::System.Serializable]
-	internal class InfoPointGathererConfigs : global::AlviRel.ProtoBufNet.IExtensible
+	internal class InfoPointGathererConfigs : global::ProtoBuf.IExtensible
 	{
 		public InfoPointGathererConfigs()
 		{
 		}
 		
-		#region global::AlviRel.ProtoBufNet.IExtensible Members
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		#region global::ProtoBuf.IExtensible Members
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 		#endregion
 
@@ -35,7 +35,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetTimestamp() { TimestampSpecified = false; }
 		
 		#endregion
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		
 		
 		#region Properties
@@ -43,7 +43,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// TwosComplement uses plain varint encoding, so a negative timestamp takes ten bytes on
 		/// the wire.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long Timestamp
 		{
 			// An unset timestamp reads as 0. Only TimestampSpecified can tell it apart from an
@@ -56,7 +56,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Created eagerly and readonly. Callers add to it and cannot replace it.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig> _infoPointGathererConfigs = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name="infoPointGathererConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name="infoPointGathererConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InfoPointGathererConfig> InfoPointGathererConfigList
 		{
 			get { return _infoPointGathererConfigs; }

@@ -1,10 +1,10 @@
 namespace com.ralbevel.ee.dto.pb
 {
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"InfoPointMetricDefinition")]
-    internal partial class InfoPointMetricDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"InfoPointMetricDefinition")]
+    internal partial class InfoPointMetricDefinition : global::ProtoBuf.IExtensible
     {
         private AConfigObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AConfigObject parent
         {
@@ -13,7 +13,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         private MethodInvocationDataGathererConfig _methodDataGathererConfig;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"methodDataGathererConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"methodDataGathererConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public MethodInvocationDataGathererConfig methodDataGathererConfig
         {
@@ -26,7 +26,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement stores the id as a plain varint, so a negative id costs ten bytes; ZigZag
         /// would change the wire form and break older readers.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"metricId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"metricId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long metricId
         {
             // An unset id reads as 0, so 0 alone cannot mean "no metric"; check metricIdSpecified.
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetmetricId() { metricIdSpecified = false; }
 
         private string _metricTimeRollupType;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"metricTimeRollupType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"metricTimeRollupType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string metricTimeRollupType
         {
             // An unset rollup type reads as "", the same as one sent as "".
@@ -65,8 +65,8 @@ namespace com.ralbevel.ee.dto.pb
         /// Round-trips fields unknown to this contract; nothing is allocated until createIfMissing
         /// is true.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
     }
 }

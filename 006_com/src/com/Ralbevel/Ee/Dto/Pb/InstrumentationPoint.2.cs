@@ -4,8 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using com.ralbevel.ee.dto.pb;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.ObjectModel;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -27,33 +26,33 @@ namespace com.ralbevel.ee.dto.pb
         private readonly List<long> _businessTransactionIds = new List<long>();
         private IExtension extensionObject;
 
-        [ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public APersistentObject Parent
         {
             get { return _parent; }
             set { _parent = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"methodDefinition", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(2, IsRequired = false, Name = @"methodDefinition", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public POJOMethodDefinition MethodDefinition
         {
             get { return _methodDefinition; }
             set { _methodDefinition = value; }
         }
 
-        [ProtoMember(3, IsRequired = false, Name = @"customMetricDefinitions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired = false, Name = @"customMetricDefinitions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<InfoPointMetricDefinition> CustomMetricDefinitions
         {
             get { return _customMetricDefinitions; }
         }
 
-        [ProtoMember(4, IsRequired = false, Name = @"dataGathererConfigurations", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(4, IsRequired = false, Name = @"dataGathererConfigurations", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<MethodInvocationDataGathererConfig> DataGathererConfigurations
         {
             get { return _dataGathererConfigurations; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = @"applyForAllTransactions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"applyForAllTransactions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool ApplyForAllTransactions
         {
             // Reads as false when unset, so callers cannot tell unset from false without
@@ -83,7 +82,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// TwosComplement writes each id as a plain varint, so negative ids cost ten bytes each.
         /// </summary>
-        [ProtoMember(6, IsRequired = false, Name = @"businessTransactionIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [ProtoMember(6, IsRequired = false, Name = @"businessTransactionIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public List<long> BusinessTransactionIds
         {
             get { return _businessTransactionIds; }

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 
 namespace com.ralbevel.ee.dto.pb

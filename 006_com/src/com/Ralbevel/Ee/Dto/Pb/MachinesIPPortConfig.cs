@@ -5,18 +5,18 @@ namespace com.ralbevel.ee.dto.pb
 	/// Per-machine node mapping. Each optional scalar keeps a nullable backing field so that
 	/// "unset" stays distinct from 0 or the fallback string.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="MachinesIPPortConfig")]
+	[global::ProtoBuf.ProtoContract(Name="MachinesIPPortConfig")]
 	[global::System.Serializable]
-	internal class MachinesIPPortConfig : global::AlviRel.ProtoBufNet.IExtensible
+	internal class MachinesIPPortConfig : global::ProtoBuf.IExtensible
 	{
 		public MachinesIPPortConfig()
 		{
 		}
 		
-		#region global::AlviRel.ProtoBufNet.IExtensible Members
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		#region global::ProtoBuf.IExtensible Members
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 		#endregion
 
@@ -74,11 +74,11 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetApplicationId() { ApplicationIdSpecified = false; }
 		
 		#endregion
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		
 		
 		#region Properties
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long Timestamp
 		{
 			get { return _timestamp ?? 0L; }
@@ -89,7 +89,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// DefaultValue of null marks null as the default, so an absent field 3 leaves the property
 		/// null after deserialization.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="componentIdVsNodeIdVsResolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="componentIdVsNodeIdVsResolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValueAttribute(default(global::com.ralbevel.ee.rest.controller.proto.request.Entries))]
 		public global::com.ralbevel.ee.rest.controller.proto.request.Entries ComponentIdVsNodeIdVsResolutionInfo
 		{
@@ -101,7 +101,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Reads 0 when unset. Check CurrentNodeComponentIdSpecified before treating 0 as a real
 		/// component id.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name="currentNodeComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="currentNodeComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long CurrentNodeComponentId
 		{
 			get { return _currentNodeComponentId ?? 0L; }
@@ -112,7 +112,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Reads 0 when unset, the same as CurrentNodeComponentId. Use ApplicationIdSpecified to
 		/// test for presence.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name="applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name="applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long ApplicationId
 		{
 			get { return _applicationId ?? 0L; }
@@ -151,7 +151,7 @@ namespace com.ralbevel.ee.dto.pb
 		#endregion
 		
 		#region Properties
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name="nodeName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name="nodeName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string NodeName
 		{
 			// A null node name reads as a fallback string, not null, so callers cannot detect
@@ -160,7 +160,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _nodeName = value; }
 		}
 		
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name="nodeUniqueLocalId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name="nodeUniqueLocalId", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string NodeUniqueLocalId
 		{
 			// Same fallback rule as NodeName. Test presence with NodeUniqueLocalIdSpecified.
@@ -173,7 +173,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Field 8 follows fields 6 and 7 here. The wire order comes from the tag numbers, not from
 		/// where the property sits in the source.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name="componentIdVsUnresolvedIdVsResolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name="componentIdVsUnresolvedIdVsResolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValueAttribute(default(global::com.ralbevel.ee.rest.controller.proto.request.Entries))]
 		public global::com.ralbevel.ee.rest.controller.proto.request.Entries ComponentIdVsUnresolvedIdVsResolutionInfo
 		{

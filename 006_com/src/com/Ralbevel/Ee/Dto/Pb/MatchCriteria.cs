@@ -7,14 +7,14 @@ namespace com.ralbevel.ee.dto.pb
 	/// Pairs a match rule with how matches are named; both are nested messages and may be null.
 	/// </summary>
 	[Serializable]
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="MatchCriteria")]
-	internal class MatchCriteria : global::AlviRel.ProtoBufNet.IExtensible
+	[global::ProtoBuf.ProtoContract(Name="MatchCriteria")]
+	internal class MatchCriteria : global::ProtoBuf.IExtensible
 	{
 		private CustomMatchPointDefinition _matchRule;
 
 		private DiscoveryNamingConfig _namingConfig;
 
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		public MatchCriteria()
 		{
 		}
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Null is the default for both members and is omitted when writing, so a reader may get
 		/// null for either.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="matchRule", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue((string) null)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="matchRule", DataFormat=global::ProtoBuf.DataFormat.Default), DefaultValue((string) null)]
 		public CustomMatchPointDefinition matchRule
 		{
 			get
@@ -34,7 +34,7 @@ namespace com.ralbevel.ee.dto.pb
 				this._matchRule = value;
 			}
 		}
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired=false, Name="namingConfig", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue((string) null)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired=false, Name="namingConfig", DataFormat=global::ProtoBuf.DataFormat.Default), DefaultValue((string) null)]
 		public DiscoveryNamingConfig namingConfig
 		{
 			get
@@ -49,9 +49,9 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Keeps fields this class does not declare so they are written back out unchanged.
 		/// </summary>
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
 		}
 	}
 }

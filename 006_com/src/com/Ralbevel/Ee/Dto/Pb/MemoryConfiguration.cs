@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -10,7 +10,7 @@ namespace com.ralbevel.ee.dto.pb
     /// written.
     /// </summary>
     [Serializable, ProtoContract(Name = @"MemoryConfiguration")]
-    internal class MemoryConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    internal class MemoryConfiguration : global::ProtoBuf.IExtensible
     {
         private AAppComponentConfigObject _parent;
         /// <summary>
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
 
         [DefaultValue(null)]
         [ProtoMember(1, IsRequired = false, Name = @"parent",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public AAppComponentConfigObject parent
         {
             get { return _parent; }
@@ -32,7 +32,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(2, IsRequired = false, Name = @"memorySizePollingIntervalInMinutes",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+                        DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int memorySizePollingIntervalInMinutes
         {
             // An unset interval reads as 0, so callers must check the Specified flag before
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(3, IsRequired = false, Name = @"enableMemoryMonitoring",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enableMemoryMonitoring
         {
             // Unset reads as false, the same as an explicit false; only
@@ -87,7 +87,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(4, IsRequired = false, Name = @"enableCacheFrameworkSizeMonitoring",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enableCacheFrameworkSizeMonitoring
         {
             get { return _enableCacheFrameworkSizeMonitoring ?? default(bool); }
@@ -107,7 +107,7 @@ namespace com.ralbevel.ee.dto.pb
         {
             enableCacheFrameworkSizeMonitoringSpecified = false;
         }
-        IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -4,18 +4,18 @@ namespace com.ralbevel.ee.dto.pb
 	/// <summary>
 	/// Timestamped memory settings together with a list of instance-tracker settings.
 	/// </summary>
-	[global::AlviRel.ProtoBufNet.ProtoContract(Name="MemoryConfigurationInfo")]
+	[global::ProtoBuf.ProtoContract(Name="MemoryConfigurationInfo")]
 	[global::System.Serializable]
-	internal class MemoryConfigurationInfo : global::AlviRel.ProtoBufNet.IExtensible
+	internal class MemoryConfigurationInfo : global::ProtoBuf.IExtensible
 	{
 		public MemoryConfigurationInfo()
 		{
 		}
 		
-		#region global::AlviRel.ProtoBufNet.IExtensible Members
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+		#region global::ProtoBuf.IExtensible Members
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 		{
-			return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+			return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 		}
 		#endregion
 
@@ -35,7 +35,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetTimestamp() { TimestampSpecified = false; }
 		
 		#endregion
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+		private global::ProtoBuf.IExtension extensionObject;
 		
 		
 		#region Properties
@@ -43,7 +43,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Reads 0 when unset. TimestampSpecified is the only way to tell that apart from an
 		/// explicit 0.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name="timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long Timestamp
 		{
 			get { return _timestamp ?? 0L; }
@@ -54,7 +54,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Auto-property with no Specified flag. Null means absent, and null is not written on the
 		/// wire.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name="memoryConfiguration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="memoryConfiguration", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValueAttribute(default(global::com.ralbevel.ee.dto.pb.MemoryConfiguration))]
 		public global::com.ralbevel.ee.dto.pb.MemoryConfiguration MemoryConfiguration { get; set; }
 		
@@ -62,7 +62,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Created eagerly and never null. An empty list writes nothing for field 4.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration> _instanceTrackerConfigs = new global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, Name="instanceTrackerConfigs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, Name="instanceTrackerConfigs", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::com.ralbevel.ee.dto.pb.InstanceTrackerConfiguration> InstanceTrackerConfigs
 		{
 			get { return _instanceTrackerConfigs; }

@@ -1,7 +1,7 @@
 namespace com.ralbevel.ee.dto.pb
 {
     using System;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.ComponentModel;
     using System.Xml.Serialization;
 
@@ -217,13 +217,13 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Keeps fields with unknown tags so they survive a read and re-write unchanged.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace com.ralbevel.ee.dto.pb
 {
     using System;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.ComponentModel;
     using System.Xml.Serialization;
 
@@ -63,13 +63,13 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Unknown fields are preserved here so a round trip does not lose them.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

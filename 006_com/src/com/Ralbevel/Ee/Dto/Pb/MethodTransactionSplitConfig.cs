@@ -2,7 +2,7 @@ namespace com.ralbevel.ee.dto.pb
 {
     using System;
     using System.Collections.Generic;
-    using AlviRel.ProtoBufNet;
+    using ProtoBuf;
     using System.ComponentModel;
     using System.Xml.Serialization;
 
@@ -233,13 +233,13 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         /// <summary>
         /// Keeps unknown tags, including anything sent under the unused tag 1, across a round trip.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using alvirel.pb;
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,12 +11,12 @@ namespace com.ralbevel.ee.dto.pb
     /// Protobuf message with an optional timestamp (field 2) and repeated name-value pairs (field
     /// 3); no field 1 is declared here.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"NodeProperties")]
-    internal class NodeProperties : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"NodeProperties")]
+    internal class NodeProperties : global::ProtoBuf.IExtensible
     {
 	    public NodeProperties() {}
 	    private long? _timestamp;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp
         {
             // Reads 0 when unset; check timestampSpecified to tell an absent timestamp from a real
@@ -44,14 +44,14 @@ namespace com.ralbevel.ee.dto.pb
         /// Read-only and created up front, so the list is never null; an empty list writes nothing.
         /// </summary>
         private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _nameValuePairs = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"nameValuePairs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, Name=@"nameValuePairs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> nameValuePairs
         {
             get { return _nameValuePairs; }
         }
 
-  private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

@@ -4,8 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using com.ralbevel.ee.dto.pb;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.ObjectModel;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -21,7 +20,7 @@ namespace com.ralbevel.ee.dto.pb
         private readonly List<alvirel.pb.Common.NameValuePair> _properties = new List<alvirel.pb.Common.NameValuePair>();
         private IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"exitPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"exitPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string ExitPointType
         {
             // Returns an empty string when unset, so an empty result does not mean the peer sent
@@ -51,13 +50,13 @@ namespace com.ralbevel.ee.dto.pb
         /// Repeated field: decoding appends into the existing list, so reusing an instance
         /// accumulates entries.
         /// </summary>
-        [ProtoMember(3, Name = @"properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, Name = @"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<alvirel.pb.Common.NameValuePair> Properties
         {
             get { return _properties; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"exitPointSubtype", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"exitPointSubtype", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string ExitPointSubtype
         {
             get { return _exitPointSubtype ?? ""; }

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using com.ralbevel.ee.dto.pb;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.ObjectModel;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -22,7 +21,7 @@ namespace com.ralbevel.ee.dto.pb
         private readonly List<NodeResolutionInfo> _noderesolutioninfoList = new List<NodeResolutionInfo>();
         private IExtension extensionObject;
 
-        [ProtoMember(2, Name = @"noderesolutioninfoList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(2, Name = @"noderesolutioninfoList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<NodeResolutionInfo> noderesolutioninfoList
         {
             get { return _noderesolutioninfoList; }

@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using com.ralbevel.ee.dto.pb;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.ObjectModel;
+using ProtoBuf;
 
 namespace com.ralbevel.ee.dto.pb
 {
@@ -27,14 +26,14 @@ namespace com.ralbevel.ee.dto.pb
         private bool? _trackInstanceCount;
         private IExtension extensionObject;
 
-        [ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(1, IsRequired = false, Name = @"parent", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public APersistentObject Parent
         {
             get { return _parent; }
             set { _parent = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"objectType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"objectType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string ObjectType
         {
             // Unset reads as an empty string; use ObjectTypeSpecified to tell absent from empty.
@@ -60,28 +59,28 @@ namespace com.ralbevel.ee.dto.pb
         /// Message-typed members use null for absence, so no Specified pair is needed;
         /// DefaultValue(null) lets null be skipped.
         /// </summary>
-        [ProtoMember(3, IsRequired = false, Name = @"classField", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(3, IsRequired = false, Name = @"classField", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public ClassFieldDefinition ClassField
         {
             get { return _classField; }
             set { _classField = value; }
         }
 
-        [ProtoMember(4, IsRequired = false, Name = @"pojoMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(4, IsRequired = false, Name = @"pojoMethod", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public POJOMethodDefinition PojoMethod
         {
             get { return _pojoMethod; }
             set { _pojoMethod = value; }
         }
 
-        [ProtoMember(5, IsRequired = false, Name = @"identifyingName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default), DefaultValue(null)]
+        [ProtoMember(5, IsRequired = false, Name = @"identifyingName", DataFormat = global::ProtoBuf.DataFormat.Default), DefaultValue(null)]
         public ObjectDataTransformer IdentifyingName
         {
             get { return _identifyingName; }
             set { _identifyingName = value; }
         }
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name = @"trackInstanceCount", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"trackInstanceCount", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool TrackInstanceCount
         {
             // Unset reads as false, the same as an explicit false.

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.dto.pb
     /// Whether percentiles are collected, plus the percentile points to compute.
     /// </summary>
     [Serializable, ProtoContract(Name=@"PercentileConfiguration")]
-    internal class PercentileConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    internal class PercentileConfiguration : global::ProtoBuf.IExtensible
     {
           
         /// <summary>
@@ -19,12 +19,12 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private bool? _enabled;
         private readonly global::System.Collections.Generic.List<float> _percentileValues = new global::System.Collections.Generic.List<float>();
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         public PercentileConfiguration() {}
 
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool enabled
         {
             get { return _enabled ?? default(bool); }
@@ -61,13 +61,13 @@ namespace com.ralbevel.ee.dto.pb
         /// FixedSize writes each float as four raw bytes instead of a varint encoding; both sides
         /// must agree on this format for tag 3.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"percentileValues", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(3, Name=@"percentileValues", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public List<float> percentileValues
         {
             get { return _percentileValues; }
         }
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
     }
 

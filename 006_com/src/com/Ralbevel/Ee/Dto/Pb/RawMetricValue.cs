@@ -1,18 +1,18 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
-using AlviRel.ProtoBufNet.Meta;
+using ProtoBuf;
+using ProtoBuf.Meta;
 
 namespace com.ralbevel.ee.dto.pb {
   /// <summary>
   /// Aggregated metric reading. Each field is stored as a nullable long, so "never set" can be told
   /// apart from an explicit zero; only set fields are written to the wire.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name = @"RawMetricValue")]
-  internal class RawMetricValue : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name = @"RawMetricValue")]
+  internal class RawMetricValue : global::ProtoBuf.IExtensible {
     public RawMetricValue() {}
     private long? _sum;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name = @"sum", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name = @"sum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Sum {
       // An unset sum reads as 0, so check HasSum before treating 0 as a real total.
       get { return (long?)this._sum ?? default(long); }
@@ -33,7 +33,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsSumSet() { return HasSum; }
     private void ClearSum() { HasSum = false; }
     private long? _count;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name = @"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = @"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Count {
       get { return (long?)this._count ?? default(long); }
       set { this._count = value; }
@@ -47,7 +47,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsCountSet() { return HasCount; }
     private void ClearCount() { HasCount = false; }
     private long? _min;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name = @"min", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name = @"min", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Min {
       // Like every other reading here, an unset minimum reads as 0. A true minimum of 0 differs
       // only through HasMin.
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsMinSet() { return HasMin; }
     private void ClearMin() { HasMin = false; }
     private long? _max;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name = @"max", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = @"max", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Max {
       get { return (long?)this._max ?? default(long); }
       set { this._max = value; }
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool IsMaxSet() { return HasMax; }
     private void ClearMax() { HasMax = false; }
     private long? _current;
-    [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name = @"current", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name = @"current", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long Current {
       get { return (long?)this._current ?? default(long); }
       set { this._current = value; }
@@ -90,12 +90,12 @@ namespace com.ralbevel.ee.dto.pb {
     }
     private bool IsCurrentSet() { return HasCurrent; }
     private void ClearCurrent() { HasCurrent = false; }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// Keeps fields with unknown tags so that re-serializing does not drop them. The object is
     /// created lazily only when createIfMissing is true.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing){ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing){ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
 }

@@ -5,7 +5,7 @@ namespace com.ralbevel.ee.dto.pb
 	  using global::System.Collections.Generic;
 	  using global::System.IO;
 	  using global::System.Threading;
-	  using global::AlviRel.ProtoBufNet;
+	  using global::ProtoBuf;
 
 	  /// <summary>
 	  /// Wire contract for one request segment. Members are matched by their ProtoMember tag
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// TwosComplement writes a plain varint. Small positive ids stay short, but any
 			/// negative value takes the full 10 bytes.
 			/// </summary>
-			[ProtoMember(2, IsRequired = false, Name="id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(2, IsRequired = false, Name="id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long id
 			{
 				  // Reading never throws and never returns null. An unset id and an id explicitly
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// writes nothing.
 			/// </summary>
 			private readonly List<UserComment> _userComments = new List<UserComment>();
-			[ProtoMember(3, Name="userComments", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(3, Name="userComments", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<UserComment> userComments
 			{
 				  get { return this._userComments; }
@@ -62,7 +62,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// sent" would look the same to the receiver.
 			/// </summary>
 			private bool? _archived;
-			[ProtoMember(4, IsRequired = false, Name="archived", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(4, IsRequired = false, Name="archived", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool archived
 			{
 				  get { return this._archived ?? default(bool); }
@@ -79,7 +79,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// still sends the field with an empty payload.
 			/// </summary>
 			private string _requestGUID;
-			[ProtoMember(5, IsRequired = false, Name="requestGUID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(5, IsRequired = false, Name="requestGUID", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string requestGUID
 			{
 				  // The getter turns null into "", so callers cannot detect absence through this
@@ -102,7 +102,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._requestGUID = null;
 			}
 			private long? _businessTransactionId;
-			[ProtoMember(6, IsRequired = false, Name="businessTransactionId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(6, IsRequired = false, Name="businessTransactionId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long businessTransactionId
 			{
 				  get { return this._businessTransactionId ?? default(long); }
@@ -120,7 +120,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// tag number 7 and this Name govern the message, so the property's casing has no
 			/// effect on the wire.
 			/// </summary>
-			[ProtoMember(7, IsRequired = false, Name="applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(7, IsRequired = false, Name="applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long applicationID
 			{
 				  get { return this._applicationId ?? default(long); }
@@ -133,7 +133,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._applicationId != null; }
 			}
 			private long? _applicationComponentId;
-			[ProtoMember(8, IsRequired = false, Name="applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(8, IsRequired = false, Name="applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long applicationComponentId
 			{
 				  get { return this._applicationComponentId ?? default(long); }
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._applicationComponentId != null; }
 			}
 			private long? _applicationComponentNodeId;
-			[ProtoMember(9, IsRequired = false, Name="applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(9, IsRequired = false, Name="applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long applicationComponentNodeId
 			{
 				  get { return this._applicationComponentNodeId ?? default(long); }
@@ -165,7 +165,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// The field is named async and is kept as a plain identifier here. It maps to tag 10.
 			/// </summary>
 			private bool? _async;
-			[ProtoMember(10, IsRequired = false, Name="async", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(10, IsRequired = false, Name="async", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool async
 			{
 				  get { return this._async ?? default(bool); }
@@ -181,7 +181,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._async = null;
 			}
 			private string _threadID;
-			[ProtoMember(11, IsRequired = false, Name="threadID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(11, IsRequired = false, Name="threadID", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string threadID
 			{
 				  get { return this._threadID ?? ""; }
@@ -194,7 +194,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._threadID != null; }
 			}
 			private string _threadName;
-			[ProtoMember(12, IsRequired = false, Name="threadName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(12, IsRequired = false, Name="threadName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string threadName
 			{
 				  get { return this._threadName ?? ""; }
@@ -211,7 +211,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// assigned, so a receiver may get one without the other.
 			/// </summary>
 			private long? _localStartTime;
-			[ProtoMember(13, IsRequired = false, Name="localStartTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(13, IsRequired = false, Name="localStartTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long localStartTime
 			{
 				  get { return this._localStartTime ?? default(long); }
@@ -224,7 +224,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._localStartTime != null; }
 			}
 			private long? _serverStartTime;
-			[ProtoMember(14, IsRequired = false, Name="serverStartTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(14, IsRequired = false, Name="serverStartTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long serverStartTime
 			{
 				  get { return this._serverStartTime ?? default(long); }
@@ -237,7 +237,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._serverStartTime != null; }
 			}
 			private bool? _firstInChain;
-			[ProtoMember(15, IsRequired = false, Name="firstInChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(15, IsRequired = false, Name="firstInChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool firstInChain
 			{
 				  get { return this._firstInChain ?? default(bool); }
@@ -250,7 +250,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._firstInChain != null; }
 			}
 			private string _callChain;
-			[ProtoMember(16, IsRequired = false, Name="callChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(16, IsRequired = false, Name="callChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string callChain
 			{
 				  get { return this._callChain ?? ""; }
@@ -267,7 +267,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// take 10 bytes on the wire.
 			/// </summary>
 			private int? _localID;
-			[ProtoMember(17, IsRequired = false, Name="localID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(17, IsRequired = false, Name="localID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public int localID
 			{
 				  get { return this._localID ?? default(int); }
@@ -280,7 +280,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._localID != null; }
 			}
 			private bool? _errorOccured;
-			[ProtoMember(18, IsRequired = false, Name="errorOccured", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(18, IsRequired = false, Name="errorOccured", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool errorOccured
 			{
 				  get { return this._errorOccured ?? default(bool); }
@@ -293,7 +293,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._errorOccured != null; }
 			}
 			private bool? _hasDeepDiveData;
-			[ProtoMember(19, IsRequired = false, Name="hasDeepDiveData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(19, IsRequired = false, Name="hasDeepDiveData", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool hasDeepDiveData
 			{
 				  get { return this._hasDeepDiveData ?? default(bool); }
@@ -309,7 +309,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._hasDeepDiveData = null;
 			}
 			private string _userExperience;
-			[ProtoMember(20, IsRequired = false, Name="userExperience", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(20, IsRequired = false, Name="userExperience", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string userExperience
 			{
 				  get { return this._userExperience ?? ""; }
@@ -326,7 +326,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// CPU time at tag 22 uses long.
 			/// </summary>
 			private int? _timeTakenInMilliSecs;
-			[ProtoMember(21, IsRequired = false, Name="timeTakenInMilliSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(21, IsRequired = false, Name="timeTakenInMilliSecs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public int timeTakenInMilliSecs
 			{
 				  get { return this._timeTakenInMilliSecs ?? default(int); }
@@ -342,7 +342,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._timeTakenInMilliSecs = null;
 			}
 			private long? _cpuTimeTakenInMilliSecs;
-			[ProtoMember(22, IsRequired = false, Name="cpuTimeTakenInMilliSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(22, IsRequired = false, Name="cpuTimeTakenInMilliSecs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long cpuTimeTakenInMilliSecs
 			{
 				  get { return this._cpuTimeTakenInMilliSecs ?? default(long); }
@@ -355,7 +355,7 @@ namespace com.ralbevel.ee.dto.pb
 				  get { return this._cpuTimeTakenInMilliSecs != null; }
 			}
 			private string _warningThreshold;
-			[ProtoMember(23, IsRequired = false, Name="warningThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(23, IsRequired = false, Name="warningThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string warningThreshold
 			{
 				  get { return this._warningThreshold ?? ""; }
@@ -379,7 +379,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._warningThreshold = null;
 			}
 			private string _criticalThreshold;
-			[ProtoMember(24, IsRequired = false, Name="criticalThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(24, IsRequired = false, Name="criticalThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string criticalThreshold
 			{
 				  get { return this._criticalThreshold ?? ""; }
@@ -398,7 +398,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._criticalThreshold = null;
 			}
 			private string _summary;
-			[ProtoMember(25, IsRequired = false, Name="summary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(25, IsRequired = false, Name="summary", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string summary
 			{
 				  get { return this._summary ?? ""; }
@@ -417,7 +417,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._summary = null;
 			}
 			private string _errorSummary;
-			[ProtoMember(26, IsRequired = false, Name="errorSummary", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(26, IsRequired = false, Name="errorSummary", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string errorSummary
 			{
 				  get { return this._errorSummary ?? ""; }
@@ -436,7 +436,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._errorSummary = null;
 			}
 			private string _diagnosticSessionGUID;
-			[ProtoMember(27, IsRequired = false, Name="diagnosticSessionGUID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(27, IsRequired = false, Name="diagnosticSessionGUID", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string diagnosticSessionGUID
 			{
 				  get { return this._diagnosticSessionGUID ?? ""; }
@@ -455,7 +455,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._diagnosticSessionGUID = null;
 			}
 			private string _deepDivePolicy;
-			[ProtoMember(28, IsRequired = false, Name="deepDivePolicy", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(28, IsRequired = false, Name="deepDivePolicy", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string deepDivePolicy
 			{
 				  get { return this._deepDivePolicy ?? ""; }
@@ -474,7 +474,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._deepDivePolicy = null;
 			}
 			private bool? _delayedDeepDive;
-			[ProtoMember(29, IsRequired = false, Name="delayedDeepDive", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(29, IsRequired = false, Name="delayedDeepDive", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool delayedDeepDive
 			{
 				  get { return this._delayedDeepDive ?? default(bool); }
@@ -503,7 +503,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// offset.
 			/// </summary>
 			private int? _delayedDeepDiveOffSet;
-			[ProtoMember(30, IsRequired = false, Name="delayedDeepDiveOffSet", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(30, IsRequired = false, Name="delayedDeepDiveOffSet", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public int delayedDeepDiveOffSet
 			{
 				  get { return this._delayedDeepDiveOffSet ?? default(int); }
@@ -527,14 +527,14 @@ namespace com.ralbevel.ee.dto.pb
 			/// no tag 31. When it is non-null, the nested message is written in full.
 			/// </summary>
 			[global::System.ComponentModel.DefaultValue(null)]
-			[ProtoMember(31, IsRequired = false, Name="snapshotData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(31, IsRequired = false, Name="snapshotData", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public TransactionSnapshotData snapshotData
 			{
 				  get { return this._snapshotData; }
 				  set { this._snapshotData = value; }
 			}
 			private string _stallDump;
-			[ProtoMember(32, IsRequired = false, Name="stallDump", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(32, IsRequired = false, Name="stallDump", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string stallDump
 			{
 				  get { return this._stallDump ?? ""; }
@@ -553,7 +553,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._stallDump = null;
 			}
 			private string _snapshotExitSequence;
-			[ProtoMember(33, IsRequired = false, Name="snapshotExitSequence", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(33, IsRequired = false, Name="snapshotExitSequence", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string snapshotExitSequence
 			{
 				  get { return this._snapshotExitSequence ?? ""; }
@@ -577,7 +577,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// this list here.
 			/// </summary>
 			private readonly List<SnapshotExitCall> _snapshotExitCalls = new List<SnapshotExitCall>();
-			[ProtoMember(34, Name="snapshotExitCalls", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(34, Name="snapshotExitCalls", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<SnapshotExitCall> snapshotExitCalls
 			{
 				  get { return this._snapshotExitCalls; }
@@ -588,7 +588,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// either can be sent without the other.
 			/// </summary>
 			private bool? _exitCallsDataTruncated;
-			[ProtoMember(35, IsRequired = false, Name="exitCallsDataTruncated", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(35, IsRequired = false, Name="exitCallsDataTruncated", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool exitCallsDataTruncated
 			{
 				  get { return this._exitCallsDataTruncated ?? default(bool); }
@@ -610,7 +610,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this.exitCallsDataTruncatedSpecified = false;
 			}
 			private string _exitCallsDataTruncationMessage;
-			[ProtoMember(36, IsRequired = false, Name="exitCallsDataTruncationMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(36, IsRequired = false, Name="exitCallsDataTruncationMessage", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string exitCallsDataTruncationMessage
 			{
 				  get { return this._exitCallsDataTruncationMessage ?? ""; }
@@ -629,7 +629,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._exitCallsDataTruncationMessage = null;
 			}
 			private string _URL;
-			[ProtoMember(37, IsRequired = false, Name="URL", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(37, IsRequired = false, Name="URL", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string URL
 			{
 				  get { return this._URL ?? ""; }
@@ -648,7 +648,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._URL = null;
 			}
 			private string _httpSessionID;
-			[ProtoMember(38, IsRequired = false, Name="httpSessionID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(38, IsRequired = false, Name="httpSessionID", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string httpSessionID
 			{
 				  get { return this._httpSessionID ?? ""; }
@@ -667,7 +667,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._httpSessionID = null;
 			}
 			private string _securityID;
-			[ProtoMember(39, IsRequired = false, Name="securityID", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(39, IsRequired = false, Name="securityID", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string securityID
 			{
 				  get { return this._securityID ?? ""; }
@@ -690,7 +690,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// the list is never null.
 			/// </summary>
 			private readonly List<long> _errorIDs = new List<long>();
-			[ProtoMember(40, Name="errorIDs", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(40, Name="errorIDs", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
 			public List<long> errorIDs
 			{
 				  get { return this._errorIDs; }
@@ -701,77 +701,77 @@ namespace com.ralbevel.ee.dto.pb
 			/// names are not merged here.
 			/// </summary>
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _errorDetails = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(41, Name="errorDetails", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(41, Name="errorDetails", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> errorDetails
 			{
 				  get { return this._errorDetails; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _httpParameters = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(42, Name="httpParameters", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(42, Name="httpParameters", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> httpParameters
 			{
 				  get { return this._httpParameters; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _businessData = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(43, Name="businessData", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(43, Name="businessData", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> businessData
 			{
 				  get { return this._businessData; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _cookies = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(44, Name="cookies", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(44, Name="cookies", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> cookies
 			{
 				  get { return this._cookies; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _httpHeaders = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(45, Name="httpHeaders", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(45, Name="httpHeaders", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> httpHeaders
 			{
 				  get { return this._httpHeaders; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _sessionKeys = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(46, Name="sessionKeys", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(46, Name="sessionKeys", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> sessionKeys
 			{
 				  get { return this._sessionKeys; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _responseHeaders = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(47, Name="responseHeaders", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(47, Name="responseHeaders", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> responseHeaders
 			{
 				  get { return this._responseHeaders; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _logMessages = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(48, Name="logMessages", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(48, Name="logMessages", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> logMessages
 			{
 				  get { return this._logMessages; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _transactionProperties = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(49, Name="transactionProperties", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(49, Name="transactionProperties", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> transactionProperties
 			{
 				  get { return this._transactionProperties; }
 			}
 
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _transactionEvents = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(50, Name="transactionEvents", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(50, Name="transactionEvents", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> transactionEvents
 			{
 				  get { return this._transactionEvents; }
 			}
 
 			private bool? _unresolvedCallInCallChain;
-			[ProtoMember(51, IsRequired = false, Name="unresolvedCallInCallChain", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(51, IsRequired = false, Name="unresolvedCallInCallChain", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public bool unresolvedCallInCallChain
 			{
 				  get { return this._unresolvedCallInCallChain ?? default(bool); }
@@ -793,7 +793,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this.unresolvedCallInCallChainSpecified = false;
 			}
 			private readonly List<global::alvirel.pb.Common.NameValuePair> _dotnetProperty = new List<global::alvirel.pb.Common.NameValuePair>();
-			[ProtoMember(52, Name="dotnetProperty", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(52, Name="dotnetProperty", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<global::alvirel.pb.Common.NameValuePair> dotnetProperty
 			{
 				  get { return this._dotnetProperty; }
@@ -804,7 +804,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// whatever the list already holds.
 			/// </summary>
 			private readonly List<StackTrace> _stackTraces = new List<StackTrace>();
-			[ProtoMember(53, Name="stackTraces", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(53, Name="stackTraces", DataFormat=global::ProtoBuf.DataFormat.Default)]
 			public List<StackTrace> stackTraces
 			{
 				  get { return this._stackTraces; }
@@ -815,7 +815,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// bytes each.
 			/// </summary>
 			private readonly List<long> _serviceEndPointIds = new List<long>();
-			[ProtoMember(54, Name="serviceEndPointIds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(54, Name="serviceEndPointIds", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
 			public List<long> serviceEndPointIds
 			{
 				  get { return this._serviceEndPointIds; }
@@ -826,7 +826,7 @@ namespace com.ralbevel.ee.dto.pb
 			/// them apart.
 			/// </summary>
 			private long? _endToEndLatency;
-			[ProtoMember(55, IsRequired = false, Name="endToEndLatency", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+			[ProtoMember(55, IsRequired = false, Name="endToEndLatency", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 			public long endToEndLatency
 			{
 				  get { return this._endToEndLatency ?? default(long); }
@@ -845,7 +845,7 @@ namespace com.ralbevel.ee.dto.pb
 				  this._endToEndLatency = null;
 			}
 			private string _endToEndUserExperience;
-			[ProtoMember(56, IsRequired = false, Name="endToEndUserExperience", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+			[ProtoMember(56, IsRequired = false, Name="endToEndUserExperience", DataFormat = global::ProtoBuf.DataFormat.Default)]
 			public string endToEndUserExperience
 			{
 				  get { return this._endToEndUserExperience ?? ""; }

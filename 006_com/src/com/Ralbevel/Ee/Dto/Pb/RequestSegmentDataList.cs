@@ -5,25 +5,25 @@ namespace com.ralbevel.ee.dto.pb {
   /// through the extension object instead of being dropped.
   /// </summary>
   [global::System.Serializable]
-  [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"RequestSegmentDataList")]
-  internal class RequestSegmentDataList : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::ProtoBuf.ProtoContract(Name = @"RequestSegmentDataList")]
+  internal class RequestSegmentDataList : global::ProtoBuf.IExtensible {
     /// <summary>
     /// Readonly and created up front: deserialization adds to this list, and callers can never get
     /// null, only an empty list.
     /// </summary>
     private readonly global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.RequestSegmentData> _requestsegmentdataList = new global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.RequestSegmentData>();
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, Name = @"requestsegmentdataList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, Name = @"requestsegmentdataList", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<com.ralbevel.ee.dto.pb.RequestSegmentData> requestsegmentdataList {
       get { return _requestsegmentdataList; }
     }
 
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+    private global::ProtoBuf.IExtension extensionObject;
     /// <summary>
     /// Keeps unknown fields read from the wire so that they are written back out again when this
     /// message is reserialized.
     /// </summary>
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
   }
 }
 

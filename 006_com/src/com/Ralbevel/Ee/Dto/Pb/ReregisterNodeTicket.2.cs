@@ -4,8 +4,8 @@ namespace com.ralbevel.ee.dto.pb
 	/// Protobuf message for re-registering a node. Each scalar field is kept in a nullable backing
 	/// field, so "never set" and "set to the default" stay distinct on the wire.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ReregisterNodeTicket")]
-	internal class ReregisterNodeTicket : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ReregisterNodeTicket")]
+	internal class ReregisterNodeTicket : global::ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// Null means absent. The getter below then reports 0, so check hasNodeId before trusting a
@@ -15,7 +15,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// TwosComplement writes a plain varint, so a negative id costs ten bytes on the wire.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"nodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long nodeId
 		{
 			get { return _nodeId ?? default(long); }
@@ -38,7 +38,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetnodeId() { hasNodeId = false; }
 		
 		private bool? _moveNode;
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"moveNode", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"moveNode", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public bool moveNode
 		{
 			// Reads as false when absent. A false that was explicitly sent and one that was never
@@ -55,7 +55,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		
 		private string _currentApplicationName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"currentApplicationName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"currentApplicationName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string currentApplicationName
 		{
 			// Never returns null. An absent name reads as "", so use hasCurrentApplicationName to
@@ -72,7 +72,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		
 		private string _currentComponentName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"currentComponentName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"currentComponentName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string currentComponentName
 		{
 			get { return _currentComponentName ?? ""; }
@@ -89,7 +89,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetcurrentComponentName() { hasCurrentComponentName = false; }
 		
 		private string _currentNodeName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"currentNodeName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"currentNodeName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string currentNodeName
 		{
 			get { return _currentNodeName ?? ""; }
@@ -110,7 +110,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// Tag 10 is declared among tags 4 to 9. The wire format follows the tag numbers, not
 		/// declaration order, so tags must never be renumbered.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"nodeUniqueLocalId", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string nodeUniqueLocalId
 		{
 			get { return _nodeUniqueLocalId ?? ""; }
@@ -127,7 +127,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetnodeUniqueLocalId() { hasNodeUniqueLocalId = false; }
 		
 		private string _newApplicationName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"newApplicationName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"newApplicationName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string newApplicationName
 		{
 			get { return _newApplicationName ?? ""; }
@@ -144,7 +144,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetnewApplicationName() { hasNewApplicationName = false; }
 		
 		private string _newComponentName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"newComponentName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"newComponentName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string newComponentName
 		{
 			get { return _newComponentName ?? ""; }
@@ -161,7 +161,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetnewComponentName() { hasNewComponentName = false; }
 		
 		private string _newNodeName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"newNodeName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"newNodeName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string newNodeName
 		{
 			get { return _newNodeName ?? ""; }
@@ -179,9 +179,9 @@ namespace com.ralbevel.ee.dto.pb
 		/// Holds fields with tags this class does not declare, so they can pass through a decode
 		/// and re-encode.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 	
 }

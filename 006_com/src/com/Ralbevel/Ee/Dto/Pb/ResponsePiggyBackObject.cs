@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf = AlviRel.ProtoBufNet;
 
 namespace com.ralbevel.ee.dto.pb
 {

@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 
 namespace com.ralbevel.ee.dto.pb
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field numbers are the wire identity: renumbering breaks exchange with peers using this
         /// contract, and tag 1 is left unused here.
         /// </summary>
-        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(2, IsRequired=false, Name="averageResponseTimeThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(2, IsRequired=false, Name="averageResponseTimeThreshold", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public Threshold AverageResponseTimeThreshold
         {
             get
@@ -38,7 +38,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
         
-        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(3, IsRequired=false, Name="errorsPerMinuteThreshold", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(3, IsRequired=false, Name="errorsPerMinuteThreshold", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public Threshold ErrorsPerMinuteThreshold
         {
             get

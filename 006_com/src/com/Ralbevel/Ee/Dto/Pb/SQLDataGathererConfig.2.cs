@@ -1,5 +1,5 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
         {
         }
         
-        [ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default), global::System.ComponentModel.DefaultValueAttribute(null)]
+        [ProtoMember(1, IsRequired=false, Name="parent", DataFormat=global::ProtoBuf.DataFormat.Default), global::System.ComponentModel.DefaultValueAttribute(null)]
         public ADataGathererConfig Parent
         {
             get
@@ -37,7 +37,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
         
-        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(2, IsRequired=false, Name="match", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValueAttribute(null), ProtoMember(2, IsRequired=false, Name="match", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public StringMatch Match
         {
             get
@@ -50,7 +50,7 @@ namespace com.ralbevel.ee.dto.pb
             }
         }
         
-        [ProtoMember(3, IsRequired=false, Name="excludeType", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [ProtoMember(3, IsRequired=false, Name="excludeType", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string ExcludeType
         {
             get

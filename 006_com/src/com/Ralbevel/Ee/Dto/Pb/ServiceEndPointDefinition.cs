@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -9,7 +9,7 @@ namespace com.ralbevel.ee.dto.pb
     /// is a set value that is still written.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ServiceEndpointDefinition")]
-    internal class ServiceEndpointDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    internal class ServiceEndpointDefinition : global::ProtoBuf.IExtensible
     {
         private ASubHierarchicalConfigObject _parent;
         private string _entryPointType;
@@ -19,7 +19,7 @@ namespace com.ralbevel.ee.dto.pb
 
         [DefaultValue(null)]
         [ProtoMember(1, IsRequired = false, Name = @"parent",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public ASubHierarchicalConfigObject parent
         {
             get { return _parent; }
@@ -27,7 +27,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(2, IsRequired = false, Name = @"entryPointType",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string entryPointType
         {
             // Unset reads as an empty string, so callers never get null here; use
@@ -53,7 +53,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(3, IsRequired = false, Name = @"definitionName",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string definitionName
         {
             get => _definitionName ?? "";
@@ -75,7 +75,7 @@ namespace com.ralbevel.ee.dto.pb
         }
 
         [ProtoMember(4, IsRequired = false, Name = @"matchPointRuleXml",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string matchPointRuleXml
         {
             get => _matchPointRuleXml ?? "";
@@ -91,7 +91,7 @@ namespace com.ralbevel.ee.dto.pb
             get { return _matchPointRuleXml != null; }
             set { _matchPointRuleXml = value ? matchPointRuleXml : null; }
         }
-        IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.Collections.Generic;
 namespace com.ralbevel.ee.dto.pb
@@ -8,7 +8,7 @@ namespace com.ralbevel.ee.dto.pb
     /// that number must not be reused in a way that would clash with what readers expect.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ServiceEndpointDefinitionList")]
-    internal class ServiceEndpointDefinitionList : global::AlviRel.ProtoBufNet.IExtensible
+    internal class ServiceEndpointDefinitionList : global::ProtoBuf.IExtensible
     {
         private IExtension extensionObject;
         /// <summary>
@@ -17,9 +17,9 @@ namespace com.ralbevel.ee.dto.pb
         /// </summary>
         private readonly List<ServiceEndpointDefinition> _serviceendpointdefinitionList = new List<ServiceEndpointDefinition>();
         [ProtoMember(2, Name = @"serviceendpointdefinitionList",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<ServiceEndpointDefinition> serviceendpointdefinitionList { get { return _serviceendpointdefinitionList; } }
-        IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -1,4 +1,4 @@
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,17 +10,17 @@ namespace com.ralbevel.ee.dto.pb
     /// field 1, unlike the list type, so the two messages are not interchangeable on the wire.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ServiceEndpointDefinitionsWrapper")]
-    internal class ServiceEndpointDefinitionsWrapper : global::AlviRel.ProtoBufNet.IExtensible
+    internal class ServiceEndpointDefinitionsWrapper : global::ProtoBuf.IExtensible
     {
         private long? _lastUpdatedTimestamp;
         private IExtension extensionObject;
         private readonly List<ServiceEndpointDefinition> _serviceEndpointDefinitions = new List<ServiceEndpointDefinition>();
         [ProtoMember(1, Name = @"serviceEndpointDefinitions",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+                        DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<ServiceEndpointDefinition> serviceEndpointDefinitions { get { return _serviceEndpointDefinitions; } }
 
         [ProtoMember(2, IsRequired = false, Name = @"lastUpdatedTimestamp",
-                        DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+                        DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long lastUpdatedTimestamp
         {
             // Unset reads as 0. Check lastUpdatedTimestampSpecified before comparing timestamps,
@@ -44,7 +44,7 @@ namespace com.ralbevel.ee.dto.pb
         {
             lastUpdatedTimestampSpecified = false;
         }
-        IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

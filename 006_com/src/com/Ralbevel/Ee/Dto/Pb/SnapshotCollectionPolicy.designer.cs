@@ -1,9 +1,9 @@
 namespace com.ralbevel.ee.dto.pb {
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="SnapshotCollectionPolicy")]
-    internal class SnapshotCollectionPolicy : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="SnapshotCollectionPolicy")]
+    internal class SnapshotCollectionPolicy : global::ProtoBuf.IExtensible
     {
         private bool? _collectingOnDemandSnapshots;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"collectingOnDemandSnapshots", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"collectingOnDemandSnapshots", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CollectingOnDemandSnapshots
         {
             get { return _collectingOnDemandSnapshots ?? default(bool); }
@@ -17,7 +17,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private int? _onDemandSnapshotCollectionDurationInMinutes;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name = "onDemandSnapshotCollectionDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = "onDemandSnapshotCollectionDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int OnDemandSnapshotCollectionDurationInMinutes
         {
             get { return _onDemandSnapshotCollectionDurationInMinutes ?? default(int); }
@@ -31,7 +31,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private int? _onDemandSnapshotCollectionRemainingDurationInMinutes;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name = "onDemandSnapshotCollectionRemainingDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name = "onDemandSnapshotCollectionRemainingDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int OnDemandSnapshotCollectionRemainingDurationInMinutes
         {
             get { return _onDemandSnapshotCollectionRemainingDurationInMinutes ?? default(int); }
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetOnDemandSnapshotCollectionRemainingDurationInMinutes() { OnDemandSnapshotCollectionRemainingDurationInMinutesSpecified = false; }
 
         private int? _numberOfOnDemandSnapshotsToCollect;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name = "numberOfOnDemandSnapshotsToCollect", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = "numberOfOnDemandSnapshotsToCollect", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int NumberOfOnDemandSnapshotsToCollect
         {
             get { return _numberOfOnDemandSnapshotsToCollect ?? default(int); }
@@ -71,7 +71,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetNumberOfOnDemandSnapshotsToCollect() { NumberOfOnDemandSnapshotsToCollectSpecified = false; }
 
         private bool? _collectSnapshotOnSLAViolationEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name = "collectSnapshotOnSLAViolationEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name = "collectSnapshotOnSLAViolationEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CollectSnapshotOnSLAViolationEnabled
         {
             get { return _collectSnapshotOnSLAViolationEnabled ?? default(bool); }
@@ -89,7 +89,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private bool? _onWarningThresholdViolation;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name = "onWarningThresholdViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name = "onWarningThresholdViolation", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool OnWarningThresholdViolation
         {
             get { return _onWarningThresholdViolation ?? default(bool); }
@@ -107,7 +107,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private bool? _collectOutliersOnlyOnSLAViolation;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired = false, Name = "collectOutliersOnlyOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name = "collectOutliersOnlyOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CollectOutliersOnlyOnSLAViolation
         {
             get { return _collectOutliersOnlyOnSLAViolation ?? default(bool); }
@@ -127,7 +127,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetCollectOutliersOnlyOnSLAViolation() { CollectOutliersOnlyOnSLAViolationSpecified = false; }
 
         private int? _maxAttemptsForOutliersOnSLAViolation;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired = false, Name = "maxAttemptsForOutliersOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name = "maxAttemptsForOutliersOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int MaxAttemptsForOutliersOnSLAViolation
         {
             get { return _maxAttemptsForOutliersOnSLAViolation ?? default(int); }
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private int? _onSLAViolationSnapshotCollectionDurationInMinutes;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(10, IsRequired = false, Name = "onSLAViolationSnapshotCollectionDurationInMinutes", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(10, IsRequired = false, Name = "onSLAViolationSnapshotCollectionDurationInMinutes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int OnSLAViolationSnapshotCollectionDurationInMinutes
         {
             get { return _onSLAViolationSnapshotCollectionDurationInMinutes ?? default(int); }
@@ -161,7 +161,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetOnSLAViolationSnapshotCollectionDurationInMinutes() { OnSLAViolationSnapshotCollectionDurationInMinutesSpecified = false; }
 
         private int? _numberOfSnapshotsToCollectOnSLAViolation;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(11, IsRequired = false, Name = "numberOfSnapshotsToCollectOnSLAViolation", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(11, IsRequired = false, Name = "numberOfSnapshotsToCollectOnSLAViolation", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int NumberOfSnapshotsToCollectOnSLAViolation
         {
             get { return _numberOfSnapshotsToCollectOnSLAViolation ?? default(int); }
@@ -181,7 +181,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetNumberOfSnapshotsToCollectOnSLAViolation() { NumberOfSnapshotsToCollectOnSLAViolationSpecified = false; }
 
         private bool? _occuranceSnapshotCollectionEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(12, IsRequired = false, Name = "occuranceSnapshotCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(12, IsRequired = false, Name = "occuranceSnapshotCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool OccuranceSnapshotCollectionEnabled
         {
             get { return _occuranceSnapshotCollectionEnabled ?? default(bool); }
@@ -201,7 +201,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetOccuranceSnapshotCollectionEnabled() { OccuranceSnapshotCollectionEnabledSpecified = false; }
 
         private int? _nthOccurance;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(13, IsRequired = false, Name = "nthOccurance", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(13, IsRequired = false, Name = "nthOccurance", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int NthOccurance
         {
             get { return _nthOccurance ?? default(int); }
@@ -221,7 +221,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetNthOccurance() { NthOccuranceSpecified = false; }
 
         private bool? _collectSnapshotForEveryNMinutesEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(14, IsRequired = false, Name = "collectSnapshotForEveryNMinutesEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(14, IsRequired = false, Name = "collectSnapshotForEveryNMinutesEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool CollectSnapshotForEveryNMinutesEnabled
         {
             get { return _collectSnapshotForEveryNMinutesEnabled ?? default(bool); }
@@ -241,7 +241,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetCollectSnapshotForEveryNMinutesEnabled() { CollectSnapshotForEveryNMinutesEnabledSpecified = false; }
 
         private int? _minuteFrequency;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(15, IsRequired = false, Name = "minuteFrequency", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(15, IsRequired = false, Name = "minuteFrequency", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int MinuteFrequency
         {
             get { return _minuteFrequency ?? default(int); }
@@ -255,7 +255,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private bool? _automaticCollectionEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(16, IsRequired = false, Name = "automaticCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(16, IsRequired = false, Name = "automaticCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AutomaticCollectionEnabled
         {
             get { return _automaticCollectionEnabled ?? default(bool); }
@@ -275,7 +275,7 @@ namespace com.ralbevel.ee.dto.pb {
         private void ResetAutomaticCollectionEnabled() { AutomaticCollectionEnabledSpecified = false; }
 
         private int? _automaticSlowVolumePercentageThreshold;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(17, IsRequired = false, Name = "automaticSlowVolumePercentageThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(17, IsRequired = false, Name = "automaticSlowVolumePercentageThreshold", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int AutomaticSlowVolumePercentageThreshold
         {
             get { return _automaticSlowVolumePercentageThreshold ?? default(int); }
@@ -289,7 +289,7 @@ namespace com.ralbevel.ee.dto.pb {
         }
 
         private int? _automaticErrorVolumePercentageThreshold;
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(18, IsRequired = false, Name = "automaticErrorVolumePercentageThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(18, IsRequired = false, Name = "automaticErrorVolumePercentageThreshold", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int AutomaticErrorVolumePercentageThreshold
         {
             get { return _automaticErrorVolumePercentageThreshold ?? default(int); }
@@ -301,9 +301,9 @@ namespace com.ralbevel.ee.dto.pb {
         {
             get { return _automaticErrorVolumePercentageThreshold != null; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         public SnapshotCollectionPolicy() {}
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

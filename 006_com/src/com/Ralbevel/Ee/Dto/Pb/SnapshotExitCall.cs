@@ -1,12 +1,12 @@
 #pragma warning disable 1591, 1573, 0612
 namespace com.ralbevel.ee.dto.pb {
   [global::System.Serializable]
-  [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"SnapshotExitCall")]
-  internal class SnapshotExitCall : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::ProtoBuf.ProtoContract(Name = @"SnapshotExitCall")]
+  internal class SnapshotExitCall : global::ProtoBuf.IExtensible {
     #region Public Properties
 
     #region Public Properties
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string type {
       // An unset field reads as "", so check typeSpecified to tell an empty string that was sent
       // from a field that was never sent.
@@ -29,7 +29,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializetype() => typeSpecified;
     private void Resettype() => typeSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"customExitPointId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"customExitPointId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long customExitPointId {
       // Reads 0 when unset. Unlike the other fields there is no setter on the Specified flag and
       // no ShouldSerialize pair, so once it is assigned it can't be cleared back to unset.
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb {
       get => _customExitPointId != null;
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"detailString", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"detailString", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string detailString {
       get => _detailString ?? "";
       set => _detailString = value;
@@ -56,14 +56,14 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializedetailString() => detailStringSpecified;
     private void ResetdetailString() => detailStringSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, Name = @"properties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, Name = @"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> properties {
       // The getter only: callers add to the list in place. An empty list writes nothing for field
       // 5.
       get => _properties;
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name = @"toComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"toComponentId", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string toComponentId {
       get => _toComponentId ?? "";
       set => _toComponentId = value;
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializetoComponentId() => toComponentIdSpecified;
     private void ResettoComponentId() => toComponentIdSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name = @"timeTakenInMillis", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"timeTakenInMillis", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int timeTakenInMillis {
       get => _timeTakenInMillis ?? default;
       set => _timeTakenInMillis = value;
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializetimeTakenInMillis() => timeTakenInMillisSpecified;
     private void ResettimeTakenInMillis() => timeTakenInMillisSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name = @"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int count {
       get => _count ?? default;
       set => _count = value;
@@ -111,7 +111,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// errorCount has no ShouldSerialize or Reset pair. Whether it is written depends on the
     /// library's own handling of the Specified flag and nullable values, not on a method here.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name = @"errorCount", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name = @"errorCount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public int errorCount {
       get => _errorCount ?? default;
       set => _errorCount = value;
@@ -123,7 +123,7 @@ namespace com.ralbevel.ee.dto.pb {
       set { if (value == (_errorCount == null)) _errorCount = value ? this.errorCount : (int?)null; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name = @"errorDetails", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name = @"errorDetails", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string errorDetails {
       get => _errorDetails ?? "";
       set => _errorDetails = value;
@@ -141,7 +141,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// This sequence value is carried as a string, not a number, so "" and an unset value are
     /// different states.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(11, IsRequired = false, Name = @"snapshotSequenceCounter", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(11, IsRequired = false, Name = @"snapshotSequenceCounter", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string snapshotSequenceCounter {
       get => _snapshotSequenceCounter ?? "";
       set => _snapshotSequenceCounter = value;
@@ -155,7 +155,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializesnapshotSequenceCounter() => snapshotSequenceCounterSpecified;
     private void ResetsnapshotSequenceCounter() => snapshotSequenceCounterSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(12, IsRequired = false, Name = @"callingMethod", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(12, IsRequired = false, Name = @"callingMethod", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string callingMethod {
       get => _callingMethod ?? "";
       set => _callingMethod = value;
@@ -173,7 +173,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// exitPointName also has no ShouldSerialize or Reset pair, the same as errorCount and unlike
     /// the other strings.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(13, IsRequired = false, Name = @"exitPointName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name = @"exitPointName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string exitPointName {
       get => _exitPointName ?? "";
       set => _exitPointName = value;
@@ -185,7 +185,7 @@ namespace com.ralbevel.ee.dto.pb {
       set { if (value == (_exitPointName == null)) _exitPointName = value ? this.exitPointName : (string)null; }
     }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(14, IsRequired = false, Name = @"timestamp", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(14, IsRequired = false, Name = @"timestamp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long timestamp {
       get => _timestamp ?? default;
       set => _timestamp = value;
@@ -220,8 +220,8 @@ namespace com.ralbevel.ee.dto.pb {
     private string _callingMethod;
     private string _exitPointName;
     private long? _timestamp;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) => global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
   }
 
 }

@@ -1,12 +1,12 @@
 #pragma warning disable 1591, 1573, 0612
 namespace com.ralbevel.ee.dto.pb {
   [global::System.Serializable]
-  [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"StackTrace")]
-  internal class StackTrace : global::AlviRel.ProtoBufNet.IExtensible {
+  [global::ProtoBuf.ProtoContract(Name = @"StackTrace")]
+  internal class StackTrace : global::ProtoBuf.IExtensible {
     #region Public Properties
 
     #region Public Properties
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"applicationDiagnosticDataId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"applicationDiagnosticDataId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public long applicationDiagnosticDataId {
       // Reads 0 when unset. Use applicationDiagnosticDataIdSpecified to tell a real id of 0 from
       // an id that is absent.
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb {
     private bool ShouldSerializeapplicationDiagnosticDataId() => applicationDiagnosticDataIdSpecified;
     private void ResetapplicationDiagnosticDataId() => applicationDiagnosticDataIdSpecified = false;
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"applicationDiagnosticDataName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"applicationDiagnosticDataName", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string applicationDiagnosticDataName {
       get => _applicationDiagnosticDataName ?? "";
       set => _applicationDiagnosticDataName = value;
@@ -42,7 +42,7 @@ namespace com.ralbevel.ee.dto.pb {
     /// exceptionMessage has a Specified flag but no ShouldSerialize or Reset methods, unlike the
     /// two fields above it.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"exceptionMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"exceptionMessage", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string exceptionMessage {
       get => _exceptionMessage ?? "";
       set => _exceptionMessage = value;
@@ -61,8 +61,8 @@ namespace com.ralbevel.ee.dto.pb {
     private long? _applicationDiagnosticDataId;
     private string _applicationDiagnosticDataName;
     private string _exceptionMessage;
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) => global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
   }
 
 }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.dto.pb
     /// transaction's SLA, chosen by absolute.
     /// </summary>
     [Serializable, ProtoContract(Name=@"StallConfiguration")]
-    internal class StallConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    internal class StallConfiguration : global::ProtoBuf.IExtensible
     {
           
         private bool? _absolute;
@@ -19,12 +19,12 @@ namespace com.ralbevel.ee.dto.pb
         private int? _absoluteTimeInSecs;
 
         private int? _btSLAViolationMultiplier;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
 
         public StallConfiguration() {}
 
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"absolute", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"absolute", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool absolute
         {
             // An unset flag reads as false, so without absoluteSpecified a missing flag looks like
@@ -60,7 +60,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
           
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"absoluteTimeInSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"absoluteTimeInSecs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int absoluteTimeInSecs
         {
             // Unset reads as 0 seconds; check absoluteTimeInSecsSpecified before using 0 as a
@@ -99,7 +99,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Tags 3 and 4 are independent optional fields; both may be present regardless of the
         /// value of absolute.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"btSLAViolationMultiplier", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"btSLAViolationMultiplier", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int btSLAViolationMultiplier
         {
             get { return _btSLAViolationMultiplier ?? default(int); }
@@ -133,7 +133,7 @@ namespace com.ralbevel.ee.dto.pb
 
         #endregion
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
-            => AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            => ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
 
     }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
@@ -11,15 +11,15 @@ namespace com.ralbevel.ee.dto.pb
 	/// Message record for one summary entry; every scalar is optional, so each one has a nullable
 	/// backing field used to track whether it was set.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"TopSummaryStatsItem")]
-    internal class TopSummaryStatsItem : AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"TopSummaryStatsItem")]
+    internal class TopSummaryStatsItem : ProtoBuf.IExtensible
 	{
 		private long? _id = null;
 		/// <summary>
 		/// Field numbers begin at 2 and define the wire format; changing or reusing one breaks
 		/// compatibility with existing senders and readers.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"id", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long id
 		{
 			// An unset field reads as 0, so callers must check idSpecified to tell "not sent"
@@ -36,7 +36,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool idSpecified{ get { return _id != null; } }
 
 		private string _type = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name = @"type", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name = @"type", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string type
 		{
 			// An unset string reads as empty, but typeSpecified stays false, so an empty string
@@ -49,7 +49,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool typeSpecified{ get { return _type != null; } }
 
 		private int? _rollupType = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name = @"rollupType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name = @"rollupType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public int rollupType
 		{
 			get { return _rollupType ?? default(int); }
@@ -60,7 +60,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool rollupTypeSpecified{ get { return _rollupType != null; } }
 
 		private long? _fromComponentId = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired = false, Name = @"fromComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(5, IsRequired = false, Name = @"fromComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long fromComponentId
 		{
 			get { return _fromComponentId ?? default(long); }
@@ -71,7 +71,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool fromComponentIdSpecified{ get { return _fromComponentId != null; } }
 
 		private long? _startTime = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired = false, Name = @"startTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(6, IsRequired = false, Name = @"startTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long startTime
 		{
 			get { return _startTime ?? default(long); }
@@ -82,7 +82,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool startTimeSpecified{ get { return _startTime != null; } }
 
 		private string _detailString = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired = false, Name = @"detailString", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(7, IsRequired = false, Name = @"detailString", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string detailString
 		{
 			get { return _detailString ?? System.String.Empty; }
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool detailStringSpecified{ get { return _detailString != null; } }
 
 		private long? _detailStringId = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired = false, Name = @"detailStringId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(8, IsRequired = false, Name = @"detailStringId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long detailStringId
 		{
 			get { return _detailStringId ?? default(long); }
@@ -104,7 +104,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool detailStringIdSpecified{ get { return _detailStringId != null; } }
 
 		private int? _maxTime = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired = false, Name = @"maxTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(9, IsRequired = false, Name = @"maxTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public int maxTime
 		{
 			get { return _maxTime ?? default(int); }
@@ -125,7 +125,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetmaxTime() { maxTimeSpecified = false; }
 
 		private int? _minTime = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(10, IsRequired = false, Name = @"minTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(10, IsRequired = false, Name = @"minTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public int minTime
 		{
 			get { return _minTime ?? default(int); }
@@ -138,7 +138,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetminTime() { minTimeSpecified = false; }
 
 		private long? _totalTime = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(11, IsRequired = false, Name = @"totalTime", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(11, IsRequired = false, Name = @"totalTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long totalTime
 		{
 			get { return _totalTime ?? default(long); }
@@ -149,7 +149,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool totalTimeSpecified{ get { return _totalTime != null; } set { _totalTime = value ? totalTime : (long?)null;} }
 
 		private int? _count = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(12, IsRequired = false, Name = @"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(12, IsRequired = false, Name = @"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public int count
 		{
 			get { return _count ?? default(int); }
@@ -167,7 +167,7 @@ namespace com.ralbevel.ee.dto.pb
         /// default; the getter returns null as is, so callers must null-check.
         /// </summary>
         [global:: System.ComponentModel.DefaultValue(null)]
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(13, IsRequired = false, Name = @"toIdentifier", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(13, IsRequired = false, Name = @"toIdentifier", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public TransactionFlowItemIdentifier toIdentifier
 		{
 			get { return _toIdentifier; }
@@ -179,11 +179,11 @@ namespace com.ralbevel.ee.dto.pb
 		/// appends items into it; callers add or clear in place and never replace it.
 		/// </summary>
 		private readonly List<string> _snapshotIds = new List<string>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(14, Name=@"snapshotIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(14, Name=@"snapshotIds", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public List<string> snapshotIds { get { return _snapshotIds; } }
 	
 		private string _snapshotsMerged = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(15, IsRequired = false, Name = @"snapshotsMerged", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(15, IsRequired = false, Name = @"snapshotsMerged", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string snapshotsMerged
 		{
 			// As with the other strings, presence is tracked on the backing field, not on whether
@@ -197,7 +197,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool snapshotsMergedSpecified{ get { return _snapshotsMerged != null; } }
 		
 		private long? _applicationId = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(16, IsRequired = false, Name = @"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(16, IsRequired = false, Name = @"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationId
 		{
 			get { return _applicationId ?? default(long); }
@@ -209,7 +209,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool ShouldSerializeapplicationId() { return applicationIdSpecified; }private void ResetapplicationId() { applicationIdSpecified = false; }
 		
 		private long? _applicationComponentId = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(17, IsRequired = false, Name = @"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(17, IsRequired = false, Name = @"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationComponentId
 		{
 			get { return _applicationComponentId ?? default(long); }
@@ -220,7 +220,7 @@ namespace com.ralbevel.ee.dto.pb
 		public bool applicationComponentIdSpecified{ get { return _applicationComponentId != null; } }
 		
 		private long? _applicationComponentNodeId = null;
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(18, IsRequired = false, Name = @"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMemberAttribute(18, IsRequired = false, Name = @"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationComponentNodeId
 		{
 			get { return _applicationComponentNodeId ?? default(long); }
@@ -234,9 +234,9 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds unknown fields read from the wire so they can be carried along when the message is
         /// written again; it is created lazily only when createIfMissing is true.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 	#endregion
 	
@@ -245,20 +245,20 @@ namespace com.ralbevel.ee.dto.pb
 	/// Wrapper that sends a list of items as a single message, since a message cannot be a bare
 	/// repeated field.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name=@"TopSummaryStatsItemList")]
-    internal class TopSummaryStatsItemList : AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name=@"TopSummaryStatsItemList")]
+    internal class TopSummaryStatsItemList : ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// Readonly for the same reason as snapshotIds: items read from the wire are appended to
 		/// this list instance.
 		/// </summary>
 		private readonly List<com.ralbevel.ee.dto.pb.TopSummaryStatsItem> _topsummarystatsitemList = new List<com.ralbevel.ee.dto.pb.TopSummaryStatsItem>();
-		[global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, Name=@"topsummarystatsitemList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMemberAttribute(2, Name=@"topsummarystatsitemList", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public List<com.ralbevel.ee.dto.pb.TopSummaryStatsItem> topsummarystatsitemList { get { return _topsummarystatsitemList; } }
   
-        global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
 	}
 	#endregion
 }

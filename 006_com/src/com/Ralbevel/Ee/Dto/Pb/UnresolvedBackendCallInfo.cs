@@ -4,14 +4,14 @@ namespace com.ralbevel.ee.dto.pb
 	/// Protobuf message for a backend call not yet tied to a known node. Optional scalars use
 	/// nullable backing fields to track presence, and the repeated fields are lists.
 	/// </summary>
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"UnresolvedBackendCallInfo")]
-	internal class UnresolvedBackendCallInfo : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"UnresolvedBackendCallInfo")]
+	internal class UnresolvedBackendCallInfo : global::ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// A null reference means absent. DefaultValue(null) keeps null from being written.
 		/// </summary>
 		private APersistentObject _parent;
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public APersistentObject parent
 		{
@@ -19,7 +19,7 @@ namespace com.ralbevel.ee.dto.pb
 			set { _parent = value; }
 		}
 		private NodeResolutionInfo _resolutionInfo;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"resolutionInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"resolutionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue(null)]
 		public NodeResolutionInfo resolutionInfo
 		{
@@ -31,14 +31,14 @@ namespace com.ralbevel.ee.dto.pb
 		/// instead of replacing it, and an empty list writes nothing.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _metaInfo = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(3, Name=@"metaInfo", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(3, Name=@"metaInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> metaInfo
 		{
 			get { return _metaInfo; }
 		}
 		
 		private long? _applicationId;
-		[global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"applicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"applicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationId
 		{
 			// Reads 0 when absent. Check hasApplicationId before treating 0 as a real id.
@@ -61,7 +61,7 @@ namespace com.ralbevel.ee.dto.pb
 		private void ResetapplicationId() { hasApplicationId = false; }
 		
 		private long? _createdOn;
-		[global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long createdOn
 		{
 			// Absent reads as 0, the same value as an explicit 0.
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		
 		private string _displayName;
-		[global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"displayName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"displayName", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public string displayName
 		{
 			// Never null to callers. "" covers both absent and empty, and hasDisplayName tells
@@ -97,14 +97,14 @@ namespace com.ralbevel.ee.dto.pb
 		/// Same rules as metaInfo. The list is owned by this instance and is never replaced.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> _visualizationProperties = new global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(7, Name=@"visualizationProperties", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(7, Name=@"visualizationProperties", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<global::alvirel.pb.Common.NameValuePair> visualizationProperties
 		{
 			get { return _visualizationProperties; }
 		}
 		
 		private long? _applicationComponentNodeId;
-		[global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"applicationComponentNodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationComponentNodeId
 		{
 			get { return _applicationComponentNodeId ?? default(long); }
@@ -119,7 +119,7 @@ namespace com.ralbevel.ee.dto.pb
 		}
 		
 		private long? _applicationComponentId;
-		[global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"applicationComponentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long applicationComponentId
 		{
 			get { return _applicationComponentId ?? default(long); }
@@ -139,7 +139,7 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// TwosComplement encoding. A negative id is still valid but takes ten bytes.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"destinationApplicationId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"destinationApplicationId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public long destinationApplicationId
 		{
 			get { return _destinationApplicationId ?? default(long); }
@@ -158,9 +158,9 @@ namespace com.ralbevel.ee.dto.pb
 		/// <summary>
 		/// Keeps unknown tags so they survive a round trip through this type.
 		/// </summary>
-		private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 	
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 
 namespace com.ralbevel.ee.dto.pb
@@ -12,13 +12,13 @@ namespace com.ralbevel.ee.dto.pb
     /// scalar is backed by a nullable or null-able field, so "unset" stays distinct from a default
     /// value.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransaction")]
-    internal class BusinessTransaction : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BusinessTransaction")]
+    internal class BusinessTransaction : global::ProtoBuf.IExtensible
     {
         public BusinessTransaction() {}
         
         private ABusinessTransactionObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public ABusinessTransactionObject Parent
         {
@@ -26,7 +26,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private string _entryPointType;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string EntryPointType
         {
             // An unset field reads as "", the same as an explicit empty string. Use
@@ -52,7 +52,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetEntryPointType() { EntryPointTypeSpecified = false; }
         
         private string _internalName;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"internalName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"internalName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string InternalName
         {
             get { return _internalName ?? ""; }
@@ -78,7 +78,7 @@ namespace com.ralbevel.ee.dto.pb
         /// ZigZag would make small negatives shorter. Changing the format breaks compatibility with
         /// existing peers.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"componentId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"componentId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long ComponentId
         {
             get { return _componentId ?? default(long); }
@@ -103,7 +103,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetComponentId() { ComponentIdSpecified = false; }
         
         private MatchCriteria _matchCriteria;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"matchCriteria", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"matchCriteria", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public MatchCriteria MatchCriteria
         {
@@ -115,7 +115,7 @@ namespace com.ralbevel.ee.dto.pb
         /// list, and an empty list writes nothing, so empty and absent look the same to a reader.
         /// </summary>
         private readonly global::System.Collections.Generic.List<long> _dataGathererConfigIds = new global::System.Collections.Generic.List<long>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, Name=@"dataGathererConfigIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, Name=@"dataGathererConfigIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> DataGathererConfigIds
         {
             get { return _dataGathererConfigIds; }
@@ -123,7 +123,7 @@ namespace com.ralbevel.ee.dto.pb
         
 
         private long? _createdOn;
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long CreatedOn
         {
             // An unset CreatedOn reads as 0. Check CreatedOnSpecified before treating it as a real
@@ -146,7 +146,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetCreatedOn() { CreatedOnSpecified = false; }
         
         private bool? _background;
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name=@"background", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"background", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool Background
         {
             // An absent flag reads as false, the same as an explicit false. BackgroundSpecified
@@ -171,7 +171,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetBackground() { BackgroundSpecified = false; }
         
         private BusinessTransactionConfiguration _configuration;
-        [global::AlviRel.ProtoBufNet.ProtoMember(9, IsRequired = false, Name=@"configuration", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"configuration", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public BusinessTransactionConfiguration Configuration
         {
@@ -179,7 +179,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _configuration = value; }
         }
         private bool? _analyticsDataCollectionEnabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(10, IsRequired = false, Name=@"analyticsDataCollectionEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(10, IsRequired = false, Name=@"analyticsDataCollectionEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AnalyticsDataCollectionEnabled
         {
             get { return _analyticsDataCollectionEnabled ?? default(bool); }
@@ -203,7 +203,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Field 11 follows the same append-on-read rule as DataGathererConfigIds.
         /// </summary>
         private readonly global::System.Collections.Generic.List<long> _async2ConfigurationIds = new global::System.Collections.Generic.List<long>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(11, Name=@"async2ConfigurationIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(11, Name=@"async2ConfigurationIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> Async2ConfigurationIds
         {
             get { return _async2ConfigurationIds; }
@@ -213,41 +213,41 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds fields this contract does not know, so they survive a read-then-write round trip.
         /// It is created lazily only when createIfMissing is true.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
   /// <summary>
   /// A message that only wraps a repeated list of transactions. Its single field is number 2, and
   /// peers expect that number, not 1.
   /// </summary>
-  [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransactionList")]
-    internal class BusinessTransactionList : global::AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BusinessTransactionList")]
+    internal class BusinessTransactionList : global::ProtoBuf.IExtensible
     {
         public BusinessTransactionList() {}
         
         private readonly global::System.Collections.Generic.List<BusinessTransaction> _businesstransactionList = new global::System.Collections.Generic.List<BusinessTransaction>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"businesstransactionList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"businesstransactionList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<BusinessTransaction> BusinesstransactionList
         {
             get { return _businesstransactionList; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// Snapshot and threshold settings nested under a transaction. Each sub-message stays null when
     /// absent, because these reference members have no Specified flag.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BusinessTransactionConfiguration")]
-    internal class BusinessTransactionConfiguration : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BusinessTransactionConfiguration")]
+    internal class BusinessTransactionConfiguration : global::ProtoBuf.IExtensible
     {
         public BusinessTransactionConfiguration() {}
         
         private APersistentObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public APersistentObject Parent
         {
@@ -255,7 +255,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private SnapshotCollectionPolicy _snapshotCollectionPolicy;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"snapshotCollectionPolicy", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"snapshotCollectionPolicy", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public SnapshotCollectionPolicy SnapshotCollectionPolicy
         {
@@ -263,29 +263,29 @@ namespace com.ralbevel.ee.dto.pb
             set { _snapshotCollectionPolicy = value; }
         }
         private BTRequestThresholds _requestThresholds;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"requestThresholds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"requestThresholds", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public BTRequestThresholds RequestThresholds
         {
             get { return _requestThresholds; }
             set { _requestThresholds = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 
     /// <summary>
     /// Field number 3 is not used in this message. Leave it unassigned rather than reusing it,
     /// since an older peer may interpret it differently.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"CustomMatchPointDefinition")]
-    internal class CustomMatchPointDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CustomMatchPointDefinition")]
+    internal class CustomMatchPointDefinition : global::ProtoBuf.IExtensible
     {
         public CustomMatchPointDefinition() {}
         
         private AAppComponentConfigObject _parent;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public AAppComponentConfigObject Parent
         {
@@ -293,7 +293,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         private string _businessTransactionName;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"businessTransactionName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"businessTransactionName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string BusinessTransactionName
         {
             get { return _businessTransactionName ?? ""; }
@@ -316,7 +316,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetBusinessTransactionName() { BusinessTransactionNameSpecified = false; }
         
         private string _entryPointType;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"entryPointType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"entryPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string EntryPointType
         {
             get { return _entryPointType ?? ""; }
@@ -338,7 +338,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetEntryPointType() { EntryPointTypeSpecified = false; }
         
         private bool? _background;
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"background", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"background", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool Background
         {
             get { return _background ?? default(bool); }
@@ -360,7 +360,7 @@ namespace com.ralbevel.ee.dto.pb
         private void ResetBackground() { BackgroundSpecified = false; }
         
         private bool? _enabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool Enabled
         {
             // A definition whose Enabled was never sent reads as disabled. EnabledSpecified shows
@@ -383,8 +383,8 @@ namespace com.ralbevel.ee.dto.pb
         }
         private bool ShouldSerializeEnabled() { return EnabledSpecified; }
         private void ResetEnabled() { EnabledSpecified = false; }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }

@@ -9,8 +9,8 @@ namespace com.ralbevel.ee.dto.pb
     /// Snapshot payload sent from the agent. Field numbers are the wire contract with the
     /// controller, so they must never be renumbered or reused. This message starts at 2.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"TransactionSnapshotData")]
-    internal class TransactionSnapshotData : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"TransactionSnapshotData")]
+    internal class TransactionSnapshotData : global::ProtoBuf.IExtensible
     {
         private CallGraph _callGraph;
         private CallerStack _callerStack;
@@ -25,11 +25,11 @@ namespace com.ralbevel.ee.dto.pb
         /// Holds fields this contract does not declare, so they survive a read and re-write instead
         /// of being dropped.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
     
         public TransactionSnapshotData() {}
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"callGraph", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"callGraph", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(CallGraph))]
         public CallGraph CallGraph
         {
@@ -37,7 +37,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _callGraph = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"callerStack", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"callerStack", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(CallerStack))]
         public CallerStack CallerStack
         {
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _callerStack = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"isCompressed", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"isCompressed", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool IsCompressed
         {
             // An unset flag reads as false, so IsCompressed alone cannot show whether the sender
@@ -54,7 +54,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _isCompressed = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"compressedData", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"compressedData", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public byte[] CompressedData
         {
             // Returns the stored array itself, not a copy. Changes made by a caller show up in the
@@ -68,7 +68,7 @@ namespace com.ralbevel.ee.dto.pb
         /// TwosComplement writes a plain varint. A small positive length costs one or two bytes,
         /// but any negative value takes ten.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"originalLength", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"originalLength", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int OriginalLength
         {
             // Reads 0 when unset. Use HasOriginalLength to tell a real zero length from a missing
@@ -122,20 +122,20 @@ namespace com.ralbevel.ee.dto.pb
         private bool GetHasOriginalLength() { return this.HasOriginalLength; }
         private void ClearOriginalLength() { this.HasOriginalLength = false; }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
   
     /// <summary>
     /// Business transaction settings. The base config data is carried as a nested Parent message
     /// rather than through inheritance.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ABusinessTransactionObject")]
-    internal class ABusinessTransactionObject : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ABusinessTransactionObject")]
+    internal class ABusinessTransactionObject : global::ProtoBuf.IExtensible
     {
         private AAppConfigObject _parent;
         private SLA _sla;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
     
         public ABusinessTransactionObject() {}
         
@@ -144,7 +144,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// DefaultValue here is null, so a missing parent and a null parent are treated the same.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(AAppConfigObject))]
         public AAppConfigObject Parent
         {
@@ -153,7 +153,7 @@ namespace com.ralbevel.ee.dto.pb
         }
       
             
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"sla", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"sla", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(SLA))]
         public SLA Sla
         {
@@ -161,26 +161,26 @@ namespace com.ralbevel.ee.dto.pb
             set { _sla = value; }
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
     
     /// <summary>
     /// Data collector switches. Each flag is nullable, so the controller can leave a switch unset
     /// and it stays distinct from an explicit false.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ADataGathererConfig")]
-    internal class ADataGathererConfig : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ADataGathererConfig")]
+    internal class ADataGathererConfig : global::ProtoBuf.IExtensible
     {
         private AAppConfigObject _parent;
         private bool? _attachToNewDiscoveredBTs;
         private bool? _enabledForApm;
         private bool? _enabledForAnalytics;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
         public ADataGathererConfig() {}
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(AAppConfigObject))]
         public AAppConfigObject Parent
         {
@@ -188,7 +188,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"attachToNewDiscoveredBTs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"attachToNewDiscoveredBTs", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool AttachToNewDiscoveredBTs
         {
             // Unset reads as false, so an absent switch behaves as off for callers that ignore
@@ -209,7 +209,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool GetHasAttachToNewDiscoveredBTs() { return this.HasAttachToNewDiscoveredBTs; }
         private void ClearAttachToNewDiscoveredBTs() { this.HasAttachToNewDiscoveredBTs = false; }
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"enabledForApm", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"enabledForApm", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool EnabledForApm
         {
             get { return _enabledForApm ?? false; }
@@ -228,7 +228,7 @@ namespace com.ralbevel.ee.dto.pb
         private bool GetHasEnabledForApm() { return this.HasEnabledForApm; }
         private void ClearEnabledForApm() { this.HasEnabledForApm = false; }
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"enabledForAnalytics", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"enabledForAnalytics", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool EnabledForAnalytics
         {
             get { return _enabledForAnalytics ?? false; }
@@ -247,16 +247,16 @@ namespace com.ralbevel.ee.dto.pb
         private bool GetHasEnabledForAnalytics() { return this.HasEnabledForAnalytics; }
         private void ClearEnabledForAnalytics() { this.HasEnabledForAnalytics = false; }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     
     }
 
     /// <summary>
     /// This lets you tie a config object to a particular agent context.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"AHierarchicalConfigObject")]
-    internal class AHierarchicalConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"AHierarchicalConfigObject")]
+    internal class AHierarchicalConfigObject : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Links the config object to its persisted base data through field 1.
@@ -264,11 +264,11 @@ namespace com.ralbevel.ee.dto.pb
         private APersistentObject _parent;
         private EntityDefinition _attachedEntity;
         private string _agentType;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         public AHierarchicalConfigObject() {}
         
             
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(APersistentObject))]
         public APersistentObject Parent
         {
@@ -278,7 +278,7 @@ namespace com.ralbevel.ee.dto.pb
       
             
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"attachedEntity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"attachedEntity", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(EntityDefinition))]
         public EntityDefinition AttachedEntity
         {
@@ -286,7 +286,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _attachedEntity = value; }
         }
             
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"agentType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"agentType", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string AgentType
         {
             // Never returns a stored null. When unset, the getter substitutes the value from the
@@ -303,27 +303,27 @@ namespace com.ralbevel.ee.dto.pb
             get { return _agentType != null; }
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
     
 
     /// <summary>
     /// Sub class of config objects
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ASubHierarchicalConfigObject")]
-    internal class ASubHierarchicalConfigObject : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ASubHierarchicalConfigObject")]
+    internal class ASubHierarchicalConfigObject : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// The parent is the hierarchical config this sub-object belongs to, nested as field 1.
         /// </summary>
         private AHierarchicalConfigObject _parent;
         private string _name;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
         public ASubHierarchicalConfigObject() {}
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(AHierarchicalConfigObject))]
         public AHierarchicalConfigObject Parent
         {
@@ -331,7 +331,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string Name
         {
             // When unset, the getter returns the helper value instead of null. HasName reports
@@ -348,15 +348,15 @@ namespace com.ralbevel.ee.dto.pb
             get { return _name != null; }
         }
             
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
     /// <summary>
     /// These parameters specify what qualifies to be a slow transaction. 
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BTRequestThresholds")]
-    internal class BTRequestThresholds : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BTRequestThresholds")]
+    internal class BTRequestThresholds : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Each threshold is an optional nested message. A null one is left off the wire, and
@@ -368,7 +368,7 @@ namespace com.ralbevel.ee.dto.pb
         private RequestThreshold _continuingSegmentSlowThreshold;
         private StallConfiguration _stallConfig;
         private PercentileConfiguration _percentileConfig;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
     
         public BTRequestThresholds() {}
     
@@ -376,7 +376,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Threshold for the first tier of a request. It is separate from the extremely-slow
         /// threshold below, so the two levels can be tuned independently.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"startingNodeSlowThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"startingNodeSlowThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(RequestThreshold))]
         public RequestThreshold StartingNodeSlowThreshold
         {
@@ -384,7 +384,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _startingNodeSlowThreshold = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"startingNodeExtremelySlowThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"startingNodeExtremelySlowThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(RequestThreshold))]
         public RequestThreshold StartingNodeExtremelySlowThreshold
         {
@@ -395,7 +395,7 @@ namespace com.ralbevel.ee.dto.pb
         /// <summary>
         /// Applies to outbound calls rather than whole requests.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"exitCallSlowThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"exitCallSlowThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(RequestThreshold))]
         public RequestThreshold ExitCallSlowThreshold
         {
@@ -403,7 +403,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _exitCallSlowThreshold = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"continuingSegmentSlowThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"continuingSegmentSlowThreshold", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(RequestThreshold))]
         public RequestThreshold ContinuingSegmentSlowThreshold
         {
@@ -415,7 +415,7 @@ namespace com.ralbevel.ee.dto.pb
         /// Stall detection and percentile settings travel with the slow thresholds, so one message
         /// carries all the classification rules.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name=@"stallConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"stallConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(StallConfiguration))]
         public StallConfiguration StallConfig
         {
@@ -423,7 +423,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _stallConfig = value; }
         }
     
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name=@"percentileConfig", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"percentileConfig", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(PercentileConfiguration))]
         public PercentileConfiguration PercentileConfig
         {
@@ -431,15 +431,15 @@ namespace com.ralbevel.ee.dto.pb
             set { _percentileConfig = value; }
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 
     /// <summary>
     /// A condition to determine if an exit point should be discovered as a backend
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BackendDiscoveryCondition")]
-    internal class BackendDiscoveryCondition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BackendDiscoveryCondition")]
+    internal class BackendDiscoveryCondition : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Parent carries the persisted base data as field 1.
@@ -447,11 +447,11 @@ namespace com.ralbevel.ee.dto.pb
         private APersistentObject _parent;
         private string _identityName;
         private StringMatch _match;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
         
         public BackendDiscoveryCondition() {}
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(APersistentObject))]
         public APersistentObject Parent
         {
@@ -459,7 +459,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _parent = value; }
         }
         
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"identityName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"identityName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public string IdentityName
         {
             // When unset, the getter supplies the helper value, so callers never see null here.
@@ -487,7 +487,7 @@ namespace com.ralbevel.ee.dto.pb
         /// A null Match is left off the wire, and receivers must handle a condition that has no
         /// match.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"match", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"match", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValueAttribute(default(StringMatch))]
         public StringMatch Match
         {
@@ -495,7 +495,7 @@ namespace com.ralbevel.ee.dto.pb
             set { _match = value; }
         }
         
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-        { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
 }

@@ -4,8 +4,8 @@ namespace com.ralbevel.ee.dto.pb {
     /// message may carry any subset of them. Field numbers start at 2, and changing a number breaks
     /// compatibility with messages already encoded.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="AppWideConfiguration")]
-    internal class AppWideConfiguration : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="AppWideConfiguration")]
+    internal class AppWideConfiguration : ProtoBuf.IExtensible {
         /// <summary>
         /// Nullable, so an absent timestamp can be told apart from an explicit zero. The getter
         /// hides that difference, and only the Specified flag keeps it.
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb {
         private com.ralbevel.ee.dto.pb.ProtocolBufferDataGathererConfigs _dataGathererConfigurations;
         private com.ralbevel.ee.dto.pb.InfoPointGathererConfigs _infoPointGathererConfigurations;
         private com.ralbevel.ee.rest.controller.proto.request.Entries _tierVsServiceEndpointDefinitionsWrapper;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         
         /// <summary>
@@ -33,7 +33,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "applicationConfigurationTimestamp", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="applicationConfigurationTimestamp", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="applicationConfigurationTimestamp", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public long applicationConfigurationTimestamp {
             get {
                 // An unset timestamp reads as 0, so callers must check
@@ -70,7 +70,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "errorConfiguration", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="errorConfiguration", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="errorConfiguration", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.DotNetErrorConfiguration errorConfiguration {
             get {
@@ -84,7 +84,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "tierVsTransactionMonitoringService", field number 4
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired=false, Name="tierVsTransactionMonitoringService", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired=false, Name="tierVsTransactionMonitoringService", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries tierVsTransactionMonitoringService {
             get {
@@ -98,7 +98,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "tierVsBTExcludeConfiguration", field number 5
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired=false, Name="tierVsBTExcludeConfiguration", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired=false, Name="tierVsBTExcludeConfiguration", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries tierVsBTExcludeConfiguration {
             get {
@@ -112,7 +112,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "tierVsCustomExitPointDefinitions", field number 6
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired=false, Name="tierVsCustomExitPointDefinitions", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired=false, Name="tierVsCustomExitPointDefinitions", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries tierVsCustomExitPointDefinitions {
             get {
@@ -126,7 +126,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "dataGathererConfigurations", field number 7
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, IsRequired=false, Name="dataGathererConfigurations", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, IsRequired=false, Name="dataGathererConfigurations", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.ProtocolBufferDataGathererConfigs dataGathererConfigurations {
             get {
@@ -140,7 +140,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "infoPointGathererConfigurations", field number 8
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(8, IsRequired=false, Name="infoPointGathererConfigurations", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(8, IsRequired=false, Name="infoPointGathererConfigurations", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.InfoPointGathererConfigs infoPointGathererConfigurations {
             get {
@@ -154,7 +154,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "tierVsServiceEndpointDefinitionsWrapper", field number 9
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(9, IsRequired=false, Name="tierVsServiceEndpointDefinitionsWrapper", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(9, IsRequired=false, Name="tierVsServiceEndpointDefinitionsWrapper", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries tierVsServiceEndpointDefinitionsWrapper {
             get {
@@ -169,8 +169,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// survive a decode and re-encode. The object is created only when createIfMissing is
             /// true.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

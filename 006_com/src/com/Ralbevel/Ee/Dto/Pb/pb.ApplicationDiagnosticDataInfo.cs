@@ -3,11 +3,11 @@ namespace com.ralbevel.ee.dto.pb {
     /// Protocol buffer message with the diagnostic-data exclusions and the timestamp they belong
     /// to.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="ApplicationDiagnosticDataInfo")]
-    internal class ApplicationDiagnosticDataInfo : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="ApplicationDiagnosticDataInfo")]
+    internal class ApplicationDiagnosticDataInfo : ProtoBuf.IExtensible {
         private long? _timestamp;
         private com.ralbevel.ee.rest.controller.proto.request.Entries _aDDTypeVsExcludedIds;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         
         /// <summary>
@@ -18,7 +18,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "timestamp", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp {
             get {
                 // An unset timestamp reads as 0. timestampSpecified tells the two cases apart.
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "aDDTypeVsExcludedIds", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="aDDTypeVsExcludedIds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="aDDTypeVsExcludedIds", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries aDDTypeVsExcludedIds {
             get {
@@ -59,8 +59,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// Keeps fields this contract does not declare, so they round-trip instead of being
             /// dropped.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

@@ -3,8 +3,8 @@ namespace com.ralbevel.ee.dto.pb {
     /// Protocol buffer message with the per-transaction settings: SLA, snapshot policy, thresholds,
     /// gatherer ids and async config ids.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="BTConfiguration")]
-    internal class BTConfiguration : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="BTConfiguration")]
+    internal class BTConfiguration : ProtoBuf.IExtensible {
         private com.ralbevel.ee.dto.pb.SLA _sla;
         private com.ralbevel.ee.dto.pb.SnapshotCollectionPolicy _policy;
         /// <summary>
@@ -15,7 +15,7 @@ namespace com.ralbevel.ee.dto.pb {
         private com.ralbevel.ee.dto.pb.BTRequestThresholds _requestThresholds;
         private bool? _enabledForEUM;
         private readonly System.Collections.Generic.List<long> _asyncTransactionConfigIds = new System.Collections.Generic.List<long>();
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         /// <summary>
         /// Default Constructor
@@ -25,7 +25,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "sla", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="sla", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="sla", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.SLA sla {
             get {
@@ -39,7 +39,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "policy", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="policy", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="policy", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.SnapshotCollectionPolicy policy {
             get {
@@ -53,7 +53,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "dataGathererIds", field number 4
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name="dataGathererIds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name="dataGathererIds", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public System.Collections.Generic.List<long> dataGathererIds {
             get {
                 return _dataGathererIds;
@@ -63,7 +63,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "requestThresholds", field number 5
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(5, IsRequired=false, Name="requestThresholds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(5, IsRequired=false, Name="requestThresholds", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.BTRequestThresholds requestThresholds {
             get {
@@ -77,7 +77,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "enabledForEUM", field number 6
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(6, IsRequired=false, Name="enabledForEUM", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(6, IsRequired=false, Name="enabledForEUM", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public bool enabledForEUM {
             get {
                 // An unset flag reads as false, the same as an explicit false. Use
@@ -111,7 +111,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "asyncTransactionConfigIds", field number 7
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(7, Name="asyncTransactionConfigIds", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(7, Name="asyncTransactionConfigIds", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public System.Collections.Generic.List<long> asyncTransactionConfigIds {
             get {
                 return _asyncTransactionConfigIds;
@@ -120,8 +120,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// <summary>
             /// Keeps unknown fields across decode and re-encode.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

@@ -3,11 +3,11 @@ namespace com.ralbevel.ee.dto.pb {
     /// Protocol buffer message that wraps a timestamped set of transaction configurations as
     /// Entries.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="BTConfigurations")]
-    internal class BTConfigurations : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="BTConfigurations")]
+    internal class BTConfigurations : ProtoBuf.IExtensible {
         private long? _timestamp;
         private com.ralbevel.ee.rest.controller.proto.request.Entries _configs;
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         
         /// <summary>
@@ -18,7 +18,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "timestamp", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp {
             get {
                 // An unset timestamp reads as 0, so check timestampSpecified before using it.
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "configs", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="configs", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="configs", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.rest.controller.proto.request.Entries configs {
             get {
@@ -58,8 +58,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// <summary>
             /// Keeps unknown fields across decode and re-encode.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

@@ -3,8 +3,8 @@ namespace com.ralbevel.ee.dto.pb {
     /// Protocol buffer message with the cache settings: one base configuration plus any number of
     /// custom cache configurations.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="CacheConfigurationInfo")]
-    internal class CacheConfigurationInfo : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="CacheConfigurationInfo")]
+    internal class CacheConfigurationInfo : ProtoBuf.IExtensible {
         private long? _timestamp;
         private com.ralbevel.ee.dto.pb.CacheConfiguration _cacheConfiguration;
         /// <summary>
@@ -12,7 +12,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// decode keeps the earlier entries.
         /// </summary>
         private readonly System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomCacheConfiguration> _customCacheConfigs = new System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomCacheConfiguration>();
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         /// <summary>
         /// Default Constructor
@@ -22,7 +22,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "timestamp", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp {
             get {
                 return _timestamp ?? default(long);
@@ -55,7 +55,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "cacheConfiguration", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired=false, Name="cacheConfiguration", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired=false, Name="cacheConfiguration", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
         public com.ralbevel.ee.dto.pb.CacheConfiguration cacheConfiguration {
             get {
@@ -69,7 +69,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "customCacheConfigs", field number 4
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name="customCacheConfigs", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name="customCacheConfigs", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomCacheConfiguration> customCacheConfigs {
             get {
                 return _customCacheConfigs;
@@ -78,8 +78,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// <summary>
             /// Keeps unknown fields across decode and re-encode.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

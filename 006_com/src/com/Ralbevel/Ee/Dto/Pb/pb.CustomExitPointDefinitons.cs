@@ -4,8 +4,8 @@ namespace com.ralbevel.ee.dto.pb {
     /// configs. Its contract name keeps the spelling "Definitons", and changing it changes the name
     /// the serializer uses for this contract.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContractAttribute(Name="CustomExitPointDefinitons")]
-    internal class CustomExitPointDefinitons : AlviRel.ProtoBufNet.IExtensible {
+    [global::System.Serializable, global::ProtoBuf.ProtoContractAttribute(Name="CustomExitPointDefinitons")]
+    internal class CustomExitPointDefinitons : ProtoBuf.IExtensible {
         private long? _timestamp;
         /// <summary>
         /// Both lists are readonly and created up front, so they are empty rather than null when a
@@ -13,7 +13,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// </summary>
         private readonly System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomExitPointDefinition> _definitions = new System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomExitPointDefinition>();
         private readonly System.Collections.Generic.List<com.ralbevel.ee.dto.pb.BackendDiscoveryConfig> _backendConfigs = new System.Collections.Generic.List<com.ralbevel.ee.dto.pb.BackendDiscoveryConfig>();
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
+        private ProtoBuf.IExtension extensionObject;
         
         
         /// <summary>
@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "timestamp", field number 2
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired=false, Name="timestamp", DataFormat=global::ProtoBuf.DataFormat.TwosComplement)]
         public long timestamp {
             get {
                 // An unset timestamp reads as 0, so check timestampSpecified first.
@@ -59,7 +59,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "definitions", field number 3
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, Name="definitions", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, Name="definitions", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<com.ralbevel.ee.dto.pb.CustomExitPointDefinition> definitions {
             get {
                 return _definitions;
@@ -69,7 +69,7 @@ namespace com.ralbevel.ee.dto.pb {
         /// <summary>
         /// Field "backendConfigs", field number 4
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, Name="backendConfigs", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, Name="backendConfigs", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public System.Collections.Generic.List<com.ralbevel.ee.dto.pb.BackendDiscoveryConfig> backendConfigs {
             get {
                 return _backendConfigs;
@@ -78,8 +78,8 @@ namespace com.ralbevel.ee.dto.pb {
             /// <summary>
             /// Keeps unknown fields across decode and re-encode.
             /// </summary>
-            AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing) {
-                return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) {
+                return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
             }
     }
 }

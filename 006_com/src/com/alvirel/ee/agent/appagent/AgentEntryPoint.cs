@@ -1,5 +1,3 @@
-using AlviRel.Shared.Logging;
-using AlviRel.Utils.IO;
 using AlviRel.Utils;
 using System.Security.Principal;
 using AlviRel.Shared.Communication.protobuf;

@@ -1,7 +1,6 @@
 using AlviRel.Log;
 using AlviRel.Utils.Collections;
 using com.alvirel.ee.util.csspecific.mutable;
-using com.alvirel.ee.util.encoding;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.uuid;
 

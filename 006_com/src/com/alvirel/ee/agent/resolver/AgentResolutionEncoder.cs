@@ -2,7 +2,6 @@ using System;
 using AlviRel.Utils.Collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.mutable;
-using com.alvirel.ee.util.encoding;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.uuid;
 

@@ -1,5 +1,4 @@
 using System.IO;
-using AlviRel.Agent.Impl.system.core;
 
 namespace com.alvirel.ee.agent.resolver
 {

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using com.alvirel.ee.util.logging;
 using com.alvirel.ee.util.stringop;
-using com.alvirel.ee.agent.conf;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.controller.api.dto.AppAgentOperation;
+using static com.alvirel.ee.controller.api.dto.AppAgentOperation;
 
 namespace com.alvirel.ee.agent.resolver
 {

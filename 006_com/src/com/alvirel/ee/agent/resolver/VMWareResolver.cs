@@ -1,7 +1,6 @@
 namespace com.alvirel.ee.agent.resolver
 {
     using com.alvirel.ee.util.logging;
-    using com.ralbevel.ee.util.javaspecific.reflections;
 
 
     /// <summary>

@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.commonservices.timeskewhandling;
-using com.alvirel.ee.agent.systemagent.mobile;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.events;

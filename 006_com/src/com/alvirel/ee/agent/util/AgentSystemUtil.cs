@@ -1,6 +1,5 @@
 using System;
 using AlviRel.Log;
-using AlviRel.Log.Global;
 using com.alvirel.ee.util.system;
 
 namespace com.alvirel.ee.agent.util

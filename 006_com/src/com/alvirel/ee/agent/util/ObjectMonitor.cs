@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using com.alvirel.ee.util.art;
 
 namespace com.alvirel.ee.agent.util {
 

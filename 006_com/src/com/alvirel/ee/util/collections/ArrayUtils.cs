@@ -2,7 +2,6 @@ using com.alvirel.ee.util.csspecific.collections;
 using System;
 using System.Text;
 using com.alvirel.ee.util.stringop;
-using com.alvirel.ee.util.csspecific.common;
 using System.Collections.Generic;
 using com.alvirel.ee.util.reflect;
 

@@ -1,4 +1,3 @@
-using AlviRel.Common.Utilities.Collections;
 using AlviRel.Utils.Collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.reflect;

@@ -1,4 +1,3 @@
-using com.alvirel.ee.util.csspecific.common;
 using System;
 
 namespace com.alvirel.ee.util.collections

@@ -1,10 +1,8 @@
 using System;
 using System.Text;
 using AlviRel.Log;
-using AlviRel.Managers.Agents;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.version;
-using com.alvirel.measurement;
 using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 using StringRegexOperations = com.alvirel.ee.util.stringop.StringRegexOperations;
 

@@ -1,12 +1,12 @@
 using System;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 using System.ComponentModel;
 using System.Collections.Generic;
 namespace AlviRel.Agent.Communication.IPC.proto
 {
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"RequestHeader")]
-	internal sealed partial class RequestHeader : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"RequestHeader")]
+	internal sealed partial class RequestHeader : global::ProtoBuf.IExtensible
 	{
 		public RequestHeader() {}
 		
@@ -14,7 +14,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// <summary>
 		/// FixedSize writes a fixed32, which is always 4 bytes whatever the value.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"cmd", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
 		public int cmd
 		{
 			get { return _cmd; }
@@ -26,20 +26,20 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// encoded header is always 10 bytes. A reader can fetch exactly that much before reading
 		/// sizeOfMessage bytes of body.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
 		public int sizeOfMessage
 		{
 			get { return _sizeOfMessage; }
 			set { _sizeOfMessage = value; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ResponseHeader")]
-	internal sealed partial class ResponseHeader : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ResponseHeader")]
+	internal sealed partial class ResponseHeader : global::ProtoBuf.IExtensible
 	{
 		public ResponseHeader() {}
 		
@@ -48,27 +48,27 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// This has the same fixed layout as RequestHeader: a 10-byte header where status takes the
 		/// place of cmd.
 		/// </summary>
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"status", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
 		public int status
 		{
 			get { return _status; }
 			set { _status = value; }
 		}
 		private int _sizeOfMessage;
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"sizeOfMessage", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
 		public int sizeOfMessage
 		{
 			get { return _sizeOfMessage; }
 			set { _sizeOfMessage = value; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ProfilerConfigurationArgs")]
-	internal sealed partial class ProfilerConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ProfilerConfigurationArgs")]
+	internal sealed partial class ProfilerConfigurationArgs : global::ProtoBuf.IExtensible
 	{
 		public ProfilerConfigurationArgs() {}
 		
@@ -77,7 +77,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// the same to the reader.
 		/// </summary>
 		private int _processId = default(int);
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		[global::System.ComponentModel.DefaultValue(default(int))]
 		public int processId
 		{
@@ -89,7 +89,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// out of the output and reads back as "".
 		/// </summary>
 		private string _appPoolId = "";
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		[global::System.ComponentModel.DefaultValue("")]
 		public string appPoolId
 		{
@@ -97,13 +97,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
 			set { _appPoolId = value; }
 		}
 
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
-	[global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"SendDiagnosticArgs")]
-	internal sealed partial class SendDiagnosticArgs : global::AlviRel.ProtoBufNet.IExtensible
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SendDiagnosticArgs")]
+	internal sealed partial class SendDiagnosticArgs : global::ProtoBuf.IExtensible
 	{
 		public SendDiagnosticArgs() {}
 		
@@ -111,7 +111,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// Repeated field: decoding appends messages in wire order.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<string> _message = new global::System.Collections.Generic.List<string>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(1, Name=@"message", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+		[global::ProtoBuf.ProtoMember(1, Name=@"message", DataFormat = global::ProtoBuf.DataFormat.Default)]
 		public global::System.Collections.Generic.List<string> message
 		{
 			get { return _message; }
@@ -122,15 +122,15 @@ namespace AlviRel.Agent.Communication.IPC.proto
 		/// of message.
 		/// </summary>
 		private readonly global::System.Collections.Generic.List<AlviRel.Agent.Conf.LogLevelType> _level = new global::System.Collections.Generic.List<AlviRel.Agent.Conf.LogLevelType>();
-		[global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"level", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+		[global::ProtoBuf.ProtoMember(2, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
 		public global::System.Collections.Generic.List<AlviRel.Agent.Conf.LogLevelType> level
 		{
 			get { return _level; }
 		}
   
-		private AlviRel.ProtoBufNet.IExtension extensionObject;
-		global::AlviRel.ProtoBufNet.IExtension AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-			{ return AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		private ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+			{ return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 }

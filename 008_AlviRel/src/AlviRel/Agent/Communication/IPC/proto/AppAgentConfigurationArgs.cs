@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
@@ -8,15 +8,15 @@ namespace AlviRel.Agent.Communication.IPC.proto
     /// Contains agent data reported back to the controller.
     /// </summary>
     [global::System.Serializable]
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"AppAgentConfigurationArgs")]
-    internal sealed class AppAgentConfigurationArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name = @"AppAgentConfigurationArgs")]
+    internal sealed class AppAgentConfigurationArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Field numbers 1 to 8 are fixed on the wire; new members need fresh numbers rather than
         /// reused ones.
         /// </summary>
         private int _processId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int processId
         {
@@ -29,7 +29,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// empty string.
         /// </summary>
         private string _appDomainName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"appDomainName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"appDomainName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string appDomainName
         {
@@ -38,7 +38,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private int _appDomainId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"appDomainId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"appDomainId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int appDomainId
         {
@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private string _appName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"appName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"appName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string appName
         {
@@ -56,7 +56,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private string _siteName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = @"siteName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"siteName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string siteName
         {
@@ -68,7 +68,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Carried as a string, not a number, so any text is passed through unchecked.
         /// </summary>
         private string _port = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(6, IsRequired = false, Name = @"port", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name = @"port", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string port
         {
@@ -77,7 +77,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private string _appPoolId = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(7, IsRequired = false, Name = @"appPoolId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name = @"appPoolId", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string appPoolId
         {
@@ -89,7 +89,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// May be long; it is sent as a single length-prefixed string.
         /// </summary>
         private string _commandLine = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(8, IsRequired = false, Name = @"commandLine", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name = @"commandLine", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string commandLine
         {
@@ -97,13 +97,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _commandLine = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

@@ -1,20 +1,20 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Container for the controller -> ee request.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"InterceptorContextArgs")]
-    internal sealed class InterceptorContextArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"InterceptorContextArgs")]
+    internal sealed class InterceptorContextArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Request for interceptor contexts, scoped by context id, process and thread.
         /// </summary>
         private int _interceptorContextId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"interceptorContextId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"interceptorContextId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int interceptorContextId
         {
@@ -27,7 +27,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// sent.
         /// </summary>
         private int _processId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int processId
         {
@@ -36,7 +36,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private int _threadId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"threadId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"threadId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int threadId
         {
@@ -44,13 +44,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _threadId = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

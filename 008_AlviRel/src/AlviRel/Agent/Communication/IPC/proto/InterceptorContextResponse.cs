@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Container for the controller -> ee response.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"InterceptorContextResponse")]
-    internal sealed class InterceptorContextResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"InterceptorContextResponse")]
+    internal sealed class InterceptorContextResponse : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Each ControllerConfigurationContext is written as a nested message; that type must
@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// </summary>
         private readonly List<global::AlviRel.Agent.Conf.ControllerConfigurationContext> _contexts = new List<AlviRel.Agent.Conf.ControllerConfigurationContext>();
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, Name = @"contexts", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, Name = @"contexts", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<global::AlviRel.Agent.Conf.ControllerConfigurationContext> contexts
         {
             get { return _contexts; }
@@ -25,14 +25,14 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// Keeps fields this type does not know so they survive re-serialization.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
 
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

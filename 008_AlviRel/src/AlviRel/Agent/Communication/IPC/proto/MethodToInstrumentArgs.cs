@@ -1,22 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Container for the ee -> controller request.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"MethodToInstrumentArgs")]
-    internal sealed class MethodToInstrumentArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"MethodToInstrumentArgs")]
+    internal sealed class MethodToInstrumentArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Field numbers are the wire identity of each member, so renumbering or reusing one breaks
         /// any peer built against the old layout; names can change freely.
         /// </summary>
         private string _assemblyPath = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"assemblyPath", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"assemblyPath", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string assemblyPath
         {
@@ -25,7 +25,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         }
 
         private string _fullMethodName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"fullMethodName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"fullMethodName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string fullMethodName
         {
@@ -38,7 +38,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// fits in five bytes rather than being sign-extended.
         /// </summary>
         private uint _classToken;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"classToken", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"classToken", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(uint))]
         public uint classToken
         {
@@ -51,7 +51,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// that was never set.
         /// </summary>
         private uint _methodToken;
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"methodToken", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"methodToken", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(uint))]
         public uint methodToken
         {
@@ -63,7 +63,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Holds fields with unknown numbers so a newer peer's extra data survives a decode and
         /// re-encode here.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
@@ -71,9 +71,9 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Explicit interface implementation keeps this hook off the public surface; the extension
         /// is created lazily only when createIfMissing is true.
         /// </summary>
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion
@@ -82,11 +82,11 @@ namespace AlviRel.Agent.Communication.IPC.proto
     /// <summary>
     /// Container for the controller -> ee response.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"MethodToInstrumentResponse")]
-    internal sealed class MethodToInstrumentResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"MethodToInstrumentResponse")]
+    internal sealed class MethodToInstrumentResponse : global::ProtoBuf.IExtensible
     {
         private bool _shouldInstrument;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"shouldInstrument", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"shouldInstrument", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(false)]
         public bool shouldInstrument
         {
@@ -98,7 +98,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Both flags default to false, so an empty response decodes as "do not instrument".
         /// </summary>
         private bool _shouldInstrumentClass;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"shouldInstrumentClass", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"shouldInstrumentClass", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(false)]
         public bool shouldInstrumentClass
         {
@@ -111,7 +111,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// MethodTransformationType members changes what a peer decodes.
         /// </summary>
         private global::AlviRel.Agent.Conf.MethodTransformationType _transformationType = default(global::AlviRel.Agent.Conf.MethodTransformationType);
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"transformationType", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"transformationType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(global::AlviRel.Agent.Conf.MethodTransformationType))]
         public global::AlviRel.Agent.Conf.MethodTransformationType transformationType
         {
@@ -124,7 +124,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// field leaves it empty rather than null.
         /// </summary>
         private readonly List<string> _interceptorClassNames = new List<string>();
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, Name = @"interceptorClassNames", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(4, Name = @"interceptorClassNames", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<string> interceptorClassNames
         {
             get { return _interceptorClassNames; }
@@ -135,19 +135,19 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// </summary>
         private readonly List<int> _transformationContextIds = new List<int>();
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, Name = @"transformationContextIds", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(5, Name = @"transformationContextIds", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public List<int> transformationContextIds
         {
             get { return _transformationContextIds; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
@@ -8,14 +8,14 @@ namespace AlviRel.Agent.Communication.IPC.proto
     /// A definition of a specific metric to fetch.
     /// </summary>
     [System.Serializable]
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name = @"PerfCounterMetricDefinition")]
-    internal sealed class PerfCounterMetricDefinition : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name = @"PerfCounterMetricDefinition")]
+    internal sealed class PerfCounterMetricDefinition : global::ProtoBuf.IExtensible
     {
         private string _category = "";
         /// <summary>
         /// Category (e.g. .net framework user-standard appdomain-related)
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"category", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"category", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string category
         {
@@ -26,7 +26,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// Perf counter name (e.g. % Processor Time)
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string name
         {
@@ -42,7 +42,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// The name to use for reporting the metric.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"report_name", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"report_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string report_name
         {
@@ -54,7 +54,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// The pid of the process to fetch.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name = @"pid", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name = @"pid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int pid
         {
@@ -70,20 +70,20 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// specifies if this metric will will return a historical value at beginning of each application transaction.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name = @"single_read", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name = @"single_read", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(false)]
         public bool single_read
         {
             get { return _single_read; }
             set { _single_read = value; }
         }
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

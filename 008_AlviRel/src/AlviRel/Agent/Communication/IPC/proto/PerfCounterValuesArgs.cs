@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Request listing the perf counter definitions whose values are wanted.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"PerfCounterValuesArgs")]
-    internal sealed class PerfCounterValuesArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"PerfCounterValuesArgs")]
+    internal sealed class PerfCounterValuesArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Filled by the deserializer; an empty list is sent as no field at all.
@@ -18,19 +18,19 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// The perf counter definitions. These must all be for the same Windows pid.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, Name = @"definitions", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, Name = @"definitions", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public List<PerfCounterMetricDefinition> definitions
         {
             get { return _definitions; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

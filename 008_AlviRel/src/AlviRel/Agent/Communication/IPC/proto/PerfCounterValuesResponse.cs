@@ -1,21 +1,21 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Container for the controller -> ee response.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"PerfCounterValuesResponse")]
-    internal sealed class PerfCounterValuesResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"PerfCounterValuesResponse")]
+    internal sealed class PerfCounterValuesResponse : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Defaults to null, not an empty array, so a response with no values field yields null and
         /// callers must check before reading.
         /// </summary>
         private byte[] _values = default(byte[]);
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"values", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"values", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(default(byte[]))]
         public byte[] values
         {
@@ -26,13 +26,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// Preserves unknown fields across a round trip.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

@@ -1,14 +1,14 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Request carrying one assembly path to register.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"RegisterAssemblyPathArgs")]
-    internal sealed class RegisterAssemblyPathArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"RegisterAssemblyPathArgs")]
+    internal sealed class RegisterAssemblyPathArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Defaults to an empty string, so an omitted path reads as "" rather than null.
@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         private string _path = "";
 
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"path", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"path", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue("")]
         public string path
         {
@@ -24,13 +24,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _path = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

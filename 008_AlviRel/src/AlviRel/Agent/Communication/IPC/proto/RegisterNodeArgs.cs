@@ -1,20 +1,20 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Registers a mapping between a node id and process.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"RegisterNodeArgs")]
-    internal sealed class RegisterNodeArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"RegisterNodeArgs")]
+    internal sealed class RegisterNodeArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Zero doubles as "not sent", since defaults are omitted on the wire.
         /// </summary>
         private int _processId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int processId
         {
@@ -27,7 +27,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// bytes.
         /// </summary>
         private long _nodeId;
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name = @"nodeId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"nodeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(long))]
         public long nodeId
         {
@@ -39,7 +39,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Defaults to false, so leaving it unset and sending false look the same to the receiver.
         /// </summary>
         private bool _markHistorical;
-        [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name = @"markHistorical", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name = @"markHistorical", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [DefaultValue(false)]
         public bool markHistorical
         {
@@ -47,13 +47,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _markHistorical = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

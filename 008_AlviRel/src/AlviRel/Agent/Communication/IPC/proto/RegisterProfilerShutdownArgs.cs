@@ -1,14 +1,14 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Request announcing shutdown for one process.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"RegisterProfilerShutdownArgs")]
-    internal sealed class RegisterProfilerShutdownArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"RegisterProfilerShutdownArgs")]
+    internal sealed class RegisterProfilerShutdownArgs : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Zero is both the default and what an omitted field decodes to, so it cannot be told
@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// </summary>
         private int _processId;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"processId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(int))]
         public int processId
         {
@@ -24,13 +24,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
             set { _processId = value; }
         }
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

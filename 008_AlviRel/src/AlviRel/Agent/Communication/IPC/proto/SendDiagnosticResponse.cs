@@ -1,21 +1,21 @@
 using System;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 
 namespace AlviRel.Agent.Communication.IPC.proto
 {
     /// <summary>
     /// Container for the controller -> ee response.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name = @"SendDiagnosticResponse")]
-    internal sealed class SendDiagnosticResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"SendDiagnosticResponse")]
+    internal sealed class SendDiagnosticResponse : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// A uint rather than a bool, so zero means off and any nonzero value is accepted; zero is
         /// also what an empty message decodes to.
         /// </summary>
         private uint _enabled;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"enabled", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [DefaultValue(default(uint))]
         public uint enabled
         {
@@ -26,13 +26,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// <summary>
         /// Keeps unrecognized fields so they are not lost when this message is passed on.
         /// </summary>
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
         #region IExtensible Members
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
         }
 
         #endregion

@@ -6,13 +6,13 @@ namespace AlviRel.Agent.Communication.IPC.proto
     /// default, and protobuf-net omits a field that equals its declared DefaultValue, so an empty
     /// string and an absent field read back the same.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"PrepareLogsForUploadArgs")]
-      internal sealed class PrepareLogsForUploadArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PrepareLogsForUploadArgs")]
+      internal sealed class PrepareLogsForUploadArgs : global::ProtoBuf.IExtensible
       {
         public PrepareLogsForUploadArgs() {}
         
         private string _nodeName = "";
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"nodeName", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"nodeName", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string nodeName
         {
@@ -20,7 +20,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _nodeName = value; }
         }
         private string _appAgentIdentity = "";
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"appAgentIdentity", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"appAgentIdentity", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string appAgentIdentity
         {
@@ -31,30 +31,30 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// Holds fields from the wire whose tag numbers this class does not declare, so a peer
         /// built against a newer contract can add fields without breaking this side.
         /// </summary>
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// Reply to the log request; pathToZipFile comes back as "" when the sender never set it.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"PrepareLogsForUploadResponse")]
-      internal sealed class PrepareLogsForUploadResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PrepareLogsForUploadResponse")]
+      internal sealed class PrepareLogsForUploadResponse : global::ProtoBuf.IExtensible
       {
         public PrepareLogsForUploadResponse() {}
         
         private string _pathToZipFile = "";
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"pathToZipFile", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"pathToZipFile", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string pathToZipFile
         {
           get { return _pathToZipFile; }
           set { _pathToZipFile = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
@@ -62,8 +62,8 @@ namespace AlviRel.Agent.Communication.IPC.proto
     /// field, so renaming a property is harmless but changing its number breaks compatibility with
     /// the other process.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ControlInstanceCountingArgs")]
-      internal sealed class ControlInstanceCountingArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ControlInstanceCountingArgs")]
+      internal sealed class ControlInstanceCountingArgs : global::ProtoBuf.IExtensible
       {
         public ControlInstanceCountingArgs() {}
         
@@ -72,7 +72,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// tell "disable" from "field missing"; both read as false.
         /// </summary>
         private bool _enable = default(bool);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"enable", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"enable", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool enable
         {
@@ -85,7 +85,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// instead of ten). Both sides must agree on ZigZag for this tag or the value decodes
         /// wrongly.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int processId
         {
@@ -97,7 +97,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// both the default and the value read when the sender omits it.
         /// </summary>
         private int _clrMajorVersion = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"clrMajorVersion", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"clrMajorVersion", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int clrMajorVersion
         {
@@ -105,29 +105,29 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _clrMajorVersion = value; }
         }
         private int _clrMinorVersion = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(4, IsRequired = false, Name=@"clrMinorVersion", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(4, IsRequired = false, Name=@"clrMinorVersion", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int clrMinorVersion
         {
           get { return _clrMinorVersion; }
           set { _clrMinorVersion = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// Reply to ControlInstanceCountingArgs; enabled reports the resulting state and msg carries
     /// any accompanying text.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"ControlInstanceCountingResponse")]
-      internal sealed class ControlInstanceCountingResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ControlInstanceCountingResponse")]
+      internal sealed class ControlInstanceCountingResponse : global::ProtoBuf.IExtensible
       {
         public ControlInstanceCountingResponse() {}
         
         private bool _enabled = default(bool);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"enabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"enabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(default(bool))]
         public bool enabled
         {
@@ -135,28 +135,28 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _enabled = value; }
         }
         private string _msg = "";
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"msg", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"msg", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string msg
         {
           get { return _msg; }
           set { _msg = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// One row of a heap summary: a class name with its instance count and size.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"InstanceInfo")]
-      internal sealed class InstanceInfo : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"InstanceInfo")]
+      internal sealed class InstanceInfo : global::ProtoBuf.IExtensible
       {
         public InstanceInfo() {}
         
         private string _className = "";
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"className", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"className", DataFormat = global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue("")]
         public string className
         {
@@ -168,7 +168,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// tags 2 and 3 or counts and sizes decode as different numbers.
         /// </summary>
         private ulong _shallowSize = default(ulong);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong shallowSize
         {
@@ -176,28 +176,28 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _shallowSize = value; }
         }
         private ulong _count = default(ulong);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(3, IsRequired = false, Name=@"count", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong count
         {
           get { return _count; }
           set { _count = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// Asks for per-class instance counts from the heap of one process.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetInstanceCountsArgs")]
-      internal sealed class GetInstanceCountsArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetInstanceCountsArgs")]
+      internal sealed class GetInstanceCountsArgs : global::ProtoBuf.IExtensible
       {
         public GetInstanceCountsArgs() {}
         
         private int _processId = default(int);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, IsRequired = false, Name=@"processId", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = false, Name=@"processId", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(int))]
         public int processId
         {
@@ -209,23 +209,23 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// explicitly, so an old or empty message reads as that member.
         /// </summary>
         private Architecture _architecture = default(Architecture);
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(2, IsRequired = false, Name=@"architecture", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"architecture", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
         [global::System.ComponentModel.DefaultValue(default(Architecture))]
         public Architecture architecture
         {
           get { return _architecture; }
           set { _architecture = value; }
         }
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// Reply carrying the heap summary as a repeated field.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetInstanceCountsResponse")]
-      internal sealed class GetInstanceCountsResponse : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetInstanceCountsResponse")]
+      internal sealed class GetInstanceCountsResponse : global::ProtoBuf.IExtensible
       {
         public GetInstanceCountsResponse() {}
         
@@ -235,29 +235,29 @@ namespace AlviRel.Agent.Communication.IPC.proto
         /// nothing and reads back as empty, never null.
         /// </summary>
         private readonly global::System.Collections.Generic.List<InstanceInfo> _instances = new global::System.Collections.Generic.List<InstanceInfo>();
-        [global::AlviRel.ProtoBufNet.ProtoMemberAttribute(1, Name=@"instances", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMemberAttribute(1, Name=@"instances", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<InstanceInfo> instances
         {
           get { return _instances; }
         }
   
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
   
     /// <summary>
     /// Request to ask when configuration last changed. It has no fields, so it serializes to zero
     /// bytes; the message type alone identifies the call.
     /// </summary>
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"GetConfigLastUpdatedArgs")]
-      internal sealed class GetConfigLastUpdatedArgs : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GetConfigLastUpdatedArgs")]
+      internal sealed class GetConfigLastUpdatedArgs : global::ProtoBuf.IExtensible
       {
         public GetConfigLastUpdatedArgs() {}
         
-        private AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-          => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
       }
       
     #pragma warning restore 1591, 0612

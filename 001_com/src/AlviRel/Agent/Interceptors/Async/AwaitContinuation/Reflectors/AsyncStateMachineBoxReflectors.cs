@@ -1,7 +1,6 @@
 using System.Runtime.ExceptionServices;
 
 using AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors;
-using AlviRel.Common.Diagnostics;
 using AlviRel.Common.Utilities.Reflection;
 
 using TaskHelper = AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors.TaskReflector.TaskReflectionHelper;

@@ -1,10 +1,6 @@
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
-using com.alvirel.ee.agent.appagent.kernel.proxy;
-using com.alvirel.ee.agent.appagent.services.tierresolution;
-using com.alvirel.ee.agent.appagent.services.tierresolution.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.server.configuration;
 using com.alvirel.ee.util.csspecific.collections;
 using AlviRel.Log;
 

@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
-using com.alvirel.ee.agent.appagent.kernel.proxy;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.controller.api.constants;

@@ -1,8 +1,6 @@
 using System;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.kernel.spi.events.actions.handlers;
-using com.alvirel.ee.agent.common.spi;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.agent.util.collection;

@@ -6,10 +6,6 @@ using com.alvirel.ee.agent.appagent.kernel.config;
 using com.alvirel.ee.agent.appagent.kernel.config.opentelemetry;
 using com.alvirel.ee.agent.appagent.kernel.controller.events;
 using com.alvirel.ee.agent.appagent.kernel.controller.metrics;
-using com.alvirel.ee.agent.appagent.kernel.controller.metrics.api.impl;
-using com.alvirel.ee.agent.appagent.kernel.controller.metrics.promagent;
-using com.alvirel.ee.agent.appagent.kernel.controller.metrics.v2;
-using com.alvirel.ee.agent.appagent.kernel.controller.metrics.v2.api.impl;
 
 using com.alvirel.ee.agent.appagent.kernel.custom.interceptors;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
@@ -19,7 +15,6 @@ using com.alvirel.ee.agent.appagent.services.jmxservice;
 using com.alvirel.ee.agent.appagent.services.jmxservice.transientoperations;
 using com.alvirel.ee.agent.appagent.services.objectmonitor;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
-using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 
 using AlviRel.Common;
 using com.alvirel.ee.agent.appagent.services;
@@ -34,8 +29,6 @@ using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.appagent.services.snapshot.rsd;
 using com.alvirel.ee.agent.appagent.services.snapshot;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.analyticsagent;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.async2;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity;
@@ -72,7 +65,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.topk;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations.btdiscoveryhandler;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.agent.downstream.initializers;
 using com.alvirel.ee.agent.util.scrub;
 
 using com.alvirel.ee.util.selfmonitoring;

@@ -1,9 +1,4 @@
 using AlviRel.Agent.Communication.Controller;
-using AlviRel.Agent.Core.Configuration;
-using AlviRel.Agent.Core.Error;
-using AlviRel.Agent.Core.Logging;
-using AlviRel.Agent.Core.Logging.Impl;
-using AlviRel.Agent.Shared.Agent;
 using AlviRel.Common;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;

@@ -1,7 +1,6 @@
 using System;
 using AlviRel.Controller_api.Communication.Http;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.commonservices.spi;
 using com.alvirel.ee.util.xml;
 using AlviRel.Log;
 

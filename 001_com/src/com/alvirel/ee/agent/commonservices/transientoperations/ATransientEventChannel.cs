@@ -7,7 +7,6 @@ using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto.transientoperations;
 using com.alvirel.ee.events;
-using com.alvirel.ee.gcreporting;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;

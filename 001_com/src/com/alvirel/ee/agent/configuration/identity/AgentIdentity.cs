@@ -1,8 +1,6 @@
 namespace com.alvirel.ee.agent.configuration.identity
 {
 
-    using com.alvirel.agent.bootstrap.sharedmodels;
-    using com.alvirel.ee.http;
     using com.alvirel.ee.util.csspecific.mutable;
     using com.alvirel.ee.util.httpclient;
     using com.alvirel.ee.util.stringop;

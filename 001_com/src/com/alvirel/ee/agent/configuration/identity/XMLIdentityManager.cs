@@ -1,6 +1,5 @@
 using AlviRel.Log;
 using AlviRel.Utils.Wrappers;
-using com.alvirel.api.agent.Exceptions.Configuration;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.resolver;
 using static com.alvirel.ee.agent.resolver.ControllerInfo;

@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.util.counter.spi;
 using com.alvirel.ee.util.csspecific.collections;
 
 namespace com.alvirel.ee.agent.util.counter

@@ -1,5 +1,4 @@
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.dto;
 using com.alvirel.ee.util.dtobootimpl;
 using com.alvirel.ee.util.stringop;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using com.alvirel.ee.util.csspecific.xmlbeans.tagparse;
-using com.alvirel.ee.agent.util.adapters;
 using com.alvirel.org.w3c.dom;
 using AlviRel.Log;
 using com.alvirel.ee.util.xml;

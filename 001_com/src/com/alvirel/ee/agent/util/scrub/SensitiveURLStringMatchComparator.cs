@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.alvirel.ee.agent.util.adapters;
 using com.alvirel.ee.util.dtobootimpl;
 using com.alvirel.ee.util.nullable;
 

@@ -2,12 +2,7 @@ using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.error;
 using com.alvirel.ee.agent.util;
-using com.alvirel.ee.agent.util.logging;
-using com.alvirel.ee.agent.util.spi;
-using com.alvirel.ee.util.configuration;
-using AlviRel.Dexter;
 
 using System;
 using System.Collections.Generic;
@@ -15,8 +10,6 @@ using System.Text;
 
 using com.alvirel.ee.util.reflect;
 using com.alvirel.ee.util.stringop;
-using com.alvirel.ee.agent.util.common;
-using com.alvirel.ee.agent.util.queuestore;
 using System.Xml.Serialization;
 using com.alvirel.ee.service.analytics.workspace;
 

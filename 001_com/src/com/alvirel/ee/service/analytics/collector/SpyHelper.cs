@@ -1,22 +1,16 @@
 using System;
 using System.Text;
 using AlviRel.Log;
-using AlviRel.Dexter;
-using AlviRel.Dexter.ProfileRules;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.util;
-using com.alvirel.ee.agent.util.common;
-using com.alvirel.ee.agent.util.queuestore;
 using com.alvirel.ee.agent.util.reflect;
-using com.alvirel.ee.agent.util.spi;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.service.analytics.workspace;
-using com.alvirel.ee.util.os;
 
 namespace com.alvirel.ee.service.analytics.collector
 {

@@ -9,7 +9,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.eum;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.util;
 
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;

@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using System;
-using AlviRel.Dexter;
 using com.alvirel.ee.util.enums;
 
 namespace com.alvirel.ee.service.analytics.config

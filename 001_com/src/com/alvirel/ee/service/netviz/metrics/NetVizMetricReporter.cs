@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AlviRel.Log;
-using AlviRel.Utils.Interfaces;
 using AlviRel.Utils.Wrappers;
 using com.alvirel.ee.agent.commonservices.metricgeneration;
 using com.alvirel.ee.service.netviz.config.properties;

@@ -3,7 +3,6 @@ using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.network.socketevents;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.service.netviz.logging;
-using com.alvirel.ee.service.netviz.model;
 using com.alvirel.ee.service.netviz.service;
 
 namespace com.alvirel.ee.service.netviz.socketevents

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.config;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.stream;
 using com.alvirel.ee.util.stringop;
 using AlviRel.Common.Translation;
 using AlviRel.Log;

@@ -1,7 +1,6 @@
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.events.tq;
 
 namespace com.alvirel.ee.agent.appagent.kernel
 {

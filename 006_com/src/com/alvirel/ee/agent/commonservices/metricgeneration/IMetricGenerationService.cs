@@ -1,4 +1,3 @@
-using AlviRel.Dynamic;
 using AlviRel.Utils.Wrappers;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
@@ -9,7 +8,6 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.util;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.csspecific.configuration;
 using com.alvirel.ee.util.spi;
 using System.Collections.Generic;
 using static AlviRel.Utils.IConstants;

@@ -2,7 +2,6 @@ using System;
 using AlviRel.Controller_api.Communication.Http;
 using AlviRel.Coordinator;
 using AlviRel.Log;
-using AlviRel.Log.Global;
 using System.Net.Http;
 
 namespace com.alvirel.ee.agent.util.container

@@ -3,7 +3,6 @@ using System;
 namespace com.alvirel.ee.controller.api.constants
 {
 
-	using com.alvirel.ee.controller.api.dto.policy;
 	using com.alvirel.ee.util.csspecific.collections;
 
 	/// <summary>

@@ -1,7 +1,6 @@
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.enums;
-using com.alvirel.ee.util.Time;
 using System;
 using System.Text;
 

@@ -1,4 +1,3 @@
-using com.alvirel.ee.controller.api.action;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.util.collections;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using com.alvirel.ee.util.datetime;
 using com.alvirel.ee.controller.api.constants;
 
 namespace com.alvirel.ee.controller.api.dto

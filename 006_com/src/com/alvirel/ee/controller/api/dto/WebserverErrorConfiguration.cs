@@ -1,5 +1,4 @@
 using AlviRel.Utils.Wrappers;
-using com.alvirel.ee.util.history.storedtype;
 
 namespace com.alvirel.ee.controller.api.dto
 {

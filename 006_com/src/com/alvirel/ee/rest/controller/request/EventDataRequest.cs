@@ -2,7 +2,6 @@ using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.csspecific.atomic;
 using AlviRel.Utils.Communication;
 using com.alvirel.ee.events;
-using com.alvirel.ee.events.eventSource;
 using System.Collections.Generic;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.util.csspecific.collections;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using Google.Protobuf;
 using AlviRel.Controller_api.Communication.Http;
-using com.alvirel.ee.rest.exceptions;
 
 using com.alvirel.ee.controller.api.dto;
 

@@ -6,7 +6,6 @@ using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using com.alvirel.ee.util.stringop.oo;
 using com.alvirel.ee.transactiondefinition.config.xml.http.servlet;
 
 namespace com.alvirel.ee.service.analytics.common

@@ -1,5 +1,4 @@
 using System;
-using AlviRel.Log.Config;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.agent.commonservices.timeskewhandling;
 using com.alvirel.ee.rest.controller.request.spi;

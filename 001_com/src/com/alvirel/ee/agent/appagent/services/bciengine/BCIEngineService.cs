@@ -1,9 +1,6 @@
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
-using AlviRel.Dynamic.Customization;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
@@ -11,7 +8,6 @@ using com.alvirel.ee.util.spi;
 using AlviRel.Utils.Wrappers;
 using AlviRel.Utils;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.lang;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using com.alvirel.ee.util.logging;

@@ -1,9 +1,6 @@
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
-using AlviRel.Dynamic.Customization;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
 using com.alvirel.ee.util.spi;
 using System.Collections.Generic;

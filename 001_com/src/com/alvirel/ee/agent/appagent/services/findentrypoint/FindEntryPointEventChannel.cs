@@ -4,14 +4,11 @@ using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.logging;
 
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 namespace com.alvirel.ee.agent.appagent.services.findentrypoint
 {

@@ -2,18 +2,13 @@ using dagger.@internal;
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
-using com.alvirel.ee.agent.appagent.kernel.native.common;
-using com.alvirel.ee.util.agent;
 using com.alvirel.ee.util.csspecific.collections;
 using System.Collections.Concurrent;
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 namespace com.alvirel.ee.agent.appagent.services.findentrypoint
 {

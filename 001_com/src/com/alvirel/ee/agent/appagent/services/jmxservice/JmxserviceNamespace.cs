@@ -1,33 +1,22 @@
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.services.profile;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.util.httpget;
 using dagger.@internal;
-using com.alvirel.ee.util.exception;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.logging;
-using com.alvirel.ee.agent.appagent.kernel.nativex;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.system;
 using com.alvirel.ee.util.io;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.agent.commonservices.serverInformation;
-using com.alvirel.ee.agent.commonservices.attributes.api;
 using com.alvirel.ee.controller.api.dto.memory;
-using com.alvirel.ee.agent.commonservices.dispatcher.api;
 using com.alvirel.ee.agent.commonservices.transientoperations;
-using com.alvirel.ee.agent.commonservices.varsources;
 
 namespace com.alvirel.ee.agent.appagent.services.jmxservice
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AlviRel.Common.Domain;
 using com.alvirel.ee.util.collections.bounded;
-using com.alvirel.ee.util.collections.bounded.monitor;
 using com.alvirel.ee.util.csspecific.collections;
 
 namespace com.alvirel.ee.agent.util.bounded.collections

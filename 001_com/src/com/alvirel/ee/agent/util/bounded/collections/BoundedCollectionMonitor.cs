@@ -1,6 +1,5 @@
 using AlviRel.Common.Translation;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.util.collections.bounded.monitor;
 
 namespace com.alvirel.ee.agent.util.bounded.collections
 {

@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.util.collections.bounded;
-using com.alvirel.ee.util.collections.bounded.monitor;
 using com.alvirel.ee.util.collections.bounded.safety;
 using com.alvirel.ee.util.csspecific.collections;
 

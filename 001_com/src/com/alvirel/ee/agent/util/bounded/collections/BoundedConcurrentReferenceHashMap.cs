@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.collections.bounded.monitor;
 using com.alvirel.ee.util.collections.bounded;
 using com.alvirel.ee.util.collections.bounded.safety;
 using AlviRel.Log;

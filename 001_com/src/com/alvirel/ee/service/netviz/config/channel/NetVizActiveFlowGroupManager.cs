@@ -11,7 +11,6 @@ using com.alvirel.ee.service.netviz.constants;
 using com.alvirel.ee.service.netviz.logging;
 using com.alvirel.ee.service.netviz.processing.jobs;
 using com.alvirel.ee.service.netviz.service;
-using com.alvirel.ee.util.concurrent.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.stringop;

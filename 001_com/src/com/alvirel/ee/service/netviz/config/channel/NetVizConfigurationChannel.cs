@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.kernel.core;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.kernel.spi.config;
 using com.alvirel.ee.rest;
 using com.alvirel.ee.rest.controller.request.spi.controller;
 using com.alvirel.ee.service.netviz.logging;

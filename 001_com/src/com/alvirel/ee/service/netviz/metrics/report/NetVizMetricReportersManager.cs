@@ -1,5 +1,4 @@
 using AlviRel.Log;
-using AlviRel.Utils.Interfaces;
 using AlviRel.Utils.Wrappers;
 using com.alvirel.ee.agent.commonservices.metricgeneration;
 using com.alvirel.ee.service.netviz.logging;

@@ -8,16 +8,16 @@ namespace com.ralbevel.ee.rest.controller.proto.request
     /// A list of key and byte-value pairs. Duplicate keys are allowed and kept in order, since
     /// nothing here merges them.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="Entries"), Serializable]
-    public class Entries : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="Entries"), Serializable]
+    public class Entries : global::ProtoBuf.IExtensible
     {
         /// <summary>
         /// Never null. Decoding appends entries.
         /// </summary>
         private readonly List<Entry> _entry = new List<Entry>();
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="entry", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="entry", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public List<Entry> entry
         {
             get
@@ -26,13 +26,13 @@ namespace com.ralbevel.ee.rest.controller.proto.request
             }
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
 
-        [Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name="Entry")]
-        public class Entry : global::AlviRel.ProtoBufNet.IExtensible
+        [Serializable, global::ProtoBuf.ProtoContract(Name="Entry")]
+        public class Entry : global::ProtoBuf.IExtensible
         {
             /// <summary>
             /// A null backing field means not set. This is distinct from an empty key, unlike the
@@ -40,9 +40,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
             /// </summary>
             private string _key;
             private byte[] _value;
-            private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+            private global::ProtoBuf.IExtension extensionObject;
 
-            [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="key", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+            [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="key", DataFormat=global::ProtoBuf.DataFormat.Default)]
             public string key
             {
                 get
@@ -93,7 +93,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
                 this.keySpecified = false;
             }
 
-            [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired=false, Name="value", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+            [global::ProtoBuf.ProtoMember(2, IsRequired=false, Name="value", DataFormat=global::ProtoBuf.DataFormat.Default)]
             public byte[] value
             {
                 get
@@ -136,9 +136,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
                 this.valueSpecified = false;
             }
 
-            global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             {
-                return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+                return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
             }
         }
     }

@@ -6,13 +6,13 @@ namespace com.ralbevel.ee.rest.controller.proto.request
     /// <summary>
     /// A single optional string. The length-prefixed form lets a bare string travel as a message.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoContract(Name="StringPB"), Serializable]
-    internal class StringPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::ProtoBuf.ProtoContract(Name="StringPB"), Serializable]
+    internal class StringPB : global::ProtoBuf.IExtensible
     {
         private string _entry;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
+        private global::ProtoBuf.IExtension extensionObject;
 
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired=false, Name="entry", DataFormat=global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired=false, Name="entry", DataFormat=global::ProtoBuf.DataFormat.Default)]
         public string entry
         {
             get
@@ -57,9 +57,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
             this.entrySpecified = false;
         }
 
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         {
-            return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+            return global::ProtoBuf.Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
         }
     }
 }

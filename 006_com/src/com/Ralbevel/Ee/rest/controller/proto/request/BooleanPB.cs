@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BooleanPB")]
-    internal class BooleanPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BooleanPB")]
+    internal class BooleanPB : global::ProtoBuf.IExtensible
     {
         public BooleanPB() {}
         
@@ -12,7 +12,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// apart from no value at all.
         /// </summary>
         private bool? _entry;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public bool entry
         {
             get { return _entry ?? default(bool); }
@@ -36,9 +36,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         private bool ShouldSerializeentry() => entrySpecified;
         private void Resetentry() => entrySpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"BytesPB")]
-    internal class BytesPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"BytesPB")]
+    internal class BytesPB : global::ProtoBuf.IExtensible
     {
         public BytesPB() {}
         /// <summary>
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// callers must check for null.
         /// </summary>
         private byte[] _entry;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public byte[] entry
         {
             get { return _entry; }
@@ -34,9 +34,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         private bool ShouldSerializeentry() => entrySpecified;
         private void Resetentry() => entrySpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"DoublePB")]
-    internal class DoublePB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DoublePB")]
+    internal class DoublePB : global::ProtoBuf.IExtensible
     {
         public DoublePB() {}
         
@@ -15,7 +15,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// Field 1 is declared with the TwosComplement data format, the same as the integer types
         /// in this file set.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public double entry
         {
             get { return _entry ?? default(double); }
@@ -25,9 +25,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         [global::System.ComponentModel.Browsable(false)]
         public bool entrySpecified => _entry != null;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -1,4 +1,3 @@
-using ProtoBuf = AlviRel.ProtoBufNet;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

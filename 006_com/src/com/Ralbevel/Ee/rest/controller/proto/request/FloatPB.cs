@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"FloatPB")]
-    internal class FloatPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"FloatPB")]
+    internal class FloatPB : global::ProtoBuf.IExtensible
     {
         public FloatPB() {}
         
@@ -14,7 +14,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// <summary>
         /// FixedSize writes the float as four bytes.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.FixedSize)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
         public float entry
         {
             get { return _entry ?? default(float); }
@@ -38,9 +38,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         private bool ShouldSerializeentry() => entrySpecified;
         private void Resetentry() => entrySpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"IntegerPB")]
-    internal class IntegerPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"IntegerPB")]
+    internal class IntegerPB : global::ProtoBuf.IExtensible
     {
         public IntegerPB() {}
         
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// Null means unset, which keeps a stored 0 distinct from an absent field.
         /// </summary>
         private int? _entry;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public int entry
         {
             get { return _entry ?? default(int); }
@@ -35,9 +35,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         private bool ShouldSerializeentry() => entrySpecified;
         private void Resetentry() => entrySpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

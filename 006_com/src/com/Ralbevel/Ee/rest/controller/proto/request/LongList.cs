@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"LongList")]
-    internal class LongList : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LongList")]
+    internal class LongList : global::ProtoBuf.IExtensible
     {
         public LongList() {}
         /// <summary>
@@ -14,11 +14,11 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// <summary>
         /// Field number 2, not 1. It must match the peer's schema for the list to be read back.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"int64List", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"int64List", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public global::System.Collections.Generic.List<long> int64List => _int64List;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"LongPB")]
-    internal class LongPB : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LongPB")]
+    internal class LongPB : global::ProtoBuf.IExtensible
     {
         public LongPB() {}
         
@@ -11,7 +11,7 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// Null means unset, so a stored 0 is still sent and is not treated as absent.
         /// </summary>
         private long? _entry;
-        [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.TwosComplement)]
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"entry", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         public long entry
         {
             get { return _entry ?? default(long); }
@@ -35,9 +35,9 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         private bool ShouldSerializeentry() => entrySpecified;
         private void Resetentry() => entrySpecified = false;
 
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

@@ -2,8 +2,8 @@
 namespace com.ralbevel.ee.rest.controller.proto.request
 {
 
-    [global::System.Serializable, global::AlviRel.ProtoBufNet.ProtoContract(Name=@"StringList")]
-    internal class StringList : global::AlviRel.ProtoBufNet.IExtensible
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"StringList")]
+    internal class StringList : global::ProtoBuf.IExtensible
     {
         public StringList() {}
         /// <summary>
@@ -14,11 +14,11 @@ namespace com.ralbevel.ee.rest.controller.proto.request
         /// <summary>
         /// Uses field number 2, which the other side must expect for these texts to round-trip.
         /// </summary>
-        [global::AlviRel.ProtoBufNet.ProtoMember(2, Name=@"stringList", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+        [global::ProtoBuf.ProtoMember(2, Name=@"stringList", DataFormat = global::ProtoBuf.DataFormat.Default)]
         public global::System.Collections.Generic.List<string> stringList => _stringList;
-        private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-        global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-            => global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
     }
 }
 

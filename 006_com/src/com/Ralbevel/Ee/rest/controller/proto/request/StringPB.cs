@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using ProtoBuf = AlviRel.ProtoBufNet;
 
 namespace com.ralbevel.ee.rest.controller.proto.request
 {

@@ -2,7 +2,6 @@ using System;
 using AlviRel.Agent;
 using System.Management;
 using AlviRel.Coordinator.MachineAgent;
-using AlviRel.Shared.Logging;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.custom;
 using AlviRel.Agent.Conf;
 using AlviRel.Utils;

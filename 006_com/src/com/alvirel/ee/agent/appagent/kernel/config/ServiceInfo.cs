@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
-using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.xc;
 using com.alvirel.ee.util.csspecific.collections;
 namespace com.alvirel.ee.agent.appagent.kernel.config
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.agent.debug.events;
-using com.alvirel.ee.agent.util.metricnaming;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
 using com.alvirel.ee.util.clock;

@@ -632,7 +632,6 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 	using System.Collections.Generic;
 	using System.Text;
 	using com.alvirel.ee.util.collections;
-    using com.alvirel.ee.util.persistence;
 	using com.alvirel.ee.util.stringop;
 	
 	/// <summary>
@@ -1051,7 +1050,6 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 }
 namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 {
-    using com.alvirel.ee.util.persistence;
 	/// <summary>
 	/// Base for business transaction configuration. It carries an SLA and a list of metric ids.
 	/// </summary>

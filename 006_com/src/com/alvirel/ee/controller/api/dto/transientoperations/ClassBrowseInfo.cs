@@ -1,6 +1,4 @@
 using AlviRel.Utils.Wrappers;
-using com.alvirel.ee.controller.api.dto.joptree;
-using com.alvirel.ee.util.csspecific.iterators;
 
 namespace com.alvirel.ee.controller.api.dto.transientoperations
 {

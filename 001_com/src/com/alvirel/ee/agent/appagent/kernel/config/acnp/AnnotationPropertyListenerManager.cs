@@ -1,6 +1,5 @@
 using System.Text;
 using com.alvirel.ee.agent.util.reflect;
-using com.alvirel.ee.agent.appagent.kernel.config.annotations.nodeproperty;
 using com.alvirel.ee.util.csspecific.collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,7 +8,6 @@ using System;
 namespace com.alvirel.ee.agent.appagent.kernel.config.acnp
 {
 	using AlviRel.Log;
-	using AlviRel.Utils.Annotations;
 
 
     /// <summary>

@@ -1,17 +1,14 @@
 using AlviRel;
 using AlviRel.Log;
 using AlviRel.Utils.Wrappers;
-using com.alvirel.ConfigNamespace;
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
 using com.alvirel.ee.agent.appagent.kernel.spi.exception;
-using com.alvirel.ee.agent.appagent.kernel.util.properties;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.agent.util.collection;
 using com.alvirel.ee.agent.util.scrub;
-using com.alvirel.ee.agent.util.stringop;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.rest.controller.request.spi;

@@ -1,6 +1,4 @@
-using com.alvirel.ee.agent.appagent.kernel.config.xml.interceptor;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.kernel.connect;
 using com.alvirel.ee.util.csspecific.collections;
 
 namespace com.alvirel.ee.agent.appagent.kernel.config.xml

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.controller.metrics;
-using com.alvirel.ee.agent.appagent.kernel.controller.rest;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.jmxservice.transientoperations;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations;

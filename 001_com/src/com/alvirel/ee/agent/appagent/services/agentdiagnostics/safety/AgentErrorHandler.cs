@@ -1,6 +1,5 @@
 using AlviRel.Common.Translation;
 using com.alvirel.ee.agent.util;
-using com.alvirel.ee.logging.spi;
 using com.alvirel.ee.util.csspecific.atomic;
 using System;
 using AlviRel.Agent.Services.Safety;

@@ -1,25 +1,19 @@
 using System.Collections.Generic;
 
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.services.profile;
 using com.alvirel.ee.events;
 using com.alvirel.ee.agent.commonservices.transientoperations;
 using com.alvirel.ee.controller.api.constants;
 using dagger.@internal;
-using com.alvirel.ee.agent.appagent.services.profile.jmx;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.logging;
-using com.alvirel.ee.appmedic.profile;
 
 namespace com.alvirel.ee.agent.appagent.services.jmxservice.transientoperations
 {

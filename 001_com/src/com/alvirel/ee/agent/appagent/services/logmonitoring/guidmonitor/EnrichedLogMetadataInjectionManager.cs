@@ -5,7 +5,6 @@ namespace com.alvirel.ee.agent.appagent.services.logmonitoring.guidmonitor
     using System.Collections.Generic;
     using System.Threading;
     using kernel.spi;
-    using appagent.tracecontext;
     using transactionmonitor.nonboot.spi;
     using AlviRel.Log;
             

@@ -1,5 +1,4 @@
 using AlviRel.Agent.AgentOperations;
-using AlviRel.Agent.Interfaces.AgentOperations;
 using AlviRel.Common.Translation;
 
 namespace com.alvirel.ee.agent.appagent.services.logmonitoring.guidmonitor

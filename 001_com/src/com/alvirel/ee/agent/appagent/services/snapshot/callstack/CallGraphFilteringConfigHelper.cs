@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.agent.appagent.services.snapshot.callstack.repository;
 using com.alvirel.ee.util;
 
 namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack

@@ -1,7 +1,6 @@
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.csspecific.threadsafe;
 using com.alvirel.ee.util.stringop;
 using System;
 using System.Text;

@@ -3,8 +3,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.federatio
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.controller.api.dto.exitcall;
-using com.alvirel.ee.controller.api.dto.request;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.csspecific.collections;

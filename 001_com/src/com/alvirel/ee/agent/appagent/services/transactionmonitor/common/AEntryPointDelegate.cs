@@ -14,7 +14,6 @@ using com.alvirel.ee.controller.api.dto.serviceendpoint;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.transactiondefinition.config.xml;
 using com.alvirel.ee.util.clock;
-using com.alvirel.ee.util.cs;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.xml;

@@ -4,8 +4,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
     using com.alvirel.ee.agent.appagent.kernel;
     using com.alvirel.ee.agent.appagent.kernel.spi;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.config.json;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.discoveryconfiguration;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints;
     using com.alvirel.ee.agent.configuration.impl;
@@ -21,13 +19,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segment;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.tracing;
     using com.alvirel.ee.util.collections;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.exceptions;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
     using com.alvirel.ee.util.clock;
     using com.alvirel.ee.events;
     using com.alvirel.ee.controller.api.dto;
     using com.alvirel.ee.controller.api.constants;
-    using com.alvirel.ee.controller.api.dto.types;
     using com.alvirel.ee.agent.util;
     using com.alvirel.ee.agent.util.collection;
     using com.alvirel.ee.agent.util.javalang;
@@ -35,11 +31,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.@event;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.messagetypes;
-    using com.alvirel.ee.agent.util.properties;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.federation;
     using com.alvirel.ee.controller.api.dto.federation;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.agent.federation;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.controllerapi.agent;
     using com.alvirel.ee.util.csspecific.collections;
     using com.alvirel.ee.agent.appagent.kernel.config.opentelemetry;
 

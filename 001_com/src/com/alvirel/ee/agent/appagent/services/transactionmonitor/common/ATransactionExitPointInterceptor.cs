@@ -19,7 +19,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.network.socketevents;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi.exitpoint.interfaces;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.agent.util.transactionmonitor;

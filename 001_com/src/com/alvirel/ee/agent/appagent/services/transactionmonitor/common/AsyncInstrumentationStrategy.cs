@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
-using com.alvirel.ee.util.functional;
 using AlviRel.Common.Translation;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common

@@ -2,7 +2,6 @@ using com.alvirel.ee.agent.util.bounded.collections;
 using System;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.functional;
 using System.Runtime.Remoting.Messaging;
 using AlviRel.Utils.Wrappers;
 

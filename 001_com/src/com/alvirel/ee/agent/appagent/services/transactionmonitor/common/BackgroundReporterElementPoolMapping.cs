@@ -3,7 +3,6 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
-using com.alvirel.ee.util.csspecific.thread;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

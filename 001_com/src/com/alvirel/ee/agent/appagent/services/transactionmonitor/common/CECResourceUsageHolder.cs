@@ -1,7 +1,6 @@
 using System;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.agent.appagent.services.resources.spi;
-using com.alvirel.ee.agent.appagent.services.correlation.api;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

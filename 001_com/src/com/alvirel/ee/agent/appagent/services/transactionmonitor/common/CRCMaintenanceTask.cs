@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.transactiondefinition.rulesystem;
 using com.alvirel.ee.util.csspecific.threads;
 
 

@@ -1,6 +1,4 @@
 using com.alvirel.ee.util;
-using com.alvirel.ee.util.functional;
-using com.alvirel.ee.util.translation;
 
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common

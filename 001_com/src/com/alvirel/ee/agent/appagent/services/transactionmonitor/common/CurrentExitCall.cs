@@ -8,18 +8,13 @@ using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.network.socketevents;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.vo;
-using com.alvirel.ee.agent.util.bootfactory;
 using com.alvirel.ee.agent.util.thread;
-using com.alvirel.ee.agent.util.threadlocal;
-using com.alvirel.ee.agent.util.transaction;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.enums;
-using com.alvirel.ee.util.javalang;
 using com.alvirel.ee.util.reflect;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common

@@ -14,7 +14,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;
 using com.alvirel.ee.agent.util.collection;
-using com.alvirel.ee.agent.api.dto;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.agent.util.thread;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;

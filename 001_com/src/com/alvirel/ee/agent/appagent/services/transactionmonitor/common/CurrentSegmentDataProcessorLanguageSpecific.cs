@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using com.alvirel.ee.agent.appagent.services.snapshot.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.functional;
-using com.alvirel.ee.util.translation;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

@@ -16,18 +16,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.http;
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
-	using com.alvirel.ee.agent.appagent.services.transactionmonitor.exception;
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint;
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 	using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-	using com.alvirel.ee.agent.appagent.transactioncontextpropagation.spi;
 	using com.alvirel.ee.agent.util;
-	using com.alvirel.ee.agent.util.atomic;
-	using com.alvirel.ee.agent.util.clock;
 	using com.alvirel.ee.agent.util.collection;
 	using com.alvirel.ee.agent.util.collection.hppc;
 	using com.alvirel.ee.agent.util.javalang;
-	using com.alvirel.ee.agent.util.stringop;
 	using com.alvirel.ee.agent.util.thread;
 	using com.alvirel.ee.controller.api.dto.transactionmonitor;
 	using com.alvirel.ee.util.clock;

@@ -3,7 +3,6 @@ using AlviRel.Utils.Wrappers;
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.transactionmonitor.interceptor;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;

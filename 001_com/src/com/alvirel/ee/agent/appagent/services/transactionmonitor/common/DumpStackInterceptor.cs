@@ -7,7 +7,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.reflect;
-using com.alvirel.ee.appagent.entrypoint;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.csspecific.collections;
 using System;

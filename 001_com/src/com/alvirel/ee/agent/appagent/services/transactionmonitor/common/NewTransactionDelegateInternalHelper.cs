@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.util.functional;
 
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common

@@ -3,12 +3,8 @@ using com.alvirel.ee.agent.appagent.boot.intf;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.collections.bounded;
-using com.alvirel.ee.util.collections.generational.spi;
 using com.alvirel.ee.util.csspecific.atomic;
-using com.alvirel.ee.util.functional;
 using com.alvirel.ee.util.spi;
-using com.alvirel.ee.util.translation;
-using AlviRel.Common.Utilities.Threads;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

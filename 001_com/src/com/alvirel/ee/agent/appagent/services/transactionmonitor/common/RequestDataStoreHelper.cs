@@ -1,8 +1,6 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.functional;
-using com.alvirel.ee.util.translation;
 
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
-using com.alvirel.ee.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;

@@ -1,27 +1,14 @@
 using AlviRel.Agent.Logging;
-using AlviRel.Dynamic;
-using AlviRel.Dynamic.Assertions;
 using AlviRel.Log;
 using AlviRel.Utils.Collections;
-using com.alvirel.ee.agent.appagent.boot.bciengine.bcinstrserializable;
 using com.alvirel.ee.agent.appagent.boot.intf;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.kernel.events;
-using com.alvirel.ee.agent.appagent.kernel.nondynamic;
-using com.alvirel.ee.agent.appagent.kernel.observers;
-using com.alvirel.ee.agent.appagent.services.np.core.transformer.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.amazonlambda;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.snippets;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.correlation.core.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.correlation.@async;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.bounded.collections;
-using com.alvirel.ee.agent.util.logging;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.correlation.bytesprovider.task;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.collections.bounded;
-using com.alvirel.ee.util.csspecific.logging;
 using CheckArgument = com.alvirel.ee.util.Preconditions;
 using IESTransactionContext = com.alvirel.ee.agent.appagent.boot.intf.IEmbeddedServiceTransactionContext;
 

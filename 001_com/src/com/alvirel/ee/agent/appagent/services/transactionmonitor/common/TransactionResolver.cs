@@ -1,18 +1,14 @@
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using AlviRel.Dynamic;
-using AlviRel.Dynamic.Assertions;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.bciengine;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
-using com.alvirel.ee.agent.appagent.services.np.core.util;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.transaction;
 using com.alvirel.ee.agent.util.collection;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.csspecific.logging;
 using com.alvirel.ee.util.csspecific.mutable;
 using com.alvirel.ee.util.stringop;
 

@@ -1,10 +1,5 @@
-using AlviRel.Dexter.ReflectorObjects;
-using AlviRel.Dexter.ReflectorObjects.ObjectRepresentation;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.interceptor;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using com.alvirel.ee.util.formatters;
-using com.alvirel.ee.util.javalang;
 using System;
 using com.alvirel.ee.util.csspecific.collections;
 using AlviRel.Agent.Interceptors.Entry_Points.WCF;

@@ -6,7 +6,6 @@ using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.bciengine;
 using com.alvirel.ee.controller;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet

@@ -4,7 +4,6 @@ using System.Web;
 using AlviRel.Agent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.bciengine;
 using com.alvirel.ee.controller;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet

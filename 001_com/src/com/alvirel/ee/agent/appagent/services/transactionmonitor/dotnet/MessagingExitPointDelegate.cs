@@ -6,7 +6,6 @@ using System.Transactions;
 using AlviRel.Agent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.bciengine;
 using com.alvirel.ee.controller;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet

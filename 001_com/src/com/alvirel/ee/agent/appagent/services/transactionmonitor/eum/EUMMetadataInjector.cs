@@ -1,7 +1,6 @@
 using System;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.impl;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.csspecific.collections;

@@ -1,7 +1,6 @@
 using AlviRel.Log;
 using com.alvirel.apm.appagent.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config;
-using com.alvirel.ee.agent.commons.util;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum
 {

@@ -13,7 +13,6 @@ using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.config;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;

@@ -1,7 +1,6 @@
 using com.alvirel.ee.agent.appagent.services.analytics;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.cache;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.model;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;

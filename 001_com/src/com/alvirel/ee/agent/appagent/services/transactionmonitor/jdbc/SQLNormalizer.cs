@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Text;
 
-using AlviRel.Agent.Backends;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.sql;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.kernel.spi.injectable;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc
 {

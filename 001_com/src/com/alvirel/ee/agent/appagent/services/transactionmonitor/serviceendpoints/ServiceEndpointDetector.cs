@@ -1,14 +1,12 @@
 using System;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.snapshot;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.standard;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.controller.api.dto.serviceendpoint;
 using com.alvirel.ee.util.enums;
-using com.alvirel.ee.util.exception;
 using com.alvirel.ee.util.stringop;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints

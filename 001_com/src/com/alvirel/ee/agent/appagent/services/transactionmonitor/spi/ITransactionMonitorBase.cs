@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.appagent.boot.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.error.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using AlviRel.Utils.Wrappers;
 

@@ -5,8 +5,6 @@ using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshotdefinition;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.store;
 using com.alvirel.ee.agent.util.scrub;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.topk {

@@ -6,7 +6,6 @@ namespace com.alvirel.ee.service.netviz.metrics.report.flows
     using com.alvirel.ee.service.netviz.util;
     using com.alvirel.ee.util.csspecific.collections;
     using com.alvirel.netviz.api.dto.metadata;
-    using com.alvirel.netviz.api.dto.metrics;
     using netvizagent.api.configuration;
     using System.Collections.Generic;
     using static netvizagent.api.configuration.NetVizAgentCommunication;

@@ -2,7 +2,6 @@ using com.alvirel.ee.rest.controller.request.spi;
 using com.alvirel.ee.agent.commonservices;
 using System.Collections.Generic;
 using com.alvirel.ee.events;
-using AlviRel.Dynamic;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.util.spi;
@@ -15,7 +14,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.nonboot.spi
 	using ISimpleHttpClientWrapper = com.alvirel.ee.util.httpclient.ISimpleHttpClientWrapper;
 
 	using AgentConfig = AlviRel.Agent.Interfaces.Config.IAgentConfiguration;
-    using AlviRel.Agent.Interfaces.Time;
 
     /// <summary>
     /// Factory to return builders for the request objects.

@@ -1,10 +1,6 @@
 using com.alvirel.ee.agent.appagent.services.snapshot.hspot;
-using com.alvirel.ee.agent.util.hotspot;
-using com.alvirel.ee.configuration;
 using com.alvirel.ee.controller;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.controller.api.dto.datacollector;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.classes;
 using com.alvirel.util.org.apache.log4j;
 
 namespace com.alvirel.ee.agent.appagent.services.snapshot.hspot

@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.util.javalang;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metricreporter;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {
 	public class ExitComponent

@@ -1,13 +1,10 @@
-using com.alvirel.agent.threading.services;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.controller.api.dto.middleware;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.custom;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
 using com.alvirel.ee.util;
 using com.alvirel.ee.util.cache;
-using com.alvirel.impinstrument;
 using com.alvirel.util.org.apache.log4j;
 using System;
 using System.Threading;

@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
-using com.alvirel.common.helpers;
 
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint

@@ -1,8 +1,5 @@
 using System;
-using com.alvirel.ee.agent.appagent.services.bciengine.pojo.elt;
-using com.alvirel.ee.agent.appagent.services.bciengine.util.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
-using com.alvirel.ee.agent.commonservices.metricgeneration.api;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
@@ -11,7 +8,6 @@ using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.enums;
 using com.alvirel.ee.util.nullable;
 using com.alvirel.ee.util.spi;
-using com.ralbevel.ee.controller.api.dto.pb;
 using com.ralbevel.ee.dto.pb;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints

@@ -1,10 +1,8 @@
-using com.alvirel.ee.agent.appagent.kernel.impl.config;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.transaction.beans;
 using com.alvirel.ee.util.csspecific.collections;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations

@@ -1,15 +1,11 @@
 using System;
 
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
-using com.alvirel.ee.util.iface;
 using com.alvirel.ee.util.io;
 using com.alvirel.ee.util.logging;
 using com.alvirel.ee.util.stringop;

@@ -4,12 +4,10 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using com.alvirel.ee.agent.appagent.kernel.controller;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
-using com.alvirel.ee.agent.appagent.kernel.reflect;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.tracers.spi;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.agent.util.javalang;
@@ -22,7 +20,6 @@ using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;
-using com.alvirel.universal.message.correlator.OriginatorMap.ADDRepository;
 using ILogger = AlviRel.Log.ILogger;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correlation

@@ -1,24 +1,15 @@
 using com.alvirel.ee.agent.appagent.kernel.controller;
-using com.alvirel.ee.agent.appagent.kernel.instrumentation;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
-using com.alvirel.ee.agent.appagent.services.bciengine.typematch.descriptions;
 using com.alvirel.ee.agent.appagent.services.retransformation;
-using com.alvirel.ee.agent.appagent.services.retransformation.instrrule;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.instr;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.tracers.spi;
-using com.alvirel.ee.agent.appagent.transactionmonitor.mgmt;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
-using com.alvirel.ee.agent.util.config;
-using com.alvirel.ee.agent.util.config.spi;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.clock;
 using javax.management;
-using Jdk.Nio;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correlation
 {

@@ -11,7 +11,6 @@ using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.mutable;
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.executors;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
 using System.Runtime.CompilerServices;

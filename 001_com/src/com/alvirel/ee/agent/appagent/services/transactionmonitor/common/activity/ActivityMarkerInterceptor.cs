@@ -4,7 +4,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.config;
 using com.alvirel.ee.agent.util.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.executors;
 using AlviRel.Log;
 using com.alvirel.ee.util.clock;
 

@@ -6,7 +6,6 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.custom.activity;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.enums;
-using com.alvirel.ee.util.misc;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity
 {

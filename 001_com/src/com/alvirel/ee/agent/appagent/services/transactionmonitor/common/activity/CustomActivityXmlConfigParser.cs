@@ -1,6 +1,5 @@
 using AlviRel.Log;
 using AlviRel.Utils.Wrappers;
-using com.alvirel.agent.api.impl.diagnostics;
 using com.alvirel.ee.agent.appagent.services.@event;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity;
@@ -9,7 +8,6 @@ using com.alvirel.ee.agent.util.xml;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.custom.activity;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.whiteboxing.mergeconfig;
 using com.alvirel.ee.transactiondefinition.config;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;

@@ -1,7 +1,6 @@
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add;
-using com.alvirel.ee.agent.commonservices.jmx;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;

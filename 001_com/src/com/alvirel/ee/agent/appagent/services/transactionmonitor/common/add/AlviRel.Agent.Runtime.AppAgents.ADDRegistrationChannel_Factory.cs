@@ -1,6 +1,5 @@
 using AlviRel.Common;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.channel;
 using dagger.@internal;
 using System;
 

@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.backendinfo;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;

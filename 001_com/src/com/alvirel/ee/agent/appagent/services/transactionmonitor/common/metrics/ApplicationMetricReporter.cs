@@ -2,14 +2,12 @@ using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.controller.metrics;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.resources.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.bt;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.controller.api.constants;
-using com.alvirel.ee.metrics.mdr.spi;
 using com.alvirel.ee.util.csspecific.collections;
 using System;
 

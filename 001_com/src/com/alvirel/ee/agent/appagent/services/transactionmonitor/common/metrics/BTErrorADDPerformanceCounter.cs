@@ -1,17 +1,8 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.storage;
 using com.alvirel.ee.agent.commonservices.config;
-using com.alvirel.ee.agent.commonservices.logging;
 using com.alvirel.ee.agent.commonservices.metricgeneration;
-using com.alvirel.ee.agent.commonservices.metricgeneration.metricgroup;
-using com.alvirel.ee.agent.commonservices.metricgeneration.metricgroup.common;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
-using com.alvirel.ee.agent.commonservices.metricgeneration.spi;
-using com.alvirel.ee.agent.commonservices.metricgeneration.util;
-using com.alvirel.ee.agent.commonservices.metricgeneration.util.cache;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.util.validation;
-using com.alvirel.ee.metricscategory;
 using com.alvirel.ee.metrics.boot;
 using com.alvirel.ee.util.enums;
 using AlviRel.Log;

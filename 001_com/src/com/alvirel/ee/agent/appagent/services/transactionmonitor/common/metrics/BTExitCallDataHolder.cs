@@ -5,7 +5,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.util.bounded.collections;
-using com.alvirel.ee.agent.util.management.compatibility;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.metrics.boot;

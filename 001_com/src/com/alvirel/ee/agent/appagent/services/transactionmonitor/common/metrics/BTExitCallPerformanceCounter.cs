@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
@@ -12,8 +11,6 @@ using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.metrics.boot;
-using com.alvirel.ee.metrics.common;
-using com.alvirel.ee.metrics.common.remotecalls;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.enums;
 

@@ -1,5 +1,4 @@
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.api;
 using com.alvirel.ee.agent.appagent.kernel.controller.events;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;

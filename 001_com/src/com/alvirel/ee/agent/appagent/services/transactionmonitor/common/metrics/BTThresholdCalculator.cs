@@ -11,7 +11,6 @@ using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.agent.util.javalang;
-using com.alvirel.ee.controller.api.common.util;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.collections.bounded;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;

@@ -1,10 +1,4 @@
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
-using com.alvirel.ee.agent.crossruntime.metrics;
-using com.alvirel.ee.agent.crossruntime.metrics.frustration;
-using com.alvirel.ee.agent.crossruntime.metrics.impl;
-using com.alvirel.ee.agent.crossruntime.metrics.impl.table;
-using com.alvirel.ee.agent.crossruntime.metrics.spi;
-using com.alvirel.ee.instrumentation.nonboot.logger;
 using dagger.@internal;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics

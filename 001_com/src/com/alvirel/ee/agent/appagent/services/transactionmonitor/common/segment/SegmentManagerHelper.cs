@@ -1,7 +1,6 @@
 #region using
 
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.kernel.logging;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.util.collections;
 

@@ -3,15 +3,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml {
     using System.Collections.Generic;
     using System.Linq;
     using alvirel.org.w3c.dom;
-    using com.alvirel.ee.agent.monitors.transactionmonitor.dtos.transactiondefinition.config.xml.snapshotmatching;
-    using com.alvirel.ee.app.agent.kernel.config.xml;
     using com.alvirel.ee.controller.api.dto;
     using com.alvirel.ee.controller.api.dto.transactionmonitor;
     using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
     using com.alvirel.ee.transactiondefinition;
     using com.alvirel.ee.transactiondefinition.config.xml;
     using com.alvirel.ee.transactiondefinition.config.xml.boot;
-    using com.alvirel.ee.transactiondefinition.config.xml.dynamicbusinessattribute;
     using com.alvirel.ee.util.csspecific.collections;
     using com.alvirel.ee.util.logging;
     using com.alvirel.ee.util.stringop;

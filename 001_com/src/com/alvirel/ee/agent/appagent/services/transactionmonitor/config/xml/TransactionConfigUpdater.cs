@@ -1,6 +1,5 @@
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.transactiondefinition.config.xml.boot;
-using com.alvirel.ee.util.csspecific.files;
 using com.alvirel.org.w3c.dom;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml

@@ -7,8 +7,6 @@ using com.alvirel.ee.agent.appagent.services.analytics;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi.diagnostics.userdata;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi.diagnostics.userdata.impl;
 using com.alvirel.ee.agent.util.collection;
 using com.alvirel.ee.agent.util.expression.eval;
 using com.alvirel.ee.agent.util.scrub;

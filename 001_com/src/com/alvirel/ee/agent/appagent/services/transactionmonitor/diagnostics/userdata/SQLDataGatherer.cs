@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.normalization;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;

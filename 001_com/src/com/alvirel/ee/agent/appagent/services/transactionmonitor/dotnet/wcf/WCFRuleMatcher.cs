@@ -5,7 +5,6 @@ using AlviRel.Agent.Interceptors.Entry_Points.WCF;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.config;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.httpcommon;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet.config.naming;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices;

@@ -2,27 +2,17 @@ using AlviRel.Log;
 using AlviRel.Utils.Collections;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
-using com.alvirel.ee.agent.appagent.services.eventing.collection.reference.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.correlation.generic;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.http;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.service_endpoint;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.tss;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transaction;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.csspecific.ejb;
-using com.alvirel.ee.util.csspecific.io;
 using com.alvirel.ee.util.reflect;
 using com.alvirel.ee.util.spi;
-using com.alvirel.ee.util.statistics;
-using com.alvirel.ee.util.string_;
-using com.alvirel.util.lang;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -31,9 +21,6 @@ using System.Text;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.spi;
 using System.Linq;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
-using com.alvirel.ee.agent.util.logging;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.util;
-using com.alvirel.ee.agent.util.text;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 {

@@ -1,12 +1,5 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.spi;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transaction;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.ee.util.csspecific.ejb;
-using com.alvirel.ee.util.csspecific.io;
-using com.alvirel.ee.util.statistics;
-using com.alvirel.ee.util.statistics.txcorrelation;
-using com.alvirel.ee.util.string_;
-using com.alvirel.thypes;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common

@@ -6,7 +6,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.spi
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.http;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.transactionmonitorspi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints;
 using com.alvirel.ee.agent.configuration.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
@@ -14,7 +13,6 @@ using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
-using AlviRel.Dynamics.Binding;
 using AlviRel.Log;
 using AlviRel.Utils.Collections;
 using dagger;

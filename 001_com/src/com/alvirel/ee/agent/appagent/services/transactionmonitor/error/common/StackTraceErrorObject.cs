@@ -1,12 +1,10 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
-using com.alvirel.ee.agent.server.services.transport.data.converter.transactionmonitoring.error;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.collections;
 using System.Collections.Generic;
 using System;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Utils.Wrappers.ThreadUtils;
 using com.alvirel.ee.util.csspecific.collections;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common

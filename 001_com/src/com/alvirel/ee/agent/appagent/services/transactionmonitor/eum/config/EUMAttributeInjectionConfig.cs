@@ -1,5 +1,4 @@
 using System;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.response.decorators;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using AlviRel.Log;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;

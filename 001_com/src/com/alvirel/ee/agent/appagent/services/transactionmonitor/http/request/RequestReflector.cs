@@ -24,7 +24,6 @@ using AlviRel.Log;
 
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using AlviRel.Common.Injection;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Common.Utilities.TypeUtils;

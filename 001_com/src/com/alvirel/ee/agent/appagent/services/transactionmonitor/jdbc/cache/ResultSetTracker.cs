@@ -1,7 +1,6 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.appagent.services.snapshot;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.tracer;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.reflect;

@@ -1,15 +1,12 @@
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.tracer.snapshot;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.tracer;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.stringop;
 using java.lang;
-using java.security;
 using System.Text;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.cache

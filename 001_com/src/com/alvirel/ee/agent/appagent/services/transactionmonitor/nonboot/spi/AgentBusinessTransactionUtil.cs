@@ -4,7 +4,6 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
-using com.alvirel.ee.transactionmonitor.matchrules;
 using com.alvirel.ee.util.enums;
 using AlviRel.Log;
 

@@ -17,8 +17,6 @@ using com.alvirel.ee.agent.util.collection.hppc;
 using com.alvirel.ee.agent.util.pool;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.http.servlet;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.spi.http.servlet;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.spi.socketmessage;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.spi;
 using AlviRel.Utils.Wrappers;

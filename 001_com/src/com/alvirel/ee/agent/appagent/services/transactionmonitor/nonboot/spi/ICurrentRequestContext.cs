@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using com.alvirel.ee.agent.appagent.boot.customconfigschema;
 using com.alvirel.ee.agent.appagent.boot.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.resources.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.businesstransactions;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.http.servlet;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.thread;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using com.alvirel.ee.agent.appagent.boot.customextensions.agentapi;
 using com.alvirel.ee.agent.appagent.boot.transactionmonitor;
-using com.alvirel.ee.agent.appagent.common.transaction.frameentry;
 using com.alvirel.ee.agent.appagent.services.resources.spi;
 using com.alvirel.ee.agent.appagent.services.snapshot;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;

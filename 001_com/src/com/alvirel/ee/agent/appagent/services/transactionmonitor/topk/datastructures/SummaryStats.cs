@@ -5,7 +5,6 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.snapshot;
 using com.alvirel.ee.metrics;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;

@@ -1,13 +1,10 @@
-using com.alvirel.agent.threading.services;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.collections.countarray;
 using com.alvirel.ee.util.csspecific.collections;
-using com.alvirel.impinstrument;
 using com.alvirel.util.org.apache.log4j;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics

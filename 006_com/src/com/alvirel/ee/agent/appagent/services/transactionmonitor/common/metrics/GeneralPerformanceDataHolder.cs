@@ -5,7 +5,6 @@ using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.util.log4j;
 using com.alvirel.ee.util.clock;
-using com.alvirel.org.xml.sax.eo;
 using com.alvirel.util.org.apache.log4j;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics

@@ -1,9 +1,5 @@
-using com.alvirel.agent.threading.services;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.chart;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.discovery;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml
 {

@@ -4,10 +4,7 @@ using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.config.xml;
 using com.alvirel.ee.controller.api.util;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.discovery;
-using com.alvirel.ee.agent.util.platform;
 using com.alvirel.ee.controller.api.constants;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.adjudication;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.thread

@@ -1,12 +1,7 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies.valueinterceptor;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spies.varresolver;
 using com.alvirel.ee.controller;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.util.cache.poolable;
-using com.alvirel.impinstrument;
 using com.alvirel.util.org.apache.log4j;
 using System;
 

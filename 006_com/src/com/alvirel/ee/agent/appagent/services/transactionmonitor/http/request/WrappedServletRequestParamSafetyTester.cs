@@ -1,6 +1,4 @@
 using AlviRel.Utils.Wrappers;
-using com.alvirel.agent.threading.services;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.snapshot;
 using System;
 using System.Web;
 

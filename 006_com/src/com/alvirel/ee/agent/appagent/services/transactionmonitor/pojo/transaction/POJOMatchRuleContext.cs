@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.resolver.ow;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 

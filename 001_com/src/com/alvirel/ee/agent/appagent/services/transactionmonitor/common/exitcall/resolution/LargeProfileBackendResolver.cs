@@ -1,4 +1,3 @@
-using AlviRel.Exception;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.util.javalang;

@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.datacollection.defaults;
 using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.util.csspecific.collections;
 

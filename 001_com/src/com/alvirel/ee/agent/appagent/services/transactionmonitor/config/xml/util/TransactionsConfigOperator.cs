@@ -1,6 +1,4 @@
-using com.alvirel.ee.agent.appagent.kernel.impl.bci.serviceendpoints;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.functional;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.org.w3c.dom;
 

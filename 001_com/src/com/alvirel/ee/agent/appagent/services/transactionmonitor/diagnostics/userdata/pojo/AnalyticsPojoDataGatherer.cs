@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.services.analyticscollection.pojodatacollection;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;

@@ -1,11 +1,6 @@
-using com.alvirel.ee.agent.appagent.kernel.stp;
 using com.alvirel.ee.agent.appagent.services.bciengine.spi;
-using com.alvirel.ee.agent.appagent.services.bciengine.spi.useraction.contextmatch;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
-using com.alvirel.ee.common.eumbeacon.pojo;
-using com.alvirel.ee.controller.api.dto.instrconfig.rules;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using com.alvirel.ee.util.javalang;
 using JetBrains.Annotations;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.userdata.pojo

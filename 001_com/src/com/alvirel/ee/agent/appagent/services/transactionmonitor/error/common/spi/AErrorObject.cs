@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.spi;

@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.spi;
 using System;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.spi

@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
-using com.alvirel.ee.agent.appagent.services.transactionmonitor.custom;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.config.naming
 {

@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
-using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.http.error;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.util.csspecific.atomic;
 

@@ -1,15 +1,7 @@
 using AlviRel.Agent;
 using AlviRel.Common;
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.kernel.collections;
-using com.alvirel.ee.agent.appagent.kernel.concurrent;
-using com.alvirel.ee.agent.appagent.kernel.dispatcher;
-using com.alvirel.ee.agent.appagent.kernel.events;
-using com.alvirel.ee.agent.appagent.kernel.extension;
-using com.alvirel.ee.agent.appagent.kernel.interceptor;
 using com.alvirel.ee.agent.appagent.kernel.spi;
-using com.alvirel.ee.agent.appagent.kernel.spi.handler;
-using com.alvirel.ee.agent.appagent.kernel.util;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.custom.api;
 using dagger;

@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.kernel.collections;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
