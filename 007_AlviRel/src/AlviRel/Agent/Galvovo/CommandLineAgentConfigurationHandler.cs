@@ -5,6 +5,7 @@ using AlviRel.Agent.Conf.Types;
 using AlviRel.Agent.Galvovo.ConfigurationFileHandling;
 using AlviRel.Agent.Galvovo.IIS;
 using AlviRel.Agent.Galvovo.Model;
+using AlviRel.Agent.Galvovo.Model.IIS;
 using AlviRel.Agent.Galvovo.Registry;
 using AlviRel.Agent.Galvovo.ViewModel;
 using AlviRel.Infrastructure.Common;
@@ -182,7 +183,7 @@ namespace AlviRel.Agent.Galvovo
                             {
                                 WindowsRegistryConfigurationHandling.SetConfigUpgradeStatus(
                                     deleteOldConfig
-                                    ? WindowsRegistryConfigurationHandling.ConfigUpgradeStatus.CompleteWithOldConfigDelete
+                                    ? WindowsRegistryConfigurationHandling.ConfigUpgradeStatus.SuccessWithDelete
                                     : WindowsRegistryConfigurationHandling.ConfigUpgradeStatus.Complete
                                     );
                             }

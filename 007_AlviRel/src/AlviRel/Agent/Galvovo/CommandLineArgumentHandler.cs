@@ -36,7 +36,7 @@ namespace AlviRel.Agent.Galvovo
         /// Case-insensitive exact match, so "-commandline" matches "-CommandLine"; a null or empty
         /// array or argument gives false.
         /// </summary>
-        public static bool HasArgument(string[] commandLineArguments, string argument)
+        public static bool HasArgument(this string[] commandLineArguments, string argument)
         {
             if (commandLineArguments != null && commandLineArguments.Length > 0 && !String.IsNullOrEmpty(argument))
             {
@@ -55,7 +55,7 @@ namespace AlviRel.Agent.Galvovo
             return false;
         }
 
-        public static string ExtractSetupFilePath(string[] commandLineAguments, string setupFilePathIdentifier)
+        public static string ExtractSetupFilePath(this string[] commandLineAguments, string setupFilePathIdentifier)
         {
             return ExtractString(commandLineAguments, setupFilePathIdentifier, Resources.CommandLineAgentConfigurationHandler_ExtractSetupFilePathFileNameNotFound);
         }

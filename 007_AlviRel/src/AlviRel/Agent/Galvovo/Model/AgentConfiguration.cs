@@ -60,7 +60,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string Address
     {
       get { return address; }
-      set { address = StringExtensions.RemoveNewLineCharacters(value); }
+      set { address = AlviRel.Infrastructure.Common.StringExtensions.RemoveNewLineCharacters(value); }
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ namespace AlviRel.Agent.Galvovo.Model
       // Every assignment to the port, including during deserialization, goes through
       // StringExtensions.RemoveAllNumberCharacters, so the stored value is whatever that helper
       // returns.
-      set { portNumber = StringExtensions.RemoveAllNumberCharacters(value); }
+      set { portNumber = AlviRel.Infrastructure.Common.StringExtensions.RemoveAllNumberCharacters(value); }
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string AccountName
     {
       get { return accountName; }
-      set { accountName = StringExtensions.RemoveNewLineCharacters(value); }
+      set { accountName = AlviRel.Infrastructure.Common.StringExtensions.RemoveNewLineCharacters(value); }
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string AccessKey
     {
       get { return accessKey; }
-      set { accessKey = StringExtensions.RemoveNewLineCharacters(value); }
+      set { accessKey = AlviRel.Infrastructure.Common.StringExtensions.RemoveNewLineCharacters(value); }
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string ProxyAddress
     {
       get { return proxyAddress; }
-      set { proxyAddress = StringExtensions.RemoveNewLineCharacters(value); }
+      set { proxyAddress = AlviRel.Infrastructure.Common.StringExtensions.RemoveNewLineCharacters(value); }
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string ProxyPortNumber
     {
       get { return proxyPortNumber; }
-      set { proxyPortNumber = StringExtensions.RemoveAllNumberCharacters(value); }
+      set { proxyPortNumber = AlviRel.Infrastructure.Common.StringExtensions.RemoveAllNumberCharacters(value); }
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ namespace AlviRel.Agent.Galvovo.Model
     public string LogFileDirectory
     {
       get { return logFileDirectory; }
-      set { logFileDirectory = StringExtensions.RemoveNewLineCharacters(value); }
+      set { logFileDirectory = AlviRel.Infrastructure.Common.StringExtensions.RemoveNewLineCharacters(value); }
     }
 
     /// <summary>

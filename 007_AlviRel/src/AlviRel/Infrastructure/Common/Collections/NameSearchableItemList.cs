@@ -15,6 +15,11 @@ namespace AlviRel.Infrastructure.Common.Collections
 
         #region Constants
         private const int DefaultCapacity = 4;
+
+        public enum InitialCapacities
+        {
+            Four = DefaultCapacity
+        }
         #endregion
 
         #region Logger

@@ -53,7 +53,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogDebug(ResourceManager resourceManager, string messageIdentifier, object[] parameters)
+        public void LogDebug(ResourceManager resourceManager, string messageIdentifier, params object[] parameters)
         {
             if (logger.IsDebugEnabled)
             {
@@ -77,7 +77,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogDebug(string message, object[] parameters)
+        public void LogDebug(string message, params object[] parameters)
         {
             if (logger.IsDebugEnabled)
             {
@@ -103,7 +103,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogInformation(ResourceManager resourceManager, string messageIdentifier, object[] parameters)
+        public void LogInformation(ResourceManager resourceManager, string messageIdentifier, params object[] parameters)
         {
             if (logger.IsInfoEnabled)
             {
@@ -127,7 +127,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogInformation(string message, object[] parameters)
+        public void LogInformation(string message, params object[] parameters)
         {
             if (logger.IsInfoEnabled)
             {
@@ -154,7 +154,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogWarning(ResourceManager resourceManager, string messageIdentifier, object[] parameters)
+        public void LogWarning(ResourceManager resourceManager, string messageIdentifier, params object[] parameters)
         {
             if (logger.IsWarnEnabled)
             {
@@ -178,7 +178,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogWarning(string message, object[] parameters)
+        public void LogWarning(string message, params object[] parameters)
         {
             if (logger.IsWarnEnabled)
             {
@@ -204,7 +204,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogError(ResourceManager resourceManager, string messageIdentifier, object[] parameters)
+        public void LogError(ResourceManager resourceManager, string messageIdentifier, params object[] parameters)
         {
             if (logger.IsErrorEnabled)
             {
@@ -228,7 +228,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogError(string message, object[] parameters)
+        public void LogError(string message, params object[] parameters)
         {
             if (logger.IsErrorEnabled)
             {
@@ -255,7 +255,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogFatalError(ResourceManager resourceManager, string messageIdentifier, object[] parameters)
+        public void LogFatalError(ResourceManager resourceManager, string messageIdentifier, params object[] parameters)
         {
             if (logger.IsFatalEnabled)
             {
@@ -279,7 +279,7 @@ namespace AlviRel.Infrastructure.Common.Logging
             }
         }
 
-        public void LogFatalError(string message, object[] parameters)
+        public void LogFatalError(string message, params object[] parameters)
         {
             if (logger.IsFatalEnabled)
             {

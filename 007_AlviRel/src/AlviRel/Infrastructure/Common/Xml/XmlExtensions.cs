@@ -33,7 +33,7 @@ namespace AlviRel.Infrastructure.Common.Xml
         /// Loads a setup file as UTF-8. A null or empty path is rejected before any I/O is
         /// attempted.
         /// </summary>
-        public static XmlDocument CreateSetupConfigurationXmlDocument(string filePath)
+        public static XmlDocument CreateSetupConfigurationXmlDocument(this string filePath)
         {
             if (string.IsNullOrEmpty(filePath))
             {
@@ -105,7 +105,7 @@ namespace AlviRel.Infrastructure.Common.Xml
 
         
 
-        public static XmlElement SelectOptionalSingleNode(XmlNode xmlNode, string nodeName)
+        public static XmlElement SelectOptionalSingleNode(this XmlNode xmlNode, string nodeName)
         {
             return SelectSingleNode(xmlNode, nodeName, false);
         }
@@ -116,7 +116,7 @@ namespace AlviRel.Infrastructure.Common.Xml
         /// Finds a node by name anywhere below xmlNode. When isRequired is false, a missing node
         /// returns null instead of throwing.
         /// </summary>
-        public static XmlElement SelectSingleNode(XmlNode xmlNode, string nodeName, bool isRequired = true)
+        public static XmlElement SelectSingleNode(this XmlNode xmlNode, string nodeName, bool isRequired = true)
         {
             if (xmlNode == null)
             {
