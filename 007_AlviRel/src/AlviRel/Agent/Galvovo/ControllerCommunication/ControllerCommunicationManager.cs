@@ -277,6 +277,49 @@ namespace AlviRel.Agent.Galvovo.ControllerCommunication
             return operationResult;
         }
 
+        /// <summary>
+        /// Posts a new tier named <code>tierName</code> to the tiers of the application.
+        /// </summary>
+        public static OperationResult CreateTierForApplication(string applicationName, AgentConfiguration agentConfiguration, string tierName)
+        {
+            if (agentConfiguration == null)
+            {
+                throw new ArgumentException(Resources.ControllerCommunicationManager_GetApplicationListControllerAddressNull);
+            }
+
+            if (string.IsNullOrEmpty(applicationName))
+            {
+                throw new ArgumentException(Resources.ControllerCommunicationManager_GetTierListForAppplicationApplicationNameNullOrEmpty);
+            }
+
+            var isValidConfigurationForCommunicationResult = agentConfiguration.IsValidConfigurationForCommunication();
+            var operationResult = isValidConfigurationForCommunicationResult as OperationResult;
+            if (!isValidConfigurationForCommunicationResult)
+            {
+                return operationResult;
+            }
+
+            try
+            {
+                var doc = new System.Xml.XmlDocument { XmlResolver = null };
+                var tiersNode = doc.CreateElement("tiers");
+                doc.AppendChild(tiersNode);
+                var tierNode = doc.CreateElement("tier");
+                tiersNode.AppendChild(tierNode);
+                var nameNode = doc.CreateElement("name");
+                nameNode.InnerText = tierName;
+                tierNode.AppendChild(nameNode);
+                SendData(agentConfiguration, CreateRequestTiersUrl(agentConfiguration, applicationName), doc.OuterXml);
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e);
+                operationResult = new SimpleOperationResult(string.Format(Resources.General_ControllerCommunicationFailed, e.Message));
+            }
+
+            return operationResult;
+        }
+
         #region Helper Operations
 
         private static string CreateRequestApplicationsUrl(AgentConfiguration agentConfiguration)

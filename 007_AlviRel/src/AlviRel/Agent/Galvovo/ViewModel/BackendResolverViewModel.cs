@@ -404,6 +404,22 @@ public class BackendResolverViewModel : IDisposable
         return ControllerCommunicationManager.SendResolvedBackendendListForApplication(this.ApplicationName, this.agentConfiguration, this.selectedBackends);
     }
 
+    /// <summary>
+    /// Creates the tier in the current application on the controller; on success the tier list is
+    /// loaded again and the new tier becomes the chosen destination.
+    /// </summary>
+    public OperationResult CreateTier(string newTierName)
+    {
+        OperationResult result = ControllerCommunicationManager.CreateTierForApplication(this.ApplicationName, this.agentConfiguration, newTierName);
+        this.CompletionTracker.AddResult(result);
+        if (result)
+        {
+            this.LoadTierListFromController();
+            this.TierName = newTierName;
+        }
+        return result;
+    }
+
     public void WriteLogFooter()
     {
         WriteSummarySeparatorToLog();
