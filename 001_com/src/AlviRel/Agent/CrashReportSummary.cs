@@ -1,0 +1,9 @@
+namespace AlviRel.Agent
+{
+    public class CrashReportSummary
+    {
+        public string ExceptionId { get; set; }
+        public string ExceptionName { get; set; }
+        public string ExceptionReason { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace AlviRel.Agent
+{
+    public enum LoggingLevel
+    {
+        None,
+        Error,
+        Info,
+        Debug,
+        Verbose,
+        All
+    }
+}
