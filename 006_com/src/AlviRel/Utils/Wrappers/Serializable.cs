@@ -1,0 +1,4 @@
+namespace AlviRel.Utils.Wrappers
+{
+    public interface Serializable { }
+}

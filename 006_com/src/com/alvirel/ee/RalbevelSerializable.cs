@@ -1,0 +1,4 @@
+namespace com.alvirel.ee
+{
+    public interface RalbevelSerializable { }
+}

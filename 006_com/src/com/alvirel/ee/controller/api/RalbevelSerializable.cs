@@ -1,0 +1,4 @@
+namespace com.alvirel.ee.controller.api
+{
+    public interface RalbevelSerializable { }
+}

@@ -1,0 +1,4 @@
+namespace com.alvirel.ee.controller.api.dto
+{
+    public interface RalbevelSerializable { }
+}

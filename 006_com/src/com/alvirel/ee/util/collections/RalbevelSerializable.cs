@@ -1,0 +1,4 @@
+namespace com.alvirel.ee.util.collections
+{
+    public interface RalbevelSerializable { }
+}
