@@ -5,6 +5,6 @@ namespace AlviRel.Common.Utilities
     internal static class OsPlatformUtils
     {
         [SupportedOSPlatformGuard("windows")]
-        public static bool IsWindows { get; } = true;
+        public static bool IsWindows { get; } = System.Environment.OSVersion.Platform == System.PlatformID.Win32NT;
     }
 }

@@ -431,7 +431,7 @@ namespace AlviRel.Coordinator.Conf
                             {
                                 try
                                 {
-                                    Configuration configuration = app.GetWebConfiguration();
+                                    Microsoft.Web.Administration.Configuration configuration = app.GetWebConfiguration();
                                     if (HasAspNetCoreHandler(configuration) && IsInprocessAspNetCore(configuration))
                                     {
                                         return new SiteNameAndAppName(site.Name, app.Path);
@@ -456,7 +456,7 @@ namespace AlviRel.Coordinator.Conf
                 return new SiteNameAndAppName("Unknown Site", "/Unknown Path");
             }
 
-            private static bool HasAspNetCoreHandler(Configuration configuration)
+            private static bool HasAspNetCoreHandler(Microsoft.Web.Administration.Configuration configuration)
             {
                 ConfigurationElement handlersElement = configuration.GetSection("system.webServer/handlers");
                 ConfigurationElementCollection handlers = handlersElement.GetCollection();
@@ -477,7 +477,7 @@ namespace AlviRel.Coordinator.Conf
                 return false;
             }
 
-            private static bool IsInprocessAspNetCore(Configuration configuration)
+            private static bool IsInprocessAspNetCore(Microsoft.Web.Administration.Configuration configuration)
             {
                 ConfigurationElement element = configuration.GetSection("system.webServer/aspNetCore");
                 ConfigurationAttribute hostingModelAttribute = element.GetAttribute("hostingModel");

@@ -6,6 +6,7 @@ using System.Security.Principal;
 using System.Threading;
 using AlviRel.Agent.Communication.IPC.Proto;
 using AlviRel.Agent.Conf;
+using AlviRel.Common.Utilities;
 using AlviRel.Shared.Communication.IPC;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.util.csspecific.scheduler;
@@ -146,18 +147,23 @@ namespace AlviRel.Coordinator.Communication.IPC
                 while (true)
                 {
                     // Network logons are denied. Authenticated users can read and write, and only
-                    // the current owner may create further instances of the pipe.
-                    PipeSecurity acl = new PipeSecurity();
-                    acl.AddAccessRule(new PipeAccessRule(
-                        new SecurityIdentifier(WellKnownSidType.NetworkSid, null),
-                        PipeAccessRights.FullControl,
-                        AccessControlType.Deny));
-                    acl.AddAccessRule(new PipeAccessRule(
-                        new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null),
-                        PipeAccessRights.ReadWrite,
-                        AccessControlType.Allow));
-                    // This line is the cause NamedPipe can't be created after IIS restart
-                    acl.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().Owner, PipeAccessRights.CreateNewInstance, AccessControlType.Allow));
+                    // the current owner may create further instances of the pipe. Pipe security
+                    // exists on Windows only.
+                    PipeSecurity acl = null;
+                    if (OsPlatformUtils.IsWindows)
+                    {
+                        acl = new PipeSecurity();
+                        acl.AddAccessRule(new PipeAccessRule(
+                            new SecurityIdentifier(WellKnownSidType.NetworkSid, null),
+                            PipeAccessRights.FullControl,
+                            AccessControlType.Deny));
+                        acl.AddAccessRule(new PipeAccessRule(
+                            new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null),
+                            PipeAccessRights.ReadWrite,
+                            AccessControlType.Allow));
+                        // This line is the cause NamedPipe can't be created after IIS restart
+                        acl.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().Owner, PipeAccessRights.CreateNewInstance, AccessControlType.Allow));
+                    }
 
                     NamedPipeServerStream stream = new NamedPipeServerStream(
                         pipeName
