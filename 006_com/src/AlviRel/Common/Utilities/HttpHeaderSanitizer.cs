@@ -7,7 +7,7 @@ namespace AlviRel.Common.Utilities
         private static readonly LazyLogger Log = new("AlviRel.Utils.HttpHeaderSanitizer");
 
         /// <summary>
-        /// After the first rejection, later ones log at Verbose to avoid flooding the log; it is
+        /// After the first rejection, later ones log at Trace to avoid flooding the log; it is
         /// not synchronised across threads.
         /// </summary>
         private static bool _unsafeHeaderLogMessageWritten = false;
@@ -22,12 +22,12 @@ namespace AlviRel.Common.Utilities
                     // The raw value is written only when Info is enabled.
                     if (Log.IsInfoEnabled)
                     {
-                        Log.Log(_unsafeHeaderLogMessageWritten ? LogLevel.Verbose : LogLevel.Info,
+                        Log.Log(_unsafeHeaderLogMessageWritten ? LogLevel.Trace : LogLevel.Info,
                             $"HTTP header {headerName} value contain non-ASCII symbols and will not be written: {headerValue}");
                     }
                     else
                     {
-                        Log.Log(_unsafeHeaderLogMessageWritten ? LogLevel.Verbose : LogLevel.Info,
+                        Log.Log(_unsafeHeaderLogMessageWritten ? LogLevel.Trace : LogLevel.Info,
                             $"HTTP header {headerName} value contain non-ASCII symbols and will not be written. Use Info logging level for header value.");
                     }
                     _unsafeHeaderLogMessageWritten = true;

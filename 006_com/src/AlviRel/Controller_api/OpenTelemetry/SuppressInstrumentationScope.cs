@@ -1,6 +1,7 @@
 using System;
 
-using AlviRel.Common.Utilities;
+using Delegates = AlviRel.Common.Utilities.Delegates;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 
 namespace AlviRel.Controller_api.OpenTelemetry;
 

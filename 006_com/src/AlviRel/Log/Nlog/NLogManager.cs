@@ -238,7 +238,7 @@ namespace AlviRel.Log.Nlog
         {
             return global::NLog.LogManager.Setup().SetupExtensions(s =>
             {
-                s.RegisterTarget<global::NLog.Targets.ConcurrentFileTarget>();
+                s.RegisterTarget<global::NLog.Targets.FileTarget>();
                 s.RegisterLayoutRenderer<NLogExtension.AppDomainIdLayoutRenderer>();
             });
         }
@@ -265,7 +265,7 @@ namespace AlviRel.Log.Nlog
 
         public string GetLogFilesArchive(LogManager.LogCaptureParameters logCaptureParameters)
         {
-            return logCaptureParameters.GetLogFilesArchive();
+            return LoggingConfigurationExtension.GetLogFilesArchive(logCaptureParameters);
         }
     }
 

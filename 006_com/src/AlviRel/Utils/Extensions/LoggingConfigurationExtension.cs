@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using AlviRel.Log;
-using AlviRel.Log.LogManager;
+using static AlviRel.Log.LogManager;
 using AlviRel.Log.Nlog;
 using AlviRel.Utils.Logging.NLog;
 using NLog;
@@ -12,6 +12,7 @@ using NLog.Config;
 using NLog.Layouts;
 using NLog.Targets;
 using NLog.Targets.Wrappers;
+using LogManager = NLog.LogManager;
 
 namespace AlviRel.Utils.Extensions;
 
@@ -119,8 +120,8 @@ internal class LoggingConfigurationExtension
     }
 
     /// <summary>
-    /// Maps each named target to its rendered file path; targets that are neither FileTarget nor
-    /// ConcurrentFileTarget, even behind one wrapper level, are left out.
+    /// Maps each named target to its rendered file path; targets that are no FileTarget, even
+    /// behind one wrapper level, are left out.
     /// </summary>
     public static Dictionary<string, string>? GetFileTargets(LoggingConfiguration config)
     {
@@ -140,9 +141,6 @@ internal class LoggingConfigurationExtension
             {
                 case FileTarget fileTarget:
                     fileName =  fileTarget.FileName;
-                    break;
-                case ConcurrentFileTarget concurrentTarget:
-                    fileName =  concurrentTarget.FileName;
                     break;
             }
             var layout = fileName;
@@ -281,7 +279,7 @@ internal class LoggingConfigurationExtension
             MaxLogSize = logCaptureParameters.MaxLogSize
         };
         config.AddTarget(targetName, dynamicTarget);
-        var globalLogLevel = logCaptureParameters.Level.ToNLog();
+        var globalLogLevel = CommonNLogLogger.ToNLog(logCaptureParameters.Level);
         // The rule is inserted first so it is evaluated before the configured rules; the lock
         // covers only the list insertion.
         lock (config.LoggingRules)

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 
-using AlviRel.Common.Utilities.Injection.OneParameterMethods;
+using static AlviRel.Common.Utilities.Injection.OneParameterMethods;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Log;
 

@@ -2,10 +2,9 @@
 
 using System;
 
-using AlviRel.Common.Utilities.Injection.OneParameterMethods;
+using static AlviRel.Common.Utilities.Injection.OneParameterMethods;
 using AlviRel.Common.Utilities.TypeUtils;
 
-using static AlviRel.Log.LoggerFactory;
 
 namespace AlviRel.Common.Utilities.Delegates
 {

@@ -1,4 +1,4 @@
-using AlviRel.Common.Utilities.Injection.DynamicMethodUtils;
+using static AlviRel.Common.Utilities.Injection.DynamicMethodUtils;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.TypeUtils.Internal;
@@ -63,7 +63,7 @@ namespace AlviRel.Common.Utilities.Delegates
             // Checked after the chained constructor has already run. A multi-step path is still
             // rejected before the instance can be used.
             if (property.Path.Length != 1)
-                throw new ArgumentException($"{nameof(MarkedSetter)} only works with direct properties, no property paths.", nameof(property.Path));
+                throw new ArgumentException($"{nameof(MarkedSetter<object, object>)} only works with direct properties, no property paths.", nameof(property.Path));
         }
 
         private protected override ILogger Log => SetterLogger.Log;

@@ -29,7 +29,7 @@ namespace AlviRel.Common.Utilities.Injection
         /// </summary>
         public static Delegate CreateInstanceConstructorDelegate<TRet>(Type delegateType, Type actualReturnType,
             Type[] paramTypes,
-            Type[] dynamicMethodParamTypes)
+            params Type[] dynamicMethodParamTypes)
         {
             var methodInfo = actualReturnType.GetConstructor(
                 BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
@@ -80,7 +80,7 @@ namespace AlviRel.Common.Utilities.Injection
         /// method, so callers must check the result.
         /// </summary>
         internal static Delegate CreateInstanceMethodDelegate<TRet, TOwner>(Type delegateType, Type runtimeType,
-            string methodName, Type[] paramTypes, Type[] dynamicMethodParamTypes)
+            string methodName, Type[] paramTypes, params Type[] dynamicMethodParamTypes)
         {
             var ownerType = typeof(TOwner);
             var delegateReturnType = typeof(TRet);
@@ -219,7 +219,7 @@ namespace AlviRel.Common.Utilities.Injection
         /// </summary>
         internal static Delegate CreateStaticMethodDelegate<TRet>(Type delegateType, Type runtimeType,
             string methodName, Type[] paramTypes,
-            Type[] dynamicMethodParamTypes)
+            params Type[] dynamicMethodParamTypes)
         {
             var methodInfo = runtimeType.GetMethod(methodName,
                 BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static,
@@ -261,7 +261,7 @@ namespace AlviRel.Common.Utilities.Injection
         /// </summary>
         internal static Delegate CreateVoidInstanceMethodDelegate<TOwner>(Type delegateType, Type runtimeType,
             string methodName, Type[] paramTypes,
-            Type[] dynamicMethodParamTypes)
+            params Type[] dynamicMethodParamTypes)
         {
             var ownerType = typeof(TOwner);
 
@@ -295,7 +295,7 @@ namespace AlviRel.Common.Utilities.Injection
         /// </summary>
         internal static Delegate CreateVoidStaticMethodDelegate(Type delegateType, Type runtimeType, string methodName,
             Type[] paramTypes,
-            Type[] dynamicMethodParamTypes)
+            params Type[] dynamicMethodParamTypes)
         {
             var methodInfo = runtimeType.GetMethod(methodName,
                 BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static,

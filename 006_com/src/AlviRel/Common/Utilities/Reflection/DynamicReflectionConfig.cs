@@ -24,7 +24,7 @@ namespace AlviRel.Common.Utilities.Reflection
         public static ReflectorType DefaultReflectorType { get; set; } = ReflectorType.Weak;
 
         /// <summary>
-        /// Values are matched case-insensitively. Invalid or unknown text, and "None", leave the
+        /// Values are matched case-insensitively. Invalid or unknown text, and "Default", leave the
         /// current setting in place.
         /// </summary>
         public static void ConfigureReflectorType(string propertyValue)
@@ -35,7 +35,7 @@ namespace AlviRel.Common.Utilities.Reflection
             {
                 // The parse call is case-insensitive
                 var result = (ReflectorType)Enum.Parse(typeof(ReflectorType), propertyValue, ignoreCase: true);
-                if (result != ReflectorType.None)
+                if (result != ReflectorType.Default)
                 {
                     DefaultReflectorType = result;
                 }

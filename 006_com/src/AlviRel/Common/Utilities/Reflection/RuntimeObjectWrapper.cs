@@ -1,6 +1,7 @@
 #pragma warning disable CS1591
 using System;
 using AlviRel.Common.Utilities.Delegates;
+using AlviRel.Common.Utilities.Reflection.Internal;
 
 namespace AlviRel.Common.Utilities.Reflection
 {
@@ -41,7 +42,7 @@ namespace AlviRel.Common.Utilities.Reflection
             var owner = Object;
             // A missing owner yields the default of TRet instead of an exception.
             if (owner == null) return default(TRet);
-            return propertyDelegate(owner);
+            return propertyDelegate.Invoke(owner);
         }
 
         protected void SetPropertyValue<TVal>(ref SafeSetter<TOwner, TVal> propertyDelegate, TVal value)
@@ -49,7 +50,7 @@ namespace AlviRel.Common.Utilities.Reflection
             var owner = Object;
             // When the owner is missing, the write is dropped without any error.
             if (owner == null) return;
-            propertyDelegate(owner, value);
+            propertyDelegate.Invoke(owner, value);
         }
 
         protected Reflector<TRetOwner, TRet> GetInnerReflector<TRetOwner, TRet>(ref SafeGetter<TRetOwner, TOwner> propertyDelegate, ref ReflectorActivator<TRetOwner, TRet> activator)
@@ -60,7 +61,7 @@ namespace AlviRel.Common.Utilities.Reflection
             // A missing owner or a null child both give Reflector.Null rather than null. Callers
             // can then chain through nested properties.
             if (owner == null) return Reflector<TRetOwner, TRet>.Null;
-            var child = propertyDelegate(owner);
+            var child = propertyDelegate.Invoke(owner);
             if (child == null) return Reflector<TRetOwner, TRet>.Null;
             return activator.New(child);
         }

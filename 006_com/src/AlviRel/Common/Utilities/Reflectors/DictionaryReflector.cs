@@ -250,7 +250,7 @@ namespace AlviRel.Common.Utilities.Reflectors
             // ContainsKey does for the implementation.
             if (dictionary.ContainsKey(key))
             {
-                value = dictionary[key];
+                value = dictionary.get_Item(key);
                 return true;
             }
             else

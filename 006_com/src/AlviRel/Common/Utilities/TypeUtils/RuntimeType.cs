@@ -322,7 +322,7 @@ public sealed class RuntimeType
         {
             if (!ignoreOnFail)
             {
-                Log.Log(FailQuietly ? LogLevel.DEBUG : LogLevel.ERROR, $"Could not get type '{AssemblyQualifiedName}'");
+                Log.Log(FailQuietly ? LogLevel.Debug : LogLevel.Error, $"Could not get type '{AssemblyQualifiedName}'");
                 _resolutionFailed = true;
             }
             else
@@ -346,7 +346,7 @@ public sealed class RuntimeType
         {
             if (!ignoreOnFail)
             {
-                Log.Log(FailQuietly ? LogLevel.DEBUG : LogLevel.ERROR, $"Could not get generic type definition '{_genericTypeName}'");
+                Log.Log(FailQuietly ? LogLevel.Debug : LogLevel.Error, $"Could not get generic type definition '{_genericTypeName}'");
                 _resolutionFailed = true;
             }
             else
@@ -409,7 +409,7 @@ public sealed class RuntimeType
             // used.
             if (matchingAssemblies.Count() > 1)
             {
-                Log.Log(FailQuietly ? LogLevel.DEBUG : LogLevel.WARN, $"Found multiple loaded assemblies for '{assemblyName}': {string.Join(", ", matchingAssemblies.Select(a => a.FullName).ToArray())}");
+                Log.Log(FailQuietly ? LogLevel.Debug : LogLevel.Warn, $"Found multiple loaded assemblies for '{assemblyName}': {string.Join(", ", matchingAssemblies.Select(a => a.FullName).ToArray())}");
 
                 Log.Trace($"Loaded assemblies: {string.Join(Environment.NewLine, assemblies.Select(a => a.FullName).ToArray())}");
             }
@@ -422,7 +422,7 @@ public sealed class RuntimeType
                 return assembly.GetType(fullName);
             }
 
-            Log.Log(FailQuietly ? LogLevel.DEBUG : LogLevel.WARN, $"Could not find loaded assembly '{assemblyName}' in the current context while trying to resolve '{fullName}'");
+            Log.Log(FailQuietly ? LogLevel.Debug : LogLevel.Warn, $"Could not find loaded assembly '{assemblyName}' in the current context while trying to resolve '{fullName}'");
             Log.Trace($"Loaded assemblies: {string.Join(Environment.NewLine, assemblies.Select(a => a.FullName).ToArray())}");
 
             // Reached only when no loaded assembly has this simple name; Type.GetType may then

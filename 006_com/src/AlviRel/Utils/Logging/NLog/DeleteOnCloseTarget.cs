@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using AlviRel.Log;
-using AlviRel.Log.LogManager;
+using static AlviRel.Log.LogManager;
 using NLog;
 using NLog.Config;
 using NLog.Targets;

@@ -128,7 +128,7 @@ namespace AlviRel.Common.Utilities.TypeUtils.Internal
             /// The interval is in milliseconds: 3600000 ms is one hour, so each owner and runtime
             /// pair logs at most once per period.
             /// </summary>
-            private static readonly RateLimitLogger _logger = new RateLimitLogger(Log, Level.Warn, 3600000L);
+            private static readonly RateLimitLogger _logger = new RateLimitLogger(Log, 1, 3600000L);
 
             public void LogWarning(string warning)
             {
