@@ -1,6 +1,5 @@
 using System.Reflection;
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Logging;
 
 namespace AlviRel.Agent.Instrumentors
 {

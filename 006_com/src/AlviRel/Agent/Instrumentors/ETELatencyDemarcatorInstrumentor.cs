@@ -6,7 +6,6 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 using com.alvirel.ee.rest.controller.request;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Conf.Security;
-using AlviRel.Agent.Logging;
 
 namespace AlviRel.Agent.Instrumentors
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Conf.Security;
-using AlviRel.Agent.Logging;
 using static AlviRel.Shared.DtoToConf;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using POJODataGathererConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.POJODataGathererConfig;
