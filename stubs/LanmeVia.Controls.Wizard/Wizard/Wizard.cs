@@ -98,6 +98,7 @@ namespace LanmeVia.Controls.Wizard
             else
             {
                 page.Visible = page == this.currentPage;
+                this.UpdateNextText();
             }
         }
 
@@ -115,6 +116,15 @@ namespace LanmeVia.Controls.Wizard
             {
                 page.Visible = false;
             }
+            this.UpdateNextText();
+        }
+
+        /// <summary>
+        /// The pages and buttons are laid out to fit the wizard, so it keeps the size it is given.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return this.Size;
         }
 
         protected override void OnLayout(LayoutEventArgs e)
@@ -123,6 +133,12 @@ namespace LanmeVia.Controls.Wizard
             foreach (WizardPage page in this.Pages)
             {
                 page.Bounds = pageBounds;
+            }
+
+            if (this.cancelButton == null)
+            {
+                base.OnLayout(e);
+                return;
             }
 
             int top = pageBounds.Bottom + (ButtonBarHeight - this.nextButton.Height) / 2;
@@ -165,9 +181,15 @@ namespace LanmeVia.Controls.Wizard
 
             this.backButton.Enabled = index > 0;
             this.nextButton.Enabled = true;
-            this.nextButton.Text = index == this.Pages.Count - 1 ? FinishText : NextText;
+            this.UpdateNextText();
             this.PerformLayout();
             page.Invalidate();
+        }
+
+        private void UpdateNextText()
+        {
+            int index = this.Pages.IndexOf(this.currentPage);
+            this.nextButton.Text = index >= 0 && index == this.Pages.Count - 1 ? FinishText : NextText;
         }
 
         private void SwitchPages(int newIndex)
