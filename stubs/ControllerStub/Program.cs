@@ -1,0 +1,46 @@
+// Stand-in for the AlviRel Controller, the remote server that the agents, the coordinator and the
+// setup tools report to and take commands from. It is not rebuilt: this plain HTTP server on
+// 127.0.0.1 answers the calls the code makes, computing each answer from the request.
+using System;
+using System.Threading;
+
+namespace ControllerStub
+{
+    public static class Program
+    {
+        /// <summary>
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret]
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            int port = 8090;
+            string account = "customer1";
+            string key = "secret";
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--port":
+                        port = int.Parse(args[i + 1]);
+                        break;
+                    case "--account":
+                        account = args[i + 1];
+                        break;
+                    case "--key":
+                        key = args[i + 1];
+                        break;
+                    default:
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret]");
+                        return 1;
+                }
+            }
+
+            using (var server = new ControllerServer(port, account, key))
+            {
+                Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
+                Thread.Sleep(Timeout.Infinite);
+            }
+            return 0;
+        }
+    }
+}
