@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using Google.Protobuf;
 using Com.Ralbevel.Ee.Dto.Pb;
-using Com.Ralbevel.Ee.Pb;
 using pb = global::Google.Protobuf;
 using pbr = global::Google.Protobuf.Reflection;
 namespace Com.Ralbevel.Ee.Dto.Pb {
@@ -25,7 +24,7 @@ namespace Com.Ralbevel.Ee.Dto.Pb {
     public static pbr::MessageDescriptor Descriptor {
       // The index selects this message from the file descriptor by declaration order, so it must
       // follow any reordering of messages in the schema.
-      get { return global::Com.Ralbevel.Ee.Pb.TransactionMonitorReflection.Descriptor.MessageTypes[34]; }
+      get { return global::Com.Ralbevel.Ee.Dto.Pb.TransactionMonitorReflection.Descriptor.MessageTypes[34]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
@@ -421,7 +420,7 @@ namespace Com.Ralbevel.Ee.Dto.Pb {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::Com.Ralbevel.Ee.Pb.TransactionMonitorReflection.Descriptor.MessageTypes[35]; }
+      get { return global::Com.Ralbevel.Ee.Dto.Pb.TransactionMonitorReflection.Descriptor.MessageTypes[35]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]

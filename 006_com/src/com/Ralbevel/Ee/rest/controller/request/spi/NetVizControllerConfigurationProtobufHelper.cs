@@ -28,7 +28,6 @@ using EntityDefinitionProt = Com.Ralbevel.Ee.Dto.Pb.EntityDefinition;
 using EntityDefinitionJava = com.alvirel.ee.controller.api.dto.EntityDefinition;
 using NetVizIPMetadataProt = Com.Ralbevel.Ee.Dto.Pb.NetVizIPMetadata;
 using NetVizIPMetadataJava = com.alvirel.netviz.api.dto.metadata.NetVizIPMetadata;
-using StringToFlowGroupsRegistrationResponsePair = Com.Ralbevel.Ee.Dto.Pb.StringToFlowGroupsRegistrationResponsePair;
 using FlowGroupsRegistrationRequestProt = Com.Ralbevel.Ee.Dto.Pb.FlowGroupsRegistrationRequest;
 using FlowGroupsRegistrationRequestJava = com.alvirel.netviz.api.dto.metadata.FlowGroupsRegistrationRequest;
 using NetVizAgentProt = Com.Ralbevel.Ee.Dto.Pb.NetVizAgent;
