@@ -55,10 +55,11 @@ namespace AlviRel.Coordinator {
             "dWV1ZUl0ZW1BZ2UYBCABKAQSRAoRZXhlY3V0aW5nUmVxdWVzdHMYBSADKAsy",
             "KS5BbHZpUmVsLkNvb3JkaW5hdG9yLkRvdE5ldEFwcFBvb2xSZXF1ZXN0IkYK",
             "FERvdE5ldEFwcFBvb2xSZXF1ZXN0EgsKA3VybBgBIAEoCRIMCgR2ZXJiGAIg",
-            "ASgJEhMKC3RpbWVFbGFwc2VkGAMgASgFKjkKE01hY2hpbmVTbmFwc2hvdFR5",
-            "cGUSDAoIUEVSSU9ESUMQABIUChBQT0xJQ1lfVFJJR0dFUkVEEAEqOwoeTWFj",
-            "aGluZVNuYXBzaG90UG9saWN5RXZlbnRUeXBlEgcKA0NQVRAAEgcKA1JBTRAB",
-            "EgcKA0lJUxACYgZwcm90bzM="));
+            "ASgJEhMKC3RpbWVFbGFwc2VkGAMgASgFKlwKE01hY2hpbmVTbmFwc2hvdFR5",
+            "cGUSIQodTUFDSElORV9TTkFQU0hPVF9UWVBFX1VOS05PV04QABIMCghQRVJJ",
+            "T0RJQxABEhQKEFBPTElDWV9UUklHR0VSRUQQAipICh5NYWNoaW5lU25hcHNo",
+            "b3RQb2xpY3lFdmVudFR5cGUSCwoHTU9fTk9ORRAAEgcKA0NQVRABEgcKA1JB",
+            "TRACEgcKA0lJUxADYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(new[] {typeof(global::AlviRel.Coordinator.MachineSnapshotType), typeof(global::AlviRel.Coordinator.MachineSnapshotPolicyEventType), }, null, new pbr::GeneratedClrTypeInfo[] {

@@ -12,9 +12,10 @@ using scg = global::System.Collections.Generic;
 namespace AlviRel.Coordinator {
 
   internal enum MachineSnapshotPolicyEventType {
-    [pbr::OriginalName("CPU")] Cpu = 0,
-    [pbr::OriginalName("RAM")] Ram = 1,
-    [pbr::OriginalName("IIS")] Iis = 2,
+    [pbr::OriginalName("MO_NONE")] MO_NONE = 0,
+    [pbr::OriginalName("CPU")] Cpu = 1,
+    [pbr::OriginalName("RAM")] Ram = 2,
+    [pbr::OriginalName("IIS")] Iis = 3,
   }
 
 }

@@ -11,9 +11,13 @@ using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
 namespace AlviRel.Coordinator {
 
+  /// <summary>
+  /// AgentProto.cs names the zero values MACHINE_SNAPSHOT_TYPE_UNKNOWN and MO_NONE in C# as they stand here.
+  /// </summary>
   internal enum MachineSnapshotType {
-    [pbr::OriginalName("PERIODIC")] Periodic = 0,
-    [pbr::OriginalName("POLICY_TRIGGERED")] PolicyTriggered = 1,
+    [pbr::OriginalName("MACHINE_SNAPSHOT_TYPE_UNKNOWN")] MACHINE_SNAPSHOT_TYPE_UNKNOWN = 0,
+    [pbr::OriginalName("PERIODIC")] Periodic = 1,
+    [pbr::OriginalName("POLICY_TRIGGERED")] PolicyTriggered = 2,
   }
 
 }

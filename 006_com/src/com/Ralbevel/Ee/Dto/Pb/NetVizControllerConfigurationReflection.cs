@@ -138,7 +138,7 @@ namespace Com.Ralbevel.Ee.Dto.Pb {
                   "ZHRvLnBiLkxvbmdUb05ldFZpekFnZW50Q29uZmlnQWN0aW9uU3RhdHVzUGFp", 
                   "ciIYCgdCb29sZWFuEg0KBXZhbHVlGAEgASgIIhUKBExvbmcSDQoFdmFsdWUY", 
                   "ASABKANiBnByb3RvMw==")),
-          new pbr::FileDescriptor[] { global::Com.Ralbevel.Ee.Rest.Controller.Proto.Request.ProtocolBufferPayloadReflection.Descriptor, global::DtoBaseReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::Com.Ralbevel.Ee.Rest.Controller.Proto.Request.ProtocolBufferPayloadReflection.Descriptor, global::Com.Ralbevel.Ee.Dto.Pb.DtoBaseReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.NetVizAgent), global::Com.Ralbevel.Ee.Dto.Pb.NetVizAgent.Parser, new[]{ "Id", "UniqueHostId", "LastUpdateTimestamp", "HostName", "Version", "OsName", "OsVersion", "LastStart", "InstallDir", "InstallTime", "ProcessID", "IpAddresses", "NetVizDmmMode", "State", "ConfigurationSettings" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.NetVizAgentConfigAction), global::Com.Ralbevel.Ee.Dto.Pb.NetVizAgentConfigAction.Parser, new[]{ "ConfigActionId", "ConfigurationActionType", "AgentState", "NetVizDmmMode", "PcapSettings", "ActionStatus", "AgentId" }, null, null, null),
