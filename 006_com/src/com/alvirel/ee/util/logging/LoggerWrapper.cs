@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.logging
 	/// <summary>
 	/// Adapts lower-case Java-style logging calls to AlviRel.Log.ILogger.
 	/// </summary>
-	internal class LoggerWrapper : ILogger
+	internal class LoggerWrapper : Logger
 	{
 		private readonly AlviRel.Log.ILogger _logger;
 

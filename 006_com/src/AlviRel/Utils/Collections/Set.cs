@@ -1,0 +1,6 @@
+namespace AlviRel.Utils.Collections
+{
+    public interface Set<T> : Collection<T>
+    {
+    }
+}

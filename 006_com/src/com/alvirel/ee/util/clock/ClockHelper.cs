@@ -1,0 +1,10 @@
+namespace com.alvirel.ee.util.clock
+{
+    public static class ClockHelper
+    {
+        public static long getCurrentTimeMillis()
+        {
+            return ClockUtils.getCurrentTime();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace com.alvirel.ee.util.clock
+{
+    /// <summary>
+    /// Wall-clock time as Java milliseconds since 1970-01-01 UTC.
+    /// </summary>
+    public static class ClockUtils
+    {
+        internal const long MINUTE_IN_MILLIS = 60 * 1000L;
+
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        public static long getCurrentTime()
+        {
+            return getTime(DateTime.UtcNow);
+        }
+
+        public static long getTime(DateTime date)
+        {
+            if (date.Kind == DateTimeKind.Local)
+            {
+                date = date.ToUniversalTime();
+            }
+            return (date.Ticks - Epoch.Ticks) / TimeSpan.TicksPerMillisecond;
+        }
+
+        public static string getFormattedTime()
+        {
+            return ClockUtilsHelper.getDateFromLong(getCurrentTime()).ToString("yyyy-MM-dd HH:mm:ss.fff");
+        }
+
+        /// <summary>
+        /// The next whole minute strictly after the timestamp: 60,000 gives 120,000.
+        /// </summary>
+        public static long roundUpTimestampToNextMinute(long timestamp)
+        {
+            return (timestamp / MINUTE_IN_MILLIS + 1) * MINUTE_IN_MILLIS;
+        }
+    }
+}

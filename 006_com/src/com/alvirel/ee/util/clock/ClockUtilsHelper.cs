@@ -1,0 +1,23 @@
+using System;
+
+namespace com.alvirel.ee.util.clock
+{
+    public static class ClockUtilsHelper
+    {
+        /// <summary>
+        /// The UTC date of a Java millisecond timestamp.
+        /// </summary>
+        public static DateTime getDateFromLong(long timestamp)
+        {
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(timestamp);
+        }
+
+        /// <summary>
+        /// Drops the seconds and milliseconds of the timestamp.
+        /// </summary>
+        public static DateTime getDateRoundedToMinute(long timestamp)
+        {
+            return getDateFromLong(timestamp - timestamp % ClockUtils.MINUTE_IN_MILLIS);
+        }
+    }
+}

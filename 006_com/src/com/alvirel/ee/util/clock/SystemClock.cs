@@ -1,0 +1,10 @@
+namespace com.alvirel.ee.util.clock
+{
+    public static class SystemClock
+    {
+        public static long currentTimeMillis()
+        {
+            return ClockUtils.getCurrentTime();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.alvirel.ee.util.csspecific.collections
+{
+    public interface IMap<K, V> : ADMap<K, V>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.alvirel.ee.util.logging
+{
+    internal interface Logger : vr
+    {
+    }
+}
