@@ -1,0 +1,6 @@
+namespace com.alvirel.ee.util.csspecific.threads
+{
+    public interface IRunnableWrapper : IAgentRunnable
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.alvirel.ee.util.system
+{
+    internal static class SystemUtil
+    {
+        public static string getProperty(string name)
+        {
+            return SystemUtils.getProperty(name);
+        }
+    }
+}
