@@ -41,8 +41,15 @@ namespace AlviRel.Coordinator
         {
             try
             {
-                long newEnvUpdateTime = communicator.DeployerSend<Timestamp>(GetUri(GetEnvLastUpdatePath)).Value;
-                long newConfigUpdateTime = communicator.DeployerSend<Timestamp>(GetUri(GetLatestConfigTimestampPath)).Value;
+                // DeployerSend returns null while the controller back-off is in effect.
+                Timestamp envUpdateTime = communicator.DeployerSend<Timestamp>(GetUri(GetEnvLastUpdatePath));
+                Timestamp configUpdateTime = communicator.DeployerSend<Timestamp>(GetUri(GetLatestConfigTimestampPath));
+                if (envUpdateTime == null || configUpdateTime == null)
+                {
+                    return false;
+                }
+                long newEnvUpdateTime = envUpdateTime.Value;
+                long newConfigUpdateTime = configUpdateTime.Value;
                 if (newConfigUpdateTime != _lastConfigUpdateTime || newEnvUpdateTime != _lastEnvUpdateTime)
                 {
                     _lastConfigUpdateTime = newConfigUpdateTime;
@@ -157,7 +164,7 @@ namespace AlviRel.Coordinator
                 try
                 {
                     var config = communicator.DeployerSend<Com.Alvirel.Deployer.Api.Configuration>(GetUri(GetLatestConfigPath));
-                    if (config.DotNetAgent==null|| config.DotNetAgent.Conf.Config == null)
+                    if (config == null || config.DotNetAgent==null|| config.DotNetAgent.Conf.Config == null)
                     {
                         return true;
                     }

@@ -57,8 +57,7 @@ namespace AlviRel.Coordinator
 
         /// <summary>
         /// Created in StartService and used by StopService. If the service was never started,
-        /// StopService fails inside its try block, logs a warning, and still stops the machine
-        /// agent.
+        /// StopService skips it and still shuts down the scheduler and the machine agent.
         /// </summary>
         private static System.Timers.Timer _updateConfigTimer;
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.CoordinatorService");
@@ -124,13 +123,22 @@ namespace AlviRel.Coordinator
             }
 
             // Start the coordinator service
-            Instance.StartService(true);
+            bool started = false;
+            try
+            {
+                Instance.StartService(true);
+                started = true;
+            }
+            catch (Exception e)
+            {
+                Log.Error(e, "Coordinator Service failed to start");
+            }
             // Stops waiting early if every monitored process has already exited.
-            for (int i = 0; !Instance.ConfManagerValid() && i < MaxRetry && !ProcessMonitor.HasAllProcessExited; i++)
+            for (int i = 0; started && !Instance.ConfManagerValid() && i < MaxRetry && !ProcessMonitor.HasAllProcessExited; i++)
             {
                 Thread.Sleep(PollInterval);
             }
-            if (Instance.ConfManagerValid())
+            if (started && Instance.ConfManagerValid())
             {
                 if (Instance.WaitForNamedPipeReady())
                 {
@@ -147,7 +155,7 @@ namespace AlviRel.Coordinator
                     Log.Error("CoordinatorService did not launch named pipe server in a timely fashion.");
                 }
             }
-            else
+            else if (started)
             {
                 Log.Error("ConfManager isn't valid, possibly encountered an error in deployed config.xml");
             }
@@ -338,12 +346,13 @@ namespace AlviRel.Coordinator
             Log.Info("Stopping Coordinator service");
             try
             {
-                if(_updateConfigTimer.Enabled) {
+                // After a failed start the timer and the configuration manager may not exist.
+                if(_updateConfigTimer != null && _updateConfigTimer.Enabled) {
                     _updateConfigTimer.Stop();
                 }
-                _updateConfigTimer.Dispose();
+                _updateConfigTimer?.Dispose();
                 Log.Info("Shutting down Process monitor");
-                Instance.ConfManager.StopProcessMonitor();
+                Instance.ConfManager?.StopProcessMonitor();
                 _coordinatorServiceScheduler.shutdownNow();
             }
             catch (Exception e)
@@ -384,8 +393,9 @@ namespace AlviRel.Coordinator
             }
             else
             {
+                // Without a valid configuration at the first start no communicator was created yet.
                 controllerConfiguration = ConfManager.GetControllerConfiguration();
-                communicator = ContollerCommunicator;
+                communicator = ContollerCommunicator ?? controllerConfiguration?.CreateHttpCommunicator();
             }
 
             if (controllerConfiguration == null)
@@ -425,9 +435,9 @@ namespace AlviRel.Coordinator
         private bool RegisterMachineAgent(Agent.Conf.ControllerConfiguration controllerConfiguration)
         {
             ADHashSet<string> applicationNames = new ADHashSet<string>();
-            applicationNames.addAll(Configuration.Controller.ApplicationNames);
+            applicationNames.addAll(controllerConfiguration.ApplicationNames);
             AgentRegistrationInfo agentRegistrationInfo = new AgentRegistrationInfo(applicationNames, "Machine Agent");
-            RegistrationChannel registrationChannel = new RegistrationChannel(controllerConfiguration.Host, controllerConfiguration.Port, Agent.Conf.SystemInformation.MachineId, agentRegistrationInfo, AgentType.MACHINE_AGENT, AlviRel.Common.Utilities.InstallationInformation.InstallationPath, MachineAgentManager.GetFileVersion(), null, Instance.MachineAgentManager.areServicesDisabledOnStartup(), LogManager.GetLogger("com.alvirel.CONFIG.RegistrationChannel"));
+            RegistrationChannel registrationChannel = new RegistrationChannel(controllerConfiguration.Host, controllerConfiguration.Port, Agent.Conf.SystemInformation.MachineId, agentRegistrationInfo, AgentType.MACHINE_AGENT, AlviRel.Common.Utilities.InstallationInformation.InstallationPath, MachineAgentManager.GetFileVersion(), null, Instance.MachineAgentManager?.areServicesDisabledOnStartup() ?? false, LogManager.GetLogger("com.alvirel.CONFIG.RegistrationChannel"));
             registrationChannel.registerMachine(null);
             return registrationChannel.isRegistered();
         }

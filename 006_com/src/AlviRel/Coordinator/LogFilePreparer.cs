@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
+using AlviRel.Common.Utilities;
 using AlviRel.Coordinator.Conf;
 using AlviRel.Log;
 using AlviRel.Utils.Extensions;
@@ -41,7 +42,7 @@ namespace AlviRel.Coordinator
 
             // Only *.xml and *.bin files directly in Data are included, not subfolders. All of
             // them go under "Data" in the archive.
-            var dataFolderPath = _configurationLoader.RootStoragePath + "\\Data";
+            var dataFolderPath = Path.Combine(_configurationLoader.RootDataPath, "Data");
             if (Directory.Exists(dataFolderPath))
             {
                 var xmlFiles = Directory.GetFiles(dataFolderPath, "*.xml");
@@ -114,7 +115,7 @@ namespace AlviRel.Coordinator
                             var doc = new XmlDocument{XmlResolver = null};
                             doc.Load(_configurationLoader.ConfigurationFile);
                             ConfigurationManager.FilterConfigForSensitiveInformation(doc);
-                            using (Stream destination = zip.CreateEntry(Path.Combine(@"Config\", "config.xml")).Open())
+                            using (Stream destination = zip.CreateEntry("Config/config.xml").Open())
                             {
                                 doc.Save(destination);
                             }
@@ -186,6 +187,11 @@ namespace AlviRel.Coordinator
         /// <param name="filePath">file to provide access on</param>
         private void GrantFullAccessPermission(string accountName, string filePath)
         {
+            // File ACLs and Windows accounts exist on Windows only.
+            if (!OsPlatformUtils.IsWindows)
+            {
+                return;
+            }
             // accountName must resolve to a Windows account. Otherwise Translate throws.
             var account = new NTAccount(accountName);
             var sid = (SecurityIdentifier)account.Translate(typeof(SecurityIdentifier));

@@ -15,7 +15,7 @@ using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;
-using MonitoredProcessInfo = AlviRel.Coordinator.MachineAgent.MonitoredProcessInfo;
+using MonitoredProcessInfo = AlviRel.Coordinator.MonitoredProcessInfo;
 
 namespace AlviRel.Coordinator
 {

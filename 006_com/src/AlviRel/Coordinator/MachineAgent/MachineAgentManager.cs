@@ -91,7 +91,7 @@ class MachineAgentManager : IMachineAgent
             // First access creates the managers when they do not exist yet.
             if (CoordinatorService.Instance.MachineAgentManager is null)
             {
-                CoordinatorService.Instance.InitManagers();
+                CoordinatorService.Instance.InitManagers(true, true);
             }
             return CoordinatorService.Instance.MachineAgentManager;
         }

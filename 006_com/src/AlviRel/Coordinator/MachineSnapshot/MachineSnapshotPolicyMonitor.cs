@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-
-using Agent = com.alvirel.ee.util.csspecific.threads;
-using Conf = AlviRel.Agent.Conf;
 using System.Threading;
 
 namespace AlviRel.Coordinator.MachineSnapshot
 {
+    using Agent = com.alvirel.ee.util.csspecific.threads;
+    using Conf = AlviRel.Agent.Conf;
+
     class MachineSnapshotPolicyMonitor : Agent.IAgentRunnable
     {
         private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.snapshot.MachineSnapshotPolicyMonitor");

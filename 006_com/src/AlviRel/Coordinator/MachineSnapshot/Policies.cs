@@ -1,7 +1,7 @@
-using Conf = AlviRel.Agent.Conf;
-
 namespace AlviRel.Coordinator.MachineSnapshot
 {
+    using Conf = AlviRel.Agent.Conf;
+
     class MaxCpuUsagePolicy : IMachineSnapshotPolicy
     {
         /// <summary>

@@ -168,32 +168,6 @@ namespace AlviRel.Agent.Conf.Standalone
     
 
     
-    public class StandaloneAgentProxyConfig
-    {
-        public string auth_scheme { get; set; }
-        public string host { get; set; }
-        public int? port { get; set; }
-        
-        [JsonProperty("proxy_user")]
-        public string UserName { get; set; }
-        
-        /// <summary>
-        /// Masked in ToStringMaskedSensitiveData output; the proxy user name is not masked.
-        /// </summary>
-        [SensitiveData]
-        public string password { get; set; }
-    }
-
-    public class StandaloneAgentSSLMutualAuthentication
-    {
-        public string certificateFilePath { get; set; }
-        public string keyFilePath { get; set; }
-        /// <summary>
-        /// This pass phrase has no SensitiveData mark, so it appears in masked output.
-        /// </summary>
-        public string certificatePrivateKeyPassPhrase { get; set; }
-    }
-    
     public class StandaloneAgentControllerConfig
     {
         public string host { get; set; }

@@ -84,11 +84,16 @@ namespace AlviRel.Coordinator.Communication.IPC
         }
 
         /// <summary>
-        /// Does not check the configuration manager. When perf counters are disabled, it replies
-        /// with an empty value array rather than null.
+        /// Returns null while the configuration manager is not ready. When perf counters are
+        /// disabled, it replies with an empty value array rather than null.
         /// </summary>
         protected PerfCounterValuesResponse GetPerformanceCounterValues(byte[] msg)
         {
+            if (!CoordinatorService.Instance.ConfManagerValid())
+            {
+                Log.Debug("GetPerformanceCounterValues() exiting because Config Manager is not yet initialized.");
+                return null;
+            }
             PerfCounterValuesArgs args = AIpc.DeserializeObject<PerfCounterValuesArgs>(PerfCounterValuesArgs.Parser, msg, Log);
             Log.Trace($"ARGS: {args}");
             return new PerfCounterValuesResponse(

@@ -8,7 +8,7 @@ namespace AlviRel.Coordinator.MachineAgent.Metric
         private readonly string _instance;
 
         public SinglePerfCounterMetric(string rawName, string category, string name, string instance,
-            int priority)
+            int priority = 1)
             : this(rawName, category, name, instance, null, priority)
         {
         }

@@ -10,7 +10,7 @@ namespace AlviRel.Coordinator.MachineAgent.Metric
         /// </summary>
         public static readonly long bytes2Mbytes = 1048576;
 
-        public TotalMemoryMetric(string rawName, int priority) : base(rawName, priority)
+        public TotalMemoryMetric(string rawName, int priority = 1) : base(rawName, priority)
         {
         }
 

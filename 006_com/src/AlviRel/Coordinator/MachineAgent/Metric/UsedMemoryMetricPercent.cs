@@ -2,7 +2,7 @@ namespace AlviRel.Coordinator.MachineAgent.Metric
 {
     internal class UsedMemoryMetricPercent : FreeMemoryMetricPercent
     {
-        public UsedMemoryMetricPercent(string rawName, int priority) : base(rawName, priority)
+        public UsedMemoryMetricPercent(string rawName, int priority = 1) : base(rawName, priority)
         {
         }
 
