@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.commonservices;
+using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.events;
 using com.alvirel.ee.rest.controller.request;
 using com.alvirel.ee.rest.controller.request.spi;
 using com.alvirel.ee.util.spi;
@@ -21,6 +25,7 @@ namespace AlviRel.Agent.Communication.Controller
     {
         // currentDataRequest is used to share the request between the creation and parsing phases
         private IMetricDataRequest currentDataRequest;
+        private readonly List<IResponsePiggyBackObjectHandler> _piggyBackHandlers = new List<IResponsePiggyBackObjectHandler>();
 
         public IMetricRegistrationRequest getMetricRegistrationRequest(string controllerHost, int port, string machineId, ILogger logger)
         {
@@ -83,9 +88,111 @@ namespace AlviRel.Agent.Communication.Controller
                 AgentContext.AccountKey);
         }
 
+        public IBTRegistrationRequest getBTRegistrationRequest(string controllerHost, int port, string machineId, ILogger logger)
+        {
+            return new BTRegistrationRequest(logger, CoordinatorService.Instance.ContollerCommunicator, machineId, AgentContext.AccountKey, "0", "0");
+        }
+
+        public IEventDataRequest getEventDataRequest(string controllerHost, int port, string machineId, ILogger logger)
+        {
+            return new EventDataRequest(logger, CoordinatorService.Instance.ContollerCommunicator, machineId, AgentContext.AccountKey);
+        }
+
+        public ITransientEventDataRequest getTransientEventDataRequest(string controllerHost, int port, string machineId, ILogger logger)
+        {
+            return new TransientEventDataProtobufRequest(logger, CoordinatorService.Instance.ContollerCommunicator, machineId, AgentContext.AccountKey, "0", "0");
+        }
+
+        public ITopSummaryStatsRequest getTopSummaryStatsControllerRequest(ILogger logger, string controllerHost, int port, string machineId)
+        {
+            return new TopSummaryStatsRequest(logger, CoordinatorService.Instance.ContollerCommunicator, machineId, AgentContext.AccountKey, "0", "0");
+        }
+
+        public MarkNodeHistoricalRequest getMarkNodeHistoricalRequest(string controllerHost, int controllerPort, string machineId, string nodeIdString, ILogger logger)
+        {
+            return new MarkNodeHistoricalRequest(logger, CoordinatorService.Instance.ContollerCommunicator, machineId, nodeIdString);
+        }
+
+        /// <summary>
+        /// App agent configuration, node name and file upload requests belong to the app agent,
+        /// which has its own factory; the coordinator has none of them.
+        /// </summary>
+        public IAppAgentConfigurationRequest getAppAgentConfigurationRequest(string controllerHost, int port, string machineId, ILogger logger)
+        {
+            throw new NotSupportedException("The coordinator sends no app agent configuration request");
+        }
+
+        public IAppAgentNodeNameRequest getAppAgentNodeNameRequest(string controllerHost, int controllerPort, string machineId, ILogger logger)
+        {
+            throw new NotSupportedException("The coordinator sends no app agent node name request");
+        }
+
+        public IFileUploadRequest getFileUploadRequest(string controllerHost, int port, string machineId, ILogger logger, IList<NameValuePair> paramsList)
+        {
+            throw new NotSupportedException("The coordinator sends no file upload request");
+        }
+
+        /// <summary>
+        /// Handlers receive the piggy-backed object of every parsed event, BT registration and
+        /// snapshot response.
+        /// </summary>
+        public void registerResponsePiggyBackObjectHandler(IResponsePiggyBackObjectHandler piggyBackObjectHandler)
+        {
+            lock (_piggyBackHandlers)
+            {
+                _piggyBackHandlers.Add(piggyBackObjectHandler);
+            }
+        }
+
+        private T HandlePiggyBack<T>(T request) where T : IAgentRequest
+        {
+            ResponsePiggyBackObject piggyBackObject = request.getPiggyBackObject();
+            if (piggyBackObject != null)
+            {
+                lock (_piggyBackHandlers)
+                {
+                    foreach (IResponsePiggyBackObjectHandler handler in _piggyBackHandlers)
+                    {
+                        handler.handleResponsePiggyBackObject(piggyBackObject);
+                    }
+                }
+            }
+            return request;
+        }
+
         //
         // The functions below create requests based on a response object that was sent back from the controller.
         //
+
+        public IBTRegistrationRequest getBTRegistrationResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            return HandlePiggyBack(new BTRegistrationRequest(response, logger));
+        }
+
+        public IEventDataRequest getEventDataResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            return HandlePiggyBack(new EventDataRequest(response, logger));
+        }
+
+        public ITransientEventDataRequest getTransientEventDataResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            return new TransientEventDataProtobufRequest(response, logger);
+        }
+
+        public ITopSummaryStatsRequest getTopSummaryStatsControllerResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            return new TopSummaryStatsRequest(response, logger);
+        }
+
+        public IAppAgentConfigurationRequest getAppAgentConfigurationResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The coordinator reads no app agent configuration response");
+        }
+
+        public IAppAgentNodeNameRequest getAppAgentNodeNameResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The coordinator reads no app agent node name response");
+        }
 
         public IMultiAppAppWideConfigurationRequest getMultiAppAppWideConfigurationResponse(IHttpExecutionResponse response, ILogger logger)
         {
@@ -108,7 +215,7 @@ namespace AlviRel.Agent.Communication.Controller
 
         public ISnapshotDataRequest getSnapshotDataResponse(IHttpExecutionResponse response, ILogger logger)
         {
-            return new SnapshotDataRequest(response, logger);
+            return HandlePiggyBack(new SnapshotDataRequest(response, logger));
         }
 
         public ISystemAgentRegistrationRequest getSystemAgentRegistrationResponse(IHttpExecutionResponse response, ILogger logger)
