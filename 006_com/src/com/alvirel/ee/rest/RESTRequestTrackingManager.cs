@@ -18,8 +18,7 @@ namespace com.alvirel.ee.rest {
 	using ClockUtilsHelper = com.alvirel.ee.util.clock.ClockUtilsHelper;
 	using AgentAtomicIntegerImpl = com.alvirel.ee.util.csspecific.atomic.AgentAtomicIntegerImpl;
 	using AgentAtomicLongImpl = com.alvirel.ee.util.csspecific.atomic.AgentAtomicLongImpl;
-	using ADIterator = com.alvirel.ee.util.csspecific.collections.ADIterator;
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using ExecutorFactory = com.alvirel.ee.util.csspecific.scheduler.ExecutorFactory;
 	using ReflectionUtilityCommon = com.alvirel.ee.util.reflect.ReflectionUtilityCommon;
 	using File = AlviRel.Utils.Wrappers.File;

@@ -21,6 +21,9 @@ using AlviRel.Shared.Communication.protobuf;
 
 namespace com.alvirel.ee.rest.controller.request
 {
+	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
+	using BusinessTransaction = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.BusinessTransaction;
+
 	internal class BTRegistrationRequest : AProtoBufControllerRequest, IBTRegistrationRequest
 	{
 		private List<BusinessTransaction> bts = new List<BusinessTransaction>();

@@ -82,4 +82,65 @@ namespace com.alvirel.ee.rest.controller.request
             }
         }
     }
+
+    /// <summary>
+    /// Where the nodes of the other tiers can be reached, as the controller sends it with the app
+    /// agent configuration: per component, the resolution info of each node and of each unresolved
+    /// backend.
+    /// </summary>
+    public class MachinesIPPortConfig
+    {
+        private long timestamp;
+        private long applicationId;
+        private long currentNodeComponentId;
+        private string nodeName;
+        private string nodeUniqueLocalId;
+        private ADMap<long?, ADMap<long?, NodeResolutionInfo[]>> componentIdVsNodeIdVsResolutionInfo = new ADHashMap<long?, ADMap<long?, NodeResolutionInfo[]>>();
+        private ADMap<long?, ADMap<long?, NodeResolutionInfo[]>> componentIdVsUnresolvedIdVsResolutionInfo = new ADHashMap<long?, ADMap<long?, NodeResolutionInfo[]>>();
+
+        public virtual long getTimestamp()
+        {
+            return timestamp;
+        }
+
+        public virtual void setTimestamp(long timestamp)
+        {
+            this.timestamp = timestamp;
+        }
+
+        public virtual void setApplicationId(long applicationId)
+        {
+            this.applicationId = applicationId;
+        }
+
+        public virtual void setCurrentNodeComponentId(long currentNodeComponentId)
+        {
+            this.currentNodeComponentId = currentNodeComponentId;
+        }
+
+        public virtual void setNodeName(string nodeName)
+        {
+            this.nodeName = nodeName;
+        }
+
+        public virtual void setNodeUniqueLocalId(string nodeUniqueLocalId)
+        {
+            this.nodeUniqueLocalId = nodeUniqueLocalId;
+        }
+
+        public virtual void setComponentIdVsNodeIdVsResolutionInfo(ADMap<long?, ADMap<long?, NodeResolutionInfo[]>> componentIdVsNodeIdVsResolutionInfo)
+        {
+            this.componentIdVsNodeIdVsResolutionInfo = componentIdVsNodeIdVsResolutionInfo;
+        }
+
+        public virtual ADMap<long?, ADMap<long?, NodeResolutionInfo[]>> getComponentIdVsUnresolvedIdVsResolutionInfo()
+        {
+            return componentIdVsUnresolvedIdVsResolutionInfo;
+        }
+
+        public virtual void setComponentIdVsUnresolvedIdVsResolutionInfo(ADMap<long?, ADMap<long?, NodeResolutionInfo[]>> componentIdVsUnresolvedIdVsResolutionInfo)
+        {
+            this.componentIdVsUnresolvedIdVsResolutionInfo = componentIdVsUnresolvedIdVsResolutionInfo;
+        }
+    }
 }
