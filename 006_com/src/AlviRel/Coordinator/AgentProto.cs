@@ -425,10 +425,10 @@ namespace AlviRel.Coordinator
 
         /// <summary>Field number for the "snapshotType" field.</summary>
         public const int SnapshotTypeFieldNumber = 5;
-        private global::MachineSnapshotType snapshotType_ = global::MachineSnapshotType.Periodic;
+        private global::AlviRel.Coordinator.MachineSnapshotType snapshotType_ = global::AlviRel.Coordinator.MachineSnapshotType.MACHINE_SNAPSHOT_TYPE_UNKNOWN;
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-        public global::MachineSnapshotType SnapshotType {
+        public global::AlviRel.Coordinator.MachineSnapshotType SnapshotType {
             get { return snapshotType_; }
             set {
                 snapshotType_ = value;
@@ -437,10 +437,10 @@ namespace AlviRel.Coordinator
 
         /// <summary>Field number for the "policyEventType" field.</summary>
         public const int PolicyEventTypeFieldNumber = 6;
-        private global::MachineSnapshotPolicyEventType policyEventType_ = global::MachineSnapshotPolicyEventType.Cpu;
+        private global::AlviRel.Coordinator.MachineSnapshotPolicyEventType policyEventType_ = global::AlviRel.Coordinator.MachineSnapshotPolicyEventType.MO_NONE;
         [global::System.Diagnostics.DebuggerNonUserCode]
         [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-        public global::MachineSnapshotPolicyEventType PolicyEventType {
+        public global::AlviRel.Coordinator.MachineSnapshotPolicyEventType PolicyEventType {
             get { return policyEventType_; }
             set {
                 policyEventType_ = value;
@@ -521,8 +521,8 @@ namespace AlviRel.Coordinator
             if (MemoryUsage != 0) hash ^= MemoryUsage.GetHashCode();
             // Comparing against the zero enum members keeps hashing consistent with what
             // serialization omits.
-            if (SnapshotType != global::MachineSnapshotType.Periodic) hash ^= SnapshotType.GetHashCode();
-            if (PolicyEventType != global::MachineSnapshotPolicyEventType.Cpu) hash ^= PolicyEventType.GetHashCode();
+            if (SnapshotType != global::AlviRel.Coordinator.MachineSnapshotType.MACHINE_SNAPSHOT_TYPE_UNKNOWN) hash ^= SnapshotType.GetHashCode();
+            if (PolicyEventType != global::AlviRel.Coordinator.MachineSnapshotPolicyEventType.MO_NONE) hash ^= PolicyEventType.GetHashCode();
             if (Id != 0L) hash ^= Id.GetHashCode();
             if (ControllerTime != 0L) hash ^= ControllerTime.GetHashCode();
             if (Archived != false) hash ^= Archived.GetHashCode();
@@ -565,11 +565,11 @@ namespace AlviRel.Coordinator
           }
           // The enum's zero member is its default and is never written, matching the field
           // initializer on the backing field.
-          if (SnapshotType != global::MachineSnapshotType.Periodic) {
+          if (SnapshotType != global::AlviRel.Coordinator.MachineSnapshotType.MACHINE_SNAPSHOT_TYPE_UNKNOWN) {
             output.WriteRawTag(40);
             output.WriteEnum((int) SnapshotType);
           }
-          if (PolicyEventType != global::MachineSnapshotPolicyEventType.Cpu) {
+          if (PolicyEventType != global::AlviRel.Coordinator.MachineSnapshotPolicyEventType.MO_NONE) {
             output.WriteRawTag(48);
             output.WriteEnum((int) PolicyEventType);
           }
@@ -608,10 +608,10 @@ namespace AlviRel.Coordinator
             if (MemoryUsage != 0) {
                 size += 1 + pb::CodedOutputStream.ComputeInt32Size(MemoryUsage);
             }
-            if (SnapshotType != global::MachineSnapshotType.Periodic) {
+            if (SnapshotType != global::AlviRel.Coordinator.MachineSnapshotType.MACHINE_SNAPSHOT_TYPE_UNKNOWN) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) SnapshotType);
             }
-            if (PolicyEventType != global::MachineSnapshotPolicyEventType.Cpu) {
+            if (PolicyEventType != global::AlviRel.Coordinator.MachineSnapshotPolicyEventType.MO_NONE) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) PolicyEventType);
             }
             if (Id != 0L) {
@@ -651,10 +651,10 @@ namespace AlviRel.Coordinator
             if (other.MemoryUsage != 0) {
                 MemoryUsage = other.MemoryUsage;
             }
-            if (other.SnapshotType != global::MachineSnapshotType.Periodic) {
+            if (other.SnapshotType != global::AlviRel.Coordinator.MachineSnapshotType.MACHINE_SNAPSHOT_TYPE_UNKNOWN) {
                 SnapshotType = other.SnapshotType;
             }
-            if (other.PolicyEventType != global::MachineSnapshotPolicyEventType.Cpu) {
+            if (other.PolicyEventType != global::AlviRel.Coordinator.MachineSnapshotPolicyEventType.MO_NONE) {
                 PolicyEventType = other.PolicyEventType;
             }
             if (other.Id != 0L) {
@@ -712,11 +712,11 @@ namespace AlviRel.Coordinator
               case 40: {
                 // The value is cast without a range check, so a number with no named enum member
                 // is kept as a plain integer in the enum field rather than rejected.
-                SnapshotType = (global::MachineSnapshotType) input.ReadEnum();
+                SnapshotType = (global::AlviRel.Coordinator.MachineSnapshotType) input.ReadEnum();
                 break;
               }
               case 48: {
-                PolicyEventType = (global::MachineSnapshotPolicyEventType) input.ReadEnum();
+                PolicyEventType = (global::AlviRel.Coordinator.MachineSnapshotPolicyEventType) input.ReadEnum();
                 break;
               }
               case 56: {
