@@ -4,7 +4,7 @@ using Agent = com.alvirel.ee.util.csspecific.threads;
 
 namespace AlviRel.Coordinator.MachineSnapshot
 {
-    class MachineSnapshotPeriodicCollector : Agent.IAgentRunnable
+    class MachineSnapshotPeriodicCollector : com.alvirel.ee.util.csspecific.threads.IAgentRunnable
     {
         private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.snapshot.MachineSnapshotPeriodicCollector");
 

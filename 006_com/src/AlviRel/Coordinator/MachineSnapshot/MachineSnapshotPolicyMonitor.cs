@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace AlviRel.Coordinator.MachineSnapshot
 {
-    class MachineSnapshotPolicyMonitor : Agent.IAgentRunnable
+    class MachineSnapshotPolicyMonitor : com.alvirel.ee.util.csspecific.threads.IAgentRunnable
     {
         private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.snapshot.MachineSnapshotPolicyMonitor");
 

@@ -4,6 +4,7 @@ namespace com.alvirel.ee.agent.resolver
 {
     using com.alvirel.ee.controller.api.dto;
     using com.alvirel.ee.util.logging;
+    using com.alvirel.ee.agent.util.log4j;
 
     /// <summary>
     /// <para>

@@ -1,6 +1,7 @@
 namespace com.alvirel.ee.agent.resolver
 {
     using com.alvirel.ee.util.logging;
+    using com.alvirel.ee.agent.util.log4j;
 
     /// <summary>
     /// Resolver for controller information and unique host identifier taken from cloud instance user data.

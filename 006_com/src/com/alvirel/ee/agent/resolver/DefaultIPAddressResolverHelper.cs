@@ -1,4 +1,5 @@
 using com.alvirel.ee.util.logging;
+using com.alvirel.ee.agent.util.log4j;
 
 namespace com.alvirel.ee.agent.resolver
 {

@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.util.csspecific.threads;
-using NP = AlviRel.Utils.Attributes.NonProprietary;
 
 namespace com.alvirel.ee.util.spi
 {

@@ -10,13 +10,9 @@ using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.spi;
 using System.Collections.Generic;
-using static AlviRel.Utils.IConstants;
 
 using ILogger = AlviRel.Log.ILogger;
 
-#if !COMMON
-using ITime = AlviRel.Agent.Interfaces.Time.ITime;
-#endif
 
 namespace com.alvirel.ee.agent.commonservices.metricgeneration
 {

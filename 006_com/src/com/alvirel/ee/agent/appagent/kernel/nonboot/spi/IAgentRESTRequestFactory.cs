@@ -13,7 +13,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.nonboot.spi
 	using NameValuePair = com.alvirel.ee.controller.api.dto.NameValuePair;
 	using ISimpleHttpClientWrapper = com.alvirel.ee.util.httpclient.ISimpleHttpClientWrapper;
 
-	using AgentConfig = AlviRel.Agent.Interfaces.Config.IAgentConfiguration;
 
     /// <summary>
     /// Factory to return builders for the request objects.

@@ -2,6 +2,7 @@ using System.Runtime.InteropServices;
 using AlviRel.Coordinator.Instrumentors;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
+using MetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
+using MetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.util.log4j;
 using com.alvirel.ee.util.clock;
