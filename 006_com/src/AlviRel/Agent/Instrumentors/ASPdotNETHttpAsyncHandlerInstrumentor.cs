@@ -27,7 +27,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk: false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
             // Both the public method and the explicit interface implementation are listed, because
             // a handler may implement IHttpAsyncHandler either way and only the matching signature

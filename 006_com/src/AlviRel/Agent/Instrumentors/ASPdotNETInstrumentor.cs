@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-		    Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+		    Instrumentation = CreateDefaultInstrumentationInstance();
 		    // One transformation is shared by every match in this class, so all of them report to
 		    // the same "ASP.NET" interceptor.
 		    MethodTransformation md = new MethodTransformation(InterceptorName, -1);

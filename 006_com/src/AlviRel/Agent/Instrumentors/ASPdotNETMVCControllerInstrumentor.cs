@@ -34,7 +34,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
             // The same three matches cover both the asynchronous BeginExecute and EndExecute pair
             // and the synchronous Execute, each with its own interceptor name.

@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
 		    // LogicalMethodInfo.Invoke takes the target object and an argument array, so one match
 		    // covers every web method.

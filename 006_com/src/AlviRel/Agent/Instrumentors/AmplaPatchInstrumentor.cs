@@ -32,7 +32,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			//Need to set this instance to the instance we will return when the Instrumentation
 			//property is accessed.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk: false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 			Instrumentation.AddClassToInstrument("Citect.Ampla.Framework.Scripting.ScriptBuilder", new[]
 			{
 				new MethodMatch("addNamespaces", MethodMatchType.Name, new MethodTransformation(InterceptorName, 0)),

@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
             // These reuse the async handler interceptor names, so Web API requests go through the
             // same Begin and End interceptors as other IHttpAsyncHandler types.

@@ -34,7 +34,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             // Covers two storage client APIs: the older StorageClient blob methods and the v2
             // Storage executor.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 		    
 			// Synchronous calls use md1; in v2 an asynchronous call is split between md2 at
 			// BeginExecuteAsync and md3 at OnComplete.

@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			// Only one method is intercepted: the WebJobs FunctionExecutor entry point that runs
 			// each function invocation.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk: false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 
 			ClassMatch cm = new ClassMatch("Microsoft.Azure.WebJobs.Host.Executors.FunctionExecutor", ClassMatchType.IsClass, DotNetVersion.DotNetAny);
 			// The method is matched by its full signature, including TraceWriter and

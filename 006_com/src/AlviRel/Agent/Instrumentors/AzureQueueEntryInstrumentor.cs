@@ -22,7 +22,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             // Intercepts queue message reads, covering both the older StorageClient API and the v2
             // Storage Queue API.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 			
 			// The entry interceptor uses index -1, as the other entry instrumentors do.
 			MethodTransformation md = new MethodTransformation(InterceptorName, -1);

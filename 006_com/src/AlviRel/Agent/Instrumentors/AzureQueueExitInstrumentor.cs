@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		public AzureQueueExitInstrumentor()
 		{
             // Intercepts AddMessage on both queue APIs as outgoing calls.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 			
 			// This exit interceptor uses index 0, like the other exit instrumentors, while the
 			// queue entry instrumentor uses -1.

@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		public BizTalkSendInstrumentor()
 		{
 			// Both send paths report through the same "BizTalk Send" interceptor.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 			// WcfClient`2 is a generic type with two type parameters, named with its arity;
 			// SendMessage is matched by name, so every overload is caught.
 			Instrumentation.AddClassToInstrument(

@@ -28,7 +28,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			//Need to set this instance to the instance we will return when the Instrumentation
 			//property is accessed.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk: false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 
 			// Calls that write to or reload a directory entry are reported as "Directory Services
 			// Exit".

@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Instrumentors
 		public ETELatencyDemarcatorInstrumentor(string defaultDisabledFeatures)
 		{
 			// create and store defaults as usual
-			_defaultInstrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+			_defaultInstrumentation = CreateDefaultInstrumentationInstance();
 			// initialize custom instance to defaults as well, to avoid null pointer/race conditions
 			_customInstrumentation = _defaultInstrumentation;
 			// If this value contains ALL, the custom instrumentation is never returned.
@@ -88,7 +88,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			// build a default instrumentation object and add in the entry point
 			// info from the server notification for this instrumentor
-			Instrumentation instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+			Instrumentation instrumentation = CreateDefaultInstrumentationInstance();
 			// The rules from all applications are merged into one instrumentation; an empty
 			// dictionary leaves only the defaults.
 			foreach(AsyncTransactionConfigs appConfigs in appToAsyncTransactionConfigs.Values)

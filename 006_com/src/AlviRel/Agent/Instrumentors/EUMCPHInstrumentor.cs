@@ -30,7 +30,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
 		    // Only Page.OnInit with an EventArgs argument is matched, so every page is intercepted
 		    // as it initializes.

@@ -22,7 +22,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			//Need to set this instance to the instance we will return when the Instrumentation
 			//property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 			// FinishRequestNotification is matched by name, so every overload on HttpRuntime is
 			// intercepted as the request finishes.
 			Instrumentation.AddClassToInstrument("System.Web.HttpRuntime", new[]

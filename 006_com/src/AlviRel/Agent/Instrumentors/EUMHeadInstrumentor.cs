@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
             // RenderChildren of HtmlHead runs while the page head is being written, which is where
             // the header script goes.
             Instrumentation.AddClassAndMethodToInstrument(

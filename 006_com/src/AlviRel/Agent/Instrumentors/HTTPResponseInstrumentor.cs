@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             // Subclasses add their class matches to this instance after the base constructor runs,
             // so it must exist before any derived constructor body.
-            Instrumentation = CreateDefaultInstrumentationInstance(instChanges: false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
         }
     }
 

@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Instrumentors
 
         public HttpClientSyncExitInstrumentor()
         {
-            Instrumentation = CreateDefaultInstrumentationInstance(instChanges: false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
             // The match is on a signature suffix rather than an exact string, so any return type
             // or declaring prefix in front of Send(...) still matches.
             Instrumentation.AddClassToInstrument("System.Net.Http.HttpClientHandler",

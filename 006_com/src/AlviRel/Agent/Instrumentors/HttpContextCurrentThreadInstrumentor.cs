@@ -30,7 +30,7 @@ namespace AlviRel.Agent.Instrumentors
         public HttpContextCurrentThreadInstrumentor()
         {
             // This instrumentor only uses the default instance created here.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
             // Intercepts the setter HttpContext uses when the thread it runs on changes.
             Instrumentation.AddClassAndMethodToInstrument("System.Web.HttpContext", "System.Void set_CurrentThread(System.Threading.Thread)", InterceptorName, -1);
 

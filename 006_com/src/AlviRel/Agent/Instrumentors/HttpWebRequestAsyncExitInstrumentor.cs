@@ -15,7 +15,7 @@ namespace AlviRel.Agent.Instrumentors
 
         public HttpWebRequestAsyncExitInstrumentor()
         {
-            Instrumentation = CreateDefaultInstrumentationInstance(instChanges: false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
             // Every match here passes -1 as the second argument, unlike the 0 used by the response
             // and HttpClient instrumentors.

@@ -21,7 +21,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
             //Need to set this instance to the instance we will return when the Instrumentation
             //property is accessed.
-            Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+            Instrumentation = CreateDefaultInstrumentationInstance();
 
 		    // One exit transformation covers both getting the response and opening the request
 		    // body stream.

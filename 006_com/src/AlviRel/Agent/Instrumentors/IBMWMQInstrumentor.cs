@@ -28,7 +28,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			//Need to set this instance to the instance we will return when the Instrumentation
 			//property is accessed.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 
             // Only the listed Put and Get overloads are intercepted; Get overloads without the
             // Int32 arguments are not listed.

@@ -22,7 +22,7 @@ namespace AlviRel.Agent.Instrumentors
 		{
 			//Need to set this instance to the instance we will return when the Instrumentation
 			//property is accessed.
-			Instrumentation = CreateDefaultInstrumentationInstance(fromDisk:false);
+			Instrumentation = CreateDefaultInstrumentationInstance();
 
             // OnMessage runs for each message the XMS provider hands to the listener.
             Instrumentation.AddClassAndMethodToInstrument("IBM.XMS.Client.Impl.XmsProviderMessageListener", "System.Void OnMessage(IBM.XMS.Provider.ProviderMessage)", InterceptorName, -1);

@@ -37,7 +37,7 @@ namespace AlviRel.Agent.Instrumentors
 
         public InfoPointInstrumentor(string defaultDisabledFeatures)
         {
-            _defaultInstrumentation = CreateDefaultInstrumentationInstance(instChanges: false);
+            _defaultInstrumentation = CreateDefaultInstrumentationInstance();
             // Until the first update, both fields point at the same default instance, so the
             // getter returns the defaults either way.
             _customInstrumentation = _defaultInstrumentation;
@@ -76,7 +76,7 @@ namespace AlviRel.Agent.Instrumentors
         {
             // A fresh instance is built on each call, so definitions missing from the new config
             // are dropped rather than merged.
-            Instrumentation newInfoPointInstrumentation = CreateDefaultInstrumentationInstance(instChanges: false);
+            Instrumentation newInfoPointInstrumentation = CreateDefaultInstrumentationInstance();
 
             foreach (InfoPointGathererConfigs infoPointGathererConfigs in appToIpgcs.Values)
             {
