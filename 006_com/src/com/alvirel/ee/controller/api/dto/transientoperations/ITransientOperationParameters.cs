@@ -1,0 +1,6 @@
+namespace com.alvirel.ee.controller.api.dto.transientoperations
+{
+	public interface ITransientOperationParameters : RalbevelSerializable
+	{
+	}
+}
