@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.commonservices.config
 {
-	internal enum ConnectivityEvent
+	public enum ConnectivityEvent
 	{
 		/// <summary>
 		/// This is the only member. Listeners receive it as a nullable value.

@@ -3,7 +3,7 @@ namespace com.alvirel.ee.agent.commonservices.config
 	/// <summary>
 	/// ConnectivityEventListener interface.
 	/// </summary>
-	internal interface IConnectivityEventListener
+	public interface IConnectivityEventListener
 	{
 
         /// <summary>

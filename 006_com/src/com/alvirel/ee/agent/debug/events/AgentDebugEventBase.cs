@@ -10,7 +10,7 @@ namespace com.alvirel.ee.agent.debug.events
     /// Base for agent debug events. App, tier and node details are not passed in; callers fill them
     /// in afterwards through the setters.
     /// </summary>
-    internal class AgentDebugEventBase : AgentDebugEvent, Serializable, com.alvirel.ee.controller.api.dto.RalbevelSerializable
+    public class AgentDebugEventBase : AgentDebugEvent, Serializable, com.alvirel.ee.controller.api.dto.RalbevelSerializable
     {
         private const long serialVersionUID = 7887134200824815804L;
         /// <summary>

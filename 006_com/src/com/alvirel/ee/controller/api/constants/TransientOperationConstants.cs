@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.controller.api.constants
 {
-	internal class TransientOperationConstants
+	public class TransientOperationConstants
 	{
 
 		/// <summary>

@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.appagent.kernel.spi
 {
-    internal class AgentPropertiesBase
+    public class AgentPropertiesBase
     {
         /// <summary>
         /// Shared by all callers; each new subclass instance and each setIAgentProperties call

@@ -163,6 +163,13 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		private volatile bool hashValueDetermined;
 
 		/// <summary>
+		/// An enabled option without special naming options.
+		/// </summary>
+		public BackendIdentityOption(string name, NameValuePair[] naming) : this(name, naming, null, true)
+		{
+		}
+
+		/// <summary>
 		/// Constructs a new identity option.
 		/// </summary>
 		/// <param name="name"> the name of the backend identity option.
