@@ -6,10 +6,6 @@ using com.alvirel.ee.util.collections;
 
 namespace com.alvirel.ee.events
 {
-	using Logger = com.alvirel.ee.agent.core.log.Logger;
-	using LoggerFactory = com.alvirel.ee.agent.core.log.LoggerFactory;
-	using Lists = com.alvirel.ee.util.collections.Lists;
-	using Maps = com.alvirel.ee.util.collections.Maps;
 
 	/// <summary>
 	/// Holds the fixed text shown for each event kind; one shared instance is built when the class

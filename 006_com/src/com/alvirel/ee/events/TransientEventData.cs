@@ -2,7 +2,6 @@ using System.Text;
 
 namespace com.alvirel.ee.events
 {
-    using AgentEventData = com.alvirel.ee.controller.api.dto.AgentEventData;
     using RalbevelSerializable = com.alvirel.ee.controller.api.dto.RalbevelSerializable;
     using ITransientOperationParameters = com.alvirel.ee.controller.api.dto.transientoperations.ITransientOperationParameters;
     using ITransientOperationResult = com.alvirel.ee.controller.api.dto.transientoperations.ITransientOperationResult;

@@ -8,7 +8,6 @@ namespace com.alvirel.ee.events.translate
     using ActivityTraceEventDetails = com.alvirel.ee.controller.api.dto.ActivityTraceEventDetails;
     using EventDetails = com.alvirel.ee.controller.api.dto.EventDetails;
     using NameValuePair = com.alvirel.ee.controller.api.dto.NameValuePair;
-    using Logger = com.alvirel.ee.agent.core.log.Logger;
 
 
     /// <summary>

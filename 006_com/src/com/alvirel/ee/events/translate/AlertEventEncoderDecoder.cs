@@ -15,7 +15,6 @@ namespace com.alvirel.ee.events.translate
     using ConditionOperator = com.alvirel.ee.controller.api.constants.ConditionOperator;
     using EntityType = com.alvirel.ee.controller.api.constants.EntityType;
     using FunctionType = com.alvirel.ee.controller.api.constants.FunctionType;
-    using Logger = com.alvirel.ee.agent.core.log.Logger;
     using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 
     /// <summary>

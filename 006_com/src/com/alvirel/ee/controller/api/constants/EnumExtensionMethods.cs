@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using NotificationSeverity = com.alvirel.ee.controller.api.dto.transactionmonitor.events.notifications.NotificationSeverity;	
 namespace com.alvirel.ee.controller.api.constants
 {
 	internal static class EnumExtensionMethods

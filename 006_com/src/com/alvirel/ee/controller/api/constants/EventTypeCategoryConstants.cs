@@ -2,7 +2,6 @@ namespace com.alvirel.ee.controller.api.constants
 {
 
 
-	using EventType = com.alvirel.ee.controller.api.dto.policy.EventType;
 
 	internal class EventTypeCategoryConstants
 	{

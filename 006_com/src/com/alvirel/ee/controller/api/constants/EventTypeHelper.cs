@@ -1,7 +1,6 @@
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.collections;
 using EventTypeCategoryConstants = com.alvirel.ee.controller.api.constants.EventTypeCategoryConstants;
-using EventType = com.alvirel.ee.controller.api.dto.transactionmonitor.events.EventType;	
 using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 
 namespace com.alvirel.ee.controller.api.constants

@@ -1,8 +1,7 @@
 namespace com.alvirel.ee.controller.api.dto
 {
 	using System;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
-	using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 
 	/// <summary>
 	/// This ticket will be used to re-register a node or to get information about the node which is being moved.

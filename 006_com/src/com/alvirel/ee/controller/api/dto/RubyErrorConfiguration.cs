@@ -1,6 +1,5 @@
 namespace com.alvirel.ee.controller.api.dto
 {
-	using ErrorConfiguration = com.alvirel.ee.controller.api.dto.config.util.ErrorConfiguration;
 
 
 	/// <summary>

@@ -30,7 +30,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 		private string exitPointName;
 		private long timestamp;
 		private string remoteSnapshotGuid;
-		private int[] hotspotIndices;
+		private short[] hotspotIndices;
 		private string[] hotspotIndicesErrorDetails;
 		private int[] hotspotIndicesTimeTaken;
 		private bool customActivity;
@@ -355,7 +355,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 			return remoteSnapshotGuid;
 		}
 
-		public virtual int[] getHotspotIndices()
+		public virtual short[] getHotspotIndices()
 		{
 			return hotspotIndices;
 		}

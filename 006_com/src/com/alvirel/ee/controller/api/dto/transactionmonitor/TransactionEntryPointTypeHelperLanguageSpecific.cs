@@ -4,8 +4,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 {
 
 	using AgentType = com.alvirel.ee.controller.api.constants.AgentType;
-	using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using GenericEntryPointType = com.alvirel.ee.util.csspecific.annotations.GenericEntryPointType;
 	using GenericEntryPointTypeUtils = com.alvirel.ee.util.csspecific.frameworks.GenericEntryPointTypeUtils;
 	using AgentVersion = com.alvirel.ee.util.version.AgentVersion;

@@ -3,7 +3,7 @@ using System.Reflection;
 namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 {
 
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using GenericExitPointType = com.alvirel.ee.util.csspecific.frameworks.GenericExitPointType;
 	using GenericExitPointTypeUtils = com.alvirel.ee.util.csspecific.frameworks.GenericExitPointTypeUtils;
 

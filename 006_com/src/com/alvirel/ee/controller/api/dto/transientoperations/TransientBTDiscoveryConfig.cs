@@ -12,8 +12,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
     using TransactionMatchPointConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.TransactionMatchPointConfig;
     using CustomMatchPointDefinition = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.CustomMatchPointDefinition;
     using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
-    using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
-    using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
+    using com.alvirel.ee.util.csspecific.collections;
 
     public class TransientBTDiscoveryConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
 	{

@@ -6,9 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	using ExtendedStringMatchTypes = com.alvirel.ee.controller.api.constants.ExtendedStringMatchTypes;
 	using StringMatchConverter = com.alvirel.ee.util.enums.StringMatchConverter;
 	using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
-	using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
-	using ADTreeMap = com.alvirel.ee.util.csspecific.collections.ADTreeMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 	using StringRegexOperations = com.alvirel.ee.util.stringop.StringRegexOperations;
 	using Matcher = com.alvirel.ee.util.stringop.StringRegexOperations.Matcher;

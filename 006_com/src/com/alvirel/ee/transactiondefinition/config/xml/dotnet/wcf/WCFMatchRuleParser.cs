@@ -7,7 +7,7 @@ namespace com.alvirel.ee.transactiondefinition.config.xml.dotnet.wcf {
 	using WCFMatchRule = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.dotnet.wcf.WCFMatchRule;
 	using WebServiceMatchRule = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.webservices.WebServiceMatchRule;
 	using NameValuePair = com.alvirel.ee.controller.api.dto.NameValuePair;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using XMLParseUtility = com.alvirel.ee.util.xml.XMLParseUtility;
 
 	/// <summary>

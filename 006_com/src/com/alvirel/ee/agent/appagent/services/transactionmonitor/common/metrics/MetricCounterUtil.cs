@@ -3,6 +3,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
     using System;
     using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
     using com.alvirel.ee.controller.api.constants;
+    using MetricIdentifier = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.AgentRawMetricIdentifier;
 
     /// <summary>
     /// Maps transaction (BT) and information-point counter kinds to the aggregation, time rollup,

@@ -16,6 +16,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
         //static ends
 
         private string errorUniqueKey;
+        private readonly string displayName;
+        private readonly ErrorKey errorKey;
 
         /// <summary>
         /// The name serves as the base name, the unique key and the key for equality, so two
@@ -28,7 +30,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
         }
 
         public override ErrorType? getType() {
-            return com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common.ErrorType.AGENT_INTERNAL_ERROR;
+            return ErrorType.AGENT_INTERNAL_ERROR;
         }
 
         /// <summary>
