@@ -3,6 +3,7 @@ using com.alvirel.ee.agent.commonservices.eventgeneration;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.csspecific.threads;
+using ApplicationErrorBase = com.alvirel.ee.events.AgentEventData;
 
 namespace com.alvirel.ee.agent.appagent.kernel
 {
