@@ -1,4 +1,4 @@
-using AlviRel.Common.Utilities.Injection.ThreeParameterMethods;
+using static AlviRel.Common.Utilities.Injection.ThreeParameterMethods;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.TypeUtils.Internal;

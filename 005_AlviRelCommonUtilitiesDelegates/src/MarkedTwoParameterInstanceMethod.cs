@@ -1,4 +1,4 @@
-using AlviRel.Common.Utilities.Injection.TwoParameterMethods;
+using static AlviRel.Common.Utilities.Injection.TwoParameterMethods;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.TypeUtils.Internal;
 

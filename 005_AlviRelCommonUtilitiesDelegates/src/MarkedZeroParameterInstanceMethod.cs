@@ -1,4 +1,4 @@
-using AlviRel.Common.Utilities.Injection.ZeroParameterMethods;
+using static AlviRel.Common.Utilities.Injection.ZeroParameterMethods;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.TypeUtils.Internal;

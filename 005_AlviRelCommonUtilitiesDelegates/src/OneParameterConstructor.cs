@@ -1,4 +1,5 @@
-using AlviRel.Common.Utilities.Injection.OneParameterMethods;
+using static AlviRel.Common.Utilities.Injection.OneParameterMethods;
+using AlviRel.Common.Utilities.Injection;
 using AlviRel.Common.Utilities.TypeUtils;
 using System.Reflection.Emit;
 
