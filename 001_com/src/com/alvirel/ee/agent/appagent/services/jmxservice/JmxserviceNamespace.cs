@@ -20,16 +20,6 @@ using com.alvirel.ee.agent.commonservices.transientoperations;
 
 namespace com.alvirel.ee.agent.appagent.services.jmxservice
 {
-	/// <summary>
-	/// JMX agent resources are reported as always disabled.
-	/// </summary>
-	public class JMXServiceConfig
-	{
-		public static bool isJmxAgentResourceEnabled()
-		{
-			return false;
-		}
-	}
 
 	/// <summary>
 	/// The constructor and every method have empty bodies, so registering a bean or running this
