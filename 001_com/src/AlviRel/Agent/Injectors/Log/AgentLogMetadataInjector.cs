@@ -5,7 +5,7 @@ using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.system;
-using static AlviRel.Log;
+using AlviRel.Log;
 
 namespace AlviRel.Agent.Injectors.Log
 {

@@ -1,4 +1,4 @@
-using AlviRel.Agent.Instrumentors.Redis;
+using static AlviRel.Agent.Instrumentors.Redis;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;

@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using AlviRel.Agent.Configuration;
+using static AlviRel.Agent.Configuration;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Common.Utilities.TypeUtils;
 

@@ -11,6 +11,9 @@ internal interface IAsyncStateMachineBoxReflector
 {
     object? GetStateMachineType(object? o);
     bool IsAsyncStateMachineBox(object? o);
+    bool HasAlviRelStateField();
+    AlviRelState GetOrCreateAlviRelState(object task);
+    AlviRelState GetAlviRelState(object task);
 }
 
 /// <summary>

@@ -26,7 +26,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 
-	using BTRegistrationChannelDebugHelper = com.alvirel.ee.agent.debug.BTRegistrationChannelDebugHelper;
 	using AgentDebugEventSender = com.alvirel.ee.agent.debug.AgentDebugEventSender;
 
 	using AgentRestRequestFactory = com.alvirel.ee.agent.appagent.kernel.AgentRestRequestFactory;

@@ -28,7 +28,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 
-	using BTRegistrationChannelDebugHelper = com.alvirel.ee.agent.debug.BTRegistrationChannelDebugHelper;
 
 	/// <summary>
 	/// Builds a fresh channel on each Get; the configuration channel is resolved from the provider

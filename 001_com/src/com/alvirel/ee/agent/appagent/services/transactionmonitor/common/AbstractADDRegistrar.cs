@@ -17,13 +17,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using AgentTimeUnit = com.alvirel.ee.util.spi.AgentTimeUnit;
 	using AgentEventData = com.alvirel.ee.events.AgentEventData;
 	using IEventGenerationService = com.alvirel.ee.agent.commonservices.eventgeneration.IEventGenerationService;
-	using ADDRegistrationChannel = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.@add.ADDRegistrationChannel;
 	using IAgentRunnable = com.alvirel.ee.util.csspecific.threads.IAgentRunnable;
 	using ILogger = AlviRel.Log.ILogger;
 
 	public abstract class AbstractADDRegistrar
 	{
-		protected internal AbstractADDRegistrar(ADDRegistrationChannel registrationChannel, IEventGenerationService egs, ILogger logger, ILogger log4jLogger, int maxAllowedADDRegistrationRequests, int registrationTaskInitialDelayInSecs, int registrationTaskPeriodInSecs, int failureToRegisterLoggerTaskInitialDelayInSecs, int failureToRegisterLoggerTaskPeriodInSecs, int maxADDRegistrationLimitReachedEventEmitterTaskPeriodInSecs, IAgentSchedulerManager schedulerManager)
+		protected internal AbstractADDRegistrar(@add.ADDRegistrationChannel registrationChannel, IEventGenerationService egs, ILogger logger, ILogger log4jLogger, int maxAllowedADDRegistrationRequests, int registrationTaskInitialDelayInSecs, int registrationTaskPeriodInSecs, int failureToRegisterLoggerTaskInitialDelayInSecs, int failureToRegisterLoggerTaskPeriodInSecs, int maxADDRegistrationLimitReachedEventEmitterTaskPeriodInSecs, IAgentSchedulerManager schedulerManager)
 		{
 			this.registrationChannel = registrationChannel;
 			this.egs = egs;
@@ -172,7 +171,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 		private readonly int WARNING_MESSAGE_LIMITER_CAPACITY = 2000;
 
-		protected internal ADDRegistrationChannel registrationChannel;
+		protected internal @add.ADDRegistrationChannel registrationChannel;
 		protected internal IEventGenerationService egs;
 		protected internal ILogger logger;
 		protected internal ILogger log4jLogger;
@@ -191,7 +190,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 		protected internal abstract EventType? getLimitReachedEventType();
 
-		protected internal abstract ApplicationDiagnosticData createApplicationDiagnosticData(ADDRegistrationChannel registrationChannel, string uniqueKey, string addName, string addSummary, ADMap<string, string> metaInfoProperties);
+		protected internal abstract ApplicationDiagnosticData createApplicationDiagnosticData(@add.ADDRegistrationChannel registrationChannel, string uniqueKey, string addName, string addSummary, ADMap<string, string> metaInfoProperties);
 
 
 		public virtual long? getRegisteredIdOrQueueForRegistration(ADDRegistrationInfo addRegistrationInfo)

@@ -6,7 +6,6 @@ using com.alvirel.ee.util.csspecific.collections;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {
     using LazyLogger = AlviRel.Log.LazyLogger;
-    using CurrentSegmentDataProcessorHelper = com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.CurrentSegmentDataProcessorHelper;
 
     public class CurrentSegmentDataProcessorLanguageSpecific
     {

@@ -1,5 +1,4 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations {
-using LiveModeOperationsHandler = com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations.LiveModeOperationsHandler;
 using dagger;
 using dagger.@internal;
 using AlviRel.Common;

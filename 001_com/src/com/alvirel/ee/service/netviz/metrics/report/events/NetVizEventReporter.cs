@@ -6,7 +6,7 @@ namespace com.alvirel.ee.service.netviz.metrics.report.events
 	using com.alvirel.ee.service.netviz.service;
 	using com.alvirel.netviz.api.dto.metadata;
 	using System.Collections.Generic;
-	using static netvizagent.api.configuration.NetVizAgentCommunication;
+	using netvizagent.api.configuration.NetVizAgentCommunication;
 
 	/// <summary>
 	/// Publishes each network event through the agent's event publisher with the NETWORK event

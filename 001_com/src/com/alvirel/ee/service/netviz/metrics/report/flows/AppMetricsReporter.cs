@@ -8,7 +8,7 @@ namespace com.alvirel.ee.service.netviz.metrics.report.flows
 	using com.alvirel.netviz.api.dto.metadata;
 	using System.Collections.Generic;
 
-	using static netvizagent.api.configuration.NetVizAgentCommunication;
+	using netvizagent.api.configuration.NetVizAgentCommunication;
 
 	/// <summary>
 	/// Sends each flow group's metrics under the application-level path, but only for groups the

@@ -8,7 +8,7 @@ namespace com.alvirel.ee.service.netviz.metrics.report.flows
     using com.alvirel.netviz.api.dto.metadata;
     using netvizagent.api.configuration;
     using System.Collections.Generic;
-    using static netvizagent.api.configuration.NetVizAgentCommunication;
+    using netvizagent.api.configuration.NetVizAgentCommunication;
 
     /// <summary>
     /// Reports flows that belong to no application or go to the controller, both under their own

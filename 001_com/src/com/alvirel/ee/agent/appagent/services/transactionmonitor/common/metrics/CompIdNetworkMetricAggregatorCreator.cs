@@ -1,7 +1,6 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
     using System.Collections.Generic;
-	using BTPerformanceCounterType = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterType;
 	using ComponentLink = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ComponentLink;
 	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;

@@ -1,13 +1,9 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
     using System;
-	using BTPerformanceCounter = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounter;
-	using BTPerformanceCounterType = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterType;
-	using BTPerformanceCounterTypeHelper = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterTypeHelper;
 	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
-	using MetricCounterUtil = com.alvirel.ee.agent.commonservices.metricgeneration.metric_counter.MetricCounterUtil;
 	using AgentRawMetricIdentifier = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.AgentRawMetricIdentifier;
 	using com.alvirel.ee.agent.util;
 	using CategoryNav = com.alvirel.ee.metrics.boot.CategoryNav;

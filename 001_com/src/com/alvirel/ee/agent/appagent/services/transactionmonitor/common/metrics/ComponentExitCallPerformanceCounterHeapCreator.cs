@@ -1,6 +1,5 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
-	using BTPerformanceCounterType = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterType;
 	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 	using IMetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;

@@ -1,11 +1,7 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
 	using System.Text;
-	using BTPerformanceCounter = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounter;
-	using BTPerformanceCounterType = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterType;
-	using BTPerformanceCounterTypeHelper = com.alvirel.ee.agent.appagent.kernel.performance.BTPerformanceCounterTypeHelper;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
-	using MetricCounterUtil = com.alvirel.ee.agent.commonservices.metricgeneration.metric_counter.MetricCounterUtil;
 	using AgentRawMetricIdentifier = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.AgentRawMetricIdentifier;
 	using CategoryNav = com.alvirel.ee.metrics.boot.CategoryNav;
 	using PerformanceCounter = com.alvirel.ee.metrics.boot.PerformanceCounter;

@@ -14,7 +14,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap<string, string>;
 	using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
 	using ReflectionUtilityCommon = com.alvirel.ee.util.reflect.ReflectionUtilityCommon;
-	using StackTraceHelperLanguageSpecific = com.alvirel.ee.util.csspecific.threads.StackTraceHelperLanguageSpecific;
 	using StackTraceHelperShared = com.alvirel.ee.util.StackTraceHelperShared;
 	using ThreadUtil = com.alvirel.ee.agent.util.thread.ThreadUtil;
 	using ILogger = AlviRel.Log.ILogger;
