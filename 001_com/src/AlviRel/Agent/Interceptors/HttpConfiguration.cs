@@ -8,7 +8,7 @@ namespace AlviRel.Agent.Interceptors
 {
     public static class HttpConfiguration
     {
-        private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.tm.HttpConfiguration");
+        private static readonly AlviRel.Log.LazyLogger Log = new AlviRel.Log.LazyLogger("com.alvirel.tm.HttpConfiguration");
 
         public static bool NoQuery { get; set; } = false;
 

@@ -4,7 +4,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
 {
     internal abstract class AAspDotNetCoreMvcNamingInitializer : IAspDotNetCoreMvcNamingInitializer
     {
-        protected static readonly Log.LazyLogger Log = new Log.LazyLogger(
+        protected static readonly AlviRel.Log.LazyLogger Log = new AlviRel.Log.LazyLogger(
             "com.alvirel.tm.ws.http.AspDotNetCoreMvcNamingInitializer");
 
         private const int MaxInitializationAttempts = 25;

@@ -10,7 +10,7 @@ namespace AlviRel.Agent.Interceptors.Entry_Points.ASPdotNETWebService
     class DotNetEndPointReflector : IEndPointReflector
 
     {
-        private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.tm.DotNetEndPointReflector");
+        private static readonly AlviRel.Log.LazyLogger Log = new AlviRel.Log.LazyLogger("com.alvirel.tm.DotNetEndPointReflector");
         private readonly object invokedObject;
 
         public DotNetEndPointReflector(object invokedObject)
