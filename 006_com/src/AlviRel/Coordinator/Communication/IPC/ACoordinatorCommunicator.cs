@@ -14,7 +14,7 @@ namespace AlviRel.Coordinator.Communication.IPC
     /// payload, parses it with the matching protobuf parser and returns a message for the caller to
     /// serialize.
     /// </summary>
-    public abstract class ACoordinatorCommunicator
+    internal abstract class ACoordinatorCommunicator
     {
         protected static readonly LazyLogger Log =
             new LazyLogger("AlviRel.Agent.Communication.IPC.CoordinatorCommunicator");

@@ -23,6 +23,10 @@ namespace com.alvirel.ee.rest.controller.request
 {
 	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
 	using BusinessTransaction = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.BusinessTransaction;
+	using FederatedUnresolvedBackendKey = com.alvirel.ee.controller.api.dto.transactionmonitor.federation.exitcall.FederatedUnresolvedBackendKey;
+	using RegisteredMetadata = com.alvirel.ee.controller.api.dto.federation.RegisteredMetadata;
+	using UnregisteredMetadataKey = com.alvirel.ee.controller.api.dto.federation.UnregisteredMetadataKey;
+	using UnresolvedBackendCallInfo = com.alvirel.ee.controller.api.dto.UnresolvedBackendCallInfo;
 
 	internal class BTRegistrationRequest : AProtoBufControllerRequest, IBTRegistrationRequest
 	{
