@@ -53,7 +53,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
             while (CollectionHelper.queueSize(unprocessedMetrics) >= mgs.getMaxPublishQueueLength()) {
                 var droppedMetrics = unprocessedMetrics.remove();
                 mgs.getLogger().Warn("Metric Reporter Queue full. Dropping metrics.");
-                if (agentType == AgentType.AGENT_TYPE_JAVA) {
+                if (agentType == AgentType.APP_AGENT) {
                     AgentDebugEventSenderProxy.getInstance().sendMetricDebugEventDropped(droppedMetrics);
                 }
             }

@@ -11,7 +11,6 @@ namespace com.alvirel.ee.agent.configuration.impl
 	using IAgentRunnableMeasurer = com.alvirel.ee.util.csspecific.scheduler.IAgentRunnableMeasurer;
 	using IAgentSchedulerMeasurerProvider = com.alvirel.ee.util.csspecific.scheduler.IAgentSchedulerMeasurerProvider;
 	using SystemUtils = com.alvirel.ee.util.system.SystemUtils;
-	using AgentSchedulerLogException = com.alvirel.ee.agent.configuration.spi.AgentSchedulerLogException;
 	using AgentThreadListener = com.alvirel.ee.agent.configuration.spi.AgentThreadListener;
 	using IAgentSchedulerManager = com.alvirel.ee.agent.configuration.spi.IAgentSchedulerManager;
 	using CopyOnWriteList = com.alvirel.ee.util.collections.CopyOnWriteList;

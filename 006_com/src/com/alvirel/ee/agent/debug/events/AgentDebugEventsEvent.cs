@@ -27,9 +27,9 @@ namespace com.alvirel.ee.agent.debug.events
 			EventsForTimeslice copy;
 			// Copy the events sent for this timeslice
 			copy = new EventsForTimeslice(original.getTimesliceEndTimestamp());
-			copy.setApplicationEvents(new List<com.alvirel.ee.events.abs>(original.getApplicationEvents()));
-			copy.setBtEvents(new List<com.alvirel.ee.events.td>(original.getBtEvents()));
-			copy.setMachineEvents(new List<com.alvirel.ee.events.tx>(original.getMachineEvents()));
+			copy.setApplicationEvents(new List<com.alvirel.ee.events.AgentEventData>(original.getApplicationEvents()));
+			copy.setBtEvents(new List<com.alvirel.ee.events.BTEventData>(original.getBtEvents()));
+			copy.setMachineEvents(new List<com.alvirel.ee.events.MachineEventData>(original.getMachineEvents()));
 
 			return copy;
 		}

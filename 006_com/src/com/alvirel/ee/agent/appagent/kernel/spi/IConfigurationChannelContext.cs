@@ -44,7 +44,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 
 	  void setReregistrationForNewComponentNameRequired(bool reregistrationForNewComponentNameRequired);
 
-	  void queueReregistrationEvent(com.alvirel.ee.events.abs agentEventData);
+	  void queueReregistrationEvent(com.alvirel.ee.events.AgentEventData agentEventData);
 
 	}
 }

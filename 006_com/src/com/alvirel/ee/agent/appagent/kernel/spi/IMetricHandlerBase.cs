@@ -1,6 +1,7 @@
 using System;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
-using yn = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yn;
+using yn = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.MetricAggregatorType;
+using ya = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.IMetricReporter;
 
 namespace com.alvirel.ee.agent.appagent.kernel.spi
 {
@@ -35,6 +36,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 		/// <param name="metricValue">  The metric value to set </param>
 		void reportObservationMetric(String metricName, long metricValue);
 
-		com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yy getAggregatorFactory();
+		com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.IMetricAggregatorFactory getAggregatorFactory();
 	}
 }

@@ -272,7 +272,7 @@ namespace com.alvirel.ee.agent.util.shared.bounded.collections.safety {
 			// about this occurrence. Note that even if the Controller service
 			// is not accessible, it is not a problem, because the Controller,
 			// if not accessible would have already sent a pause instruction.
-			com.alvirel.ee.events.AdEvent evt = new com.alvirel.ee.events.AdEvent(AdClock.TimeInNanos(), NotificationSeverity.WARN, EventType.AGENT_EVENT, props, shortMsg);
+			com.alvirel.ee.events.AgentEventData evt = new com.alvirel.ee.events.AgentEventData(AdClock.TimeInNanos(), NotificationSeverity.WARN, EventType.AGENT_EVENT, props, shortMsg);
 			evt.setSubType(AgentEventSubtypeConstants.TRANSACTION_MONITORING_PAUSED);
 			eventService.addApplicationEvent(evt);
 		}
