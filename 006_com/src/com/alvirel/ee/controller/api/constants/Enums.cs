@@ -77,6 +77,10 @@ namespace com.alvirel.ee.controller.api.constants
         BASELINE_PERCENTAGE,
         BASELINE_PERCENTILE,
         PARENT_ENTITY_PERCENTAGE,
+        /// <summary>
+        /// No unit chosen yet: the threshold is compared as it is, with the plain operator.
+        /// </summary>
+        NOT_ASSIGNED,
     }
     /// <summary>
     /// Values follow declaration order, so new members belong at the end; the list already mixes

@@ -48,6 +48,11 @@ namespace com.alvirel.ee.controller.api.dto
 			this.ignoreLoggerNames = ignoreLoggerNames;
 		}
 
+		public virtual CustomLoggerDefinition[] getCustomerLoggerDefinitions()
+		{
+			return customerLoggerDefinitions;
+		}
+
 		public virtual void setCustomerLoggerDefinitions(CustomLoggerDefinition[] customerLoggerDefinitions)
 		{
 			this.customerLoggerDefinitions = customerLoggerDefinitions;

@@ -112,7 +112,7 @@ namespace com.alvirel.ee.controller.api.dto
 				case ConditionUnitType.NOT_ASSIGNED:
 					return ConditionOperatorHelper.getDisplayName(@operator);
 				case ConditionUnitType.ABSOLUTE:
-				case ConditionUnitType.BASELINE_STDDEV:
+				case ConditionUnitType.BASELINE_STANDARD_DEVIATION:
 				case ConditionUnitType.BASELINE_PERCENTAGE:
 					return ConditionOperatorHelper.getDisplayNameForBaseline(@operator);
 			}

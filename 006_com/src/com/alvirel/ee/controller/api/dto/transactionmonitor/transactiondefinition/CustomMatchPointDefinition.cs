@@ -3,15 +3,18 @@ using System;
 namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 {
 	/// <summary>
-	/// A named custom entry point: the rule that matches it and the business transaction it
-	/// names. It counts as enabled only while its rule is.
+	/// A named custom entry point of an application component: the rule that matches it and the
+	/// business transaction it names.
 	/// </summary>
 	[Serializable]
-	public class CustomMatchPointDefinition : ASubHierarchicalConfigObject
+	public class CustomMatchPointDefinition : AAppComponentConfigObject
 	{
 		private const long serialVersionUID = 1L;
 
 		private IMatchPointRule matchPointRule;
+		private string businessTransactionName;
+		private bool background;
+		private bool enabled = true;
 		private string entryPointTypeString;
 		private TransactionEntryPointType? entryPointType;
 		private bool localToAgent;
@@ -27,6 +30,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		public CustomMatchPointDefinition(string name, IMatchPointRule matchPointRule)
 		{
 			setName(name);
+			businessTransactionName = name;
 			this.matchPointRule = matchPointRule;
 		}
 
@@ -41,16 +45,25 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		}
 
 		/// <summary>
-		/// The transactions this definition matches are named after it.
+		/// The name of the transactions this definition matches; the constructors give the
+		/// definition's own name.
 		/// </summary>
 		public virtual string getBusinessTransactionName()
 		{
-			return getName();
+			return businessTransactionName;
 		}
 
 		public virtual bool isEnabled()
 		{
-			return matchPointRule != null && matchPointRule.isEnabled();
+			return enabled;
+		}
+
+		/// <summary>
+		/// True when the matched transactions are background tasks.
+		/// </summary>
+		public virtual bool isBackground()
+		{
+			return background;
 		}
 
 		/// <summary>
@@ -92,7 +105,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		}
 
 		/// <summary>
-		/// A copy with the same id, name, scope, type and rule (the rule is shared).
+		/// A copy with the same id, name, component, type and rule (the rule is shared).
 		/// </summary>
 		public virtual CustomMatchPointDefinition toDTO()
 		{
@@ -100,6 +113,9 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 			deepCopy(dto);
 			dto.setId(getId());
 			dto.setVersion(getVersion());
+			dto.businessTransactionName = businessTransactionName;
+			dto.background = background;
+			dto.enabled = enabled;
 			dto.entryPointTypeString = entryPointTypeString;
 			dto.entryPointType = getEntryPointType();
 			dto.localToAgent = localToAgent;
