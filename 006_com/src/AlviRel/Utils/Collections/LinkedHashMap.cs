@@ -102,13 +102,13 @@ namespace AlviRel.Utils.Collections
         {
             get
             {
-                return map.Keys.toGenericCollection<TKey>();
+                return CollectionHelper.toGenericCollection<TKey>(map.Keys);
             }
         }
 
         public ICollection<TVal> values()
         {
-            return (map.Values as IEnumerable).toGenericCollection<TVal>();
+            return CollectionHelper.toGenericCollection<TVal>(map.Values);
         }
 
         public void putAll(ADMap<TKey, TVal> inMap)

@@ -672,6 +672,14 @@ namespace com.alvirel.ee.util.collections
             return copy;
         }
 
+        /// <summary>
+        /// Like unmodifiableMap, a copy: writes to it do not affect orig.
+        /// </summary>
+        public static ADHashSet<T> unmodifiableSet<T>(ADHashSet<T> orig)
+        {
+            return new ADHashSet<T>(orig);
+        }
+
         public static ADArrayList<T> unmodifiableList<T>(T[] orig)
         {
             var copy = new ADArrayList<T>();
