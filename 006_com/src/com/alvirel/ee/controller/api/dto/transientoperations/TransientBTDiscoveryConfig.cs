@@ -12,10 +12,9 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
     using TransactionMatchPointConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.TransactionMatchPointConfig;
     using CustomMatchPointDefinition = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.CustomMatchPointDefinition;
     using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
-    using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
-    using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
+    using com.alvirel.ee.util.csspecific.collections;
 
-    internal class TransientBTDiscoveryConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
+    public class TransientBTDiscoveryConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
 	{
         private const long serialVersionUID = 1L;
 		private string transientBTSessionId;
