@@ -1,6 +1,6 @@
 namespace AlviRel.Agent
 {
-    internal interface ICustomTransformationIdResolver
+    public interface ICustomTransformationIdResolver
     {
         /// <summary>
         /// Nullable, so callers must handle a context with no resolved id.

@@ -3,7 +3,7 @@ namespace AlviRel.Utils
     /// <summary>
     /// Ordered largest to smallest, DAYS = 0 through MICROSECONDS = 5.
     /// </summary>
-    internal enum TimeUnit
+    public enum TimeUnit
     {
         DAYS = 0,
         HOURS = 1,

@@ -11,7 +11,7 @@ namespace AlviRel.Agent.InstrumentationConfiguration
     /// Collects custom activity definitions from XML; every Build call appends to the same list and
     /// never clears it.
     /// </summary>
-    internal class CustomActivityConfiguration
+    public class CustomActivityConfiguration
     {
         private readonly List<CustomActivityDefinition> _definitions;
 

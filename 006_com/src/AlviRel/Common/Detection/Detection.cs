@@ -8,7 +8,7 @@ namespace AlviRel.Common.Detection
     /// EnumMember values are the serialized names, so editing a Value string changes output while
     /// renaming a member does not.
     /// </summary>
-    internal enum BackendIdentifyingProperty
+    public enum BackendIdentifyingProperty
     {
         [EnumMember(Value = "Host")] Host = 0,
         [EnumMember(Value = "Port")] Port = 1,
@@ -28,7 +28,7 @@ namespace AlviRel.Common.Detection
         [EnumMember(Value = "Topic Name")] TopicName = 11,
     }
 
-    internal enum SnapshotProperty
+    public enum SnapshotProperty
     {
         [EnumMember(Value = "Query Type")] DataBaseQueryType = 0,
         [EnumMember(Value = "Expression")] DataBaseExpression = 1,
@@ -54,7 +54,7 @@ namespace AlviRel.Common.Detection
     /// Extends ISnapshotInfo, so async exit info also supplies a details string and snapshot
     /// properties.
     /// </summary>
-    internal interface IAsyncExitInfo : ISnapshotInfo
+    public interface IAsyncExitInfo : ISnapshotInfo
     {
         string ContinuationDetails { get; }
 
@@ -90,7 +90,7 @@ namespace AlviRel.Common.Detection
         IBackendInfo Detect(IMethodContext methodContext);
     }
 
-    internal interface IBackendInfo
+    public interface IBackendInfo
     {
         string DisplayName { get; }
 
@@ -105,7 +105,7 @@ namespace AlviRel.Common.Detection
         string GetCorrelationHeader(IMethodContext methodContext, string headerName);
     }
 
-    internal interface IMethodContext
+    public interface IMethodContext
     {
         object This { get; }
 
@@ -132,7 +132,7 @@ namespace AlviRel.Common.Detection
         ISnapshotInfo Collect(IMethodContext methodContext);
     }
 
-    internal interface ISnapshotInfo
+    public interface ISnapshotInfo
     {
         string DetailsString { get; }
 

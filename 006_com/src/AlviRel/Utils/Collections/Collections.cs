@@ -23,7 +23,7 @@ namespace AlviRel.Utils.Collections
         bool addAll<T1>(ICollection<T1> c) where T1 : T;
     }
 
-    internal interface ConcurrentMap<K, V> : Map<K, V>
+    public interface ConcurrentMap<K, V> : Map<K, V>
     {
         V putIfAbsent(K key, V value);
     }

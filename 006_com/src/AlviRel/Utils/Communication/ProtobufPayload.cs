@@ -15,7 +15,7 @@ namespace AlviRel.Utils.Communication
     /// Generic payload container allows access to the KVP. Providing conversion to the
     /// backend message types. 
     /// </summary>
-    internal class ProtobufPayload
+    public class ProtobufPayload
     {
         /// <summary>
         /// This is the generic payload which will be converted to the appropriate message type. 

@@ -4,7 +4,7 @@ namespace AlviRel.Utils.Wrappers
 {
     using System;
 
-    class ClassLoader
+    public class ClassLoader
     {
         private object obj;
         public ClassLoader()

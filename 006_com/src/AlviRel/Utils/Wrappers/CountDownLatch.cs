@@ -7,7 +7,7 @@ namespace AlviRel.Utils.Wrappers
     /// Waiters block until countDown has been called count times. The event stays set afterwards,
     /// so later waits return at once.
     /// </summary>
-    class CountDownLatch
+    public class CountDownLatch
     {
 
         private readonly EventWaitHandle _event;

@@ -3,7 +3,7 @@ namespace AlviRel.Utils.Wrappers
     /// <summary>
     /// Holds only the File it was built from and offers no read methods.
     /// </summary>
-    class InputStream
+    public class InputStream
     {
         private File _file;
         public virtual File file

@@ -1,6 +1,6 @@
 namespace AlviRel.Utils.Wrappers
 {
-    class ObjectName
+    public class ObjectName
     {
       
         /// <summary>

@@ -7,7 +7,7 @@ namespace AlviRel.Utils.Wrappers
     /// Observer list plus a changed flag; observers are only notified after setChanged has been
     /// called.
     /// </summary>
-    internal class Observable
+    public class Observable
     {
         private readonly object _syncRoot = new object();
 

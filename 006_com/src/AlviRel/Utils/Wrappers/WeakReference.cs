@@ -5,7 +5,7 @@ namespace AlviRel.Utils.Wrappers
     /// <summary>
     /// Generic view over the non-generic .NET WeakReference.
     /// </summary>
-    internal class WeakReference<T>
+    public class WeakReference<T>
     {
         private readonly WeakReference _referent;
 

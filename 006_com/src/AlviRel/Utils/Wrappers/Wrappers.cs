@@ -5,7 +5,7 @@ namespace AlviRel.Utils.Wrappers
         bool accept(File pathname);
     }
 
-    internal interface Observer
+    public interface Observer
     {
         /// <summary>
         /// Receives the Observable that notified plus an extra argument object.

@@ -6,7 +6,7 @@ namespace AlviRel.Agent.java.util;
 /// Values set here take precedence over the constructor defaults, but only the single-argument
 /// getProperty falls back to the defaults.
 /// </summary>
-internal class Properties
+public class Properties
 {
     private readonly Dictionary<string, string> _defaults = null;
 

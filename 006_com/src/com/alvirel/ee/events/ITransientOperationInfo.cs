@@ -7,7 +7,7 @@ namespace com.alvirel.ee.events
     /// State of one transient operation session: its type and id, operation name, parameters,
     /// result data, status and any error.
     /// </summary>
-    internal interface ITransientOperationInfo
+    public interface ITransientOperationInfo
     {
         string getSessionType();
 

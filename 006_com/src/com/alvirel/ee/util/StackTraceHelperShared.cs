@@ -7,7 +7,7 @@ using com.alvirel.ee.util.stringop;
 
 namespace com.alvirel.ee.util
 {
-    internal class StackTraceHelperShared
+    public class StackTraceHelperShared
 	{
 		public const char NEW_LINE = '\n';
 		public const char SPACE = ' ';

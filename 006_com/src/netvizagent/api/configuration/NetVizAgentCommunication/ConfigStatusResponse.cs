@@ -12,7 +12,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
     /// configurations; it serializes, parses, merges, deep-clones and compares itself by value.
     /// </summary>
     [global::System.Diagnostics.DebuggerDisplay("{ToString(),nq}")]
-    internal sealed class ConfigStatusResponse : IMessage<ConfigStatusResponse>
+    public sealed class ConfigStatusResponse : IMessage<ConfigStatusResponse>
     , IDeepCloneable<ConfigStatusResponse>
     , IBufferMessage {
         private static readonly pb::MessageParser<ConfigStatusResponse> _parser = new pb::MessageParser<ConfigStatusResponse>(() => new ConfigStatusResponse());

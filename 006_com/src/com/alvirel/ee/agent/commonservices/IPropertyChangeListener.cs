@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.commonservices
 {
-	internal interface IPropertyChangeListener
+	public interface IPropertyChangeListener
 	{
 		/// <summary>
 		/// Only the new value is passed, so keep the old value yourself if you need it.

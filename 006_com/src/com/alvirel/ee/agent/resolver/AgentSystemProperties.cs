@@ -9,7 +9,7 @@ namespace com.alvirel.ee.agent.resolver
 	/// <summary>
 	/// This class serves as a repository for system properties and their values
 	/// </summary>
-	internal class AgentSystemProperties
+	public class AgentSystemProperties
 	{
 		/// <summary>
 		/// This is the controller hostname system property which is used to override the hostname in AgentConfMetadata.xml

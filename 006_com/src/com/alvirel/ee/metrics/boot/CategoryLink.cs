@@ -11,7 +11,7 @@ namespace com.alvirel.ee.metrics.boot
     /// One "|"-separated segment of a metric path. The segment is either a bare category or
     /// "category:instance", and its string form is cached at construction.
     /// </summary>
-    internal class CategoryLink
+    public class CategoryLink
     {
         private readonly string category;
         private readonly string stringRepresentation;

@@ -12,7 +12,7 @@ namespace com.alvirel.ee.metrics.boot
 	/// Holds a monitor name plus an ordered list of category links, and renders them as a
 	/// pipe-separated metric path prefix.
 	/// </summary>
-	internal class CategoryNav
+	public class CategoryNav
 	{
 
 	  private string monitorName;

@@ -9,7 +9,7 @@ namespace com.alvirel.ee.metrics.boot
 {
 	// --------------------------------------------------------------------------------------------
 
-	internal class PerformanceCounter
+	public class PerformanceCounter
 	{
 		public const string CATEGORY_INSTANCE_SEPARATOR = ":";
 		public const string METRIC_PATH_SEPARATOR = "|";

@@ -7,7 +7,7 @@ namespace com.alvirel.ee.util.collections {
     /// LIFO stack on an ArrayList with the top at the end, so push and pop run in constant
     /// amortised time.
     /// </summary>
-    internal class ArrayStack {
+    public class ArrayStack {
         private readonly ArrayList _stack;
         /// <summary>
         /// Creates an empty stack.

@@ -3,7 +3,7 @@ using AlviRel.Utils.Collections;
 namespace com.alvirel.ee.util.collections
 {
     // An identity set backed by a ConcurrentReferenceHashMap (with reference comparisons). Includes some hack APIs.
-    internal class ConcurrentIdentitySet<K> where K : class
+    public class ConcurrentIdentitySet<K> where K : class
     {
         private readonly ConcurrentReferenceHashMap<K, object> _m = new ConcurrentReferenceHashMap<K, object>(ConcurrentReferenceHashMap.Option.IDENTITY_COMPARISONS);
         private static readonly object Dummy = new object();

@@ -8,7 +8,7 @@ namespace com.alvirel.ee.util.collections
     // A sensible approximation of a Java ConcurrentReferenceHashMap in C#.
     // (It turns out C# does not support WeakReferences as Dictionary keys. To get around that, we wrap every weak reference in a holder object and implement
     // equals/hashCode.)
-    internal class ConcurrentReferenceHashMap
+    public class ConcurrentReferenceHashMap
     {
         public enum ReferenceType
         {
@@ -42,7 +42,7 @@ namespace com.alvirel.ee.util.collections
         public const float DEFAULT_LOAD_FACTOR = 0.75f;
     }
 
-    internal class ConcurrentReferenceHashMap<K, V> : ConcurrentMap<K, V> where K : class where V : class
+    public class ConcurrentReferenceHashMap<K, V> : ConcurrentMap<K, V> where K : class where V : class
     {
         private sealed class WeakKey<T> where T : class 
         {

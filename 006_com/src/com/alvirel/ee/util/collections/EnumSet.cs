@@ -9,7 +9,7 @@ namespace com.alvirel.ee.util.collections
     /// <summary>
     /// Small set of enum values backed by a HashSet.
     /// </summary>
-    internal class EnumSet
+    public class EnumSet
     {
         /// <summary>
         /// Values are stored boxed as IComparable, and membership relies on the boxed enum's

@@ -7,7 +7,7 @@ namespace com.alvirel.ee.util.loader {
     /// Stores the given extension class loader and logger. Refreshing and class path parsing leave
     /// this loader unchanged.
     /// </summary>
-    internal class FileSystemClassLoader : ClassLoader {
+    public class FileSystemClassLoader : ClassLoader {
         private AlviRel.Utils.Wrappers.ClassLoader kernelExtClassLoader;
         private ILogger logger;
 

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.util.spi
 	/// Boolean for cross-thread flags; compareAndSet returns false when the current value differs
 	/// from expect.
 	/// </summary>
-	internal interface IAgentAtomicBoolean
+	public interface IAgentAtomicBoolean
 	{
 		void set(bool b);
 		bool get();

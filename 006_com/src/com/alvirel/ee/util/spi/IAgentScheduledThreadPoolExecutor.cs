@@ -6,7 +6,7 @@ namespace com.alvirel.ee.util.spi
 	/// <summary>
 	/// Scheduler that adds a queue limit, a logger and runnable measurement.
 	/// </summary>
-	internal interface IAgentScheduledThreadPoolExecutor : IAgentScheduledExecutorService, IAgentThreadPoolExecutor
+	public interface IAgentScheduledThreadPoolExecutor : IAgentScheduledExecutorService, IAgentThreadPoolExecutor
 	{
 		void setLogger(ILogger logger);
 

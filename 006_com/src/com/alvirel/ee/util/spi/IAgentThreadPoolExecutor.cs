@@ -7,7 +7,7 @@ namespace com.alvirel.ee.util.spi
 	/// thread, which owns a specific configuration (eg. stack size, whether it
 	/// is a daemon thread, thread group etc).
 	/// </summary>
-	internal interface IAgentThreadPoolExecutor
+	public interface IAgentThreadPoolExecutor
 	{
 		/// <summary>
 		/// Removes the specified task from the internal cache of tasks, meaning that it never executes --

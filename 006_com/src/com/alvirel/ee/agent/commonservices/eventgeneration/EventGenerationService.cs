@@ -32,7 +32,7 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 	/// batch to the subscriber. Adds are dropped while generation is blocked or once the total
 	/// passes maxEventSize, and BT events are also capped per BT id.
 	/// </summary>
-	internal class EventGenerationService : IEventGenerationService, IShutdownHook
+	public class EventGenerationService : IEventGenerationService, IShutdownHook
 	{
 
 	  private readonly ILogger logger;

@@ -23,7 +23,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
     using IMetricListener = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricListener;
 	using ControllerTimeSkewSnapshot = com.alvirel.ee.agent.commonservices.timeskewhandling.spi.ControllerTimeSkewSnapshot;
 
-	internal interface IMetricGenerationService
+	public interface IMetricGenerationService
 	{
 		IMetricSubscriber getSubscriber();
 

@@ -2,7 +2,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
 {
     using MetricsForTimeslice = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.MetricsForTimeslice;
 
-    internal interface IMetricPostProcessor
+    public interface IMetricPostProcessor
 	{
 		/// <summary>
 		/// Use the returned MetricsForTimeslice. The signature allows it to differ from the

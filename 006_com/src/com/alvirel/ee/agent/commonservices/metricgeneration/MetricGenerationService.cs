@@ -24,7 +24,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration {
     /// Central aggregation and reporting point for agent metrics.
     /// </summary>
     /// 
-    internal class MetricGenerationService : IPropertyChangeListener, IMetricGenerationService
+    public class MetricGenerationService : IPropertyChangeListener, IMetricGenerationService
     {
 
         // Properties

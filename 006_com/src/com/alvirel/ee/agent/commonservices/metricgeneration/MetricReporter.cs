@@ -15,7 +15,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
 {
     /// A task that looks at the metric queue and reports it
     /// upward to the controller.
-	internal class MetricReporter : Observable, IAgentRunnable
+	public class MetricReporter : Observable, IAgentRunnable
 	{
         /// <summary>
         /// The queue is bounded at 500 entries, and collectMetrics also trims it to the configured

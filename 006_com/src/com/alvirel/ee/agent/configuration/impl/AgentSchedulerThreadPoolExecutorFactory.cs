@@ -17,7 +17,7 @@ namespace com.alvirel.ee.agent.configuration.impl
     /// Creates the executors for the scheduler manager. Only the pool size, and in two overloads
     /// the logger, reach the created pool.
     /// </summary>
-    internal class AgentSchedulerThreadPoolExecutorFactory
+    public class AgentSchedulerThreadPoolExecutorFactory
     {
         public AgentSchedulerThreadPoolExecutorFactory()
         {

@@ -5,7 +5,7 @@ namespace com.alvirel.ee.agent.configuration.spi
 	/// <summary>
 	/// Added through IAgentSchedulerManager.addThreadListener.
 	/// </summary>
-	internal interface AgentThreadListener
+	public interface AgentThreadListener
 	{
 		void registerThread(Thread t);
 

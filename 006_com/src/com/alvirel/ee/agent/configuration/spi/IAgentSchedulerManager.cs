@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.configuration.spi
 	using BoundsPolicy = com.alvirel.ee.util.collections.bounded.BoundsPolicy;
 	using ICustomAction = com.alvirel.ee.util.collections.bounded.safety.ICustomAction;
 
-	internal interface IAgentSchedulerManager : IAgentSchedulerMeasurerProvider
+	public interface IAgentSchedulerManager : IAgentSchedulerMeasurerProvider
 	{
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace com.alvirel.ee.agent.debug.events
 	/// The payload object and payload type were not allowing us to get the proper results via a getter or is instanceof comparisons so we wrote our own
 	/// AgentDebugEvent to help get the debug experience we desired.
 	/// </summary>
-	internal interface AgentDebugEvent : Serializable
+	public interface AgentDebugEvent : Serializable
 	{
 
 		string getEventType();

@@ -2,7 +2,7 @@ using System;
 
 namespace com.alvirel.ee.agent.util.javalang
 {
-    internal sealed class ADLong
+    public sealed class ADLong
     {
         private readonly long? value;
 

@@ -7,7 +7,7 @@ namespace com.alvirel.ee.agent.util.log4j
     /// Forwards every call to the base logger. Subclasses override only the calls they need to
     /// change.
     /// </summary>
-    class ADLoggerWrapper : IADLogger
+    public class ADLoggerWrapper : IADLogger
     {
         protected internal readonly IADLogger baseLogger;
 

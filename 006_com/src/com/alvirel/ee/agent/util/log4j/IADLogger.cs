@@ -7,7 +7,7 @@ namespace com.alvirel.ee.agent.util.log4j
     /// <summary>
     /// Ordered from most to least verbose; ALL and OFF are the two ends of the range.
     /// </summary>
-    enum ADLevel
+    public enum ADLevel
     {
         ALL,
         TRACE,
@@ -22,7 +22,7 @@ namespace com.alvirel.ee.agent.util.log4j
     /// <summary>
     /// Log4j-style API; the string overloads come from the inherited interfaces.
     /// </summary>
-    interface IADLogger : ILogger, IAgentBootLogger
+    public interface IADLogger : ILogger, IAgentBootLogger
     {
         String getName();
         void trace(Object o);

@@ -569,7 +569,7 @@ namespace com.alvirel.ee.controller.api.constants
         WARNING,
         ERROR,
     }
-    internal enum SQLStatementType
+    public enum SQLStatementType
     {
         QUERY,
         INSERT,

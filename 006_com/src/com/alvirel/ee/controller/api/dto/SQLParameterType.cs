@@ -3,7 +3,7 @@ namespace com.alvirel.ee.controller.api.dto
     /// <summary>
     /// Declares the type of an SQL parameter value; INTEGER is the default.
     /// </summary>
-    internal enum SQLParameterType
+    public enum SQLParameterType
     {
         INTEGER,
         FLOAT,

@@ -15,7 +15,7 @@ namespace com.alvirel.ee.rest.controller.request
     /// Request base whose payload is a protobuf key/value list, either built for sending or read
     /// from a reply.
     /// </summary>
-    internal abstract class AProtoBufControllerRequest : AControllerRequest, IAgentRequest, IAppAgentRequest
+    public abstract class AProtoBufControllerRequest : AControllerRequest, IAgentRequest, IAppAgentRequest
     {
         private readonly string _endpoint;
 

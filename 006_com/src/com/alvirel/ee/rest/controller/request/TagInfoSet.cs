@@ -9,7 +9,7 @@ namespace com.alvirel.ee.rest.controller.request
     /// Holder for a set of tags. The parameterless constructor starts with an empty set, but
     /// setTags can put null in its place.
     /// </summary>
-    class TagInfoSet : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class TagInfoSet : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = 1L;
         private ADHashSet<TagInfo> tags;

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.transactiondefinition.config.xml
 	/// Inverse of the generator: parses an element whose tag matches getMatchRuleTagName back into
 	/// a rule.
 	/// </summary>
-	internal interface IMatchPointRuleParser
+	public interface IMatchPointRuleParser
 	{
 		string getMatchRuleTagName();
 

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.util.csspecific.atomic {
     /// Holds no locks and no volatile, so each pre and post step is a separate read then write and
     /// is not atomic across threads.
     /// </summary>
-    internal class AgentVolatileLongImpl: IAgentVolatileLong {
+    public class AgentVolatileLongImpl: IAgentVolatileLong {
         /// <summary>
         /// Equals long.MinValue.
         /// </summary>

@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// <summary>
     /// List with Java-style method names layered over List&lt;T&gt;.
     /// </summary>
-    internal class ADArrayList<T> : List<T>
+    public class ADArrayList<T> : List<T>
     {
         public ADArrayList()
         {

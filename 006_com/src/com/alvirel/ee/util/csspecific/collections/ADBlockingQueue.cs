@@ -8,7 +8,7 @@ namespace com.alvirel.ee.util.csspecific.collections
 	/// Blocking queue contract; the Count property repeats the one on the base queue so it can be
 	/// reached through this interface.
 	/// </summary>
-	internal interface ADBlockingQueue<T> : AlviRel.Utils.Collections.Queue<T>
+	public interface ADBlockingQueue<T> : AlviRel.Utils.Collections.Queue<T>
 	{
 		int Count { get; }
 

@@ -13,7 +13,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// entry.
     /// </summary>
     [Obsolete("This class is meant for cautious usage where translated code needs concurrent hash set, and other alternatives are prohibitivly expensive to implement")]
-    internal class ADConcurrentHashSet<T> : ICollection<T>, IEnumerable<T>
+    public class ADConcurrentHashSet<T> : ICollection<T>, IEnumerable<T>
     {
         public ADConcurrentHashSet()
         {

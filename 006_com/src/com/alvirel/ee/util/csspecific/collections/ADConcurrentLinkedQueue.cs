@@ -11,7 +11,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// <summary>
     /// Queue guarded by syncLock; offer pulses waiters so a timed poll can wake early.
     /// </summary>
-    internal class ADConcurrentLinkedQueue<T> : ADBlockingQueue<T>, AlviRel.Utils.Collections.Queue<T>
+    public class ADConcurrentLinkedQueue<T> : ADBlockingQueue<T>, AlviRel.Utils.Collections.Queue<T>
     {
         private System.Collections.Generic.Queue<T> queue;
         private readonly object syncLock = new object();

@@ -3,7 +3,7 @@ namespace com.alvirel.ee.util.csspecific.scheduler
     /// <summary>
     /// Declares no members, so it provides only its type.
     /// </summary>
-    class AgentExecutorFactory
+    public class AgentExecutorFactory
     {
     }
 }

@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.csspecific.scheduler
 	/// <summary>
 	/// Measures wall time and CPU time in nanoseconds for scheduled runnables.
 	/// </summary>
-	internal interface IAgentRunnableMeasurer
+	public interface IAgentRunnableMeasurer
 	{
 		bool isMeasurementStarted(IAgentRunnable runnable);
 

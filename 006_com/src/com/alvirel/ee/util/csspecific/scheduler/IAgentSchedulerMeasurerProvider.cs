@@ -3,7 +3,7 @@ namespace com.alvirel.ee.util.csspecific.scheduler
 	/// <summary>
 	/// Lets a scheduler hold a replaceable runnable measurer.
 	/// </summary>
-	internal interface IAgentSchedulerMeasurerProvider
+	public interface IAgentSchedulerMeasurerProvider
 	{
 		void setAgentRunnableMeasurer(IAgentRunnableMeasurer runnableMeasurer);
 

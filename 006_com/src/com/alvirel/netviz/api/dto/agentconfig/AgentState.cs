@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.agentconfig
 {
-	internal enum AgentState
+	public enum AgentState
 	{
 		ENABLED,
 		DISABLED

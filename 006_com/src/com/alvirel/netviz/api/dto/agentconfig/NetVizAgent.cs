@@ -5,7 +5,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// Host details, mode and state of one monitoring agent. Identity is the unique host id alone,
 	/// as Equals and GetHashCode show.
 	/// </summary>
-	internal class NetVizAgent : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+	public class NetVizAgent : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		private const long serialVersionUID = 1L;
 		/// <summary>

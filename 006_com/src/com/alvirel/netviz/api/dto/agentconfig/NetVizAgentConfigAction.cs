@@ -5,7 +5,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// <summary>
 	/// Holds attributes of an agent configuration change.
 	/// </summary>
-	internal class NetVizAgentConfigAction : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+	public class NetVizAgentConfigAction : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		private const long serialVersionUID = 1L;
 

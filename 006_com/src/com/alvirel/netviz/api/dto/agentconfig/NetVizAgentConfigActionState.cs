@@ -3,7 +3,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// <summary>
 	/// Lifecycle of a configuration action reported back to the controller.
 	/// </summary>
-	internal enum NetVizAgentConfigActionState
+	public enum NetVizAgentConfigActionState
 	{
 		PENDING,
 		FAILURE,

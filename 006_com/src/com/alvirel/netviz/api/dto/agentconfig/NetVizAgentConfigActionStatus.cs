@@ -5,7 +5,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// <summary>
 	/// Holds the status information of a configuration
 	/// </summary>
-	internal class NetVizAgentConfigActionStatus : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+	public class NetVizAgentConfigActionStatus : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		/// <summary>
 		/// State of one configuration action, with an error message and the latest timestamp.

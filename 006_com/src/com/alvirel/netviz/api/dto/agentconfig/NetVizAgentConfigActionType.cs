@@ -4,7 +4,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// The trailing comma leaves room for more values; values are used as map keys, so adding one
 	/// adds a key.
 	/// </summary>
-	internal enum NetVizAgentConfigActionType
+	public enum NetVizAgentConfigActionType
 	{
 		STATECHANGE,
 		DMMCHANGE,

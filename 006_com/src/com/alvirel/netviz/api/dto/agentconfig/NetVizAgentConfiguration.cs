@@ -5,7 +5,7 @@ namespace com.alvirel.netviz.api.dto.agentconfig
 	/// Mode and state of an agent, identified by id. Unlike NetVizAgent, the id takes part in
 	/// equality here.
 	/// </summary>
-	internal class NetVizAgentConfiguration : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+	public class NetVizAgentConfiguration : com.alvirel.ee.controller.api.dto.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		private const long serialVersionUID = 1L;
 		/// <summary>

@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.agentconfig
 {
-	internal enum NetVizDMMMode
+	public enum NetVizDMMMode
 	{
 		KPI,
 		DIAGNOSTIC,

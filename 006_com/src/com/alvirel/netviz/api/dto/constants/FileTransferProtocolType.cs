@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.constants
 {
-	internal enum FileTransferProtocolType
+	public enum FileTransferProtocolType
 	{
 		SCP
 	}

@@ -8,7 +8,7 @@ namespace com.alvirel.netviz.api.dto.metadata
 	/// Directed link between two entities. Swapping source and destination gives a different chain
 	/// in Equals and in the hash.
 	/// </summary>
-	internal class CallChain : RalbevelSerializable, Serializable
+	public class CallChain : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

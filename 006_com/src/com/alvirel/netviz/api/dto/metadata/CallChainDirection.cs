@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.metadata
 {
-	internal enum CallChainDirection 
+	public enum CallChainDirection 
 	{
 		ENTRY,
 		EXIT

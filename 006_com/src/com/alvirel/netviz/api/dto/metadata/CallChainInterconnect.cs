@@ -9,7 +9,7 @@ namespace com.alvirel.netviz.api.dto.metadata
 	/// Equality and hash use only the call chain and the application id; id and type are ignored,
 	/// so stored and unsaved copies compare equal.
 	/// </summary>
-	internal class CallChainInterconnect : RalbevelSerializable, Serializable
+	public class CallChainInterconnect : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

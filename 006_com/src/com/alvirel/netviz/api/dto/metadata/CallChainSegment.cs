@@ -10,7 +10,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// application. Equality and hashing use interconnect, direction, applicationId and the
     /// unmapped flag only, so id and timestamps never make two segments differ.
     /// </summary>
-    internal class CallChainSegment : RalbevelSerializable, Serializable
+    public class CallChainSegment : RalbevelSerializable, Serializable
 
     {
 

@@ -10,7 +10,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// protocol for one application. Equality and hashing cover those fields plus flowGroupType,
     /// and leave out id and timestamps.
     /// </summary>
-    internal class FlowGroup : com.alvirel.ee.controller.api.dto.RalbevelSerializable, Serializable
+    public class FlowGroup : com.alvirel.ee.controller.api.dto.RalbevelSerializable, Serializable
     {
         private const long serialVersionUID = 1L;
         private long id = -1;

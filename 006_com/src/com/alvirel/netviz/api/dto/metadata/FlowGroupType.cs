@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.metadata
 {
-	internal enum FlowGroupType
+	public enum FlowGroupType
 	{
 		UNMAPPED,
 		MAPPED

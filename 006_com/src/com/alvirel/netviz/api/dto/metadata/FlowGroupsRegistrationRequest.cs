@@ -9,7 +9,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// Asks for a set of flow groups to be mapped to one call-chain segment for a node. When
     /// unmappingRequest is true the same shape carries a request to remove those mappings.
     /// </summary>
-    internal class FlowGroupsRegistrationRequest : RalbevelSerializable, Serializable
+    public class FlowGroupsRegistrationRequest : RalbevelSerializable, Serializable
 
     {
         private const long serialVersionUID = 1L;

@@ -11,7 +11,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// flow group, all segments touched, and the mappings that were deleted. Every field may be
     /// null, and no constructor or setter checks for it.
     /// </summary>
-    internal class FlowGroupsRegistrationResponse : RalbevelSerializable, Serializable
+    public class FlowGroupsRegistrationResponse : RalbevelSerializable, Serializable
 
     {
         private const long serialVersionUID = 1L;

@@ -9,7 +9,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// for an application. Unlike the other records, id takes part in equality and hashing, and the
     /// hash code is cached.
     /// </summary>
-    internal class NetVizIPMetadata : RalbevelSerializable, Serializable
+    public class NetVizIPMetadata : RalbevelSerializable, Serializable
 
     {
         private const long serialVersionUID = 1L;

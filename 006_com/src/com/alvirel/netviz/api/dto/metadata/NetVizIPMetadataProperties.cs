@@ -7,7 +7,7 @@ namespace com.alvirel.netviz.api.dto.metadata
     /// <summary>
     /// Properties of an IP metadata record; for now it holds only a single flag.
     /// </summary>
-    internal class NetVizIPMetadataProperties : RalbevelSerializable, Serializable
+    public class NetVizIPMetadataProperties : RalbevelSerializable, Serializable
 
     {
         private const long serialVersionUID = 1L;

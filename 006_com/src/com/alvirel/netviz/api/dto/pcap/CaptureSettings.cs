@@ -7,7 +7,7 @@ namespace com.alvirel.netviz.api.dto.pcap
 	/// <summary>
 	/// Capture limits; -1 in either field means the value was never set.
 	/// </summary>
-	internal class CaptureSettings : RalbevelSerializable, Serializable
+	public class CaptureSettings : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

@@ -8,7 +8,7 @@ namespace com.alvirel.netviz.api.dto.pcap
 	/// Full capture configuration. The null-checking setters and constructors need capture, storage
 	/// and prefix, but the two other constructors skip those checks.
 	/// </summary>
-	internal class PacketCaptureSettings : RalbevelSerializable, Serializable
+	public class PacketCaptureSettings : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

@@ -8,7 +8,7 @@ namespace com.alvirel.netviz.api.dto.pcap
 	/// <summary>
 	/// Upload server details; port -1 means not set, and selectedProtocol may be null.
 	/// </summary>
-	internal class RemoteServerSettings : RalbevelSerializable, Serializable
+	public class RemoteServerSettings : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

@@ -7,7 +7,7 @@ namespace com.alvirel.netviz.api.dto.pcap
 	/// <summary>
 	/// Local capture storage; -1 for maxAllocatedSpace means not set.
 	/// </summary>
-	internal class StorageSettings : RalbevelSerializable, Serializable
+	public class StorageSettings : RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

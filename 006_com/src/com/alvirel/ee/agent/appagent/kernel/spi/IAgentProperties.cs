@@ -3,7 +3,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	/// <summary>
 	/// These are independent flags. Nothing here makes them mutually exclusive.
 	/// </summary>
-	internal interface IAgentProperties
+	public interface IAgentProperties
 	{
 
 		/// <returns> the agent version as a string </returns>

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	/// hotDisable and hotEnable pause and resume sending without tearing down the listener.
 	/// IMetricSubscriber inherits both.
 	/// </summary>
-	internal interface IDataLifecycleListener
+	public interface IDataLifecycleListener
 	{
 		/// <summary>
 		/// This method is called when the data flow needs to be stopped normally.

@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 	/// <summary>
 	/// A base implementation for the IMetricAggregator interface.
 	/// </summary>
-	internal abstract class AMetricAggregator : IMetricAggregator, IMetricReporter
+	public abstract class AMetricAggregator : IMetricAggregator, IMetricReporter
 	{
 
 		public AMetricAggregator()

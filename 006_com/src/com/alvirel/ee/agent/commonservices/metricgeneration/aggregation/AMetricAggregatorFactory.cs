@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation {
 	/// metric cap, hands out the no-op aggregator when full, and turns aggregator values into
 	/// registered and unregistered report lists.
 	/// </summary>
-	internal abstract class AMetricAggregatorFactory : IMetricAggregatorFactory, IMetricReporterFactory {
+	public abstract class AMetricAggregatorFactory : IMetricAggregatorFactory, IMetricReporterFactory {
 
 		protected internal static readonly AgentRawMetricIdentifier[] NO_OTHER_NAMES = new AgentRawMetricIdentifier[0];
 

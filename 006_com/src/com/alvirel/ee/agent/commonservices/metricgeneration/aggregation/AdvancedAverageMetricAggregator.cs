@@ -10,7 +10,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 	/// AND moving averages of metric values, along with the standard deviation
 	/// and the moving standard deviation of the values.
 	/// </summary>
-	internal class AdvancedAverageMetricAggregator : AMetricAggregator
+	public class AdvancedAverageMetricAggregator : AMetricAggregator
 	{
 
 		private long count;

@@ -9,7 +9,7 @@ using ITime = AlviRel.Agent.Interfaces.Time.ITime;
 namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 {
 
-	internal interface IMetricAggregatorBackgroundTask
+	public interface IMetricAggregatorBackgroundTask
 	{
 
 		void process(long timeTaken, IMetricAggregator metricAggregator);

@@ -10,7 +10,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.metrics
 	/// Inherits hotDisable and hotEnable, so publishing can be paused and resumed. The aggregator
 	/// factory is passed in when registering metrics.
 	/// </summary>
-	internal interface IMetricSubscriber : IDataLifecycleListener
+	public interface IMetricSubscriber : IDataLifecycleListener
 	{
 
 		System.Collections.Generic.IList<AgentRawMetricData> registerMetrics(System.Collections.Generic.IList<AgentRawMetricData> unregisteredMetrics, IMetricAggregatorFactory aggregatorFactory);

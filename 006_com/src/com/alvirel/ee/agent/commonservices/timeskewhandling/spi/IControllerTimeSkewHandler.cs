@@ -4,7 +4,7 @@ namespace com.alvirel.ee.agent.commonservices.timeskewhandling.spi
 	/// Following adjustWithSkew's rule, an agent time of 1,000 ms with a +250 ms controller skew
 	/// adjusts to about 1,250 ms, give or take the epsilon.
 	/// </summary>
-	internal interface IControllerTimeSkewHandler
+	public interface IControllerTimeSkewHandler
 	{
 
 		/// <summary>

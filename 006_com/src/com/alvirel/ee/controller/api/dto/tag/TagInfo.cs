@@ -5,7 +5,7 @@ namespace com.alvirel.ee.controller.api.dto.tag
 
     using Serializable = AlviRel.Utils.Wrappers.Serializable;
 
-    internal class TagInfo : RalbevelSerializable, Serializable
+    public class TagInfo : RalbevelSerializable, Serializable
 	{
         private const long serialVersionUID = 1L;
 		/// <summary>

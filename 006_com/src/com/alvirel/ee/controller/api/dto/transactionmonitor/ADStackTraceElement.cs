@@ -6,7 +6,7 @@ using AlviRel.Utils.Wrappers; //J2CS_HELPER
 
 namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 {
-    internal class ADStackTraceElement : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class ADStackTraceElement : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = 1L;
 

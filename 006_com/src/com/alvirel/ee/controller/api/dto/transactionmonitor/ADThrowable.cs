@@ -11,7 +11,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// Serializable exception record: the exception class name plus its frames as
     /// ADStackTraceElement values.
     /// </summary>
-    internal class ADThrowable : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class ADThrowable : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = 1L;
 

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// Mostly the same names as the obsolete TransactionEntryPointType but in a different order, so
     /// the numbers differ; convert by name, never by casting.
     /// </summary>
-    internal enum BusinessTransactionType
+    public enum BusinessTransactionType
     {
         SERVLET,
         HTTP,
@@ -41,7 +41,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// Ordered from narrowest to broadest discovery: only the first entry point, the first call of
     /// each entry point type, then every call.
     /// </summary>
-    internal enum DiscoveryResolution
+    public enum DiscoveryResolution
     {
         FIRST_ENTRY_POINT,
         FIRST_INVOCATION_OF_ENTRY_POINT_TYPE,
@@ -52,7 +52,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// Same names as the matching EventType members, but different numbers; convert between them by
     /// name.
     /// </summary>
-    internal enum RequestUserExperience
+    public enum RequestUserExperience
     {
         NORMAL,
         SLOW,
@@ -65,7 +65,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// <summary>
     /// SLA_FAILURE is the default; members name the reason a snapshot was taken.
     /// </summary>
-    internal enum SnapshotPolicy
+    public enum SnapshotPolicy
     {
         SLA_FAILURE,
         TIME_SAMPLING,

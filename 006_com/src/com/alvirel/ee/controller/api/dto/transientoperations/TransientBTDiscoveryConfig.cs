@@ -15,7 +15,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
     using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
     using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
 
-    internal class TransientBTDiscoveryConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
+    public class TransientBTDiscoveryConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
 	{
         private const long serialVersionUID = 1L;
 		private string transientBTSessionId;

@@ -10,7 +10,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
 	/// A DTO that captures all the information coming back from the app agent for
 	/// a single transient BT snapshot.
 	/// </summary>
-	internal class TransientBTSnapshot : ITransientOperationResult, RalbevelSerializable, Serializable
+	public class TransientBTSnapshot : ITransientOperationResult, RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

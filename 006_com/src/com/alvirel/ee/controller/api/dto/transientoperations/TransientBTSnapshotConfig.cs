@@ -3,7 +3,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
 
 	using Serializable = AlviRel.Utils.Wrappers.Serializable;
 
-	internal class TransientBTSnapshotConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
+	public class TransientBTSnapshotConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 

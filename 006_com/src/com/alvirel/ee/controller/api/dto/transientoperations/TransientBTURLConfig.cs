@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
 	using StringMatch = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatch;
 
 
-	internal class TransientBTURLConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
+	public class TransientBTURLConfig : ITransientOperationParameters, RalbevelSerializable, Serializable
 	{
         private const long serialVersionUID = 1L;
 

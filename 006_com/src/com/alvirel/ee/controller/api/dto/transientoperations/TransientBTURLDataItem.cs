@@ -4,7 +4,7 @@ namespace com.alvirel.ee.controller.api.dto.transientoperations
 {
     using Serializable = AlviRel.Utils.Wrappers.Serializable;
 
-    internal class TransientBTURLDataItem : ITransientOperationResult, RalbevelSerializable, Serializable
+    public class TransientBTURLDataItem : ITransientOperationResult, RalbevelSerializable, Serializable
 	{
         private const long serialVersionUID = 1L;
 		private string url;

@@ -1,6 +1,6 @@
 namespace com.alvirel.netviz.api.dto.metadata.types
 {
-	internal enum CallChainInterconnectType 
+	public enum CallChainInterconnectType 
 	{
 		DIRECT,
 		ONE_TERMINATION,

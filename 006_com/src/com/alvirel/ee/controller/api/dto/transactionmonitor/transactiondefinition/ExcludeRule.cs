@@ -3,7 +3,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// <summary>
     /// Named rule that matches entry points to be left out of discovery.
     /// </summary>
-    internal class ExcludeRule : APersistentObject
+    public class ExcludeRule : APersistentObject
     {
 
 

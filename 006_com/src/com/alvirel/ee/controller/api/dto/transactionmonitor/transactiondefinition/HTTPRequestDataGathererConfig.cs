@@ -7,7 +7,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Lists which HTTP request details to collect: parameters, URL, session id, user principal,
     /// cookies, session keys and headers.
     /// </summary>
-    internal class HTTPRequestDataGathererConfig : ADataGathererConfig, RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class HTTPRequestDataGathererConfig : ADataGathererConfig, RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = 1L;
         private HTTPRequestParameter[] requestParameters;

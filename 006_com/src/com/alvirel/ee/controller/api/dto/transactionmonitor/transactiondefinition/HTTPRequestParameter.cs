@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// One HTTP request parameter to gather, with the name read from the request and the name to
     /// display.
     /// </summary>
-    internal class HTTPRequestParameter : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class HTTPRequestParameter : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = 1L;
         private string name;

@@ -8,7 +8,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Discovery settings: whether discovery is on, how transactions are named and which entry
     /// points are excluded.
     /// </summary>
-    internal class MatchPointDiscoveryConfig : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class MatchPointDiscoveryConfig : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
     {
         private const long serialVersionUID = -3079269531400554483L;
 

@@ -9,7 +9,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// <summary>
     /// SQL Data gatherer configuration
     /// </summary>
-    class SQLDataGathererConfig : ADataGathererConfig, RalbevelSerializable, Serializable
+    public class SQLDataGathererConfig : ADataGathererConfig, RalbevelSerializable, Serializable
     {
         private const long serialVersionUID = 1L;
         /// <summary>

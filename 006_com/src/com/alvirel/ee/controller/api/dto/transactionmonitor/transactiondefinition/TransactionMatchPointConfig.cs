@@ -12,7 +12,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// rules that apply to it. The custom rules are kept in descending priority order when they are
     /// built from a set.
     /// </summary>
-    internal class TransactionMatchPointConfig : AAppComponentConfigObject
+    public class TransactionMatchPointConfig : AAppComponentConfigObject
 	{
         /// <summary>
         /// Orders the custom rules by descending priority, so a rule with priority 10 sorts before

@@ -16,7 +16,7 @@ namespace com.alvirel.ee.rest.controller.request.spi.controller
     /// Controller-side request: the node id is set first, then the request is sent; toStringPayload
     /// renders the body as text.
     /// </summary>
-    internal interface IAgentControllerRequest
+    public interface IAgentControllerRequest
     {
         void setComponentNodeId(string nodeID);
         IHttpExecutionResponse sendRequest();

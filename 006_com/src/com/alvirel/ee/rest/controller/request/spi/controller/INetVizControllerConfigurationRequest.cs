@@ -7,7 +7,7 @@ namespace com.alvirel.ee.rest.controller.request.spi.controller
 	/// Each field is a getter/setter pair, so callers build it piecewise and a getter returns
 	/// whatever was last set.
 	/// </summary>
-	internal interface INetVizControllerConfigurationRequest : IAgentControllerRequest
+	public interface INetVizControllerConfigurationRequest : IAgentControllerRequest
 	{
 		com.alvirel.netviz.api.dto.metadata.FlowGroupsRegistrationResponse getFlowGroupsRegistrationsResponse();
 

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Rule part that selects a message by destination type and by destination name. It is used as
     /// a value in equality checks and hashing.
     /// </summary>
-    internal class DestinationMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class DestinationMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		private const long serialVersionUID = -580923667109914722L;
 

@@ -3,7 +3,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// <summary>
     /// Declared value types a JMS message property can be read as when a rule inspects it.
     /// </summary>
-    internal enum JMSPropertyType
+    public enum JMSPropertyType
     {
         BOOLEAN,
         BYTE,

@@ -7,7 +7,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Describes how to match message content: a text body through textMessageMatchData, or map
     /// entries through mapMessageMatchData, chosen by messageMatchType.
     /// </summary>
-    internal class MessageContentMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class MessageContentMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 
 		private const long serialVersionUID = -586939554824469935L;

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Kind of JMS destination a message was sent to; UNKNOWN covers destinations that are neither
     /// a queue nor a topic.
     /// </summary>
-    internal enum MessageDestinationType
+    public enum MessageDestinationType
     {
         QUEUE,
         TOPIC,

@@ -8,7 +8,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Matches a message when its correlation id, properties, destination and content match. Every
     /// part may be null.
     /// </summary>
-    internal class MessageMatchRule : IMatchPointRule
+    public class MessageMatchRule : IMatchPointRule
 	{
         private const long serialVersionUID = -970772944362844002L;
 

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// One property condition: a property name, its value type, how to test it (exists, does not
     /// exist, compare value) and the value to compare against.
     /// </summary>
-    internal class MessagePropertyMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+    public class MessagePropertyMatchData : RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 		private const long serialVersionUID = -7140054542265742665L;
         

@@ -3,7 +3,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// <summary>
     /// JMS message body kinds that a detection rule can match on.
     /// </summary>
-    internal enum MessageType
+    public enum MessageType
     {
         // Example TextMessage, StreamMessage, ObjectMessage etc
         TEXT,

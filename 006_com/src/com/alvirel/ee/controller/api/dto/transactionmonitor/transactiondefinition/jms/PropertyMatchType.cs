@@ -4,7 +4,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
     /// Used by JMS property match rules: test a property for presence, for absence, or compare its
     /// value.
     /// </summary>
-    internal enum PropertyMatchType
+    public enum PropertyMatchType
     {
         CHECK_FOR_EXISTENCE,
         CHECK_FOR_NON_EXISTENCE,

@@ -9,7 +9,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// <summary>
 	/// Matches plain classes by class, method and module, with split options.
 	/// </summary>
-	internal class POJOMatchRule : IMatchPointRule
+	public class POJOMatchRule : IMatchPointRule
 	{
 
 		private const long serialVersionUID = -8991156702577028680L;

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// <summary>
 	/// One split step: a POJOSplitOperation code plus its argument string.
 	/// </summary>
-	internal class SplitConfig : com.alvirel.ee.util.collections.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
+	public class SplitConfig : com.alvirel.ee.util.collections.RalbevelSerializable, AlviRel.Utils.Wrappers.Serializable
 	{
 
         private const long serialVersionUID = 1L;

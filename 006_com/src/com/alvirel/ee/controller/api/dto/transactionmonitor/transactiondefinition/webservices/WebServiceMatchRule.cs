@@ -8,7 +8,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// <summary>
 	/// Web-service matching criteria. Each StringMatch may be null, meaning that part is not set.
 	/// </summary>
-	internal class WebServiceMatchRule : IMatchPointRule
+	public class WebServiceMatchRule : IMatchPointRule
 	{
 
 		private const long serialVersionUID = -1122473851996748586L;

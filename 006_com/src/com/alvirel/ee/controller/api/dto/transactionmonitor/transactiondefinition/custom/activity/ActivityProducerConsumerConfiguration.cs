@@ -9,7 +9,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// Settings for one producer or consumer point of asynchronous work, with how it is
 	/// instrumented, validated and correlated.
 	/// </summary>
-	internal class ActivityProducerConsumerConfiguration : ASubHierarchicalConfigObject, RalbevelSerializable, Serializable
+	public class ActivityProducerConsumerConfiguration : ASubHierarchicalConfigObject, RalbevelSerializable, Serializable
 	{
 
 		private const long serialVersionUID = 1L;

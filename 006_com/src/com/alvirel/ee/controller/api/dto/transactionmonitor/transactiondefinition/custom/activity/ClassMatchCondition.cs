@@ -9,7 +9,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// One class-match test: match kind, pattern and an optional data gatherer; equality and
 	/// hashing use all three.
 	/// </summary>
-	internal class ClassMatchCondition
+	public class ClassMatchCondition
 	{
 		private const long serialVersionUID = 1L;
 

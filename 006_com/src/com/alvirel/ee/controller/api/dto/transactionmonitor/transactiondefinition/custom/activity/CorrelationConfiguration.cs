@@ -10,7 +10,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 	/// Settings for carrying a correlation value between threads: where to instrument, how to read
 	/// the payload, and how to validate it.
 	/// </summary>
-	internal class CorrelationConfiguration : APersistentObject, RalbevelSerializable, Serializable
+	public class CorrelationConfiguration : APersistentObject, RalbevelSerializable, Serializable
 	{
 		private const long serialVersionUID = 1L;
 
