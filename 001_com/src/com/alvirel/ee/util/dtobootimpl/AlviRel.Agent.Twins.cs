@@ -463,6 +463,16 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
         [global::Google.Protobuf.Reflection.OriginalName("AGENTID")] Agentid = 3
     }
 
+    /// <summary>
+    /// Mode in which DMM should run.
+    /// </summary>
+    public enum DMMode
+    {
+        [global::Google.Protobuf.Reflection.OriginalName("KPI")] Kpi = 0,
+        [global::Google.Protobuf.Reflection.OriginalName("DIAGNOSTIC")] Diagnostic = 1,
+        [global::Google.Protobuf.Reflection.OriginalName("ADVANCED")] Advanced = 2
+    }
+
     internal enum EntityType
     {
         /// <summary>

@@ -449,17 +449,3 @@ namespace dagger
         void injectMembers(T instance);
     }
 }
-
-namespace netvizagent.api.configuration.NetVizAgentCommunication
-{
-
-    /// <summary>
-    /// Mode in which DMM should run.
-    /// </summary>
-    public enum DMMode
-    {
-        [global::Google.Protobuf.Reflection.OriginalName("KPI")] Kpi = 0,
-        [global::Google.Protobuf.Reflection.OriginalName("DIAGNOSTIC")] Diagnostic = 1,
-        [global::Google.Protobuf.Reflection.OriginalName("ADVANCED")] Advanced = 2
-    }
-}
