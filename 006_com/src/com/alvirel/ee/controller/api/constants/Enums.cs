@@ -573,7 +573,7 @@ namespace com.alvirel.ee.controller.api.constants
         WARNING,
         ERROR,
     }
-    internal enum SQLStatementType
+    public enum SQLStatementType
     {
         QUERY,
         INSERT,
