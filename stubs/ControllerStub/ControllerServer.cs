@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -17,7 +18,9 @@ namespace ControllerStub
         private readonly Dictionary<string, Func<ReceivedRequest, StubResponse>> _routes =
             new Dictionary<string, Func<ReceivedRequest, StubResponse>>(StringComparer.OrdinalIgnoreCase);
         private readonly List<ReceivedRequest> _received = new List<ReceivedRequest>();
+        private readonly List<StubApplication> _applications = new List<StubApplication>();
         private readonly Thread _thread;
+        private int _lastId;
 
         public ControllerServer(int port, string account, string accessKey)
         {
@@ -26,6 +29,11 @@ namespace ControllerStub
 
             var applications = new ApplicationsHandler(this);
             Map("GET", "/controller/rest/applications", applications.List);
+            Map("GET", "/controller/rest/applications/{app}/tiers", applications.Tiers);
+            Map("POST", "/controller/rest/applications/{app}/tiers", applications.CreateTiers);
+            Map("GET", "/controller/rest/applications/{app}/nodes", applications.Nodes);
+            Map("GET", "/controller/rest/applications/{app}/backends", applications.Backends);
+            Map("POST", "/controller/rest/applications/{app}/backends", applications.ResolveBackends);
 
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             _listener.Start();
@@ -52,6 +60,38 @@ namespace ControllerStub
         }
 
         /// <summary>
+        /// A copy of the applications held, in the order they were added.
+        /// </summary>
+        public IList<StubApplication> Applications
+        {
+            get
+            {
+                lock (this)
+                {
+                    return _applications.ToArray();
+                }
+            }
+        }
+
+        public StubApplication AddApplication(string name)
+        {
+            var application = new StubApplication(this, name);
+            lock (this)
+            {
+                _applications.Add(application);
+            }
+            return application;
+        }
+
+        /// <summary>
+        /// Ids of everything the stand-in holds, counted from 1 across all kinds.
+        /// </summary>
+        internal int NextId()
+        {
+            return Interlocked.Increment(ref _lastId);
+        }
+
+        /// <summary>
         /// True when the request's Basic credentials are "ralbevel-agent@&lt;account&gt;:&lt;key&gt;".
         /// </summary>
         public bool IsAuthorized(ReceivedRequest request)
@@ -67,6 +107,24 @@ namespace ControllerStub
         private void Map(string method, string path, Func<ReceivedRequest, StubResponse> handler)
         {
             _routes[method + " " + path] = handler;
+        }
+
+        /// <summary>
+        /// The handler whose route matches segment by segment, a {name} segment matching any one.
+        /// </summary>
+        private Func<ReceivedRequest, StubResponse> Route(string methodAndPath)
+        {
+            string[] segments = methodAndPath.Split('/');
+            foreach (var route in _routes)
+            {
+                string[] template = route.Key.Split('/');
+                if (template.Length == segments.Length && template.Select((t, i) =>
+                    t.StartsWith("{") || string.Equals(t, segments[i], StringComparison.OrdinalIgnoreCase)).All(m => m))
+                {
+                    return route.Value;
+                }
+            }
+            return null;
         }
 
         private void Serve()
@@ -97,8 +155,8 @@ namespace ControllerStub
                     _received.Add(request);
                 }
 
-                Func<ReceivedRequest, StubResponse> handler;
-                response = _routes.TryGetValue(request.Method + " " + request.Path, out handler)
+                Func<ReceivedRequest, StubResponse> handler = Route(request.Method + " " + request.Path);
+                response = handler != null
                     ? handler(request)
                     : new StubResponse(404, "No such route: " + request.Method + " " + request.Path);
             }

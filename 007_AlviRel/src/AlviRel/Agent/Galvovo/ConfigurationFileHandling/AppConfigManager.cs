@@ -156,7 +156,11 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
         {
             var oldConfigs = new List<string>();
 
-            FindOldConfigs(oldConfigs, iisItemModel.RootNodes);
+            // The model is null where IIS is not installed.
+            if (iisItemModel != null)
+            {
+                FindOldConfigs(oldConfigs, iisItemModel.RootNodes);
+            }
 
             FindServiceConfigs(oldConfigs);
 
