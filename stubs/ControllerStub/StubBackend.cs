@@ -16,7 +16,7 @@ namespace ControllerStub
         public int Id { get; private set; }
         public string Name { get; private set; }
         public string ExitPointType { get; private set; }
-        public int TierId { get; internal set; }
-        public int ApplicationComponentNodeId { get; internal set; }
+        public int TierId { get; set; }
+        public int ApplicationComponentNodeId { get; set; }
     }
 }

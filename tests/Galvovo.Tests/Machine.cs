@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Xml.Linq;
@@ -16,6 +17,7 @@ namespace Galvovo.Tests
     internal sealed class Machine : IDisposable
     {
         public static readonly XNamespace NLog = "http://www.nlog-project.org/schemas/NLog.xsd";
+        private string _entry = "Galvovo.exe";
 
         public Machine()
         {
@@ -25,6 +27,8 @@ namespace Galvovo.Tests
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             File.Copy(Path.Combine(bin, "Galvovo.exe"), Path.Combine(App, "Galvovo.exe"));
             File.Copy(Path.Combine(bin, "Galvovo.exe.config"), ExeConfig);
+            File.Copy(Path.Combine(bin, "Galvovo.exe.config"), Path.Combine(App, "Galvovo.Tests.exe.config"));
+            File.Copy(Path.Combine(bin, "Galvovo.Tests.exe"), Path.Combine(App, "Galvovo.Tests.exe"));
             // The tool's own log, in AgentFolder/Logs.
             File.Copy(Path.Combine(bin, "AlviRelAgentLog.config"), Path.Combine(App, "AlviRelAgentLog.config"));
             SetAgentValue("InstallationDir", "string", Install + "/");
@@ -41,7 +45,10 @@ namespace Galvovo.Tests
         public string Registry { get { return Path.Combine(Root, "registry"); } }
         public string ConfigXml { get { return Path.Combine(AgentFolder, "Config", "config.xml"); } }
         public string LogConfig { get { return Path.Combine(Install, "AlviRelAgentLog.config"); } }
-        public string ExeConfig { get { return Path.Combine(App, "Galvovo.exe.config"); } }
+        /// <summary>
+        /// The .config of the entry assembly, where the tool saves the controller settings.
+        /// </summary>
+        public string ExeConfig { get { return Path.Combine(App, _entry + ".config"); } }
         public int Port { get; private set; }
 
         /// <summary>
@@ -101,9 +108,26 @@ namespace Galvovo.Tests
         /// </summary>
         public int Run(IDictionary<string, string> environment, params string[] args)
         {
-            var start = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(App, "Galvovo.exe") + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")))
+            string output;
+            return Start(environment, "Galvovo.exe", args, out output);
+        }
+
+        /// <summary>
+        /// Runs Galvovo with its window under the given GuiDriver script, on the display of the
+        /// tests; the tool saves its settings into Galvovo.Tests.exe.config then.
+        /// </summary>
+        public int RunWindow(string script, out string output, params string[] args)
+        {
+            _entry = "Galvovo.Tests.exe";
+            return Start(null, _entry, new[] { script, Port.ToString() }.Concat(args).ToArray(), out output);
+        }
+
+        private int Start(IDictionary<string, string> environment, string entry, string[] args, out string output)
+        {
+            var start = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(App, entry) + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")))
             {
                 UseShellExecute = false,
+                RedirectStandardError = true,
                 WorkingDirectory = Root,
             };
             start.EnvironmentVariables["MONO_PATH"] = AppDomain.CurrentDomain.BaseDirectory;
@@ -119,11 +143,13 @@ namespace Galvovo.Tests
             }
             using (Process process = Process.Start(start))
             {
+                var error = process.StandardError.ReadToEndAsync();
                 if (!process.WaitForExit(120000))
                 {
                     process.Kill();
                     throw new TimeoutException("Galvovo did not end");
                 }
+                output = error.Result;
                 return process.ExitCode;
             }
         }
