@@ -28,9 +28,8 @@ namespace ControllerStub
             {
                 return new StubResponse(401, "Unauthorized");
             }
-            var applications = new XElement("applications",
-                _server.Applications.Select(a => new XElement("application", new XElement("name", a.Name))));
-            return new StubResponse(200, applications.ToString(), Xml);
+            return new StubResponse(200, Text(new XElement("applications",
+                _server.Applications.Select(a => new XElement("application", new XElement("name", a.Name))))), Xml);
         }
 
         public StubResponse Tiers(ReceivedRequest request)
@@ -110,6 +109,18 @@ namespace ControllerStub
         }
 
         /// <summary>
+        /// An empty list as an opening and a closing tag, "&lt;applications&gt;&lt;/applications&gt;".
+        /// </summary>
+        private static string Text(XElement list)
+        {
+            if (list.IsEmpty)
+            {
+                list.Value = string.Empty;
+            }
+            return list.ToString();
+        }
+
+        /// <summary>
         /// 401 unless authorized, 404 for an application the stand-in does not hold, 400 when the
         /// body is refused; else 200 with the element built.
         /// </summary>
@@ -129,7 +140,7 @@ namespace ControllerStub
             {
                 lock (_server)
                 {
-                    return new StubResponse(200, answer(application).ToString(), Xml);
+                    return new StubResponse(200, Text(answer(application)), Xml);
                 }
             }
             catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is System.Xml.XmlException)

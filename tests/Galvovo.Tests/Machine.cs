@@ -12,7 +12,8 @@ namespace Galvovo.Tests
     /// <summary>
     /// A machine with the agent installed, in a temporary folder: the file-backed registry with the
     /// agent's key, the installation folder with its log config, the agent folder (DotNetAgentFolder)
-    /// and a copy of Galvovo.exe with its own .config, which the tool rewrites.
+    /// and copies of Galvovo.exe and of this assembly (the entry of window tests), each with a .config
+    /// of its own, which the tool rewrites.
     /// </summary>
     internal sealed class Machine : IDisposable
     {
