@@ -5,7 +5,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
 	/// <summary>
 	/// Here zero means in progress, so an unset status reads as Inprogress.
 	/// </summary>
-	internal enum ConfigStatus
+	public enum ConfigStatus
 	{
 		[pb::OriginalName("INPROGRESS")] Inprogress = 0,
 		[pb::OriginalName("FAILURE")] Failure = 1,
