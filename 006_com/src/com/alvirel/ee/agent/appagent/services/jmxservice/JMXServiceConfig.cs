@@ -71,6 +71,11 @@ namespace com.alvirel.ee.agent.appagent.services.jmxservice
 		/// </summary>
 		public static int jmxMemoryMetricRetryCount;
 
+		public static bool isJmxAgentResourceEnabled()
+		{
+			return jmxAgentResourceEnabled;
+		}
+
 	}
 
 }

@@ -13,9 +13,5 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices
 		System.String getOperationName();
 
 		System.String getTransportURL();
-
-		System.String getWSDLFile();
-
-		System.String getSoapAction();
 	}
 }
