@@ -18,7 +18,7 @@ internal static class GenericsExtensionMethods {
     /// The false flag means callers get a warning, not a build error.
     /// </summary>
     [System.Obsolete("Method may only be used in translated code", false)]
-    public static void AddRange<T>(this ICollection<T> collection, ICollection<T> toBeAdded) => CollectionHelper.addAll(collection, toBeAdded);
+    public static void AddRange<T>(this ICollection<T> collection, ICollection<T> toBeAdded) => CollectionHelper.addAll<T>(collection, toBeAdded);
     [System.Obsolete("Method may only be used in translated code", false)]
     public static bool IsEmpty<T>(this ICollection<T> collection) => collection.Count == 0;
     [System.Obsolete("Method may only be used in translated code", false)]
