@@ -24,10 +24,9 @@ namespace AlviRel.Agent.Conf {
     static ClrPerfMetricsConfigReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChpDbHJQZXJmTWV0cmljc0NvbmZpZy5wcm90bxISYWx2aXJlbC5hZ2VudC5j",
+            "ChpDbHJQZXJmTWV0cmljc0NvbmZpZy5wcm90bxISQWx2aVJlbC5BZ2VudC5D",
             "b25mIkcKFENsclBlcmZNZXRyaWNzQ29uZmlnEhAKCHByaW9yaXR5GAEgASgF",
-            "Eh0KFWNscl9wZXJmX21ldHJpY19uYW1lcxgCIAMoCUIVqgISQWx2aVJlbC5B",
-            "Z2VudC5Db25mYgZwcm90bzM="));
+            "Eh0KFWNscl9wZXJmX21ldHJpY19uYW1lcxgCIAMoCWIGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
