@@ -10,6 +10,7 @@ using com.alvirel.ee.events;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;
+using com.alvirel.ee.util.csspecific.collections;
 
 namespace AlviRel.Coordinator
 {

@@ -23,7 +23,7 @@ namespace AlviRel.Utils.Collections
         bool addAll<T1>(ICollection<T1> c) where T1 : T;
     }
 
-    internal interface ConcurrentMap<K, V> : Map<K, V>
+    public interface ConcurrentMap<K, V> : Map<K, V>
     {
         V putIfAbsent(K key, V value);
     }
@@ -38,7 +38,7 @@ namespace AlviRel.Utils.Collections
     /// <summary>
     /// Generic twin of Enumeration; nextElement returns T instead of object.
     /// </summary>
-    internal interface Enumeration<T>
+    public interface Enumeration<T>
     {
         bool hasMoreElements();
 

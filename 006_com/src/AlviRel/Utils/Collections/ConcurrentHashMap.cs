@@ -7,7 +7,7 @@ namespace AlviRel.Utils.Collections
     /// Java-style map on top of ConcurrentDictionary; a missing key yields default(V), not null
     /// checks.
     /// </summary>
-    internal class ConcurrentHashMap<K, V> : ConcurrentMap<K, V>, Map<K, V>
+    public class ConcurrentHashMap<K, V> : ConcurrentMap<K, V>, Map<K, V>
     {
         private readonly ConcurrentDictionary<K, V> _concurrentDict;
 

@@ -3,7 +3,7 @@ namespace AlviRel.Utils.Wrappers
     /// <summary>
     /// Has no state and no members beyond a default constructor.
     /// </summary>
-    internal class MemoryUsage
+    public class MemoryUsage
 	{
 		public MemoryUsage()
         {

@@ -5,7 +5,7 @@ namespace AlviRel.Utils.Wrappers
     /// <summary>
     /// Class and method name pair; equality and hashing use only these two.
     /// </summary>
-    internal sealed class StackTraceElement
+    public class StackTraceElement
     {
         private readonly string declaringClass;
         private readonly string methodName;

@@ -8,7 +8,6 @@ namespace com.alvirel.ee.agent.debug
 	using AgentDebugEvent = com.alvirel.ee.agent.debug.events.AgentDebugEvent;
 	using IAgentDebugEventSenderBase = com.alvirel.ee.agent.debug.spi.IAgentDebugEventSenderBase;
 	using com.alvirel.ee.util.csspecific.collections;
-	using ProxyClassLoader = com.alvirel.ee.util.reflect.ProxyClassLoader;
 	using ReflectionUtilityCommon = com.alvirel.ee.util.reflect.ReflectionUtilityCommon;
 	
 	/// <summary>

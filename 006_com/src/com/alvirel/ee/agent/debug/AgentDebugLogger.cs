@@ -2,6 +2,8 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.logging;
 using com.alvirel.util.org.apache.log4j;
+using ILogger = com.alvirel.ee.util.logging.ILogger;
+using Logger = com.alvirel.util.org.apache.log4j.Logger;
 
 namespace com.alvirel.ee.agent.debug
 {

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.util.collections
     /// <summary>
     /// ADM -Used Internally.
     /// </summary>
-    internal class CopyOnWriteMap<K, V> : ADMap<K, V>, Map<K, V>
+    internal class CopyOnWriteMap<K, V> : ADMap<K, V>, AlviRel.Utils.Collections.Map<K, V>
     {
         /// <summary>
         /// Readers never lock. Each write swaps in a new map, so a reader that has already loaded

@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.enums
     /// <summary>
     /// Java's Enum.ordinal and Enum.values for enums numbered 0, 1, 2... in declaration order.
     /// </summary>
-    internal static class EnumUtils
+    internal class EnumUtils
     {
         public static int ordinal(int value)
         {

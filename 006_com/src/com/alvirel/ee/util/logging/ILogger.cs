@@ -6,7 +6,7 @@ namespace com.alvirel.ee.util.logging
 	/// Level-based logger. Check the is*Enabled methods before building costly messages; warn,
 	/// error and fatal have no such check.
 	/// </summary>
-	internal interface ILogger
+	public interface ILogger
 	{
 		void debug(string msg);
 		

@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.util.logging
 {
-    internal interface Logger : vr
+    public interface Logger : vr
     {
     }
 }

@@ -6,7 +6,7 @@ using AlviRel.Utils.Wrappers;
 
 namespace com.alvirel.ee.util.reflect
 {
-    internal static class ReflectionUtilityCommon
+    internal class ReflectionUtilityCommon
     {
         private const BindingFlags StaticMethodFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
 

@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.util.spi
 {
-    internal interface AtomicInteger : IAgentAtomicInteger
+    public interface AtomicInteger : IAgentAtomicInteger
     {
     }
 }

@@ -4,7 +4,7 @@ namespace com.alvirel.ee.util.spi
 	/// Increment and decrement methods differ in returning the value before or after the change,
 	/// e.g. with 5 stored, getAndIncrement gives 5 and incrementAndGet gives 6.
 	/// </summary>
-	internal interface IAgentAtomicInteger
+	public interface IAgentAtomicInteger
 	{
 		int get();
 		void set(int value);

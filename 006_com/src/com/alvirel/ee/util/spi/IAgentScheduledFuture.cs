@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.util.spi
 {
-	public interface IAgentScheduledFuture
+	public interface IAgentScheduledFuture : IFuture
 	{
 		/// <summary>
 		/// Delay in milliseconds.

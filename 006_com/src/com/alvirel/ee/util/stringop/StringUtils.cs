@@ -2,7 +2,7 @@ using System.Text;
 
 namespace com.alvirel.ee.util.stringop
 {
-    internal static class StringUtils
+    internal class StringUtils
     {
         public static bool isEmpty(string s)
         {

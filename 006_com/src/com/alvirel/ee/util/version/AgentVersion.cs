@@ -4,7 +4,7 @@ namespace com.alvirel.ee.util.version
 {
 	using StringRegexOperations = com.alvirel.ee.util.stringop.StringRegexOperations;
 
-	internal class AgentVersion
+	public class AgentVersion
 	{
 		/// <summary>
 		/// Takes the first dotted or dashed triple or quad after "compatible with", at the start,

@@ -12,7 +12,7 @@ namespace com.alvirel.ee.util.version
     /// Parses a version string and a size tier; fields stay 0 and size stays SMALL when the version
     /// is empty or does not match.
     /// </summary>
-    internal class ControllerVersion
+    public class ControllerVersion
     {
         //.*?:           -- match many character, lazy (match as less characters as necessary to match the next part of the regex)
         //([0-9]+)[.-]:  -- then match major version, number followed by either a dot or a dash

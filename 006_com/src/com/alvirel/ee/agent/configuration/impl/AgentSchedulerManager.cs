@@ -7,8 +7,6 @@ namespace com.alvirel.ee.agent.configuration.impl
 	using AgentThreadListener = com.alvirel.ee.agent.configuration.spi.AgentThreadListener;
 	using IAgentScheduledExecutorService = com.alvirel.ee.util.spi.IAgentScheduledExecutorService;
 	using IAgentScheduledThreadPoolExecutor = com.alvirel.ee.util.spi.IAgentScheduledThreadPoolExecutor;
-	using Instance = com.alvirel.ee.util.singletons.Instance;
-	using Singleton = com.alvirel.ee.util.singletons.Singleton;
 	using BoundsPolicy = com.alvirel.ee.util.collections.bounded.BoundsPolicy;
 	using ICustomAction = com.alvirel.ee.util.collections.bounded.safety.ICustomAction;
 	using ILogger = AlviRel.Log.ILogger;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace com.alvirel.ee.agent.configuration.impl
 {
 	using AgentExecutorFactory = com.alvirel.ee.util.csspecific.scheduler.AgentExecutorFactory;
-	using AgentRunnableMeasurer = com.alvirel.ee.util.csspecific.scheduler.AgentRunnableMeasurer;
 	using BoundsPolicy = com.alvirel.ee.util.collections.bounded.BoundsPolicy;
 	using ICustomAction = com.alvirel.ee.util.collections.bounded.safety.ICustomAction;
 	using ExecutorFactory = com.alvirel.ee.util.csspecific.scheduler.ExecutorFactory;
@@ -14,7 +13,6 @@ namespace com.alvirel.ee.agent.configuration.impl
 	using AgentSchedulerLogException = com.alvirel.ee.agent.configuration.spi.AgentSchedulerLogException;
 	using AgentThreadListener = com.alvirel.ee.agent.configuration.spi.AgentThreadListener;
 	using IAgentSchedulerManager = com.alvirel.ee.agent.configuration.spi.IAgentSchedulerManager;
-	using CopyOnWriteList = com.alvirel.ee.util.collections.CopyOnWriteList;
 	using IAgentScheduledExecutorService = com.alvirel.ee.util.spi.IAgentScheduledExecutorService;
 	using IAgentScheduledThreadPoolExecutor = com.alvirel.ee.util.spi.IAgentScheduledThreadPoolExecutor;
 	using ILogger = AlviRel.Log.ILogger;

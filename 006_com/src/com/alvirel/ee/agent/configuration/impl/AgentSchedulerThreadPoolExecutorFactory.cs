@@ -8,7 +8,6 @@ namespace com.alvirel.ee.agent.configuration.impl
     using IAgentScheduledExecutorService = com.alvirel.ee.util.spi.IAgentScheduledExecutorService;
     using ExecutorFactory = com.alvirel.ee.util.csspecific.scheduler.ExecutorFactory;
     using AgentExecutorFactory = com.alvirel.ee.util.csspecific.scheduler.AgentExecutorFactory;
-    using AgentRunnableMeasurer = com.alvirel.ee.util.csspecific.scheduler.AgentRunnableMeasurer;
     using BoundsPolicy = com.alvirel.ee.util.collections.bounded.BoundsPolicy;
     using ICustomAction = com.alvirel.ee.util.collections.bounded.safety.ICustomAction;
     using ILogger = AlviRel.Log.ILogger;

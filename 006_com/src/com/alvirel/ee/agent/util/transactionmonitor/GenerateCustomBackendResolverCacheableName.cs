@@ -52,7 +52,7 @@ namespace com.alvirel.ee.agent.util.transactionmonitor
 			{
 				int count = 0;
                 
-                foreach (string key in props.d.Keys)
+                foreach (string key in props.d)
                 {
 
                     serverUrl.Append(props.e(key));

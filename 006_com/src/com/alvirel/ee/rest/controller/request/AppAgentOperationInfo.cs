@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace com.alvirel.ee.rest.controller.request
 {
     using AppAgentOperation = com.alvirel.ee.controller.api.dto.AppAgentOperation;
-    using Objects = com.alvirel.ee.util.Objects;
+    using Objects = com.alvirel.Objects;
     using RalbevelSerializable = com.alvirel.ee.controller.api.dto.RalbevelSerializable;
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// </summary>
     /// <param name="<K>"></param>
     /// <param name="<V>"></param>
-    internal class ADConcurrentHashMap<K, V> : AlviRel.Utils.Collections.ConcurrentHashMap<K, V>, ADMap<K, V>
+    public class ADConcurrentHashMap<K, V> : AlviRel.Utils.Collections.ConcurrentHashMap<K, V>, ADMap<K, V>
     {
         public ADConcurrentHashMap()
         {

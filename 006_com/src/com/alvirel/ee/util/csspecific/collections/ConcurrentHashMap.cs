@@ -1,6 +1,13 @@
 namespace com.alvirel.ee.util.csspecific.collections
 {
-    internal class ConcurrentHashMap<K, V> : ADConcurrentHashMap<K, V>
+    public class ConcurrentHashMap<K, V> : ADConcurrentHashMap<K, V>
     {
+        public ConcurrentHashMap()
+        {
+        }
+
+        public ConcurrentHashMap(int initialCapacity) : base(initialCapacity)
+        {
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Obfuscated name of Instrumentation.
+    /// </summary>
+    public class bg : Instrumentation
+    {
+    }
+}

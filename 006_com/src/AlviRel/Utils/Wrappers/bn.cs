@@ -1,0 +1,9 @@
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Obfuscated name of MemoryUsage.
+    /// </summary>
+    public class bn : MemoryUsage
+    {
+    }
+}

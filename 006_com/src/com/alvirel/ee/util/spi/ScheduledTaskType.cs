@@ -1,0 +1,7 @@
+namespace com.alvirel.ee.util.spi
+{
+    public enum ScheduledTaskType
+    {
+        WORK
+    }
+}
