@@ -9,7 +9,7 @@ namespace AlviRel.Utils.Collections
 {
     // A C# implementation of Java's LinkedHashMap<TKey, TVal> that depends on ADMap<TKey, TVal>
 
-    class LinkedHashMap<TKey, TVal> : ADMap<TKey, TVal>, Map<TKey, TVal>
+    public class LinkedHashMap<TKey, TVal> : ADMap<TKey, TVal>, Map<TKey, TVal>
     {
         /// <summary>
         /// Backed by OrderedDictionary, so keys, values and the hash walk follow insertion order,

@@ -3,7 +3,6 @@ using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.CLRPerfCounters;
 using AlviRel.Log;
 using com.alvirel.ee.util.spi;
-using java.util;
 
 namespace AlviRel.Coordinator.MachineAgent.Metric.IIS
 {

@@ -804,7 +804,7 @@ namespace com.alvirel.ee.util.collections
             return result;
         }
 
-        public static List<T> toGenericCollection<T>(ICollection nonGenericCollection)
+        public static List<T> toGenericCollection<T>(this IEnumerable nonGenericCollection)
         {
             List<T> list = new List<T>();
             foreach (object o in nonGenericCollection)
@@ -815,7 +815,7 @@ namespace com.alvirel.ee.util.collections
             return list;
         }
 
-        public static ICollection<T> convertJavaCollectionToDotNetCollection<T>(Collection<T> javaCollection)
+        public static ICollection<T> convertJavaCollectionToDotNetCollection<T>(AlviRel.Utils.Collections.Collection<T> javaCollection)
         {
             // Preformat the collection size
             List<T> dotNetCollection = new List<T>(javaCollection.size());

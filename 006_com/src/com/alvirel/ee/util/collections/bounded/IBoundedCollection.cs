@@ -3,7 +3,7 @@ namespace com.alvirel.ee.util.collections.bounded
 	/// <summary>
 	/// Size-limited collection whose bound and overflow policy can be changed while it is in use.
 	/// </summary>
-	internal interface IBoundedCollection
+	public interface IBoundedCollection
 	{
 		int getCurrentSize();
 		void _resize(int newLimit);

@@ -73,7 +73,7 @@ namespace com.alvirel.ee.util.csspecific.collections
             }
         }
 
-        public bool addAll<T1>(Collection<T1> c) where T1 : T
+        public bool addAll<T1>(AlviRel.Utils.Collections.Collection<T1> c) where T1 : T
         {
             lock (syncLock)
             {

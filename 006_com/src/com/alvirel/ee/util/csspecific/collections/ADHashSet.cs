@@ -8,7 +8,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// <summary>
     /// HashSet with Java-style names and a Java iterator.
     /// </summary>
-    public class ADHashSet<T> : HashSet<T>, AlviRel.Utils.Collections.Iterable<T>
+    public class ADHashSet<T> : HashSet<T>, AlviRel.Utils.Collections.Iterable<T>, Collection<T>
     {
         public ADHashSet()
         {

@@ -17,7 +17,7 @@ namespace com.alvirel.ee.util.memory.calc {
         public void setMaxFileSize(long size) {
         }
 
-        public void logObjectContent(object root, string name, long id, NKeyList<ICollection<object>> collectionContents, NKeyList<NKeyList<object, object>> mapContents) {
+        public void logObjectContent(object root, string name, long id, Collection<ICollection<object>> collectionContents, Collection<Map<object, object>> mapContents) {
 
         }
 

@@ -9,7 +9,6 @@ using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.system;
 using System.Text;
-using StringExtensionMethods = com.alvirel.ee.util.@string.StringExtensionMethods;
 
 namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 {

@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.collections.bounded.safety
 	/// <summary>
 	/// Hook run under CALL_ACTION_IF_BOUND_EXCEEDED; reset returns it to its initial state.
 	/// </summary>
-	internal interface ICustomAction
+	public interface ICustomAction
 	{
 		void aboveCapacity(IBoundedCollection collection);
 		void reset();

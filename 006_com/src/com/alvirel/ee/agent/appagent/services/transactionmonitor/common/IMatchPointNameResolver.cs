@@ -21,6 +21,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 		/// <param name="definitionName">Definition that matched</param>
 		/// <param name="shouldDeferIdentification">Notify if it is deferred identification.</param>
 		/// <returns> the name of the BT </returns>
-		System.String getNameForMatchingPayload(IMatchPointPayload payLoad, IMatchPointRule matchRule, System.String definitionName, MutableBoolean shouldDeferIdentification);
+		System.String getNameForMatchingPayload(IMatchPointPayload payLoad, IMatchPointRule matchRule, System.String definitionName, ADBoolean shouldDeferIdentification);
 	}
 }

@@ -2,7 +2,6 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 {
 	using System;
 	using System.Collections.Generic;
-	using StringExtensionMethods = com.alvirel.common.util.StringExtensionMethods;
 	using ExtendedStringMatchTypes = com.alvirel.ee.controller.api.constants.ExtendedStringMatchTypes;
 	using StringMatchConverter = com.alvirel.ee.util.enums.StringMatchConverter;
 	using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;

@@ -1,0 +1,9 @@
+namespace com.alvirel.ee.util.collections.poolable
+{
+    public class SynchronizedPoolingHashMap<K, V> : PoolingHashMap<K, V>
+    {
+        public SynchronizedPoolingHashMap(ok<K, V> entryFactory) : base(entryFactory)
+        {
+        }
+    }
+}
