@@ -7,7 +7,7 @@ using AlviRel.Log;
 using AlviRel.Shared.Communication.IPC;
 
 using com.alvirel.ee.agent.appagent.kernel;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 
 namespace AlviRel.Agent.Communication.IPC
 {

@@ -1,6 +1,6 @@
 using System;
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.userdata.pojo;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;

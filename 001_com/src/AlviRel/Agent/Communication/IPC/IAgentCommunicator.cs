@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using AlviRel.Agent.Conf;
+using AlviRel.Agent.Communication.IPC.Proto;
+
+namespace AlviRel.Agent.Communication.IPC
+{
+    /// <summary>
+    /// The agent's requests to the local coordinator over the named pipe.
+    /// </summary>
+    internal interface IAgentCommunicator
+    {
+        AppAgentConfiguration GetAppAgentConfiguration(AppAgentConfigurationArgs appAgentConfigurationArgs);
+
+        float?[] GetPerformanceCounterValues(List<PerfCounterMetricDefinition> metricDefitions);
+
+        void RegisterNode(int processId, long nodeId, bool markHistorical);
+
+        ClrPerfMetricsConfig GetClrPerfMetricsConfig();
+    }
+}

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using AlviRel.Agent.Interceptors;
+
+namespace AlviRel.Agent
+{
+    using Log;
+
+    /// <summary>
+    /// Hands out interceptors by the names the instrumentation assigns: each interceptor class
+    /// declares its name in a static Name member. Cached interceptors keep per-call state and are
+    /// pooled, singletons registered by the rule appliers are shared, and the others are created once
+    /// and shared.
+    /// </summary>
+    public class InterceptorFactory
+    {
+        private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.InterceptorFactory");
+        private const string NoDependencyNamespace = ".NoDependency.";
+
+        private readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+        private readonly ConcurrentDictionary<string, IInterceptor> _shared = new ConcurrentDictionary<string, IInterceptor>();
+        private readonly ConcurrentDictionary<Type, ConcurrentBag<IInterceptor>> _pools = new ConcurrentDictionary<Type, ConcurrentBag<IInterceptor>>();
+        private readonly ConcurrentDictionary<string, bool> _unknown = new ConcurrentDictionary<string, bool>();
+
+        public InterceptorFactory(bool fullNoDependencyMode)
+            : this(LoadableTypes(typeof(InterceptorFactory).Assembly), fullNoDependencyMode)
+        {
+        }
+
+        /// <summary>
+        /// Where two classes declare one name, the one in a NoDependency namespace serves in full
+        /// no-dependency mode and the other one otherwise.
+        /// </summary>
+        internal InterceptorFactory(IEnumerable<Type> types, bool fullNoDependencyMode)
+        {
+            foreach (var type in types)
+            {
+                if (type.IsAbstract || type.IsInterface || !typeof(IInterceptor).IsAssignableFrom(type))
+                {
+                    continue;
+                }
+                string name = DeclaredName(type);
+                if (name == null)
+                {
+                    continue;
+                }
+                bool noDependency = (type.Namespace + ".").Contains(NoDependencyNamespace);
+                if (!_types.TryGetValue(name, out var existing) || noDependency == fullNoDependencyMode)
+                {
+                    _types[name] = type;
+                }
+            }
+        }
+
+        public IInterceptor GetInterceptor(string name)
+        {
+            if (name == null)
+            {
+                return null;
+            }
+            if (_shared.TryGetValue(name, out var shared))
+            {
+                return shared;
+            }
+            if (!_types.TryGetValue(name, out var type))
+            {
+                if (_unknown.TryAdd(name, true))
+                {
+                    Log.Warn($"No interceptor is named {name}");
+                }
+                return null;
+            }
+            if (typeof(ICachedInterceptor).IsAssignableFrom(type))
+            {
+                var pool = _pools.GetOrAdd(type, t => new ConcurrentBag<IInterceptor>());
+                return pool.TryTake(out var pooled) ? pooled : Create(type);
+            }
+            var created = Create(type);
+            return created == null ? null : _shared.GetOrAdd(name, created);
+        }
+
+        /// <summary>
+        /// A cached interceptor is cleaned up and goes back to its pool; shared ones stay as they are.
+        /// </summary>
+        public void Release(IInterceptor interceptor)
+        {
+            if (interceptor is ICachedInterceptor cached)
+            {
+                cached.Cleanup();
+                _pools.GetOrAdd(interceptor.GetType(), t => new ConcurrentBag<IInterceptor>()).Add(interceptor);
+            }
+        }
+
+        /// <summary>
+        /// Singletons built with their rule applier replace any instance of the same name.
+        /// </summary>
+        public void RegisterSingletonInstance(ISingletonInterceptor interceptor)
+        {
+            string name = DeclaredName(interceptor.GetType()) ?? interceptor.getName();
+            _shared[name] = interceptor;
+            Log.Debug($"Registered singleton interceptor {name} ({interceptor.Id})");
+        }
+
+        private static IInterceptor Create(Type type)
+        {
+            try
+            {
+                return (IInterceptor)Activator.CreateInstance(type, true);
+            }
+            catch (Exception e)
+            {
+                Log.Warn(e, $"Could not create interceptor {type.FullName}");
+                return null;
+            }
+        }
+
+        private static string DeclaredName(Type type)
+        {
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            var field = type.GetField("Name", flags);
+            if (field != null && field.FieldType == typeof(string))
+            {
+                return (string)field.GetValue(null);
+            }
+            var property = type.GetProperty("Name", flags);
+            if (property != null && property.PropertyType == typeof(string) && property.GetIndexParameters().Length == 0)
+            {
+                return (string)property.GetValue(null);
+            }
+            return null;
+        }
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+    }
+}
