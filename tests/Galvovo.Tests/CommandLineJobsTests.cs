@@ -8,9 +8,9 @@ using Xunit;
 namespace Galvovo.Tests
 {
     /// <summary>
-    /// The command-line jobs, each run as "mono Galvovo.exe ..." on a machine of its own. Mono has
-    /// no service control manager (its ServiceController throws), so every coordinator stop or
-    /// restart fails and ends the run with exit code 1, as it would where the service is missing.
+    /// The command-line jobs, each run as "mono Galvovo.exe ..." on a machine of its own. The
+    /// coordinator service is installed only where a test installs it; elsewhere every coordinator
+    /// stop or restart fails and ends the run with exit code 1, as where the service is missing.
     /// </summary>
     public class CommandLineJobsTests : System.IDisposable
     {
@@ -42,11 +42,10 @@ namespace Galvovo.Tests
                         new XElement("applications", new XElement("application", new XAttribute("name", "Default Web Site"),
                             new XAttribute("iisApplication", "true"), new XAttribute("endUserMonitoring", "false")))))))));
 
+            _machine.InstallCoordinator(4);
             using (var controller = new ControllerServer(_machine.Port, "acme", "key-1"))
             {
-                // Stopping the coordinator before config.xml is written fails here, so the run
-                // ends without config.xml.
-                Assert.Equal(1, _machine.Run("-c", setup));
+                Assert.Equal(0, _machine.Run("-c", setup));
 
                 var call = controller.Received.Single();
                 Assert.Equal("/controller/rest/applications", call.Path);
@@ -59,7 +58,14 @@ namespace Galvovo.Tests
             Assert.Equal(_machine.Port.ToString(), _machine.Setting("ControllerPort"));
             Assert.Equal("acme", _machine.Setting("ControllerAccountName"));
             Assert.Equal("key-1", _machine.Setting("ControllerAccessKey"));
-            Assert.False(File.Exists(_machine.ConfigXml));
+            XElement written = _machine.ReadConfigXml().Element("controller");
+            Assert.Equal("127.0.0.1", (string)written.Attribute("host"));
+            Assert.Equal(_machine.Port, (int)written.Attribute("port"));
+            Assert.Equal("Shop", (string)written.Element("application").Attribute("name"));
+            Assert.Equal("acme", (string)written.Element("account").Attribute("name"));
+            Assert.Equal("key-1", (string)written.Element("account").Attribute("password"));
+            // The coordinator, stopped while config.xml was written, runs again.
+            Assert.Equal("4", _machine.CoordinatorStatus());
         }
 
         [Fact]

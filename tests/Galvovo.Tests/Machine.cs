@@ -64,9 +64,35 @@ namespace Galvovo.Tests
             values.Save(file);
         }
 
+        /// <summary>
+        /// Installs the coordinator service in the given state (ServiceControllerStatus: 1 stopped,
+        /// 4 running), as the service control manager stand-in reads it.
+        /// </summary>
+        public void InstallCoordinator(int status)
+        {
+            string key = Directory.CreateDirectory(CoordinatorKey).FullName;
+            new XElement("values", new XElement("value", new XAttribute("name", "Status"), new XAttribute("type", "int"), status))
+                .Save(Path.Combine(key, "values.xml"));
+        }
+
+        public string CoordinatorStatus()
+        {
+            return Value(CoordinatorKey, "Status");
+        }
+
         public string AgentValue(string name)
         {
-            string file = Path.Combine(Registry, "LocalMachine", "software", "alvirel", "dotnet agent", "values.xml");
+            return Value(Path.Combine(Registry, "LocalMachine", "software", "alvirel", "dotnet agent"), name);
+        }
+
+        private string CoordinatorKey
+        {
+            get { return Path.Combine(Registry, "LocalMachine", "system", "currentcontrolset", "services", "alvirel.agent.coordinator_service"); }
+        }
+
+        private static string Value(string key, string name)
+        {
+            string file = Path.Combine(key, "values.xml");
             foreach (XElement value in XElement.Load(file).Elements("value"))
             {
                 if ((string)value.Attribute("name") == name)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using AlviRel.Agent.Galvovo.UI.Views;
 using AlviRel.Properties;
 using ControllerStub;
@@ -27,6 +28,7 @@ namespace Galvovo.Tests
             using (var controller = new ControllerServer(machine.Port, "acme", "key-1"))
             {
                 machine.SetAgentValue("ConfigUpgradeStatus", "int", 3);
+                machine.InstallCoordinator(4);
                 controller.AddApplication("Shop");
 
                 string output;
@@ -40,9 +42,14 @@ namespace Galvovo.Tests
                 Assert.Equal(machine.Port.ToString(), machine.Setting("ControllerPort"));
                 Assert.Equal("acme", machine.Setting("ControllerAccountName"));
                 Assert.Equal("key-1", machine.Setting("ControllerAccessKey"));
-                // Applying stops the coordinator before it writes config.xml; Mono has no service
-                // control manager, so that step fails and config.xml is not written.
-                Assert.False(File.Exists(machine.ConfigXml));
+                XElement written = machine.ReadConfigXml().Element("controller");
+                Assert.Equal("127.0.0.1", (string)written.Attribute("host"));
+                Assert.Equal(machine.Port, (int)written.Attribute("port"));
+                Assert.Equal("Shop", (string)written.Element("application").Attribute("name"));
+                Assert.Equal("acme", (string)written.Element("account").Attribute("name"));
+                Assert.Equal("key-1", (string)written.Element("account").Attribute("password"));
+                // The Applying page listed the coordinator stopped, then started: it runs again.
+                Assert.Equal("4", machine.CoordinatorStatus());
             }
         }
 
@@ -96,8 +103,11 @@ namespace Galvovo.Tests
 
             next.PerformClick();
             yield return () => showing("wizardPageApplying") && next.Enabled;
-            Assert.Equal(Resources.AgentConfiguration_ApplyConfigurationFailed, Find<Label>(form, "labelApplyStatus").Text);
-            Assert.Contains(Find<ListView>(form, "listViewApplyStatus").Items.Cast<ListViewItem>(), i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text.Contains("not implemented")));
+            Assert.Equal(Resources.AgentConfiguration_ApplyConfigurationSucceeded, Find<Label>(form, "labelApplyStatus").Text);
+            var applied = Find<ListView>(form, "listViewApplyStatus").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
+            const string coordinator = "AlviRel.Agent.Coordinator_service";
+            int stopped = applied.IndexOf(string.Format(Resources.IISServiceUtils_StoppedService, coordinator));
+            Assert.True(stopped >= 0 && stopped < applied.LastIndexOf(string.Format(Resources.IISServiceUtils_StartedService, coordinator)), string.Join("\n", applied));
 
             next.PerformClick();
             yield return () => showing("wizardPageFinish");
