@@ -16,6 +16,6 @@ namespace System.Collections.Generic {
 		/// Delegates to CollectionHelper.addAll, which receives the target first and the source
 		/// second.
 		/// </summary>
-		public static void AddRange<T>(this ICollection<T> collection, ICollection<T> toBeAdded) => CollectionHelper.addAll(collection, toBeAdded);
+		public static void AddRange<T>(this ICollection<T> collection, ICollection<T> toBeAdded) => CollectionHelper.addAll<T>(collection, toBeAdded);
 	}
 }

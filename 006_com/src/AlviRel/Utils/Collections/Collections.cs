@@ -38,7 +38,7 @@ namespace AlviRel.Utils.Collections
     /// <summary>
     /// Generic twin of Enumeration; nextElement returns T instead of object.
     /// </summary>
-    internal interface Enumeration<T>
+    public interface Enumeration<T>
     {
         bool hasMoreElements();
 

@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace Com.Ralbevel.Ee.Rest.Controller.Proto.Request {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class Entries : pb::IMessage<Entries>
+  public sealed partial class Entries : pb::IMessage<Entries>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif
@@ -201,7 +201,7 @@ namespace Com.Ralbevel.Ee.Rest.Controller.Proto.Request {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static partial class Types {
       [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-      internal sealed partial class Entry : pb::IMessage<Entry>
+      public sealed partial class Entry : pb::IMessage<Entry>
       #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
           , pb::IBufferMessage
       #endif
