@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
+using IAggregatorAccumulator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.infopoint {
     /// <summary>
