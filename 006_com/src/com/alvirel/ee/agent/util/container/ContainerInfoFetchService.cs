@@ -29,7 +29,8 @@ namespace com.alvirel.ee.agent.util.container
 		protected abstract void ParseResponse(string response);
 
 		/// <summary>
-		/// One request to the service; an empty or failed answer leaves the metadata as it was.
+		/// One request to the service; an empty answer leaves the metadata as it was, a failed
+		/// request throws (HttpCommunicatorException).
 		/// </summary>
 		public virtual void ExtractMetadataFromService()
 		{
