@@ -15,7 +15,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
 {
     /// A task that looks at the metric queue and reports it
     /// upward to the controller.
-	internal class MetricReporter : Observable, IAgentRunnable
+	public class MetricReporter : Observable, IAgentRunnable
 	{
         /// <summary>
         /// The queue is bounded at 500 entries, and collectMetrics also trims it to the configured
@@ -53,7 +53,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
             while (CollectionHelper.queueSize(unprocessedMetrics) >= mgs.getMaxPublishQueueLength()) {
                 var droppedMetrics = unprocessedMetrics.remove();
                 mgs.getLogger().Warn("Metric Reporter Queue full. Dropping metrics.");
-                if (agentType == AgentType.AGENT_TYPE_JAVA) {
+                if (agentType == AgentType.APP_AGENT) {
                     AgentDebugEventSenderProxy.getInstance().sendMetricDebugEventDropped(droppedMetrics);
                 }
             }

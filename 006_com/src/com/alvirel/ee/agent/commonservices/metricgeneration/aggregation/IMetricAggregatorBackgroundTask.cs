@@ -6,7 +6,7 @@ using ILogger = AlviRel.Log.ILogger;
 namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 {
 
-	internal interface IMetricAggregatorBackgroundTask
+	public interface IMetricAggregatorBackgroundTask
 	{
 
 		void process(long timeTaken, IMetricAggregator metricAggregator);

@@ -6,7 +6,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
     /// Mostly the same names as the obsolete TransactionEntryPointType but in a different order, so
     /// the numbers differ; convert by name, never by casting.
     /// </summary>
-    internal enum BusinessTransactionType
+    public enum BusinessTransactionType
     {
         SERVLET,
         HTTP,
