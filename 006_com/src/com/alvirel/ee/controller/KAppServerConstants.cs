@@ -246,7 +246,7 @@ namespace com.alvirel.ee.controller
             StringBuilder stringBuilder = new StringBuilder();
             // The string form of the home directory is used here, so whatever File.ToString
             // returns becomes the path prefix.
-            stringBuilder.Append(getControllerHomeDir() + File.separator);
+            stringBuilder.Append(getControllerHomeDir().ToString() + File.separator);
             stringBuilder.Append("lib" + File.separator + "connectors");
             return stringBuilder.ToString();
         }

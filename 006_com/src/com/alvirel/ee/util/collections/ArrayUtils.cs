@@ -27,7 +27,7 @@ namespace com.alvirel.ee.util.collections
             SHORT = 8
         }
 
-        private ArrayUtils()
+        protected ArrayUtils()
         {
 
         }

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.alvirel.ee.util.enums
 {
     /// <summary>
@@ -9,7 +7,7 @@ namespace com.alvirel.ee.util.enums
     {
         public static string d<T>(int value, T? constant) where T : struct
         {
-            return constant.HasValue ? Enum.GetName(typeof(T), value) : null;
+            return EnumHelper.getName(value, constant);
         }
     }
 }

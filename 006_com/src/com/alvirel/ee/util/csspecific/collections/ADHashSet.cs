@@ -33,6 +33,10 @@ namespace com.alvirel.ee.util.csspecific.collections
         {
         }
 
+        protected ADHashSet(IEqualityComparer<T> comparer) : base(comparer)
+        {
+        }
+
         public int size()
         {
             return Count;

@@ -14,7 +14,7 @@ namespace com.alvirel.util.org.apache.log4j
 
         internal readonly NLog.LogLevel nlogLevel;
 
-        private Level(NLog.LogLevel nlogLevel)
+        protected Level(NLog.LogLevel nlogLevel)
         {
             this.nlogLevel = nlogLevel;
         }

@@ -1,0 +1,9 @@
+namespace AlviRel.Utils.Wrappers
+{
+    /// <summary>
+    /// Obfuscated name of Observer.
+    /// </summary>
+    public interface bk : Observer
+    {
+    }
+}
