@@ -812,7 +812,7 @@ namespace com.alvirel.ee.util.collections
             return result;
         }
 
-        public static List<T> toGenericCollection<T>(this IEnumerable nonGenericCollection)
+        public static List<T> toGenericCollection<T>(ICollection nonGenericCollection)
         {
             List<T> list = new List<T>();
             foreach (object o in nonGenericCollection)
