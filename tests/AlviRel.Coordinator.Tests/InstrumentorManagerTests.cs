@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using System.Linq;
+using AlviRel.Agent.Conf;
+using AlviRel.Agent.Instrumentors;
+using AlviRel.Agent.Interceptors;
+using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
+using Xunit;
+using StringMatchType = AlviRel.Agent.Conf.StringMatchType;
+
+namespace AlviRel.Coordinator.Tests
+{
+    /// <summary>
+    /// The instrumentations the coordinator hands the profiler (command 1), as the machine agent's
+    /// instrumentor settings and the controller's custom exit points shape them.
+    /// </summary>
+    public class InstrumentorManagerTests
+    {
+        private static InstrumentorManager Manager(Dictionary<string, bool> status, Dictionary<string, string> args = null)
+        {
+            return new InstrumentorManager(status, args ?? new Dictionary<string, string>(), new List<CustomActivityDefinition>(), null);
+        }
+
+        private static Instrumentation Find(IEnumerable<Instrumentation> sent, string name)
+        {
+            return sent.SingleOrDefault(i => i.Name == name);
+        }
+
+        [Fact]
+        public void ConfigTurnsInstrumentorsOffAndDefaultOffOnesOn()
+        {
+            var status = new Dictionary<string, bool> { { "ADOdotNETInstrumentor", false }, { "ThreadStartCLR4Instrumentor", true } };
+
+            List<Instrumentation> sent = Manager(status).CreateInstrumentations(false);
+
+            Assert.Null(Find(sent, "ADOdotNETInstrumentor"));
+            Assert.True(Find(sent, "ThreadStartCLR4Instrumentor").Enabled);
+            Assert.Null(Find(sent, "ThreadStartCLR2Instrumentor"));
+            Assert.True(Find(sent, "EUMHeadInstrumentor").Enabled);
+        }
+
+        [Fact]
+        public void EachRuntimeGetsItsOwnInstrumentationsAndTheSharedOnes()
+        {
+            InstrumentorManager manager = Manager(new Dictionary<string, bool>());
+
+            List<Instrumentation> netFx = manager.CreateInstrumentations(false);
+            List<Instrumentation> coreClr = manager.CreateInstrumentations(true);
+
+            Assert.NotNull(Find(netFx, "RemotingExitInstrumentor"));
+            Assert.Null(Find(coreClr, "RemotingExitInstrumentor"));
+            Assert.NotNull(Find(coreClr, "AspDotNetCoreV3Instrumentor"));
+            Assert.Null(Find(netFx, "AspDotNetCoreV3Instrumentor"));
+            Assert.NotNull(Find(netFx, "ADOdotNETInstrumentor"));
+            Assert.NotNull(Find(coreClr, "ADOdotNETInstrumentor"));
+        }
+
+        [Fact]
+        public void BothRemotingEntriesEnabledKeepsTheMscorlibOne()
+        {
+            var status = new Dictionary<string, bool> { { "RemotingEntryInstrumentor", true }, { "RemotingMscorlibEntryInstrumentor", true } };
+
+            List<Instrumentation> sent = Manager(status).CreateInstrumentations(false);
+
+            Assert.NotNull(Find(sent, "RemotingMscorlibEntryInstrumentor"));
+            Assert.Null(Find(sent, "RemotingEntryInstrumentor"));
+            Assert.False(status["RemotingEntryInstrumentor"]);
+        }
+
+        [Fact]
+        public void InstrumentorArgsAddClassAndMethodMatches()
+        {
+            var args = new Dictionary<string, string> { { "RemotingExitInstrumentor", "My.Remoting.Sink.Send , Other.Sink.Process" } };
+
+            Instrumentation remoting = Find(Manager(new Dictionary<string, bool>(), args).CreateInstrumentations(false), "RemotingExitInstrumentor");
+
+            Assert.Equal(new[] { "System.Runtime.Remoting.Channels.BinaryClientFormatterSink", "System.Runtime.Remoting.Channels.SoapClientFormatterSink", "My.Remoting.Sink", "Other.Sink" },
+                remoting.ClassMatches.Select(c => c.NameMatch.Text));
+            ClassMatch added = remoting.ClassMatches[2];
+            Assert.Equal(StringMatchType.Equals, added.NameMatch.MatchType);
+            Assert.Equal("Send", added.MethodMatches.Single().NameMatch.Text);
+            Assert.Equal(MethodMatchType.Name, added.MethodMatches.Single().TypeMatch);
+            Assert.Equal("Remoting exit", added.MethodMatches.Single().Transformation.Interceptors.Single());
+        }
+
+        [Fact]
+        public void CustomExitPointsGetContextIdsThatMapBackToTheirDefinitions()
+        {
+            InstrumentorManager manager = Manager(new Dictionary<string, bool>());
+            var definitions = new Dictionary<long, CustomExitPointDefinition>
+            {
+                { 41, ExitPoint(41, new POJOMethodDefinition(POJOMatchType.MATCHES_CLASS, "Shop.Cart", "Checkout")) },
+                { 42, ExitPoint(42, new POJOMethodDefinition(POJOMatchType.IMPLEMENTS_INTERFACE, "Shop.IPayment", "Pay", "System.Decimal", "System.String")) }
+            };
+
+            manager.UpdateCustomExitPointInstrumentation(definitions);
+            manager.UpdateCustomExitPointInstrumentation(definitions);
+
+            Instrumentation exits = Find(manager.CreateInstrumentations(false), "CustomExitPointInstrumentor");
+            Assert.Equal(2, exits.ClassMatches.Count);
+            MethodMatch checkout = exits.ClassMatches[0].MethodMatches.Single();
+            Assert.Equal(MethodMatchType.Name, checkout.TypeMatch);
+            Assert.Equal("Checkout", checkout.NameMatch.Text);
+            ClassMatch payment = exits.ClassMatches[1];
+            Assert.Equal(ClassMatchType.ImplementsInterfaceSearchAll, payment.TypeMatch);
+            MethodMatch pay = payment.MethodMatches.Single();
+            Assert.Equal(MethodMatchType.Signature, pay.TypeMatch);
+            Assert.Equal(StringMatchType.EndsWith, pay.NameMatch.MatchType);
+            Assert.Equal(" Pay(System.Decimal,System.String)", pay.NameMatch.Text);
+
+            Dictionary<int, CustomTransformation> ids = manager.GetCustomTransformationIdMap();
+            Assert.Equal(2, ids.Count);
+            Assert.Equal(41, ids[checkout.Transformation.ContextIds.Single()].OriginalId);
+            Assert.Equal(42, ids[pay.Transformation.ContextIds.Single()].OriginalId);
+            Assert.Equal(CustomTransformation.Types.CustomTransformationType.CustomExitPoint, ids[pay.Transformation.ContextIds.Single()].Type);
+        }
+
+        private static CustomExitPointDefinition ExitPoint(long id, POJOMethodDefinition method)
+        {
+            var point = new InstrumentationPoint();
+            point.setMethodDefinition(method);
+            var definition = new CustomExitPointDefinition();
+            definition.setId(id);
+            definition.setInstrumentationPoint(point);
+            return definition;
+        }
+    }
+}
