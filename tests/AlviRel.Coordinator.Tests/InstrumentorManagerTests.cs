@@ -1,13 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
 using AlviRel.Agent.Conf;
+using AlviRel.Agent.InstrumentationConfiguration;
 using AlviRel.Agent.Instrumentors;
 using AlviRel.Agent.Interceptors;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.dotnet.poco;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo;
 using Xunit;
 using StringMatchType = AlviRel.Agent.Conf.StringMatchType;
+using DtoStringMatch = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatch;
+using DtoStringMatchType = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatchType;
 
 namespace AlviRel.Coordinator.Tests
 {
@@ -114,6 +118,34 @@ namespace AlviRel.Coordinator.Tests
             Assert.Equal(41, ids[checkout.Transformation.ContextIds.Single()].OriginalId);
             Assert.Equal(42, ids[pay.Transformation.ContextIds.Single()].OriginalId);
             Assert.Equal(CustomTransformation.Types.CustomTransformationType.CustomExitPoint, ids[pay.Transformation.ContextIds.Single()].Type);
+        }
+
+        [Fact]
+        public void PocoRulesBecomeClassMatchesForThePocoOrServiceEndpointInterceptor()
+        {
+            InstrumentorManager manager = Manager(new Dictionary<string, bool>());
+            var transaction = new POCOMatchRule(POJOMatchType.INHERITS_FROM_CLASS, new DtoStringMatch(DtoStringMatchType.STARTSWITH, "Shop.Jobs."),
+                new[] { new DtoStringMatch(DtoStringMatchType.EQUALS, "@Scheduled"), new DtoStringMatch(DtoStringMatchType.EQUALS, "Run") });
+            transaction.setDisplayName("Nightly jobs");
+            var endpoint = new POCOMatchRule(POJOMatchType.MATCHES_CLASS, new DtoStringMatch(DtoStringMatchType.EQUALS, "Shop.Api"),
+                new[] { new DtoStringMatch(DtoStringMatchType.CONTAINS, "Order") });
+
+            manager.UpdatePocoInstrumentation(new[] { new POCOBasedRuleConfig(transaction, false, -1), new POCOBasedRuleConfig(endpoint, true, 77) });
+
+            Instrumentation poco = Find(manager.CreateInstrumentations(false), "POCOInstrumentor");
+            ClassMatch jobs = poco.ClassMatches[0];
+            Assert.Equal("Nightly jobs", jobs.RuleName);
+            Assert.Equal(ClassMatchType.InheritsSearchAll, jobs.TypeMatch);
+            Assert.Equal(StringMatchType.StartsWith, jobs.NameMatch.MatchType);
+            Assert.Equal(MethodMatchType.Attribute, jobs.MethodMatches[0].TypeMatch);
+            Assert.Equal("Scheduled", jobs.MethodMatches[0].NameMatch.Text);
+            Assert.Equal(MethodMatchType.Name, jobs.MethodMatches[1].TypeMatch);
+            Assert.Equal("POCO", jobs.MethodMatches[1].Transformation.Interceptors.Single());
+            Assert.Equal(-1, jobs.MethodMatches[1].Transformation.ContextIds.Single());
+            MethodMatch order = poco.ClassMatches[1].MethodMatches.Single();
+            Assert.Equal(StringMatchType.Contains, order.NameMatch.MatchType);
+            Assert.Equal("SEP", order.Transformation.Interceptors.Single());
+            Assert.Equal(77, order.Transformation.ContextIds.Single());
         }
 
         private static CustomExitPointDefinition ExitPoint(long id, POJOMethodDefinition method)
