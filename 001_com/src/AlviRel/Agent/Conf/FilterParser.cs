@@ -1,5 +1,4 @@
 using System;
-using AlviRel.Agent.Logging;
 
 namespace AlviRel.Agent.Conf
 {

@@ -77,9 +77,59 @@ namespace AlviRel.Agent.Communication.Controller
             return new MarkNodeHistoricalRequest(logger, DotNetAgent.ControllerCommunicator, machineId, nodeIdString);
         }
 
+        public ISystemAgentRegistrationRequest getSystemAgentRegistrationRequest(string controllerHost, int port, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent sends no system agent registration request");
+        }
+
+        public ISystemAgentReregistrationRequest getSystemAgentReregistrationRequest(string controllerHost, int port, string machineId, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent sends no system agent reregistration request");
+        }
+
+        public ISystemAgentReregistrationRequest getSystemAgentReregistrationRequest(string controllerHost, int port, string machineId, string agentId, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent sends no system agent reregistration request");
+        }
+
+        public IFileUploadRequest getFileUploadRequest(string controllerHost, int port, string machineId, ILogger logger, System.Collections.Generic.IList<com.alvirel.ee.controller.api.dto.NameValuePair> paramsList)
+        {
+            throw new NotSupportedException("The app agent sends no file upload request");
+        }
+
+        public IAppAgentNodeNameRequest getAppAgentNodeNameRequest(string controllerHost, int controllerPort, string machineId, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent sends no node name request");
+        }
+
+        public IMultiAppAppWideConfigurationRequest getMultiAppAppWideConfigurationRequest(string controllerHost, int controllerPort, string machineId, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent sends no multi-app configuration request");
+        }
+
         #endregion
 
         #region response methods
+
+        public ISystemAgentRegistrationRequest getSystemAgentRegistrationResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent reads no system agent registration response");
+        }
+
+        public ISystemAgentReregistrationRequest getSystemAgentReregistrationResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent reads no system agent reregistration response");
+        }
+
+        public IAppAgentNodeNameRequest getAppAgentNodeNameResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent reads no node name response");
+        }
+
+        public IMultiAppAppWideConfigurationRequest getMultiAppAppWideConfigurationResponse(IHttpExecutionResponse response, ILogger logger)
+        {
+            throw new NotSupportedException("The app agent reads no multi-app configuration response");
+        }
 
         public IAppAgentConfigurationRequest getAppAgentConfigurationResponse(IHttpExecutionResponse response, ILogger logger)
         {

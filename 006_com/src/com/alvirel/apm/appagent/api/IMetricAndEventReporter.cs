@@ -13,21 +13,21 @@ namespace com.alvirel.apm.appagent.api
 	  /// </summary>
 	  void reportMetric(String metricName, long metricValue, String aggregationType, String timeRollupType, String clusterRollupType);
 
-	  void publishErrorEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ns<String, String> details, bool critical);
+	  void publishErrorEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details, bool critical);
 	  /// <summary>
 	  /// Same as the overload above, with a subType added.
 	  /// </summary>
-	  void publishErrorEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ns<String, String> details, String subType, bool critical);
+	  void publishErrorEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details, String subType, bool critical);
 
-	  void publishInfoEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ns<String, String> details);
-	  void publishInfoEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ns<String, String> details, String subType);
+	  void publishInfoEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details);
+	  void publishInfoEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details, String subType);
 
 	  /// <summary>
 	  /// Severity and type are strings here; IEventHandler.publishEvent takes them as nullable
 	  /// typed values.
 	  /// </summary>
-	  void publishEvent(String eventSummary, String severity, String eventType, com.alvirel.ee.util.csspecific.collections.ns<String, String> details);
+	  void publishEvent(String eventSummary, String severity, String eventType, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details);
 
-	  bool addSnapshotData(String key, Object value, com.alvirel.ee.util.csspecific.collections.no<com.alvirel.apm.appagent.api.DataScope> dataScopes);
+	  bool addSnapshotData(String key, Object value, com.alvirel.ee.util.csspecific.collections.ADHashSet<com.alvirel.apm.appagent.api.DataScope> dataScopes);
 	}
 }

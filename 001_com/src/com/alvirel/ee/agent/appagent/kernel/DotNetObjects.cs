@@ -1,5 +1,6 @@
 using AlviRel.Agent.Communication.Controller;
 using AlviRel.Common;
+using Translation = AlviRel.Common.Translation;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using System;

@@ -83,11 +83,10 @@ namespace com.alvirel.ee.agent.appagent.kernel
 
         public virtual void publishEvent(string eventSummary, string severity, string eventType, ADMap<string, string> details)
         {
-            // Severity and event type strings become controller enums, then are converted to the
-            // types the event handler expects.
+            // Severity and event type strings become the controller enums the event handler takes.
             var notificationSeverity = EnumHelper.getEnum<com.alvirel.ee.controller.api.constants.NotificationSeverity>(typeof(com.alvirel.ee.controller.api.constants.NotificationSeverity), severity);
             var e = EnumHelper.getEnum<com.alvirel.ee.controller.api.constants.EventType>(typeof(com.alvirel.ee.controller.api.constants.EventType), eventType);
-            this.eventHandler.publishEvent(eventSummary, NotificationSeverityConverter.convert(notificationSeverity), EventTypeConverter.convert(e), details);
+            this.eventHandler.publishEvent(eventSummary, notificationSeverity, e, details);
         }
 
 

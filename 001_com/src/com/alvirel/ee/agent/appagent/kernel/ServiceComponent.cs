@@ -28,6 +28,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.topk;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.transientoperations;
 using com.alvirel.ee.agent.util.scrub;
+using com.alvirel.ee.agent.configuration.spi;
 
 namespace com.alvirel.ee.agent.appagent.kernel
 {

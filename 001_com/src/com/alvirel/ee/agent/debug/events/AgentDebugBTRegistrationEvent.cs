@@ -3,7 +3,7 @@ namespace com.alvirel.ee.agent.debug.events
 	using System.Collections.Generic;
 	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
 	using BusinessTransaction = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.BusinessTransaction;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+	using com.alvirel.ee.util.csspecific.collections;
 
 	/// <summary>
 	/// Carries a business transaction registration request or response; the payload is a

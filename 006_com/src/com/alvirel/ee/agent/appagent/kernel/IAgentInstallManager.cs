@@ -18,7 +18,11 @@ namespace com.alvirel.ee.agent.appagent.kernel
 
 	  String getAgentRuntimeDir();
 
-	  String getAgentInstallDir();
+	  String getInstallDir();
+
+	  String getConfDirectory();
+
+	  String getBaseConfDirectory();
 
 	  bool isNodeNameSet();
 

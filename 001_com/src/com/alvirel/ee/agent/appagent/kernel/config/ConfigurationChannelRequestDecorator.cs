@@ -300,7 +300,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 		/// Each of the three keys is added independently. A user-supplied key or an empty value
 		/// skips only that key.
 		/// </summary>
-		protected internal virtual string appendContainerMetadataIfEnabled(ADHashSet<string> keys, string nameValuePairsNodeMetaInfo, ContainerInfoFetchService fetchService)
+		internal virtual string appendContainerMetadataIfEnabled(ADHashSet<string> keys, string nameValuePairsNodeMetaInfo, ContainerInfoFetchService fetchService)
 		{
 			string workloadKind = fetchService.getWorkloadKind();
 			string workloadKindUID = fetchService.getWorkloadKindUid();

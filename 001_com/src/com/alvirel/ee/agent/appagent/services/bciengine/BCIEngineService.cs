@@ -100,5 +100,22 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine
 		{
 			return false;
 		}
+
+		/// <summary>
+		/// The loaded types of that full name, one per assembly that declares it.
+		/// </summary>
+		public ADHashSet<System.Type> getClassesByName(string className)
+		{
+			var classes = new ADHashSet<System.Type>();
+			foreach (var assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+			{
+				var type = assembly.GetType(className, false);
+				if (type != null)
+				{
+					classes.Add(type);
+				}
+			}
+			return classes;
+		}
 	}
 }

@@ -6,8 +6,7 @@ namespace com.alvirel.ee.agent.debug.nonboot.events
 	using NodeProperties = com.alvirel.ee.rest.controller.request.NodeProperties;
 	using BTConfigurations = com.alvirel.ee.rest.controller.request.BTConfigurations;
 	using ClockUtils = com.alvirel.ee.util.clock.ClockUtils;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
-	using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using NameValuePair = com.alvirel.ee.controller.api.dto.NameValuePair;
 
 	/// <summary>

@@ -8,8 +8,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	/// </summary>
 	public interface IAgentServiceContext : IServiceContext
 	{
-		bg getInstrumentation();
-		IMetricHandlerBase getMetricHandler();
+		Instrumentation getInstrumentation();
 		IEventHandler getEventHandler();
 	}
 }

@@ -11,13 +11,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// <summary>
 	  /// deregisterMBean takes the same ba type that registerMBean returns.
 	  /// </summary>
-	  ba registerMBean(IDynamicMBeanBase mbean, ba on,IDynamicService associatedService);
-	  void deregisterMBean(ba on);
-	  String[] getMBeanServerDomainNames();
-
-	  dd createLogger(String name);
-
-	  ba getObjectName();
 	  String getNodeProperty(String key);
 
 	}

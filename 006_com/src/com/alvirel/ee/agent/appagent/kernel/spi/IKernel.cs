@@ -13,7 +13,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  ILifeCycleManager getLifeCycleManager();
 	  IConfigManager getConfigManager();
 	  void start();
-	  AlviRel.Utils.Wrappers.bg getInstrumentation();
+	  AlviRel.Utils.Wrappers.Instrumentation getInstrumentation();
 	}
 
 }

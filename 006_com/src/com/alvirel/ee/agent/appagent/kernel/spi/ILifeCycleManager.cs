@@ -24,16 +24,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// <summary>
 	  /// Running and stopped services are reported through separate calls.
 	  /// </summary>
-	  ns<String, Service> getRunningServices();
-	  ns<String, Service> getStoppedServices();
+	  ADMap<String, Service> getRunningServices();
 	  IEventHandler getEventHandler();
-	  IMetricHandlerBase getMetricHandler();
 	  IMetricAndEventReporter getMetricAndEventPublisher();
 	  /// <summary>
 	  /// stopService targets a single service by name, while stopAllServices stops all of them.
 	  /// </summary>
-	  void stopService(String serviceName);
-	  void stopAllServices();
 	  /// <summary>
 	  /// Hot disable and enable switch services off and on without a stop, matching
 	  /// Service.hotDisable and Service.hotEnable.
@@ -46,9 +42,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// <summary>
 	  /// Pair each registration with deregisterEnableDisableListeners for the same observer.
 	  /// </summary>
-	  void registerEnableDisableListeners(bk newObserver);
-	  void deregisterEnableDisableListeners(bk observer);
-
-	  IAgentServiceContext getAgentServiceContext();
+	  void registerEnableDisableListeners(Observer newObserver);
+	  void deregisterEnableDisableListeners(Observer observer);
 	}
 }

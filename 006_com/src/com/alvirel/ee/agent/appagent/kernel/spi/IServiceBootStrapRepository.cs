@@ -17,9 +17,9 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// <summary>
 	  /// Enabled and disabled service names are returned by separate calls.
 	  /// </summary>
-	  no<String> getEnabledServices();
+	  ADHashSet<String> getEnabledServices();
 
-	  no<String> getDisabledServices();
+	  ADHashSet<String> getDisabledServices();
 	}
 
 }

@@ -32,7 +32,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// Returns the interface to schedule jobs in the agent.
 	  /// </summary>
 	  /// <returns> The scheduler for this agent </returns>
-	  ci getAgentScheduler();
+	  IAgentScheduledExecutorService getAgentScheduler();
 
 	  /// <summary>
 	  /// Get other components from the agent kernel (what you should be calling is functionality in the kernel or service .. or pass it

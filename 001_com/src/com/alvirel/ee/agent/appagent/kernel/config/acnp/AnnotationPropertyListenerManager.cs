@@ -4,6 +4,7 @@ using com.alvirel.ee.util.csspecific.collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System;
+using JetBrains.Annotations;
 
 namespace com.alvirel.ee.agent.appagent.kernel.config.acnp
 {

@@ -4,7 +4,7 @@ using AlviRel.Utils.Wrappers;
 namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 {
 	using AlviRel.Common.Translation;
-	using IAgentInstallManager = com.alvirel.ee.agent.appagent.kernel.installmanager.IAgentInstallManager;
+	using IAgentInstallManager = com.alvirel.ee.agent.appagent.kernel.IAgentInstallManager;
 	using File = AlviRel.Utils.Wrappers.File;
 
 	/// <summary>

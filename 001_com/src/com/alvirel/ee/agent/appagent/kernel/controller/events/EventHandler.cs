@@ -74,18 +74,14 @@ namespace com.alvirel.ee.agent.appagent.kernel.controller.events
             eventService.addApplicationEvent(eventData);
         }
 
-        public virtual void publishEvent(string eventSummary, NotificationSeverityBoot? severity, EventTypeBoot? eventType, ADMap<string, string> details)
+        public virtual void publishEvent(string eventSummary, NotificationSeverity? severity, EventType? eventType, ADMap<string, string> details)
         {
             publishEvent(eventSummary, severity, eventType, details, null);
         }
 
-        /// <summary>
-        /// Severity and type arrive as boot-layer enums and are converted to the event model's
-        /// enums before the event is built.
-        /// </summary>
-        public virtual void publishEvent(string eventSummary, NotificationSeverityBoot? severity, EventTypeBoot? eventType, ADMap<string, string> details, string subType)
+        public virtual void publishEvent(string eventSummary, NotificationSeverity? severity, EventType? eventType, ADMap<string, string> details, string subType)
         {
-            AgentEventData eventData = new AgentEventData(ClockUtils.getCurrentTime(), NotificationSeverityConverter.convert(severity), EventTypeConverter.convert(eventType), details, eventSummary);
+            AgentEventData eventData = new AgentEventData(ClockUtils.getCurrentTime(), severity, eventType, details, eventSummary);
             if (StringOperations.isNotEmpty(subType))
             {
                 eventData.setSubType(subType);

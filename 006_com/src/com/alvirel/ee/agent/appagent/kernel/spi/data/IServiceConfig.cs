@@ -15,15 +15,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi.data
 	  /// If a service Config itself provides the implementation class path in the application config file then that takes precendence over
 	  /// the one provided by the service itself.
 	  /// </summary>
-	  String getServiceImplementationClassPath();
-
-	  String getServiceInterfaceClassPath();
-
 	  /// <summary>
 	  /// Plain properties arrive here, while structured custom settings come through
 	  /// getCustomConfig.
 	  /// </summary>
-	  com.alvirel.ee.util.csspecific.collections.ns<String, String> getConfigProperties();
+	  com.alvirel.ee.util.csspecific.collections.ADMap<String, String> getConfigProperties();
 
 	  com.alvirel.ee.agent.appagent.kernel.spi.data.IServiceConfigData getCustomConfig();
 	}

@@ -17,12 +17,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi.data
 	  bool isEnabled();
 
 	  /// <returns> set of services that this service depends on </returns>
-	  com.alvirel.ee.util.csspecific.collections.no<String> getServicesDependingOn();
+	  com.alvirel.ee.util.csspecific.collections.ADHashSet<String> getServicesDependingOn();
 
 	  /// <summary>
 	  /// Kept apart from getServicesDependingOn, which lists the services this one depends on.
 	  /// </summary>
-	  com.alvirel.ee.util.csspecific.collections.no<String> getOptionalDependecies();
+	  com.alvirel.ee.util.csspecific.collections.ADHashSet<String> getOptionalDependecies();
 
 	}
 }

@@ -1,7 +1,6 @@
 using AlviRel.Common;
 using AlviRel.Utils;
 using dagger.@internal;
-using JavaProxy.Java2CSHarness;
 using System;
 
 namespace com.alvirel.ee.agent.appagent.services.bciengine.inline.template

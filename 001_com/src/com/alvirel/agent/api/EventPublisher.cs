@@ -1,0 +1,9 @@
+namespace com.alvirel.agent.api
+{
+    /// <summary>
+    /// The agent SDK's publisher of custom events, which the life cycle manager hands out.
+    /// </summary>
+    public interface EventPublisher
+    {
+    }
+}
