@@ -6,7 +6,7 @@ using Regex = System.Text.RegularExpressions.Regex;
 
 namespace com.alvirel.ee.util.stringop
 {
-    internal static class StringRegexOperations
+    public static class StringRegexOperations
     {
 
         #region Pattern class

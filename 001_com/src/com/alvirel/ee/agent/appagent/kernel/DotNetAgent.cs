@@ -4,6 +4,7 @@ using AlviRel.Agent;
 using AlviRel.Agent.Communication.IPC;
 using AlviRel.Controller_api.Communication.Http;
 using AlviRel.Log;
+using com.alvirel.ee.agent.appagent.kernel.spi;
 
 namespace com.alvirel.ee.agent.appagent.kernel
 {
@@ -16,9 +17,9 @@ namespace com.alvirel.ee.agent.appagent.kernel
         private const string EventLogSource = "AlviRel Agent";
         private static readonly ILogger Log = new LazyLogger("com.alvirel.DotNetAgent");
 
-        private static AgentKernel _kernel;
+        private static IAgentKernel _kernel;
 
-        public static AgentKernel Kernel
+        public static IAgentKernel Kernel
         {
             get => _kernel;
             internal set => _kernel = value;
@@ -28,7 +29,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
 
         public static HttpCommunicator ControllerCommunicator { get; internal set; }
 
-        internal static IAgentCommunicator Communicator { get; set; } = AgentCommunicator.Instance;
+        internal static IAgentCommunicator Communicator { get; set; }
 
         public static IAgentServiceManager Services { get; internal set; }
 

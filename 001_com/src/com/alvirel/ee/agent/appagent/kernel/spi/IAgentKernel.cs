@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using com.alvirel.ee.agent.appagent.kernel.spi.data;
+using com.alvirel.ee.agent.util.scrub;
 
 namespace com.alvirel.ee.agent.appagent.kernel.spi
 {
@@ -23,5 +24,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 
         [Obsolete]
         String getNodeDirName();
+
+        SensitiveDataScrubber getDataScrubber();
     }
 }

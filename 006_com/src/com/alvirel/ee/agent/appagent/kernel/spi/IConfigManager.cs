@@ -101,7 +101,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  /// </summary>
 	  String getNodeProperty(String key);
 
-	  by getAppAgentConfigFileToUse();
+	  File getAppAgentConfigFileToUse();
 
 	  /// <summary>
 	  /// The same accessor appears on IAgentKernel, IServiceContext and IAgentInstallManager.
