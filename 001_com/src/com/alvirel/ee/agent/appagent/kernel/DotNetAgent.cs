@@ -4,34 +4,22 @@ using AlviRel.Agent;
 using AlviRel.Agent.Communication.IPC;
 using AlviRel.Controller_api.Communication.Http;
 using AlviRel.Log;
-using com.alvirel.ee.agent.appagent.kernel.spi;
 
 namespace com.alvirel.ee.agent.appagent.kernel
 {
     /// <summary>
-    /// The running agent's parts, filled once by LifetimeManager at start. The kernel stays in the
-    /// private field _kernel, which other plug-ins in the process read by name.
+    /// The running agent's parts, filled once by LifetimeManager at start. Each part whose type
+    /// needs much of the agent stands in a file of its own (DotNetAgent.Kernel.cs,
+    /// .Configuration.cs, .Services.cs).
     /// </summary>
-    public static class DotNetAgent
+    public static partial class DotNetAgent
     {
         private const string EventLogSource = "AlviRel Agent";
         private static readonly ILogger Log = new LazyLogger("com.alvirel.DotNetAgent");
 
-        private static IAgentKernel _kernel;
-
-        public static IAgentKernel Kernel
-        {
-            get => _kernel;
-            internal set => _kernel = value;
-        }
-
-        public static Configuration Configuration { get; internal set; }
-
         public static HttpCommunicator ControllerCommunicator { get; internal set; }
 
         internal static IAgentCommunicator Communicator { get; set; }
-
-        public static IAgentServiceManager Services { get; internal set; }
 
         public static InterceptorFactory InterceptorFactory { get; internal set; }
 
