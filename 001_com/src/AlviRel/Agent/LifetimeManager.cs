@@ -10,7 +10,9 @@ namespace AlviRel.Agent
     using AlviRel.Log.Boost;
     using AlviRel.Utils.Extensions;
     using AlviRel.Utils.Wrappers;
+    using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
     using com.alvirel.ee.agent.appagent.kernel;
+    using com.alvirel.ee.agent.appagent.kernel.bootimpl;
     using com.alvirel.ee.agent.appagent.kernel.config;
     using com.alvirel.ee.agent.util.scrub;
     using Log;
@@ -114,6 +116,7 @@ namespace AlviRel.Agent
                 DotNetAgent.Kernel = kernel;
                 kernel.start();
 
+                BaseMethodInterceptorDelegatorBoot.register(new BaseMethodInterceptorDelegatorImpl());
                 MethodExecutionEnv.AgentStarted = true;
                 ManagedAgentApi.PostInit();
                 Log.Info("AlviRel agent started");
