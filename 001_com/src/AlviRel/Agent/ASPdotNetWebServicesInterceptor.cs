@@ -27,7 +27,7 @@ namespace AlviRel.Agent
 			return com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionEntryPointTypeString.ASP_DOTNET_WEB_SERVICE;
 		}
 
-		public Object MethodBegin(com.alvirel.ee.agent.appagent.kernel.@interface.MethodExecutionEnv env)
+		public Object MethodBegin(MethodExecutionEnv env)
 		{
 			Log.Trace("ASP.NET Web Services transaction started");
 			// The value returned here is passed back as the state argument of MethodEnd for the
@@ -62,7 +62,7 @@ namespace AlviRel.Agent
 
 		public void MethodEnd(
 			Object state,
-			com.alvirel.ee.agent.appagent.kernel.@interface.MethodExecutionEnv env)
+			MethodExecutionEnv env)
 		{
 			Log.Trace("ASP.NET Web Services transaction ended");
 			onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, (System.Exception)env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
