@@ -60,36 +60,6 @@ namespace com.alvirel.ee.util.logging
     }
 }
 
-namespace com.alvirel.ee.util.memory
-{
-    public interface IMemoryCalculator
-    {
-        /// <summary>
-        /// The overload with name and id takes the same root. The extra arguments only label the
-        /// measurement.
-        /// </summary>
-        long deepSize(object root);
-        void enableContentSummaryLogging(bool enable);
-        void enableObjectDumpLogging(bool enable);
-        void setSummaryLogger(IObjectSummaryLogger summaryLogger);
-        void setContentLogger(IObjectContentLogger contentLogger);
-        /// <summary>
-        /// These limits bound the walk over the object graph, so deepSize may cover only part of a
-        /// very large or deep graph.
-        /// </summary>
-        void setMaxStackDepth(int stackDepthLimit);
-        void setMaxObjectsToVisit(int objectsToLimit);
-        void setMaxObjectsToLOg(int maxObjectsToLog);
-        long deepSize(object root, string name, long id);
-        ObjectHistogram getObjectContentSummary();
-    }
-
-    public interface IObjectSummaryLogger
-    {
-        void logObjectSummary(ObjectHistogram objectContentSummary);
-    }
-}
-
 namespace com.alvirel.ee.util.serialize
 {
     /// <summary>

@@ -57,5 +57,14 @@ namespace com.alvirel.ee.controller.api.dto
 		{
 			this.sqlStatement = sqlStatement;
 		}
+
+		/// <summary>
+		/// The two flags ServiceEndpoint keeps under this obfuscated name: o excluded, r id set.
+		/// </summary>
+		internal struct u
+		{
+			internal bool o;
+			internal bool r;
+		}
 	}
 }

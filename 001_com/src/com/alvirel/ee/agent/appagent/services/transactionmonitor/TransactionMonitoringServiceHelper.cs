@@ -23,7 +23,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
 	using IServiceConfigData = com.alvirel.ee.agent.appagent.kernel.spi.data.IServiceConfigData;
 	using TransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.TransactionMonitor;
 	using IAgentDelegate = com.alvirel.ee.agent.appagent.kernel.nonboot.spi.IAgentDelegate;
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 
 	/// <summary>
 	/// Holds the .NET delegate registration for TransactionMonitoringService. Its file-path,

@@ -55,7 +55,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
         /// The scan interval in use by the current schedule. run() compares it with the configured
         /// value to detect a change.
         /// </summary>
-        private readonly AgentAtomicLong scanFrequency = new AgentAtomicLongImpl();
+        private readonly IAgentAtomicLong scanFrequency = new AgentAtomicLongImpl();
         
         public ETELatencyCorrelationDelegator(IConfigurationChannel configChannel, ETELatencyCorrelationProperty eteLatencyCorrelationProperty)
         {

@@ -1,6 +1,7 @@
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using com.alvirel.ee.util.csspecific.atomic;
+using com.alvirel.ee.util.spi;
 using AlviRel.Log;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
@@ -30,8 +31,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
         /// </summary>
         public const int DEFAULT_MAX_ETE_LATENCY_TIMESTAMP_RETENTION = 5 * 60;
 
-        private readonly AgentAtomicLong eteLatencyTimestampScanRetentionIntervalInSec = new AgentAtomicLongImpl(DEFAULT_ETE_LATENCY_TIMESTAMP_RETENTION_SCAN_INTERVAL);
-        private readonly AgentAtomicLong maxETELatencyTimestampRetentionInSeconds = new AgentAtomicLongImpl(DEFAULT_MAX_ETE_LATENCY_TIMESTAMP_RETENTION);
+        private readonly IAgentAtomicLong eteLatencyTimestampScanRetentionIntervalInSec = new AgentAtomicLongImpl(DEFAULT_ETE_LATENCY_TIMESTAMP_RETENTION_SCAN_INTERVAL);
+        private readonly IAgentAtomicLong maxETELatencyTimestampRetentionInSeconds = new AgentAtomicLongImpl(DEFAULT_MAX_ETE_LATENCY_TIMESTAMP_RETENTION);
 
         public ETELatencyCorrelationProperty(IConfigManager configManager)
         {

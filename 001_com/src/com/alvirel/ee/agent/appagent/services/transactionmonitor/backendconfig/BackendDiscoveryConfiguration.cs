@@ -20,9 +20,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfi
 	using IExitPointDelegate = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IExitPointDelegate;
 	using BackendDiscoveryConfig = alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.BackendDiscoveryConfig;
 	using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
-	using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 

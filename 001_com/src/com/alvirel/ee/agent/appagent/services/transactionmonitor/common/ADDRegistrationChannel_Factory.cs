@@ -20,7 +20,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using IBTRegistrationRequest = com.alvirel.ee.rest.controller.request.spi.IBTRegistrationRequest;
 
 	using AgentRestRequestFactory = com.alvirel.ee.agent.appagent.kernel.AgentRestRequestFactory;
-	using ApplicationInjector = com.alvirel.ee.agent.appagent.kernel.common.ApplicationInjector;
 	using ChattyLogger = com.alvirel.ee.agent.util.log4j.ChattyLogger;
 
 	using ADDRegistrationResponse = com.alvirel.ee.util.collections.ADDRegistrationResponse;

@@ -28,7 +28,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
     using com.alvirel.ee.agent.util.collection;
     using com.alvirel.ee.agent.util.javalang;
     using com.alvirel.ee.util.stringop;
-    using com.alvirel.ee.agent.appagent.services.transactionmonitor.@event;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.messagetypes;
     using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.federation;

@@ -5,9 +5,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using System.Text;
 	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
 	using EventType = com.alvirel.ee.controller.api.constants.EventType;
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
-	using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
-	using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+	using com.alvirel.ee.util.csspecific.collections;
 	using LRUCache = com.alvirel.ee.util.cache.LRUCache;
 	using AgentCollectionHelper = com.alvirel.ee.agent.util.collection.AgentCollectionHelper;
 	using NotificationSeverity = com.alvirel.ee.controller.api.constants.NotificationSeverity;

@@ -9,6 +9,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfig;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.network.socketevents;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.util.thread;
+using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.collections;

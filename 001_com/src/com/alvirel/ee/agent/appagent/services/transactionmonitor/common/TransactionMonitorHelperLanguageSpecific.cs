@@ -1,4 +1,3 @@
-using AlviRel.Agent.Logging;
 using AlviRel.Log;
 using AlviRel.Utils.Collections;
 using com.alvirel.ee.agent.appagent.boot.intf;
@@ -9,8 +8,6 @@ using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.collections.bounded;
-using CheckArgument = com.alvirel.ee.util.Preconditions;
-using IESTransactionContext = com.alvirel.ee.agent.appagent.boot.intf.IEmbeddedServiceTransactionContext;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

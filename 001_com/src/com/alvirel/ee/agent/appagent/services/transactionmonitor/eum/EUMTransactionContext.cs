@@ -1,5 +1,4 @@
 using System;
-using TransactionState = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.btstates.TransactionState;
 using ICurrentTransactionContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ICurrentTransactionContext;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using AlviRel.Agent;
 using AlviRel.Agent.Conf;
-using AlviRel.Agent.Conf.CustomTransformation.Types;
+using static AlviRel.Agent.Conf.CustomTransformation.Types;
 using AlviRel.Agent.Interceptors;
 using AlviRel.Agent.ManagedAPI;
 using AlviRel.Log;

@@ -1,7 +1,6 @@
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.util.reflect;
-using java.lang;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http
 {

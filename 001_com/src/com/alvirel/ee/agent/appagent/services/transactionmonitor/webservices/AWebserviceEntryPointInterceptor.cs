@@ -8,9 +8,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices
 	using TraceContextConfiguration = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.tracing.TraceContextConfiguration;
 	using IBTContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IBTContext;
 	using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
-	using ImplReflector = com.alvirel.ee.agent.appagent.kernel.impl.ImplReflector;
 	using LifeCycleManager = com.alvirel.ee.agent.appagent.kernel.LifeCycleManager;
-	using SnapshotService = com.alvirel.ee.agent.appagent.services.snapshot.nonboot.spi.SnapshotService;
 	using ServiceComponent = com.alvirel.ee.agent.appagent.kernel.ServiceComponent;
 
 	public abstract class AWebserviceEntryPointInterceptor : ATransactionEntryPointInterceptor

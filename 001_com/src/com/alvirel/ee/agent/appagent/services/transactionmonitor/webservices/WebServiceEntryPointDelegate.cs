@@ -4,7 +4,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices
 	using ADotNetEntryPointDelegate = com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.ADotNetEntryPointDelegate;
 	using WebServiceNamingSchemeParser = com.alvirel.ee.agent.appagent.services.transactionmonitor.webservices.config.naming.WebServiceNamingSchemeParser;
 	using INamingSchemeParser = com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml.INamingSchemeParser;
-	using IMatchRuleParser = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IMatchRuleParser;
 	using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
 	using LifeCycleManager = com.alvirel.ee.agent.appagent.kernel.LifeCycleManager;
 	using IMatchPointRuleParser = com.alvirel.ee.transactiondefinition.config.xml.IMatchPointRuleParser;

@@ -9,7 +9,7 @@ using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.clock;
-using javax.management;
+using AlviRel.Common.Translation;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correlation
 {

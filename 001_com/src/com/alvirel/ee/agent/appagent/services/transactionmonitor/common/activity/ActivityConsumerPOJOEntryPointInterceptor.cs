@@ -1,6 +1,5 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity
 {
-    using CorrelationHeaders = com.alvirel.ee.agent.appagent.kernel.correlation.CorrelationHeaders;
     using FastInterceptorClassRegistry = com.alvirel.ee.agent.appagent.kernel.bootimpl.FastInterceptorClassRegistry;
     using APOJOEntryPointInterceptor = com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.config.APOJOEntryPointInterceptor;
     using ITransactionAcceptor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionAcceptor;

@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity
 {
-    using CorrelationHeaders = com.alvirel.ee.agent.appagent.kernel.correlation.CorrelationHeaders;
+    using CorrelationHeaders = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CorrelationHeaders;
     using FastInterceptorClassRegistry = com.alvirel.ee.agent.appagent.kernel.bootimpl.FastInterceptorClassRegistry;
     using ICurrentTransactionContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ICurrentTransactionContext;
     using ITransactionAcceptor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionAcceptor;

@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 	using CustomExitPointDefinitionManager = CustomExitPointDefinitionManager;
 	using CustomExitPointInterceptor = CustomExitPointInterceptor;
 	using LazyLogger = AlviRel.Log.LazyLogger;
-	using JavaNotImplemented = AlviRel.Common.Translation.JavaNotImplemented;
+	using JavaNotImplemented = AlviRel.Common.Translation.JavaNotImplementedAttribute;
 
 	/// <summary>
 	/// Reads the custom activity settings and registers one instrumentation rule set per producer

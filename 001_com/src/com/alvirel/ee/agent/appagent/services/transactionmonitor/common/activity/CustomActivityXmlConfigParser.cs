@@ -1,6 +1,5 @@
 using AlviRel.Log;
 using AlviRel.Utils.Wrappers;
-using com.alvirel.ee.agent.appagent.services.@event;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.correlation;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activity;
 using com.alvirel.ee.agent.util.reflect;

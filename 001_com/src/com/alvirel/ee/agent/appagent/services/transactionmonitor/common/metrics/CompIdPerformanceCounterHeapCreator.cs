@@ -2,7 +2,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 {
     using System.Collections.Generic;
 	using ComponentLink = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ComponentLink;
-	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
+	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 	using IMetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 

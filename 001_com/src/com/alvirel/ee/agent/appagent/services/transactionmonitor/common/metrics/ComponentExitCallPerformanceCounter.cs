@@ -1,7 +1,7 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
     using System;
-	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
+	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using AgentRawMetricIdentifier = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.AgentRawMetricIdentifier;

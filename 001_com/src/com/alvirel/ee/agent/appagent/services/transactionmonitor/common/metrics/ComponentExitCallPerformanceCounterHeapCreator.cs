@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics
 {
-	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AExitComponent;
+	using AExitComponent = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AExitComponent;
 	using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 	using IMetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 

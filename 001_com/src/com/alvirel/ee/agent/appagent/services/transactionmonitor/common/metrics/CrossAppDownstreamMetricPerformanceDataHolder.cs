@@ -4,7 +4,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 
 	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CallType;
 
-	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CrossAppCorrelationType;
+	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppCorrelationType;
 
 	using MetricType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppDownstreamPerformanceCounterKey.MetricType;
 
@@ -14,7 +14,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 
 	using IMetricReporterFactory = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.IMetricReporterFactory;
 
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 
 	using AlviRel.Log;
 

@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using ObjectComparisonUtils = com.alvirel.ee.util.@object.ObjectComparisonUtils;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
-	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CrossAppCorrelationType;
+	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppCorrelationType;
 	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CallType;
 	using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 	/// <summary>

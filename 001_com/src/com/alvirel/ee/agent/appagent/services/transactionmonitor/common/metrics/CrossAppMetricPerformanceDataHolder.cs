@@ -4,7 +4,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 
 	using IMetricAggregator = com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot.IMetricAggregator;
 	using IMetricReporterFactory = com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.IMetricReporterFactory;
-	using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
+	using com.alvirel.ee.util.csspecific.collections;
 
 	/// <summary>
 	/// Is a global map of IMetricAggregator "performance counters" for cross app (or intra app) data.

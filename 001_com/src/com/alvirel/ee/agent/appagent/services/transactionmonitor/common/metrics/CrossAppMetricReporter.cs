@@ -4,8 +4,6 @@ using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
-using com.alvirel.ee.agent.commonservices.transactionmonitor;
-using com.alvirel.ee.agent.commonservices.transactionmonitor.boot;
 using com.alvirel.ee.agent.util;
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.agent.util.javalang;

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.boot;
-using com.alvirel.ee.agent.commonservices.transactionmonitor;
-using com.alvirel.ee.agent.commonservices.transactionmonitor.boot;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics

@@ -1,6 +1,5 @@
 using s8 = System;
 using s6 = System.Collections.Generic;
-using com.alvirel.ee.agent.services.transactionmonitor.impl;
 using com.alvirel.ee.agent.commonservices.metricgeneration;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.metrics;

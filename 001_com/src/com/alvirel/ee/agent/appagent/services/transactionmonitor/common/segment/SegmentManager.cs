@@ -4,7 +4,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segme
 	using System.Runtime.CompilerServices;
 	using System.Threading;
 	using AlviRel.Log;
-	using AsyncInstrumentationStrategy = com.alvirel.ee.agent.appagent.kernel.spi.AsyncInstrumentationStrategy;
+	using AsyncInstrumentationStrategy = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AsyncInstrumentationStrategy;
 	using InterceptorHealthMediator = com.alvirel.ee.agent.appagent.services.agentdiagnostics.safety.InterceptorHealthMediator;
 	using AgentBusinessTransaction = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.AgentBusinessTransaction;
 	using ICurrentTransactionContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ICurrentTransactionContext;
@@ -13,12 +13,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segme
 	using NodeProperty = com.alvirel.ee.agent.appagent.kernel.config.acnp.NodeProperty;
 	using IAgentProperties = com.alvirel.ee.agent.appagent.kernel.spi.IAgentProperties;
 	using IConfigManager = com.alvirel.ee.agent.appagent.kernel.spi.IConfigManager;
-	using BoundedConcurrentWeakKeyIdentityHashMap = com.alvirel.ee.agent.util.bounded.collections.BoundedConcurrentWeakKeyIdentityHashMap;
+	using com.alvirel.ee.agent.util.bounded.collections;
 	using AgentReflectionUtility = com.alvirel.ee.agent.util.reflect.AgentReflectionUtility;
 	using IAgentSchedulerManager = com.alvirel.ee.agent.configuration.spi.IAgentSchedulerManager;
-	using IBTDataLifecycleListener = com.alvirel.ee.agent.services.api.data.IBTDataLifecycleListener;
+	using IBTDataLifecycleListener = com.alvirel.ee.agent.appagent.services.transactionmonitor.IBTDataLifecycleListener;
 	using IAgentRunnable = com.alvirel.ee.util.csspecific.threads.IAgentRunnable;
-	using ConcurrentIdentitySet = com.alvirel.ee.util.collections.ConcurrentIdentitySet;
+	using com.alvirel.ee.util.collections;
 	using ConcurrentReferenceHashMap = com.alvirel.ee.util.collections.ConcurrentReferenceHashMap;
 	using ClockUtils = com.alvirel.ee.util.clock.ClockUtils;
 	using AgentTimeUnit = com.alvirel.ee.util.spi.AgentTimeUnit;

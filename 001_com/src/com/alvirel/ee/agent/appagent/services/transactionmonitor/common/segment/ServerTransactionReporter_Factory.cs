@@ -1,15 +1,11 @@
 using System;
-using com.alvirel.ee.agent.appagent.services.@abstract;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.agentdiagnostics.safety;
 using com.alvirel.ee.agent.appagent.services.bciengine;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.async2;
-using com.alvirel.ee.agent.appagent.services.bciengine.proxy.runtime.engine.spi.@internal;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.agent.commonservices.metricgeneration.@internal;
 using com.alvirel.ee.util;
-using AlviRelShimLogger = com.alvirel.ee.agent.shimlogger.AlviRelLogger;
 using dagger.@internal;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segment

@@ -7,7 +7,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml
     using AgentProperties = com.alvirel.ee.agent.appagent.kernel.AgentProperties;
     using Element = com.alvirel.org.w3c.dom.Element;
     using XMLParseUtility = com.alvirel.ee.util.xml.XMLParseUtility;
-    using XMLUtility = com.alvirel.ee.util.xml.XMLUtility;
     using XMLWriteException = com.alvirel.ee.util.xml.XMLWriteException;
     using XMLWriter = com.alvirel.ee.util.xml.XMLWriter;
 

@@ -10,7 +10,6 @@ using com.alvirel.ee.util;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.stringop;
-using java.lang;
 using System;
 using System.Text;
 

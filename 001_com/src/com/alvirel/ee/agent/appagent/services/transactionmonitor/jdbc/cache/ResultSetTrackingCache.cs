@@ -6,7 +6,6 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.stringop;
-using java.lang;
 using System.Text;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.cache

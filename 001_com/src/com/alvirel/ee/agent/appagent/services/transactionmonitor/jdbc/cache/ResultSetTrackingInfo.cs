@@ -1,5 +1,4 @@
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
-using java.lang;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.cache
 {

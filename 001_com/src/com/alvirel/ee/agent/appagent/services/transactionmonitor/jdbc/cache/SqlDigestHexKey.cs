@@ -1,5 +1,4 @@
 using com.alvirel.ee.agent.util;
-using java.lang;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.cache
 {

@@ -8,8 +8,7 @@ using com.alvirel.ee.controller.api.constants;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.resolution
 {
-    using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
-    using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+    using com.alvirel.ee.util.csspecific.collections;
     using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.userdata.pojo
 {
-    using ThreadLocalManager = com.alvirel.ee.agent.appagent.kernel.threadlocal.spi.ThreadLocalManager;
+    using ThreadLocalManager = com.alvirel.ee.agent.appagent.services.ThreadLocalManager;
     using MembersInjectors = dagger.@internal.MembersInjectors;
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.
 
     using AlviRel.Agent;
     using AlviRel.Agent.Conf;
-    using AlviRel.Agent.Conf.CustomTransformation.Types;
+    using static AlviRel.Agent.Conf.CustomTransformation.Types;
     using AlviRel.Agent.ManagedAPI;
     using AlviRel.Agent.Interceptors;
     using AlviRel.Log;
