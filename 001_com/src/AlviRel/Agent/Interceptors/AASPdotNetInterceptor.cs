@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using AlviRel.Common.Utilities;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 using com.alvirel.apm.appagent.api;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;

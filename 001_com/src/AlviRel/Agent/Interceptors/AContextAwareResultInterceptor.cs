@@ -16,11 +16,11 @@ namespace AlviRel.Agent.Interceptors
         /// Shared by every subclass; it holds weak references so cached exit calls can still be
         /// collected.
         /// </summary>
-        protected static BoundedConcurrentReferenceHashMap<Object, WeakReference<CurrentExitCall>> cachedCecs;
+        protected static BoundedConcurrentReferenceHashMap<Object, Utils.Wrappers.WeakReference<CurrentExitCall>> cachedCecs;
 
         static AContextAwareResultInterceptor()
         {
-            var builder = new BoundedConcurrentReferenceHashMapBuilder<Object, WeakReference<CurrentExitCall>>();
+            var builder = new BoundedConcurrentReferenceHashMapBuilder<Object, Utils.Wrappers.WeakReference<CurrentExitCall>>();
             // Caps the shared cache at 5000 entries.
             builder.withUpperLimit(5000);
             cachedCecs = builder.build();

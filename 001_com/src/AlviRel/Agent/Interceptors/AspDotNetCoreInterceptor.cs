@@ -6,7 +6,7 @@ using AlviRel.Common.Detection;
 using AlviRel.Common.Utilities;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 using com.alvirel.ee.agent.appagent.services.snapshot;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;

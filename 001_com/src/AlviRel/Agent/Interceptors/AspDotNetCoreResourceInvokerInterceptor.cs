@@ -7,8 +7,8 @@ using System.Diagnostics;
 namespace AlviRel.Agent.Interceptors
 {
     using Log;
-    using Common.Utilities.Reflection;
-    using Common.Utilities.TypeUtils;
+    using AlviRel.Common.Utilities.Reflection;
+    using AlviRel.Common.Utilities.TypeUtils;
 
     /// <summary>
     /// Hooks the MVC resource invoker so each request is named by controller and action, or by page

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Web;
 using AlviRel.Agent.EUMUtil;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace AlviRel.Agent.Interceptors

@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using AlviRel.Agent.EUMUtil;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 
 namespace AlviRel.Agent.Interceptors
 {

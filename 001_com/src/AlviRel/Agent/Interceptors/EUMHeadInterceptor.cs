@@ -3,7 +3,7 @@ using System.Web;
 using System.Web.UI;
 using AlviRel.Agent.EUMUtil;
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
-using com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace AlviRel.Agent.Interceptors

@@ -38,30 +38,30 @@ namespace AlviRel.Agent.Interceptors
             return -1;
         }
 
-        protected override TransactionExitPointType? getExitPointType()
+        protected internal override TransactionExitPointType? getExitPointType()
         {
             return TransactionExitPointType.WEB_SERVICE;
         }
 
-        protected override bool isHostResolverOnMethodBegin(CurrentExitCall currentExitCall)
+        protected internal override bool isHostResolverOnMethodBegin(CurrentExitCall currentExitCall)
         {
             // Host resolver to be called on method begin
             return true;
         }
 
-        protected override bool isMetricsReporter()
+        protected internal override bool isMetricsReporter()
         {
             return true;
         }
 
-        protected override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)
+        protected internal override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)
         {
             return BackendResolver.Value;
         }
 
         #region Common Start
 
-        protected override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
+        protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
             WebServiceCurrentExitCall wsce = new WebServiceCurrentExitCall(this);
 
@@ -70,7 +70,7 @@ namespace AlviRel.Agent.Interceptors
             return wsce;
         }
 
-        protected override void addBackendCallDetailsForSnapshot(CurrentExitCall currentExitCall, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, SnapshotExitCall exitCallDetail)
+        protected internal override void addBackendCallDetailsForSnapshot(CurrentExitCall currentExitCall, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, SnapshotExitCall exitCallDetail)
         {
             Log.Debug("Adding snapshot backend details for web service client.");
             // Reads the service info from the monitor's current exit call, not the passed-in one,
@@ -143,7 +143,7 @@ namespace AlviRel.Agent.Interceptors
 
         #region Async Helpers
 
-        protected override string GetContinuationDetails(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, CurrentExitCall currentExitCall)
+        protected internal override string GetContinuationDetails(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, CurrentExitCall currentExitCall)
         {
             // Correlation key for async gRPC calls is acquired via GetCorrelationObject method.
             Log.Warn("GetContinuationDetails should not have been called");
@@ -183,12 +183,12 @@ namespace AlviRel.Agent.Interceptors
             return new GrpcServiceInvokeInfo(_asyncCallActivators.New(invokedObject).Wrapper, _methodType);
         }
 
-        protected override void ReplaceHeader(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, string headerName, string headerValue)
+        protected internal override void ReplaceHeader(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, string headerName, string headerValue)
         {
             _correlationSetter.SetCorrelationHeader(new MethodContext(invokedObject, paramValues, null, null), headerName, headerValue);
         }
 
-        protected override object GetCorrelationObject(object invokedObject, object[] paramValues, object returnValue)
+        protected internal override object GetCorrelationObject(object invokedObject, object[] paramValues, object returnValue)
         {
             // The returned call object implements IAsyncResult and serves as the key that ties the
             // completion back to this exit call.

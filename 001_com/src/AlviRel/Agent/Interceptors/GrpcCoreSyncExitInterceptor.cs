@@ -37,12 +37,12 @@ namespace AlviRel.Agent.Interceptors
 
         #region Start of the Common Exit Point
 
-        protected override TransactionExitPointType? getExitPointType()
+        protected internal override TransactionExitPointType? getExitPointType()
         {
             return TransactionExitPointType.WEB_SERVICE;
         }
 
-        protected override bool isHostResolverOnMethodBegin(CurrentExitCall currentExitCall)
+        protected internal override bool isHostResolverOnMethodBegin(CurrentExitCall currentExitCall)
         {
             // Host resolver to be called on method begin
             return true;
@@ -80,30 +80,30 @@ namespace AlviRel.Agent.Interceptors
         /// </summary>
         readonly string _methodType = "Unary"; // Async not implemented for Call Invoker. IInterceptJointPoint.RequestKeyAsync does not have the request parameter
 
-        protected override bool isTransactionCorrelationOnMethodBegin(int transformationId)
+        protected internal override bool isTransactionCorrelationOnMethodBegin(int transformationId)
         {
             return true;
         }
 
-        protected override bool isTransactionCorrelationOnMethodEnd(int transformationId)
+        protected internal override bool isTransactionCorrelationOnMethodEnd(int transformationId)
         {
             // No support for methods where return value could contain correlation information
             return false;
         }
 
-        protected override object getHeaderCarrier(object invokedObject, object[] paramValues, object returnValue)
+        protected internal override object getHeaderCarrier(object invokedObject, object[] paramValues, object returnValue)
         {
             // The carrier bundles the target, arguments and return value so the correlation setter
             // can find where the headers go.
             return new MethodContext(invokedObject, paramValues, null, returnValue);
         }
 
-        protected override string produceCorrelationHeader(ICurrentTransactionContext context)
+        protected internal override string produceCorrelationHeader(ICurrentTransactionContext context)
         {
             return TransactionMonitoringService.getTransactionMonitor().getTxCorrelator().getCorrelationHeader(context);
         }
 
-        protected override void setHeaderOnCarrier(object carrier, string headerName, string headerValue)
+        protected internal override void setHeaderOnCarrier(object carrier, string headerName, string headerValue)
         {
             // With no carrier there is nowhere to write the header, so it is dropped.
             if (carrier == null) return;
@@ -111,7 +111,7 @@ namespace AlviRel.Agent.Interceptors
             _correlationSetter.SetCorrelationHeader((MethodContext)carrier, headerName, headerValue);
         }
 
-        protected override bool canWriteExtraHeaders()
+        protected internal override bool canWriteExtraHeaders()
         {
             return true;
         }
@@ -138,7 +138,7 @@ namespace AlviRel.Agent.Interceptors
             onMethodEndTracked(state, invokedObject, env.DeclaringType, env.MethodName, paramValues, thrownException, returnValue, -1);
         }
 
-        protected override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
+        protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
             WebServiceCurrentExitCall wsce = new WebServiceCurrentExitCall(this);
 
@@ -147,17 +147,17 @@ namespace AlviRel.Agent.Interceptors
             return wsce;
         }
 
-        protected override bool isMetricsReporter()
+        protected internal override bool isMetricsReporter()
         {
             return true;
         }
 
-        protected override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)
+        protected internal override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)
         {
             return BackendResolver.Value;
         }
 
-        protected override void addBackendCallDetailsForSnapshot(CurrentExitCall currentExitCall, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, SnapshotExitCall exitCallDetail)
+        protected internal override void addBackendCallDetailsForSnapshot(CurrentExitCall currentExitCall, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, SnapshotExitCall exitCallDetail)
         {
             Log.Debug("Adding snapshot backend details for web service client.");
             // Casts the monitor's current exit call, so it must be the WebServiceCurrentExitCall

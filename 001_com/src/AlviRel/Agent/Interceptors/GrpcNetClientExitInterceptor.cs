@@ -23,7 +23,7 @@ namespace AlviRel.Agent.Interceptors
     {
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.grpc.GrpcClientExitInterceptor");
         private static readonly TypedReflectorActivator<object, IGrpcCall> _grpcCallActivators = new TypedReflectorActivator<object, IGrpcCall>();
-        private static readonly ReflectorActivator<object, IHttpRequestMessage> _requestMessageActivator = new ReflectorActivator<object, IHttpRequestMessage>(ReflectorType.Strong);
+        private static readonly ReflectorActivator<object, Grpc.IHttpRequestMessage> _requestMessageActivator = new ReflectorActivator<object, Grpc.IHttpRequestMessage>(ReflectorType.Strong);
         /// <summary>
         /// Created from the first invoked object and reused afterwards, so every call through this
         /// instance must share that object's type.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Net;
-using com.alvirel.ee.@object;
 using com.alvirel.ee.agent;
 using com.alvirel.ee.agent.appagent;
 using com.alvirel.ee.agent.appagent.kernel;

@@ -6,11 +6,11 @@ using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmo
 using System;
 using System.Threading;
 using CallType = com.alvirel.ee.controller.api.constants.CallType;
-using InterceptorGroups = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.InterceptorGroups;
 using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 using SnapshotExitCall = com.alvirel.ee.controller.api.dto.transactionmonitor.SnapshotExitCall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using AlviRel.Common.Utilities;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Log;
 using static AlviRel.Agent.Instrumentors.Redis;
 using AlviRel.Agent.Interceptors.BackendResolvers;

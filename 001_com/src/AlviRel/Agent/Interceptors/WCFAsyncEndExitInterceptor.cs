@@ -8,7 +8,6 @@ using AlviRel.Agent.Interceptors.BackendResolvers;
 using AlviRel.Log;
 
 using ITransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
-using InterceptorGroups = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.InterceptorGroups;
 using TransactionExitPointType = com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType;
 using SnapshotExitCall = com.alvirel.ee.controller.api.dto.transactionmonitor.SnapshotExitCall;
 

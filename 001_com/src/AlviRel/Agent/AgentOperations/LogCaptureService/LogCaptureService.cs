@@ -11,7 +11,7 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
     {
         static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.ops.LogCaptureService");
 
-        private ConcurrentHashMap<long?, IAgentOperation> operations = new ConcurrentHashMap<long?, IAgentOperation>();
+        private com.alvirel.ee.util.csspecific.collections.ConcurrentHashMap<long?, IAgentOperation> operations = new com.alvirel.ee.util.csspecific.collections.ConcurrentHashMap<long?, IAgentOperation>();
 
         /// <summary>
         /// Ids are collected first and removed after enumeration ends so the map is not changed
@@ -121,9 +121,9 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
             }
         }
 
-        public ADMap<long?, AppAgentOperationStatus?> getOperationStatusUpdates()
+        public ns<long?, AppAgentOperationStatus?> getOperationStatusUpdates()
         {
-            ADMap<long?, AppAgentOperationStatus?> map = new ADHashMap<long?, AppAgentOperationStatus?>();
+            ns<long?, AppAgentOperationStatus?> map = new nv<long?, AppAgentOperationStatus?>();
 
             Enumeration<long?> iter = operations.keys();
 

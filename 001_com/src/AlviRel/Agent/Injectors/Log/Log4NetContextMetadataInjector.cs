@@ -1,6 +1,7 @@
 using System;
 using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.TypeUtils;
+using Delegates = AlviRel.Common.Utilities.Delegates;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Injectors.Log;

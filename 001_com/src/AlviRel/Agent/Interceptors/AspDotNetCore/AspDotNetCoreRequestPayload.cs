@@ -3,7 +3,6 @@ using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Agent.Interceptors.Reflectors;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
-using java.util;
 using System;
 using System.Reflection;
 using AlviRel.Common.Utilities.TypeUtils;

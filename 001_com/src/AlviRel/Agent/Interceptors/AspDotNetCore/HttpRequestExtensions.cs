@@ -6,7 +6,7 @@ using System.Text;
 
 namespace AlviRel.Agent.Interceptors.AspDotNetCore
 {
-    public static class HttpRequestExtensions
+    internal static class HttpRequestExtensions
     {
         /// <summary>
         /// The header reflector is shared statically by all requests.

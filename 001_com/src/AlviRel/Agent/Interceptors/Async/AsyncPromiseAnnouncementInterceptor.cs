@@ -12,7 +12,6 @@ using System.Linq;
 using NonBootTransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using SpiTransactionMonitor = com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using Util = com.alvirel.ee.util;
-using static AlviRel.CoreNeutral.Async.TaskState;
 
 namespace AlviRel.Agent.Interceptors.Async
 {

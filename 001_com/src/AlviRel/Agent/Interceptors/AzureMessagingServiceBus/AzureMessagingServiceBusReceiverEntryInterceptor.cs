@@ -54,21 +54,21 @@ namespace AlviRel.Agent.Interceptors.AzureMessagingServiceBus
             return RootNode.ROOT_NODE;
         }
 
-        public object MethodBegin(AlviRel.Agent.Interceptors.MethodExecutionEnv env)
+        public object MethodBegin(MethodExecutionEnv env)
         {
             return onMethodBegin(env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.CurrentTransformationContextId);
         }
 
-        public void MethodEnd(object state, AlviRel.Agent.Interceptors.MethodExecutionEnv env)
+        public void MethodEnd(object state, MethodExecutionEnv env)
         {
             // The transaction is not ended here; it is ended later by EndTransaction once the
             // returned task finishes.
             TaskEndInterceptorHelper.RegisterForTaskEndHandling(this, state, env);
         }
 
-        public void EndTransaction(object state, AlviRel.Agent.Interceptors.MethodExecutionEnv env, IAsyncResult task)
+        public void EndTransaction(object state, MethodExecutionEnv env, IAsyncResult task)
         {
-            onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
+            onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.Exception as Exception, env.Returnvalue, env.CurrentTransformationContextId);
         }
 
         protected internal override IMatchPointPayload initPayLoad(IBTContext btContext, object invokedObject, String className, String methodName, object[] paramValues, int transformationId)

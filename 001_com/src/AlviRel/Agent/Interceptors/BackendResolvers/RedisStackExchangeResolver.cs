@@ -8,7 +8,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
-using Marker=AlviRel.Common.Utilities.TypeUtils.Marker;
+using AlviRel.Common.Utilities.TypeUtils;
 using static AlviRel.Agent.Instrumentors.Redis;
 using AlviRel.Log;
 
@@ -22,7 +22,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
     {
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.RedisStackExchangeResolver");
 
-        private static MarkedGetter<Collection<EndPoint>, IConnectionMultiplexer> _endpointsGetter = new("EndPoints");
+        private static MarkedGetter<System.Collections.ObjectModel.Collection<EndPoint>, IConnectionMultiplexer> _endpointsGetter = new("EndPoints");
 
         private static SafeGetter<string, EndPoint> _dnsEndpointHostGetter = new(new[] { "Host" }, false);
 
@@ -40,7 +40,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
 
             try
             {
-                Collection<EndPoint> endPointsCollection = _endpointsGetter.Invoke(invokedObject);
+                System.Collections.ObjectModel.Collection<EndPoint> endPointsCollection = _endpointsGetter.Invoke(invokedObject);
 
                 if (endPointsCollection is { Count: > 0 })
                 {

@@ -11,7 +11,7 @@ namespace AlviRel.Agent.Interceptors.Http
     /// </summary>
     [RuntimeTarget("System.Net.Http.Headers.HttpHeaders, System.Net.Http", MinimumSupportedVersion = "2.0.0")]
     [FrameworkReference(
-       frameworkName: "Microsoft.NETCore.App",
+       name: "Microsoft.NETCore.App",
        Versions = "[3.1,)")]
     [NugetPackage(name: "System.Net.Http", Versions = "[2.0,)")]
     public interface IHttpHeaders

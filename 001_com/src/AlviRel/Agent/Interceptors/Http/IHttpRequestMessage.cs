@@ -13,7 +13,7 @@ namespace AlviRel.Agent.Interceptors.Http
     /// </summary>
     [RuntimeTarget("System.Net.Http.HttpRequestMessage, System.Net.Http", MinimumSupportedVersion = "2.0.0")]
     [FrameworkReference(
-       frameworkName: "Microsoft.NETCore.App",
+       name: "Microsoft.NETCore.App",
        Versions = "[3.1,)")]
     [NugetPackage(name: "System.Net.Http", Versions = "[2.0,)")]
     public interface IHttpRequestMessage

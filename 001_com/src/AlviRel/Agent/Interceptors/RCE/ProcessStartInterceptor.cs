@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using AlviRel.Agent.Services;
 using ITransactionMonitors = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
-using STransaction = com.alvirel.ee.controller.api.constants.Constants.STransaction;
-using AssemblyUtils = AlviRel.Agent.Interceptors.Utility.AssemblyUtils;
 
 namespace AlviRel.Agent.Interceptors.RCE
 {

@@ -6,6 +6,7 @@ using System.Security.Principal;
 using System.Threading;
 using AlviRel.Agent.Interceptors.AspDotNetCore;
 using AlviRel.Common.Utilities;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Log;
 
 namespace AlviRel.Agent.Interceptors.Reflectors

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AlviRel.Common.Utilities.TypeUtils;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Agent.Interceptors.AspDotNetCore;
 using AlviRel.Common.Utilities.TestUtils;
@@ -97,6 +98,14 @@ namespace AlviRel.Agent.Interceptors.Reflectors
             string Key { get; }
 
             IList<string> Value { get; }
+        }
+
+        /// <summary>
+        /// Marks a query or form collection, an IEnumerable of KeyValuePair&lt;string, StringValues&gt;
+        /// whose items are read through IKeyValuePairOfStringToStringValues.
+        /// </summary>
+        private interface IEnumerableOfKeyValuePairOfStringToStringValues
+        {
         }
 
         private static readonly RuntimeType KeyValueStringValuesPairType =

@@ -12,7 +12,6 @@ using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.util.csspecific.collections;
-using Ensure = AlviRel.Common.Utilities.PreConditions.Ensure;
 
 namespace AlviRel.Agent.Interceptors.Reflectors
 {

@@ -1,4 +1,3 @@
-using AlviRel.Agent.Logging;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Log;
 

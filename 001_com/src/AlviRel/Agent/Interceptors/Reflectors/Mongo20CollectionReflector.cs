@@ -1,5 +1,4 @@
 using System.Collections;
-using AlviRel.Agent.Logging;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Log;
 

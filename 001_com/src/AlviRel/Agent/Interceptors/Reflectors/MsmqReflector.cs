@@ -9,6 +9,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
 using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.jms;
+using MessageType = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.jms.MessageType;
 
 namespace AlviRel.Agent.Interceptors.Reflectors
 {

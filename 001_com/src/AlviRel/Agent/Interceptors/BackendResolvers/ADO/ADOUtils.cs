@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using AlviRel.Agent.Interceptors.BackendResolvers.ADO;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Log;
-using AlviRel.Utils.Collections;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
 using com.alvirel.ee.controller.api.dto;

@@ -7,8 +7,6 @@ using AlviRel.Common.Utilities;
 using AlviRel.Common.Utilities.Injection;
 using AlviRel.Common.Utilities.Reflection;
 using AlviRel.Log;
-using com.alvirel.ee.controller.api.dto.
-    transactionmonitor.snapshot.execution;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 
 namespace AlviRel.Agent.Interceptors.NServiceBus.BackendDetectors

@@ -20,6 +20,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config
 		/// An implementation can also serve the GENERIC integrations API scheme when the map holds
 		/// the same transaction details as the payload's request information.
 		/// </summary>
-		System.String getName(IMatchPointPayload matchPointPayload, Map<System.String, System.String> properties);
+		System.String getName(IMatchPointPayload matchPointPayload, ADMap<System.String, System.String> properties);
 	}
 }

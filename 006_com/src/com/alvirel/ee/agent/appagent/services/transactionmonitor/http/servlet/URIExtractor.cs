@@ -9,6 +9,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
     {
         /// <param name="request"> an arbitrary HTTP message </param>
         /// <returns> the URI for the given HTTP message or an empty {@code String} if the URI could not be extracted </returns>
-        System.String getUri(Logger logger, System.Object request);
+        System.String getUri(AlviRel.Log.ILogger logger, System.Object request);
     }
 }
