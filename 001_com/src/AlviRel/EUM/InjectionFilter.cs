@@ -66,8 +66,8 @@ namespace AlviRel.EUM
             {
                 // The header goes in at the byte offset where the head tag ends, so the bytes
                 // around it are written exactly as received.
-                var offset = _encoding.GetByteCount(text.Substring(0, match.Index + match.Length));
-                WritePending(offset, IsUnhooked() ? null : _header);
+                var headEnd = _encoding.GetByteCount(text.Substring(0, match.Index + match.Length));
+                WritePending(headEnd, IsUnhooked() ? null : _header);
                 Log.Trace($"EUM header injected into the response for {_url}");
             }
         }

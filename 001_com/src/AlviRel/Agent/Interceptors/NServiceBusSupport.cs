@@ -15,7 +15,7 @@ namespace AlviRel.Agent.Interceptors
         private static bool? _inNServiceBusReceiveContext = null;
         public static bool InNServiceBusReceiveContext() {
             if (!_inNServiceBusReceiveContext.HasValue) {
-                _inNServiceBusReceiveContext = MethodContext.CalledFromAny(
+                _inNServiceBusReceiveContext = Services.MethodContext.CalledFromAny(
                         "NServiceBus.Transports.Msmq.MsmqDequeueStrategy.Action", //MSMQ with version <5.0
                         "NServiceBus.Transports.RabbitMQ.RabbitMqDequeueStrategy.ConsumeMessages" //RabbitMQ
                         );

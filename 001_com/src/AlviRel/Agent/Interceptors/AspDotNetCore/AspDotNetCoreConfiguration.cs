@@ -109,7 +109,7 @@ namespace AlviRel.Agent.Interceptors.AspDotNetCore
         public const string WeakReferencesProperty = "aspdotnet-core-weak-references";
         /// <summary>
         /// The reflector type changes only on a real transition; Weak when weak references are
-        /// used, On otherwise.
+        /// used, Strong otherwise.
         /// </summary>
         public static bool UseWeakReferences
         {
@@ -119,7 +119,7 @@ namespace AlviRel.Agent.Interceptors.AspDotNetCore
                 if (_useWeakReferences != value)
                 {
                     _useWeakReferences = value;
-                    _reflectorType = _useWeakReferences ? ReflectorType.Weak : ReflectorType.On;
+                    _reflectorType = _useWeakReferences ? ReflectorType.Weak : ReflectorType.Strong;
                 }
             }
         }

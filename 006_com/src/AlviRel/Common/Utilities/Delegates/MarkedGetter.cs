@@ -23,6 +23,10 @@ namespace AlviRel.Common.Utilities.Delegates
 			RuntimeTargetCache<TMarker>.ResolveProperty(markedProperty.Name))
 		{
 		}
+
+		public MarkedGetter(string markedProperty) : this((MarkedName)markedProperty)
+		{
+		}
 	}
 
 	/// <summary>
@@ -38,6 +42,10 @@ namespace AlviRel.Common.Utilities.Delegates
 		public MarkedGetter(MarkedName markedProperty) : base(
 			RuntimeTargetCache<TMarker>.ResolveRuntimeTargets(),
 			RuntimeTargetCache<TMarker>.ResolveProperty(markedProperty.Name))
+		{
+		}
+
+		public MarkedGetter(string markedProperty) : this((MarkedName)markedProperty)
 		{
 		}
 	}

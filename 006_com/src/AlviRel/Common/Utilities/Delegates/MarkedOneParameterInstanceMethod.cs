@@ -39,6 +39,10 @@ namespace AlviRel.Common.Utilities.Delegates
 			RuntimeTargetCache<TMarker>.ResolveMethod(methodName.Name))
 		{
 		}
+
+		public MarkedOneParameterInstanceMethod(string methodName) : this((MarkedName)methodName)
+		{
+		}
 	}
 
 	/// <summary>
@@ -72,6 +76,10 @@ namespace AlviRel.Common.Utilities.Delegates
 		public MarkedOneParameterInstanceMethod(MarkedName methodName) : base(1,
 			RuntimeTargetCache<TMarker>.ResolveRuntimeTargets(),
 			RuntimeTargetCache<TMarker>.ResolveMethod(methodName.Name))
+		{
+		}
+
+		public MarkedOneParameterInstanceMethod(string methodName) : this((MarkedName)methodName)
 		{
 		}
 	}

@@ -37,6 +37,10 @@ namespace AlviRel.Common.Utilities.Delegates
 			RuntimeTargetCache<TMarker>.ResolveRuntimeTargets(), RuntimeTargetCache<TMarker>.ResolveMethod(methodName.Name))
 		{
 		}
+
+		public MarkedZeroParameterInstanceMethod(string methodName) : this((MarkedName)methodName)
+		{
+		}
 	}
 
 	/// <summary>
@@ -67,6 +71,10 @@ namespace AlviRel.Common.Utilities.Delegates
 			0,
 			RuntimeTargetCache<TMarker>.ResolveRuntimeTargets(),
 			RuntimeTargetCache<TMarker>.ResolveMethod(methodName.Name))
+		{
+		}
+
+		public MarkedZeroParameterInstanceMethod(string methodName) : this((MarkedName)methodName)
 		{
 		}
 	}

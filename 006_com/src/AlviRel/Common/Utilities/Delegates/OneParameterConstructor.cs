@@ -13,7 +13,7 @@ namespace AlviRel.Common.Utilities.Delegates
 
 		private SafeOneParameterInstanceConstructorDelegate<TRet, TParameter0> _delegate;
 
-		public OneParameterConstructor(RuntimeType runtimeType, RuntimeType[] paramTypes) : base(1, paramTypes)
+		public OneParameterConstructor(RuntimeType runtimeType, params RuntimeType[] paramTypes) : base(1, paramTypes)
 		{
 			_runtimeType = runtimeType;
 		}

@@ -11,17 +11,17 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class ThreeParameterInstanceMethod<TOwner, TParameter0, TParameter1, TParameter2>
         : InstanceMethod<TOwner, SafeThreeParameterVoidInstanceMethodDelegate<TOwner, TParameter0, TParameter1, TParameter2>>
     {
-        public ThreeParameterInstanceMethod(RuntimeTarget runtimeTarget, string methodName, RuntimeType[] paramTypes) 
+        public ThreeParameterInstanceMethod(RuntimeTarget runtimeTarget, string methodName, params RuntimeType[] paramTypes) 
             : base(3, runtimeTarget, methodName, paramTypes)
         {
         }
 
-        public ThreeParameterInstanceMethod(IEnumerable<RuntimeTarget> runtimeTargets, string methodName, RuntimeType[] paramTypes)
+        public ThreeParameterInstanceMethod(IEnumerable<RuntimeTarget> runtimeTargets, string methodName, params RuntimeType[] paramTypes)
             : base(3, runtimeTargets, methodName, paramTypes)
         {
         }
 
-        public ThreeParameterInstanceMethod(Type preSpecifiedRuntimeType, string methodName, RuntimeType[] paramTypes) 
+        public ThreeParameterInstanceMethod(Type preSpecifiedRuntimeType, string methodName, params RuntimeType[] paramTypes) 
             : base(3, preSpecifiedRuntimeType, methodName, paramTypes)
         {
         }

@@ -11,12 +11,12 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class ThreeParameterStaticMethod<TRet, TParameter0, TParameter1, TParameter2>
         : StaticMethod<SafeThreeParameterStaticMethodDelegate<TRet, TParameter0, TParameter1, TParameter2>>
     {
-        public ThreeParameterStaticMethod(RuntimeType runtimeType, string methodName, RuntimeType[] paramTypes)
+        public ThreeParameterStaticMethod(RuntimeType runtimeType, string methodName, params RuntimeType[] paramTypes)
             : base(3, runtimeType, methodName, paramTypes)
         {
         }
 
-        public ThreeParameterStaticMethod(Type runtimeType, string methodName, RuntimeType[]? paramTypes)
+        public ThreeParameterStaticMethod(Type runtimeType, string methodName, params RuntimeType[]? paramTypes)
             : base(3, runtimeType, methodName, paramTypes!)
         {
         }

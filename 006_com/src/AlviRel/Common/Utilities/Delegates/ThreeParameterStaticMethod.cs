@@ -10,7 +10,7 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class ThreeParameterStaticMethod<TParameter0, TParameter1, TParameter2>
         : StaticMethod<SafeThreeParameterVoidStaticMethodDelegate<TParameter0, TParameter1, TParameter2>>
     {
-        public ThreeParameterStaticMethod(RuntimeType runtimeType, string methodName, RuntimeType[] paramTypes)
+        public ThreeParameterStaticMethod(RuntimeType runtimeType, string methodName, params RuntimeType[] paramTypes)
             : base(3, runtimeType, methodName, paramTypes)
         {
         }
@@ -18,7 +18,7 @@ namespace AlviRel.Common.Utilities.Delegates
         /// <summary>
         /// The parameter types may be null here. Resolution is then left to the argument values.
         /// </summary>
-        public ThreeParameterStaticMethod(Type runtimeType, string methodName, RuntimeType[]? paramTypes)
+        public ThreeParameterStaticMethod(Type runtimeType, string methodName, params RuntimeType[]? paramTypes)
             : base(3, runtimeType, methodName, paramTypes!)
         {
         }

@@ -11,7 +11,7 @@ namespace AlviRel.Common.Utilities.Delegates
         private readonly RuntimeType _runtimeType;
         private SafeTwoParameterInstanceConstructorDelegate<TRet, TParameter0, TParameter1>? _delegate;
 
-        public TwoParameterConstructor(RuntimeType runtimeType, RuntimeType[]? paramTypes)
+        public TwoParameterConstructor(RuntimeType runtimeType, params RuntimeType[]? paramTypes)
             : base(2, paramTypes)
         {
             _runtimeType = runtimeType;

@@ -11,17 +11,17 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class TwoParameterInstanceMethod<TOwner, TParameter0, TParameter1>
         : InstanceMethod<TOwner, SafeTwoParameterVoidInstanceMethodDelegate<TOwner, TParameter0, TParameter1>>
     {
-        public TwoParameterInstanceMethod(RuntimeTarget runtimeTarget, string methodName, RuntimeType[] paramTypes)
+        public TwoParameterInstanceMethod(RuntimeTarget runtimeTarget, string methodName, params RuntimeType[] paramTypes)
             : base(2, runtimeTarget, methodName, paramTypes)
         {
         }
 
-        public TwoParameterInstanceMethod(IEnumerable<RuntimeTarget> runtimeTargets, string methodName, RuntimeType[] paramTypes)
+        public TwoParameterInstanceMethod(IEnumerable<RuntimeTarget> runtimeTargets, string methodName, params RuntimeType[] paramTypes)
             : base(2, runtimeTargets, methodName, paramTypes)
         {
         }
 
-        public TwoParameterInstanceMethod(Type preSpecifiedRuntimeType, string methodName, RuntimeType[] paramTypes)
+        public TwoParameterInstanceMethod(Type preSpecifiedRuntimeType, string methodName, params RuntimeType[] paramTypes)
             : base(2, preSpecifiedRuntimeType, methodName, paramTypes)
         {
         }

@@ -10,12 +10,12 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class TwoParameterStaticMethod<TRet, TParameter0, TParameter1>
         : StaticMethod<SafeTwoParameterStaticMethodDelegate<TRet, TParameter0, TParameter1>>
     {
-        public TwoParameterStaticMethod(RuntimeType runtimeType, string methodName, RuntimeType[] paramTypes)
+        public TwoParameterStaticMethod(RuntimeType runtimeType, string methodName, params RuntimeType[] paramTypes)
             : base(2, runtimeType, methodName, paramTypes)
         {
         }
 
-        public TwoParameterStaticMethod(Type runtimeType, string methodName, RuntimeType[]? paramTypes)
+        public TwoParameterStaticMethod(Type runtimeType, string methodName, params RuntimeType[]? paramTypes)
             : base(2, runtimeType, methodName, paramTypes!)
         {
         }

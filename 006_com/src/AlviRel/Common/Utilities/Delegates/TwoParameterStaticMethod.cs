@@ -10,7 +10,7 @@ namespace AlviRel.Common.Utilities.Delegates
     public sealed class TwoParameterStaticMethod<TParameter0, TParameter1>
         : StaticMethod<SafeTwoParameterVoidStaticMethodDelegate<TParameter0, TParameter1>>
     {
-        public TwoParameterStaticMethod(RuntimeType runtimeType, string methodName, RuntimeType[] paramTypes)
+        public TwoParameterStaticMethod(RuntimeType runtimeType, string methodName, params RuntimeType[] paramTypes)
             : base(2, runtimeType, methodName, paramTypes)
         {
         }
@@ -18,7 +18,7 @@ namespace AlviRel.Common.Utilities.Delegates
         /// <summary>
         /// The parameter types may be null, in which case the arguments drive the lookup.
         /// </summary>
-        public TwoParameterStaticMethod(Type runtimeType, string methodName, RuntimeType[]? paramTypes)
+        public TwoParameterStaticMethod(Type runtimeType, string methodName, params RuntimeType[]? paramTypes)
             : base(2, runtimeType, methodName, paramTypes!)
         {
         }

@@ -8,7 +8,7 @@ namespace AlviRel.Common.Utilities.Injection
   {
     private static readonly LazyLogger Log = new LazyLogger("AlviRel.Utils.Injection.OneParameterMethods");
 
-    public static void InitOnce<TRet, TParameter0>(ref SafeOneParameterInstanceConstructorDelegate<TRet, TParameter0> safeDelegate, Type actualReturnType, Type[] paramTypes)
+    public static void InitOnce<TRet, TParameter0>(ref SafeOneParameterInstanceConstructorDelegate<TRet, TParameter0> safeDelegate, Type actualReturnType, params Type[] paramTypes)
     {
         // EnsureInitialized only runs the factory while the field is null. Create always returns a
         // wrapper, even when the lookup failed, so a failed lookup is cached too and is never
@@ -20,7 +20,7 @@ namespace AlviRel.Common.Utilities.Injection
         });
     }
 
-    public static void InitOnce<TRet, TOwner, TParameter0>(ref SafeOneParameterInstanceMethodDelegate<TRet, TOwner, TParameter0> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes)
+    public static void InitOnce<TRet, TOwner, TParameter0>(ref SafeOneParameterInstanceMethodDelegate<TRet, TOwner, TParameter0> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes)
     {
         LazyInitializer.EnsureInitialized(ref safeDelegate, () =>
         {
@@ -28,7 +28,7 @@ namespace AlviRel.Common.Utilities.Injection
         });
     }
 
-    public static void InitOnce<TRet, TParameter0>(ref SafeOneParameterStaticMethodDelegate<TRet, TParameter0> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes)
+    public static void InitOnce<TRet, TParameter0>(ref SafeOneParameterStaticMethodDelegate<TRet, TParameter0> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes)
     {
         LazyInitializer.EnsureInitialized(ref safeDelegate, () =>
         {
@@ -36,7 +36,7 @@ namespace AlviRel.Common.Utilities.Injection
         });
     }
 
-    public static void InitOnce<TOwner, TParameter0>(ref SafeOneParameterVoidInstanceMethodDelegate<TOwner, TParameter0> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes)
+    public static void InitOnce<TOwner, TParameter0>(ref SafeOneParameterVoidInstanceMethodDelegate<TOwner, TParameter0> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes)
     {
         LazyInitializer.EnsureInitialized(ref safeDelegate, () =>
         {
@@ -44,7 +44,7 @@ namespace AlviRel.Common.Utilities.Injection
         });
     }
 
-    public static void InitOnce<TParameter0>(ref SafeOneParameterVoidStaticMethodDelegate<TParameter0> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes)
+    public static void InitOnce<TParameter0>(ref SafeOneParameterVoidStaticMethodDelegate<TParameter0> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes)
     {
         LazyInitializer.EnsureInitialized(ref safeDelegate, () =>
         {

@@ -309,23 +309,23 @@ namespace AlviRel.Common.Utilities.Injection
         /// to safeDelegate. Because Create never returns null, the field is set on the first call
         /// even when the lookup failed.
         /// </summary>
-        public static void InitOnce<TRet, TParameter0, TParameter1>(ref SafeTwoParameterInstanceConstructorDelegate<TRet, TParameter0, TParameter1> safeDelegate, Type actualReturnType, Type[] paramTypes) {
+        public static void InitOnce<TRet, TParameter0, TParameter1>(ref SafeTwoParameterInstanceConstructorDelegate<TRet, TParameter0, TParameter1> safeDelegate, Type actualReturnType, params Type[] paramTypes) {
             LazyInitializer.EnsureInitialized(ref safeDelegate, () => SafeTwoParameterInstanceConstructorDelegate<TRet, TParameter0, TParameter1>.Create(actualReturnType, paramTypes));
         }
 
-        public static void InitOnce<TRet, TOwner, TParameter0, TParameter1>(ref SafeTwoParameterInstanceMethodDelegate<TRet, TOwner, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes) {
+        public static void InitOnce<TRet, TOwner, TParameter0, TParameter1>(ref SafeTwoParameterInstanceMethodDelegate<TRet, TOwner, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes) {
             LazyInitializer.EnsureInitialized(ref safeDelegate, () => SafeTwoParameterInstanceMethodDelegate<TRet, TOwner, TParameter0, TParameter1>.Create(runtimeType, methodName, paramTypes));
         }
 
-        public static void InitOnce<TRet, TParameter0, TParameter1>(ref SafeTwoParameterStaticMethodDelegate<TRet, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes) {
+        public static void InitOnce<TRet, TParameter0, TParameter1>(ref SafeTwoParameterStaticMethodDelegate<TRet, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes) {
             LazyInitializer.EnsureInitialized(ref safeDelegate, () => SafeTwoParameterStaticMethodDelegate<TRet, TParameter0, TParameter1>.Create(runtimeType, methodName, paramTypes));
         }
 
-        public static void InitOnce<TOwner, TParameter0, TParameter1>(ref SafeTwoParameterVoidInstanceMethodDelegate<TOwner, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes) {
+        public static void InitOnce<TOwner, TParameter0, TParameter1>(ref SafeTwoParameterVoidInstanceMethodDelegate<TOwner, TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes) {
             LazyInitializer.EnsureInitialized(ref safeDelegate, () => SafeTwoParameterVoidInstanceMethodDelegate<TOwner, TParameter0, TParameter1>.Create(runtimeType, methodName, paramTypes));
         }
 
-        public static void InitOnce<TParameter0, TParameter1>(ref SafeTwoParameterVoidStaticMethodDelegate<TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, Type[] paramTypes) {
+        public static void InitOnce<TParameter0, TParameter1>(ref SafeTwoParameterVoidStaticMethodDelegate<TParameter0, TParameter1> safeDelegate, Type runtimeType, string methodName, params Type[] paramTypes) {
             LazyInitializer.EnsureInitialized(ref safeDelegate, () => SafeTwoParameterVoidStaticMethodDelegate<TParameter0, TParameter1>.Create(runtimeType, methodName, paramTypes));
         }
     }

@@ -200,7 +200,7 @@ public sealed class RuntimeType
         }
     }
 
-    public RuntimeType(RuntimeTypeName genericTypeName, RuntimeType[] genericTypeArguments)
+    public RuntimeType(RuntimeTypeName genericTypeName, params RuntimeType[] genericTypeArguments)
     {
         // The definition name must be the plain name, such as "List", not an already generic name;
         // the arity suffix is added later by GenericTypeName.
