@@ -391,7 +391,7 @@ namespace AlviRel.Shared.Communication.protobuf
             // throws here.
             foreach (com.alvirel.ee.controller.api.dto.transactionmonitor.CallGraph getCallGraph in result.getCallGraph())
             {
-                pbResult.CallGraphs.Add(Convert(getCallGraph));
+                pbResult.CallGraphs.Add(Convert(getCallGraph).CallGraph);
             }
             return pbResult;
         }

@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class AgentInfo : pb::IMessage<AgentInfo>
+  public sealed partial class AgentInfo : pb::IMessage<AgentInfo>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif

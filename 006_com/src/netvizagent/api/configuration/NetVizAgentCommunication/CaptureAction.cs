@@ -5,7 +5,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
 	/// <summary>
 	/// Zero is a placeholder because a field left unset reads as 0 in proto3.
 	/// </summary>
-	internal enum CaptureAction
+	public enum CaptureAction
 	{
 		[pb::OriginalName("CA_DUMMY_FIELD")] CaDummyField = 0,
 		[pb::OriginalName("START")] Start = 1,

@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class Configuration : pb::IMessage<Configuration>
+  public sealed partial class Configuration : pb::IMessage<Configuration>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif

@@ -5,7 +5,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
 	/// <summary>
 	/// Zero is Dmm, so an unset type reads as DMM.
 	/// </summary>
-	internal enum ConfigurationType
+	public enum ConfigurationType
 	{
 		[pb::OriginalName("DMM")] Dmm = 0,
 		[pb::OriginalName("STATE")] State = 1,

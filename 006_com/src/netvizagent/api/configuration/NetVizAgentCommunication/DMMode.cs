@@ -11,7 +11,7 @@ using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
-  internal enum DMMode {
+  public enum DMMode {
     [pbr::OriginalName("KPI")] Kpi = 0,
     [pbr::OriginalName("DIAGNOSTIC")] Diagnostic = 1,
     [pbr::OriginalName("ADVANCED")] Advanced = 2,

@@ -5,7 +5,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
 	/// <summary>
 	/// Zero is a placeholder; real severities go from 1 to 4 in rising order.
 	/// </summary>
-	internal enum EventsSeverity
+	public enum EventsSeverity
 	{
 		[pb::OriginalName("ES_DUMMY_FIELD")] EsDummyField = 0,
 		[pb::OriginalName("ES_INFO")] EsInfo = 1,

@@ -12,7 +12,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
     /// from an empty string, and a list of string values.
     /// </summary>
     [global::System.Diagnostics.DebuggerDisplay("{ToString(),nq}")]
-    internal sealed class ExtendedProperty : IMessage<ExtendedProperty>
+    public sealed class ExtendedProperty : IMessage<ExtendedProperty>
     , IDeepCloneable<ExtendedProperty>
     , IBufferMessage {
         private static readonly pb::MessageParser<ExtendedProperty> _parser = new pb::MessageParser<ExtendedProperty>(() => new ExtendedProperty());

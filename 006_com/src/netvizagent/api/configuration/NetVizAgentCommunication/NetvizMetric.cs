@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class NetvizMetric : pb::IMessage<NetvizMetric>
+  public sealed partial class NetvizMetric : pb::IMessage<NetvizMetric>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif

@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class SocketTupleList : pb::IMessage<SocketTupleList>
+  public sealed partial class SocketTupleList : pb::IMessage<SocketTupleList>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif

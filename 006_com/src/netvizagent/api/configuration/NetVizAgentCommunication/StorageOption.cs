@@ -5,7 +5,7 @@ namespace netvizagent.api.configuration.NetVizAgentCommunication
 	/// <summary>
 	/// Zero is a placeholder, so an unset option is neither local nor remote.
 	/// </summary>
-	internal enum StorageOption
+	public enum StorageOption
 	{
 		[pb::OriginalName("SO_DUMMY_FIELD")] SoDummyField = 0,
 		[pb::OriginalName("LOCAL")] Local = 1,

@@ -12,7 +12,7 @@ using scg = global::System.Collections.Generic;
 namespace netvizagent.api.configuration.NetVizAgentCommunication {
 
   [global::System.Diagnostics.DebuggerDisplayAttribute("{ToString(),nq}")]
-  internal sealed partial class StorageSettings : pb::IMessage<StorageSettings>
+  public sealed partial class StorageSettings : pb::IMessage<StorageSettings>
   #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       , pb::IBufferMessage
   #endif

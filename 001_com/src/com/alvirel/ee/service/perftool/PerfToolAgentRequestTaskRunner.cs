@@ -12,6 +12,9 @@ using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using netvizagent.api.configuration.NetVizAgentCommunication;
+using FlowGroupMetrics = com.alvirel.ee.service.netviz.dto.metrics.FlowGroupMetrics;
+using HostMetrics = com.alvirel.ee.service.netviz.dto.metrics.HostMetrics;
+using Events = com.alvirel.ee.service.netviz.dto.metrics.Events;
 using com.alvirel.netviz.api.dto.agentconfig;
 using com.alvirel.netviz.api.dto.metadata;
 

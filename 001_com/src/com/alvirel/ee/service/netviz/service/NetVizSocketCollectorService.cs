@@ -26,7 +26,6 @@ namespace com.alvirel.ee.service.netviz.service{
 	using NetVizAgentConnectionManager = com.alvirel.ee.service.netviz.rest.agent.NetVizAgentConnectionManager;
 	using INetVizAgentRequest = com.alvirel.ee.service.netviz.rest.agent.INetVizAgentRequest;
 	using LogUtils = com.alvirel.ee.service.netviz.logging.LogUtils;
-	using INetVizMetricReporter = com.alvirel.ee.service.netviz.metrics.report.INetVizMetricReporter;
 	using NetVizMetricReportersManager = com.alvirel.ee.service.netviz.metrics.report.NetVizMetricReportersManager;
 	using NetVizSocketEventManager = com.alvirel.ee.service.netviz.socketevents.NetVizSocketEventManager;
 	using ZmqWrapper = com.alvirel.ee.service.netviz.util.ZmqWrapper;

@@ -1,4 +1,4 @@
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 using Google.Protobuf;
 using System.Collections.Generic;
 using System;

@@ -1,6 +1,6 @@
 using com.alvirel.ee.util.stringop;
 using com.alvirel.netviz.api.dto.metadata;
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 
 namespace com.alvirel.ee.service.netviz.util {
 	public class Utilities {

@@ -1,6 +1,6 @@
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.util.csspecific.collections;
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 
 namespace com.alvirel.ee.service.netviz.dto.metrics
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using com.alvirel.netviz.api.dto.metadata;
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 
 namespace com.alvirel.ee.service.netviz.dto.metrics
 {

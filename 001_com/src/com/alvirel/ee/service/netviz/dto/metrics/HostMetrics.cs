@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 
 namespace com.alvirel.ee.service.netviz.dto.metrics
 {

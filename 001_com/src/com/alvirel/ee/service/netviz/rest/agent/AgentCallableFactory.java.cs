@@ -4,13 +4,11 @@ using System.Collections.Generic;
 namespace com.alvirel.ee.service.netviz.rest.agent
 {
 
-	using Constants = com.alvirel.ee.service.netviz.util.Constants;
 	using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
 	using com.alvirel.ee.util.csspecific.collections;
 
 	using IAgentCallable = com.alvirel.ee.util.csspecific.threads.IAgentCallable;
 
-	using NetVizConfigResponse = com.alvirel.netviz.api.dto.agentconfig.NetVizConfigResponse;
 
 	/// <summary>
 	/// Builds the tasks that run requests against the agent. Each getType overload returns a task

@@ -13,7 +13,6 @@ using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.constants;
 
 using Com.Ralbevel.Ee.Dto.Pb;
-using ADict = com.alvirel.ee.util.csspecific.collections.ADMap;
 using FlowGroupRegRespProt = Com.Ralbevel.Ee.Dto.Pb.FlowGroupsRegistrationResponse;
 using FlowGroupRegRespJava = com.alvirel.netviz.api.dto.metadata.FlowGroupsRegistrationResponse;
 using CallChainSegmentProt = Com.Ralbevel.Ee.Dto.Pb.CallChainSegment;
@@ -128,7 +127,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
         /// field.
         /// </summary>
         public static IList<FlowGroupToRepeatedInt64Pair> flowGroupToRepeatedInt64PairToProto(
-                ADict<FlowGroupJava, ICollection<long?>> map)
+                ADMap<FlowGroupJava, ICollection<long?>> map)
         {
             var res = new List<FlowGroupToRepeatedInt64Pair>();
             if (map == null)
@@ -153,7 +152,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
         /// Pairs are read in wire order. If two keys decode to equal flow groups, they meet in the
         /// same map, and what happens then depends on ADHashMap.Add.
         /// </summary>
-        public static ADict<FlowGroupJava, ICollection<long?>>
+        public static ADMap<FlowGroupJava, ICollection<long?>>
                 flowGroupToRepeatedInt64PairFromProto(IList<FlowGroupToRepeatedInt64Pair> pairs)
         {
             var res = new ADHashMap<FlowGroupJava, ICollection<long?>>();
@@ -174,7 +173,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
 
         public static IList<FlowGroupToRepeatedCallChainSegmentPair>
                 flowGroupToRepeatedCallChainSegmentPairToProto(
-                        ADict<FlowGroupJava, ICollection<CallChainSegmentJava>> map)
+                        ADMap<FlowGroupJava, ICollection<CallChainSegmentJava>> map)
         {
             var res = new List<FlowGroupToRepeatedCallChainSegmentPair>();
             if (map == null)
@@ -200,7 +199,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
             return res;
         }
 
-        public static ADict<FlowGroupJava, ICollection<CallChainSegmentJava>>
+        public static ADMap<FlowGroupJava, ICollection<CallChainSegmentJava>>
                 flowGroupToRepeatedCallChainSegmentPairFromProto(
                         IList<FlowGroupToRepeatedCallChainSegmentPair> pairs)
         {
@@ -843,7 +842,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
 
         public static StringToNetVizAgentConfigActionMapProt
                 netVizAgentConfigActionTypeToNetVizAgentConfigActionMapToProto(
-                        ADict<NetVizAgentConfigActionType, NetVizAgentConfigActionJava> map)
+                        ADMap<NetVizAgentConfigActionType, NetVizAgentConfigActionJava> map)
         {
             var pairs = new List<StringToNetVizAgentConfigActionPair>();
             // There is no null check here, so the map must be non-null. Each enum key is sent as
@@ -869,7 +868,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
             return msg;
         }
 
-        public static ADict<NetVizAgentConfigActionType, NetVizAgentConfigActionJava>
+        public static ADMap<NetVizAgentConfigActionType, NetVizAgentConfigActionJava>
                 netVizAgentConfigActionTypeToNetVizAgentConfigActionMapFromProto(
                         StringToNetVizAgentConfigActionMapProt msg)
         {
@@ -891,7 +890,7 @@ namespace com.ralbevel.ee.rest.controller.request.spi
         /// </summary>
         public static LongToNetVizAgentConfigActionStatusMapProt
                 longToNetVizAgentConfigActionStatusMapToProto(
-                        ADict<long?, NetVizAgentConfigActionStatusJava> map)
+                        ADMap<long?, NetVizAgentConfigActionStatusJava> map)
         {
             var pairs = new List<LongToNetVizAgentConfigActionStatusPair>();
             foreach (var key in map.Keys)
@@ -914,18 +913,18 @@ namespace com.ralbevel.ee.rest.controller.request.spi
             return msg;
         }
 
-        public static ADict<long?, NetVizAgentConfigActionStatusJava>
+        public static ADMap<long?, NetVizAgentConfigActionStatusJava>
                 longToNetVizAgentConfigActionStatusMapFromProto(
                         LongToNetVizAgentConfigActionStatusMapProt msg)
         {
-            ADict<long?, NetVizAgentConfigActionStatusJava> map = new ADHashMap<long?, NetVizAgentConfigActionStatusJava>();
+            ADMap<long?, NetVizAgentConfigActionStatusJava> map = new ADHashMap<long?, NetVizAgentConfigActionStatusJava>();
             foreach (var pair in msg.Pairs)
             {
                 // Wire keys are plain int64, so each one is re-wrapped to match the nullable key
                 // type of the map.
                 var key = new long?(pair.Key);
                 var value = netVizAgentConfigActionStatusFromProto(pair.Value);
-                map.Add(key, value);
+                map.put(key, value);
             }
             return map;
         }

@@ -7,6 +7,7 @@ namespace com.alvirel.ee.service.netviz.metrics.report.events
 	using com.alvirel.netviz.api.dto.metadata;
 	using System.Collections.Generic;
 	using netvizagent.api.configuration.NetVizAgentCommunication;
+	using Events = com.alvirel.ee.service.netviz.dto.metrics.Events;
 
 	/// <summary>
 	/// Publishes each network event through the agent's event publisher with the NETWORK event

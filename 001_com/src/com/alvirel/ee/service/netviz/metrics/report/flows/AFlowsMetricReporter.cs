@@ -10,6 +10,7 @@ using com.alvirel.ee.util.stringop;
 using com.alvirel.netviz.api.dto.agentconfig;
 using com.alvirel.netviz.api.dto.metadata;
 using netvizagent.api.configuration.NetVizAgentCommunication;
+using FlowGroupMetrics = com.alvirel.ee.service.netviz.dto.metrics.FlowGroupMetrics;
 
 namespace com.alvirel.ee.service.netviz.metrics.report.flows  {
 

@@ -1,6 +1,6 @@
 using AlviRel.Log;
 using com.alvirel.apm.appagent.api;
-using netvizagent.api.configuration;
+using NetVizAgentCommunication = netvizagent.api.configuration.NetVizAgentCommunication;
 
 namespace com.alvirel.ee.service.netviz.metrics.report.strategy
 {
