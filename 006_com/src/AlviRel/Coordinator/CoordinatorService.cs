@@ -436,7 +436,7 @@ namespace AlviRel.Coordinator
         {
             ADHashSet<string> applicationNames = new ADHashSet<string>();
             applicationNames.addAll(controllerConfiguration.ApplicationNames);
-            AgentRegistrationInfo agentRegistrationInfo = new AgentRegistrationInfo(applicationNames, "Machine Agent");
+            AgentRegistrationInfo agentRegistrationInfo = new AgentRegistrationInfo(applicationNames, "Machine Agent", null, null, false, false, false, false, false, null);
             RegistrationChannel registrationChannel = new RegistrationChannel(controllerConfiguration.Host, controllerConfiguration.Port, Agent.Conf.SystemInformation.MachineId, agentRegistrationInfo, AgentType.MACHINE_AGENT, AlviRel.Common.Utilities.InstallationInformation.InstallationPath, MachineAgentManager.GetFileVersion(), null, Instance.MachineAgentManager?.areServicesDisabledOnStartup() ?? false, LogManager.GetLogger("com.alvirel.CONFIG.RegistrationChannel"));
             registrationChannel.registerMachine(null);
             return registrationChannel.isRegistered();

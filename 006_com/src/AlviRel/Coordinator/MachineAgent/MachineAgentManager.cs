@@ -10,6 +10,7 @@ using com.alvirel.ee.agent.commonservices.timeskewhandling.spi;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.resolver;
 using com.alvirel.ee.agent.systemagent;
+using com.alvirel.ee.agent.systemagent.components.monitormanager.managed;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.events;

@@ -5,7 +5,6 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 	using ControllerTimeSkewSnapshot = com.alvirel.ee.agent.commonservices.timeskewhandling.spi.ControllerTimeSkewSnapshot;
 	using com.alvirel.ee.agent.util.shared.bounded.collections;
 	using ILogger = AlviRel.Log.ILogger;
-	using AgentDebug = com.alvirel.ee.agent.commonservices.util.AgentDebug;
 	using EntityDefinition = com.alvirel.ee.controller.api.dto.EntityDefinition;
 	using EventType = com.alvirel.ee.controller.api.constants.EventType;
 	using NotificationSeverity = com.alvirel.ee.controller.api.constants.NotificationSeverity;

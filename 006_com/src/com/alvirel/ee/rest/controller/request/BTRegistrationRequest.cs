@@ -23,6 +23,9 @@ namespace com.alvirel.ee.rest.controller.request
 {
 	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
 	using BusinessTransaction = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.BusinessTransaction;
+	using EntityDefinition = com.alvirel.ee.controller.api.dto.EntityDefinition;
+	using SLA = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.SLA;
+	using Threshold = com.alvirel.ee.controller.api.dto.Threshold;
 	using FederatedUnresolvedBackendKey = com.alvirel.ee.controller.api.dto.transactionmonitor.federation.exitcall.FederatedUnresolvedBackendKey;
 	using RegisteredMetadata = com.alvirel.ee.controller.api.dto.federation.RegisteredMetadata;
 	using UnregisteredMetadataKey = com.alvirel.ee.controller.api.dto.federation.UnregisteredMetadataKey;

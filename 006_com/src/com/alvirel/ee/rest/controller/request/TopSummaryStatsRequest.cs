@@ -57,7 +57,7 @@ namespace com.alvirel.ee.rest.controller.request
 				item.RollupType = ssItem.getRollupType();
 
 				// A null or empty snapshot-ID list leaves the repeated field empty.
-				if(ssItem.getSnapshotIds() != null && ssItem.getSnapshotIds().Count > 0)
+				if(ssItem.getSnapshotIds() != null && ssItem.getSnapshotIds().Length > 0)
 				{
 				
 					foreach(string snapId in ssItem.getSnapshotIds())

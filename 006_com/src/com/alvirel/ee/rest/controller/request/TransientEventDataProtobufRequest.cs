@@ -8,10 +8,11 @@ using com.alvirel.ee.events;
 using com.alvirel.ee.rest.controller.request.spi;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.spi;
-using Pb = Com.Ralbevel.Ee.Dto.Pb;
 
 namespace com.alvirel.ee.rest.controller.request
 {
+    using Pb = Com.Ralbevel.Ee.Dto.Pb;
+
     /// <summary>
     /// Carries transient events as a protobuf list under the "transient-events" key. Events are
     /// cached in _teds on both the sending and receiving side.
