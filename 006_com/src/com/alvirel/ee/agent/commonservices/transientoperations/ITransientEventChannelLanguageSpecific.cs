@@ -11,6 +11,6 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 		/// <typeparam name="T"> the type of transient operation to handle
 		/// </typeparam>
 		/// </summary>
-		void handleOperations<T>(IList<T> operations) where T : com.alvirel.ee.events.TransientOperationRequest;
+		void handleOperations<T>(IList<T> operations) where T : com.alvirel.ee.events.ITransientOperationInfo;
 	}
 }

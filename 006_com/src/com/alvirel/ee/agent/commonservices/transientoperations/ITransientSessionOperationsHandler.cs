@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.csspecific.collections;
+using TransientOperationRequest = com.alvirel.ee.events.ITransientOperationInfo;
+using TransientOperationResponse = com.alvirel.ee.events.TransientEventData;
 
 namespace com.alvirel.ee.agent.commonservices.transientoperations
 {

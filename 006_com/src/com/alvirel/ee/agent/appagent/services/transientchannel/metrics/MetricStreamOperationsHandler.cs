@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.appagent.services.transientchannel.metrics
 	/// </summary>
 	public class MetricStreamOperationsHandler : ITransientSessionOperationsHandler
 	{
-		public MetricStreamOperationsHandler(IControllerTimeSkewHandler getSkewHandler, com.alvirel.ee.util.spi.ci globalScheduler, com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.th metricAggregatorFactory)
+		public MetricStreamOperationsHandler(IControllerTimeSkewHandler getSkewHandler, com.alvirel.ee.util.spi.ci globalScheduler, com.alvirel.ee.agent.commonservices.metricgeneration.aggregation.IMetricAggregatorFactory metricAggregatorFactory)
 		{
 		}
 
@@ -27,7 +27,7 @@ namespace com.alvirel.ee.agent.appagent.services.transientchannel.metrics
 		/// <summary>
 		/// Returns null, not an empty collection; callers must null-check.
 		/// </summary>
-		public no<com.alvirel.ee.events.tc> executeOperationsSynchronously(no<com.alvirel.ee.events.tj> operations
+		public no<com.alvirel.ee.events.TransientEventData> executeOperationsSynchronously(no<com.alvirel.ee.events.ITransientOperationInfo> operations
 		                                                                    )
 		{
 			return null;
@@ -36,7 +36,7 @@ namespace com.alvirel.ee.agent.appagent.services.transientchannel.metrics
 		/// <summary>
 		/// Returns null for any operation.
 		/// </summary>
-		public com.alvirel.ee.events.tc executeOperationSynchronously(com.alvirel.ee.events.tj operationInfo)
+		public com.alvirel.ee.events.TransientEventData executeOperationSynchronously(com.alvirel.ee.events.ITransientOperationInfo operationInfo)
 		{
 			return null;
 		}
@@ -44,12 +44,12 @@ namespace com.alvirel.ee.agent.appagent.services.transientchannel.metrics
 		/// <summary>
 		/// The callback is never invoked, so callers waiting on it will not get a result.
 		/// </summary>
-		public void executeOperationsAsynchronously(no<com.alvirel.ee.events.tj> operations, ITransientSessionOperationCallback
+		public void executeOperationsAsynchronously(no<com.alvirel.ee.events.ITransientOperationInfo> operations, ITransientSessionOperationCallback
 		                                            callback)
 		{
 		}
 
-		public void executeOperationAsynchronously(com.alvirel.ee.events.tj operationInfo, ITransientSessionOperationCallback
+		public void executeOperationAsynchronously(com.alvirel.ee.events.ITransientOperationInfo operationInfo, ITransientSessionOperationCallback
 		                                           callback)
 		{
 		}
@@ -81,7 +81,7 @@ namespace com.alvirel.ee.agent.appagent.services.transientchannel.metrics
 		/// <summary>
 		/// Returns null rather than an empty list.
 		/// </summary>
-		public IList<com.alvirel.ee.events.tc> getEventsToSend()
+		public IList<com.alvirel.ee.events.TransientEventData> getEventsToSend()
 		{
 			return null;
 		}
