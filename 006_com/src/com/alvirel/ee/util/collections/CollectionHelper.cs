@@ -823,7 +823,7 @@ namespace com.alvirel.ee.util.collections
             return list;
         }
 
-        public static ICollection<T> convertJavaCollectionToDotNetCollection<T>(Collection<T> javaCollection)
+        public static ICollection<T> convertJavaCollectionToDotNetCollection<T>(AlviRel.Utils.Collections.Collection<T> javaCollection)
         {
             // Preformat the collection size
             List<T> dotNetCollection = new List<T>(javaCollection.size());
