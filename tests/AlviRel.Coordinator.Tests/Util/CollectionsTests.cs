@@ -1,4 +1,8 @@
 using System;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.boot;
+using com.alvirel.ee.agent.util.transactionmonitor;
+using com.alvirel.ee.util.collections.bounded;
+using com.alvirel.ee.util.collections.bounded.safety;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using Xunit;
@@ -34,6 +38,69 @@ namespace AlviRel.Coordinator.Tests.Util
             Assert.False(adder.compareAndSwap(2, 9));
             Assert.True(adder.compareAndSwap(3, 9));
             Assert.Equal(9, adder.get());
+        }
+    
+        [Fact]
+        public void ObfuscatedMapReadsItsKeysAndSizeForTheBackendName()
+        {
+            ns<string, string> props = new nv<string, string>();
+            props.t("host", "db1");
+            props.t("port", "1433");
+            Assert.True(props.d("port"));
+            Assert.False(props.d("user"));
+            Assert.Equal("db1,1433", GenerateCustomBackendResolverCacheableName.generateCacheableName(props, null));
+        }
+
+        [Fact]
+        public void ProviderTableKeepsTheLaterNameOfARepeatedPrefix()
+        {
+            Assert.Equal(JMSProviders.IBM_WEBSPHERE, JMSProviders.jmsPackageIDVsProviderName.get("ibm.mq"));
+            Assert.Equal(10, JMSProviders.jmsPackageID.Count);
+        }
+
+        [Fact]
+        public void FullBoundedCollectionIsHandledByThePolicyInForce()
+        {
+            var collection = new SizedCollection { Size = 2 };
+            var action = new CountingAction();
+            var enforcer = new SharedBoundsEnforcer(collection, 2, BoundsPolicy.SILENT_FAIL_BOUND_EXCEEDED, action);
+            Assert.False(enforcer.checkCapacity(1));
+            enforcer.setBufferPct(0.5f);
+            Assert.True(enforcer.checkCapacity(1));
+            enforcer.setBufferPct(0f);
+            enforcer.setNewPolicy(BoundsPolicy.CALL_ACTION_IF_BOUND_EXCEEDED);
+            Assert.False(enforcer.checkCapacity(1));
+            Assert.Equal(1, action.Calls);
+            SharedBoundsEnforcer.setOverridePolicy(SharedBoundsEnforcer.parseBoundsPolicyString(" exception_if_bound_exceeded "));
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => enforcer.checkCapacity(1));
+            }
+            finally
+            {
+                SharedBoundsEnforcer.setOverridePolicy(null);
+            }
+            Assert.Null(SharedBoundsEnforcer.parseBoundsPolicyString("FAIL"));
+        }
+
+        private sealed class SizedCollection : IBoundedCollection
+        {
+            public int Size;
+
+            public int getCurrentSize() => Size;
+            public void _resize(int newLimit) { }
+            public void setNewUpperBound(int newUpperBound) { }
+            public void setNewPolicy(BoundsPolicy? policy) { }
+            public SharedBoundsEnforcer getBoundsEnforcer() => null;
+            public void setShouldIssue80PercentWarning(bool shouldIssue80PercentWarning) { }
+        }
+
+        private sealed class CountingAction : ICustomAction
+        {
+            public int Calls;
+
+            public void aboveCapacity(IBoundedCollection collection) => Calls++;
+            public void reset() { }
         }
     }
 }

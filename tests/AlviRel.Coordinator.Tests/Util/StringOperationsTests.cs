@@ -1,4 +1,5 @@
 using System;
+using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.xml;
 using Xunit;
@@ -62,6 +63,18 @@ namespace AlviRel.Coordinator.Tests.Util
         {
             Assert.Equal("<a> &amp; AB &bogus; & x", EscapeUtility.XML.unescape("&lt;a&gt; &amp;amp; &#65;&#x42; &bogus; & x"));
             Assert.Equal("no entities", EscapeUtility.XML.unescape("no entities"));
+        }
+    
+        [Fact]
+        public void ObservedValueIsRoundedHalfUpToOneDecimal()
+        {
+            var condition = new TriggeredCondition();
+            condition.setObservedValue(12.34);
+            Assert.Equal(12.3, condition.getObservedValue());
+            condition.setObservedValue(0.25);
+            Assert.Equal(0.3, condition.getObservedValue());
+            condition.setObservedValue(-0.25);
+            Assert.Equal(-0.2, condition.getObservedValue());
         }
     }
 }

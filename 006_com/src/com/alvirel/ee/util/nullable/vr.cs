@@ -1,13 +1,13 @@
 namespace com.alvirel.ee.util.nullable
 {
     /// <summary>
-    /// Nullable helpers: hq unboxes a value the caller has checked is present.
+    /// Obfuscated name of NullableTypeUtil: hq getNonNullableValue.
     /// </summary>
-    internal static class vr
+    internal class vr : NullableTypeUtil
     {
         public static T hq<T>(T? value) where T : struct
         {
-            return value.Value;
+            return getNonNullableValue(value);
         }
     }
 }

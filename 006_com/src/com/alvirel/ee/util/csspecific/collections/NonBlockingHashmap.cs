@@ -3,7 +3,7 @@ namespace com.alvirel.ee.util.csspecific.collections
     /// <summary>
     /// Java's non-blocking hash map: a concurrent map read and written without locks.
     /// </summary>
-    public class NonBlockingHashmap<K, V> : ConcurrentHashMap<K, V>
+    public class NonBlockingHashmap<K, V> : ADConcurrentHashMap<K, V>
     {
     }
 }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace com.alvirel.ee.util.csspecific.collections
 {
     /// <summary>
-    /// Obfuscated name of the Java ConcurrentHashMap, with the members of ns and y putIfAbsent.
+    /// Obfuscated name of the Java ConcurrentHashMap (ADConcurrentHashMap), with the members of ns and y putIfAbsent.
     /// </summary>
-    public class nq<K, V> : ConcurrentHashMap<K, V>, ns<K, V>
+    public class nq<K, V> : ADConcurrentHashMap<K, V>, ns<K, V>
     {
         ICollection<K> ns<K, V>.d => Keys;
 
