@@ -1,7 +1,7 @@
 namespace com.alvirel.ee.util.nullable
 {
     /// <summary>
-    /// Java's unboxing of an enum or number that the caller knows is set; a missing value throws.
+    /// Unboxing as Java does it: the value of a nullable, which throws when there is none.
     /// </summary>
     public static class NullableTypeUtil
     {
