@@ -1,18 +1,21 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.controller;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.commonservices.config;
+using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
 using com.alvirel.ee.agent.commonservices.timeskewhandling.spi;
 using com.alvirel.ee.agent.resolver;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
-using com.alvirel.ee.events;
 using com.alvirel.ee.rest.controller.request.spi;
 using com.alvirel.ee.util.csspecific.collections;
+using com.alvirel.ee.util.dtobootimpl;
+using com.alvirel.ee.util.httpclient;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.version;
@@ -49,6 +52,8 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private readonly ADConcurrentHashMap<string, IServiceConfigListenerBase> listeners = new ADConcurrentHashMap<string, IServiceConfigListenerBase>();
         private readonly ADConcurrentSet<IConfigChannelRegistrationCompleteListener> registrationCompleteListeners = new ADConcurrentSet<IConfigChannelRegistrationCompleteListener>();
         private readonly ADConcurrentSet<IConnectivityEventListener> connectivityListeners = new ADConcurrentSet<IConnectivityEventListener>();
+        private readonly ADConcurrentSet<IConfigChannelRegistrationCompleteListener> controllerGuidListeners = new ADConcurrentSet<IConfigChannelRegistrationCompleteListener>();
+        private readonly ADConcurrentSet<IMetricAggregatorFactory> metricAggregatorFactories = new ADConcurrentSet<IMetricAggregatorFactory>();
         private readonly object requestLock = new object();
 
         private string accountKey;
@@ -59,7 +64,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private volatile string vendorId;
         private long nodeId;
         private volatile string serverVersion;
-        private volatile ou controllerVersion;
+        private volatile ControllerVersion controllerVersion;
         private volatile bool registered;
         private volatile bool initialized;
         private volatile bool stopReportingData;
@@ -185,7 +190,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             string version = response.getControllerVersion();
             if (!string.IsNullOrEmpty(version))
             {
-                controllerVersion = new ou(version, null);
+                controllerVersion = new ControllerVersion(version, null);
             }
         }
 
@@ -196,7 +201,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private void onRegistered()
         {
             configContext.setInitialAgentRegistrationAttempt(false);
-            foreach (IConfigChannelRegistrationCompleteListener listener in registrationCompleteListeners)
+            foreach (IConfigChannelRegistrationCompleteListener listener in registrationCompleteListeners.Concat(controllerGuidListeners))
             {
                 try
                 {
@@ -244,20 +249,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             return configContext;
         }
 
-        public virtual void setAccountKey(string key)
-        {
-            accountKey = key;
-        }
 
         public virtual string getAccountKey()
         {
             return accountKey;
         }
 
-        public virtual string getAccountKeyJava()
-        {
-            return accountKey;
-        }
 
         public virtual bool isStopReportingData()
         {
@@ -269,10 +266,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             return initialized;
         }
 
-        public virtual bool isInitializedAndAgentEnabled()
-        {
-            return initialized && isAgentEnabled();
-        }
 
         public virtual bool isAgentEnabled()
         {
@@ -282,6 +275,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         public virtual bool isRegistered()
         {
             return registered;
+        }
+
+        public virtual bool isRegisteredAndAgentEnabled()
+        {
+            return registered && isAgentEnabled();
         }
 
         public virtual string getControllerHost()
@@ -374,7 +372,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             return string.IsNullOrEmpty(uniqueHostId) ? agentInfo.getResolvedHostIdentifier() : uniqueHostId;
         }
 
-        public virtual ou getControllerVersion()
+        public virtual ControllerVersion getControllerVersion()
         {
             return controllerVersion;
         }
@@ -439,6 +437,43 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         }
 
         /// <summary>
+        /// Kept for the metrics the channel's owner reports; the factories register themselves here.
+        /// </summary>
+        public virtual void addMetricAggregatorFactory(IMetricAggregatorFactory factory)
+        {
+            metricAggregatorFactories.add(factory);
+        }
+
+        /// <summary>
+        /// The proxy of the controller configuration, or null when the agent talks to the
+        /// controller directly.
+        /// </summary>
+        public virtual HttpProxyCredential getHttpProxyCredential()
+        {
+            var controller = DotNetAgent.Configuration?.Controller;
+            if (controller == null || !controller.UseProxy)
+            {
+                return null;
+            }
+            return controller.UseProxyAuthentication
+                ? new HttpProxyCredential(controller.ProxyHost, controller.ProxyPort, controller.ProxyUserName, controller.ProxyPassword)
+                : new HttpProxyCredential(controller.ProxyHost, controller.ProxyPort, null, null);
+        }
+
+        /// <summary>
+        /// Called, like the registration listeners, once the controller has answered; the
+        /// controller GUID is known from then on.
+        /// </summary>
+        public virtual void registerControllerGuidUpdateListener(IConfigChannelRegistrationCompleteListener controllerGuidListener)
+        {
+            controllerGuidListeners.add(controllerGuidListener);
+            if (registered)
+            {
+                controllerGuidListener.registrationComplete(this);
+            }
+        }
+
+        /// <summary>
         /// The recurring configuration request; it retries registration until the node is
         /// registered.
         /// </summary>
@@ -481,7 +516,9 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             private volatile bool initialAgentRegistrationAttempt = true;
             private volatile bool reregistrationInProgress;
             private volatile bool reregistrationForNewComponentNameRequired;
-            private ReregisterNodeTicket reregisterNodeTicket;
+            private volatile bool agentReEnableTriggered;
+            private volatile bool agentReEnableInProgress;
+            private ReregisterNodeTicketBoot reregisterNodeTicket;
 
             public ConfigurationContext(ConfigurationChannel channel, ILifeCycleManager lifeCycleManager)
             {
@@ -554,12 +591,32 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 initialAgentRegistrationAttempt = firstTimeConfigFetch;
             }
 
-            public virtual ReregisterNodeTicket getReregisterNodeTicket()
+            public virtual bool isAgentReEnableTriggered()
+            {
+                return agentReEnableTriggered;
+            }
+
+            public virtual void setAgentReEnableTriggered(bool reEnabled)
+            {
+                agentReEnableTriggered = reEnabled;
+            }
+
+            public virtual bool isAgentReEnableInProgress()
+            {
+                return agentReEnableInProgress;
+            }
+
+            public virtual void setAgentReEnableInProgress(bool reEnableInProgress)
+            {
+                agentReEnableInProgress = reEnableInProgress;
+            }
+
+            public virtual ReregisterNodeTicketBoot getReregisterNodeTicket()
             {
                 return reregisterNodeTicket;
             }
 
-            public virtual void setReregisterNodeTicket(ReregisterNodeTicket ticket)
+            public virtual void setReregisterNodeTicket(ReregisterNodeTicketBoot ticket)
             {
                 reregisterNodeTicket = ticket;
             }
@@ -574,10 +631,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 reregistrationForNewComponentNameRequired = required;
             }
 
-            public virtual void queueReregistrationEvent(AgentEventData agentEventData)
-            {
-                logger.Info($"Reregistration event: {agentEventData}");
-            }
         }
     }
 }

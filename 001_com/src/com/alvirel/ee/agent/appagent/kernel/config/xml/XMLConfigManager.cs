@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AlviRel.Common.Translation;
 using AlviRel.Log;
 using AlviRel.Utils.Wrappers;
 using com.alvirel.ee.agent.appagent.kernel.config;
@@ -28,7 +29,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private const string WATCHDOG_LISTENER_NAME = "AgentConfigWatchdog";
 
         private readonly IAgentInstallManager installManager;
-        private readonly ConfigFileLocator configFileLocator;
         private readonly ServiceBootStrapRepository bootStrapRepository = new ServiceBootStrapRepository();
         private readonly AgentConfigWatchdog watchdog;
         private readonly ConfigurationChannel configChannel;
@@ -43,7 +43,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             ISelfServiceNameProvider selfServiceNameProvider, SensitiveDataScrubber dataScrubber, IAgentDisableManager agentDisableManager)
         {
             this.installManager = installManager;
-            this.configFileLocator = configFileLocator;
             try
             {
                 Element appAgentConfig = XMLParseUtility.getXmlDocumentFromString(AgentDotNetConfigXML.getAppAgentConfigXML()).getDocumentElement();
@@ -230,9 +229,14 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             return watchdog.getNodeProperty(key);
         }
 
-        public virtual File getAppAgentConfigFileToUse()
+        /// <summary>
+        /// The controller's certificate is checked by the HTTP communicator; there is no Java trust
+        /// store.
+        /// </summary>
+        [JavaNotImplemented]
+        public virtual KeyStore getTrustStore()
         {
-            return configFileLocator.getAppAgentConfigFileToUse();
+            return null;
         }
 
         public virtual string getAgentRuntimeDir()
