@@ -20,19 +20,19 @@ namespace AlviRel.Agent
         {
             try
             {
-                using (var communicator = HttpCommunicator.Create(new HttpCommunicatorSettings(new Uri(AwsInstanceIdServer), null)))
+                using (var communicator = HttpCommunicator.Create(new HttpCommunicatorSettings(new Uri(AwsInstanceIdServer))))
                 {
                     string awsInstanceId = null;
                     try
                     {
-                        // The metadata response body is read whole as UTF-8; readingTimeout is
+                        // The metadata response body is read whole as UTF-8; the timeout is
                         // 5000 milliseconds.
                         communicator.Send(new byte[0], new Uri(AwsInstanceIdUrl, UriKind.Relative), "GET", null, stream =>
                         {
                             var reader = new StreamReader(stream, System.Text.Encoding.UTF8);
                             awsInstanceId = reader.ReadToEnd();
 
-                        }, readingTimeout: 5000);
+                        }, timeout: 5000);
                     }
                     catch (HttpCommunicatorException e)
                     {

@@ -1706,6 +1706,15 @@ namespace com.alvirel.ee.rest.controller.request {
 
         public virtual void setJMXDomains(String[] domains) { }
 
+        /// <summary>
+        /// The .NET agent asks for no JMX configuration, so none comes back.
+        /// </summary>
+        public virtual long getJMXTimeStamp() { return 0; }
+
+        public virtual JMXMetricRule[] getJMXConfig() { return new JMXMetricRule[0]; }
+
+        public virtual JMXMetricRule[] getUpdatedJMXConfig() { return new JMXMetricRule[0]; }
+
         public void setReuseNodeName(String prefix) {
             // Name reuse is sent as two entries: a true flag and the prefix to reuse.
             this.Payload.AddEntry("reuse-node-name", true);
@@ -2020,6 +2029,7 @@ namespace com.alvirel.ee.rest.controller.request {
             return accp;
         }
 
+        public ADMap<string, object> getPayload() { return null; }
         public void setPayload(ADMap<string, object> payload) { }
         public ICollection<ApplicationDiagnosticData> getThreadTasks() { return null; }
 
