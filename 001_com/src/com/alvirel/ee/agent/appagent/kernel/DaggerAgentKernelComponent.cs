@@ -281,7 +281,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
             public IServiceProvider<ADDRegistrationSender> aDDRegistrationSenderProvider;
             public IServiceProvider<ADDSuccessfulPool> aDDSuccessfulPoolProvider;
             public IServiceProvider<ADDRetryCoordinator> aDDRetryCoordinatorProvider;
-            public IServiceProvider<ADDRegistrationChannel> aDDRegistrationChannelProvider;
+            public IServiceProvider<com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add.ADDRegistrationChannel> aDDRegistrationChannelProvider;
             public IServiceProvider<AsyncCorrelationADDRepository> asyncCorrelationADDRepositoryProvider;
             public IServiceProvider<ActivityInProcessConsumerInterceptor> activityInProcessConsumerInterceptorProvider;
             public IServiceProvider<ActivityConsumerReadStartTransactionInterceptor> activityConsumerReadStartTransactionInterceptorProvider;
@@ -488,7 +488,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
                 // this coordinator into the registration channel, so these three lines keep that
                 // order.
                 this.aDDRetryCoordinatorProvider = DoubleCheck<ADDRetryCoordinator>.provider(ADDRetryCoordinator_Factory.create(this._parent.getConfigurationChannelProvider, this.aDDRegistrationSenderProvider, this.restRequestFactoryProvider, this.aDDSuccessfulPoolProvider, this._parent.getAgentSchedulerManagerProvider));
-                this.aDDRegistrationChannelProvider = DoubleCheck<ADDRegistrationChannel>.provider(ADDRegistrationChannel_Factory.create(this._parent.getConfigurationChannelProvider, this.restRequestFactoryProvider, this.bTRegistrationChannelDebugHelperProvider, this.aDDRegistrationSenderProvider, this.aDDRetryCoordinatorProvider));
+                this.aDDRegistrationChannelProvider = DoubleCheck<com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add.ADDRegistrationChannel>.provider(com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add.ADDRegistrationChannel_Factory.create(this._parent.getConfigurationChannelProvider, this.restRequestFactoryProvider, this.bTRegistrationChannelDebugHelperProvider, this.aDDRegistrationSenderProvider, this.aDDRetryCoordinatorProvider));
                 // Reads _parent.eventHandlerProvider, which lives in the parent component and is
                 // shared by every ServiceComponentImpl built from it.
                 this.asyncCorrelationADDRepositoryProvider = DoubleCheck<AsyncCorrelationADDRepository>.provider(AsyncCorrelationADDRepository_Factory.create(this._parent.getConfigManagerProvider, this._parent.getAgentSchedulerManagerProvider, this._parent.eventHandlerProvider , this._parent.getConfigurationChannelProvider, this.aDDRegistrationChannelProvider));

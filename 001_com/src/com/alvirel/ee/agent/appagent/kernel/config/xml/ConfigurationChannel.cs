@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -13,7 +14,6 @@ using com.alvirel.ee.agent.resolver;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.rest.controller.request.spi;
-using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.dtobootimpl;
 using com.alvirel.ee.util.httpclient;
 using com.alvirel.ee.util.csspecific.threads;
@@ -49,11 +49,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private readonly IAgentScheduledExecutorService scheduler;
         private readonly ConfigurationContext configContext;
         private readonly AppAgentControllerTimeSkewHandler skewHandler = new AppAgentControllerTimeSkewHandler();
-        private readonly ADConcurrentHashMap<string, IServiceConfigListenerBase> listeners = new ADConcurrentHashMap<string, IServiceConfigListenerBase>();
-        private readonly ADConcurrentSet<IConfigChannelRegistrationCompleteListener> registrationCompleteListeners = new ADConcurrentSet<IConfigChannelRegistrationCompleteListener>();
-        private readonly ADConcurrentSet<IConnectivityEventListener> connectivityListeners = new ADConcurrentSet<IConnectivityEventListener>();
-        private readonly ADConcurrentSet<IConfigChannelRegistrationCompleteListener> controllerGuidListeners = new ADConcurrentSet<IConfigChannelRegistrationCompleteListener>();
-        private readonly ADConcurrentSet<IMetricAggregatorFactory> metricAggregatorFactories = new ADConcurrentSet<IMetricAggregatorFactory>();
+        private readonly ConcurrentDictionary<string, IServiceConfigListenerBase> listeners = new ConcurrentDictionary<string, IServiceConfigListenerBase>();
+        private readonly ConcurrentDictionary<IConfigChannelRegistrationCompleteListener, bool> registrationCompleteListeners = new ConcurrentDictionary<IConfigChannelRegistrationCompleteListener, bool>();
+        private readonly ConcurrentDictionary<IConnectivityEventListener, bool> connectivityListeners = new ConcurrentDictionary<IConnectivityEventListener, bool>();
+        private readonly ConcurrentDictionary<IConfigChannelRegistrationCompleteListener, bool> controllerGuidListeners = new ConcurrentDictionary<IConfigChannelRegistrationCompleteListener, bool>();
+        private readonly ConcurrentDictionary<IMetricAggregatorFactory, bool> metricAggregatorFactories = new ConcurrentDictionary<IMetricAggregatorFactory, bool>();
         private readonly object requestLock = new object();
 
         private string accountKey;
@@ -201,7 +201,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private void onRegistered()
         {
             configContext.setInitialAgentRegistrationAttempt(false);
-            foreach (IConfigChannelRegistrationCompleteListener listener in registrationCompleteListeners.Concat(controllerGuidListeners))
+            foreach (IConfigChannelRegistrationCompleteListener listener in registrationCompleteListeners.Keys.Concat(controllerGuidListeners.Keys))
             {
                 try
                 {
@@ -232,7 +232,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             controllerCommunicationActive = active;
             if (reconnected)
             {
-                foreach (IConnectivityEventListener listener in connectivityListeners)
+                foreach (IConnectivityEventListener listener in connectivityListeners.Keys)
                 {
                     listener.notifyChannelListener(ConnectivityEvent.RECONNECTED);
                 }
@@ -389,7 +389,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 
         public virtual void addListener(string serviceName, IServiceConfigListenerBase listener)
         {
-            listeners.put(serviceName, listener);
+            listeners[serviceName] = listener;
         }
 
         public virtual bool isSelfService()
@@ -404,7 +404,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 
         public virtual void registerRegistrationCompleteListener(IConfigChannelRegistrationCompleteListener newListener)
         {
-            registrationCompleteListeners.add(newListener);
+            registrationCompleteListeners[newListener] = true;
             if (registered)
             {
                 newListener.registrationComplete(this);
@@ -413,7 +413,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 
         public virtual void deregisterRegistrationCompleteListener(IConfigChannelRegistrationCompleteListener listener)
         {
-            registrationCompleteListeners.remove(listener);
+            registrationCompleteListeners.TryRemove(listener, out bool _);
         }
 
         public virtual void receivedContinuingTranFromSameComponent(string componentId)
@@ -433,7 +433,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 
         public virtual void addEventListener(IConnectivityEventListener configurationListener)
         {
-            connectivityListeners.add(configurationListener);
+            connectivityListeners[configurationListener] = true;
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         /// </summary>
         public virtual void addMetricAggregatorFactory(IMetricAggregatorFactory factory)
         {
-            metricAggregatorFactories.add(factory);
+            metricAggregatorFactories[factory] = true;
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         /// </summary>
         public virtual void registerControllerGuidUpdateListener(IConfigChannelRegistrationCompleteListener controllerGuidListener)
         {
-            controllerGuidListeners.add(controllerGuidListener);
+            controllerGuidListeners[controllerGuidListener] = true;
             if (registered)
             {
                 controllerGuidListener.registrationComplete(this);
