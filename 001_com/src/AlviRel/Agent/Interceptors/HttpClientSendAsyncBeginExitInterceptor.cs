@@ -93,12 +93,24 @@ namespace AlviRel.Agent.Interceptors
         }
 
         /// <summary>
-        /// Built from the first call's parameters and kept for the life of this instance; later
-        /// calls reuse it.
+        /// Built from the call's parameters on first use and kept until the call's begin method
+        /// has ended.
         /// </summary>
         private HttpRequestMessageResolver GetResolver(object[] paramValues)
         {
             return _asyncResolver ?? (_asyncResolver = new HttpRequestMessageResolver(paramValues));
+        }
+
+        public override void MethodEnd(object state, MethodExecutionEnv env)
+        {
+            try
+            {
+                base.MethodEnd(state, env);
+            }
+            finally
+            {
+                _asyncResolver = null;
+            }
         }
 
         protected internal override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors;
 using AlviRel.Common.Detection;
 using AlviRel.Log;
@@ -32,8 +33,10 @@ namespace AlviRel.Agent.Interceptors.Async
         [ThreadStatic]
         private static bool _asyncInProgress;
 
-        [ThreadStatic]
-        private static string _correlationHeader;
+        /// <summary>
+        /// The correlation header sent with each exit call, for the asynchronous part to hand on.
+        /// </summary>
+        private static readonly ConditionalWeakTable<CurrentExitCall, string> CorrelationHeaders = new ConditionalWeakTable<CurrentExitCall, string>();
 
         [ThreadStatic]
         private static SnapshotExitCall _snapshotExitCall;
@@ -89,7 +92,7 @@ namespace AlviRel.Agent.Interceptors.Async
 
             if (correlationObject == null)
             {
-                EndTracked(state, env, paramValues, exception, returnValue);
+                onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, paramValues, exception, returnValue, -1);
                 return;
             }
 
@@ -101,7 +104,8 @@ namespace AlviRel.Agent.Interceptors.Async
                 onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, paramValues, null, returnValue, -1);
 
                 var asyncResult = GetAsyncExitInfo(env.This, paramValues, null, returnValue)?.AsyncResult as IAsyncResult ?? correlationObject as IAsyncResult;
-                var exitCallAsync = new ExitCallAsync(this, context, exitCall, _correlationHeader, _snapshotExitCall, asyncResult);
+                CorrelationHeaders.TryGetValue(exitCall, out var correlationHeader);
+                var exitCallAsync = new ExitCallAsync(this, context, exitCall, correlationHeader, _snapshotExitCall, asyncResult);
                 Track(correlationObject, exitCallAsync);
                 TrackContinuation(env.This, paramValues, returnValue, exitCall, correlationObject);
                 Log.Debug($"Exit call {exitCall} goes on asynchronously, tracked by {correlationObject.GetType()}");
@@ -109,20 +113,7 @@ namespace AlviRel.Agent.Interceptors.Async
             finally
             {
                 _asyncInProgress = false;
-                _correlationHeader = null;
                 _snapshotExitCall = null;
-            }
-        }
-
-        private void EndTracked(object state, MethodExecutionEnv env, object[] paramValues, Exception exception, object returnValue)
-        {
-            try
-            {
-                onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, paramValues, exception, returnValue, -1);
-            }
-            finally
-            {
-                _correlationHeader = null;
             }
         }
 
@@ -296,7 +287,14 @@ namespace AlviRel.Agent.Interceptors.Async
 
             if (headerName == CorrelationHeaderName)
             {
-                _correlationHeader = headerValue;
+                var btContext = txMonitor.getBTContext();
+                var requestDataStore = (IRequestDataStore)btContext?.getCurrentTransaction() ?? btContext?.getCurrentRequestContext();
+                var exitCall = requestDataStore?.getCurrentExitCall();
+                if (exitCall != null)
+                {
+                    CorrelationHeaders.Remove(exitCall);
+                    CorrelationHeaders.Add(exitCall, headerValue);
+                }
             }
 
             ReplaceHeader(call.InvokedObject, call.ParamValues, null, call.ReturnValue, headerName, headerValue);

@@ -47,11 +47,11 @@ namespace AlviRel.Agent.Interceptors.AzureFunctions
                 }
                 // The getter delegates are static and built once from the first instance seen, so
                 // later calls reuse the member lookup from that first type.
-                DynamicMethodUtils.InitOnceGetterDelegate(ref _getFunctionDescriptor, actionInstanceType, FunctionDescriptorPath, assertToFindMemberField: false, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                DynamicMethodUtils.InitOnceGetterDelegate(ref _getFunctionDescriptor, actionInstanceType, FunctionDescriptorPath, bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 var functionDescriptor = _getFunctionDescriptor.Call(actionInstance);
                 // The descriptor getter is built from the descriptor object itself, because its
                 // runtime type is only known after the first call.
-                DynamicMethodUtils.InitOnceGetterDelegate(ref _getFunctionShortName, functionDescriptor, MethodName, false, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                DynamicMethodUtils.InitOnceGetterDelegate(ref _getFunctionShortName, functionDescriptor, MethodName, false, bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 givenName = _getFunctionShortName.Call(functionDescriptor);
 
                 Log.Debug($"Azure function entry point is detected with name [{givenName}]");

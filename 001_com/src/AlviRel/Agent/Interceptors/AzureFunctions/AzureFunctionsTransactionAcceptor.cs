@@ -67,7 +67,7 @@ namespace AlviRel.Agent.Interceptors.AzureFunctions
                     Log.Debug("IFunctionInstance interface type cannot be found from function instance object");
                     return false;
                 }
-                DynamicMethodUtils.InitOnceGetterDelegate(ref _getBindingSource, actionInstanceType, BindingSourcePath, assertToFindMemberField: false, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                DynamicMethodUtils.InitOnceGetterDelegate(ref _getBindingSource, actionInstanceType, BindingSourcePath, bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 var bindingSource = _getBindingSource.Call(actionInstance);
                 // Only generic binding sources carry a message type argument; non-generic ones
                 // never continue a transaction.
@@ -80,12 +80,12 @@ namespace AlviRel.Agent.Interceptors.AzureFunctions
                     {
                         // Both message kinds share one static _getUserProperties delegate, built
                         // once from whichever kind arrives first, with its own member path.
-                        DynamicMethodUtils.InitOnceGetterDelegate(ref _getUserProperties, bindingSource, UserPropertiesPath, assertToFindMemberField: false, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                        DynamicMethodUtils.InitOnceGetterDelegate(ref _getUserProperties, bindingSource, UserPropertiesPath, bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                         userProperties = _getUserProperties.Call(bindingSource) as IDictionary<string, object>;
                     }
                     else if (messageType == ServiceBusV1MessageTypeName)
                     {
-                        DynamicMethodUtils.InitOnceGetterDelegate(ref _getUserProperties, bindingSource, PropertiesPath, assertToFindMemberField: false, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                        DynamicMethodUtils.InitOnceGetterDelegate(ref _getUserProperties, bindingSource, PropertiesPath, bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                         userProperties = _getUserProperties.Call(bindingSource) as IDictionary<string, object>;
                     }
 

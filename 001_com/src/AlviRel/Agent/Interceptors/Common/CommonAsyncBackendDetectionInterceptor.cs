@@ -70,14 +70,26 @@ namespace AlviRel.Agent.Interceptors.Common
         }
 
         /// <summary>
-        /// Collects once and caches the result on this instance. Later calls return that first
-        /// result, whatever arguments they pass.
+        /// Collects once per call and caches the result on this instance until the call's begin
+        /// method has ended.
         /// </summary>
         protected override IAsyncExitInfo GetAsyncExitInfo(object invokedObject, object[] paramValues, Exception thrownException, object returnValue)
         {
             return _asyncExitInfo ?? (
                 _asyncExitInfo = _asyncExitCollector.Collect(
                     new MethodContext(invokedObject, paramValues, thrownException, returnValue)));
+        }
+
+        public override void MethodEnd(object state, MethodExecutionEnv env)
+        {
+            try
+            {
+                base.MethodEnd(state, env);
+            }
+            finally
+            {
+                _asyncExitInfo = null;
+            }
         }
 
         /// <summary>

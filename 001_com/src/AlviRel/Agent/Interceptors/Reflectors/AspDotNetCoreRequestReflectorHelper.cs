@@ -77,8 +77,8 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         /// </summary>
         private static readonly TwoParameterStaticMethod<string, object, string> _getSessionValueString =
             new TwoParameterStaticMethod<string, object, string>(RuntimeTypes.AspNetCore.SessionExtensions,
-                                                                 memberName: "GetString",
-                                                                 parameterTypes: new[] { (RuntimeType)RuntimeTypes.AspNetCore.ISession, typeof(string) });
+                                                                 methodName: "GetString",
+                                                                 paramTypes: new[] { (RuntimeType)RuntimeTypes.AspNetCore.ISession, typeof(string) });
 
         private static readonly SafeGetter<object> _getHttpContextFeatures =
             new SafeGetter<object>(RuntimeTargets.AspNetCore.HttpContext, "Features");
