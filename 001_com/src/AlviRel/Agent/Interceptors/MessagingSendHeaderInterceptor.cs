@@ -40,7 +40,7 @@ namespace AlviRel.Agent.Interceptors
                 {
                     // The first failure is logged at WARN and later ones at DEBUG. The flag is
                     // static, so it is shared across all threads.
-                    Log.Log(_unexpectedErrorAddingCorrelationHeader ? AlviRel.Log.LogLevel.DEBUG : AlviRel.Log.LogLevel.WARN,
+                    Log.Log(_unexpectedErrorAddingCorrelationHeader ? AlviRel.Log.LogLevel.Debug : AlviRel.Log.LogLevel.Warn,
                         e, "Could not add correlation header to MSMQ message: ");
                     _unexpectedErrorAddingCorrelationHeader = true;
                 }

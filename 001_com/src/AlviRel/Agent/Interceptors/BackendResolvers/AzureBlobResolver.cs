@@ -65,7 +65,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 }
                 else
                 {
-                    Log.Log(_reportedNonMatchingRegEx ? LogLevel.DEBUG : LogLevel.TRACE,
+                    Log.Log(_reportedNonMatchingRegEx ? LogLevel.Debug : LogLevel.Trace,
                         $"Could not retrieve Category from Hostname: {GetHost(invokedObject)}");
                     _reportedNonMatchingRegEx = true;
                 }
@@ -149,7 +149,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
             }
             catch (Exception ex)
             {
-                Log.Log(_reportedGetPropsError ? LogLevel.DEBUG : LogLevel.TRACE, ex, "cannot get property info from Azure Storage Element");
+                Log.Log(_reportedGetPropsError ? LogLevel.Debug : LogLevel.Trace, ex, "cannot get property info from Azure Storage Element");
                 _reportedGetPropsError = true;
             }
             return identifyingProperties;

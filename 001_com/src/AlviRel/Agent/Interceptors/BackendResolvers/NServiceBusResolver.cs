@@ -49,7 +49,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
 		        var fullName = _targetAddress.GetType().FullName;
 		        if (fullName == "NServiceBus.Unicast.SendOptions" || fullName == "NServiceBus.Unicast.ReplyOptions")
 		        {
-		            DynamicMethodUtils.InitOnceGetterDelegate(ref _destinationGetterDelegate, _targetAddress, "Destination", valueIsValueType: false, bindingFlags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+		            DynamicMethodUtils.InitOnceGetterDelegate(ref _destinationGetterDelegate, _targetAddress, "Destination", bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 		            _targetAddress = _destinationGetterDelegate.Call(_targetAddress);
 		        }
             }
@@ -57,7 +57,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
 			{
 				// On failure _targetAddress stays null or partly resolved and the getters fall
 				// back to "Unknown" and "Destination".
-				Log.Log(_reportedQueueNameException ? LogLevel.DEBUG : LogLevel.WARN, e, "Getting NServiceBus queue name is throwing exception.");
+				Log.Log(_reportedQueueNameException ? LogLevel.Debug : LogLevel.Warn, e, "Getting NServiceBus queue name is throwing exception.");
 				_reportedQueueNameException = true;
 			}
 		}
@@ -79,12 +79,12 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
 						return "localhost";
 					}
 
-					DynamicMethodUtils.InitOnceGetterDelegate(ref _machineGetterDelegate, _targetAddress, "Machine", valueIsValueType: false, bindingFlags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+					DynamicMethodUtils.InitOnceGetterDelegate(ref _machineGetterDelegate, _targetAddress, "Machine", bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 					return _machineGetterDelegate.Call(_targetAddress);
 				}
 				catch (Exception e)
 				{
-					Log.Log(_reportedGetHostException ? LogLevel.DEBUG : LogLevel.WARN, e, "GetHost() fault.");
+					Log.Log(_reportedGetHostException ? LogLevel.Debug : LogLevel.Warn, e, "GetHost() fault.");
 					_reportedGetHostException = true;
 				}
 			}
@@ -100,17 +100,17 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
 				{
 					if (IsPublishOptions(_targetAddress))
 					{
-						DynamicMethodUtils.InitOnceGetterDelegate(ref _eventTypeGetterDelegate, _targetAddress, "EventType", valueIsValueType: false, bindingFlags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+						DynamicMethodUtils.InitOnceGetterDelegate(ref _eventTypeGetterDelegate, _targetAddress, "EventType", bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 						// For publishes the event type name stands in for the queue name.
 						return _eventTypeGetterDelegate.Call(_targetAddress).ToString();
 					}
 
-					DynamicMethodUtils.InitOnceGetterDelegate(ref _queueGetterDelegate, _targetAddress, "Queue", valueIsValueType: false, bindingFlags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+					DynamicMethodUtils.InitOnceGetterDelegate(ref _queueGetterDelegate, _targetAddress, "Queue", bindingAttr: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 					return _queueGetterDelegate.Call(_targetAddress);
 				}
 				catch (Exception e)
 				{
-					Log.Log(_reportedDestinationException ? LogLevel.DEBUG : LogLevel.WARN, e, "GetDestination() fault.");
+					Log.Log(_reportedDestinationException ? LogLevel.Debug : LogLevel.Warn, e, "GetDestination() fault.");
 					_reportedDestinationException = true;
 				}
 			}

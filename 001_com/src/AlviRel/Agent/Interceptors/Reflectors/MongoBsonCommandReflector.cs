@@ -29,7 +29,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             if (mongobBsonCommand == null)
             {
-                Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Mongo BSON Command object is null");
+                Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Mongo BSON Command object is null");
                 _warnedBsonCommandObjectIsNull = true;
                 return;
             }
@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_bsonCommand == null)
                     {
-                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Command, as BSON command object is null");
+                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Command, as BSON command object is null");
                         _warnedBsonCommandObjectIsNull = true;
                         return null;
                     }
@@ -58,7 +58,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                     // name; a non-enumerable object means the wrong argument was captured.
                     if (enumerable == null)
                     {
-                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Finer : LogLevel.Error, "BSonCommand is not an enumerable - the hard coded bsonCommandIndex is wrong for this version of MongoDB");
+                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Trace : LogLevel.Error, "BSonCommand is not an enumerable - the hard coded bsonCommandIndex is wrong for this version of MongoDB");
                         _warnedBsonCommandObjectIsNull = true;
                         return null;
                     }
@@ -89,7 +89,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_bsonCommand == null)
                     {
-                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get CollectionName, as BSON command object is null");
+                        Log.Log(_warnedBsonCommandObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get CollectionName, as BSON command object is null");
                         _warnedBsonCommandObjectIsNull = true;
                         return null;
                     }

@@ -34,7 +34,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             if (mongoChannel == null)
             {
-                Log.Log(_warnedChannelObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Mongo Channel object is null");
+                Log.Log(_warnedChannelObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Mongo Channel object is null");
                 _warnedChannelObjectIsNull = true;
                 return;
             }
@@ -50,7 +50,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_channelObject == null)
                     {
-                        Log.Log(_warnedChannelObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get server endpoint, as Channel object is null");
+                        Log.Log(_warnedChannelObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get server endpoint, as Channel object is null");
                         _warnedChannelObjectIsNull = true;
                         return null;
                     }
@@ -73,7 +73,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (AddressObject == null)
                     {
-                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Host, as Address object is null");
+                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Host, as Address object is null");
                         _warnedAddressObjectIsNull = true;
                         return null;
                     }
@@ -91,7 +91,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                     {
                         // This message repeats the null-address text, but this branch is reached
                         // when the endpoint type is unrecognised.
-                        Log.Log(_warnedAddressUnknown ? LogLevel.Finer : LogLevel.Error, "Can't get Host, as Address object is null");
+                        Log.Log(_warnedAddressUnknown ? LogLevel.Trace : LogLevel.Error, "Can't get Host, as Address object is null");
                         _warnedAddressUnknown = true;
                     }
                 }
@@ -112,7 +112,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (AddressObject == null)
                     {
-                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Port, as Address object is null");
+                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Port, as Address object is null");
                         _warnedAddressObjectIsNull = true;
                         return 0;
                     }
@@ -128,7 +128,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                     }
                     else
                     {
-                        Log.Log(_warnedAddressUnknown ? LogLevel.Finer : LogLevel.Error, "Can't get Port, as Address object is null");
+                        Log.Log(_warnedAddressUnknown ? LogLevel.Trace : LogLevel.Error, "Can't get Port, as Address object is null");
                         _warnedAddressUnknown = true;
                     }
                 }

@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             if (mongoCollectionNamespace == null)
             {
-                Log.Log(_warnedObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Mongo CollectionNamespace object is null");
+                Log.Log(_warnedObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Mongo CollectionNamespace object is null");
                 _warnedObjectIsNull = true;
                 return;
             }
@@ -40,7 +40,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_collectionNamespace == null)
                     {
-                        Log.Log(_warnedObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get database name, as CollectionNamespace object is null");
+                        Log.Log(_warnedObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get database name, as CollectionNamespace object is null");
                         _warnedObjectIsNull = true;
                         return null;
                     }
@@ -64,7 +64,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_collectionNamespace == null)
                     {
-                        Log.Log(_warnedObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get collection name, as CollectionNamespace object is null");
+                        Log.Log(_warnedObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get collection name, as CollectionNamespace object is null");
                         _warnedObjectIsNull = true;
                         return null;
                     }

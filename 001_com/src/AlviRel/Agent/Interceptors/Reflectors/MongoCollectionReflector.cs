@@ -38,7 +38,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             if (mongoCollection == null)
             {
-                Log.Log(_warnedMongoCollectionObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Collection object as invoked object is null");
+                Log.Log(_warnedMongoCollectionObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Collection object as invoked object is null");
                 _warnedMongoCollectionObjectIsNull = true;
                 return;
             }
@@ -64,7 +64,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_collectionObject == null)
                     {
-                        Log.Log(_warnedCollectionObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Database, as Collection object is null");
+                        Log.Log(_warnedCollectionObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Database, as Collection object is null");
                         _warnedCollectionObjectIsNull = true;
                         return null;
                     }
@@ -92,7 +92,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (AddressObject == null)
                     {
-                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Host, as Address object is null");
+                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Host, as Address object is null");
                         _warnedAddressObjectIsNull = true;
                         return null;
                     }
@@ -114,7 +114,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (AddressObject == null)
                     {
-                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get Port, as Address object is null");
+                        Log.Log(_warnedAddressObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get Port, as Address object is null");
                         _warnedAddressObjectIsNull = true;
                         return 0;
                     }

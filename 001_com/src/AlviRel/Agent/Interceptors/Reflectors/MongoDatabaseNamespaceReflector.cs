@@ -22,7 +22,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             if (mongoDatabaseNamespcae == null)
             {
-                Log.Log(_warnedObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Mongo DatabaseNamespace object is null");
+                Log.Log(_warnedObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Mongo DatabaseNamespace object is null");
                 _warnedObjectIsNull = true;
                 return;
             }
@@ -38,7 +38,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     if (_databaseNamespace == null)
                     {
-                        Log.Log(_warnedObjectIsNull ? LogLevel.Finer : LogLevel.Error, "Can't get database name, as DatabaseNamespace object is null");
+                        Log.Log(_warnedObjectIsNull ? LogLevel.Trace : LogLevel.Error, "Can't get database name, as DatabaseNamespace object is null");
                         _warnedObjectIsNull = true;
                         return null;
                     }

@@ -99,7 +99,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
             {
                 // The first failure logs at Error and later ones at Finer, so a broken message
                 // type does not flood the log.
-                Log.Log(_reportedSetHeaderException ? LogLevel.Finer : LogLevel.Error, e, "Setting NServiceBus correlation header is throwing exception");
+                Log.Log(_reportedSetHeaderException ? LogLevel.Trace : LogLevel.Error, e, "Setting NServiceBus correlation header is throwing exception");
                 _reportedSetHeaderException = true;
             }
         }
@@ -117,7 +117,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 }
                 catch (Exception e)
                 {
-                    Log.Log(_reportedGetHeaderException ? LogLevel.Finer : LogLevel.Error, e, "Getting NServiceBus correlation header is throwing exception");
+                    Log.Log(_reportedGetHeaderException ? LogLevel.Trace : LogLevel.Error, e, "Getting NServiceBus correlation header is throwing exception");
                     _reportedGetHeaderException = true;
                 }
             }

@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
             {
                 // Only the first null instance logs at WARN; later ones drop to DEBUG so a
                 // repeating null does not flood the log.
-                Log.Log(_warnedMethodDescriptionIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedMethodDescriptionIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "MethodDescription object is null, reflection would not work");
                 _warnedMethodDescriptionIsNull = true;
                 return;
@@ -43,8 +43,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                     // The getter is static and built from the first instance seen, so every
                     // instance is assumed to share that runtime type.
                     DynamicMethodUtils.InitOnceGetterDelegate(ref _idGetter, _methodDescription, "Id",
-                        useFields: false,
-                        bindingFlag:
+                        bindingAttr:
                         BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                     return _idGetter.Call(_methodDescription);
@@ -62,8 +61,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 if (_methodDescription != null)
                 {
                     DynamicMethodUtils.InitOnceGetterDelegate(ref _nameGetter, _methodDescription, "Name",
-                        useFields: false,
-                        bindingFlag:
+                        bindingAttr:
                         BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                     return _nameGetter.Call(_methodDescription);

@@ -26,7 +26,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
         {
             if (serviceContext == null)
             {
-                Log.Log(_warnedServiceContextIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceContextIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceContext object is null, reflection would not work");
                 _warnedServiceContextIsNull = true;
                 return;
@@ -49,8 +49,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 // shared across all instances.
                 DynamicMethodUtils.InitOnceGetterDelegate(ref _serviceUriGetter, _serviceContext,
                     new[] {"Context", "ServiceName"},
-                    useFields: false,
-                    bindingFlag:
+                    bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                 return _serviceUriGetter.Call(_serviceContext);

@@ -25,7 +25,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
             if (serviceProxy == null)
             {
                 // WARN on the first null proxy only, DEBUG afterwards.
-                Log.Log(_warnedServiceProxyIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceProxyIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceProxy object is null, reflection would not work");
                 _warnedServiceProxyIsNull = true;
                 return;
@@ -46,8 +46,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 // Static getter built from the first proxy's runtime type and reused for all
                 // instances.
                 DynamicMethodUtils.InitOnceGetterDelegate(
-                    ref _serviceInterfaceTypeGetter, _serviceProxy, "ServiceInterfaceType", useFields: false,
-                    bindingFlag:
+                    ref _serviceInterfaceTypeGetter, _serviceProxy, "ServiceInterfaceType", bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                 return _serviceInterfaceTypeGetter.Call(_serviceProxy);

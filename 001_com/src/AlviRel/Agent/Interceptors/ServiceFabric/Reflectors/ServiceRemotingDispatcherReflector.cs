@@ -25,7 +25,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
         {
             if (serviceRemotingDispatcher == null)
             {
-                Log.Log(_warnedServiceRemotingDispatcherIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceRemotingDispatcherIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceRemotingDispatcher object is null, reflection would not work");
                 _warnedServiceRemotingDispatcherIsNull = true;
                 return;
@@ -56,8 +56,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                     ?? Type.GetType("Microsoft.ServiceFabric.Services.Remoting.Runtime.ServiceRemotingDispatcher, Microsoft.ServiceFabric.Services.Remoting")
                     // remoting v2.1
                     ?? Type.GetType("Microsoft.ServiceFabric.Services.Remoting.V1.Runtime.ServiceRemotingDispatcher, Microsoft.ServiceFabric.Services.Remoting"),
-                    new[] {"service"}, useFields: false,
-                    bindingFlag:
+                    new[] {"service"}, bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                 return _serviceGetter.Call(_serviceRemotingDispatcher);

@@ -25,7 +25,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
         {
             if (ServiceRemotingMessageDispatcher == null)
             {
-                Log.Log(_warnedServiceRemotingMessageDispatcherIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceRemotingMessageDispatcherIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceRemotingMessageDispatcher object is null, reflection would not work");
                 _warnedServiceRemotingMessageDispatcherIsNull = true;
                 return;
@@ -51,8 +51,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                     ref _serviceGetter,
                     // remoting v2
                     Type.GetType("Microsoft.ServiceFabric.Services.Remoting.V2.Runtime.ServiceRemotingMessageDispatcher, Microsoft.ServiceFabric.Services.Remoting"),
-                    new[] { "serviceImplementation" }, useFields: false,
-                    bindingFlag:
+                    new[] { "serviceImplementation" }, bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                 return _serviceGetter.Call(_ServiceRemotingMessageDispatcher);

@@ -32,7 +32,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
         {
             if (serviceRemotingMessageHeaders == null)
             {
-                Log.Log(_warnedServiceRemotingMessageHeadersIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceRemotingMessageHeadersIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceRemotingMessageHeaders object is null, reflection would not work");
                 _warnedServiceRemotingMessageHeadersIsNull = true;
                 return;
@@ -166,8 +166,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 DynamicMethodUtils.InitOnceGetterDelegate(
                     ref _methodIdGetter, 
                     _serviceRemotingMessageHeaders, "MethodId", 
-                    useFields: false,
-                    bindingFlag: 
+                    bindingAttr: 
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static
                     );
 

@@ -26,7 +26,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
             if (serviceRemotingPartitionClient == null)
             {
                 // First null client logs WARN, later ones DEBUG.
-                Log.Log(_warnedServiceRemotingPartitionClientIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceRemotingPartitionClientIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceRemotingPartitionClient object is null, reflection would not work");
                 _warnedServiceRemotingPartitionClientIsNull = true;
                 return;
@@ -48,8 +48,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 // type.
                 DynamicMethodUtils.InitOnceGetterDelegate(
                     ref _serviceUriGetter, _serviceRemotingPartitionClient, "ServiceUri",
-                    useFields: false,
-                    bindingFlag:
+                    bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 
                 return _serviceUriGetter.Call(_serviceRemotingPartitionClient);

@@ -36,7 +36,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
             {
                 // The log text names the headers, but the null checked here is the request message
                 // itself.
-                Log.Log(_warnedServiceRemotingRequestMessageHeadersIsNull ? LogLevel.DEBUG : LogLevel.WARN,
+                Log.Log(_warnedServiceRemotingRequestMessageHeadersIsNull ? LogLevel.Debug : LogLevel.Warn,
                     "ServiceRemotingRequestMessageHeaders object is null, reflection would not work");
                 _warnedServiceRemotingRequestMessageHeadersIsNull = true;
                 return;
@@ -45,8 +45,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
             // instance.
             DynamicMethodUtils.InitOnceGetterDelegate(
                 ref _headerGetter, serviceRemotingRequestMessage, "header",
-                useFields: false,
-                bindingFlag:
+                bindingAttr:
                 BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
             // May be null if the message carries no header; later calls then see a null target.
             _serviceRemotingRequestMessageHeaders = _headerGetter.Call(serviceRemotingRequestMessage);
@@ -155,8 +154,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric.Reflectors
                 DynamicMethodUtils.InitOnceGetterDelegate(
                     ref _methodIdGetter,
                     _serviceRemotingRequestMessageHeaders, "MethodId",
-                    useFields: false,
-                    bindingFlag:
+                    bindingAttr:
                     BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static
                 );
 

@@ -54,7 +54,7 @@ namespace AlviRel.Agent.customimpls.java.core.com.alvirel.ee.agent.util.reflect
                 result.setErrorMessage(errorMessage);
             }
 
-            Log.Log(_reportedSecurityIssue ? LogLevel.DEBUG : LogLevel.WARN, errorMessage);
+            Log.Log(_reportedSecurityIssue ? LogLevel.Debug : LogLevel.Warn, errorMessage);
             _reportedSecurityIssue = true;
             return true;
         }
@@ -77,7 +77,7 @@ namespace AlviRel.Agent.customimpls.java.core.com.alvirel.ee.agent.util.reflect
                 result.setErrorMessage(errorMessage);
             }
 
-            Log.Log(_reportedSecurityIssue ? LogLevel.DEBUG : LogLevel.WARN, errorMessage);
+            Log.Log(_reportedSecurityIssue ? LogLevel.Debug : LogLevel.Warn, errorMessage);
             _reportedSecurityIssue = true;
             return true;
         }
