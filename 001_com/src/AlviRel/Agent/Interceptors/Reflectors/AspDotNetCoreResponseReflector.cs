@@ -105,7 +105,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
             
             // IDictionary.Add throws on a name that is already present, and that exception reaches
             // the caller.
-            _responseHeadersAddDelegate.Value(responseGetter, name, valueToAdd);
+            _responseHeadersAddDelegate.Value.Invoke(responseGetter, name, valueToAdd);
         }
 
         private void WriteDeletedCookie(IResponseCookies cookies, RequestCookie cookie)
@@ -141,7 +141,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         [NotNull]
         private IResponseCookies getCookiesFromResponse(object response)
         {
-            var responseCookies = _getCookies(response.Mark<IHttpResponse>());
+            var responseCookies = _getCookies.Invoke(Marker.Mark<IHttpResponse>(response));
             return (IResponseCookies)_responseCookiesActivator.New(responseCookies).Wrapper;
         }
         
@@ -150,7 +150,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             try
             {
-                return _stringValuesConstructorDelegate(headerValue);
+                return _stringValuesConstructorDelegate.Invoke(headerValue);
             }
             catch (Exception ex)
             {
@@ -164,7 +164,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         {
             try
             {
-                var cookieOptions = _cookieOptionsConstructorDelegate();
+                var cookieOptions = _cookieOptionsConstructorDelegate.Invoke();
                 SetOptionsInCookieOptions(cookieOptions, requestCookie);
                 return cookieOptions;
             }
@@ -178,9 +178,9 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         
         private void SetOptionsInCookieOptions(object cookieOptions, RequestCookie requestCookie)
         {
-            _cookieOptionsSetPathDelegate(cookieOptions, requestCookie.getPath());
+            _cookieOptionsSetPathDelegate.Invoke(cookieOptions, requestCookie.getPath());
             // A secure flag that is not set is treated as false.
-            _cookieOptionsSetSecureDelegate(cookieOptions, requestCookie.getSecure() ?? false);
+            _cookieOptionsSetSecureDelegate.Invoke(cookieOptions, requestCookie.getSecure() ?? false);
 
             var maxAge = requestCookie.getMaxAge();
             // A max age of zero or less leaves Expires unset, so the framework's default applies.
@@ -190,8 +190,8 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 // Expiry is relative to local time, e.g. maxAge 3600 gives now plus one hour; the
                 // DateTimeOffset then carries the local offset.
                 var expireDate = dateNow.AddSeconds(maxAge);
-                var expireDateObject = _dateTimeOffsetConstructorDelegate(expireDate);
-                _cookieOptionsSetExpiresDelegate(cookieOptions, expireDateObject);
+                var expireDateObject = _dateTimeOffsetConstructorDelegate.Invoke(expireDate);
+                _cookieOptionsSetExpiresDelegate.Invoke(cookieOptions, expireDateObject);
             }
         }
         
@@ -203,7 +203,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         [NotNull]
         private IEnumerable getHeadersFromResponse(object response)
         {
-           return _getHeaders(response.Mark<IHttpResponse>());
+           return _getHeaders.Invoke(Marker.Mark<IHttpResponse>(response));
         }
 
         public int getNumberOfEumCookies(object response)
