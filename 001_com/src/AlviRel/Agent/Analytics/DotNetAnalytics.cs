@@ -3,7 +3,7 @@ using com.alvirel.ee.service.analytics.writer;
 
 namespace AlviRel.Agent.Analytics
 {
-    public class DotNetAnalytics : Analytics
+    public class DotNetAnalytics : com.alvirel.ee.service.analytics.Analytics
     {
         /// <summary>
         /// Supplies the .NET writer master for analytics output in place of the base

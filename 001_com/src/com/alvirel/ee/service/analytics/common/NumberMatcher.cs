@@ -5,7 +5,7 @@ using com.alvirel.ee.util.reflect;
 namespace com.alvirel.ee.service.analytics.common
 {
 
-	public class TlsFloatingPointMatcher : ClearableThreadLocal<StringRegexOperations.Matcher>
+	internal class TlsFloatingPointMatcher : ClearableThreadLocal<StringRegexOperations.Matcher>
 	{
 		protected internal override StringRegexOperations.Matcher initialValue()
 		{
