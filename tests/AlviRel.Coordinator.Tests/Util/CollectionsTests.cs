@@ -7,9 +7,6 @@ using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using Xunit;
 
-// Mono 6.8 (arm64) can crash when test threads load assembly references at the same time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace AlviRel.Coordinator.Tests.Util
 {
     public class CollectionsTests
