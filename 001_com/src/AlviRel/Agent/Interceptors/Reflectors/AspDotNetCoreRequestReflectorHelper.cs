@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AlviRel.Common.Utilities.TypeUtils;
+using TypeUtils = AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Common.Utilities.Delegates;
 using AlviRel.Agent.Interceptors.AspDotNetCore;
 using AlviRel.Common.Utilities.TestUtils;
@@ -76,8 +77,8 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         /// </summary>
         private static readonly TwoParameterStaticMethod<string, object, string> _getSessionValueString =
             new TwoParameterStaticMethod<string, object, string>(RuntimeTypes.AspNetCore.SessionExtensions,
-                                                                 memberName: "GetString",
-                                                                 parameterTypes: new[] { (RuntimeType)RuntimeTypes.AspNetCore.ISession, typeof(string) });
+                                                                 methodName: "GetString",
+                                                                 paramTypes: new[] { (RuntimeType)RuntimeTypes.AspNetCore.ISession, typeof(string) });
 
         private static readonly SafeGetter<object> _getHttpContextFeatures =
             new SafeGetter<object>(RuntimeTargets.AspNetCore.HttpContext, "Features");
@@ -97,6 +98,14 @@ namespace AlviRel.Agent.Interceptors.Reflectors
             string Key { get; }
 
             IList<string> Value { get; }
+        }
+
+        /// <summary>
+        /// Marks a query or form collection, an IEnumerable of KeyValuePair&lt;string, StringValues&gt;
+        /// whose items are read through IKeyValuePairOfStringToStringValues.
+        /// </summary>
+        private interface IEnumerableOfKeyValuePairOfStringToStringValues
+        {
         }
 
         private static readonly RuntimeType KeyValueStringValuesPairType =

@@ -1,7 +1,7 @@
 namespace com.alvirel.opentelemetry.api
 {
     /// <summary>
-    /// The parent context an SDK extracts from incoming headers.
+    /// A trace context extracted from incoming headers, from which baggage is read.
     /// </summary>
     public interface OtelContext
     {

@@ -1,8 +1,8 @@
 namespace com.alvirel.ee.agent.util.scrub
 {
     /// <summary>
-    /// Masks sensitive values (URLs, query parameters, messages, environment values) before the
-    /// agent reports or logs them.
+    /// Masks sensitive values (system properties, environment, URLs, messages) before the agent
+    /// logs or reports them.
     /// </summary>
     public interface ISensitiveDataScrubber
     {
