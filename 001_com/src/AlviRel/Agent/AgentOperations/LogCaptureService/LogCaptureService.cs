@@ -11,7 +11,7 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
     {
         static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.ops.LogCaptureService");
 
-        private com.alvirel.ee.util.csspecific.collections.ConcurrentHashMap<long?, IAgentOperation> operations = new com.alvirel.ee.util.csspecific.collections.ConcurrentHashMap<long?, IAgentOperation>();
+        private ConcurrentHashMap<long?, IAgentOperation> operations = new ConcurrentHashMap<long?, IAgentOperation>();
 
         /// <summary>
         /// Ids are collected first and removed after enumeration ends so the map is not changed

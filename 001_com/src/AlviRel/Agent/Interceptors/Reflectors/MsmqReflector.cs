@@ -278,7 +278,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 get
                 {
                     object properties = GetPropertiesField();
-                    object lenObj = ReflectionUtility.invokeMethod(properties, "GetUI4", new[] { typeof(int) }, MESSAGE_PROPID_LABEL_LEN);
+                    object lenObj = ReflectionUtility.invokeMethod(properties, "GetUI4", new[] { typeof(int) }, new object[] { MESSAGE_PROPID_LABEL_LEN });
                     if (lenObj == null)
                     {
                         return null;
@@ -286,7 +286,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
 
                     // The stored length counts UTF-16 characters, so it is doubled to get bytes.
                     int len = 2 * (int)lenObj;
-                    var bytes = (byte[])ReflectionUtility.invokeMethod(properties, "GetString", new[] { typeof(int) }, MESSAGE_PROPID_LABEL);
+                    var bytes = (byte[])ReflectionUtility.invokeMethod(properties, "GetString", new[] { typeof(int) }, new object[] { MESSAGE_PROPID_LABEL });
                     len = bytes.Length < len ? bytes.Length : len;
                     // Trailing zero bytes, such as the terminator and padding, are trimmed before
                     // decoding.
@@ -317,8 +317,8 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                     Encoding.ASCII.GetBytes(value, 0, value.Length, bytes, bytes.GetLowerBound(0));
 
                     // The length is written before the string itself.
-                    ReflectionUtility.invokeMethod(properties, "SetUI4", new[] { typeof(int), typeof(int) }, MESSAGE_PROPID_LABEL_LEN, bytes.Length / 2);
-                    ReflectionUtility.invokeMethod(properties, "SetString", new[] { typeof(int), typeof(byte[]) }, MESSAGE_PROPID_LABEL, bytes);
+                    ReflectionUtility.invokeMethod(properties, "SetUI4", new[] { typeof(int), typeof(int) }, new object[] { MESSAGE_PROPID_LABEL_LEN, bytes.Length / 2 });
+                    ReflectionUtility.invokeMethod(properties, "SetString", new[] { typeof(int), typeof(byte[]) }, new object[] { MESSAGE_PROPID_LABEL, bytes });
                 }
             }
         }

@@ -15,6 +15,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
+using AlviRel.Utils.Collections;
 using Func = System.Func<object, object>;
 
 namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
