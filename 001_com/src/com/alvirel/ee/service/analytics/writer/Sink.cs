@@ -1,38 +1,48 @@
+using System;
+using System.Collections.Generic;
+
 namespace com.alvirel.ee.service.analytics.writer
 {
-	using System;
-	using System.Collections.Generic;
 	using com.alvirel.ee.service.analytics.common;
-	using com.alvirel.ee.util.csspecific.atomic;
 	using com.alvirel.ee.util.csspecific.collections;
-	using com.alvirel.ee.util.spi;
+	using AgentAtomicLongImpl = com.alvirel.ee.util.csspecific.atomic.AgentAtomicLongImpl;
+	using IAgentAtomicLong = com.alvirel.ee.util.spi.IAgentAtomicLong;
 	using TimeUnit = AlviRel.Utils.TimeUnit;
+	using LazyLogger = AlviRel.Log.LazyLogger;
 
 	/// <summary>
-	/// Takes encoded events from the writer master's queue in batches and writes them out. A sink
-	/// keeps its send counters, the latency of its last write and its throughput over the
-	/// collection interval. The stop marker in the queue tells the sink's task to end.
+	/// One output of the writer master: takes the serialized events from the shared queue in
+	/// batches and writes them out. Counts sent messages and send errors, keeps the latency of the
+	/// last successful write and the throughput of the last collection interval.
 	/// </summary>
-	public abstract class Sink
+	public abstract class Sink : SinkMBean
 	{
-		private readonly long inputPollMillis;
-		private readonly ADBlockingQueue<byte[]> pendingWriteByteBuffers;
-		private readonly byte[] asyncTaskStopPoisonInput;
-		protected internal readonly Pool<byte[]> pool;
-		private readonly long throughputCollectionIntervalMillis;
-		private readonly Func<long> throughputCollectionIntervalClock;
-		private long throughputIntervalStart;
+		private static readonly LazyLogger Log = new LazyLogger("com.alvirel.analytics.Sink");
 
-		protected internal readonly IAgentAtomicLong numSentMessages = new AgentAtomicLongImpl();
-		protected internal readonly IAgentAtomicLong numSendErrors = new AgentAtomicLongImpl();
+		internal readonly long inputPollMillis;
+		internal readonly ADBlockingQueue<byte[]> pendingWriteByteBuffers;
+
+		/// <summary>
+		/// Marker that stops the sending task when it is taken from the queue; compared by
+		/// reference.
+		/// </summary>
+		internal readonly byte[] asyncTaskStopPoisonInput;
+
+		internal readonly Pool<byte[]> pool;
+		internal readonly IAgentAtomicLong numSentMessages = new AgentAtomicLongImpl();
+		internal readonly IAgentAtomicLong numSendErrors = new AgentAtomicLongImpl();
 		protected internal readonly IAgentAtomicLong latencyMillis = new AgentAtomicLongImpl();
 
 		/// <summary>
-		/// Messages sent since the throughput interval began; only the sink's task writes it.
+		/// Messages written since the current throughput interval began; the subclasses add to it
+		/// on each successful write.
 		/// </summary>
 		protected internal long throughputMessageCount;
 
-		private volatile float throughputPerSecond;
+		private readonly long throughputCollectionIntervalMillis;
+		private readonly Func<long> throughputCollectionIntervalClock;
+		private long throughputIntervalStartMillis;
+		private double throughputPerSecond;
 
 		protected internal Sink(long inputPollMillis, ADBlockingQueue<byte[]> pendingWriteByteBuffers, byte[] asyncTaskStopPoisonInput, Pool<byte[]> pool, long throughputCollectionIntervalMillis, Func<long> throughputCollectionIntervalClock)
 		{
@@ -42,88 +52,85 @@ namespace com.alvirel.ee.service.analytics.writer
 			this.pool = pool;
 			this.throughputCollectionIntervalMillis = throughputCollectionIntervalMillis;
 			this.throughputCollectionIntervalClock = throughputCollectionIntervalClock;
-			throughputIntervalStart = throughputCollectionIntervalClock();
+			this.throughputIntervalStartMillis = throughputCollectionIntervalClock();
 		}
 
 		/// <summary>
-		/// Writes the batch and returns how many messages it held, 0 when the write was abandoned
-		/// and -1 when the batch carried the stop marker.
+		/// Writes the batch and returns the number of messages written, -1 when the batch holds
+		/// the stop marker, or 0 when the write gave up. Messages that were not sent stay in the
+		/// list.
 		/// </summary>
 		protected internal abstract long writeToOutput(IList<byte[]> sources);
 
-		/// <summary>
-		/// Releases what the sink still holds when its task ends.
-		/// </summary>
 		public virtual void close()
 		{
 		}
 
-		internal byte[] getStopPoisonInput()
-		{
-			return asyncTaskStopPoisonInput;
-		}
-
-		public virtual long getNumSentMessages() => numSentMessages.get();
-
-		public virtual long getNumSendErrors() => numSendErrors.get();
-
-		public virtual long getLatencyMillis() => latencyMillis.get();
-
-		public virtual float getThroughputPerSecond() => throughputPerSecond;
-
 		/// <summary>
-		/// Once the collection interval has passed, the messages counted in it give the throughput
-		/// and a new interval starts.
+		/// Once the collection interval has passed, turns the messages counted in it into a rate
+		/// per second and starts a new interval.
 		/// </summary>
-		protected internal void computeThroughputAndReset()
+		protected internal virtual void computeThroughputAndReset()
 		{
 			long now = throughputCollectionIntervalClock();
-			long elapsed = now - throughputIntervalStart;
+			long elapsed = now - throughputIntervalStartMillis;
 			if (elapsed < throughputCollectionIntervalMillis || elapsed <= 0)
 			{
 				return;
 			}
-
-			throughputPerSecond = throughputMessageCount * 1000f / elapsed;
+			throughputPerSecond = throughputMessageCount * 1000.0 / elapsed;
 			throughputMessageCount = 0;
-			throughputIntervalStart = now;
+			throughputIntervalStartMillis = now;
+			if (Log.IsDebugEnabled)
+			{
+				Log.Debug($"Sink throughput [{throughputPerSecond}] messages per second over the last [{elapsed}] ms");
+			}
 		}
 
 		/// <summary>
-		/// Fills the batch with up to maxCount queued messages, waiting up to the poll interval for
-		/// the first when the queue is empty.
+		/// Fills batch with up to maxCount messages and returns how many were added. Waits at most
+		/// one poll of inputPollMillis, and only while the queue is empty.
 		/// </summary>
-		internal int drainTo(IList<byte[]> batch, int maxCount)
+		internal virtual int drainTo(IList<byte[]> batch, int maxCount)
 		{
 			int added = pendingWriteByteBuffers.drainTo(batch, maxCount);
-			if (added > 0)
+			if (added == 0)
 			{
-				return added;
+				byte[] polled = pendingWriteByteBuffers.poll(inputPollMillis, TimeUnit.MILLISECONDS);
+				if (polled != null)
+				{
+					batch.Add(polled);
+					added = 1;
+				}
 			}
-
-			byte[] polled = pendingWriteByteBuffers.poll(inputPollMillis, TimeUnit.MILLISECONDS);
-			if (polled == null)
-			{
-				return 0;
-			}
-
-			batch.Add(polled);
-			return 1 + pendingWriteByteBuffers.drainTo(batch, maxCount - 1);
+			return added;
 		}
 
 		/// <summary>
-		/// Puts back messages a stopped sink did not send, for another sink to take.
+		/// Returns unsent messages to the queue and empties the batch, so they are sent once.
 		/// </summary>
-		internal void pushBack(IList<byte[]> batch)
+		internal virtual void pushBack(IList<byte[]> batch)
 		{
-			foreach (var message in batch)
+			foreach (byte[] msg in batch)
 			{
-				if (message != asyncTaskStopPoisonInput)
-				{
-					pendingWriteByteBuffers.offer(message);
-				}
+				pendingWriteByteBuffers.offer(msg);
 			}
 			batch.Clear();
+		}
+
+		public virtual long getNumSentMessages()
+		{
+			return numSentMessages.get();
+		}
+
+		public virtual long getNumSendErrors()
+		{
+			return numSendErrors.get();
+		}
+
+		public virtual double getLatencyMillis()
+		{
+			return latencyMillis.get();
 		}
 	}
 }

@@ -1,29 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
 namespace com.alvirel.ee.service.analytics.writer
 {
-	using System;
-	using System.Collections.Generic;
-	using System.Threading;
-	using com.alvirel.ee.util.csspecific.threads;
+	using IAgentRunnable = com.alvirel.ee.util.csspecific.threads.IAgentRunnable;
 	using LazyLogger = AlviRel.Log.LazyLogger;
 
 	/// <summary>
-	/// Runs one sink: takes batches of up to batchMax queued messages and writes them, until the
-	/// stop marker arrives or the task is stopped. A batch the sink could not write is put back
-	/// for the next round.
+	/// Runs one sink: takes batches of at most sendBatchMax messages from the queue and writes
+	/// them until the stop marker is taken. The messages taken with the marker are still written.
 	/// </summary>
 	public class SinkWriterTask : IAgentRunnable
 	{
 		private static readonly LazyLogger Log = new LazyLogger("com.alvirel.analytics.SinkWriterTask");
 
 		private readonly Sink sink;
-		private readonly int batchMax;
-		private volatile bool stopped;
-		private volatile bool running;
+		private readonly int sendBatchMax;
 
-		public SinkWriterTask(Sink sink, int batchMax)
+		public SinkWriterTask(Sink sink, int sendBatchMax)
 		{
 			this.sink = sink;
-			this.batchMax = batchMax;
+			this.sendBatchMax = sendBatchMax < 1 ? 1 : sendBatchMax;
 		}
 
 		public virtual Sink getSink()
@@ -31,59 +29,81 @@ namespace com.alvirel.ee.service.analytics.writer
 			return sink;
 		}
 
-		public virtual bool isRunning()
-		{
-			return running;
-		}
-
-		/// <summary>
-		/// The task ends after its current batch.
-		/// </summary>
-		public virtual void stop()
-		{
-			stopped = true;
-		}
-
 		public virtual void run()
 		{
-			running = true;
-			var batch = new List<byte[]>(batchMax);
+			IList<byte[]> batch = new List<byte[]>(sendBatchMax);
+			bool stop = false;
 			try
 			{
-				while (!stopped)
+				while (!stop)
 				{
-					if (sink.drainTo(batch, batchMax) == 0)
+					sink.drainTo(batch, sendBatchMax - batch.Count);
+					int poisonIndex = indexOfStopMarker(batch);
+					if (poisonIndex >= 0)
+					{
+						batch.RemoveAt(poisonIndex);
+						stop = true;
+					}
+					if (batch.Count == 0)
 					{
 						continue;
 					}
-
-					bool stopMarkerSeen = batch.Remove(sink.getStopPoisonInput());
-					if (batch.Count > 0 && sink.writeToOutput(batch) == 0)
+					long written;
+					try
 					{
-						sink.pushBack(batch);
+						written = sink.writeToOutput(batch);
+					}
+					catch (Exception e) when (!(e is ThreadInterruptedException || e is ThreadAbortException))
+					{
+						Log.Warn(e, "Dropping a batch of analytics messages that could not be sent");
+						dropBatch(batch);
+						continue;
+					}
+					// The sink gave up (or was interrupted): what it did not send goes back to the
+					// queue for the next round, unless the task is stopping.
+					if (written == 0 && batch.Count > 0)
+					{
+						if (stop)
+						{
+							dropBatch(batch);
+						}
+						else
+						{
+							sink.pushBack(batch);
+						}
 					}
 					batch.Clear();
-
-					if (stopMarkerSeen)
-					{
-						break;
-					}
 				}
 			}
 			catch (ThreadInterruptedException)
 			{
-				Log.Debug("Sink writer task interrupted");
-			}
-			catch (Exception e)
-			{
-				Log.Warn(e, "Sink writer task stopped by an error");
+				Log.Info("Sink writer task was interrupted");
 			}
 			finally
 			{
-				running = false;
-				sink.pushBack(batch);
 				sink.close();
 			}
+		}
+
+		private int indexOfStopMarker(IList<byte[]> batch)
+		{
+			for (int i = 0; i < batch.Count; i++)
+			{
+				if (batch[i] == sink.asyncTaskStopPoisonInput)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		private void dropBatch(IList<byte[]> batch)
+		{
+			foreach (byte[] msg in batch)
+			{
+				sink.pool.resetAndReturn(msg);
+			}
+			batch.Clear();
 		}
 	}
 }

@@ -1,91 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
 namespace com.alvirel.ee.service.analytics.writer
 {
-	using System;
-	using System.Collections.Generic;
-	using System.Text;
-	using System.Threading;
 	using com.alvirel.ee.service.analytics.common;
-	using com.alvirel.ee.util.csspecific.atomic;
 	using com.alvirel.ee.util.csspecific.collections;
-	using com.alvirel.ee.util.spi;
+	using AgentAtomicLongImpl = com.alvirel.ee.util.csspecific.atomic.AgentAtomicLongImpl;
+	using AgentSchedulerThreadPoolExecutorFactory = com.alvirel.ee.agent.configuration.impl.AgentSchedulerThreadPoolExecutorFactory;
+	using AgentTimeUnit = com.alvirel.ee.util.spi.AgentTimeUnit;
+	using IAgentAtomicLong = com.alvirel.ee.util.spi.IAgentAtomicLong;
+	using IAgentScheduledFuture = com.alvirel.ee.util.spi.IAgentScheduledFuture;
+	using IAgentScheduledThreadPoolExecutor = com.alvirel.ee.util.spi.IAgentScheduledThreadPoolExecutor;
+	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 	using LazyLogger = AlviRel.Log.LazyLogger;
 
 	/// <summary>
-	/// Collects encoded analytics events and has a set of sink writer tasks send them. Workspaces
-	/// flush their text here; it is encoded as UTF-8 and queued, or dropped when it is too large
-	/// or the queue is full. Each sink writer task runs on a background thread; its reference
-	/// tells the collectors whether any sink is running.
+	/// Owns the queue of serialized analytics events and the sink writer tasks that send it. The
+	/// collectors' workspaces flush their records here; a record that is too large or that finds
+	/// the queue full is dropped and counted. Agentless mode (an events service URL is set) uses
+	/// the agentless queue length and number of sinks.
 	/// </summary>
-	public abstract class WriterMaster : WriterMasterMBean
+	public abstract class WriterMaster
 	{
 		private static readonly LazyLogger Log = new LazyLogger("com.alvirel.analytics.WriterMaster");
 
-		private readonly WriterParameters parameters;
-		private readonly SinkParameters sinkParameters;
-		private readonly ADBlockingQueue<byte[]> pendingWriteByteBuffers;
+		/// <summary>
+		/// How long a graceful destroy waits for each sink writer task to send what is queued.
+		/// </summary>
+		private const long GRACEFUL_STOP_WAIT_MILLIS = 5000;
+
+		protected internal readonly WriterParameters parameters;
+		protected internal readonly SinkParameters sinkParameters;
+
 		private readonly byte[] asyncTaskStopPoisonInput = new byte[0];
-		private readonly Pool<byte[]> pool = new ClearingPool();
+		private readonly Pool<byte[]> pool = new ByteArrayPool();
 		private readonly IAgentAtomicLong numDroppedMsgsQueueFull = new AgentAtomicLongImpl();
 		private readonly IAgentAtomicLong numDroppedMsgsSizeExceeded = new AgentAtomicLongImpl();
-		private readonly IAgentAtomicLong numDroppedMessages = new AgentAtomicLongImpl();
 		private readonly List<SinkWriterTask> sinkWriterTasks = new List<SinkWriterTask>();
 		private readonly List<IAgentScheduledFuture> sinkWriterTaskRefs = new List<IAgentScheduledFuture>();
+
+		private ADBlockingQueue<byte[]> pendingWriteByteBuffers;
+		private IAgentScheduledThreadPoolExecutor executor;
 
 		protected WriterMaster(WriterParameters parameters, SinkParameters sinkParameters)
 		{
 			this.parameters = parameters;
 			this.sinkParameters = sinkParameters;
-			pendingWriteByteBuffers = new ADArrayBlockingQueue<byte[]>(isAgentlessEnabled()
-				? parameters.getAgentlessMaxUnflushedInputsInQ()
-				: parameters.getMaxUnflushedInputsInQ());
 		}
 
 		protected internal abstract SinkWriterTask getNewSinkWriterTask(long inputPollMillis, ADBlockingQueue<byte[]> pendingWriteByteBuffers, byte[] asyncTaskStopPoisonInput, Pool<byte[]> pool, SinkParameters sinkParameters, IAgentAtomicLong numDroppedMessages);
 
-		/// <summary>
-		/// With an events service URL the events go there directly instead of to the analytics
-		/// agent.
-		/// </summary>
-		protected internal virtual bool isAgentlessEnabled()
+		public virtual bool isAgentlessEnabled()
 		{
-			return !string.IsNullOrEmpty(sinkParameters.getEventServiceUrl());
+			return StringOperations.isNotEmpty(sinkParameters.getEventServiceUrl());
 		}
 
 		/// <summary>
-		/// Starts the sink writer tasks, each on its own background thread.
+		/// Creates the queue and starts one scheduled task per sink.
 		/// </summary>
 		public virtual void start()
 		{
-			int count = isAgentlessEnabled() ? parameters.getAgentlessNumOfSinkWriterTasks() : parameters.getNumOfSinkWriterTasks();
+			bool agentless = isAgentlessEnabled();
+			int queueLength = agentless ? parameters.getAgentlessMaxUnflushedInputsInQ() : parameters.getMaxUnflushedInputsInQ();
+			int numOfSinks = agentless ? parameters.getAgentlessNumOfSinkWriterTasks() : parameters.getNumOfSinkWriterTasks();
+			pendingWriteByteBuffers = new ADArrayBlockingQueue<byte[]>(queueLength);
+			executor = new AgentSchedulerThreadPoolExecutorFactory().createExecutor(numOfSinks, "AnalyticsSinkWriter", null, Log);
 			lock (sinkWriterTasks)
 			{
-				for (int i = 0; i < count; i++)
+				for (int i = 0; i < numOfSinks; i++)
 				{
-					var task = getNewSinkWriterTask(parameters.getInputPollMillis(), pendingWriteByteBuffers, asyncTaskStopPoisonInput, pool, sinkParameters, numDroppedMessages);
-					var thread = new Thread(task.run) { IsBackground = true, Name = "AlviRel-Analytics-SinkWriter-" + i };
+					SinkWriterTask task = getNewSinkWriterTask(parameters.getInputPollMillis(), pendingWriteByteBuffers, asyncTaskStopPoisonInput, pool, sinkParameters, numDroppedMsgsQueueFull);
 					sinkWriterTasks.Add(task);
-					sinkWriterTaskRefs.Add(new TaskRef(task, thread));
-					thread.Start();
+					sinkWriterTaskRefs.Add(executor.schedule(task, 0, AgentTimeUnit.MILLISECONDS));
 				}
 			}
-			Log.Info($"Started [{count}] sink writer tasks using {sinkParameters}");
+			Log.Info($"Started [{numOfSinks}] analytics sink writer tasks with writer parameters [{parameters}] and sink parameters [{sinkParameters}]");
 		}
 
 		/// <summary>
-		/// Queues the builder's text as one event and empties the builder. False when the event
-		/// was dropped for its size or a full queue.
+		/// Graceful: each task gets the stop marker behind what is queued and is given time to
+		/// send it. Otherwise the tasks are cancelled at once.
+		/// </summary>
+		public virtual void destroy(bool graceful)
+		{
+			lock (sinkWriterTasks)
+			{
+				if (pendingWriteByteBuffers != null && graceful)
+				{
+					for (int i = 0; i < sinkWriterTasks.Count; i++)
+					{
+						pendingWriteByteBuffers.put(asyncTaskStopPoisonInput);
+					}
+					foreach (IAgentScheduledFuture future in sinkWriterTaskRefs)
+					{
+						try
+						{
+							future.get(GRACEFUL_STOP_WAIT_MILLIS);
+						}
+						catch (Exception e)
+						{
+							Log.Debug($"Sink writer task did not end cleanly: {e.Message}");
+						}
+					}
+				}
+				foreach (IAgentScheduledFuture future in sinkWriterTaskRefs)
+				{
+					if (!future.isDone())
+					{
+						future.cancel(true);
+					}
+				}
+				if (executor != null)
+				{
+					executor.shutdownNow();
+				}
+				sinkWriterTasks.Clear();
+			}
+			Log.Info("Stopped analytics sink writer tasks");
+		}
+
+		/// <summary>
+		/// The futures of the running sink writer tasks; the collectors stop capturing once none of
+		/// them runs.
+		/// </summary>
+		public virtual IList<IAgentScheduledFuture> getSinkWriterTaskRefs()
+		{
+			return sinkWriterTaskRefs;
+		}
+
+		/// <summary>
+		/// Queues the record held in the builder and empties the builder for the next one. Returns
+		/// false when the record was dropped, for its size or because the queue is full.
 		/// </summary>
 		public virtual bool flush(StringBuilder sb)
 		{
-			byte[] message = Encoding.UTF8.GetBytes(sb.ToString());
-			sb.Length = 0;
-			if (message.Length > parameters.getMaxMessageSizeBytes())
+			byte[] msg = Encoding.UTF8.GetBytes(sb.ToString());
+			discard(sb);
+			if (parameters.getMaxMessageSizeBytes() > 0 && msg.Length > parameters.getMaxMessageSizeBytes())
 			{
 				numDroppedMsgsSizeExceeded.incrementAndGet();
+				Log.Debug($"Dropped an analytics message of [{msg.Length}] bytes, above the limit of [{parameters.getMaxMessageSizeBytes()}]");
 				return false;
 			}
-
-			if (!pendingWriteByteBuffers.offer(message))
+			ADBlockingQueue<byte[]> queue = pendingWriteByteBuffers;
+			if (queue == null || !queue.offer(msg))
 			{
 				numDroppedMsgsQueueFull.incrementAndGet();
 				return false;
@@ -93,45 +152,25 @@ namespace com.alvirel.ee.service.analytics.writer
 			return true;
 		}
 
+		/// <summary>
+		/// Empties the builder; a builder grown past the thread-local buffer limit gives its
+		/// memory back.
+		/// </summary>
 		public virtual void discard(StringBuilder sb)
 		{
 			sb.Length = 0;
-		}
-
-		/// <summary>
-		/// A graceful stop lets every task send what is queued before the stop marker; otherwise
-		/// the tasks stop after their current batch.
-		/// </summary>
-		public virtual void destroy(bool graceful)
-		{
-			lock (sinkWriterTasks)
+			if (sb.Capacity > parameters.getMaxTlsCharBufferLength())
 			{
-				foreach (var task in sinkWriterTasks)
-				{
-					if (graceful)
-					{
-						pendingWriteByteBuffers.put(asyncTaskStopPoisonInput);
-					}
-					else
-					{
-						task.stop();
-					}
-				}
-				sinkWriterTasks.Clear();
+				sb.Capacity = WriterParameters.DEFAULT_SIZE_BUFFER_BYTES;
 			}
-		}
-
-		public virtual IList<IAgentScheduledFuture> getSinkWriterTaskRefs()
-		{
-			return sinkWriterTaskRefs;
 		}
 
 		public virtual int getNumRunningSinks()
 		{
 			int running = 0;
-			foreach (var reference in sinkWriterTaskRefs)
+			foreach (IAgentScheduledFuture future in sinkWriterTaskRefs.ToArray())
 			{
-				if (!reference.isDone())
+				if (!future.isDone())
 				{
 					running++;
 				}
@@ -141,46 +180,46 @@ namespace com.alvirel.ee.service.analytics.writer
 
 		public virtual int getNumPendingMessages()
 		{
-			return pendingWriteByteBuffers.Count;
+			ADBlockingQueue<byte[]> queue = pendingWriteByteBuffers;
+			return queue == null ? 0 : queue.Count;
 		}
 
 		public virtual long getNumSentMessages()
 		{
-			long sent = 0;
-			foreach (var task in Tasks())
+			long total = 0;
+			foreach (SinkWriterTask task in getTasks())
 			{
-				sent += task.getSink().getNumSentMessages();
+				total += task.getSink().getNumSentMessages();
 			}
-			return sent;
+			return total;
 		}
 
 		public virtual long getNumSendErrors()
 		{
-			long errors = 0;
-			foreach (var task in Tasks())
+			long total = 0;
+			foreach (SinkWriterTask task in getTasks())
 			{
-				errors += task.getSink().getNumSendErrors();
+				total += task.getSink().getNumSendErrors();
 			}
-			return errors;
+			return total;
 		}
 
 		/// <summary>
-		/// The mean of the sinks' last write latencies, in milliseconds.
+		/// The mean of the sinks' last write latencies, 0 without sinks.
 		/// </summary>
-		public virtual long getAvgLatency()
+		public virtual double getAvgLatency()
 		{
-			var tasks = Tasks();
-			if (tasks.Count == 0)
+			SinkWriterTask[] tasks = getTasks();
+			if (tasks.Length == 0)
 			{
 				return 0;
 			}
-
-			long total = 0;
-			foreach (var task in tasks)
+			double total = 0;
+			foreach (SinkWriterTask task in tasks)
 			{
 				total += task.getSink().getLatencyMillis();
 			}
-			return total / tasks.Count;
+			return total / tasks.Length;
 		}
 
 		public virtual long getNumDroppedMsgsQueueFull()
@@ -190,72 +229,24 @@ namespace com.alvirel.ee.service.analytics.writer
 
 		public virtual long getNumDroppedMsgsSizeExceeded()
 		{
-			return numDroppedMsgsSizeExceeded.get() + numDroppedMessages.get();
+			return numDroppedMsgsSizeExceeded.get();
 		}
 
-		private List<SinkWriterTask> Tasks()
+		private SinkWriterTask[] getTasks()
 		{
 			lock (sinkWriterTasks)
 			{
-				return new List<SinkWriterTask>(sinkWriterTasks);
+				return sinkWriterTasks.ToArray();
 			}
 		}
 
 		/// <summary>
-		/// Events are exact-size arrays, so a returned buffer is cleared and left to the collector.
+		/// Messages are byte arrays made per record, so nothing is kept for reuse.
 		/// </summary>
-		private sealed class ClearingPool : Pool<byte[]>
+		private sealed class ByteArrayPool : Pool<byte[]>
 		{
 			public void resetAndReturn(byte[] item)
 			{
-				if (item != null)
-				{
-					Array.Clear(item, 0, item.Length);
-				}
-			}
-		}
-
-		/// <summary>
-		/// The reference to a sink writer task running on its thread.
-		/// </summary>
-		private sealed class TaskRef : IAgentScheduledFuture
-		{
-			private readonly SinkWriterTask task;
-			private readonly Thread thread;
-			private volatile bool cancelled;
-
-			public TaskRef(SinkWriterTask task, Thread thread)
-			{
-				this.task = task;
-				this.thread = thread;
-			}
-
-			public bool cancel(bool mayInterruptIfRunning)
-			{
-				cancelled = true;
-				task.stop();
-				if (mayInterruptIfRunning)
-				{
-					thread.Interrupt();
-				}
-				return true;
-			}
-
-			public bool cancel(int waitIfRunningTimeout)
-			{
-				cancelled = true;
-				task.stop();
-				return thread.Join(waitIfRunningTimeout);
-			}
-
-			public bool isCancelled() => cancelled;
-
-			public bool isDone() => !thread.IsAlive;
-
-			public object get(long timeoutInMs)
-			{
-				thread.Join((int)Math.Min(timeoutInMs, int.MaxValue));
-				return null;
 			}
 		}
 	}
