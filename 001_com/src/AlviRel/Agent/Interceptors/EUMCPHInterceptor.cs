@@ -29,7 +29,7 @@ namespace AlviRel.Agent.Interceptors
         public object MethodBegin(MethodExecutionEnv env)
         {
             // Nothing is added when EUM is off in configuration.
-            if (!Configuration.EumEnabled)
+            if (!com.alvirel.ee.agent.appagent.kernel.DotNetAgent.Configuration.EumEnabled)
                 return null;
 
             try

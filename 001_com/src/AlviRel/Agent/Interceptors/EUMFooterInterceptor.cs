@@ -32,7 +32,7 @@ namespace AlviRel.Agent.Interceptors
             {
                 // Requires a written header (ScriptTid set), a plain HTML 200 response and a
                 // non-AJAX request.
-                if (Configuration.EumEnabled
+                if (com.alvirel.ee.agent.appagent.kernel.DotNetAgent.Configuration.EumEnabled
                     && !EUMHeadInterceptor.eumFooterBeforeHtml
                     && HttpContext.Current != null
                     && HttpContext.Current.Items["ScriptTid"] != null 

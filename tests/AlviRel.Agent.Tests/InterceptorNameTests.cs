@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using AlviRel.Agent.Interceptors;
+using Xunit;
+
+namespace AlviRel.Agent.Tests
+{
+    /// <summary>
+    /// The instrumentation names interceptors, and the InterceptorFactory finds each one by the
+    /// static Name its class declares and creates it without arguments.
+    /// </summary>
+    public class InterceptorNameTests
+    {
+        private const string NoDependency = ".NoDependency.";
+
+        private static List<Type> ConcreteInterceptors()
+        {
+            Type[] types;
+            try
+            {
+                types = typeof(InterceptorFactory).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            return types.Where(t => !t.IsAbstract && !t.IsInterface && !t.IsGenericTypeDefinition
+                                    && typeof(IInterceptor).IsAssignableFrom(t)
+                                    && t.Namespace != null && t.Namespace.StartsWith("AlviRel.Agent.Interceptors", StringComparison.Ordinal))
+                .ToList();
+        }
+
+        private static string DeclaredName(Type type)
+        {
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            var field = type.GetField("Name", flags);
+            if (field != null && field.FieldType == typeof(string))
+            {
+                return (string)field.GetValue(null);
+            }
+            var property = type.GetProperty("Name", flags);
+            return property != null && property.PropertyType == typeof(string) ? (string)property.GetValue(null) : null;
+        }
+
+        private static bool HasDefaultConstructor(Type type) =>
+            type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null;
+
+        private static bool IsNoDependency(Type type) => (type.Namespace + ".").Contains(NoDependency);
+
+        [Fact]
+        public void EachInterceptorDeclaresANameTheFactoryCreatesItBy()
+        {
+            var interceptors = ConcreteInterceptors();
+            Assert.NotEmpty(interceptors);
+
+            var unnamed = interceptors.Where(t => string.IsNullOrEmpty(DeclaredName(t))).Select(t => t.FullName).ToList();
+            Assert.Empty(unnamed);
+
+            var factory = new InterceptorFactory(interceptors, false);
+            // The ASP.NET Core capture interceptors take the naming initializer and are built by
+            // AspDotNetCoreInterceptorFactory; all others are created without arguments.
+            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)))
+            {
+                IInterceptor interceptor = factory.GetInterceptor(DeclaredName(type));
+                Assert.NotNull(interceptor);
+                Assert.IsType(type, interceptor);
+            }
+        }
+
+        [Fact]
+        public void TwoInterceptorsShareANameOnlyAsTheNoDependencyVariantOfTheOther()
+        {
+            var clashes = ConcreteInterceptors()
+                .GroupBy(DeclaredName)
+                .Where(g => g.Key != null && g.Count() > 1)
+                .Where(g => g.Count() != 2 || g.Count(IsNoDependency) != 1)
+                .Select(g => g.Key + ": " + string.Join(", ", g.Select(t => t.FullName)))
+                .ToList();
+            Assert.Empty(clashes);
+        }
+    }
+}
