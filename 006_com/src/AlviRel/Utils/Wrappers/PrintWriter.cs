@@ -7,7 +7,7 @@ namespace AlviRel.Utils.Wrappers
     /// <summary>
     /// Line writer to a file; I/O failures set a flag that checkError reports.
     /// </summary>
-    internal class PrintWriter
+    public class PrintWriter
     {
         private readonly StreamWriter traceFile;
         private bool closed;

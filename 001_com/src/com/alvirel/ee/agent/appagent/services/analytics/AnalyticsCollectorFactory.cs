@@ -5,9 +5,8 @@ namespace com.alvirel.ee.agent.appagent.services.analytics
 {
 
 
-	using IAgentRuntimeConfiguration = com.alvirel.ee.agent.appagent.kernel.spi.IAgentRuntimeConfiguration;
 	using IConfigChannel = com.alvirel.ee.agent.appagent.kernel.spi.IConfigurationChannel;
-	using JavaAgent = com.alvirel.ee.agent.appagent.kernel.JavaAgent;
+	using DotNetAgent = com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 	using NodeProperty = com.alvirel.ee.agent.appagent.kernel.config.acnp.NodeProperty;
 	using IConfigManager = com.alvirel.ee.agent.appagent.kernel.spi.IConfigManager;
 	using ICurrentTransactionContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ICurrentTransactionContext;
@@ -87,7 +86,7 @@ namespace com.alvirel.ee.agent.appagent.services.analytics
 			IConfigManager configManager = null;
 			try
 			{
-				configManager = JavaAgent.getInstance().getKernel().getConfigManager();
+				configManager = DotNetAgent.Kernel.getConfigManager();
 
 				// The factory registers itself so that property-change notifications can reach
 				// setAnalyticsCollectorInstanceLimit.

@@ -7,7 +7,6 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
-using AdditionalInfo = com.alvirel.ee.controller.api.dto.transactionmonitor.AdditionalInfo;
 
 namespace com.alvirel.ee.agent.appagent.services.analytics
 {

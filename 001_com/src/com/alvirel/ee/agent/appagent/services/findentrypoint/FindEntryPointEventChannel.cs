@@ -3,6 +3,7 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.logging;
+using ILogger = AlviRel.Log.ILogger;
 
 using AlviRel.Log;
 using AlviRel.Common;

@@ -228,6 +228,15 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
             initializeCollectionTracking();
         }
 
+        /// <summary>
+        /// Stops the instance counting and the size monitoring.
+        /// </summary>
+        public virtual void stop()
+        {
+            instanceCountingManager.stop();
+            objectRegistry.hotDisable();
+        }
+
         private void initializeCollectionTracking()
         {
             CollectionTracker.initialize(instrumentation, eventService, bciEngine, mapClassesToInclude,

@@ -1,4 +1,3 @@
-using AlviRel.Agent.AgentOperations.Base;
 using AlviRel.Common.Translation;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.spi;
@@ -6,7 +5,6 @@ using com.alvirel.ee.agent.appagent.services.bciengine.spi;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.spi;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
-using com.alvirel.ee.logging.imp;
 using com.alvirel.ee.util.spi;
 
 namespace com.alvirel.ee.agent.appagent.services.objectmonitor

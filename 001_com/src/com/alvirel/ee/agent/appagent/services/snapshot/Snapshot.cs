@@ -680,6 +680,20 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
             this.currentSegmentData = currentSegmentData;
         }
 
+        /// <summary>
+        /// A snapshot that neither finished nor was aborted is reported by the object monitor while
+        /// it stays reachable.
+        /// </summary>
+        public virtual bool shouldLogIfStillAlive()
+        {
+            return !isSnapshotFinished() && !aborted.get();
+        }
+
+        public virtual string getLogStringIfStillAlive()
+        {
+            return "Snapshot still alive: " + ToString();
+        }
+
         public override string ToString()
         {
             return "Snapshot btId [" + transactionId + "], timeTaken [" + timeTaken + "], policy [" + policyName + "]";

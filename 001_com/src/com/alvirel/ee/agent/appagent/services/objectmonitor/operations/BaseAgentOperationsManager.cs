@@ -4,9 +4,7 @@ using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
 using AppAgentOperation = com.alvirel.ee.controller.api.dto.AppAgentOperation;
 using AppAgentOperationStatus = com.alvirel.ee.controller.api.constants.AppAgentOperationStatus;
 using IAgentOperationsManager = com.alvirel.ee.agent.appagent.services.objectmonitor.spi.IAgentOperationsManager;
-using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
-using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
-using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+using com.alvirel.ee.util.csspecific.collections;
 
 using System.Collections.Generic;
 

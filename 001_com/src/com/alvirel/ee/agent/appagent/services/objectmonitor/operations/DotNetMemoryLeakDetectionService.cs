@@ -4,7 +4,7 @@ using JavaNotImplementedAttribute = AlviRel.Common.Translation.JavaNotImplemente
 using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
 using AppAgentOperation = com.alvirel.ee.controller.api.dto.AppAgentOperation;
 using AppAgentOperationStatus = com.alvirel.ee.controller.api.constants.AppAgentOperationStatus;
-using ADMap = com.alvirel.ee.util.csspecific.collections.ADMap;
+using com.alvirel.ee.util.csspecific.collections;
 
 using System.Collections.Generic;
 

@@ -17,7 +17,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 
         void printCallStackSample(string message, CallStackSample stackSample);
 
-        void printCallGraph(CallGraph callGraph, global::Snapshot.CpuTimeCapture? cpuTimeCapture);
+        void printCallGraph(CallGraph callGraph, Snapshot.CpuTimeCapture? cpuTimeCapture);
 
         void printStackTrace(Exception throwable);
 

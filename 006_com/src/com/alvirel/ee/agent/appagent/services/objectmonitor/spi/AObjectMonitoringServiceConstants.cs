@@ -1,4 +1,3 @@
-using com.alvirel.ee.agent.appagent.services.objectmonitor.beans;
 using com.alvirel.ee.agent.util;
 
 namespace com.alvirel.ee.agent.appagent.services.objectmonitor.spi

@@ -7,7 +7,6 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.spi
 	/// </summary>
 	public interface ISnapshot
 	{
-		void appendLogMessage(LoggingEventWrapper message);
 		void addToProperty(string key, string value);
 		
 	}

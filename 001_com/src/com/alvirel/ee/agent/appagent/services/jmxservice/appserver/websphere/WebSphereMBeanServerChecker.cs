@@ -8,6 +8,7 @@ using AlviRel.Utils.Wrappers;
 
 using com.alvirel.ee.util.io;
 using com.alvirel.ee.util.logging;
+using ILogger = AlviRel.Log.ILogger;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.system;
 

@@ -1,5 +1,4 @@
 using AlviRel.Common.Translation;
-using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.collections.customcollectiontracking;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;

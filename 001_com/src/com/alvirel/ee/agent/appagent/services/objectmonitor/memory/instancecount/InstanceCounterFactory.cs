@@ -1,4 +1,3 @@
-using AlviRel.Agent.AgentOperations.Services;
 using AlviRel.Log;
 using com.alvirel.ee.agent.commonservices.eventgeneration;
 

@@ -1,13 +1,10 @@
 using System;
 
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 using System.Linq;
 
@@ -18,16 +15,12 @@ using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.events;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
 using com.alvirel.ee.agent.configuration.spi;
-using com.alvirel.ee.agent.appagent.kernel.common;
-using com.alvirel.ee.agent.appagent.kernel.active.bootstrap;
 using dagger.@internal;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.csspecific.threads;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.collections;
-using com.alvirel.ee.util.classsupport;
 using com.alvirel.ee.util.system;
-using com.alvirel.ee.util.timeflow;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.controller.api.dto.memory;
 

@@ -1,12 +1,9 @@
 using System;
-using AlviRel.Dynamic;
 using AlviRel.Log;
 using AlviRel.Common;
 using AlviRel.Common.Translation;
-using AlviRel.Dynamic.Agent.Reader;
 using AlviRel.Utils;
 using AlviRel.Utils.Wrappers;
-using AlviRel.Dynamic.Customization;
 
 using com.alvirel.ee.agent.configuration.spi;
 
