@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.InstrumentationConfiguration;
 using AlviRel.Agent.Instrumentors;
@@ -146,6 +147,37 @@ namespace AlviRel.Coordinator.Tests
             Assert.Equal(StringMatchType.Contains, order.NameMatch.MatchType);
             Assert.Equal("SEP", order.Transformation.Interceptors.Single());
             Assert.Equal(77, order.Transformation.ContextIds.Single());
+        }
+
+        [Fact]
+        public void CustomActivitiesInstrumentProducersAndConsumersUnderTheIdsWrittenForTheAgent()
+        {
+            var config = new XmlDocument();
+            config.LoadXml("<activities>" +
+                "<producer><instrumentation><class-name>Shop.Queue</class-name><method-name>Send</method-name><match-type>MATCHES_CLASS</match-type></instrumentation></producer>" +
+                "<consumer><correlation><instrumentation><class-name>Shop.IWorker</class-name><method-name>Handle</method-name><match-type>IMPLEMENTS_INTERFACE</match-type><param-types>Shop.Message</param-types></instrumentation></correlation></consumer>" +
+                "<consumer start-multithreaded-transaction='true'><instrumentation><class-name>Shop.Pool</class-name><method-name>Start</method-name><match-type>MATCHES_CLASS</match-type></instrumentation></consumer>" +
+                "</activities>");
+            var activities = new CustomActivityConfiguration();
+
+            XmlDocument forAgent = activities.Build(config);
+            var manager = new InstrumentorManager(new Dictionary<string, bool>(), new Dictionary<string, string>(), activities.Definitions, null);
+
+            var ids = forAgent.SelectNodes("//instrumentation").Cast<XmlElement>().Select(e => e.GetAttribute("transformationId")).ToList();
+            Assert.NotEqual("", ids[0]);
+            Assert.NotEqual("", ids[1]);
+            Assert.Equal("", ids[2]);
+            Instrumentation custom = Find(manager.CreateInstrumentations(false), "CustomActivityInstrumentor");
+            Assert.Equal(2, custom.ClassMatches.Count);
+            MethodMatch send = custom.ClassMatches[0].MethodMatches.Single();
+            Assert.Equal("CustomActivityProducerInterceptor", send.Transformation.Interceptors.Single());
+            Assert.Equal(ids[0], send.Transformation.ContextIds.Single().ToString());
+            ClassMatch worker = custom.ClassMatches[1];
+            Assert.Equal("Shop.IWorker", worker.NameMatch.Text);
+            MethodMatch handle = worker.MethodMatches.Single();
+            Assert.Equal("CustomActivityConsumerInterceptor", handle.Transformation.Interceptors.Single());
+            Assert.Equal(ids[1], handle.Transformation.ContextIds.Single().ToString());
+            Assert.Equal(" Handle(Shop.Message)", handle.NameMatch.Text);
         }
 
         private static CustomExitPointDefinition ExitPoint(long id, POJOMethodDefinition method)

@@ -7,6 +7,7 @@ using System.Xml;
 using AlviRel.Agent.Communication.IPC.Proto;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Conf.Types;
+using AlviRel.Agent.InstrumentationConfiguration;
 using AlviRel.Agent.Instrumentors;
 using AlviRel.Agent.Interceptors;
 using AlviRel.Log;
@@ -76,7 +77,8 @@ namespace AlviRel.Coordinator.Conf
                 ValidateControllerApplications(_config);
                 _machineAgentConfiguration = CreateMachineAgentConfiguration(_controllerConfiguration, _config.Machine_Agent);
                 AddAppAgents(_config.App_Agents);
-                _activities = CreateActivities(_config.App_Agents?.Activities);
+                var customActivities = new CustomActivityConfiguration();
+                _activities = customActivities.Build(CreateActivities(_config.App_Agents?.Activities));
                 _sensitiveFilters.AddRange(ReadSensitiveFilters(ConfigurationLoader.LoadAgentConfigurationAsXmlNode()));
 
                 PersistancePath = Path.Combine(ConfigurationLoader.RootDataPath, DataDirectoryName);
@@ -90,7 +92,7 @@ namespace AlviRel.Coordinator.Conf
                     InstrumentationManager = new InstrumentorManager(
                         _machineAgentConfiguration.InstrumentorStatusDictionary,
                         _machineAgentConfiguration.InstrumentorArgs,
-                        CreateCustomActivityDefinitions(_activities),
+                        customActivities.Definitions,
                         _config.App_Agents?.Profiler?.Disabled_Features?.Value);
                 }
                 ValidConfiguration = true;
@@ -677,8 +679,8 @@ namespace AlviRel.Coordinator.Conf
         }
 
         /// <summary>
-        /// The custom activity rules of config.xml in one document; each rule gets its
-        /// transformation id when the instrumentors are created, and the agents read it back.
+        /// The custom activity rules of config.xml in one document, which CustomActivityConfiguration
+        /// numbers: the agents read each instrumentation's transformation id back from it.
         /// </summary>
         private static XmlDocument CreateActivities(AppAgentsTypeActivities activities)
         {
@@ -693,20 +695,6 @@ namespace AlviRel.Coordinator.Conf
                 }
             }
             return document;
-        }
-
-        private static List<CustomActivityDefinition> CreateCustomActivityDefinitions(XmlDocument activities)
-        {
-            var definitions = new List<CustomActivityDefinition>();
-            foreach (XmlNode rule in activities.DocumentElement.ChildNodes)
-            {
-                CustomActivityDefinition definition = CustomActivityDefinitionFactory.BuildDefinitionAndGenerateId(rule);
-                if (definition != null)
-                {
-                    definitions.Add(definition);
-                }
-            }
-            return definitions;
         }
 
         private static IEnumerable<XmlElement> ReadSensitiveFilters(XmlNode root)
