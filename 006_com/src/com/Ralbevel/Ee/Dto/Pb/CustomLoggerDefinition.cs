@@ -13,18 +13,18 @@ namespace com.ralbevel.ee.dto.pb
     internal class CustomLoggerDefinition : global::ProtoBuf.IExtensible
     {
 	    public CustomLoggerDefinition() {}
-	    private global::com.alvirel.ee.controller.api.dto.APersistentObject _parent;
+	    private APersistentObject _parent;
         [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
-        [global::System.ComponentModel.DefaultValue(default(global::com.alvirel.ee.controller.api.dto.APersistentObject))]
-        public global::com.alvirel.ee.controller.api.dto.APersistentObject parent
+        [global::System.ComponentModel.DefaultValue(default(APersistentObject))]
+        public APersistentObject parent
         {
             get { return _parent; }
             set { _parent = value; }
         }
-        private global::alvirel.pb.POJOMethodDefinition _definition;
+        private POJOMethodDefinition _definition;
         [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"definition", DataFormat = global::ProtoBuf.DataFormat.Default)]
-        [global::System.ComponentModel.DefaultValue(default(global::alvirel.pb.POJOMethodDefinition))]
-        public global::alvirel.pb.POJOMethodDefinition definition
+        [global::System.ComponentModel.DefaultValue(default(POJOMethodDefinition))]
+        public POJOMethodDefinition definition
         {
             get { return _definition; }
             set { _definition = value; }

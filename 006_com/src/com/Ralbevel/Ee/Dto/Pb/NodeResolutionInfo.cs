@@ -17,7 +17,7 @@ namespace com.ralbevel.ee.dto.pb
     {
         private string _exitPointType;
         private string _exitPointSubtype;
-        private readonly List<alvirel.pb.Common.NameValuePair> _properties = new List<alvirel.pb.Common.NameValuePair>();
+        private readonly List<global::alvirel.pb.Common.NameValuePair> _properties = new List<global::alvirel.pb.Common.NameValuePair>();
         private IExtension extensionObject;
 
         [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"exitPointType", DataFormat = global::ProtoBuf.DataFormat.Default)]
@@ -51,7 +51,7 @@ namespace com.ralbevel.ee.dto.pb
         /// accumulates entries.
         /// </summary>
         [ProtoMember(3, Name = @"properties", DataFormat = global::ProtoBuf.DataFormat.Default)]
-        public List<alvirel.pb.Common.NameValuePair> Properties
+        public List<global::alvirel.pb.Common.NameValuePair> Properties
         {
             get { return _properties; }
         }
