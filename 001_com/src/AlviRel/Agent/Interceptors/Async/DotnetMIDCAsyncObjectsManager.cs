@@ -4,6 +4,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.user
 using com.alvirel.ee.agent.util.bounded.collections;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 
 namespace AlviRel.Agent.Interceptors.Async
 {

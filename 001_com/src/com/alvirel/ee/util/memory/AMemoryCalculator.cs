@@ -130,6 +130,17 @@ namespace com.alvirel.ee.util.memory
 		}
 
 		/// <summary>
+		/// Per-class counts and sizes of the last calculation, set by calculators that keep them;
+		/// null otherwise.
+		/// </summary>
+		protected internal ObjectHistogram objectContentSummary;
+
+		public virtual ObjectHistogram getObjectContentSummary()
+		{
+			return objectContentSummary;
+		}
+
+		/// <summary>
 		/// Both the depth and object limits default to 500000; the log limit stays much lower at
 		/// 5000 to keep log files small.
 		/// </summary>

@@ -41,7 +41,7 @@ namespace com.alvirel.apm.appagent.api
 	  /// <param name="synchronous">
 	  ///          if the call is synchronous or not </param>
 	  /// <returns> the generated unique ID of the exit call </returns>
-	  String beginExternalCall(com.alvirel.ee.util.csspecific.collections.ns<String, String> invokedServiceIdentifyingProperties, String invokedServiceDisplayName, bool synchronous);
+	  String beginExternalCall(ADMap<String, String> invokedServiceIdentifyingProperties, String invokedServiceDisplayName, bool synchronous);
 
 	  /// <summary>
 	  /// To be called after invoking an external service such as a web application or DB. The metrics captured
@@ -106,7 +106,7 @@ namespace com.alvirel.apm.appagent.api
 	  /// Joins the current thread to an existing transaction by its identifier; detach it again
 	  /// with removeCurrentThreadFromTransaction.
 	  /// </summary>
-	  bool addCurrentThreadToTransaction(String uniqueIdentifierForTransaction, String activityName, com.alvirel.ee.util.csspecific.collections.ns<String, String> activityProperties);
+	  bool addCurrentThreadToTransaction(String uniqueIdentifierForTransaction, String activityName, ADMap<String, String> activityProperties);
 
 
 	  /// <summary>
@@ -141,7 +141,7 @@ namespace com.alvirel.apm.appagent.api
 	  /// </summary>
 	  /// <param name="properties">
 	  ///          Key value pairs that need to be shown on the panel </param>
-	  bool addPropertiesForCurrentThread(com.alvirel.ee.util.csspecific.collections.ns<String, String> properties);
+	  bool addPropertiesForCurrentThread(ADMap<String, String> properties);
 
 	  /// <summary>
 	  /// The message parameter is typed Object; the returned string is the header input for

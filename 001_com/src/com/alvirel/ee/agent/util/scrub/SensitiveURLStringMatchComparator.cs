@@ -5,12 +5,11 @@ using com.alvirel.ee.util.nullable;
 namespace com.alvirel.ee.agent.util.scrub
 {
 
-	using IComparatorAdapter = com.alvirel.ee.agent.util.adapters.IComparatorAdapter<SensitiveURLConfig>;
 	using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap<com.alvirel.ee.util.dtobootimpl.StringMatchBootType, int?>;
 	using StringMatchBootType = com.alvirel.ee.util.dtobootimpl.StringMatchBootType;
 	using NullableTypeUtil = com.alvirel.ee.util.nullable.NullableTypeUtil;
 
-	public class SensitiveURLStringMatchComparator : IComparatorAdapter, IComparer<SensitiveURLConfig>
+	public class SensitiveURLStringMatchComparator : IComparer<SensitiveURLConfig>
 	{
 
 		private ADHashMap stringMatchBootTypePriorities = new ADHashMap();

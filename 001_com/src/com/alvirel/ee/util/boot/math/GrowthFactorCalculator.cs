@@ -7,6 +7,7 @@ using com.alvirel.org.apache.commons.math.stat.regression;
 using com.alvirel.ee.util.clock;
 using com.alvirel.ee.util.logging;
 using AlviRel.Log;
+using ILogger = AlviRel.Log.ILogger;
 
 /// <summary>
 /// Estimates how fast a count grows over time by fitting a line to timestamped samples once a

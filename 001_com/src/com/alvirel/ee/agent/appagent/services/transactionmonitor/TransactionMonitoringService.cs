@@ -7,7 +7,7 @@ using AlviRel.Utils.Wrappers;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
 {
 
-    public class TransactionMonitoringService : com.alvirel.ee.agent.appagent.services.transactionmonitor.spi.ITransactionMonitoringService, com.alvirel.ee.agent.appagent.kernel.spi.IAgentService, com.alvirel.ee.agent.appagent.kernel.spi.Service, com.alvirel.ee.agent.appagent.kernel.spi.IServicePropertyListener, com.alvirel.ee.agent.appagent.kernel.spi.IAgentXMLServiceConfigListener, com.alvirel.ee.agent.appagent.kernel.nonboot.spi.IServiceConfigListener, com.alvirel.ee.agent.appagent.kernel.spi.IServiceConfigListenerBase, AlviRel.Utils.Wrappers.Observer, com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AsyncInstrumentationStrategy.Listener
+    public class TransactionMonitoringService : com.alvirel.ee.agent.appagent.kernel.spi.IAgentService, com.alvirel.ee.agent.appagent.kernel.spi.Service, com.alvirel.ee.agent.appagent.kernel.spi.IServicePropertyListener, com.alvirel.ee.agent.appagent.kernel.spi.IAgentXMLServiceConfigListener, com.alvirel.ee.agent.appagent.kernel.nonboot.spi.IServiceConfigListener, com.alvirel.ee.agent.appagent.kernel.spi.IServiceConfigListenerBase, AlviRel.Utils.Wrappers.Observer, com.alvirel.ee.agent.appagent.services.transactionmonitor.common.AsyncInstrumentationStrategy.Listener
     {
         private static ILogger logger = new LazyLogger("com.alvirel.tm.TransactionMonitoringService");
 
@@ -800,6 +800,40 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
             eumRuleApplier.start();
             cleanupRuleApplier.start(bciEngine);
             helper.applyCustomInstrumentation();
+        }
+
+        /// <summary>
+        /// Stops the entry and exit point delegates started by applyInstrumentation and the
+        /// end-to-end latency rules; the monitor itself is left as it is.
+        /// </summary>
+        public virtual void stop()
+        {
+            foreach (com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IEntryPointDelegate entryPointDelegate in entryPointDelegates.getAllValues())
+            {
+                if (entryPointDelegate != null)
+                {
+                    entryPointDelegate.stop();
+                }
+            }
+            foreach (com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IExitPointDelegate exitPointDelegate in exitPointDelegates)
+            {
+                if (exitPointDelegate != null)
+                {
+                    exitPointDelegate.stop();
+                }
+            }
+            foreach (com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IExitPointDelegate genericExitPointDelegate in genericExitPointDelegates.getAllValues())
+            {
+                if (genericExitPointDelegate != null)
+                {
+                    genericExitPointDelegate.stop();
+                }
+            }
+            if (eteLatencyCorrelationDelegator != null)
+            {
+                eteLatencyCorrelationDelegator.stop();
+            }
+            logger.Info("Transaction monitoring service stopped");
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using AlviRel.Common.Translation;
 using com.alvirel.ee.agent.configuration.spi;
+using com.alvirel.ee.util.collections.bounded;
 
 namespace com.alvirel.ee.agent.util.bounded.collections
 {

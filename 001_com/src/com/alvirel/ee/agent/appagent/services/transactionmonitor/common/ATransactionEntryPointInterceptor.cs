@@ -41,6 +41,7 @@ using com.alvirel.ee.util.stringop;
 using com.alvirel.opentelemetry;
 using com.alvirel.opentelemetry.api;
 using com.alvirel.opentelemetry.context.propagation;
+using ITransactionEntryPointInterceptor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionEntryPointInterceptor;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {
     /// <summary>

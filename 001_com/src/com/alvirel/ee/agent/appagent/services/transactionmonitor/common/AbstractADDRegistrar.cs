@@ -6,7 +6,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using ApplicationDiagnosticData = com.alvirel.ee.controller.api.dto.ApplicationDiagnosticData;
 	using EventType = com.alvirel.ee.controller.api.constants.EventType;
 	using com.alvirel.ee.util.csspecific.collections;
-	using LRUCache = com.alvirel.ee.util.cache.LRUCache;
+	using com.alvirel.ee.util.cache;
 	using AgentCollectionHelper = com.alvirel.ee.agent.util.collection.AgentCollectionHelper;
 	using NotificationSeverity = com.alvirel.ee.controller.api.constants.NotificationSeverity;
 	using IAgentSchedulerManager = com.alvirel.ee.agent.configuration.spi.IAgentSchedulerManager;
@@ -17,6 +17,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	using IEventGenerationService = com.alvirel.ee.agent.commonservices.eventgeneration.IEventGenerationService;
 	using IAgentRunnable = com.alvirel.ee.util.csspecific.threads.IAgentRunnable;
 	using ILogger = AlviRel.Log.ILogger;
+	using ADDRegistrationInfo = com.alvirel.ee.dexter.reportservice.model.appdiagnostic.ADDRegistrationInfo;
 
 	public abstract class AbstractADDRegistrar
 	{

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel.config.acnp;
 using com.alvirel.ee.agent.appagent.kernel.controller.events;
+using EventHandler = com.alvirel.ee.agent.appagent.kernel.controller.events.EventHandler;
 using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;

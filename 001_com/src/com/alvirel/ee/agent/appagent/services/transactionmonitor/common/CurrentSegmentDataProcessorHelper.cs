@@ -18,7 +18,6 @@ using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.agent.util.thread;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
-using static com.alvirel.ee.util.objectutil.ObjectExtensionMethods;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {
 	public class CurrentSegmentDataProcessorHelper

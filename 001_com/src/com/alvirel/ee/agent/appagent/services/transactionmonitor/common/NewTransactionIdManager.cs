@@ -88,6 +88,37 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 			txIdentifierToCTC.putIfAbsent(transactionIdentifier, context);
 		}
 
+		/// <summary>
+		/// The transaction registered under a plain id (not a correlation header), or null.
+		/// </summary>
+		public virtual ICurrentTransactionContext getOriginatingTransactionContext(string transactionId)
+		{
+			if (transactionId == null)
+			{
+				return null;
+			}
+			return txIdentifierToCTC.get(new TransactionIdentifier(transactionId, false));
+		}
+
+		/// <summary>
+		/// Registers the context under the id and returns the id. Without an id the context's own
+		/// identification context (created if needed) identifies it, and its id is returned.
+		/// </summary>
+		public virtual string registerTransaction(ICurrentTransactionContext context, string transactionId)
+		{
+			if (context == null)
+			{
+				return null;
+			}
+			if (transactionId == null)
+			{
+				TransactionIdentificationContext tic = context.getTransactionIdentificationContext() ?? initializeTransactionIdentificationContext(context);
+				return tic.getRequestGuidOrCorrelationHeader();
+			}
+			addTransactionIdentificationContextToCurrentTransactionContextMapping(new TransactionIdentifier(transactionId, false), context);
+			return transactionId;
+		}
+
 		public virtual ICurrentTransactionContext getTransactionContext(ITransactionIdentifier transactionIdentifier)
 		{
 			return txIdentifierToCTC.get(transactionIdentifier);

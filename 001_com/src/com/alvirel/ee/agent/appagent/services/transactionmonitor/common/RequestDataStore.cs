@@ -15,6 +15,7 @@ using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.ee.util.thread;
@@ -565,7 +566,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common{
 				rds.pojoDataGatherer.addData(key.ToString(), value.ToString());
 			}
 
-			public override bool isWirePropagated() {
+			public virtual bool isWirePropagated() {
 				return false;
 			}
 		}

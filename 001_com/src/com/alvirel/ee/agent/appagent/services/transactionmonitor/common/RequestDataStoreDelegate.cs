@@ -8,6 +8,7 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.logging;
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.util.thread;
 using System.Collections.Generic;
 using System.Threading;

@@ -16,6 +16,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.agent.util.thread;
 using com.alvirel.ee.agent.appagent.services.resources.spi;
+using ITransactionEntryPointInterceptor = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionEntryPointInterceptor;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 {

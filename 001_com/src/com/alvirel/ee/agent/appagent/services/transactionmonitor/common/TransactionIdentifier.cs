@@ -20,6 +20,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         private string snapshotSequenceString;
         private int cachedHashCode;
         private IList<ComponentLink> callerChain = AgentCollectionHelper.emptyList<ComponentLink>();
+        private string transactionId;
 
         public TransactionIdentifier(string transactionId, bool isCorrelationHeader)
         {
@@ -32,6 +33,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         public virtual void reset(string transactionId, bool isCorrelationHeader)
         {
+            this.transactionId = transactionId;
             if (isCorrelationHeader)
             {
                 ADMap<string, string> headers = parseHeaders(transactionId);
@@ -175,6 +177,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         public virtual string getPrimarySnapshotSequenceString()
         {
             return snapshotSequenceString;
+        }
+
+        /// <summary>
+        /// The text this identifier was read from: the correlation header, or the plain id.
+        /// </summary>
+        public virtual string getRequestGuidOrCorrelationHeader()
+        {
+            return transactionId;
         }
 
         public virtual IList<ComponentLink> getCallerChain()

@@ -13,6 +13,7 @@ using com.alvirel.ee.util.csspecific.atomic;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.nullable;
 using com.alvirel.ee.util.spi;
+using ADDRegistrationInfo = com.alvirel.ee.dexter.reportservice.model.appdiagnostic.ADDRegistrationInfo;
 
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints

@@ -10,7 +10,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
   /// Builds a new AgentApiConfiguration on each Get call. The config manager is resolved from its
   /// provider at that moment, not when the factory is constructed.
   /// </summary>
-  [Factory]
   public sealed class AgentApiConfiguration_Factory : Factory<AgentApiConfiguration>, IServiceProvider<AgentApiConfiguration>
   {
     private readonly IServiceProvider<IConfigManager> configManagerProvider;

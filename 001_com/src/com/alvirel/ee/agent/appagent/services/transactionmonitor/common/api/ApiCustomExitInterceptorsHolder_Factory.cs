@@ -10,7 +10,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
   /// Each Get call creates a fresh holder. The custom external-call interceptor is resolved eagerly
   /// from its provider, so any failure in that provider surfaces here.
   /// </summary>
-  [Factory]
   public sealed class ApiCustomExitInterceptorsHolder_Factory : Factory<ApiCustomExitInterceptorsHolder>, IServiceProvider<ApiCustomExitInterceptorsHolder>
   {
     private readonly IServiceProvider<CustomExternalCallExitInterceptor> externalCallInterceptorProvider;

@@ -9,7 +9,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
   /// Has no dependencies, so each Get call just creates a new ApiTransactionDelegate. It keeps no
   /// state between calls.
   /// </summary>
-  [Factory]
   public sealed class ApiTransactionDelegate_Factory : Factory<ApiTransactionDelegate>, IServiceProvider<ApiTransactionDelegate>
   {
     public ApiTransactionDelegate Get()

@@ -10,7 +10,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
   /// Each Get call creates a new delegate. The holder dependency is passed as a lazy wrapper rather
   /// than an instance.
   /// </summary>
-  [Factory]
   public sealed class CustomExternalCallDelegate_Factory : Factory<CustomExternalCallDelegate>, IServiceProvider<CustomExternalCallDelegate>
   {
     /// <summary>

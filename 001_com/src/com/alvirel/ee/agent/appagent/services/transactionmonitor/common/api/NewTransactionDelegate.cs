@@ -111,6 +111,23 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 		return tmhls.trackForkedJobInstanceIfAbsent(trackedObject, transactionIdentificationContext);
 	}
 
+	/// <summary>
+	/// Tracks the job for the transaction registered under the identifier; an unknown identifier
+	/// tracks nothing.
+	/// </summary>
+	public virtual void trackForkedJobInstance(object trackedObject, string transactionIdentifier)
+	{
+		if (trackedObject == null || transactionIdentifier == null)
+		{
+			return;
+		}
+		ICurrentTransactionContext context = transactionIdManager.getTransactionContext(new TransactionIdentifier(transactionIdentifier, false));
+		if (context != null && context.getTransactionIdentificationContext() != null)
+		{
+			trackJob(trackedObject, context.getTransactionIdentificationContext());
+		}
+	}
+
 	public virtual bool containsJob(object trackedObject)
 	{
 		return tmhls.containsForkedJobInstance(trackedObject);
@@ -132,7 +149,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
     /// <summary>
     /// Hot disable resets the internal delegate first, then the id manager.
     /// </summary>
-    public override void onTransactionMonitorHotDisable()
+    public virtual void onTransactionMonitorHotDisable()
 	{
 		delegateInternal.onTransactionMonitorHotDisable();
 		transactionIdManager.onTransactionMonitorHotDisable();
@@ -143,7 +160,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 		// do nothing
 	}
 
-	public override void onResetTransactionId(string oldTransactionId, string newTransactionId)
+	public virtual void onResetTransactionId(string oldTransactionId, string newTransactionId)
 	{
 		delegateInternal.onResetTransactionId(oldTransactionId, newTransactionId);
 	}
@@ -158,17 +175,17 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 		}
 	}
 
-	public override string beginExternalCall(ADMap invokedServiceIdentifyingProperties, string invokedServiceDisplayName, bool synchronous)
+	public virtual string beginExternalCall(ADMap invokedServiceIdentifyingProperties, string invokedServiceDisplayName, bool synchronous)
 	{
 		return customExternalCallDelegate.beginExternalCall(invokedServiceIdentifyingProperties, invokedServiceDisplayName, synchronous);
 	}
 
-	public override string beginExternalCall(string invokedServiceIdentifyingName, string invokedServiceDisplayName, bool synchronous)
+	public virtual string beginExternalCall(string invokedServiceIdentifyingName, string invokedServiceDisplayName, bool synchronous)
 	{
 		return customExternalCallDelegate.beginExternalCall(invokedServiceIdentifyingName, invokedServiceDisplayName, synchronous);
 	}
 
-	public override void endExternalCall(bool error, string errorDetail)
+	public virtual void endExternalCall(bool error, string errorDetail)
 	{
 		customExternalCallDelegate.endExternalCall(error, errorDetail);
 	}
@@ -486,7 +503,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 	/// This always returns null, so no header is ever extracted from a message through this
 	/// delegate.
 	/// </summary>
-	public override string extractTransactionHeaderFromJMSMessage(object jmsMessage)
+	public virtual string extractTransactionHeaderFromJMSMessage(object jmsMessage)
 	{
 		return null;
 	}

@@ -15,7 +15,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
   /// Each Get call creates a new NewTransactionDelegate. Ten dependencies are resolved eagerly, in
   /// argument order, and the monitoring service is passed lazily.
   /// </summary>
-  [Factory]
   public sealed class NewTransactionDelegate_Factory : Factory<NewTransactionDelegate>, IServiceProvider<NewTransactionDelegate>
   {
     /// <summary>

@@ -12,7 +12,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		/// </summary>
 		/// <param name="map"></param>
 		/// <returns></returns>
-		public static ADMap<string, DroppedTransaction> toRegularMap(ADConcurrentHashMap<string, DroppedTransaction> map)
+		internal static ADMap<string, DroppedTransaction> toRegularMap(ADConcurrentHashMap<string, DroppedTransaction> map)
 		{
 			// Copies each key and value into a plain hash map so serialization works on a snapshot
 			// rather than the live concurrent map; later changes to the source are not reflected.

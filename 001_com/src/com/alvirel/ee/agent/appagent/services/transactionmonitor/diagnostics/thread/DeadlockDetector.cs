@@ -2,7 +2,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.
 {
     using IConfigurationChannel = com.alvirel.ee.agent.appagent.kernel.spi.IConfigurationChannel;
     using IEventGenerationService = com.alvirel.ee.agent.commonservices.eventgeneration.IEventGenerationService;
-    using IDeadlockDetector = com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.thread.spi.IDeadlockDetector;
     using IAgentScheduledExecutorService = com.alvirel.ee.util.spi.IAgentScheduledExecutorService;
     using AlviRel.Common.Translation;
 
@@ -10,7 +9,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.
     /// Every member is an empty body, so constructing, scheduling or running this detector does
     /// nothing.
     /// </summary>
-    public class DeadlockDetector : IDeadlockDetector
+    public class DeadlockDetector : spi.IDeadlockDetector
     {
         [JavaNotImplemented]
         public DeadlockDetector(IEventGenerationService eventService, IConfigurationChannel configChannel, IAgentScheduledExecutorService scheduler) 

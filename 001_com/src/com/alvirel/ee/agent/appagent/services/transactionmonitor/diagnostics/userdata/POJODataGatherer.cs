@@ -8,6 +8,7 @@ using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 using AlviRel.Utils.Collections;
 using AlviRel.Log;
 

@@ -63,7 +63,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.diagnostics.
 			}
 		}
 
-		public virtual IList<SQLStatementDetails> getGatheredQueries()
+		internal virtual IList<SQLStatementDetails> getGatheredQueries()
 		{
 			return gatheredQueries;
 		}

@@ -50,8 +50,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 		/// Keyed by business transaction id. A transaction with an entry here uses only that
 		/// configuration; the application-wide one is then not consulted.
 		/// </summary>
-		private static readonly IAgentAtomicReference<ConcurrentHashMap<long?, IgnoreExceptionsConfiguration>> entityIgnoreExceptionMap = new AgentAtomicReferenceImpl
-			<ConcurrentHashMap<long?, IgnoreExceptionsConfiguration>>();
+		private static readonly IAgentAtomicReference<ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration>> entityIgnoreExceptionMap = new AgentAtomicReferenceImpl
+			<ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration>>();
 
 		/// <summary>
 		/// Null until set, which shouldIgnoreMessage treats as "ignore nothing".
@@ -59,8 +59,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 		private static IAgentAtomicReference<StringMatch[]> ignoreLoggerMsgPatternSet = new AgentAtomicReferenceImpl
 			<StringMatch[]>();
 
-		private static readonly IAgentAtomicReference<ConcurrentHashMap<long?, StringMatch
-			[]>> entityIgnoreLoggerMsgPatternMap = new AgentAtomicReferenceImpl<ConcurrentHashMap
+		private static readonly IAgentAtomicReference<ADConcurrentHashMap<long?, StringMatch
+			[]>> entityIgnoreLoggerMsgPatternMap = new AgentAtomicReferenceImpl<ADConcurrentHashMap
 			<long?, StringMatch[]>>();
 
 		/// <summary>
@@ -118,13 +118,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			ErrorObjectFactory.ignoreExceptionConfigurationAtomicReference.set(ieAppConfig);
 		}
 
-		public static IAgentAtomicReference<ConcurrentHashMap<long?, IgnoreExceptionsConfiguration
+		public static IAgentAtomicReference<ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration
 			>> getEntityIgnoreExceptionMap()
 		{
 			return entityIgnoreExceptionMap;
 		}
 
-		public static IAgentAtomicReference<ConcurrentHashMap<long?, StringMatch[]>> getEntityIgnoreLoggerMsgPatternMap
+		public static IAgentAtomicReference<ADConcurrentHashMap<long?, StringMatch[]>> getEntityIgnoreLoggerMsgPatternMap
 			()
 		{
 			return entityIgnoreLoggerMsgPatternMap;
@@ -139,7 +139,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 				);
 		}
 
-		public static void setEntityIgnoreExceptionMapping(ConcurrentHashMap<long?, IgnoreExceptionsConfiguration
+		public static void setEntityIgnoreExceptionMapping(ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration
 			> entityIdIgnoreExceptionMap)
 		{
 			entityIgnoreExceptionMap.set(entityIdIgnoreExceptionMap);
@@ -151,7 +151,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			ignoreLoggerMsgPatternSet.set(ignoreLoggerMsgPatterns);
 		}
 
-		public static void setEntityIgnoreLoggerMsgPatterns(ConcurrentHashMap<long?, StringMatch
+		public static void setEntityIgnoreLoggerMsgPatterns(ADConcurrentHashMap<long?, StringMatch
 			[]> entityIgnoreLoggerMap)
 		{
 			entityIgnoreLoggerMsgPatternMap.set(entityIgnoreLoggerMap);
@@ -166,7 +166,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
         {
             // Read once into a local so the containsKey and get below see the same map, even if
             // another thread swaps the reference between them.
-            ConcurrentHashMap<long?, IgnoreExceptionsConfiguration> entityIdIgnoreExceptionMap = entityIgnoreExceptionMap.get();
+            ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration> entityIdIgnoreExceptionMap = entityIgnoreExceptionMap.get();
             // btId is -1 when there is no current transaction; it then falls through to the
             // application-wide configuration unless the map has a -1 key.
             if (entityIdIgnoreExceptionMap != null && entityIdIgnoreExceptionMap.containsKey(btId))
@@ -428,7 +428,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
         public static bool isMessageIgnored(string message, long btId)
         {
-            ConcurrentHashMap<long?, StringMatch[]> entityIdIgnoreLoggerMessageMap = entityIgnoreLoggerMsgPatternMap.get();
+            ADConcurrentHashMap<long?, StringMatch[]> entityIdIgnoreLoggerMessageMap = entityIgnoreLoggerMsgPatternMap.get();
             // Same lookup rule as ignore: a per-transaction entry fully replaces the global
             // patterns.
             if (entityIdIgnoreLoggerMessageMap != null && entityIdIgnoreLoggerMessageMap.containsKey(btId))

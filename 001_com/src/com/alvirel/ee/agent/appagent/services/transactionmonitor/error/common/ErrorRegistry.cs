@@ -126,7 +126,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			return ErrorObjectFactory.createEntityIgnoreExceptions(ignoreExceptions, ignoreMsgPatterns, entityId);
 		}
 
-		public virtual void setEntityIgnoreExceptionMapping(ConcurrentHashMap<long?, IgnoreExceptionsConfiguration> entityIdIgnoreExceptionMap)
+		public virtual void setEntityIgnoreExceptionMapping(ADConcurrentHashMap<long?, IgnoreExceptionsConfiguration> entityIdIgnoreExceptionMap)
 		{
 			ErrorObjectFactory.setEntityIgnoreExceptionMapping(entityIdIgnoreExceptionMap);
 		}
@@ -136,7 +136,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			ErrorObjectFactory.setIgnoreLoggerMsgPatterns(ignoreLoggerMsgPatterns);
 		}
 
-		public virtual void setEntityIgnoreLoggerMsgPatterns(ConcurrentHashMap<long?, StringMatch[]> entityIgnoreLoggerMap)
+		public virtual void setEntityIgnoreLoggerMsgPatterns(ADConcurrentHashMap<long?, StringMatch[]> entityIgnoreLoggerMap)
 		{
 			ErrorObjectFactory.setEntityIgnoreLoggerMsgPatterns(entityIgnoreLoggerMap);
 		}

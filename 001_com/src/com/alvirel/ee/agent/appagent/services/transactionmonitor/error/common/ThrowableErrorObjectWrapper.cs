@@ -26,7 +26,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			return null;
 		}
 
-		public virtual AlviRel.Utils.Wrappers.LightweightThrowable getThrowable()
+		public virtual LightweightThrowable getThrowable()
 		{
 			if (errorObject is IThrowableErrorObject)
 			{

@@ -9,7 +9,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 	using RequestDataStoreMetadataType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.RequestDataStoreMetadataType;
 	using IErrorObject = com.alvirel.ee.agent.appagent.services.transactionmonitor.spi.IErrorObject;
 	using DataScope = com.alvirel.apm.appagent.api.DataScope;
-	using DataGathererErrorCheck = com.alvirel.ee.util.reflect.DataGathererErrorCheck;
+	using DataGathererErrorCheck = com.alvirel.ee.agent.util.reflect.DataGathererErrorCheck;
 	using SnapshotExitCall = com.alvirel.ee.controller.api.dto.transactionmonitor.SnapshotExitCall;
 	using MethodInvocationDataGathererConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.MethodInvocationDataGathererConfig;
 	using com.alvirel.ee.util.csspecific.collections;

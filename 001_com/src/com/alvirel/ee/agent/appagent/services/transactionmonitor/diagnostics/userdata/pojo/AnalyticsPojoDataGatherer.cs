@@ -3,6 +3,7 @@ using com.alvirel.ee.agent.util.javalang;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 using JetBrains.Annotations;
 using MethodInvocationDataGathererConfig = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.MethodInvocationDataGathererConfig;
 

@@ -1,4 +1,5 @@
 using com.alvirel.ee.util.reflect;
+using com.alvirel.ee.agent.util.reflect;
 using com.alvirel.ee.agent.appagent.kernel;
 using AlviRel.Log;
 
