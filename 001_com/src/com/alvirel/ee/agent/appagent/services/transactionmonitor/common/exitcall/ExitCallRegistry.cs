@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using AlviRel.Log;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.controller.events;
+using EventHandler = com.alvirel.ee.agent.appagent.kernel.controller.events.EventHandler;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.resolution;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;

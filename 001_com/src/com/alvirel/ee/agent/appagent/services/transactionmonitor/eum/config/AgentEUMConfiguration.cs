@@ -314,7 +314,7 @@ public class AgentEUMConfiguration : com.alvirel.ee.agent.appagent.kernel.spi.IS
         }
     }
 
-    virtual public com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config.InjectionTracker getInjectionTracker () {
+    virtual public com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.InjectionTracker getInjectionTracker () {
         return injectionTracker;
     }
 
