@@ -43,6 +43,12 @@ namespace com.alvirel.ee.service.analytics.writer
 					{
 						batch.RemoveAt(poisonIndex);
 						stop = true;
+						// Each task takes one stop marker; the others are left for the other tasks.
+						while ((poisonIndex = indexOfStopMarker(batch)) >= 0)
+						{
+							batch.RemoveAt(poisonIndex);
+							sink.pendingWriteByteBuffers.offer(sink.asyncTaskStopPoisonInput);
+						}
 					}
 					if (batch.Count == 0)
 					{

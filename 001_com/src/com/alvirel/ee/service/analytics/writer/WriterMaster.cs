@@ -26,7 +26,7 @@ namespace com.alvirel.ee.service.analytics.writer
 		private static readonly LazyLogger Log = new LazyLogger("com.alvirel.analytics.WriterMaster");
 
 		/// <summary>
-		/// How long a graceful destroy waits for each sink writer task to send what is queued.
+		/// How long a graceful destroy waits for the sink writer tasks to send what is queued.
 		/// </summary>
 		private const long GRACEFUL_STOP_WAIT_MILLIS = 5000;
 
@@ -92,16 +92,10 @@ namespace com.alvirel.ee.service.analytics.writer
 					{
 						pendingWriteByteBuffers.put(asyncTaskStopPoisonInput);
 					}
-					foreach (IAgentScheduledFuture future in sinkWriterTaskRefs)
+					System.Diagnostics.Stopwatch waited = System.Diagnostics.Stopwatch.StartNew();
+					while (getNumRunningSinks() > 0 && waited.ElapsedMilliseconds < GRACEFUL_STOP_WAIT_MILLIS)
 					{
-						try
-						{
-							future.get(GRACEFUL_STOP_WAIT_MILLIS);
-						}
-						catch (Exception e)
-						{
-							Log.Debug($"Sink writer task did not end cleanly: {e.Message}");
-						}
+						System.Threading.Thread.Sleep(10);
 					}
 				}
 				foreach (IAgentScheduledFuture future in sinkWriterTaskRefs)
@@ -115,7 +109,6 @@ namespace com.alvirel.ee.service.analytics.writer
 				{
 					executor.shutdownNow();
 				}
-				sinkWriterTasks.Clear();
 			}
 			Log.Info("Stopped analytics sink writer tasks");
 		}
