@@ -16,6 +16,11 @@ namespace com.alvirel.ee.util.stringop
 
         private const string TOKEN_PREFIX = "$AlviRel$.";
 
+        public static string cropString(string s, int maxLength)
+        {
+            return s != null && s.Length > maxLength ? s.Substring(0, maxLength) : s;
+        }
+
         public static bool isEmpty(string s)
         {
             return s == null || s.Length == 0;
