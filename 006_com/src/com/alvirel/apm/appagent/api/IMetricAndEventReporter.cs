@@ -12,6 +12,7 @@ namespace com.alvirel.apm.appagent.api
 	  /// takes them as nullable typed values.
 	  /// </summary>
 	  void reportMetric(String metricName, long metricValue, String aggregationType, String timeRollupType, String clusterRollupType);
+	  void reportMetric(String metricName, long metricValue, long count, long minValue, long maxValue, String aggregationType, String timeRollupType, String clusterRollupType);
 
 	  void publishErrorEvent(String summaryMessage, com.alvirel.ee.util.csspecific.collections.ADMap<String, String> details, bool critical);
 	  /// <summary>

@@ -4,6 +4,11 @@ namespace com.alvirel.ee.util.clock
 {
     public static class ClockUtilsHelper
     {
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
+
         /// <summary>
         /// The UTC date of a Java millisecond timestamp.
         /// </summary>

@@ -14,6 +14,14 @@ namespace com.alvirel.ee.util.enums {
             return getName<T>(enumVal, t);
         }
 
+        public static string getNameForEnumConstant<T>(T t) where T : struct {
+            return getName<T>(Convert.ToInt32(t), t);
+        }
+
+        public static string getName<T>(T t) where T : struct {
+            return getNameForEnumConstant<T>(t);
+        }
+
         /// <summary>
         /// Only the type argument T selects the enum, and the value passed as t does not affect the
         /// result. A non-enum T throws ArgumentException.

@@ -105,6 +105,28 @@ namespace com.alvirel.ee.util.stringop
         }
 
         /// <summary>
+        /// Java's split(separator, limit) for a literal separator: at most limit parts, the last
+        /// holding the rest.
+        /// </summary>
+        public static string[] splitWrapper(string str, string separator, int limit)
+        {
+            return str.Split(new[] { separator }, limit, StringSplitOptions.None);
+        }
+
+        /// <summary>
+        /// "com.foo.*" gives "com.foo.".
+        /// </summary>
+        public static string stripPackageWildCard(string packagePrefix)
+        {
+            return packagePrefix.EndsWith("*", StringComparison.Ordinal) ? packagePrefix.Substring(0, packagePrefix.Length - 1) : packagePrefix;
+        }
+
+        public static string numberToInvariantString(object number)
+        {
+            return Convert.ToString(number, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Joins the items with commas and no blanks, e.g. [1, 2] gives "1,2"; null gives null.
         /// </summary>
         public static string convertToCommaSeparateString(IEnumerable items)

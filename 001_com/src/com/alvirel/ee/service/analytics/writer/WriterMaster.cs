@@ -200,7 +200,7 @@ namespace com.alvirel.ee.service.analytics.writer
 		/// <summary>
 		/// The mean of the sinks' last write latencies, 0 without sinks.
 		/// </summary>
-		public virtual double getAvgLatency()
+		public virtual long getAvgLatency()
 		{
 			SinkWriterTask[] tasks = getTasks();
 			if (tasks.Length == 0)
@@ -212,7 +212,7 @@ namespace com.alvirel.ee.service.analytics.writer
 			{
 				total += task.getSink().getLatencyMillis();
 			}
-			return total / tasks.Length;
+			return (long) (total / tasks.Length);
 		}
 
 		public virtual long getNumDroppedMsgsQueueFull()
