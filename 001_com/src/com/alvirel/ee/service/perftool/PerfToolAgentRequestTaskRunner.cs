@@ -17,6 +17,7 @@ using HostMetrics = com.alvirel.ee.service.netviz.dto.metrics.HostMetrics;
 using Events = com.alvirel.ee.service.netviz.dto.metrics.Events;
 using com.alvirel.netviz.api.dto.agentconfig;
 using com.alvirel.netviz.api.dto.metadata;
+using AgentState = com.alvirel.netviz.api.dto.agentconfig.AgentState;
 
 namespace com.alvirel.ee.service.perftool
 {

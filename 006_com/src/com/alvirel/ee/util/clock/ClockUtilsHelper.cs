@@ -24,5 +24,13 @@ namespace com.alvirel.ee.util.clock
         {
             return getDateFromLong(timestamp - timestamp % ClockUtils.MINUTE_IN_MILLIS);
         }
+
+        /// <summary>
+        /// The timestamp in this machine's time zone, e.g. "2024-05-01 14:03:00".
+        /// </summary>
+        public static string getTimestampStringInCurrentTimeZone(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

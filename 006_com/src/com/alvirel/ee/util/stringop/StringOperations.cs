@@ -66,6 +66,27 @@ namespace com.alvirel.ee.util.stringop
             return StringOperationsHelper.safeParseInteger(str == null ? null : str.Trim(), defaultInt);
         }
 
+        /// <summary>
+        /// -1 when the text is not an integer.
+        /// </summary>
+        public static int safeParseInteger(string str)
+        {
+            return safeParseInteger(str, -1);
+        }
+
+        /// <summary>
+        /// Java's Boolean.getBoolean: true when the system property reads "true".
+        /// </summary>
+        public static bool getBooleanStr(string propertyName)
+        {
+            return parseBooleanStr(SystemUtils.getProperty(propertyName));
+        }
+
+        public static string defaultIfEmpty(string str, string defaultStr)
+        {
+            return isEmpty(str) ? defaultStr : str;
+        }
+
         public static long safeParseLong(string str)
         {
             return safeParseLong(str, 0L);
@@ -119,6 +140,27 @@ namespace com.alvirel.ee.util.stringop
         public static string stripPackageWildCard(string packagePrefix)
         {
             return packagePrefix.EndsWith("*", StringComparison.Ordinal) ? packagePrefix.Substring(0, packagePrefix.Length - 1) : packagePrefix;
+        }
+
+        /// <summary>
+        /// The method of a JIT-compiled JRuby class "ruby.jit.method_digest": the text between the
+        /// prefix and the last '_'; null for other names.
+        /// </summary>
+        public static string resolveJRubyScriptMethodName(string className, AlviRel.Log.ILogger logger)
+        {
+            const string prefix = "ruby.jit.";
+            if (className == null || !className.StartsWith(prefix, StringComparison.Ordinal))
+            {
+                return null;
+            }
+            string name = className.Substring(prefix.Length);
+            int digestStart = name.LastIndexOf('_');
+            string method = digestStart > 0 ? name.Substring(0, digestStart) : name;
+            if (logger.IsDebugEnabled)
+            {
+                logger.Debug("JRuby class " + className + " resolved to method " + method);
+            }
+            return method.Length == 0 ? null : method;
         }
 
         public static string numberToInvariantString(object number)

@@ -59,6 +59,8 @@ public class SnapshotCluster
         reportedTraceIds = withTraceIds ? new Deduplicator<string>() : null;
     }
 
+    private static readonly com.alvirel.ee.util.csspecific.collections.ADHashSet<DataScope> SNAPSHOTS_ONLY = new com.alvirel.ee.util.csspecific.collections.ADHashSet<DataScope>(DataScope.SNAPSHOTS);
+
     private bool isInactive()
     {
         return snapshotProcessor == null;
@@ -75,7 +77,7 @@ public class SnapshotCluster
         if (traceId != null && reportedTraceIds.deDuplicate(traceId))
         {
             transactionContext.addCustomSnapshotData(
-                "TraceId", traceId, DataScope.SNAPSHOTS_ONLY);
+                "TraceId", traceId, SNAPSHOTS_ONLY);
         }
     }
 

@@ -123,7 +123,7 @@ namespace com.alvirel.ee.service.netviz.config.listeners
                             collection.add(new NetVizIPMetadata(metadata.getId(), metadata.getIp(), cachedDns, metadata.getProperties(), metadata.getEntity(), metadata.getCreatedOn(), metadata.getModifiedOn(), metadata.getApplicationId()));
                         }
                     }
-                    ADConcurrentHashSet<NetVizIPMetadata> currentCollection = netVizRequest.getIPMetadataRegistrationRequests();
+                    ICollection<NetVizIPMetadata> currentCollection = netVizRequest.getIPMetadataRegistrationRequests();
                     if (currentCollection is null)
                     {
                         if (collection.Count > 0)

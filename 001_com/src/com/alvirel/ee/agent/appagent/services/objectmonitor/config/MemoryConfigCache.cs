@@ -3,9 +3,7 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.config;
 using CustomCacheConfiguration = com.alvirel.ee.controller.api.dto.memory.CustomCacheConfiguration;
 using ADLong = com.alvirel.ee.agent.util.javalang.ADLong;
 using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
-using ADConcurrentHashMap = com.alvirel.ee.util.csspecific.collections.ADConcurrentHashMap;
-using ADHashMap = com.alvirel.ee.util.csspecific.collections.ADHashMap;
-using ADHashSet = com.alvirel.ee.util.csspecific.collections.ADHashSet;
+using com.alvirel.ee.util.csspecific.collections;
 
 using System;
 using System.Collections.Generic;

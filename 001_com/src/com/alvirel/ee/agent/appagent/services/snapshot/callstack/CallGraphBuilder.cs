@@ -470,7 +470,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 
                 if (EntryExitPointTypeUtils.isDatabaseType(exitCall.getType()) && LifeCycleManager.getInjector() != null)
                 {
-                    BatchSqlQueryDetailStringUtil batchSqlQueryDetailStringUtil = LifeCycleManager.getInjector().getBatchSqlQueryDetailStringUtil();
+                    com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc.BatchSqlQueryDetailStringUtil batchSqlQueryDetailStringUtil = LifeCycleManager.getInjector().getBatchSqlQueryDetailStringUtil();
                     batchSqlQueryDetailStringUtil.buildAndSetQueryDetailPropertyForSnapshotExitCall(exitCall, true);
                 }
 

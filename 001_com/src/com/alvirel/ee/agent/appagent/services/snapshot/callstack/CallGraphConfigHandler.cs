@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
     /// Callgraph configuration listener. This class deals with changes to the Callgraph configuration
     /// received from controller. This class propagates the changes to CallGraphFilteringConfig
     ///</summary>
-    public class CallGraphConfigHandler : IServiceConfigListener
+    public class CallGraphConfigHandler : IServiceConfigListener, com.alvirel.ee.agent.appagent.kernel.spi.IServicePropertyListener
 	{
 		private static readonly ILogger logger = new LazyLogger("com.alvirel.CONFIG.CallGraphConfigHandler");
 		private readonly CallGraphFilteringConfig callGraphFilteringConfig;

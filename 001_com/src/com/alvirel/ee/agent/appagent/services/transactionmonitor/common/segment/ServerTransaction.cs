@@ -400,6 +400,16 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segme
             requestUri = uri;
         }
 
+        public virtual string getUnscrubbedUrl()
+        {
+            return requestUrl;
+        }
+
+        public virtual string getUnscrubbedUri()
+        {
+            return requestUri;
+        }
+
         public override string ToString()
         {
             return "ServerTransaction@" + GetHashCode() + "{bt=" + (businessTransaction != null ? businessTransaction.getDisplayName() : null) + (requestUri != null ? ", uri=" + requestUri : "") + ", pendingTasks=" + Volatile.Read(ref asyncTasksCount) + (aborted ? ", aborted: " + abortReason : "") + "}";
