@@ -1,15 +1,15 @@
 using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using AlviRel.ProtoBufNet;
+using ProtoBuf;
 namespace com.ralbevel.ee.dto.pb
 {
   /// <summary>
   /// Field numbers in the ProtoMember attributes identify each value in the binary data, so
   /// changing or reusing one makes earlier stored data read into the wrong member.
   /// </summary>
-  [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name="StallConfiguration")]
-  internal class StallConfiguration : AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, ProtoBuf.ProtoContract(Name="StallConfiguration")]
+  internal class StallConfiguration : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Each nullable backing field stores "never set" as null, which is what keeps an absent field
@@ -18,7 +18,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool? _absolute;
     private int? _absoluteTimeInSecs;
     private int? _btSLAViolationMultiplier;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"absolute", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"absolute", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool absolute
     {
       // An unset value reads as false, so a caller cannot tell "unset" from "false" here and must
@@ -50,7 +50,7 @@ namespace com.ralbevel.ee.dto.pb
     /// ZigZag keeps small negative numbers short on the wire, where the default varint encoding
     /// would spend ten bytes on any negative value. For example, -1 is written as 1 and 1 as 2.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"absoluteTimeInSecs", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"absoluteTimeInSecs", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
     public int absoluteTimeInSecs
     {
       // Zero is returned when unset, so 0 and "not configured" look the same without
@@ -67,7 +67,7 @@ namespace com.ralbevel.ee.dto.pb
     private bool ShouldSerializeabsoluteTimeInSecs() { return absoluteTimeInSecsSpecified; }
     private void ResetAbsoluteTimeInSecs() { absoluteTimeInSecsSpecified = false; }
 
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"btSLAViolationMultiplier", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"btSLAViolationMultiplier", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
     public int btSLAViolationMultiplier
     {
       get { return _btSLAViolationMultiplier ?? default(int); }
@@ -85,16 +85,16 @@ namespace com.ralbevel.ee.dto.pb
     /// Holds fields read from the data that no member here maps, so they can be written back
     /// instead of lost.
     /// </summary>
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name="Threshold")]
-  internal class Threshold : AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, ProtoBuf.ProtoContract(Name="Threshold")]
+  internal class Threshold : ProtoBuf.IExtensible
   {
     private int? _warningThreshold;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"warningThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"warningThreshold", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
     public int warningThreshold
     {
       // An unset threshold reads as 0. The Enabled switches are separate fields, so a value of 0
@@ -112,7 +112,7 @@ namespace com.ralbevel.ee.dto.pb
     private void ResetWarningThreshold() { warningThresholdSpecified = false; }
 
     private int? _criticalThreshold;
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"criticalThreshold", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"criticalThreshold", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
     public int criticalThreshold
     {
       get { return _criticalThreshold ?? default(int); }
@@ -132,7 +132,7 @@ namespace com.ralbevel.ee.dto.pb
     /// an explicit false.
     /// </summary>
     private bool? _warningThresholdEnabled;
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"warningThresholdEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"warningThresholdEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool warningThresholdEnabled
     {
       get { return _warningThresholdEnabled ?? default(bool); }
@@ -148,7 +148,7 @@ namespace com.ralbevel.ee.dto.pb
     private void ResetWarningThresholdEnabled() { warningThresholdEnabledSpecified = false; }
 
     private bool? _criticalThresholdEnabled;
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"criticalThresholdEnabled", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"criticalThresholdEnabled", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool criticalThresholdEnabled
     {
       get { return _criticalThresholdEnabled ?? default(bool); }
@@ -162,20 +162,20 @@ namespace com.ralbevel.ee.dto.pb
     }
     private bool ShouldSerializecriticalThresholdEnabled() { return criticalThresholdEnabledSpecified; }
     private void ResetCriticalThresholdEnabled() { criticalThresholdEnabledSpecified = false; }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
   
-  [global::System.Serializable, AlviRel.ProtoBufNet.ProtoContract(Name="UserComment")]
-  internal class UserComment : AlviRel.ProtoBufNet.IExtensible
+  [global::System.Serializable, ProtoBuf.ProtoContract(Name="UserComment")]
+  internal class UserComment : ProtoBuf.IExtensible
   {
     /// <summary>
     /// Without a Specified flag, a null parent is the only "absent" state. The DefaultValue
     /// attribute marks null as the value to leave unwritten.
     /// </summary>
     private APersistentObject _parent = default(APersistentObject);
-    [global::AlviRel.ProtoBufNet.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"parent", DataFormat = global::ProtoBuf.DataFormat.Default)]
     [global::System.ComponentModel.DefaultValue(default(APersistentObject))]
     public APersistentObject parent
     {
@@ -184,7 +184,7 @@ namespace com.ralbevel.ee.dto.pb
     }
 
     private string _createdBy;
-    [global::AlviRel.ProtoBufNet.ProtoMember(2, IsRequired = false, Name=@"createdBy", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"createdBy", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string createdBy
     {
       // An unset author reads as an empty string, while createdBySpecified is still false.
@@ -207,7 +207,7 @@ namespace com.ralbevel.ee.dto.pb
     /// <summary>
     /// The long type with ZigZag format keeps large values and negative values compact.
     /// </summary>
-    [global::AlviRel.ProtoBufNet.ProtoMember(3, IsRequired = false, Name=@"createdOn", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.ZigZag)]
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"createdOn", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
     public long createdOn
     {
       get { return _createdOn ?? default(long); }
@@ -223,7 +223,7 @@ namespace com.ralbevel.ee.dto.pb
     private void ResetCreatedOn() { createdOnSpecified = false; }
 
     private string _comment;
-    [global::AlviRel.ProtoBufNet.ProtoMember(4, IsRequired = false, Name=@"comment", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"comment", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string comment
     {
       // An unset comment reads as "". Check commentSpecified to tell it from an empty comment that
@@ -241,7 +241,7 @@ namespace com.ralbevel.ee.dto.pb
     private void ResetComment() { commentSpecified = false; }
 
     private bool? _tagged;
-    [global::AlviRel.ProtoBufNet.ProtoMember(5, IsRequired = false, Name=@"tagged", DataFormat = global::AlviRel.ProtoBufNet.DataFormat.Default)]
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"tagged", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool tagged
     {
       // An unset tag reads as false, and only taggedSpecified tells it apart from an explicit
@@ -255,8 +255,8 @@ namespace com.ralbevel.ee.dto.pb
       get { return _tagged != null; }
       set { if (value == (_tagged == null))  _tagged = value ? this.tagged : (bool?)null; }
     }
-    private global::AlviRel.ProtoBufNet.IExtension extensionObject;
-    global::AlviRel.ProtoBufNet.IExtension global::AlviRel.ProtoBufNet.IExtensible.GetExtensionObject(bool createIfMissing)
-      { return global::AlviRel.ProtoBufNet.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 }
