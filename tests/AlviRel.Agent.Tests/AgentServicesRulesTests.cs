@@ -1,0 +1,89 @@
+using System.Text;
+using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
+using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
+using com.alvirel.ee.service.analytics.collector;
+using com.alvirel.ee.service.analytics.common;
+using com.alvirel.ee.util.csspecific.collections;
+using Xunit;
+
+namespace AlviRel.Agent.Tests
+{
+    /// <summary>
+    /// Rules the snapshot, analytics and object-counting jobs rest on, through the agent's own
+    /// configuration handlers and collectors.
+    /// </summary>
+    public class AgentServicesRulesTests
+    {
+        [Fact]
+        public void CallGraphPackagesAndSamplingFollowTheSnapshotServiceProperties()
+        {
+            var filtering = new CallGraphFilteringConfig("logs", 0);
+            var handler = new CallGraphConfigHandler(filtering, "20", "com.acme.keep.*", "com.acme.*, System");
+
+            Assert.True(filtering.excludeClass("com.acme.Orders"));
+            Assert.True(filtering.excludeClass("System.Threading.Thread"));
+            Assert.False(filtering.excludeClass("com.acmeother.Orders"));
+            Assert.True(filtering.overrideExcludedPackageForClass("com.acme.keep.Audit"));
+            Assert.Equal(20, filtering.getSamplingInterval(false));
+            Assert.Equal(50, filtering.getSamplingInterval(true));
+
+            // A later push replaces the local lists and an empty granularity falls back to the
+            // controller's rate.
+            filtering.setSamplingInterval(30);
+            handler.servicePropertyChanged("SnapshotService", "callgraph-granularity-in-ms", "");
+            handler.servicePropertyChanged("SnapshotService", "dont-show-packages", "org.lib");
+            Assert.Equal(30, filtering.getSamplingInterval(false));
+            Assert.False(filtering.excludeClass("com.acme.Orders"));
+            Assert.True(filtering.excludeClass("org.lib.Parser"));
+        }
+
+        [Fact]
+        public void UserDataIsWrittenAsTypedJsonAndRepeatedKeysBecomeLists()
+        {
+            var marker = new object();
+            var spy = new UserDataSpy(new ADHashMap<string, object>(), marker, new TypeConversionConfigContainer());
+            spy.accumulate("amount", 12.5);
+            spy.accumulate("vip", true);
+            spy.accumulate("note", "say \"hi\"");
+            spy.accumulate("missing", null);
+            spy.accumulate("tag", "a");
+            spy.accumulate("tag", "b");
+
+            var sb = new StringBuilder();
+            spy.spy(sb);
+            string json = sb.ToString();
+
+            Assert.Contains("\"userData\":{", json);
+            Assert.Contains("\"amount\":12.5", json);
+            Assert.Contains("\"vip\":true", json);
+            Assert.Contains("\"note\":\"say \\\"hi\\\"\"", json);
+            Assert.Contains("\"missing\":null", json);
+            Assert.Contains("\"tag\":[\"a\",\"b\"]", json);
+        }
+
+        [Fact]
+        public void InstanceTrackingClassesAreTheEnabledConfigsLeftAfterAnUpdate()
+        {
+            var tracking = ConfigurationInfo.Type.INSTANCE_TRACKING;
+            MemoryConfigCache.addConfigInfo(new ConfigurationInfo(9101, true, true, tracking), "Shop.Cart");
+            MemoryConfigCache.addConfigInfo(new ConfigurationInfo(9102, true, true, tracking), "Shop.Order");
+            MemoryConfigCache.addConfigInfo(new ConfigurationInfo(9103, false, false, tracking), "Shop.Draft");
+            MemoryConfigCache.addConfigInfo(new ConfigurationInfo(9104, true, true, ConfigurationInfo.Type.MEMORY_STRUCTURE), "Shop.Cache");
+
+            ADHashSet<string> classes = MemoryConfigCache.getCurrentInstanceTrackingClasses();
+            Assert.Contains("Shop.Cart", classes);
+            Assert.Contains("Shop.Order", classes);
+            Assert.DoesNotContain("Shop.Draft", classes);
+
+            var kept = new ADHashSet<long?>();
+            kept.add(9101);
+            kept.add(9103);
+            MemoryConfigCache.updateConfigCache(kept, tracking);
+
+            Assert.Null(MemoryConfigCache.getConfigIdForClassName("Shop.Order"));
+            Assert.Null(MemoryConfigCache.getConfigInfo(9102));
+            Assert.Equal(9101L, MemoryConfigCache.getConfigIdForClassName("Shop.Cart"));
+            Assert.Equal(9104L, MemoryConfigCache.getConfigIdForClassName("Shop.Cache"));
+        }
+    }
+}
