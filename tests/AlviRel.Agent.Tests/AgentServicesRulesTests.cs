@@ -1,6 +1,8 @@
 using System.Text;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
+using com.alvirel.ee.agent.appagent.services.snapshot.policy;
+using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.service.analytics.collector;
 using com.alvirel.ee.service.analytics.common;
 using com.alvirel.ee.util.csspecific.collections;
@@ -35,6 +37,26 @@ namespace AlviRel.Agent.Tests
             Assert.Equal(30, filtering.getSamplingInterval(false));
             Assert.False(filtering.excludeClass("com.acme.Orders"));
             Assert.True(filtering.excludeClass("org.lib.Parser"));
+        }
+
+        [Fact]
+        public void AnErrorGetsOneSnapshotUntilTheHourlyReset()
+        {
+            var schedulers = new AgentSchedulerManagerInstance(new AlviRel.Log.LazyLogger("test"), new AgentSchedulerThreadPoolExecutorFactory());
+            try
+            {
+                var helper = new ErrorSnapshotPolicyHelper(schedulers);
+                Assert.True(helper.shouldAllowOncePerHour(42));
+                Assert.False(helper.shouldAllowOncePerHour(42));
+                Assert.True(helper.shouldAllowOncePerHour(43));
+                Assert.False(helper.shouldAllowOncePerHour(null));
+                helper.run();
+                Assert.True(helper.shouldAllowOncePerHour(42));
+            }
+            finally
+            {
+                schedulers.shutdownNow();
+            }
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.policy
 	/// </summary>
 	public class CrossAppSnapshotPolicy : ISnapshotPolicy
 	{
-		private static readonly SnapshotTrigger TRIGGER = new SnapshotTrigger(true, "Cross App Snapshot");
+		private static readonly SnapshotTrigger TRIGGER = new SnapshotTrigger(true, SnapshotMessageGenerator.getMessageForCrossAppSnapshot());
 
 		public virtual Nullable<SnapshotPolicy> getName()
 		{
