@@ -2,6 +2,23 @@ namespace AlviRel.Agent.Communication.IPC.Proto
 {
     internal sealed partial class PerfCounterMetricDefinition
     {
+        public PerfCounterMetricDefinition(string category, string name, int pid, bool singleRead) : this()
+        {
+            Category = category;
+            Name = name;
+            Pid = pid;
+            SingleRead = singleRead;
+        }
+
+        /// <summary>
+        /// Counters of the "Process" category name their instances through that category's own
+        /// "ID Process" counter, not through the CLR categories.
+        /// </summary>
+        public bool IsProcessCategory()
+        {
+            return string.Equals(Category, "Process", System.StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>
         /// The name the agent reports the counter's metric under: the report name (such as
         /// "CLR|Process CPU Burnt (%)") when one is set, otherwise "category|name".
