@@ -68,7 +68,9 @@ namespace Com.Ralbevel.Ee.Dto.Pb {
             "SW5mbxgBIAMoCzIoLmNvbS5yYWxiZXZlbC5lZS5kdG8ucGIuTWV0aG9kQnJv",
             "d3NlSW5mbxIRCgl0cnVuY2F0ZWQYAiABKAgiXQokVW5pbnN0cnVtZW50ZWRU",
             "cmFmZmljRGlzY292ZXJ5UmVzdWx0EjUKCmNhbGxHcmFwaHMYASADKAsyIS5j",
-            "b20ucmFsYmV2ZWwuZWUuZHRvLnBiLkNhbGxHcmFwaGIGcHJvdG8z"));
+            "b20ucmFsYmV2ZWwuZWUuZHRvLnBiLkNhbGxHcmFwaCJUChZUcmFuc2llbnRF",
+            "dmVudERhdGFMaXN0EjoKBmV2ZW50cxgBIAMoCzIqLmNvbS5yYWxiZXZlbC5l",
+            "ZS5kdG8ucGIuVHJhbnNpZW50RXZlbnREYXRhYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Com.Ralbevel.Ee.Dto.Pb.TransactionMonitorReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
@@ -81,7 +83,8 @@ namespace Com.Ralbevel.Ee.Dto.Pb {
             new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.ClassBrowseOperationResult), global::Com.Ralbevel.Ee.Dto.Pb.ClassBrowseOperationResult.Parser, new[]{ "ClassesInfo", "Truncated" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.MethodBrowseInfo), global::Com.Ralbevel.Ee.Dto.Pb.MethodBrowseInfo.Parser, new[]{ "Name", "ReturnType", "ParamLength", "Params", "Instrumented", "AbstractMethod", "FinalMethod", "NativeMethod", "StaticMethod", "SynchronizedMethod", "PrivateMethod", "ProtectedMethod", "PublicMethod", "InterceptorDescription" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.MethodBrowseOperationResult), global::Com.Ralbevel.Ee.Dto.Pb.MethodBrowseOperationResult.Parser, new[]{ "MethodsInfo", "Truncated" }, null, null, null, null),
-            new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.UninstrumentedTrafficDiscoveryResult), global::Com.Ralbevel.Ee.Dto.Pb.UninstrumentedTrafficDiscoveryResult.Parser, new[]{ "CallGraphs" }, null, null, null, null)
+            new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.UninstrumentedTrafficDiscoveryResult), global::Com.Ralbevel.Ee.Dto.Pb.UninstrumentedTrafficDiscoveryResult.Parser, new[]{ "CallGraphs" }, null, null, null, null),
+            new pbr::GeneratedClrTypeInfo(typeof(global::Com.Ralbevel.Ee.Dto.Pb.TransientEventDataList), global::Com.Ralbevel.Ee.Dto.Pb.TransientEventDataList.Parser, new[]{ "Events" }, null, null, null, null)
           }));
     }
 
