@@ -20,6 +20,7 @@ namespace ControllerStub
         private readonly List<ReceivedRequest> _received = new List<ReceivedRequest>();
         private readonly List<StubApplication> _applications = new List<StubApplication>();
         private readonly Thread _thread;
+        private readonly List<long> _historicalNodes = new List<long>();
         private int _lastId;
 
         public ControllerServer(int port, string account, string accessKey)
@@ -35,6 +36,16 @@ namespace ControllerStub
             Map("GET", "/controller/rest/applications/{app}/backends", applications.Backends);
             Map("POST", "/controller/rest/applications/{app}/backends", applications.ResolveBackends);
 
+            var machineAgents = new MachineAgentsHandler(this);
+            Map("POST", "/controller/instance/0/systemagentregistration", machineAgents.Register);
+            Map("POST", "/controller/instance/{machine}/systemagentreregistration", machineAgents.Reregister);
+            Map("POST", "/controller/instance/{machine}/metricregistration", machineAgents.RegisterMetrics);
+            Map("POST", "/controller/instance/{machine}/events_PB_", machineAgents.Record);
+            Map("POST", "/controller/instance/{machine}/metrics_PB_", machineAgents.Record);
+            Map("POST", "/controller/instance/{machine}/snapshotdata_PB_", machineAgents.Record);
+            Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
+            Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
+
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             _listener.Start();
             _thread = new Thread(Serve) { IsBackground = true, Name = "ControllerStub" };
@@ -44,6 +55,33 @@ namespace ControllerStub
         public string Account { get; private set; }
 
         public string AccessKey { get; private set; }
+
+        /// <summary>
+        /// What the app-wide configuration answers the machine agents: stop reporting.
+        /// </summary>
+        public bool StopAgentFromReporting { get; set; }
+
+        /// <summary>
+        /// The node ids marked historical so far.
+        /// </summary>
+        public IList<long> HistoricalNodes
+        {
+            get
+            {
+                lock (_historicalNodes)
+                {
+                    return _historicalNodes.ToArray();
+                }
+            }
+        }
+
+        internal void MarkHistorical(IEnumerable<long> nodeIds)
+        {
+            lock (_historicalNodes)
+            {
+                _historicalNodes.AddRange(nodeIds);
+            }
+        }
 
         /// <summary>
         /// A copy of the requests received so far, oldest first.
@@ -165,7 +203,7 @@ namespace ControllerStub
                 response = new StubResponse(500, e.ToString());
             }
 
-            byte[] body = Encoding.UTF8.GetBytes(response.Body ?? string.Empty);
+            byte[] body = response.Bytes ?? Encoding.UTF8.GetBytes(response.Body ?? string.Empty);
             context.Response.StatusCode = response.Status;
             context.Response.ContentType = response.ContentType;
             context.Response.ContentLength64 = body.Length;

@@ -6,7 +6,8 @@ using System.Text;
 namespace ControllerStub
 {
     /// <summary>
-    /// What a client sent: method, path, query, the decoded Basic credentials and the body.
+    /// What a client sent: method, path, query, the decoded Basic credentials and the body (as
+    /// bytes, and read as UTF-8 text).
     /// </summary>
     public sealed class ReceivedRequest
     {
@@ -16,6 +17,7 @@ namespace ControllerStub
         public string User { get; private set; }
         public string Password { get; private set; }
         public string Body { get; private set; }
+        public byte[] RawBody { get; private set; }
 
         internal static ReceivedRequest From(HttpListenerRequest request)
         {
@@ -35,10 +37,12 @@ namespace ControllerStub
                 received.Password = colon < 0 ? string.Empty : credentials.Substring(colon + 1);
             }
 
-            using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
+            using (var body = new MemoryStream())
             {
-                received.Body = reader.ReadToEnd();
+                request.InputStream.CopyTo(body);
+                received.RawBody = body.ToArray();
             }
+            received.Body = Encoding.UTF8.GetString(received.RawBody);
             return received;
         }
     }

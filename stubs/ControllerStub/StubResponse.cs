@@ -1,7 +1,7 @@
 namespace ControllerStub
 {
     /// <summary>
-    /// The status, content type and body a handler answers with.
+    /// The status, content type and body (text, or bytes) a handler answers with.
     /// </summary>
     public sealed class StubResponse
     {
@@ -12,7 +12,15 @@ namespace ControllerStub
             ContentType = contentType;
         }
 
+        public StubResponse(int status, byte[] bytes, string contentType)
+        {
+            Status = status;
+            Bytes = bytes;
+            ContentType = contentType;
+        }
+
         public int Status { get; private set; }
+        public byte[] Bytes { get; private set; }
         public string Body { get; private set; }
         public string ContentType { get; private set; }
     }
