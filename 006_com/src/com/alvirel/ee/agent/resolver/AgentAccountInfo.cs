@@ -13,7 +13,7 @@ namespace com.alvirel.ee.agent.resolver
 	/// Encapsulates agent account info that is used when resolving a mac/php/nodejs agent to an
 	/// alvirel account
 	/// </summary>
-	internal class AgentAccountInfo
+	public class AgentAccountInfo
 	{
 		private string accountName;
 		private string accountAccessKey;

@@ -8,12 +8,12 @@ namespace com.alvirel.ee.agent.resolver
 	/// </summary>
 	public interface IControllerInfoResolver : IResolver, com.alvirel.ee.util.csspecific.threads.IRunnableWrapper
 	{
-		ControllerHostInfo getControllerHostInfo();
+		ControllerInfo getControllerHostInfo();
 
 		/// <summary>
 		/// Memento of the resolved controller info.
 		/// </summary>
-		ControllerHostInfo.Memento getControllerInfoMemento();
+		ControllerInfo.ControllerInfoMemento getControllerInfoMemento();
 		
 		/// <summary>
 		/// True when resolution has only partly finished, as distinct from resolutionSucceeded.

@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.resolver
 		private String uniqueHostIdentifier = null;
 		private AppAgentExtendedInfo outcome = new AppAgentExtendedInfo();
 		
-		private ControllerHostInfo.ControllerInfo controllerInfo = null;
+		private ControllerInfo.ControllerInfoMemento controllerInfo = null;
 		
 		public ResolverGroup(Logger logger)
 		{
@@ -96,7 +96,7 @@ namespace com.alvirel.ee.agent.resolver
 		{
 			// Resolved either from a final result, or from accumulated partial info that already
 			// carries host info and reports itself resolved.
-			return (outcome.controllerHostInfo != null || (hasControllerInfo() && controllerInfo.hasHostInfo() && controllerInfo.isResolved()));
+			return (outcome.controllerHostInfo != null || (hasControllerInfo() && controllerInfo.isPrimitiveInfoResolved() && controllerInfo.isSecureCredentialInfoResolved() && controllerInfo.isSslClientAuthInfoResolved()));
 		}
 		
 		private bool resolvedControllerInfo()
@@ -108,12 +108,12 @@ namespace com.alvirel.ee.agent.resolver
 		/// Prefers the final result; falls back to partial info only when that counts as resolved,
 		/// otherwise null.
 		/// </summary>
-		public virtual ControllerHostInfo getControllerHostInfo()
+		public virtual ControllerInfo getControllerHostInfo()
 		{
 			if (this.resolvedControllerInfo())
 				return outcome.controllerHostInfo;
 			if (isControllerHostInfoResolved())
-				return controllerInfo.getControllerHostInfo();
+				return controllerInfo.getControllerInfo();
 			return null;
 		}
 		
@@ -134,10 +134,10 @@ namespace com.alvirel.ee.agent.resolver
 		{
 			// Account info counts as resolved only when both the account name and the access key
 			// are non-empty; a non-null object alone is not enough.
-			return ((outcome.accountInfo != null) && !StringUtils.isEmpty(outcome.accountInfo.getAccountName()) && !StringUtils.isEmpty(outcome.accountInfo.getAccessKey()));
+			return ((outcome.accountInfo != null) && !StringUtils.isEmpty(outcome.accountInfo.getAccountName()) && !StringUtils.isEmpty(outcome.accountInfo.getAccountAccessKey()));
 		}
 		
-		public virtual AppAgentAccountInfo getAgentAccountInfo()
+		public virtual AgentAccountInfo getAgentAccountInfo()
 		{
 			return this.outcome.accountInfo;
 		}
@@ -159,7 +159,7 @@ namespace com.alvirel.ee.agent.resolver
 			return (outcome.agentRegistrationInfo != null);
 		}
 		
-		public virtual AppAgentRegistrationInfo getAgentRegistrationInfo()
+		public virtual AgentRegistrationInfo getAgentRegistrationInfo()
 		{
 			return outcome.agentRegistrationInfo;
 		}
@@ -267,7 +267,7 @@ namespace com.alvirel.ee.agent.resolver
 					// discarded.
 					if (hasControllerInfo())
 					{
-						outcome.controllerHostInfo = ControllerHostInfo.ControllerInfo.mergeInfo(controllerInfo, ((IControllerInfoResolver)resolver).getControllerHostInfo());
+						outcome.controllerHostInfo = ControllerInfo.ControllerInfoMemento.merge(controllerInfo, ((IControllerInfoResolver)resolver).getControllerHostInfo());
 						if (logger.isDebugEnabled())
 						{
 							logger.debug("Merged controller host info: " + this.outcome.controllerHostInfo);
@@ -287,17 +287,17 @@ namespace com.alvirel.ee.agent.resolver
 					// A partial result is folded into controllerInfo; this may create it when
 					// nothing was gathered yet, and the calls below assume it is non-null
 					// afterwards.
-					controllerInfo = ControllerHostInfo.ControllerInfo.updateInfo(controllerInfo, ((IControllerInfoResolver)resolver).getControllerInfoMemento());
+					controllerInfo = ControllerInfo.ControllerInfoMemento.merge(controllerInfo, ((IControllerInfoResolver)resolver).getControllerInfoMemento());
 					if (logger.isDebugEnabled())
 					{
-						Object partialHostInfo = controllerInfo.getControllerHostInfo();
-						logger.debug("Partial controller info: " + (partialHostInfo is ControllerHostInfo ? ((ControllerHostInfo)partialHostInfo).ToString() : "<none>"));
+						Object partialHostInfo = controllerInfo.getControllerInfo();
+						logger.debug("Partial controller info: " + (partialHostInfo is ControllerInfo ? ((ControllerInfo)partialHostInfo).ToString() : "<none>"));
 					}
 					// Enough partial pieces can complete the info without any single resolver
 					// succeeding.
-					if (controllerInfo.isComplete())
+					if (controllerInfo.isFullyResolved())
 					{
-						this.outcome.controllerHostInfo = controllerInfo.getControllerHostInfo();
+						this.outcome.controllerHostInfo = controllerInfo.getControllerInfo();
 						if (logger.isDebugEnabled())
 						{
 							logger.debug("Controller host info: " + outcome.controllerHostInfo);
@@ -313,11 +313,11 @@ namespace com.alvirel.ee.agent.resolver
 				Object obj = ((IAgentAccountInfoResolver)resolver).getAgentAccountInfo();
 				if (this.outcome.accountInfo == null)
 				{
-					this.outcome.accountInfo = (AppAgentAccountInfo)obj;
+					this.outcome.accountInfo = (AgentAccountInfo)obj;
 				}
 				else
 				{
-					this.outcome.accountInfo.merge((AppAgentAccountInfo)obj);
+					this.outcome.accountInfo.merge((AgentAccountInfo)obj);
 				}
 			}
 			// Registration info, host identifier and IP addresses keep the first successful value;
@@ -325,7 +325,7 @@ namespace com.alvirel.ee.agent.resolver
 			if ((resolver is IAgentRegistrationInfoResolver) && !resolvedAgentRegistrationInfo() && resolver.resolutionSucceeded())
 			{
 				Object obj = ((IAgentRegistrationInfoResolver)resolver).getAgentRegistrationInfo();
-				this.outcome.agentRegistrationInfo = (AppAgentRegistrationInfo)obj;
+				this.outcome.agentRegistrationInfo = (AgentRegistrationInfo)obj;
 			}
 			// A success returning null leaves the identifier unresolved, so a later resolver can
 			// still set it.

@@ -1,12 +1,12 @@
 namespace com.alvirel.ee.util.serialize
 {
 	/// <summary>
-	/// Holds the serializer that marshals error details for the controller; the machine agent sets
-	/// it at start, and until then the .NET serializer is used.
+	/// Holds the serializer the process set at start (the machine agent sets the DotNetSerializer)
+	/// for the requests that marshal and unmarshal DTO details.
 	/// </summary>
 	internal static class ObjectSerializerFactory
 	{
-		private static volatile ObjectSerializer serializer = new DotNetSerializer();
+		private static volatile ObjectSerializer serializer;
 
 		public static void setSerializer(ObjectSerializer objectSerializer)
 		{
