@@ -44,7 +44,7 @@ namespace AlviRel.Agent
         public ICustomTransformationIdResolver InstrumentationIdMapper { get; }
 
         private readonly AppAgentConfiguration _config;
-        private SensitiveDataScrubber _dataScrubber;
+        private ISensitiveDataScrubber _dataScrubber;
         private readonly CustomTransformationsUpdatePeriodicUpdater _customTransformationsUpdater;
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace AlviRel.Agent
         /// Any exception while loading is logged and swallowed, leaving the configuration null;
         /// callers then see the null defaults of the getters.
         /// </summary>
-        public Configuration(StandaloneAgentConfiguration standaloneAgentConfig, SensitiveDataScrubber dataScrubber)
+        public Configuration(StandaloneAgentConfiguration standaloneAgentConfig, ISensitiveDataScrubber dataScrubber)
         {
             try
             {

@@ -280,6 +280,8 @@ namespace com.alvirel.ee.agent.appagent.kernel
             return dataScrubber;
         }
 
+        ISensitiveDataScrubber IAgentKernel.getDataScrubber() => dataScrubber;
+
         /// <summary>
         /// Returns this instance itself.
         /// </summary>

@@ -1,3 +1,5 @@
+using com.alvirel.org.w3c.dom;
+
 namespace com.alvirel.ee.agent.util.scrub
 {
     /// <summary>
@@ -6,5 +8,12 @@ namespace com.alvirel.ee.agent.util.scrub
     /// </summary>
     public interface ISensitiveDataScrubber
     {
+        string scrubURL(string url);
+
+        string scrubURI(string url, string uri);
+
+        string scrubQueryParamsWithoutUrl(string url, string queryString);
+
+        void parseAndSetFiltersFromXml(Element rootNode);
     }
 }

@@ -25,6 +25,6 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
         [Obsolete]
         String getNodeDirName();
 
-        SensitiveDataScrubber getDataScrubber();
+        ISensitiveDataScrubber getDataScrubber();
     }
 }
