@@ -4,6 +4,9 @@ namespace com.alvirel.ee.agent.appagent.kernel
 {
     public static partial class DotNetAgent
     {
-        public static Configuration Configuration { get; internal set; }
+        /// <summary>
+        /// The Configuration LifetimeManager loads, seen through the settings its readers use.
+        /// </summary>
+        public static IAgentConfiguration Configuration { get; internal set; }
     }
 }
