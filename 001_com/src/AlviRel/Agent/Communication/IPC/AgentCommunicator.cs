@@ -34,7 +34,7 @@ namespace AlviRel.Agent.Communication.IPC
         public ProfilerConfiguration GetProfilerConfiguration(int processId, string appPoolId, bool coreClr)
         {
             byte[] args = GetProfilerConfigurationArgs(processId, appPoolId, coreClr);
-            return _client.SendRequest(ProfilerConfiguration.Parser, Command.GetProfilerConfiguration, args, Configuration.Ipc.ResponseTimeoutDefault);
+            return _client.SendRequest(ProfilerConfiguration.Parser, Command.GetProfilerConfiguration, args, DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
         }
 
         public AppAgentConfiguration GetAppAgentConfiguration(AppAgentConfigurationArgs appAgentConfigurationArgs)
@@ -58,7 +58,7 @@ namespace AlviRel.Agent.Communication.IPC
             byte[] args = GetPerformanceCounterValuesArgs(metricDefitions);
             // Counter reads use their own timeout. A null response yields null rather than an
             // empty array.
-            var response = _client.SendRequest(PerfCounterValuesResponse.Parser, Command.GetPerfCounterValues, args, Configuration.Ipc.ResponseTimeoutPerformanceCounters);
+            var response = _client.SendRequest(PerfCounterValuesResponse.Parser, Command.GetPerfCounterValues, args, DotNetAgent.Configuration.Ipc.ResponseTimeoutPerformanceCounters);
             return response?.RetrieveValues();
         }
         
@@ -67,13 +67,13 @@ namespace AlviRel.Agent.Communication.IPC
             byte[] args = RegisterNodeArgs(processId, nodeId, markHistorical);
             // The response carries no payload; only the send, with its timeout handling, matters
             // here.
-            _client.SendRequest(Command.RegisterNode, args, Configuration.Ipc.ResponseTimeoutDefault);
+            _client.SendRequest(Command.RegisterNode, args, DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
         }
 
         public void RegisterProfilerShutdown(int processId)
         {
             byte[] args = RegisterProfilerShutdownArgs(processId);
-            _client.SendRequest(Command.RegisterProfilerShutdown, args, Configuration.Ipc.ResponseTimeoutDefault);
+            _client.SendRequest(Command.RegisterProfilerShutdown, args, DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
         }
 
         public string PrepareLogsForUpload(string nodeName, string appAgentIdentity)
@@ -81,14 +81,14 @@ namespace AlviRel.Agent.Communication.IPC
             byte[] args = PrepareLogsForUploadArgs(nodeName, appAgentIdentity);
             // Log packaging uses the log-pull timeout rather than the IPC default. The result is
             // the zip path, or null when there is no response.
-            var response = _client.SendRequest(PrepareLogsForUploadResponse.Parser, Command.PrepareLogsForUpload, args, Configuration.LogPullTimeout);
+            var response = _client.SendRequest(PrepareLogsForUploadResponse.Parser, Command.PrepareLogsForUpload, args, DotNetAgent.Configuration.LogPullTimeout);
             return response?.PathToZipFile;
         }
 
         public ClrPerfMetricsConfig GetClrPerfMetricsConfig()
         {
             // This command takes no arguments, so an empty payload is sent.
-            return _client.SendRequest(ClrPerfMetricsConfig.Parser, Command.GetClrPerfMetricsConfig, Array.Empty<byte>(), Configuration.Ipc.ResponseTimeoutDefault);
+            return _client.SendRequest(ClrPerfMetricsConfig.Parser, Command.GetClrPerfMetricsConfig, Array.Empty<byte>(), DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
         }
     }
 }

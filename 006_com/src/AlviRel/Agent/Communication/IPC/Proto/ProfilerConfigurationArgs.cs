@@ -48,6 +48,7 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
     public ProfilerConfigurationArgs(ProfilerConfigurationArgs other) : this() {
       processId_ = other.processId_;
       appPoolId_ = other.appPoolId_;
+      coreClr_ = other.coreClr_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -81,6 +82,18 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
       }
     }
 
+    /// <summary>Field number for the "coreClr" field.</summary>
+    public const int CoreClrFieldNumber = 3;
+    private bool coreClr_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool CoreClr {
+      get { return coreClr_; }
+      set {
+        coreClr_ = value;
+      }
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override bool Equals(object other) {
@@ -98,6 +111,7 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
       }
       if (ProcessId != other.ProcessId) return false;
       if (AppPoolId != other.AppPoolId) return false;
+      if (CoreClr != other.CoreClr) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
@@ -107,6 +121,7 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
       int hash = 1;
       if (ProcessId != 0) hash ^= ProcessId.GetHashCode();
       if (AppPoolId.Length != 0) hash ^= AppPoolId.GetHashCode();
+      if (CoreClr != false) hash ^= CoreClr.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -133,6 +148,10 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
         output.WriteRawTag(18);
         output.WriteString(AppPoolId);
       }
+      if (CoreClr != false) {
+        output.WriteRawTag(24);
+        output.WriteBool(CoreClr);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
       }
@@ -151,6 +170,10 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
         output.WriteRawTag(18);
         output.WriteString(AppPoolId);
       }
+      if (CoreClr != false) {
+        output.WriteRawTag(24);
+        output.WriteBool(CoreClr);
+      }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -166,6 +189,9 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
       }
       if (AppPoolId.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(AppPoolId);
+      }
+      if (CoreClr != false) {
+        size += 1 + 1;
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -184,6 +210,9 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
       }
       if (other.AppPoolId.Length != 0) {
         AppPoolId = other.AppPoolId;
+      }
+      if (other.CoreClr != false) {
+        CoreClr = other.CoreClr;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
@@ -212,6 +241,10 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
             AppPoolId = input.ReadString();
             break;
           }
+          case 24: {
+            CoreClr = input.ReadBool();
+            break;
+          }
         }
       }
     #endif
@@ -237,6 +270,10 @@ namespace AlviRel.Agent.Communication.IPC.Proto {
           }
           case 18: {
             AppPoolId = input.ReadString();
+            break;
+          }
+          case 24: {
+            CoreClr = input.ReadBool();
             break;
           }
         }

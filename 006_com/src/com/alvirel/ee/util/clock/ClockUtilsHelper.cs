@@ -19,5 +19,13 @@ namespace com.alvirel.ee.util.clock
         {
             return getDateFromLong(timestamp - timestamp % ClockUtils.MINUTE_IN_MILLIS);
         }
+
+        /// <summary>
+        /// The display name of the machine's local time zone.
+        /// </summary>
+        public static string getTimeZoneDisplayName()
+        {
+            return TimeZoneInfo.Local.DisplayName;
+        }
     }
 }

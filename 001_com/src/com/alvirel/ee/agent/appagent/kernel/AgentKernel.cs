@@ -90,7 +90,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
             {
                 configManager = new XMLConfigManager(installManager, configFileLocator, version, logsDir, agentSchedulerManager.getAgentGlobalScheduler(), cloudInstanceIdGetterScheduler, selfServiceNameProvider, dataScrubber, agentDisableManager);
             }
-            catch (ConfigException ex)
+            catch (com.alvirel.ee.agent.configuration.impl.ConfigException ex)
             {
                 // Only ConfigException is wrapped. Any other exception from the config manager
                 // propagates unchanged.
@@ -114,7 +114,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
             BoundedCollectionMonitor.getInstance().startMonitoring(agentSchedulerManager);
 
             AgentSystemInfo.logVMInfo(logger, dataScrubber);
-            FileSystemClassLoader agentClassLoader = new FileSystemClassLoader(ReflectionUtilityCommon.getClassLoader(this), logger);
+            FileSystemClassLoader agentClassLoader = new FileSystemClassLoader(ReflectionUtilityCommon.getClassLoader(GetType()), logger);
             // Runs before lifeCycleManager is assigned, so a debugger reading
             // getLifeCycleManager() during init gets null.
             safeStartDebuggerIfEnabled();

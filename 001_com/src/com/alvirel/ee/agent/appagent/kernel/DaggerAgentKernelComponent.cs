@@ -15,6 +15,7 @@ using com.alvirel.ee.agent.appagent.services.jmxservice;
 using com.alvirel.ee.agent.appagent.services.jmxservice.transientoperations;
 using com.alvirel.ee.agent.appagent.services.objectmonitor;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
+using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 
 using AlviRel.Common;
 using com.alvirel.ee.agent.appagent.services;

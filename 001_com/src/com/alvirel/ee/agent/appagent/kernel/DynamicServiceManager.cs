@@ -20,7 +20,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
     using com.alvirel.ee.util.stringop;
     using com.alvirel.ee.util.system;
 
-    public class DynamicServiceManager : IAgentService, IDynamicServiceManager, IAgentRunnable
+    public class DynamicServiceManager : IAgentService, Service, IDynamicServiceManager, IAgentRunnable
     {
         private static readonly AlviRel.Log.LazyLogger Log = new AlviRel.Log.LazyLogger("com.alvirel.dynamicservice.DynamicServiceManager");
 

@@ -84,7 +84,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             {
                 return XMLParseUtility.getXmlDocumentFromString(AgentDotNetConfigXML.getAppAgentConfigXML());
             }
-            return XMLParseUtility.getXmlDocumentFromFile(new File(this.getFilename()));
+            return XMLParseUtility.getXmlDocumentFromFile(new AlviRel.Utils.Wrappers.File(this.getFilename()));
         }
     
 
@@ -548,12 +548,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             foreach (string name in agentProps.Keys)
             {
                 string serviceNameFromProperty = this.configPropertyMap.getServiceNameForProperty(name);
-                string value = agentProps[name];
+                string value = agentProps.get(name);
                 allReadableProperties.put(name, new AgentConfigPropertyValue(value, AgentConfigOrigin.CONTROLLER));
 
                 // The annotation route wins and ends the loop step, so the service lookup and the
                 // immutability check are never reached for such a name.
-                if (annotationPropertyManager.propagate(name, agentProps[name]))
+                if (annotationPropertyManager.propagate(name, agentProps.get(name)))
                 {
                     if (!StringOperations.isEmpty(serviceNameFromProperty))
                     {
@@ -616,7 +616,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             // it.
             foreach (string propName in immutableOverwrittenProps.Keys)
             {
-                AgentConfigPropertyValue propVal = immutableOverwrittenProps[propName];
+                AgentConfigPropertyValue propVal = immutableOverwrittenProps.get(propName);
                 agentProps.put(propName, propVal.getValue());
             }
 
@@ -677,10 +677,10 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             }
             foreach (string propertyName in servicePropertiesRead.Keys)
             {
-                AgentConfigPropertyValue newConfigProperty = servicePropertiesRead[propertyName];
+                AgentConfigPropertyValue newConfigProperty = servicePropertiesRead.get(propertyName);
                 if (serviceProps.containsKey(propertyName))
                 {
-                    ADHashSet<IServicePropertyListener> listeners = serviceProps[propertyName];
+                    ADHashSet<IServicePropertyListener> listeners = serviceProps.get(propertyName);
                     try
                     {
                         if (!oldServicePropBucket.containsKey(propertyName))
@@ -732,7 +732,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private void updateExistingProperty(ADMap<string, AgentConfigPropertyValue> currentServiceProps, string serviceName, string propertyName, AgentConfigPropertyValue newConfigProperty, ADHashSet<IServicePropertyListener> listeners)
         {
             bool isDebugEnabled = logger.IsDebugEnabled;
-            AgentConfigPropertyValue currentConfigPropertyValue = currentServiceProps[propertyName];
+            AgentConfigPropertyValue currentConfigPropertyValue = currentServiceProps.get(propertyName);
             string? value = newConfigProperty.getValue()!;
             if (isDebugEnabled)
             {
@@ -780,7 +780,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 string propertyName = iter.Current;
                 if (serviceProps.containsKey(propertyName))
                 {
-                    AgentConfigPropertyValue removedConfigValue = currentServiceProps[propertyName];
+                    AgentConfigPropertyValue removedConfigValue = currentServiceProps.get(propertyName);
                     if (canRemove(removedConfigValue, origin))
                     {
                         if (!propertiesRead.containsKey(propertyName))
@@ -793,7 +793,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                             //these
                             logger.Debug($"Call back for removed property for service [{serviceName}] for property key [{propertyName}]");
                             removeList.Add(propertyName);
-                            foreach (IServicePropertyListener listener in serviceProps[propertyName])
+                            foreach (IServicePropertyListener listener in serviceProps.get(propertyName))
                             {
                                 listener.servicePropertyChanged(serviceName, propertyName, "");//remove the current value
                             }
@@ -853,7 +853,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                     //this is an unbounded map
                     foreach (string name in agentProps.Keys)
                     {
-                        logger.Debug($"name [{name}], value [{agentProps[name]}]");
+                        logger.Debug($"name [{name}], value [{agentProps.get(name)}]");
                     }
                 }
                 // property values may be different. Have to invoke listeners.
@@ -875,7 +875,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             while (annotationsIterator.hasNext())
             {
                 string annotation = annotationsIterator.next();
-                AgentConfigPropertyValue configValue = annotationProperties[annotation];
+                AgentConfigPropertyValue configValue = annotationProperties.get(annotation);
                 if (canRemove(configValue, origin) && !newProperties.containsKey(annotation))
                 {
                     annotationPropertyManager.propagate(annotation, "");
@@ -902,7 +902,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             while (latestPropertyIterator.hasNext())
             {
                 string property = latestPropertyIterator.next();
-                AgentConfigPropertyValue configValue = latestNodeProperties[property];
+                AgentConfigPropertyValue configValue = latestNodeProperties.get(property);
                 if (canRemove(configValue, origin) && !newProperties.containsKey(property))
                 {
                     logger.Info($"[{property}] removed from the cache");
@@ -926,7 +926,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 //service properties are stored in serviceProperties field
                 if (!annotationProperties.containsKey(propertyName))
                 {
-                    AgentConfigPropertyValue latestValue = newProperties[propertyName];
+                    AgentConfigPropertyValue latestValue = newProperties.get(propertyName);
                     logger.Info($"update property cache [{propertyName}] set to [{latestValue}]");
                     latestNodeProperties.put(propertyName, latestValue);
                 }

@@ -141,7 +141,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 XMLParseUtility.getTextForTagForElement(controllerInfo, "node-name"),
                 StringOperations.safeParseBoolean(XMLParseUtility.getTextForTagForElement(controllerInfo, "force-agent-registration"), false));
             return new AgentInfo(host, port, System.Net.Dns.GetHostName(), installManager.getInstallDir(), installManager.getAgentRuntimeDir(),
-                installManager.getConfDirectory(), logsDir, version, registrationInfo, null, null);
+                logsDir, version, registrationInfo, null);
         }
 
         private static AgentAccountInfo createAccountInfo(Element controllerInfo)
