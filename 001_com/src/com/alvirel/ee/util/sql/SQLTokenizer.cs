@@ -52,6 +52,7 @@ namespace com.alvirel.ee.util.sql
             }
             else if (isWordStart(c))
             {
+                tokenLength = 1;
                 while (tokenPos + tokenLength < fullLength && isWordPart(fullArray[tokenPos + tokenLength]))
                 {
                     tokenLength++;
