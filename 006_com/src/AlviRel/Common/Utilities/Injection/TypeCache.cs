@@ -13,6 +13,10 @@ namespace AlviRel.Common.Utilities.Injection {
 
         public static GetterKey GetCacheGetterChainKey(string typeName, string field, Type[] paramaterTypes) => new GetterKey(typeName, field, paramaterTypes);
 
+        public static GetterKey GetCacheGetterChainKey(Type type, string field) => GetCacheGetterChainKey(type.FullName, field, null);
+
+        public static GetterKey GetCacheGetterChainKey(string typeName, string field) => GetCacheGetterChainKey(typeName, field, null);
+
         /// <summary>
         /// Immutable once built, so the hash is computed once in the constructor. Two types with
         /// the same FullName from different assemblies produce equal keys.

@@ -19,5 +19,13 @@ namespace com.alvirel.ee.util.clock
         {
             return getDateFromLong(timestamp - timestamp % ClockUtils.MINUTE_IN_MILLIS);
         }
+
+        /// <summary>
+        /// Whole milliseconds in a nanosecond duration.
+        /// </summary>
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
     }
 }

@@ -19,6 +19,14 @@ namespace com.alvirel.ee.util.reflect
         }
 
         /// <summary>
+        /// The name an exception type is reported under: its namespace-qualified name.
+        /// </summary>
+        public static string getExceptionFullName(Type type)
+        {
+            return getName(type);
+        }
+
+        /// <summary>
         /// Java's Class.getSimpleName: the name without namespace or generic arity.
         /// </summary>
         public static string getClassSimpleName(Type type)
