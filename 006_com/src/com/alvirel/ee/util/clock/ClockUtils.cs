@@ -25,6 +25,15 @@ namespace com.alvirel.ee.util.clock
             return (date.Ticks - Epoch.Ticks) / TimeSpan.TicksPerMillisecond;
         }
 
+        /// <summary>
+        /// Java's System.nanoTime: a monotonic count of nanoseconds, for measuring durations only.
+        /// </summary>
+        public static long getNanoTime()
+        {
+            long ticks = System.Diagnostics.Stopwatch.GetTimestamp();
+            return (long)(ticks * (1000000000.0 / System.Diagnostics.Stopwatch.Frequency));
+        }
+
         public static string getFormattedTime()
         {
             return ClockUtilsHelper.getDateFromLong(getCurrentTime()).ToString("yyyy-MM-dd HH:mm:ss.fff");

@@ -21,6 +21,14 @@ namespace com.alvirel.ee.util.clock
         }
 
         /// <summary>
+        /// A Java millisecond timestamp as the machine's local date and time.
+        /// </summary>
+        public static string getTimestampStringInCurrentTimeZone(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
         /// Whole milliseconds in a nanosecond duration.
         /// </summary>
         public static long convertNanoSecstoMilliSecs(long nanos)

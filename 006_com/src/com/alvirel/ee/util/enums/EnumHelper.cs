@@ -15,6 +15,17 @@ namespace com.alvirel.ee.util.enums {
         }
 
         /// <summary>
+        /// The name of an enum constant.
+        /// </summary>
+        public static string getNameForEnumConstant<T>(T t) where T : struct {
+            return getName<T>(t);
+        }
+
+        public static string? getName<T>(T t) where T : struct {
+            return getName<T>(Convert.ToInt32(t), t);
+        }
+
+        /// <summary>
         /// Only the type argument T selects the enum, and the value passed as t does not affect the
         /// result. A non-enum T throws ArgumentException.
         /// </summary>

@@ -27,6 +27,23 @@ namespace com.alvirel.ee.util.reflect
         }
 
         /// <summary>
+        /// True for boxed numeric values.
+        /// </summary>
+        public static bool isNumber(object value)
+        {
+            return value is byte || value is sbyte || value is short || value is ushort || value is int || value is uint
+                || value is long || value is ulong || value is float || value is double || value is decimal;
+        }
+
+        /// <summary>
+        /// True for types the compiler made for anonymous objects, lambdas and closures ("<>f__AnonymousType0", "<>c").
+        /// </summary>
+        public static bool isAnonymousClass(Type type)
+        {
+            return type.Name.StartsWith("<>", StringComparison.Ordinal) && type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false);
+        }
+
+        /// <summary>
         /// Java's Class.getSimpleName: the name without namespace or generic arity.
         /// </summary>
         public static string getClassSimpleName(Type type)

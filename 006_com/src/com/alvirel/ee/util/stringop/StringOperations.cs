@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using com.alvirel.ee.util.csspecific.collections;
 using com.alvirel.ee.util.spi;
 using com.alvirel.ee.util.system;
 
@@ -158,6 +159,255 @@ namespace com.alvirel.ee.util.stringop
                 result[i] = int.Parse(parts[i]);
             }
             return result;
+        }
+
+        public static bool isNullOrWhiteSpace(string s)
+        {
+            return StringOperationsHelper.isNullOrWhiteSpace(s);
+        }
+
+        public static string defaultIfEmpty(string s, string defaultStr)
+        {
+            return isEmpty(s) ? defaultStr : s;
+        }
+
+        public static bool safeContains(string s, string part)
+        {
+            return s != null && part != null && s.Contains(part);
+        }
+
+        /// <summary>
+        /// True when the system property reads "true".
+        /// </summary>
+        public static bool getBooleanStr(string propName)
+        {
+            return parseBooleanStr(SystemUtils.getProperty(propName));
+        }
+
+        public static string builderSubstr(StringBuilder sb, int len)
+        {
+            return StringOperationsHelper.builderSubstr(sb, len);
+        }
+
+        public static int builderIndexOf(StringBuilder sb, string str)
+        {
+            return StringOperationsHelper.builderIndexOf(sb, str);
+        }
+
+        public static void resetLength(StringBuilder sb)
+        {
+            StringOperationsHelper.resetLengthHelper(sb);
+        }
+
+        /// <summary>
+        /// Cuts the builder to at most maxLength characters.
+        /// </summary>
+        public static void trimString(StringBuilder sb, int maxLength)
+        {
+            if (sb.Length > maxLength)
+            {
+                sb.Length = maxLength;
+            }
+        }
+
+        public static string numberToInvariantString(object o)
+        {
+            return StringOperationsHelper.numberToInvariantString(o);
+        }
+
+        /// <summary>
+        /// Java's String.split(regex, limit): at most limit parts, the last holding the rest.
+        /// </summary>
+        public static string[] splitWrapper(string str, string regex, int limit)
+        {
+            return StringOperationsHelper.Split(str, regex, limit);
+        }
+
+        /// <summary>
+        /// Splits on the separator, trims each part and drops empty ones; null or blank gives an empty list.
+        /// </summary>
+        public static List<string> parseSeparatedString(string str, string separator)
+        {
+            List<string> parts = new List<string>();
+            if (isEmptyAfterTrim(str))
+            {
+                return parts;
+            }
+            foreach (string part in str.Split(new[] { separator }, StringSplitOptions.None))
+            {
+                string trimmed = part.Trim();
+                if (trimmed.Length > 0)
+                {
+                    parts.Add(trimmed);
+                }
+            }
+            return parts;
+        }
+
+        public static List<string> parseCommaSeparatedString(string str)
+        {
+            return parseSeparatedString(str, ",");
+        }
+
+        public static ADHashSet<string> parseCommaSeparatedStringAsSet(string str)
+        {
+            ADHashSet<string> set = new ADHashSet<string>();
+            foreach (string part in parseSeparatedString(str, ","))
+            {
+                set.add(part);
+            }
+            return set;
+        }
+
+        public static string join(IEnumerable<string> parts, string separator)
+        {
+            return string.Join(separator, parts);
+        }
+
+        /// <summary>
+        /// Java's Arrays.toString: "[a, b]"; null gives "null".
+        /// </summary>
+        public static string objectArrayToString(object[] items)
+        {
+            return items == null ? "null" : "[" + string.Join(", ", items) + "]";
+        }
+
+        public static string toStrArray(IList<string> items)
+        {
+            return items == null ? "null" : "[" + string.Join(", ", items) + "]";
+        }
+
+        public static double[] toDoubleArray(float[] values)
+        {
+            double[] result = new double[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                result[i] = values[i];
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// "com.foo.*" gives "com.foo.": a trailing wildcard is dropped.
+        /// </summary>
+        public static string stripPackageWildCard(string prefix)
+        {
+            return prefix != null && prefix.EndsWith("*") ? prefix.Substring(0, prefix.Length - 1) : prefix;
+        }
+
+        /// <summary>
+        /// The index of the n-th delimiter at or after start; -1 when there are fewer.
+        /// </summary>
+        public static int nthIndexOf(char[] chars, char delimiter, int start, int n)
+        {
+            int count = 0;
+            for (int i = Math.Max(start, 0); i < chars.Length; i++)
+            {
+                if (chars[i] == delimiter && ++count == n)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The text up to the end of the n-th non-empty "/" segment: "/a/b/c" with 2 gives "/a/b".
+        /// Fewer segments give the whole text.
+        /// </summary>
+        public static string getFirstNSegmentName(string uri, int n)
+        {
+            if (uri == null || n <= 0)
+            {
+                return uri;
+            }
+            int segments = 0;
+            for (int i = 0; i < uri.Length; i++)
+            {
+                if (uri[i] != '/' && (i + 1 == uri.Length || uri[i + 1] == '/') && ++segments == n)
+                {
+                    return uri.Substring(0, i + 1);
+                }
+            }
+            return uri;
+        }
+
+        /// <summary>
+        /// The last n non-empty "/" segments with the "/" before them: "/a/b/c" with 2 gives "/b/c".
+        /// Fewer segments give the whole text.
+        /// </summary>
+        public static string getLastNSegmentName(string uri, int n)
+        {
+            if (uri == null || n <= 0)
+            {
+                return uri;
+            }
+            int segments = 0;
+            for (int i = uri.Length - 1; i >= 0; i--)
+            {
+                if (uri[i] != '/' && (i == 0 || uri[i - 1] == '/') && ++segments == n)
+                {
+                    return i == 0 ? uri : uri.Substring(i - 1);
+                }
+            }
+            return uri;
+        }
+
+        /// <summary>
+        /// Each "${key}" is replaced by the property of that key (empty when unset); text without
+        /// one is returned unchanged.
+        /// </summary>
+        public static string resolvePropertiesIfAny(string expression, AlviRel.Agent.java.util.Properties properties)
+        {
+            if (expression == null || expression.IndexOf("${", StringComparison.Ordinal) < 0)
+            {
+                return expression;
+            }
+            StringBuilder sb = new StringBuilder();
+            int pos = 0;
+            while (pos < expression.Length)
+            {
+                int open = expression.IndexOf("${", pos, StringComparison.Ordinal);
+                int close = open < 0 ? -1 : expression.IndexOf('}', open + 2);
+                if (close < 0)
+                {
+                    sb.Append(expression, pos, expression.Length - pos);
+                    break;
+                }
+                sb.Append(expression, pos, open - pos);
+                sb.Append(properties.getProperty(expression.Substring(open + 2, close - open - 2), ""));
+                pos = close + 1;
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// The value of "guid" in a "key=value*key=value" correlation header; null when absent.
+        /// </summary>
+        public static string getGUIDFromCorrelationHeader(string header)
+        {
+            if (header == null)
+            {
+                return null;
+            }
+            foreach (string pair in header.Split('*'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0 && pair.Substring(0, eq).Trim() == "guid")
+                {
+                    string guid = pair.Substring(eq + 1).Trim();
+                    return guid.Length > 0 ? guid : null;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Replaces the characters a metric path gives meaning to ('|', ',', ':') with the replacement.
+        /// </summary>
+        public static string fixNameForMetric(string name, char replacement)
+        {
+            return name == null ? null : name.Replace('|', replacement).Replace(',', replacement).Replace(':', replacement);
         }
 
         /// <summary>

@@ -2,9 +2,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 {
 	using System;
 
-	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CallType;
+	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppBreadCrumb.CallType;
 
-	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppCorrelationType;
+	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppBreadCrumb.CrossAppCorrelationType;
 
 	using MetricType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppDownstreamPerformanceCounterKey.MetricType;
 

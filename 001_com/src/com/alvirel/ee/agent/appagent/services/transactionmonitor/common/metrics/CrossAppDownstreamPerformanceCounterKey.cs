@@ -11,8 +11,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 	using EnumHelper = com.alvirel.ee.util.enums.EnumHelper;
 	using ObjectComparisonUtils = com.alvirel.ee.util.@object.ObjectComparisonUtils;
 	using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
-	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppCorrelationType;
-	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics.CrossAppBreadCrumb.CallType;
+	using CrossAppCorrelationType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppBreadCrumb.CrossAppCorrelationType;
+	using CallType = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CrossAppBreadCrumb.CallType;
 	using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 	/// <summary>
 	/// A performance counter key that is specific for external calls from an app to another app.
