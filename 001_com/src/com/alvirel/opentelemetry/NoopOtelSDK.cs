@@ -80,67 +80,16 @@ namespace com.alvirel.opentelemetry
 
         public OtelSpan createOutgoingSpan(OtelTraceContextProvider contextProvider, OtelSpan parentSpan)
         {
-            return NoopSpan.INSTANCE;
+            return NoOpSpan.INSTANCE;
         }
 
         public OtelSpan createIncomingSpan(OtelTraceContextProvider contextProvider)
         {
-            return NoopSpan.INSTANCE;
+            return NoOpSpan.INSTANCE;
         }
 
         public void pushLogRecord(string loggerName, string level, string message, Exception throwable, string btId, string btName, string requestGuid)
         {
-        }
-
-        private sealed class NoopSpan : OtelSpan
-        {
-            internal static readonly NoopSpan INSTANCE = new NoopSpan();
-
-            public void endSpan()
-            {
-            }
-
-            public void setAttribute(string key, string value)
-            {
-            }
-
-            public void setAttribute(string key, long value)
-            {
-            }
-
-            public void setAttribute(string key, double value)
-            {
-            }
-
-            public void setAttribute(string key, bool value)
-            {
-            }
-
-            public void addBaggage(OtelBaggageEntry baggageEntry)
-            {
-            }
-
-            public OtelBaggageEntry getBaggageEntry(string key)
-            {
-                return null;
-            }
-
-            public void recordSpanError(Exception throwable)
-            {
-            }
-
-            public void setSpanErrorStatus(string errorDesc)
-            {
-            }
-
-            public bool isSpanPropagated()
-            {
-                return false;
-            }
-
-            public void setSpanPropagated(bool spanPropagated)
-            {
-            }
         }
 
         private sealed class SpanAttribute : OtelSpanAttribute

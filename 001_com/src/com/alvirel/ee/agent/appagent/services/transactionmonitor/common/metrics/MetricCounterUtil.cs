@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
-using com.alvirel.ee.agent.services.transactionmonitor.impl;
 using com.alvirel.ee.controller.api.constants;
 
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics{

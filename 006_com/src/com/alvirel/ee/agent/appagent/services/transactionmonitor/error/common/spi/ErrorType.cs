@@ -9,7 +9,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 		HTTP_ERROR_CODE,
 		ERROR_PAGE,
 		LOGGER_MESSAGE,
+		LOG_RECORD,
 		AGENT_INTERNAL_ERROR,
-		STACK_TRACE
+		STACK_TRACE,
+		SIMPLE_STRING,
+		UNKNOWN
 	}
 }
