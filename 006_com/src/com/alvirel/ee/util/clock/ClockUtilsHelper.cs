@@ -27,5 +27,21 @@ namespace com.alvirel.ee.util.clock
         {
             return TimeZoneInfo.Local.DisplayName;
         }
+
+        /// <summary>
+        /// A Java millisecond timestamp as the machine's local date and time.
+        /// </summary>
+        public static string getTimestampStringInCurrentTimeZone(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// Whole milliseconds in a nanosecond duration.
+        /// </summary>
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
     }
 }
