@@ -30,5 +30,10 @@ namespace AlviRel.Agent
         {
             return $"{value.DescriptionOf()} in {env.DescriptionOf()}";
         }
+
+        public static string DescriptionOf(this object value, string className, string methodName, object[] paramValues)
+        {
+            return $"{value.DescriptionOf()} in {className}.{methodName}({paramValues?.Length ?? 0} args)";
+        }
     }
 }

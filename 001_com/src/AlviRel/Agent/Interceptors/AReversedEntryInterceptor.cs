@@ -43,6 +43,8 @@ namespace AlviRel.Agent.Interceptors
 
 		private bool _isSafe;
 
+		private ITransactionMonitor MonitoringService => baj;
+
 		protected abstract RequestDataStoreMetadataType RequestDataStoreMetadataType { get; }
 
 		/// <inheritdoc />

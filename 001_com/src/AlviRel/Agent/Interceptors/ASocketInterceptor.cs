@@ -61,7 +61,7 @@ namespace AlviRel.Agent.Interceptors
 
         public void MethodEnd(object state, MethodExecutionEnv env)
         {
-            onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
+            onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, (Exception)env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
         }
     }
 }

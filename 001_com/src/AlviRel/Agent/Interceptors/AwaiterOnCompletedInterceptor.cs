@@ -18,6 +18,14 @@ namespace AlviRel.Agent.Interceptors
         IMoveNextRunnerReflector _moveNextRunnerReflector;
         IContinuationWrapperReflector _continuationWrapperReflector;
 
+        public AwaiterOnCompletedInterceptor()
+            : base(Log, TransactionMonitor, SegmentManager, AsyncCorrelationADDRepository)
+        {
+            _asyncStateMachineBoxReflector = new AsyncStateMachineBoxReflector();
+            _moveNextRunnerReflector = new MoveNextRunnerReflector();
+            _continuationWrapperReflector = new ContinuationWrapperReflector();
+        }
+
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.async.AwaiterOnCompletedInterceptor");
         private static com.alvirel.ee.agent.appagent.services.transactionmonitor.common.TransactionMonitor TransactionMonitor =>
             com.alvirel.ee.agent.appagent.services.transactionmonitor.TransactionMonitoringService.getTransactionMonitor();

@@ -23,7 +23,7 @@ namespace AlviRel.Agent.Interceptors
         /// When bind-variable capture is disabled, values in the command text are generalised, with
         /// 200 passed as the limit. A null input returns null.
         /// </summary>
-        public static string MaskMongoDbCommandJsonIfNeeded(string expression)
+        public static string MaskMongoDbCommandJsonIfNeeded(this string expression)
         {
             if (expression == null)
             {
@@ -40,7 +40,7 @@ namespace AlviRel.Agent.Interceptors
         /// A lambda expression cannot be generalised piece by piece, so it is replaced in full with
         /// a fixed notice when capture is disabled.
         /// </summary>
-        public static string MaskMongoDBCommandLambdaIfNeeded(string expression)
+        public static string MaskMongoDBCommandLambdaIfNeeded(this string expression)
         {
             if (expression == null)
             {

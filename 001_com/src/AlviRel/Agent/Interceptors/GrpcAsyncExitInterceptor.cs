@@ -185,7 +185,7 @@ namespace AlviRel.Agent.Interceptors
 
         protected internal override void ReplaceHeader(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, string headerName, string headerValue)
         {
-            _correlationSetter.SetCorrelationHeader(new MethodContext(invokedObject, paramValues, null, null), headerName, headerValue);
+            _correlationSetter.SetCorrelationHeader(new Common.MethodContext(invokedObject, paramValues, null, null), headerName, headerValue);
         }
 
         protected internal override object GetCorrelationObject(object invokedObject, object[] paramValues, object returnValue)

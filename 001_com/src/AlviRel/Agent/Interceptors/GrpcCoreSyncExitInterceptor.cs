@@ -95,7 +95,7 @@ namespace AlviRel.Agent.Interceptors
         {
             // The carrier bundles the target, arguments and return value so the correlation setter
             // can find where the headers go.
-            return new MethodContext(invokedObject, paramValues, null, returnValue);
+            return new Common.MethodContext(invokedObject, paramValues, null, returnValue);
         }
 
         protected internal override string produceCorrelationHeader(ICurrentTransactionContext context)
@@ -108,7 +108,7 @@ namespace AlviRel.Agent.Interceptors
             // With no carrier there is nowhere to write the header, so it is dropped.
             if (carrier == null) return;
             // Headers need to be set in async case as it's only available before method invocation 
-            _correlationSetter.SetCorrelationHeader((MethodContext)carrier, headerName, headerValue);
+            _correlationSetter.SetCorrelationHeader((Common.MethodContext)carrier, headerName, headerValue);
         }
 
         protected internal override bool canWriteExtraHeaders()

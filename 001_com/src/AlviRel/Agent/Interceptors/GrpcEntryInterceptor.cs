@@ -131,7 +131,7 @@ namespace AlviRel.Agent.Interceptors
             string correlationHeader = null;
             try
             {
-                var methodContext = new MethodContext(invokedObject, paramValues);
+                var methodContext = new Common.MethodContext(invokedObject, paramValues);
                 correlationHeader = _correlationGetter.GetCorrelationHeader(methodContext, "ralbevelheader");
 
                 // Missing or empty header is normal for calls from unmonitored clients, so it is
@@ -163,7 +163,7 @@ namespace AlviRel.Agent.Interceptors
 
             try
             {
-                var methodContext = new MethodContext(invokedObject, paramValues);
+                var methodContext = new Common.MethodContext(invokedObject, paramValues);
                 string traceContextHeader = _correlationGetter.GetCorrelationHeader(methodContext, "traceparent");
 
                 if (string.IsNullOrEmpty(traceContextHeader))

@@ -75,7 +75,7 @@ namespace AlviRel.Agent.Interceptors
         protected internal override void ReplaceHeader(object invokedObject, object[] paramValues, Exception thrownException, object returnValue, string headerName, string headerValue)
         {
             // Builds a full stack trace string on every call, even when debug logging is off.
-            Log.Debug($"Setting header {headerName} to {headerValue} {new StackTrace()}");
+            Log.Debug($"Setting header {headerName} to {headerValue} {new System.Diagnostics.StackTrace()}");
 
             // The first parameter is expected to be the outgoing HTTP request message; its headers
             // are where correlation is written.

@@ -88,7 +88,7 @@ namespace AlviRel.Agent.Interceptors
             if (((IAsyncResult)env.Returnvalue).CompletedSynchronously)
             {
                 Log.Debug("Callback will not be tracked as exit call because it is executed synchronously.");
-                TransactionMonitoringService.getTransactionDelegate().removeAndGetTrackedJob(env.This);
+                ((ITransactionDelegate)TransactionMonitoringService.getTransactionDelegate()).removeAndGetTrackedJob(env.This);
                 return;
             }
 

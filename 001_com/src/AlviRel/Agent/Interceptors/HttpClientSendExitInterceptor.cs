@@ -8,6 +8,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using AlviRel.Log;
 using AlviRel.Agent.Interceptors.BackendResolvers;
+using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
 
 namespace AlviRel.Agent.Interceptors
 {

@@ -19,7 +19,7 @@ namespace AlviRel.Agent.Interceptors
 
         public override TransactionIdentificationContext TrackTxIdCtx(MethodExecutionEnv env)
         {
-            return TransactionMonitoringService.getTransactionDelegate().removeAndGetTrackedJob(Thread.CurrentThread);
+            return ((ITransactionDelegate)TransactionMonitoringService.getTransactionDelegate()).removeAndGetTrackedJob(Thread.CurrentThread);
         }
 
         public override object MethodBegin(MethodExecutionEnv env)

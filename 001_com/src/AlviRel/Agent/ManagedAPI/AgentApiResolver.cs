@@ -1,4 +1,5 @@
 using System;
+using AlviRel.Agent.Conf;
 
 namespace AlviRel.Agent.ManagedAPI
 {
@@ -36,7 +37,7 @@ namespace AlviRel.Agent.ManagedAPI
 
             // Any status other than Success leaves functionNames unchanged and raises no
             // exception.
-            if (status == ManagedAgentApiStatus.Success)
+            if (status == ManagedAgentApiStatus.Ok)
             {
                 var str = new String(pStringBuffer, 0, dwStringBufferSize);
                 var split = str.Split(ManagedAgentApi.FunctionNamesDelimiter, StringSplitOptions.RemoveEmptyEntries);

@@ -10,6 +10,7 @@ namespace AlviRel.Agent.Interceptors.Async
         None,
         Callback,
         Await,
-        CallOperation
+        CallOperation,
+        Task
     }
 }

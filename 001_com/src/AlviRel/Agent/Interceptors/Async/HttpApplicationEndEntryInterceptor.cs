@@ -36,7 +36,7 @@ internal class HttpApplicationEndEntryInterceptor : AASPdotNETAsyncEndEntryInter
         var begin = base.MethodBegin(env);
         if (Log.IsDebugEnabled)
         {
-            var btContext = com.alvirel.ee.agent.appagent.kernel.bootimpl.bootservice.bootserver.trace.BTContextRegistry.getBTContext();
+            var btContext = com.alvirel.ee.agent.appagent.services.transactionmonitor.TransactionMonitoringService.getTransactionMonitor().getBTContext();
             var btInfo = btContext?.getCurrentTransaction();
             var httpContext = httpApp.Context;
             var currentNotification = httpContext.CurrentNotification;

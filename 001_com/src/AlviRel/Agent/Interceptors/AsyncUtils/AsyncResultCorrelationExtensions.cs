@@ -49,7 +49,7 @@ internal static class AsyncResultCorrelationExtensions
                 "NewTransactionMonitorHelperLanguageSpecific-forkedJobInstances-limit"
             );
 
-    public static bool TrackBeginTransaction(this IAsyncResult asyncResult, object state, ITaskEndInterceptor interceptor)
+    public static bool TrackBeginTransaction(this IAsyncResult asyncResult, object state, ITaskEndInterceptor interceptor = null)
     {
         try
         {

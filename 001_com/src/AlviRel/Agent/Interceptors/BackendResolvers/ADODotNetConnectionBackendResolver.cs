@@ -143,7 +143,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 value = value = backendata[1];
                 if (value == null)
                 {
-                    value = setBackenddata(id, this.connection.GetPort(parts));
+                    value = setBackenddata(id, ADOUtils.GetPort(parts));
                 }
             }
             else if (bio.getName().Equals("Vendor"))

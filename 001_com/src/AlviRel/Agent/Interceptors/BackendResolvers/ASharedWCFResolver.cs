@@ -243,7 +243,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 var id = GetID(GetRemoteAddressUri());
                 if (!String.IsNullOrEmpty(id))
                 {
-                    identifyingProperties["Remote Address"] = id;
+                    identifyingProperties.put("Remote Address", id);
                 }
             }
             else

@@ -97,7 +97,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
             // destination, skipping per-property resolution.
             if (defaultConfigAsIs)
             {
-                nameValuePairs[Queue] = cacheKey;
+                nameValuePairs.put(Queue, cacheKey);
             }
             else
             {

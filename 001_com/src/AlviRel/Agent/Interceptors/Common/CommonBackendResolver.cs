@@ -63,7 +63,7 @@ namespace AlviRel.Agent.Interceptors.Common
 
             foreach (var pair in strDictionary)
             {
-                resultSet.Add(pair.Key.ToEnumString(), pair.Value);
+                resultSet.put(pair.Key.ToEnumString(), pair.Value);
             }
 
             return resultSet;
@@ -92,7 +92,7 @@ namespace AlviRel.Agent.Interceptors.Common
     /// </summary>
     struct MethodContext : IMethodContext
     {
-        public MethodContext(object invokedObject, object[] paramValues, Exception thrownException, object returnValue)
+        public MethodContext(object invokedObject, object[] paramValues, Exception thrownException = null, object returnValue = null)
         {
             this.This = invokedObject;
             this.ExceptionContent = thrownException;

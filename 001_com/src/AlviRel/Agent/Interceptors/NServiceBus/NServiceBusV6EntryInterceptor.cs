@@ -67,7 +67,7 @@ namespace AlviRel.Agent.Interceptors.NServiceBus
 
         public void EndTransaction(object state, MethodExecutionEnv env, IAsyncResult task)
         {
-            base.onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
+            base.onMethodEnd(state, env.This, env.DeclaringType, env.MethodName, env.ParameterValues, (Exception)env.Exception, env.Returnvalue, env.CurrentTransformationContextId);
         }
 
         protected internal override IMatchPointPayload initPayLoad(IBTContext btContext, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)

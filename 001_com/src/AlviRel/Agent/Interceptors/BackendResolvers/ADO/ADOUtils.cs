@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
     /// Static helpers shared by the ADO.NET backend resolvers. All state is static, so the caches
     /// and failure flags below apply to every connection in the process.
     /// </summary>
-    internal class ADOUtils
+    internal static class ADOUtils
     {
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// The lookup ignores case because of the lowercasing. An unmapped type leaves ret null,
         /// and CreateBackendResolver's switch sends that to default.
         /// </summary>
-        public static string GetDataProviderType(Type connectionType)
+        public static string GetDataProviderType(this Type connectionType)
         {
             string typeName = connectionType.FullName;
             typeName = typeName.ToLower();
@@ -130,7 +130,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// Returns "Unknown" only for a missing connection or connection string. When no
         /// data-source key is found and the m_hostName lookup yields nothing, the result is null.
         /// </summary>
-        public static string GetHost(IDbConnection connection, Type connectionType, string[] parts)
+        public static string GetHost(this IDbConnection connection, Type connectionType, string[] parts)
         {
             string host = null;
 
@@ -172,7 +172,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// Builds the key/value set that identifies a backend. Host is always set on return: from
         /// the connection string, from m_hostName, or as a generated "Unknown&lt;n&gt;" name.
         /// </summary>
-        public static ADMap<string, string> generateIdentifyingProperties(IDbConnection connection, Type connectionType)
+        public static ADMap<string, string> generateIdentifyingProperties(this IDbConnection connection, Type connectionType)
         {
             ADHashMap<string, string> identifyingProperties = new ADHashMap<string, string>();
 
@@ -240,7 +240,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// Splits on ';' only, so a quoted value containing ';' is cut into pieces, and a trailing
         /// ';' yields a final empty element. Null or empty input returns one shared empty array.
         /// </summary>
-        public static string[] GetPartsOfConnectionString(string connection_string)
+        public static string[] GetPartsOfConnectionString(this string connection_string)
         {
             if (string.IsNullOrEmpty(connection_string))
             {
@@ -268,7 +268,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
             return null;
         }
 
-        public static string GetDatabase(string connection_string, string[] parts)
+        public static string GetDatabase(this string connection_string, string[] parts)
         {
 
             foreach (string dbName in possibleDatabaseNames)
@@ -320,7 +320,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// cached delegates. Any other type, or any earlier failure, returns the public
         /// ConnectionString. Null or empty gives "Unknown".
         /// </summary>
-        public static string GetConnectionString(IDbConnection connection, Type connectionType)
+        public static string GetConnectionString(this IDbConnection connection, Type connectionType)
         {
             bool isSqlClient = false;
             if (connection == null || string.IsNullOrEmpty(connection.ConnectionString))
@@ -429,7 +429,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers.ADO
         /// <summary>
         /// Lowercasing happens before masking, so the returned text is entirely lowercase.
         /// </summary>
-        public static string GetConnectionStringNoPwd(IDbConnection connection, Type connectionType)
+        public static string GetConnectionStringNoPwd(this IDbConnection connection, Type connectionType)
         {
             return GetConnectionStringNoPwd(ToLower(GetConnectionString(connection, connectionType)));
         }

@@ -18,7 +18,7 @@ namespace AlviRel.Agent.Interceptors.NoDependency.Task
         {
             // With thread correlation off nothing is looked up and the base begin logic is skipped
             // entirely.
-            if (!ThreadCorrelationEnabled)
+            if (!ADotNetForkingThreadInstanceTrackerInterceptor.ThreadCorrelationEnabled)
             {
                 return null;
             }
@@ -56,14 +56,14 @@ namespace AlviRel.Agent.Interceptors.NoDependency.Task
             // else is looked up in the delegate's tracked job table.
             if (reflector.IsTask(t) && reflector.HasAlviRelStateField())
             {
-                TaskAlviRelState state = reflector.GetAlviRelState(t);
+                AlviRelState state = reflector.GetAlviRelState(t);
                 return state?.ThreadCorrelationTxIdCtx;
             }
             else
             {
                 // The lookup removes the entry, so a second execution of the same object finds no
                 // context.
-                return TransactionMonitoringService.getTransactionDelegate().removeAndGetTrackedJob(t);
+                return ((ITransactionDelegate)TransactionMonitoringService.getTransactionDelegate()).removeAndGetTrackedJob(t);
             }
         }
     }
