@@ -121,7 +121,7 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
             }
         }
 
-        public ns<long?, AppAgentOperationStatus?> getOperationStatusUpdates()
+        public ADMap<long?, AppAgentOperationStatus?> getOperationStatusUpdates()
         {
             ns<long?, AppAgentOperationStatus?> map = new nv<long?, AppAgentOperationStatus?>();
 
