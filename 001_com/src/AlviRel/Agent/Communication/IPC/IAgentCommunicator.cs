@@ -15,6 +15,8 @@ namespace AlviRel.Agent.Communication.IPC
 
         void RegisterNode(int processId, long nodeId, bool markHistorical);
 
+        string PrepareLogsForUpload(string nodeName, string appAgentIdentity);
+
         ClrPerfMetricsConfig GetClrPerfMetricsConfig();
     }
 }

@@ -28,7 +28,7 @@ public abstract class BaseAgentOperationsManager : IAgentOperationsManager
     {
         // A copy is taken so removals below do not change the caller's collection.
         var operations = new List<AppAgentOperation>();
-        CollectionHelper.addAll(operations, newOperations);
+        CollectionHelper.addAll<AppAgentOperation>(operations, newOperations);
 
         // Order matters: an operation a service reports as a duplicate is removed before later
         // services see the list.
