@@ -178,57 +178,5 @@ namespace com.alvirel.ee.util.stringop
             }
             return isEmpty(value) ? str : value;
         }
-
-        /// <summary>
-        /// The first n '/'-separated segments of a URI, as the backend naming rules cut it: a
-        /// leading '/' is kept and does not count, so "/a/b/c" with n=2 gives "/a/b".
-        /// </summary>
-        public static string getFirstNSegmentName(string uri, int noOfSegments)
-        {
-            string[] segments = StringRegexOperations.Split(uri, StringRegexOperations.Pattern.quote("/"));
-            if (segments.Length == 0)
-            {
-                return uri;
-            }
-            if (segments[0].Length == 0)
-            {
-                noOfSegments++;
-            }
-            StringBuilder buf = new StringBuilder(segments[0]);
-            for (int i = 1; i < noOfSegments && i < segments.Length; i++)
-            {
-                buf.Append('/').Append(segments[i]);
-            }
-            return buf.Length == 0 ? uri : buf.ToString();
-        }
-
-        /// <summary>
-        /// The last n '/'-separated segments of a URI, each after a '/', with its trailing '/'
-        /// kept: "a/b/c/" with n=2 gives "/b/c/". With fewer segments the first stays bare.
-        /// </summary>
-        public static string getLastNSegmentName(string uri, int noOfSegments)
-        {
-            string[] segments = StringRegexOperations.Split(uri, StringRegexOperations.Pattern.quote("/"));
-            if (segments.Length == 0)
-            {
-                return uri;
-            }
-            StringBuilder buf = new StringBuilder();
-            int start = segments.Length - noOfSegments;
-            if (start < 0)
-            {
-                buf.Append(segments[0]);
-                start = 1;
-            }
-            for (int i = start; i < segments.Length; i++)
-            {
-                buf.Append('/').Append(segments[i]);
-            }
-            for (int i = uri.Length - 1; i > -1 && uri[i] == '/'; i--)
-            {
-                buf.Append('/');
-            }
-            return buf.Length == 0 ? uri : buf.ToString();
-        }
     }
 }
