@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Web;
@@ -57,7 +58,7 @@ namespace AlviRel.Agent.Interceptors.Entry_Points.WCF
         }
 
         /// <summary>
-        /// The query-string parameters of an HTTP request, one pair per value; null for other
+        /// The query-string parameters of an HTTP request, one pair per value; empty for other
         /// transports.
         /// </summary>
         public NameValuePair[] getParameters()
@@ -82,7 +83,66 @@ namespace AlviRel.Agent.Interceptors.Entry_Points.WCF
                     }
                 }
                 return parameters.ToArray();
-            });
+            }) ?? new NameValuePair[0];
+        }
+
+        /// <summary>
+        /// The headers of an HTTP request, one pair per value; empty for other transports.
+        /// </summary>
+        public NameValuePair[] getHeaders()
+        {
+            return Read("request headers", c =>
+            {
+                var headers = HttpRequest(c)?.Headers;
+                if (headers == null)
+                {
+                    return null;
+                }
+
+                var pairs = new List<NameValuePair>();
+                foreach (string name in headers.AllKeys)
+                {
+                    foreach (var value in headers.GetValues(name) ?? new string[0])
+                    {
+                        pairs.Add(new NameValuePair(name, value));
+                    }
+                }
+                return pairs.ToArray();
+            }) ?? new NameValuePair[0];
+        }
+
+        /// <summary>
+        /// The cookies of an HTTP request's Cookie header; empty for other transports.
+        /// </summary>
+        public NameValuePair[] getCookies()
+        {
+            return Read("request cookies", c =>
+            {
+                var cookieHeader = HttpRequest(c)?.Headers[HttpRequestHeader.Cookie];
+                if (string.IsNullOrEmpty(cookieHeader))
+                {
+                    return null;
+                }
+
+                var cookies = new List<NameValuePair>();
+                foreach (var cookie in cookieHeader.Split(';'))
+                {
+                    int equals = cookie.IndexOf('=');
+                    if (equals > 0)
+                    {
+                        cookies.Add(new NameValuePair(cookie.Substring(0, equals).Trim(), cookie.Substring(equals + 1).Trim()));
+                    }
+                }
+                return cookies.ToArray();
+            }) ?? new NameValuePair[0];
+        }
+
+        private static HttpRequestMessageProperty HttpRequest(OperationContext context)
+        {
+            return context.IncomingMessageProperties != null
+                && context.IncomingMessageProperties.TryGetValue(HttpRequestMessageProperty.Name, out var property)
+                ? property as HttpRequestMessageProperty
+                : null;
         }
 
         private static T Read<T>(string what, Func<OperationContext, T> read) where T : class

@@ -1018,7 +1018,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
         if (currentExitCall.getSocketWriteTime() > 0L) {
           list.Add(new NameValuePair("Socket write time", Convert.ToString(currentExitCall.getSocketWriteTime())));
         }
-        snapshotExitCall.addProperties(list);
+        snapshotExitCall.addProperties(list.ToArray());
       }
     }
     

@@ -153,8 +153,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             // Report unique SEP messages in debug mode only.
             // Cannot use LogDebugRateLimitedNTimes here because the SEP message changes on every snapshot.
             nestedSEPsLogger = LogManager.CreateRateLimitLogger(logger,
-                                //subsequent reports should be logged at the debug level
-                                LEVEL.DEBUG,
+                                //one report per period
+                                1,
                                 NESTED_SEP_REPORT_PERIOD);
             baj = TransactionMonitoringService.getTransactionMonitor();
             agentProperties = AgentProperties.getInstance();
