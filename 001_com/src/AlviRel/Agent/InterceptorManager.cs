@@ -51,7 +51,10 @@ namespace AlviRel.Agent
             for (; env.CurrentInterceptorIndex < env.InterceptorNames.Length; env.CurrentInterceptorIndex++)
             {
                 string interceptorName = env.CurrentInterceptorName;
+                var previous = MethodExecutionEnv.Current;
+                MethodExecutionEnv.Current = env;
                 var interceptor = DotNetAgent.InterceptorFactory.GetInterceptor(interceptorName);
+                MethodExecutionEnv.Current = previous;
                 if (interceptor == null)
                 {
                     continue;

@@ -14,6 +14,19 @@ namespace AlviRel.Agent
         /// </summary>
         internal static volatile bool AgentStarted;
 
+        [System.ThreadStatic]
+        private static MethodExecutionEnv _current;
+
+        /// <summary>
+        /// The environment whose interceptors are being handed out on this thread, for factories
+        /// that choose an interceptor by the invoked object; null outside that.
+        /// </summary>
+        public static MethodExecutionEnv Current
+        {
+            get => _current;
+            internal set => _current = value;
+        }
+
         public object This { get; private set; }
         public string DeclaringType { get; set; }
         public string MethodName { get; set; }
