@@ -261,7 +261,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 			return correlationHeaders.ToString();
 		}
 
-		public static bool isValid(ValidatorConfig validatorConfig, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue) {
+		public static bool isValid(ValidatorConfig validatorConfig, object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException = null, object returnValue = null) {
 			// A null config, or null condition lists, count as a pass.
 			if (validatorConfig != null) {
 				if (validatorConfig.getClassMatchConditions() != null && !InstrumentationPointUtil.matchClass(validatorConfig.getClassMatchConditions(), invokedObject, className, methodName, paramValues, thrownException, returnValue)) {

@@ -54,7 +54,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 
 			// A null marker leads to a null transaction state. onMethodEndTracked is still called
 			// in that case.
-			ITransactionState txnState = externalCallMarker == null ? null : externalCallMarker.getTransactionState();
+			object txnState = externalCallMarker == null ? null : externalCallMarker.getTransactionState();
 
 			onMethodEndTracked(txnState, externalCallMarker, "ExternalCall", "invoke", paramValues, t, null, -1);
 
