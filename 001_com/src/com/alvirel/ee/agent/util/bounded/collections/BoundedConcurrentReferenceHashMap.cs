@@ -36,6 +36,15 @@ namespace com.alvirel.ee.agent.util.bounded.collections
         private int purgeInprogress;
 
         /// <summary>
+        /// A map bounded to upperLimit entries under the default policy, with no service property
+        /// that overrides the limit.
+        /// </summary>
+        public BoundedConcurrentReferenceHashMap(int initialCapacity, float loadFactor, int upperLimit) :
+            this(initialCapacity, loadFactor, upperLimit, BoundedCollectionLimits.DEFAULT_BOUNDS_POLICY, null, null)
+        {
+        }
+
+        /// <summary>
         ///  Create a new instance of bounded referenced hashmap.
         /// To change the policy, use <code>setNewPolicy</code>
         /// </summary>
