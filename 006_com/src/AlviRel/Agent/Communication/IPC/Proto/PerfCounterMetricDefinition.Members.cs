@@ -1,3 +1,5 @@
+using System.Diagnostics;
+
 namespace AlviRel.Agent.Communication.IPC.Proto
 {
     internal sealed partial class PerfCounterMetricDefinition
@@ -17,6 +19,18 @@ namespace AlviRel.Agent.Communication.IPC.Proto
         public bool IsProcessCategory()
         {
             return string.Equals(Category, "Process", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Fills pid with the id of the process that builds the definition.
+        /// </summary>
+        public PerfCounterMetricDefinition(string category, string name, bool singleRead) : this(category, name, Process.GetCurrentProcess().Id, singleRead)
+        {
+        }
+
+        public PerfCounterMetricDefinition(string category, string name, string reportName, bool singleRead) : this(category, name, singleRead)
+        {
+            ReportName = reportName;
         }
 
         /// <summary>

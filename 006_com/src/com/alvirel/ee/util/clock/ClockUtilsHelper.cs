@@ -4,6 +4,11 @@ namespace com.alvirel.ee.util.clock
 {
     public static class ClockUtilsHelper
     {
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
+
         /// <summary>
         /// The UTC date of a Java millisecond timestamp.
         /// </summary>
@@ -33,7 +38,7 @@ namespace com.alvirel.ee.util.clock
         /// </summary>
         public static string getTimestampStringInCurrentTimeZone(long timestamp)
         {
-            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
