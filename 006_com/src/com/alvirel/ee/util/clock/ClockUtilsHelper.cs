@@ -41,12 +41,5 @@ namespace com.alvirel.ee.util.clock
             return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// Whole milliseconds in a nanosecond duration.
-        /// </summary>
-        public static long convertNanoSecstoMilliSecs(long nanos)
-        {
-            return nanos / 1000000L;
-        }
     }
 }

@@ -18,17 +18,6 @@ namespace com.alvirel.ee.util.enums {
             return getName<T>(Convert.ToInt32(t), t);
         }
 
-        public static string getName<T>(T t) where T : struct {
-            return getNameForEnumConstant<T>(t);
-        }
-
-        /// <summary>
-        /// The name of an enum constant.
-        /// </summary>
-        public static string getNameForEnumConstant<T>(T t) where T : struct {
-            return getName<T>(t);
-        }
-
         public static string? getName<T>(T t) where T : struct {
             return getName<T>(Convert.ToInt32(t), t);
         }

@@ -62,15 +62,6 @@ namespace com.alvirel.ee.util.reflect
             return !type.IsValueType || Nullable.GetUnderlyingType(type) != null;
         }
 
-        /// <summary>
-        /// Java's instanceof Number: a boxed integral, floating-point or decimal value.
-        /// </summary>
-        public static bool isNumber(object value)
-        {
-            return value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint
-                || value is long || value is ulong || value is float || value is double || value is decimal;
-        }
-
         public static bool isArray(Type type)
         {
             return type.IsArray;

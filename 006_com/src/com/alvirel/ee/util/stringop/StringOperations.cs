@@ -22,32 +22,6 @@ namespace com.alvirel.ee.util.stringop
             return s != null && s.Length > maxLength ? s.Substring(0, maxLength) : s;
         }
 
-        public static bool isNullOrWhiteSpace(string s)
-        {
-            return StringOperationsHelper.isNullOrWhiteSpace(s);
-        }
-
-        /// <summary>
-        /// The system property of that name read as a boolean (Java's Boolean.getBoolean).
-        /// </summary>
-        public static bool getBooleanStr(string key)
-        {
-            return StringOperationsHelper.getBoolean(key);
-        }
-
-        /// <summary>
-        /// The parts of parseCommaSeparatedStringToArray as a set.
-        /// </summary>
-        public static com.alvirel.ee.util.csspecific.collections.ADHashSet<string> parseCommaSeparatedStringAsSet(string str)
-        {
-            var set = new com.alvirel.ee.util.csspecific.collections.ADHashSet<string>();
-            foreach (string part in parseCommaSeparatedStringToArray(str))
-            {
-                set.Add(part);
-            }
-            return set;
-        }
-
         public static bool isEmpty(string s)
         {
             return s == null || s.Length == 0;
@@ -101,19 +75,6 @@ namespace com.alvirel.ee.util.stringop
             return safeParseInteger(str, -1);
         }
 
-        /// <summary>
-        /// Java's Boolean.getBoolean: true when the system property reads "true".
-        /// </summary>
-        public static bool getBooleanStr(string propertyName)
-        {
-            return parseBooleanStr(SystemUtils.getProperty(propertyName));
-        }
-
-        public static string defaultIfEmpty(string str, string defaultStr)
-        {
-            return isEmpty(str) ? defaultStr : str;
-        }
-
         public static long safeParseLong(string str)
         {
             return safeParseLong(str, 0L);
@@ -153,23 +114,6 @@ namespace com.alvirel.ee.util.stringop
         }
 
         /// <summary>
-        /// Java's split(separator, limit) for a literal separator: at most limit parts, the last
-        /// holding the rest.
-        /// </summary>
-        public static string[] splitWrapper(string str, string separator, int limit)
-        {
-            return str.Split(new[] { separator }, limit, StringSplitOptions.None);
-        }
-
-        /// <summary>
-        /// "com.foo.*" gives "com.foo.".
-        /// </summary>
-        public static string stripPackageWildCard(string packagePrefix)
-        {
-            return packagePrefix.EndsWith("*", StringComparison.Ordinal) ? packagePrefix.Substring(0, packagePrefix.Length - 1) : packagePrefix;
-        }
-
-        /// <summary>
         /// The method of a JIT-compiled JRuby class "ruby.jit.method_digest": the text between the
         /// prefix and the last '_'; null for other names.
         /// </summary>
@@ -188,11 +132,6 @@ namespace com.alvirel.ee.util.stringop
                 logger.Debug("JRuby class " + className + " resolved to method " + method);
             }
             return method.Length == 0 ? null : method;
-        }
-
-        public static string numberToInvariantString(object number)
-        {
-            return Convert.ToString(number, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
