@@ -13,6 +13,15 @@ namespace AlviRel.Agent.Communication.IPC.Proto
         }
 
         /// <summary>
+        /// Counters of the "Process" category name their instances through that category's own
+        /// "ID Process" counter, not through the CLR categories.
+        /// </summary>
+        public bool IsProcessCategory()
+        {
+            return string.Equals(Category, "Process", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// Fills pid with the id of the process that builds the definition.
         /// </summary>
         public PerfCounterMetricDefinition(string category, string name, bool singleRead) : this(category, name, Process.GetCurrentProcess().Id, singleRead)

@@ -26,11 +26,20 @@ namespace com.alvirel.ee.util.clock
         }
 
         /// <summary>
-        /// The timestamp in this machine's time zone, e.g. "2024-05-01 14:03:00".
+        /// The display name of the machine's local time zone.
+        /// </summary>
+        public static string getTimeZoneDisplayName()
+        {
+            return TimeZoneInfo.Local.DisplayName;
+        }
+
+        /// <summary>
+        /// A Java millisecond timestamp as the machine's local date and time.
         /// </summary>
         public static string getTimestampStringInCurrentTimeZone(long timestamp)
         {
             return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
+
     }
 }

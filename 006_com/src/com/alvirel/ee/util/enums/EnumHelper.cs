@@ -18,8 +18,8 @@ namespace com.alvirel.ee.util.enums {
             return getName<T>(Convert.ToInt32(t), t);
         }
 
-        public static string getName<T>(T t) where T : struct {
-            return getNameForEnumConstant<T>(t);
+        public static string? getName<T>(T t) where T : struct {
+            return getName<T>(Convert.ToInt32(t), t);
         }
 
         /// <summary>
