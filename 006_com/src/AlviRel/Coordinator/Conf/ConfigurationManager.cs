@@ -212,7 +212,7 @@ namespace AlviRel.Coordinator.Conf
                 Log.Debug(e, $"No process with id {args.ProcessId}");
             }
             MonitoredProcessTypes monitoredProcessType;
-            return GetProfilerConfiguration(processName, args.ProcessId, args.AppPoolId, false, out monitoredProcessType);
+            return GetProfilerConfiguration(processName, args.ProcessId, args.AppPoolId, args.CoreClr, out monitoredProcessType);
         }
 
         /// <summary>
