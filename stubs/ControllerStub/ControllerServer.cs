@@ -39,6 +39,7 @@ namespace ControllerStub
             var machineAgents = new MachineAgentsHandler(this);
             Map("POST", "/controller/instance/0/systemagentregistration", machineAgents.Register);
             Map("POST", "/controller/instance/{machine}/systemagentreregistration", machineAgents.Reregister);
+            Map("POST", "/controller/instance/{machine}/current-time", machineAgents.CurrentTime);
             Map("POST", "/controller/instance/{machine}/metricregistration", machineAgents.RegisterMetrics);
             Map("POST", "/controller/instance/{machine}/events_PB_", machineAgents.Record);
             Map("POST", "/controller/instance/{machine}/metrics_PB_", machineAgents.Record);

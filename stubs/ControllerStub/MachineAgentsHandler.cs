@@ -55,6 +55,19 @@ namespace ControllerStub
         }
 
         /// <summary>
+        /// current-time: the stand-in's clock, in milliseconds since 1970.
+        /// </summary>
+        public StubResponse CurrentTime(ReceivedRequest request)
+        {
+            if (!IsKnown(request))
+            {
+                return UnknownMachine(request);
+            }
+            return new StubResponse(200, new XElement("request",
+                new XElement("timestamp", (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds)).ToString(), Xml);
+        }
+
+        /// <summary>
         /// POST &lt;request&gt;&lt;metric name/&gt;...: each name with its id, the same id each
         /// time a name comes again.
         /// </summary>

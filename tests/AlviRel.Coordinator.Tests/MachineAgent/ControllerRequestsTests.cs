@@ -13,6 +13,7 @@ using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.events;
 using com.alvirel.ee.rest.controller.request;
+using com.alvirel.ee.rest.controller.request.spi;
 using com.alvirel.ee.util.csspecific.collections;
 using ControllerStub;
 using Xunit;
@@ -47,10 +48,14 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void RegistrationSetsMachineIdAndAccountKey()
         {
-            string machineId = Register("host-a");
+            var request = new SystemAgentRegistrationRequest(Log, _communicator, null);
+            request.setHostIdentifyingInfo("host-a");
+            ISystemAgentRegistrationRequest response = new SystemAgentRegistrationRequest(request.sendRequest(), Log);
+            string machineId = response.getMachineID();
 
             Assert.Equal(machineId, AgentContext.MachineID);
             Assert.Equal("key-1", AgentContext.AccountKey);
+            Assert.Equal("key-1", response.getAccountKey());
             Assert.Equal(machineId, Register("host-a"));
             Assert.NotEqual(machineId, Register("host-b"));
         }

@@ -17,12 +17,11 @@ using com.alvirel.ee.util.spi;
 	public class SystemAgentRegistrationRequest : AStringControllerRequest, ISystemAgentRegistrationRequest
 	{
         /// <summary>
-        /// The explicit interface member only forwards to the inherited getAccountKey, so callers
-        /// through the interface see the same key the base request holds.
+        /// A reply answers the account key it carries; a request, the key it was built with.
         /// </summary>
         string ISystemAgentRegistrationRequest.getAccountKey()
         {
-            return getAccountKey();
+            return _replyAccountKey ?? getAccountKey();
         }
 
         /// <summary>
@@ -40,6 +39,7 @@ using com.alvirel.ee.util.spi;
         private const string MachineAgentId = "0";
 
         private string _machineId;
+		private string _replyAccountKey;
 		private bool _hasInitializationInfo;
 		private string _uniqueHostIdentifier;
 		private string _machineInfo;
@@ -83,6 +83,7 @@ using com.alvirel.ee.util.spi;
 			{
 				// The account key in AgentContext is replaced only when the reply carries one;
 				// otherwise the earlier key stays in place.
+				_replyAccountKey = nodeAccountKey.InnerText;
 				AgentContext.AccountKey = nodeAccountKey.InnerText;
 			}
 
