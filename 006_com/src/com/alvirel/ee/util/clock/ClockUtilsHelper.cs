@@ -4,6 +4,11 @@ namespace com.alvirel.ee.util.clock
 {
     public static class ClockUtilsHelper
     {
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
+
         /// <summary>
         /// The UTC date of a Java millisecond timestamp.
         /// </summary>
@@ -18,6 +23,30 @@ namespace com.alvirel.ee.util.clock
         public static DateTime getDateRoundedToMinute(long timestamp)
         {
             return getDateFromLong(timestamp - timestamp % ClockUtils.MINUTE_IN_MILLIS);
+        }
+
+        /// <summary>
+        /// The display name of the machine's local time zone.
+        /// </summary>
+        public static string getTimeZoneDisplayName()
+        {
+            return TimeZoneInfo.Local.DisplayName;
+        }
+
+        /// <summary>
+        /// A Java millisecond timestamp as the machine's local date and time.
+        /// </summary>
+        public static string getTimestampStringInCurrentTimeZone(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Whole milliseconds in a nanosecond duration.
+        /// </summary>
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
         }
     }
 }
