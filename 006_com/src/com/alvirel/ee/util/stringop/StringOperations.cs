@@ -22,32 +22,6 @@ namespace com.alvirel.ee.util.stringop
             return s != null && s.Length > maxLength ? s.Substring(0, maxLength) : s;
         }
 
-        public static bool isNullOrWhiteSpace(string s)
-        {
-            return StringOperationsHelper.isNullOrWhiteSpace(s);
-        }
-
-        /// <summary>
-        /// The system property of that name read as a boolean (Java's Boolean.getBoolean).
-        /// </summary>
-        public static bool getBooleanStr(string key)
-        {
-            return StringOperationsHelper.getBoolean(key);
-        }
-
-        /// <summary>
-        /// The parts of parseCommaSeparatedStringToArray as a set.
-        /// </summary>
-        public static com.alvirel.ee.util.csspecific.collections.ADHashSet<string> parseCommaSeparatedStringAsSet(string str)
-        {
-            var set = new com.alvirel.ee.util.csspecific.collections.ADHashSet<string>();
-            foreach (string part in parseCommaSeparatedStringToArray(str))
-            {
-                set.Add(part);
-            }
-            return set;
-        }
-
         public static bool isEmpty(string s)
         {
             return s == null || s.Length == 0;
