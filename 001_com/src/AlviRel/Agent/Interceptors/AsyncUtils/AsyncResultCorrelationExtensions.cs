@@ -117,7 +117,7 @@ internal static class AsyncResultCorrelationExtensions
     /// Removes the async result tracked for the given transaction context together with its correlation.
     /// </summary>
     /// <param name="ctc">The transaction context to clean up.</param>
-    public static void CleanStaleContext(ICurrentTransactionContext ctc)
+    public static void CleanStaleContext(this ICurrentTransactionContext ctc)
     {
         var asyncResult = CtcToAsyncResult.remove(ctc);
         if (asyncResult != null)

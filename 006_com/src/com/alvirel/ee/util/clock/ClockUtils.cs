@@ -34,6 +34,18 @@ namespace com.alvirel.ee.util.clock
             return (long)(ticks * (1000000000.0 / System.Diagnostics.Stopwatch.Frequency));
         }
 
+        /// <summary>
+        /// Milliseconds from now to the next start of a run of the given length counted from the
+        /// hour (a 15-minute run starts at :00, :15, :30, :45); never beyond the next hour.
+        /// </summary>
+        public static long getTimeUntilNextHourlySyncedDurationStart(long now, long duration)
+        {
+            long hour = 60 * MINUTE_IN_MILLIS;
+            long intoHour = now % hour;
+            long next = duration > 0 ? Math.Min((intoHour / duration + 1) * duration, hour) : hour;
+            return next - intoHour;
+        }
+
         public static string getFormattedTime()
         {
             return ClockUtilsHelper.getDateFromLong(getCurrentTime()).ToString("yyyy-MM-dd HH:mm:ss.fff");

@@ -28,6 +28,28 @@ namespace com.alvirel.ee.util.clock
             return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
         }
 
+        public static string millisToDefaultLocaleString(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString();
+        }
+
+        /// <summary>
+        /// The minute of the hour (UTC) of a Java millisecond timestamp.
+        /// </summary>
+        public static int getMinute(long timestamp)
+        {
+            return getDateFromLong(timestamp).Minute;
+        }
+
+        /// <summary>
+        /// The timestamp's hour with the minute set to the one given and no seconds.
+        /// </summary>
+        public static long getTimeInMillisMinuteRounded(long timestamp, int minute)
+        {
+            long hourStart = timestamp - timestamp % (60 * ClockUtils.MINUTE_IN_MILLIS);
+            return hourStart + minute * ClockUtils.MINUTE_IN_MILLIS;
+        }
+
         /// <summary>
         /// Whole milliseconds in a nanosecond duration.
         /// </summary>

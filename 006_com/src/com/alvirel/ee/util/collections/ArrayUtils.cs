@@ -222,6 +222,11 @@ namespace com.alvirel.ee.util.collections
          * @param obj Object to convert to friendly string
          * @return The object converted to string, especially arrays.
          */
+        public static String arrayFriendlyToString<T>(T[] array)
+        {
+            return arrayFriendlyToString((object)array);
+        }
+
         public static String arrayFriendlyToString(object obj)
         {
             // A null object renders as the empty string, not "null".

@@ -31,6 +31,19 @@ namespace com.alvirel.ee.util.collections
         }
 
         //Adds content of source to destination collection (if destination is not null).
+        public static bool isEmpty<T>(ICollection<T> collection)
+        {
+            return collection == null || collection.Count == 0;
+        }
+
+        /// <summary>
+        /// Picked over the two general forms when the destination is a list, which both would fit.
+        /// </summary>
+        public static void addAll<T>(List<T> destination, ICollection<T> toBeAdded)
+        {
+            addAll<T>((ICollection<T>)destination, toBeAdded);
+        }
+
         public static void addAll<T>(ICollection<T> destination, ICollection<T> toBeAdded)
         {
             if (destination == null)

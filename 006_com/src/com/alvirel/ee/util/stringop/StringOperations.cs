@@ -67,6 +67,14 @@ namespace com.alvirel.ee.util.stringop
             return StringOperationsHelper.safeParseInteger(str == null ? null : str.Trim(), defaultInt);
         }
 
+        /// <summary>
+        /// -1 when the text is no integer.
+        /// </summary>
+        public static int safeParseInteger(string str)
+        {
+            return safeParseInteger(str, -1);
+        }
+
         public static long safeParseLong(string str)
         {
             return safeParseLong(str, 0L);
@@ -408,6 +416,25 @@ namespace com.alvirel.ee.util.stringop
         public static string fixNameForMetric(string name, char replacement)
         {
             return name == null ? null : name.Replace('|', replacement).Replace(',', replacement).Replace(':', replacement);
+        }
+
+        public static string[] parseSeparatedStringToArray(string str, string separator)
+        {
+            return parseSeparatedString(str, separator).ToArray();
+        }
+
+        /// <summary>
+        /// Throws FormatException when a part is not an integer.
+        /// </summary>
+        public static int[] parseCommaSeparatedStringAsIntArray(string str, string separator)
+        {
+            List<string> parts = parseSeparatedString(str, separator);
+            int[] result = new int[parts.Count];
+            for (int i = 0; i < parts.Count; i++)
+            {
+                result[i] = int.Parse(parts[i]);
+            }
+            return result;
         }
 
         /// <summary>

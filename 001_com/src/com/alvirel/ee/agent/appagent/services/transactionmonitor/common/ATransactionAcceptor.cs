@@ -1800,7 +1800,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 String parentBTID = corHeader.getHeader("btid");
                 if (parentBTID != null && !parentBTID.Equals("0"))
                 {
-                    CrossAppBreadCrumb.CallType? callType = new CrossAppBreadCrumb.CallType?(isHttpExit ? CrossAppBreadCrumb.CallType.HTTP : CrossAppBreadCrumb.CallType.ASYNC);
+                    CrossAppBreadCrumb.CallType? callType = new CrossAppBreadCrumb.CallType?(isHttpExit ? CrossAppBreadCrumb.CallType.SYNC : CrossAppBreadCrumb.CallType.ASYNC);
                     String unresolvedExitId;
                     // If the last to-id is itself wrapped in the unresolved marker, that whole
                     // string becomes the unresolved exit id. Otherwise the unresolvedexitid header

@@ -608,7 +608,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             return deferredMetric;
         }
 
-        protected virtual String getExitPointName()
+        protected internal virtual String getExitPointName()
         {
             return EnumHelper.getName<TransactionExitPointType>((int)getExitPointType().Value, getExitPointType());
         }
@@ -1027,7 +1027,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         protected abstract void addBackendCallDetailsForSnapshot(MethodExecutionEnvironment env, SnapshotExitCall exitCallDetail);
 
-        protected abstract TransactionExitPointType? getExitPointType();
+        protected internal abstract TransactionExitPointType? getExitPointType();
 
     }
 }

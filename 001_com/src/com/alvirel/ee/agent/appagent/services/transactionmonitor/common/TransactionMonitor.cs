@@ -276,6 +276,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
 		/// arrives through initializeInjectedDependencies, then initialize, then configure, and
 		/// most methods assume all three have run.
 		/// </summary>
+		/// <summary>
+		/// The monitor the transaction monitoring service created for this process.
+		/// </summary>
+		public static TransactionMonitor instance() {
+			return TransactionMonitoringService.getTransactionMonitor();
+		}
+
 		public TransactionMonitor() {
 			// The helper receives this before the remaining fields below are assigned.
 			this.tmhls = new TransactionMonitorHelperLanguageSpecific(this);

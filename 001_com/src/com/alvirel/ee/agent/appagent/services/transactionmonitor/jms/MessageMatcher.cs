@@ -17,14 +17,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jms
 
         /// <summary>
         /// Both casts throw InvalidCastException unless the payload is a JMSMessage and the rule a
-        /// MessageMatchRule. The result is always INCLUDE or EXCLUDED, never null.
+        /// MessageMatchRule. The result is always MATCH or NO_MATCH, never null.
         /// </summary>
         public virtual TransactionMatchType? matchPayLoad(IMatchPointPayload payLoad, IMatchPointRule matchRule, string definitionName, bool isExcludeRule)
         {
             // The shared flag starts false. A check that applies and passes sets it true, and
             // matchMessage returns it once every check has passed.
             ADBoolean failureType = new ADBoolean(false);
-            return (matchMessage((JMSMessage) payLoad, (MessageMatchRule) matchRule, failureType)) ? TransactionMatchType.INCLUDE : TransactionMatchType.EXCLUDED;
+            return (matchMessage((JMSMessage) payLoad, (MessageMatchRule) matchRule, failureType)) ? TransactionMatchType.MATCH : TransactionMatchType.NO_MATCH;
         }
 
         /// <summary>

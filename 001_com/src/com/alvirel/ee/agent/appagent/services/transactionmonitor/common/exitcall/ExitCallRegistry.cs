@@ -363,12 +363,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 
         public virtual bool isOkayToResolveBackend(ADLong unresolvedBackendId)
         {
-            long lastAttempt;
-            if (!resolveAttempts.TryGetValue(unresolvedBackendId, out lastAttempt))
+            if (!resolveAttempts.containsKey(unresolvedBackendId))
             {
                 return true;
             }
-            return ClockUtils.getCurrentTime() - lastAttempt >= RESOLVE_ATTEMPT_INTERVAL_MILLIS;
+            return ClockUtils.getCurrentTime() - resolveAttempts.get(unresolvedBackendId) >= RESOLVE_ATTEMPT_INTERVAL_MILLIS;
         }
 
         public virtual void markExitResolveAttempt(ADLong unresolvedBackendId)

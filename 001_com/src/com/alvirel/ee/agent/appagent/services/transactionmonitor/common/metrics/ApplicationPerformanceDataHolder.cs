@@ -187,7 +187,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             categoryNav.addMetricLink("Application Summary");
             categoryNav.addMetricLink("Component", toCompId);
             categoryNav.addMetricLink("Resource", resource.getName());
-            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, null, MetricHoleHandlingType.REGULAR_COUNTER));
+            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, MetricHoleHandlingType.REGULAR_COUNTER));
         }
 
         /// <summary>

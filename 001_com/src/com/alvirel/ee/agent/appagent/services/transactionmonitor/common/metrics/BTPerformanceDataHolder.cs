@@ -329,6 +329,19 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
         }
 
         /// <summary>
+        /// Time the analytics collectors spent on this BT; null while the BT is not registered.
+        /// </summary>
+        public virtual IMetricAggregator getTimeSpentCapturingAnalyticsStackTraceAggregator()
+        {
+            return isRegistered() ? safeGetMetricAggregator(new BTPerformanceCounter(componentId, BTPerformanceCounterType.TIME_SPENT_CAPTURING_ANALYTICS_STACK_TRACE, callerChain)) : null;
+        }
+
+        public virtual IMetricAggregator getTimeSpentCollectingAnalyticsAutoDataAggregator()
+        {
+            return isRegistered() ? safeGetMetricAggregator(new BTPerformanceCounter(componentId, BTPerformanceCounterType.TIME_SPENT_COLLECTING_ANALYTICS_AUTO_DATA, callerChain)) : null;
+        }
+
+        /// <summary>
         /// The average request size of requests arriving on the caller chain; null while the BT
         /// is not registered.
         /// </summary>
@@ -603,7 +616,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             categoryNav.addMetricLink("BT", Convert.ToString(getBtID()));
             categoryNav.addMetricLink("Component", toCompId);
             categoryNav.addMetricLink("Resource", resource.getName());
-            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, null, MetricHoleHandlingType.REGULAR_COUNTER));
+            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, MetricHoleHandlingType.REGULAR_COUNTER));
         }
     }
 }

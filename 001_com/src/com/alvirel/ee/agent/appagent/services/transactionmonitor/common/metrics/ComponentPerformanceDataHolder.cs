@@ -237,7 +237,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             }
             categoryNav.addMetricLink("To", toCompId);
             categoryNav.addMetricLink("Resource", resource.getName());
-            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, null, MetricHoleHandlingType.REGULAR_COUNTER));
+            return aggregatorFactory.safeGetAggregator(new AgentRawMetricIdentifier(new PerformanceCounter(categoryNav, metricType).getStringRepresentation(), MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, MetricHoleHandlingType.REGULAR_COUNTER));
         }
 
         /// <summary>

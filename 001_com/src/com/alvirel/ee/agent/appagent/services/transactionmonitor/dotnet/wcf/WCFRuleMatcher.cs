@@ -92,7 +92,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.wcf
 
             var suffixScheme = SOAPSuffixSchemeHelper.getEnumValue(soapSuffixScheme);
             string suffixValue = null;
-            if (suffixScheme == SOAPSuffixScheme.PARAMETER_VALUE)
+            if (suffixScheme == SOAPSuffixScheme.PARAM_VALUE)
             {
                 // SOAP parameter-value naming reuses the URI parameter lookup, so both schemes
                 // read the same reflector parameters.

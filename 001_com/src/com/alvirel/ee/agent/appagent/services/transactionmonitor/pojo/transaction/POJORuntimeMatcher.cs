@@ -54,7 +54,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.transac
 
             // Never returns null, even though the return type allows it; the exclude flag does not
             // change the result here.
-            return isMatch ? TransactionMatchType.MATCHED : TransactionMatchType.NOT_MATCHED;
+            return isMatch ? TransactionMatchType.MATCH : TransactionMatchType.NO_MATCH;
         }
 
         private void logDebugMatchPayload(com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.pojo.POJOMatchRule matchRule,
