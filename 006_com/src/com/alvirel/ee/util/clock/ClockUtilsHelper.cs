@@ -4,6 +4,11 @@ namespace com.alvirel.ee.util.clock
 {
     public static class ClockUtilsHelper
     {
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
+
         /// <summary>
         /// The UTC date of a Java millisecond timestamp.
         /// </summary>
@@ -21,11 +26,19 @@ namespace com.alvirel.ee.util.clock
         }
 
         /// <summary>
+        /// The display name of the machine's local time zone.
+        /// </summary>
+        public static string getTimeZoneDisplayName()
+        {
+            return TimeZoneInfo.Local.DisplayName;
+        }
+
+        /// <summary>
         /// A Java millisecond timestamp as the machine's local date and time.
         /// </summary>
         public static string getTimestampStringInCurrentTimeZone(long timestamp)
         {
-            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static string millisToDefaultLocaleString(long timestamp)
@@ -48,14 +61,6 @@ namespace com.alvirel.ee.util.clock
         {
             long hourStart = timestamp - timestamp % (60 * ClockUtils.MINUTE_IN_MILLIS);
             return hourStart + minute * ClockUtils.MINUTE_IN_MILLIS;
-        }
-
-        /// <summary>
-        /// Whole milliseconds in a nanosecond duration.
-        /// </summary>
-        public static long convertNanoSecstoMilliSecs(long nanos)
-        {
-            return nanos / 1000000L;
         }
     }
 }

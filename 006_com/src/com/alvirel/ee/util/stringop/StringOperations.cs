@@ -68,7 +68,7 @@ namespace com.alvirel.ee.util.stringop
         }
 
         /// <summary>
-        /// -1 when the text is no integer.
+        /// -1 when the text is not an integer.
         /// </summary>
         public static int safeParseInteger(string str)
         {
@@ -111,6 +111,27 @@ namespace com.alvirel.ee.util.stringop
         public static string[] Split(string str, char separator)
         {
             return str.Split(separator);
+        }
+
+        /// <summary>
+        /// The method of a JIT-compiled JRuby class "ruby.jit.method_digest": the text between the
+        /// prefix and the last '_'; null for other names.
+        /// </summary>
+        public static string resolveJRubyScriptMethodName(string className, AlviRel.Log.ILogger logger)
+        {
+            const string prefix = "ruby.jit.";
+            if (className == null || !className.StartsWith(prefix, StringComparison.Ordinal))
+            {
+                return null;
+            }
+            string name = className.Substring(prefix.Length);
+            int digestStart = name.LastIndexOf('_');
+            string method = digestStart > 0 ? name.Substring(0, digestStart) : name;
+            if (logger.IsDebugEnabled)
+            {
+                logger.Debug("JRuby class " + className + " resolved to method " + method);
+            }
+            return method.Length == 0 ? null : method;
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
-namespace com.alvirel.opentelemetry.api
+using com.alvirel.opentelemetry.api;
+
+namespace com.alvirel.opentelemetry
 {
     /// <summary>
-    /// The propagator of exits that carry no trace context: no carrier, nothing read or written.
+    /// The propagator of an exit call that carries no headers: there is no carrier, nothing is
+    /// read and what is set is dropped.
     /// </summary>
     public sealed class NoOpPropagator : OtelPropagator
     {
