@@ -439,6 +439,25 @@ namespace com.alvirel.ee.util.stringop
             return name == null ? null : name.Replace('|', replacement).Replace(',', replacement).Replace(':', replacement);
         }
 
+        public static string[] parseSeparatedStringToArray(string str, string separator)
+        {
+            return parseSeparatedString(str, separator).ToArray();
+        }
+
+        /// <summary>
+        /// Throws FormatException when a part is not an integer.
+        /// </summary>
+        public static int[] parseCommaSeparatedStringAsIntArray(string str, string separator)
+        {
+            List<string> parts = parseSeparatedString(str, separator);
+            int[] result = new int[parts.Count];
+            for (int i = 0; i < parts.Count; i++)
+            {
+                result[i] = int.Parse(parts[i]);
+            }
+            return result;
+        }
+
         /// <summary>
         /// "$AlviRel$.name" reads the system property, then the environment variable, "name";
         /// when neither is set, or the text has no such prefix, it is returned unchanged.
