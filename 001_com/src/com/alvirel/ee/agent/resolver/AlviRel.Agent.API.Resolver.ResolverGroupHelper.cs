@@ -14,7 +14,7 @@ namespace com.alvirel.ee.agent.resolver {
 			}
 			
 			foreach (IResolver resolver in resolverGroup.resolvers) {
-				resolverGroup.gatherResolutionOutcomeFrom(resolver);
+				resolverGroup.updatePartialResults(resolver);
 			}
 		}
 		
