@@ -75,6 +75,19 @@ namespace com.alvirel.ee.util.xml
             }
         }
 
+        public static Document getXMLDocument(InputStream inputStream, string fileContext, ILogger logger)
+        {
+            try
+            {
+                return getXmlDocumentFromInputStream(inputStream);
+            }
+            catch (Exception t)
+            {
+                logger.Error(t, $"Could not get xml document: fileContext = {fileContext}");
+                throw new XMLParseException(t);
+            }
+        }
+
         /// <summary>
         /// Return a long from the XML file.
         /// </summary>

@@ -38,10 +38,10 @@ namespace com.alvirel.ee.agent.configuration.identity
 
         private volatile ADBoolean useSslClientAuth;
         /// <summary>
-        /// Holds an ordinal rather than the enum value, so it is NONE's ordinal until setValidation
+        /// Holds an ordinal rather than the enum value, so it is UNSPECIFIED's ordinal until setValidation
         /// is called.
         /// </summary>
-        private volatile int validation = com.alvirel.ee.util.enums.EnumHelper.getOrdinal((int)TrustManagerShouldDoDefaultValidation.NONE);
+        private volatile int validation = com.alvirel.ee.util.enums.EnumHelper.getOrdinal((int)TrustManagerShouldDoDefaultValidation.UNSPECIFIED);
 
         /// <summary>
         /// The password argument is stored as the keystore password, not as a credential-store or
@@ -60,7 +60,7 @@ namespace com.alvirel.ee.agent.configuration.identity
             setValidation(validation);
         }
         /// <summary>
-        /// The shorter constructors leave validation at NONE and every flag null, so isComplete is
+        /// The shorter constructors leave validation at UNSPECIFIED and every flag null, so isComplete is
         /// false until they are set or merged.
         /// </summary>
         public AgentIdentity(string controllerHost, string machineInstanceID, int controllerPort)
@@ -425,9 +425,9 @@ namespace com.alvirel.ee.agent.configuration.identity
             {
                 asymmetricKeysStoreFilename = newAgentIdentity.asymmetricKeysStoreFilename;
             }
-            // NONE doubles as "not set", so an explicitly chosen NONE can be replaced by the other
+            // UNSPECIFIED doubles as "not set", so an explicitly chosen UNSPECIFIED can be replaced by the other
             // identity's validation.
-            if (validation == com.alvirel.ee.util.enums.EnumHelper.getOrdinal((int)TrustManagerShouldDoDefaultValidation.NONE))
+            if (validation == com.alvirel.ee.util.enums.EnumHelper.getOrdinal((int)TrustManagerShouldDoDefaultValidation.UNSPECIFIED))
             {
                 validation = newAgentIdentity.validation;
             }
