@@ -21,6 +21,7 @@ namespace ControllerStub
         private readonly List<StubApplication> _applications = new List<StubApplication>();
         private readonly Thread _thread;
         private readonly List<long> _historicalNodes = new List<long>();
+        private readonly DeployerHandler _deployer = new DeployerHandler();
         private int _lastId;
 
         public ControllerServer(int port, string account, string accessKey)
@@ -46,6 +47,11 @@ namespace ControllerStub
             Map("POST", "/controller/instance/{machine}/snapshotdata_PB_", machineAgents.Record);
             Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
             Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
+
+            Map("GET", "/controller/rest/v1/deployer/environment/{env}/update-time", _deployer.EnvironmentUpdateTime);
+            Map("GET", "/controller/rest/v1/deployer/environment/{env}/configuration/update-time", _deployer.ConfigurationUpdateTime);
+            Map("GET", "/controller/rest/v1/deployer/environment/{env}/configuration", _deployer.Configuration);
+            Map("POST", "/controller/rest/v1/deployer/environment/{env}/register", _deployer.Register);
 
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             _listener.Start();
@@ -74,6 +80,19 @@ namespace ControllerStub
                     return _historicalNodes.ToArray();
                 }
             }
+        }
+
+        /// <summary>
+        /// Assigns a config.xml template to the machine (deployer environment) of that name.
+        /// </summary>
+        public void AssignDeployerConfiguration(string environment, string configXml)
+        {
+            _deployer.Assign(environment, configXml);
+        }
+
+        internal bool HasDeployerConfiguration(string environment)
+        {
+            return _deployer.HasTemplate(environment);
         }
 
         internal void MarkHistorical(IEnumerable<long> nodeIds)

@@ -110,8 +110,8 @@ namespace ControllerStub
         /// <summary>
         /// multiAppAppWideConfiguration_PB_: for each application whose timestamps were posted,
         /// its configuration (AppWideConfiguration with only applicationConfigurationTimestamp = 2:
-        /// the time the stand-in first held it); whether the agent is to stop reporting; no
-        /// deployer configuration.
+        /// the time the stand-in first held it); whether the agent is to stop reporting; whether a
+        /// configuration template is assigned to the posted deployer-env-name.
         /// </summary>
         public StubResponse AppWideConfiguration(ReceivedRequest request)
         {
@@ -127,7 +127,7 @@ namespace ControllerStub
             {
                 new KeyValuePair<string, byte[]>("application-name-vs-app-wide-configuration-map", PayloadEntries.Write(configurations)),
                 new KeyValuePair<string, byte[]>("stop-agent-from-reporting", PayloadEntries.Bool(_server.StopAgentFromReporting)),
-                new KeyValuePair<string, byte[]>("has-agent-deployer-config", PayloadEntries.Bool(false)),
+                new KeyValuePair<string, byte[]>("has-agent-deployer-config", PayloadEntries.Bool(_server.HasDeployerConfiguration(PostedValue(request, "deployer-env-name") ?? string.Empty))),
             });
         }
 
@@ -168,7 +168,12 @@ namespace ControllerStub
 
         private static string MachineIdPosted(ReceivedRequest request)
         {
-            return PayloadEntries.Read(request.RawBody).Where(e => e.Key == "machine-id")
+            return PostedValue(request, "machine-id");
+        }
+
+        private static string PostedValue(ReceivedRequest request, string key)
+        {
+            return PayloadEntries.Read(request.RawBody).Where(e => e.Key == key)
                 .Select(e => PayloadEntries.ReadValue(e.Value)).FirstOrDefault();
         }
 

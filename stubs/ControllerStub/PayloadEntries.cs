@@ -100,6 +100,18 @@ namespace ControllerStub
             });
         }
 
+        /// <summary>
+        /// A message holding one length-delimited field (bytes, string or message).
+        /// </summary>
+        public static byte[] Field(int field, byte[] value)
+        {
+            return Message(output =>
+            {
+                output.WriteTag(field, WireFormat.WireType.LengthDelimited);
+                output.WriteBytes(ByteString.CopyFrom(value));
+            });
+        }
+
         public static byte[] Bool(bool value)
         {
             return Message(output =>

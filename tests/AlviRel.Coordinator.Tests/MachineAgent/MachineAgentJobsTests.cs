@@ -53,5 +53,20 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Equal("key-1", CoordinatorService.Instance.MachineAgentManager.getAccountKey());
             Assert.Contains(_controller.Received, r => r.Path == "/controller/instance/" + AgentContext.MachineID + "/current-time");
         }
+
+        [Fact]
+        public void AssignedConfigurationIsPulledBackedUpAndLoaded()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            string configFile = Path.Combine(_root, "Config", "config.xml");
+            string assigned = File.ReadAllText(configFile).Replace("SampleApp", "AssignedApp");
+            _controller.AssignDeployerConfiguration(Environment.MachineName, assigned);
+
+            CoordinatorService.Instance.PullDeployerConfigFromController();
+
+            Assert.Contains("AssignedApp", File.ReadAllText(configFile));
+            Assert.Contains("SampleApp", File.ReadAllText(Directory.GetFiles(Path.Combine(_root, "Config"), "config-*.xml", SearchOption.AllDirectories).Single()));
+            Assert.Contains("assignedapp", Configuration.Instance.ApplicationNames.Keys);
+        }
     }
 }
