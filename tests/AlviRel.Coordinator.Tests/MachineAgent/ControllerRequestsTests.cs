@@ -139,15 +139,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Equal(new[] { "shop" }, ((IDictionary<string, AppWideConfiguration>)response.getAppNameVsAppWideConfig()).Keys);
         }
 
-        [Fact]
-        public void DeadNodesAreMarkedHistorical()
-        {
-            var request = new MarkNodeHistoricalRequest(Log, _communicator, Register("host-a"), "17");
-
-            Assert.False(request.sendRequest().isExceptionHappened());
-            Assert.Equal(new[] { 17L }, _controller.HistoricalNodes);
-        }
-
         private string Register(string host)
         {
             var request = new SystemAgentRegistrationRequest(Log, _communicator, null);

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
+using AlviRel.Coordinator.MachineAgent;
 using ControllerStub;
 using Xunit;
 
@@ -67,6 +68,19 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Contains("AssignedApp", File.ReadAllText(configFile));
             Assert.Contains("SampleApp", File.ReadAllText(Directory.GetFiles(Path.Combine(_root, "Config"), "config-*.xml", SearchOption.AllDirectories).Single()));
             Assert.Contains("assignedapp", Configuration.Instance.ApplicationNames.Keys);
+        }
+
+        [Fact]
+        public void NodesOfAnExitedProcessAreMarkedHistorical()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            HistoricalNodeUpdater.RegisterNodeForPurging(4711, 17);
+            HistoricalNodeUpdater.MarkProcessDead(4711);
+
+            new HistoricalNodeUpdater().run();
+
+            Assert.Contains(17L, _controller.HistoricalNodes);
         }
     }
 }
