@@ -37,6 +37,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
         public void Dispose()
         {
+            CoordinatorService.SetMachineAgentDisabledStatus(false);
             CoordinatorService.Instance.MachineAgentManager?.stop();
             _controller.Dispose();
             Environment.SetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder, _previousFolder);
@@ -81,6 +82,16 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             new HistoricalNodeUpdater().run();
 
             Assert.Contains(17L, _controller.HistoricalNodes);
+        }
+
+        [Fact]
+        public void StopReportingFromTheControllerDisablesTheMachineAgent()
+        {
+            _controller.StopAgentFromReporting = true;
+
+            CoordinatorService.Instance.InitManagers(true, true);
+
+            Assert.True(SpinWait.SpinUntil(() => CoordinatorService.Instance.MachineAgentManager.MachineAgentDisabled, 20000));
         }
     }
 }
