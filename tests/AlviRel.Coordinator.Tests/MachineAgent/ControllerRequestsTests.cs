@@ -70,23 +70,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         }
 
         [Fact]
-        public void MachineAgentStartedEventArrives()
-        {
-            string machineId = Register("host-a");
-            var request = new EventDataRequest(Log, _communicator, machineId, AgentContext.AccountKey);
-            request.addEvents(new List<AgentEventData>
-            {
-                new AgentEventData(1000L, NotificationSeverity.INFO, EventType.AGENT_STATUS, new ADHashMap<string, string>(), "Machine Agent Started")
-            });
-
-            var response = new EventDataRequest(request.sendRequest(), Log);
-
-            Assert.True(response.isStatusSuccess());
-            var events = Com.Ralbevel.Ee.Dto.Pb.ProtocolBufferAgentEventData.Parser.ParseFrom(Posted("events_PB_", "agent-events"));
-            Assert.Equal("Machine Agent Started", events.AgentedList.Single().Summary);
-        }
-
-        [Fact]
         public void MetricsAreRegisteredThenSentWithTheirIds()
         {
             string machineId = Register("host-a");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -7,6 +8,12 @@ using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.MachineAgent;
+using AlviRel.Coordinator.MachineAgent.Events;
+using AlviRel.Utils.Communication;
+using com.alvirel.ee.agent.commonservices.eventgeneration.events;
+using com.alvirel.ee.controller.api.constants;
+using com.alvirel.ee.events;
+using com.alvirel.ee.util.csspecific.collections;
 using ControllerStub;
 using Xunit;
 
@@ -92,6 +99,25 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             CoordinatorService.Instance.InitManagers(true, true);
 
             Assert.True(SpinWait.SpinUntil(() => CoordinatorService.Instance.MachineAgentManager.MachineAgentDisabled, 20000));
+        }
+
+        [Fact]
+        public void MachineAgentStartedEventArrives()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            var timeslice = new EventsForTimeslice(DateTime.UtcNow);
+            timeslice.setApplicationEvents(new List<AgentEventData>
+            {
+                new AgentEventData(1000L, NotificationSeverity.INFO, EventType.AGENT_STATUS, new ADHashMap<string, string>(), "Machine Agent Started")
+            });
+
+            Assert.True(new EventSender(CoordinatorService.Instance.MachineAgentManager).publish(timeslice));
+
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/events_PB_")).RawBody));
+            var events = Com.Ralbevel.Ee.Dto.Pb.ProtocolBufferAgentEventData.Parser.ParseFrom(payload.GetFirstValueByKey("agent-events"));
+            Assert.Equal("Machine Agent Started", events.AgentedList.Single().Summary);
         }
     }
 }
