@@ -70,26 +70,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         }
 
         [Fact]
-        public void MetricsAreRegisteredThenSentWithTheirIds()
-        {
-            string machineId = Register("host-a");
-            var names = new[] { "Hardware Resources|CPU|%Busy", "Hardware Resources|Memory|Used %" };
-            Dictionary<string, string> ids = RegisterMetrics(machineId, names);
-            Assert.Equal(names, ids.Keys.OrderBy(n => n));
-            Assert.Equal(ids, RegisterMetrics(machineId, names));
-
-            var data = new com.alvirel.ee.rest.controller.request.MetricDataRequest(Log, _communicator, machineId, AgentContext.AccountKey, null, "0");
-            data.setTimestamp(DateTime.UtcNow);
-            var identifier = new RawMetricIdentifier(names[0], MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER, AgentType.MACHINE_AGENT);
-            identifier.setId(Convert.ToInt64(ids[names[0]]));
-            data.addMetric(new RawMetricData(identifier, new RawMetricValue(42, 1, 42, 42, 42)));
-
-            Assert.False(data.sendRequest().isExceptionHappened());
-            var sent = Com.Ralbevel.Ee.Dto.Pb.RawMetricDataList.Parser.ParseFrom(Posted("metrics_PB_", "metric"));
-            Assert.Equal(Convert.ToInt64(ids[names[0]]), sent.RawmetricdataList.Single().MetricIdentifier.Id);
-        }
-
-        [Fact]
         public void MachineSnapshotsArrive()
         {
             string machineId = Register("host-a");
@@ -135,14 +115,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         {
             var request = new SystemAgentReregistrationRequest(Log, _communicator, machineId, AgentContext.AccountKey);
             return new SystemAgentReregistrationRequest(request.sendRequest(), Log);
-        }
-
-        private Dictionary<string, string> RegisterMetrics(string machineId, string[] names)
-        {
-            var request = new com.ralbevel.ee.rest.controller.request.MetricRegistrationRequest(Log, _communicator, machineId, AgentContext.AccountKey, "0", "0");
-            request.setUnregisteredMetrics(names.Select(n => new RawMetricIdentifier(n, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER, AgentType.MACHINE_AGENT)).ToList(), AgentType.MACHINE_AGENT);
-            var response = new com.ralbevel.ee.rest.controller.request.MetricRegistrationRequest(request.sendRequest().getResponseBody(), Log);
-            return new Dictionary<string, string>((IDictionary<string, string>)response.getRegisteredMetrics());
         }
 
         /// <summary>

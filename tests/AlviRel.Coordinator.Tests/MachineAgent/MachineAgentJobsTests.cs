@@ -11,6 +11,11 @@ using AlviRel.Coordinator.MachineAgent;
 using AlviRel.Coordinator.MachineAgent.Events;
 using AlviRel.Utils.Communication;
 using com.alvirel.ee.agent.commonservices.eventgeneration.events;
+using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
+using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
+using com.alvirel.ee.agent.systemagent.components.monitormanager.managed;
+using RawMetricValue = com.alvirel.ee.controller.api.dto.RawMetricValue;
+using AlviRel.Log;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.events;
 using com.alvirel.ee.util.csspecific.collections;
@@ -118,6 +123,26 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/events_PB_")).RawBody));
             var events = Com.Ralbevel.Ee.Dto.Pb.ProtocolBufferAgentEventData.Parser.ParseFrom(payload.GetFirstValueByKey("agent-events"));
             Assert.Equal("Machine Agent Started", events.AgentedList.Single().Summary);
+        }
+
+        [Fact]
+        public void MetricsAreRegisteredThenSentWithTheirIds()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            var sender = new SystemAgentMetricSender(null, LogManager.GetLogger("MachineAgentJobsTests"), 0, "127.0.0.1", AgentContext.MachineID, AgentType.MACHINE_AGENT, null, null);
+            var metric = new AgentRawMetricData();
+            metric.setMetricIdentifier(new AgentRawMetricIdentifier("Hardware Resources|CPU|%Busy", MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER));
+            metric.setMetricValue(new RawMetricValue(42, 1, 42, 42, 42));
+
+            IList<AgentRawMetricData> registered = sender.registerMetrics(new List<AgentRawMetricData> { metric }, null);
+            sender.publish(new MetricsForTimeslice(DateTime.UtcNow, new RawMetrics(registered.ToArray(), AgentRawMetricData.EMPTY_ARRAY)));
+
+            long id = registered.Single().getMetricIdentifier().getId();
+            Assert.True(id > 0);
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/metrics_PB_")).RawBody));
+            Assert.Equal(id, Com.Ralbevel.Ee.Dto.Pb.RawMetricDataList.Parser.ParseFrom(payload.GetFirstValueByKey("metric")).RawmetricdataList.Single().MetricIdentifier.Id);
         }
     }
 }
