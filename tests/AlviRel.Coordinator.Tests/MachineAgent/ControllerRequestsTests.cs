@@ -70,19 +70,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         }
 
         [Fact]
-        public void MachineSnapshotsArrive()
-        {
-            string machineId = Register("host-a");
-            var snapshots = new MachineSnapshotDataList();
-            snapshots.MachineSnapshotDataList_.Add(new MachineSnapshotData());
-            var request = new SnapshotDataRequest(Log, _communicator, machineId, AgentContext.AccountKey, null, null, 0);
-            request.setMachineSnapshotData(ProtobufPayload.Convert(snapshots));
-
-            Assert.True(new SnapshotDataRequest(request.sendRequest(), Log).isStatusSuccess());
-            Assert.Single(MachineSnapshotDataList.Parser.ParseFrom(Posted("snapshotdata_PB_", "machine-snapshot-data")).MachineSnapshotDataList_);
-        }
-
-        [Fact]
         public void AppWideConfigurationAnswersTheApplicationsAskedForAndStopReporting()
         {
             string machineId = Register("host-a");

@@ -9,6 +9,7 @@ using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
 using AlviRel.Coordinator.MachineAgent;
 using AlviRel.Coordinator.MachineAgent.Events;
+using AlviRel.Coordinator.MachineSnapshot;
 using AlviRel.Utils.Communication;
 using com.alvirel.ee.agent.commonservices.eventgeneration.events;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
@@ -143,6 +144,21 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             var payload = new ProtobufPayload();
             payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/metrics_PB_")).RawBody));
             Assert.Equal(id, Com.Ralbevel.Ee.Dto.Pb.RawMetricDataList.Parser.ParseFrom(payload.GetFirstValueByKey("metric")).RawmetricdataList.Single().MetricIdentifier.Id);
+        }
+
+        [Fact]
+        public void MachineSnapshotsArrive()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            var reporter = new MachineSnapshotReporter();
+            reporter.Queue(new MachineSnapshotData());
+
+            reporter.run();
+
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/snapshotdata_PB_")).RawBody));
+            Assert.Single(MachineSnapshotDataList.Parser.ParseFrom(payload.GetFirstValueByKey("machine-snapshot-data")).MachineSnapshotDataList_);
         }
     }
 }
