@@ -21,8 +21,9 @@ using Xunit;
 namespace AlviRel.Coordinator.Tests.MachineAgent
 {
     /// <summary>
-    /// The machine agent's controller requests, as the coordinator's request factory builds them on
-    /// the communicator made from the controller configuration, against the controller stand-in.
+    /// The machine agent's app-wide configuration request, as the coordinator's request factory
+    /// builds it on the communicator made from the controller configuration, against the controller
+    /// stand-in.
     /// </summary>
     public class ControllerRequestsTests : IDisposable
     {
@@ -43,30 +44,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         public void Dispose()
         {
             _controller.Dispose();
-        }
-
-        [Fact]
-        public void RegistrationSetsMachineIdAndAccountKey()
-        {
-            var request = new SystemAgentRegistrationRequest(Log, _communicator, null);
-            request.setHostIdentifyingInfo("host-a");
-            ISystemAgentRegistrationRequest response = new SystemAgentRegistrationRequest(request.sendRequest(), Log);
-            string machineId = response.getMachineID();
-
-            Assert.Equal(machineId, AgentContext.MachineID);
-            Assert.Equal("key-1", AgentContext.AccountKey);
-            Assert.Equal("key-1", response.getAccountKey());
-            Assert.Equal(machineId, Register("host-a"));
-            Assert.NotEqual(machineId, Register("host-b"));
-        }
-
-        [Fact]
-        public void ReregistrationIsAskedOnlyOfMachinesTheControllerDoesNotKnow()
-        {
-            string machineId = Register("host-a");
-
-            Assert.False(Reregistration(machineId).isSystemAgentReregistrationRequested());
-            Assert.True(Reregistration("999").isSystemAgentReregistrationRequested());
         }
 
         [Fact]
@@ -96,22 +73,6 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             request.setAgentVersion("1.0");
             request.setApplicationName("Shop");
             return new SystemAgentRegistrationRequest(request.sendRequest(), Log).getMachineID();
-        }
-
-        private SystemAgentReregistrationRequest Reregistration(string machineId)
-        {
-            var request = new SystemAgentReregistrationRequest(Log, _communicator, machineId, AgentContext.AccountKey);
-            return new SystemAgentReregistrationRequest(request.sendRequest(), Log);
-        }
-
-        /// <summary>
-        /// The value under the key in the last protobuf payload posted to the endpoint.
-        /// </summary>
-        private byte[] Posted(string endpoint, string key)
-        {
-            var payload = new ProtobufPayload();
-            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/" + endpoint)).RawBody));
-            return payload.GetFirstValueByKey(key);
         }
     }
 }

@@ -33,7 +33,8 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "AlviRelMachineAgent" + Guid.NewGuid().ToString("N"));
         private readonly string _previousFolder = Environment.GetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder);
-        private readonly ControllerServer _controller;
+        private readonly int _port;
+        private ControllerServer _controller;
 
         public MachineAgentJobsTests()
         {
@@ -41,6 +42,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
+            _port = port;
             _controller = new ControllerServer(port, "customer1", "key-1");
             Directory.CreateDirectory(Path.Combine(_root, "Config"));
             File.WriteAllText(Path.Combine(_root, "Config", "config.xml"),
@@ -87,8 +89,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void NodesOfAnExitedProcessAreMarkedHistorical()
         {
-            CoordinatorService.Instance.InitManagers(true, true);
-            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            StartAndRegister();
             HistoricalNodeUpdater.RegisterNodeForPurging(4711, 17);
             HistoricalNodeUpdater.MarkProcessDead(4711);
 
@@ -110,8 +111,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void MachineAgentStartedEventArrives()
         {
-            CoordinatorService.Instance.InitManagers(true, true);
-            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            StartAndRegister();
             var timeslice = new EventsForTimeslice(DateTime.UtcNow);
             timeslice.setApplicationEvents(new List<AgentEventData>
             {
@@ -129,8 +129,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void MetricsAreRegisteredThenSentWithTheirIds()
         {
-            CoordinatorService.Instance.InitManagers(true, true);
-            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            StartAndRegister();
             var sender = new SystemAgentMetricSender(null, LogManager.GetLogger("MachineAgentJobsTests"), 0, "127.0.0.1", AgentContext.MachineID, AgentType.MACHINE_AGENT, null, null);
             var metric = new AgentRawMetricData();
             metric.setMetricIdentifier(new AgentRawMetricIdentifier("Hardware Resources|CPU|%Busy", MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER));
@@ -149,8 +148,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void MachineSnapshotsArrive()
         {
-            CoordinatorService.Instance.InitManagers(true, true);
-            Assert.True(SpinWait.SpinUntil(() => !string.IsNullOrEmpty(AgentContext.AccountKey) && !string.IsNullOrEmpty(AgentContext.MachineID), 20000));
+            StartAndRegister();
             var reporter = new MachineSnapshotReporter();
             reporter.Queue(new MachineSnapshotData());
 
@@ -159,6 +157,25 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             var payload = new ProtobufPayload();
             payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/snapshotdata_PB_")).RawBody));
             Assert.Single(MachineSnapshotDataList.Parser.ParseFrom(payload.GetFirstValueByKey("machine-snapshot-data")).MachineSnapshotDataList_);
+        }
+
+        [Fact]
+        public void AControllerThatLostTheMachineAsksItToRegisterAgain()
+        {
+            StartAndRegister();
+            var channel = CoordinatorService.Instance.MachineAgentManager.getRegistrationChannel();
+            Assert.Null(channel.checkIfReregistrationRequested());
+
+            _controller.Dispose();
+            _controller = new ControllerServer(_port, "customer1", "key-1");
+
+            Assert.False(channel.checkIfReregistrationRequested().isMoveNode());
+        }
+
+        private void StartAndRegister()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => CoordinatorService.Instance.MachineAgentManager.getRegistrationChannel()?.isRegistered() ?? false, 20000));
         }
     }
 }
