@@ -95,7 +95,8 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
             new HistoricalNodeUpdater().run();
 
-            Assert.Contains(17L, _controller.HistoricalNodes);
+            // The updater the agent scheduled may have taken the node first and still be sending it.
+            Assert.True(SpinWait.SpinUntil(() => _controller.HistoricalNodes.Contains(17L), 10000));
         }
 
         [Fact]
