@@ -4,6 +4,11 @@ namespace com.alvirel.ee.util.clock
 {
     public static class ClockUtilsHelper
     {
+        public static long convertNanoSecstoMilliSecs(long nanos)
+        {
+            return nanos / 1000000L;
+        }
+
         /// <summary>
         /// The UTC date of a Java millisecond timestamp.
         /// </summary>
@@ -33,15 +38,29 @@ namespace com.alvirel.ee.util.clock
         /// </summary>
         public static string getTimestampStringInCurrentTimeZone(long timestamp)
         {
-            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+            return getDateFromLong(timestamp).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        public static string millisToDefaultLocaleString(long timestamp)
+        {
+            return getDateFromLong(timestamp).ToLocalTime().ToString();
         }
 
         /// <summary>
-        /// Whole milliseconds in a nanosecond duration.
+        /// The minute of the hour (UTC) of a Java millisecond timestamp.
         /// </summary>
-        public static long convertNanoSecstoMilliSecs(long nanos)
+        public static int getMinute(long timestamp)
         {
-            return nanos / 1000000L;
+            return getDateFromLong(timestamp).Minute;
+        }
+
+        /// <summary>
+        /// The timestamp's hour with the minute set to the one given and no seconds.
+        /// </summary>
+        public static long getTimeInMillisMinuteRounded(long timestamp, int minute)
+        {
+            long hourStart = timestamp - timestamp % (60 * ClockUtils.MINUTE_IN_MILLIS);
+            return hourStart + minute * ClockUtils.MINUTE_IN_MILLIS;
         }
     }
 }

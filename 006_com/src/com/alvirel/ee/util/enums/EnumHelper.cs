@@ -14,11 +14,8 @@ namespace com.alvirel.ee.util.enums {
             return getName<T>(enumVal, t);
         }
 
-        /// <summary>
-        /// The name of an enum constant.
-        /// </summary>
         public static string getNameForEnumConstant<T>(T t) where T : struct {
-            return getName<T>(t);
+            return getName<T>(Convert.ToInt32(t), t);
         }
 
         public static string? getName<T>(T t) where T : struct {

@@ -67,6 +67,14 @@ namespace com.alvirel.ee.util.stringop
             return StringOperationsHelper.safeParseInteger(str == null ? null : str.Trim(), defaultInt);
         }
 
+        /// <summary>
+        /// -1 when the text is not an integer.
+        /// </summary>
+        public static int safeParseInteger(string str)
+        {
+            return safeParseInteger(str, -1);
+        }
+
         public static long safeParseLong(string str)
         {
             return safeParseLong(str, 0L);
@@ -103,6 +111,27 @@ namespace com.alvirel.ee.util.stringop
         public static string[] Split(string str, char separator)
         {
             return str.Split(separator);
+        }
+
+        /// <summary>
+        /// The method of a JIT-compiled JRuby class "ruby.jit.method_digest": the text between the
+        /// prefix and the last '_'; null for other names.
+        /// </summary>
+        public static string resolveJRubyScriptMethodName(string className, AlviRel.Log.ILogger logger)
+        {
+            const string prefix = "ruby.jit.";
+            if (className == null || !className.StartsWith(prefix, StringComparison.Ordinal))
+            {
+                return null;
+            }
+            string name = className.Substring(prefix.Length);
+            int digestStart = name.LastIndexOf('_');
+            string method = digestStart > 0 ? name.Substring(0, digestStart) : name;
+            if (logger.IsDebugEnabled)
+            {
+                logger.Debug("JRuby class " + className + " resolved to method " + method);
+            }
+            return method.Length == 0 ? null : method;
         }
 
         /// <summary>
@@ -408,6 +437,25 @@ namespace com.alvirel.ee.util.stringop
         public static string fixNameForMetric(string name, char replacement)
         {
             return name == null ? null : name.Replace('|', replacement).Replace(',', replacement).Replace(':', replacement);
+        }
+
+        public static string[] parseSeparatedStringToArray(string str, string separator)
+        {
+            return parseSeparatedString(str, separator).ToArray();
+        }
+
+        /// <summary>
+        /// Throws FormatException when a part is not an integer.
+        /// </summary>
+        public static int[] parseCommaSeparatedStringAsIntArray(string str, string separator)
+        {
+            List<string> parts = parseSeparatedString(str, separator);
+            int[] result = new int[parts.Count];
+            for (int i = 0; i < parts.Count; i++)
+            {
+                result[i] = int.Parse(parts[i]);
+            }
+            return result;
         }
 
         /// <summary>
