@@ -18,13 +18,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger
 	    int value = 23;
 	    return value;
 	  }
-	  /// <summary>
-	  /// The agent's copy of this class names the same value the custom logger interceptor's id.
-	  /// </summary>
-	  internal static int getCustomLoggerInterceptorId()
-	  {
-	    return getInitialHashValue();
-	  }
     internal sealed class NameHolder {
       internal System.String name;
       internal NameHolder() { }
