@@ -128,7 +128,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request
         // since this is a pooled object, we initialize this once and 
         // use this when we want to reset this class!
         private readonly IHttpRequestReflector statelessRequestReflector
-                = new WrappedServletRequestAccessor();
+                = RequestReflector.getInstance();
         /*
          *  BEGIN: Pooled Object Methods
          */
