@@ -288,9 +288,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
                 logger.Info($"Found system property {ALVIREL_READ_ONLY_ENVIRONMENT} = {property}");
                 readOnlyEnvironment = com.alvirel.ee.util.stringop.StringOperations.safeParseBoolean(property, false);
             }
-            if (com.alvirel.utils.ReadOnlyEnvironmentMarker.isNodePropertySet())
+            if (ReadOnlyEnvironmentMarker.isNodePropertySet())
             {
-                readOnlyEnvironment = com.alvirel.utils.ReadOnlyEnvironmentMarker.isReadOnlyEnvironmentNodePropertyEnabled();
+                readOnlyEnvironment = ReadOnlyEnvironmentMarker.isReadOnlyEnvironmentNodePropertyEnabled();
             }
             logger.Info($"Setting Read-only Environment: {readOnlyEnvironment}");
 
@@ -400,7 +400,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
             btDataLifecycleManager.registerListener(apiTransactionDelegate);
             configManager.registerConfigDataChangeListener("TransactionMonitoringService", this);
 
-            com.alvirel.ee.agent.appagent.kernel.custom.config.data.CustomConfig customConfig = serviceConfig.getCustomConfig();
+            com.alvirel.ee.agent.appagent.kernel.spi.data.IServiceConfigData customConfig = serviceConfig.getCustomConfig();
             com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CustomBackendMatcher customBackendMatcher = new com.alvirel.ee.agent.appagent.services.transactionmonitor.common.CustomBackendMatcher(customConfig);
 
             // Only the keys in this list are delivered to servicePropertyChanged by this

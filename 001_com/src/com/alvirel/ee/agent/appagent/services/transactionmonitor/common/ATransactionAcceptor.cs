@@ -80,7 +80,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         }
 
         public ATransactionAcceptor(ITransactionMonitor transactionMonitor, AgentProperties agentProperties)
-            : this(transactionMonitor, agentProperties, null)
+            : this(transactionMonitor, agentProperties, (IServiceEndpointDetector)null)
         {
         }
 

@@ -48,7 +48,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 	/// <seealso cref="ThreadLocal"/> object. Note that we do not hold reference to the Tomcat's request or response objects here
 	/// as these objects may get re-used for making another business transaction.
 	/// </summary>
-	public class CurrentTransactionContext : RequestDataStoreDelegate, ICurrentTransactionContext
+	public class CurrentTransactionContext : RequestDataStoreDelegate, ICurrentTransactionContext, com.alvirel.ee.agent.util.IMonitoredObject
 	{
 
 		private static readonly AlviRel.Log.ILogger logger = new AlviRel.Log.LazyLogger("com.alvirel.tm.CurrentTransactionContext");
@@ -599,6 +599,21 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 		public virtual void setTransactionEnded(bool transactionEnded)
 		{
 			this.transactionEnded = transactionEnded;
+		}
+
+		/// <summary>
+		/// The object monitor logs a context that outlives its transaction, with the stack that
+		/// created it when leak monitoring captured one.
+		/// </summary>
+		public virtual bool shouldLogIfStillAlive()
+		{
+			return !transactionEnded;
+		}
+
+		public virtual string getLogStringIfStillAlive()
+		{
+			return "Transaction context still alive: " + ToString()
+				+ (stackTraceAtStart == null ? "" : ", created at " + ThreadUtil.getStackSummary(stackTraceAtStart));
 		}
 
 		public virtual string getActivityName()
