@@ -27,11 +27,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             };
         }
         /// <summary>
-        /// Always returns null.
+        /// The per-component query map of a request that pools its maps. No pool is kept, so each
+        /// checkout is a new map (RequestDataStore stores it under the component and fills it).
         /// </summary>
-        internal static ADMap<string, ADMap<string, SnapshotExitCall>> checkoutComponentQueryMap()
+        internal static ADMap<string, SnapshotExitCall> checkoutComponentQueryMap()
         {
-            return null;
+            return new ADHashMap<string, SnapshotExitCall>();
         }
     }
 }

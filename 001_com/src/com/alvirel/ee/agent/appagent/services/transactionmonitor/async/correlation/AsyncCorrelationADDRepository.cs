@@ -257,7 +257,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correl
 					if (asyncCorrelationADDRepository.reachedLimit)
 					{
 						EventType? type = EventType.AGENT_ASYNC_ADD_REG_LIMIT_REACHED;
-						IInternalEventGenerator iInternalEventGenerator = asyncCorrelationADDRepository.eventService.getInternalEventGenerator();
+						var iInternalEventGenerator = asyncCorrelationADDRepository.eventService.getInternalEventGenerator();
 						// Limits the limit reached event to one per 900000 ms, which is 15
 						// minutes.
 						if (iInternalEventGenerator.lastEventTimedOut(type, MAX_ADD_REGISTRATION_EVENT_INTERVAL))
