@@ -8,6 +8,7 @@ using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.spi;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.csspecific.collections;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.util.nullable;
 using com.alvirel.ee.util.stringop;
 using com.alvirel.org.w3c.dom;

@@ -125,7 +125,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.dotnet.poco.
 					classMatch.RuleName = config.getBusinessTransactionName() ?? string.Empty;
 				}
 
-				foreach (StringMatch methodMatch in matchRule.getMethodMatch())
+				foreach (com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatch methodMatch in matchRule.getMethodMatch())
 				{
 					// The id assigned in applyRules travels with each method match so the
 					// transformation can later be cancelled by id.
