@@ -33,7 +33,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 					}
 					if (timeoutValue != 0)
 					{
-						currentRequestContext.setAutoPurgeAfter(timeoutValue);
+						currentRequestContext.setAutoPurgeAfter(timeoutValue, txMonitor.getBTContext());
 					}
 				}
 				setupForwardAffinity = false;

@@ -8,7 +8,7 @@ using System.Text;
 namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 {
     /// <summary>
-    /// Holds the state of one custom exit call. The exit type falls back to CUSTOM_SYNC or
+    /// Holds the state of one custom exit call. The exit type falls back to CUSTOM or
     /// CUSTOM_ASYNC, chosen by the synchronous flag, when no type name is given or when the name
     /// cannot be parsed.
     /// </summary>
@@ -39,7 +39,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
             {
                 if (StringOperations.isEmpty(exitType))
                 {
-                    exitPointType = synchronous ? TransactionExitPointType.CUSTOM_SYNC : TransactionExitPointType.CUSTOM_ASYNC;
+                    exitPointType = synchronous ? TransactionExitPointType.CUSTOM : TransactionExitPointType.CUSTOM_ASYNC;
                 }
                 else
                 {
@@ -50,7 +50,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
             {
                 // A name that does not parse does not fail construction; it gets the same default
                 // type as an empty name.
-                exitPointType = synchronous ? TransactionExitPointType.CUSTOM_SYNC : TransactionExitPointType.CUSTOM_ASYNC;
+                exitPointType = synchronous ? TransactionExitPointType.CUSTOM : TransactionExitPointType.CUSTOM_ASYNC;
             }
         }
 
