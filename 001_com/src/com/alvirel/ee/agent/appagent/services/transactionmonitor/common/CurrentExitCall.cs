@@ -64,10 +64,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         private string snapshotSequenceString;
         private long exitId;
         /// <summary>
-        /// Boxed value taken from the shared cecCounter when the object is built. Each instance
+        /// Value taken from the shared cecCounter when the object is built. Each instance
         /// therefore gets a distinct, increasing number for the life of the process.
         /// </summary>
-        private readonly object cecId;
+        private readonly long cecId;
         /// <summary>
         /// Sets the unit of both startTime and elapsedTime: true means nanoseconds, false means
         /// milliseconds.
@@ -601,7 +601,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             this.snapshotSequenceString = snapshotSequenceString;
         }
 
-        public virtual object getCecId()
+        public virtual long getCecId()
         {
             return cecId;
         }

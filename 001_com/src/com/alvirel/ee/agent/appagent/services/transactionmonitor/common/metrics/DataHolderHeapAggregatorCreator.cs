@@ -30,7 +30,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
         {
             // Only the exit type and subtype go into the key, so all exits of one type and subtype
             // share a single heap allocation aggregator.
-            return parent.safeGetAggregator(new BackendPerformanceCounter(exitType, exitSubtype, com.alvirel.ee.agent.commonservices.transactionmonitor.BTPerformanceCounterType.HEAP_ALLOCATIONS));
+            return parent.safeGetAggregator(new BackendPerformanceCounter(exitType, exitSubtype, BTPerformanceCounterType.HEAP_ALLOCATIONS));
         }
     }
 }

@@ -34,7 +34,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		{
 			if (savedMetricId == null)
 			{
-				com.alvirel.ee.metrics.boot.PerformanceCounter appAgentCtr = new com.alvirel.ee.metrics.boot.PerformanceCounter(generateMetricRoot(), com.alvirel.ee.agent.services.transactionmonitor.impl.InfoPointPerformanceCounterTypeHelper.getID(type));
+				com.alvirel.ee.metrics.boot.PerformanceCounter appAgentCtr = new com.alvirel.ee.metrics.boot.PerformanceCounter(generateMetricRoot(), InfoPointPerformanceCounterTypeHelper.getID(type));
 				if (logger.IsTraceEnabled)
 				{
 					logger.Trace($"Application Counter Generated [{appAgentCtr}]");
