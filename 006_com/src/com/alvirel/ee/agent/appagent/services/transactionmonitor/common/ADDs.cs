@@ -28,7 +28,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 		/// <summary>
 		/// This method is to be used for collecting Application Diagnostic Data
 		/// </summary>
-		public static ApplicationDiagnosticData createAppDiagnosticData(string key, string addName, string addSummary, System.Nullable<ApplicationDiagnosticDataType> type, ns<string, string> metaInfo)
+		public static ApplicationDiagnosticData createAppDiagnosticData(string key, string addName, string addSummary, System.Nullable<ApplicationDiagnosticDataType> type, ADMap<string, string> metaInfo)
 		{
 			// The metadata map is converted to name-value pairs before it is stored.
 			ApplicationDiagnosticData addData = createAppDiagnosticData(key, addName, addSummary, type);
