@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -6,6 +7,19 @@ using System.Net.Sockets;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
+using AlviRel.Coordinator.MachineAgent;
+using AlviRel.Coordinator.MachineAgent.Events;
+using AlviRel.Coordinator.MachineSnapshot;
+using AlviRel.Utils.Communication;
+using com.alvirel.ee.agent.commonservices.eventgeneration.events;
+using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
+using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
+using com.alvirel.ee.agent.systemagent.components.monitormanager.managed;
+using RawMetricValue = com.alvirel.ee.controller.api.dto.RawMetricValue;
+using AlviRel.Log;
+using com.alvirel.ee.controller.api.constants;
+using com.alvirel.ee.events;
+using com.alvirel.ee.util.csspecific.collections;
 using ControllerStub;
 using Xunit;
 
@@ -19,7 +33,8 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "AlviRelMachineAgent" + Guid.NewGuid().ToString("N"));
         private readonly string _previousFolder = Environment.GetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder);
-        private readonly ControllerServer _controller;
+        private readonly int _port;
+        private ControllerServer _controller;
 
         public MachineAgentJobsTests()
         {
@@ -27,6 +42,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
+            _port = port;
             _controller = new ControllerServer(port, "customer1", "key-1");
             Directory.CreateDirectory(Path.Combine(_root, "Config"));
             File.WriteAllText(Path.Combine(_root, "Config", "config.xml"),
@@ -36,6 +52,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
         public void Dispose()
         {
+            CoordinatorService.SetMachineAgentDisabledStatus(false);
             CoordinatorService.Instance.MachineAgentManager?.stop();
             _controller.Dispose();
             Environment.SetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder, _previousFolder);
@@ -52,6 +69,114 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.False(string.IsNullOrEmpty(AgentContext.MachineID));
             Assert.Equal("key-1", CoordinatorService.Instance.MachineAgentManager.getAccountKey());
             Assert.Contains(_controller.Received, r => r.Path == "/controller/instance/" + AgentContext.MachineID + "/current-time");
+        }
+
+        [Fact]
+        public void AssignedConfigurationIsPulledBackedUpAndLoaded()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            string configFile = Path.Combine(_root, "Config", "config.xml");
+            string assigned = File.ReadAllText(configFile).Replace("SampleApp", "AssignedApp");
+            _controller.AssignDeployerConfiguration(Environment.MachineName, assigned);
+
+            CoordinatorService.Instance.PullDeployerConfigFromController();
+
+            Assert.Contains("AssignedApp", File.ReadAllText(configFile));
+            Assert.Contains("SampleApp", File.ReadAllText(Directory.GetFiles(Path.Combine(_root, "Config"), "config-*.xml", SearchOption.AllDirectories).Single()));
+            Assert.Contains("assignedapp", Configuration.Instance.ApplicationNames.Keys);
+        }
+
+        [Fact]
+        public void NodesOfAnExitedProcessAreMarkedHistorical()
+        {
+            StartAndRegister();
+            HistoricalNodeUpdater.RegisterNodeForPurging(4711, 17);
+            HistoricalNodeUpdater.MarkProcessDead(4711);
+
+            new HistoricalNodeUpdater().run();
+
+            // The updater the agent scheduled may have taken the node first and still be sending it.
+            Assert.True(SpinWait.SpinUntil(() => _controller.HistoricalNodes.Contains(17L), 10000));
+        }
+
+        [Fact]
+        public void StopReportingFromTheControllerDisablesTheMachineAgent()
+        {
+            _controller.StopAgentFromReporting = true;
+
+            CoordinatorService.Instance.InitManagers(true, true);
+
+            Assert.True(SpinWait.SpinUntil(() => CoordinatorService.Instance.MachineAgentManager.MachineAgentDisabled, 20000));
+        }
+
+        [Fact]
+        public void MachineAgentStartedEventArrives()
+        {
+            StartAndRegister();
+            var timeslice = new EventsForTimeslice(DateTime.UtcNow);
+            timeslice.setApplicationEvents(new List<AgentEventData>
+            {
+                new AgentEventData(1000L, NotificationSeverity.INFO, EventType.AGENT_STATUS, new ADHashMap<string, string>(), "Machine Agent Started")
+            });
+
+            Assert.True(new EventSender(CoordinatorService.Instance.MachineAgentManager).publish(timeslice));
+
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/events_PB_")).RawBody));
+            var events = Com.Ralbevel.Ee.Dto.Pb.ProtocolBufferAgentEventData.Parser.ParseFrom(payload.GetFirstValueByKey("agent-events"));
+            Assert.Equal("Machine Agent Started", events.AgentedList.Single().Summary);
+        }
+
+        [Fact]
+        public void MetricsAreRegisteredThenSentWithTheirIds()
+        {
+            StartAndRegister();
+            var sender = new SystemAgentMetricSender(null, LogManager.GetLogger("MachineAgentJobsTests"), 0, "127.0.0.1", AgentContext.MachineID, AgentType.MACHINE_AGENT, null, null);
+            var metric = new AgentRawMetricData();
+            metric.setMetricIdentifier(new AgentRawMetricIdentifier("Hardware Resources|CPU|%Busy", MetricAggregatorType.AVERAGE, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER));
+            metric.setMetricValue(new RawMetricValue(42, 1, 42, 42, 42));
+
+            IList<AgentRawMetricData> registered = sender.registerMetrics(new List<AgentRawMetricData> { metric }, null);
+            sender.publish(new MetricsForTimeslice(DateTime.UtcNow, new RawMetrics(registered.ToArray(), AgentRawMetricData.EMPTY_ARRAY)));
+
+            long id = registered.Single().getMetricIdentifier().getId();
+            Assert.True(id > 0);
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/metrics_PB_")).RawBody));
+            Assert.Equal(id, Com.Ralbevel.Ee.Dto.Pb.RawMetricDataList.Parser.ParseFrom(payload.GetFirstValueByKey("metric")).RawmetricdataList.Single().MetricIdentifier.Id);
+        }
+
+        [Fact]
+        public void MachineSnapshotsArrive()
+        {
+            StartAndRegister();
+            var reporter = new MachineSnapshotReporter();
+            reporter.Queue(new MachineSnapshotData());
+
+            reporter.run();
+
+            var payload = new ProtobufPayload();
+            payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/snapshotdata_PB_")).RawBody));
+            Assert.Single(MachineSnapshotDataList.Parser.ParseFrom(payload.GetFirstValueByKey("machine-snapshot-data")).MachineSnapshotDataList_);
+        }
+
+        [Fact]
+        public void AControllerThatLostTheMachineAsksItToRegisterAgain()
+        {
+            StartAndRegister();
+            var channel = CoordinatorService.Instance.MachineAgentManager.getRegistrationChannel();
+            Assert.Null(channel.checkIfReregistrationRequested());
+
+            _controller.Dispose();
+            _controller = new ControllerServer(_port, "customer1", "key-1");
+
+            Assert.False(channel.checkIfReregistrationRequested().isMoveNode());
+        }
+
+        private void StartAndRegister()
+        {
+            CoordinatorService.Instance.InitManagers(true, true);
+            Assert.True(SpinWait.SpinUntil(() => CoordinatorService.Instance.MachineAgentManager.getRegistrationChannel()?.isRegistered() ?? false, 20000));
         }
     }
 }
