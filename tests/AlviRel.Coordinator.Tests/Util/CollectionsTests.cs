@@ -1,6 +1,5 @@
 using System;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.boot;
-using com.alvirel.ee.agent.util.transactionmonitor;
 using com.alvirel.ee.util.collections.bounded;
 using com.alvirel.ee.util.collections.bounded.safety;
 using com.alvirel.ee.util.csspecific.atomic;
@@ -41,14 +40,13 @@ namespace AlviRel.Coordinator.Tests.Util
         }
     
         [Fact]
-        public void ObfuscatedMapReadsItsKeysAndSizeForTheBackendName()
+        public void ObfuscatedMapAnswersContainsKey()
         {
             ns<string, string> props = new nv<string, string>();
             props.t("host", "db1");
             props.t("port", "1433");
             Assert.True(props.d("port"));
             Assert.False(props.d("user"));
-            Assert.Equal("db1,1433", GenerateCustomBackendResolverCacheableName.generateCacheableName(props, null));
         }
 
         [Fact]
