@@ -43,7 +43,7 @@ namespace com.alvirel.ee.agent.util
 			foreach (System.Collections.DictionaryEntry variable in Environment.GetEnvironmentVariables())
 			{
 				// Keys are unique in the source, so each assignment adds a new entry.
-				map[variable.Key.ToString()] = variable.Value.ToString();
+				map.put(variable.Key.ToString(), variable.Value.ToString());
 			}
 			return map;
 		}

@@ -17,6 +17,7 @@ using static com.alvirel.ee.util.collections.CollectionHelper;
 using static com.alvirel.ee.util.nullable.NullableTypeUtil;
 using static com.alvirel.ee.util.stringop.StringOperations;
 using static com.alvirel.ee.util.stringop.StringRegexOperations;
+using StringMatch = com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatch;
 
 namespace com.alvirel.ee.agent.util.scrub
 {
