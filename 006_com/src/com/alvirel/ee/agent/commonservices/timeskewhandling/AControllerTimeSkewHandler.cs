@@ -10,6 +10,8 @@ using System;
 namespace com.alvirel.ee.agent.commonservices.timeskewhandling
 {
     using ILogger = AlviRel.Log.ILogger;
+    using AgentContext = AlviRel.Agent.Communication.AgentContext;
+    using HttpCommunicator = AlviRel.Controller_api.Communication.Http.HttpCommunicator;
 
     /// <summary>
     /// Stores the skew as an absolute value plus a direction flag; both change together under
@@ -170,6 +172,25 @@ namespace com.alvirel.ee.agent.commonservices.timeskewhandling
         protected internal virtual SimpleHttpClientWrapper getHttpClient()
         {
             return null;
+        }
+
+        /// <summary>
+        /// What ControllerTimeSkewCommunicator sends with: the machine agent's registration sets
+        /// AgentContext and the coordinator holds the communicator; the app agent overrides these.
+        /// </summary>
+        protected internal virtual string getSkewRequestMachineID()
+        {
+            return AgentContext.MachineID;
+        }
+
+        protected internal virtual string getAccountKey()
+        {
+            return AgentContext.AccountKey;
+        }
+
+        protected internal virtual HttpCommunicator getControllerCommunicator()
+        {
+            return AlviRel.Coordinator.CoordinatorService.Instance.ContollerCommunicator;
         }
 
         public virtual void logRequestResponse(IAppAgentRequest request, IAppAgentRequest response)

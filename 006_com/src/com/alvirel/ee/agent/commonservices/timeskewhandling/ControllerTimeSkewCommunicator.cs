@@ -6,10 +6,8 @@ using System.Xml;
 namespace com.alvirel.ee.agent.commonservices.timeskewhandling
 {
     using XMLParseUtility = com.alvirel.ee.util.xml.XMLParseUtility;
-    using AgentContext = AlviRel.Agent.Communication.AgentContext;
     using HttpCommunicator = AlviRel.Controller_api.Communication.Http.HttpCommunicator;
     using HttpCommunicatorException = AlviRel.Controller_api.Communication.Http.HttpCommunicatorException;
-    using AlviRel.Coordinator;
     using AlviRel.Log;
 
     internal class ControllerTimeSkewCommunicator
@@ -26,20 +24,22 @@ namespace com.alvirel.ee.agent.commonservices.timeskewhandling
         {
             // Without a machine ID and account key the controller request cannot be formed, so the
             // check returns false without calling the controller.
-            if (string.IsNullOrEmpty(AgentContext.MachineID) || string.IsNullOrEmpty(AgentContext.AccountKey))
+            string machineId = handler.getSkewRequestMachineID();
+            string accountKey = handler.getAccountKey();
+            if (string.IsNullOrEmpty(machineId) || string.IsNullOrEmpty(accountKey))
             {
                 Log.Trace("Not registered");
                 return false;
             }
 
-            HttpCommunicator contollerCommunicator = CoordinatorService.Instance.ContollerCommunicator;
+            HttpCommunicator contollerCommunicator = handler.getControllerCommunicator();
 
             string responseMessage;
             try
             {
-                Uri timeSkewUri = new Uri("/controller/instance/" + AgentContext.MachineID + "/current-time", UriKind.Relative);
+                Uri timeSkewUri = new Uri("/controller/instance/" + machineId + "/current-time", UriKind.Relative);
 
-                string requestMessage = "<request><account-key>" + AgentContext.AccountKey + "</account-key></request>";
+                string requestMessage = "<request><account-key>" + accountKey + "</account-key></request>";
                 try
                 {
                     // A communicator failure is logged as a warning and returns false; any other

@@ -77,6 +77,25 @@ namespace com.alvirel.ee.agent.appagent.kernel.controller
             return this.configChannel.getNodeIDString();
         }
 
+        /// <summary>
+        /// The skew request goes out with the node's registration from the channel over the agent's
+        /// own controller communicator, not the machine agent's AgentContext and coordinator.
+        /// </summary>
+        protected internal override string getSkewRequestMachineID()
+        {
+            return this.configChannel?.getMachineID();
+        }
+
+        protected internal override string getAccountKey()
+        {
+            return this.configChannel?.getAccountKey();
+        }
+
+        protected internal override AlviRel.Controller_api.Communication.Http.HttpCommunicator getControllerCommunicator()
+        {
+            return DotNetAgent.ControllerCommunicator;
+        }
+
         public virtual void setConfigChannel(com.alvirel.ee.agent.appagent.kernel.config.xml.ConfigurationChannel configChannel)
         {
             this.configChannel = configChannel;
