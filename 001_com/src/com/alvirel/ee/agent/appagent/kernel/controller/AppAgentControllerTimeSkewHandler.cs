@@ -78,12 +78,13 @@ namespace com.alvirel.ee.agent.appagent.kernel.controller
         }
 
         /// <summary>
-        /// The skew request goes out with the node's registration from the channel over the agent's
-        /// own controller communicator, not the machine agent's AgentContext and coordinator.
+        /// The skew request goes out, once the node is registered, with the channel's machine id and
+        /// account key over the agent's own controller communicator, not the machine agent's
+        /// AgentContext and coordinator.
         /// </summary>
         protected internal override string getSkewRequestMachineID()
         {
-            return this.configChannel?.getMachineID();
+            return this.configChannel != null && this.configChannel.isRegistered() ? this.configChannel.getMachineID() : null;
         }
 
         protected internal override string getAccountKey()

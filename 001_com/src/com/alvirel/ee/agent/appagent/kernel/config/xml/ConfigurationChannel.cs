@@ -9,6 +9,7 @@ using com.alvirel.ee.agent.appagent.kernel.nonboot.spi;
 using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.agent.commonservices.config;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
+using com.alvirel.ee.agent.commonservices.timeskewhandling;
 using com.alvirel.ee.agent.commonservices.timeskewhandling.spi;
 using com.alvirel.ee.agent.resolver;
 using com.alvirel.ee.controller.api.constants;
@@ -71,6 +72,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         private volatile bool controllerCommunicationActive = true;
         private int fullConfigRequestsCount;
         private IAgentScheduledFuture pollingFuture;
+        private IAgentScheduledFuture skewFuture;
 
         internal ConfigurationChannel(AgentInfo agentInfo, AgentAccountInfo accountInfo, IAgentScheduledExecutorService scheduler, ILifeCycleManager lifeCycleManager)
         {
@@ -94,11 +96,14 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             pollingFuture = scheduler.scheduleWithFixedDelay(polling,
                 registered ? CONFIG_REFRESH_INTERVAL_SECONDS : REGISTRATION_RETRY_INTERVAL_SECONDS,
                 registered ? CONFIG_REFRESH_INTERVAL_SECONDS : REGISTRATION_RETRY_INTERVAL_SECONDS, AgentTimeUnit.SECONDS);
+            skewFuture = scheduler.scheduleWithFixedDelay(skewHandler, 0,
+                AControllerTimeSkewHandler.SKEW_CALCULATION_INTERVAL_MILLIS, AgentTimeUnit.MILLISECONDS);
         }
 
         public virtual void stop()
         {
             pollingFuture?.cancel(false);
+            skewFuture?.cancel(false);
         }
 
         /// <summary>
