@@ -66,6 +66,58 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Equal(new[] { "shop" }, ((IDictionary<string, AppWideConfiguration>)response.getAppNameVsAppWideConfig()).Keys);
         }
 
+        [Fact]
+        public void SkewRequestGoesOutWithTheHandlersOwnRegistrationAndCommunicator()
+        {
+            var handler = new OwnRegistrationSkewHandler(_communicator, Register("host-b"), "key-1");
+            long before = com.alvirel.ee.util.clock.ClockUtils.getCurrentTime();
+
+            handler.run();
+
+            Assert.NotNull(handler.ControllerTimestamp);
+            Assert.InRange(handler.ControllerTimestamp.Value, before - 1000, com.alvirel.ee.util.clock.ClockUtils.getCurrentTime() + 1000);
+        }
+
+        /// <summary>
+        /// A skew handler that, like the app agent's, sends with its own machine id, account key
+        /// and communicator rather than the coordinator's.
+        /// </summary>
+        private class OwnRegistrationSkewHandler : com.alvirel.ee.agent.commonservices.timeskewhandling.AControllerTimeSkewHandler
+        {
+            private readonly HttpCommunicator communicator;
+            private readonly string machineId;
+            private readonly string accountKey;
+
+            public OwnRegistrationSkewHandler(HttpCommunicator communicator, string machineId, string accountKey) : base(Log)
+            {
+                this.communicator = communicator;
+                this.machineId = machineId;
+                this.accountKey = accountKey;
+            }
+
+            public long? ControllerTimestamp { get; private set; }
+
+            protected internal override string getControllerHost() => "127.0.0.1";
+
+            protected internal override int getControllerPort() => 0;
+
+            protected internal override string getMachineID() => machineId;
+
+            protected internal override bool isSkewCheckDisabled() => false;
+
+            protected internal override string getSkewRequestMachineID() => machineId;
+
+            protected internal override string getAccountKey() => accountKey;
+
+            protected internal override HttpCommunicator getControllerCommunicator() => communicator;
+
+            public override void calculateSkew(long controllerTimestamp)
+            {
+                ControllerTimestamp = controllerTimestamp;
+                base.calculateSkew(controllerTimestamp);
+            }
+        }
+
         private string Register(string host)
         {
             var request = new SystemAgentRegistrationRequest(Log, _communicator, null);
