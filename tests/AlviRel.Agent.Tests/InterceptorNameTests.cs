@@ -80,5 +80,30 @@ namespace AlviRel.Agent.Tests
                 .ToList();
             Assert.Empty(clashes);
         }
+
+        private class Gatherer : ISingletonInterceptor
+        {
+            public const string Name = "Gatherer";
+
+            public Gatherer(object dataGatherer)
+            {
+            }
+
+            public SingletonInterceptorId Id => SingletonInterceptorId.DotNetPocoDataGatherer;
+            public object MethodBegin(MethodExecutionEnv env) => null;
+            public void MethodEnd(object state, MethodExecutionEnv env) { }
+            public string getName() => Name;
+        }
+
+        [Fact]
+        public void AnInterceptorBuiltByItsRuleApplierIsHandedOutOnlyOnceRegistered()
+        {
+            var factory = new InterceptorFactory(new[] { typeof(Gatherer) }, false);
+            Assert.Null(factory.GetInterceptor(Gatherer.Name));
+
+            var registered = new Gatherer(new object());
+            factory.RegisterSingletonInstance(registered);
+            Assert.Same(registered, factory.GetInterceptor(Gatherer.Name));
+        }
     }
 }

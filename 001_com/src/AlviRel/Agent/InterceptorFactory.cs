@@ -15,7 +15,7 @@ namespace AlviRel.Agent
     /// pooled, singletons registered by the rule appliers are shared, and the others are created once
     /// and shared.
     /// </summary>
-    public class InterceptorFactory
+    public partial class InterceptorFactory
     {
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.InterceptorFactory");
         private const string NoDependencyNamespace = ".NoDependency.";
@@ -73,6 +73,17 @@ namespace AlviRel.Agent
                 }
                 return null;
             }
+            IInterceptor constructed = null;
+            bool perCall = false;
+            Construct(type, ref constructed, ref perCall);
+            if (perCall)
+            {
+                return constructed;
+            }
+            if (constructed != null)
+            {
+                return _shared.GetOrAdd(name, constructed);
+            }
             if (typeof(ICachedInterceptor).IsAssignableFrom(type))
             {
                 var pool = _pools.GetOrAdd(type, t => new ConcurrentBag<IInterceptor>());
@@ -104,8 +115,23 @@ namespace AlviRel.Agent
             Log.Debug($"Registered singleton interceptor {name} ({interceptor.Id})");
         }
 
+        /// <summary>
+        /// Interceptors built by their factories or rule appliers go through Construct; a factory
+        /// that hands out one per call sets perCall, and none handed out means none for this call.
+        /// </summary>
+        partial void Construct(Type type, ref IInterceptor interceptor, ref bool perCall);
+
+        /// <summary>
+        /// A class with no parameterless constructor comes only from Construct or a registered
+        /// singleton, so there is none until then.
+        /// </summary>
         private static IInterceptor Create(Type type)
         {
+            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+            {
+                Log.Debug($"Interceptor {type.FullName} is not created by its type alone");
+                return null;
+            }
             try
             {
                 return (IInterceptor)Activator.CreateInstance(type, true);

@@ -25,7 +25,7 @@ namespace AlviRel.Agent.Interceptors
 	/// Starts a web-request transaction from the HttpContext in the first parameter and ends it
 	/// when the request task completes.
 	/// </summary>
-	internal class AspDotNetCoreInterceptor : AWebRequestInterceptor, ITaskEndInterceptor
+	internal class AspDotNetCoreInterceptor : AWebRequestInterceptor, IInterceptor, ITaskEndInterceptor
 	{
 		private IAspDotNetCoreMvcNamingInitializer _mvcNamingInitializer;
 

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using AlviRel.Agent.Services;
-using ITransactionMonitors = com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor;
 
 namespace AlviRel.Agent.Interceptors.RCE
 {
