@@ -59,9 +59,10 @@ namespace AlviRel.Agent.Tests
             Assert.Empty(unnamed);
 
             var factory = new InterceptorFactory(interceptors, false);
-            // The ASP.NET Core capture interceptors take the naming initializer and are built by
-            // AspDotNetCoreInterceptorFactory; all others are created without arguments.
-            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)))
+            // The ASP.NET Core interceptors are built by AspDotNetCoreInterceptorFactory for the
+            // framework version of the invoked object; all others are created without arguments.
+            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)
+                                                         && !t.Name.StartsWith("AspDotNetCore", StringComparison.Ordinal)))
             {
                 IInterceptor interceptor = factory.GetInterceptor(DeclaredName(type));
                 Assert.NotNull(interceptor);
