@@ -59,9 +59,10 @@ namespace AlviRel.Agent.Tests
             Assert.Empty(unnamed);
 
             var factory = new InterceptorFactory(interceptors, false);
-            // The ASP.NET Core capture interceptors take the naming initializer and are built by
-            // AspDotNetCoreInterceptorFactory; all others are created without arguments.
-            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)))
+            // The ASP.NET Core interceptors are built by AspDotNetCoreInterceptorFactory for the
+            // framework version of the invoked object; all others are created without arguments.
+            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)
+                                                         && !t.Name.StartsWith("AspDotNetCore", StringComparison.Ordinal)))
             {
                 IInterceptor interceptor = factory.GetInterceptor(DeclaredName(type));
                 Assert.NotNull(interceptor);
@@ -79,6 +80,31 @@ namespace AlviRel.Agent.Tests
                 .Select(g => g.Key + ": " + string.Join(", ", g.Select(t => t.FullName)))
                 .ToList();
             Assert.Empty(clashes);
+        }
+
+        private class Gatherer : ISingletonInterceptor
+        {
+            public const string Name = "Gatherer";
+
+            public Gatherer(object dataGatherer)
+            {
+            }
+
+            public SingletonInterceptorId Id => SingletonInterceptorId.DotNetPocoDataGatherer;
+            public object MethodBegin(MethodExecutionEnv env) => null;
+            public void MethodEnd(object state, MethodExecutionEnv env) { }
+            public string getName() => Name;
+        }
+
+        [Fact]
+        public void AnInterceptorBuiltByItsRuleApplierIsHandedOutOnlyOnceRegistered()
+        {
+            var factory = new InterceptorFactory(new[] { typeof(Gatherer) }, false);
+            Assert.Null(factory.GetInterceptor(Gatherer.Name));
+
+            var registered = new Gatherer(new object());
+            factory.RegisterSingletonInstance(registered);
+            Assert.Same(registered, factory.GetInterceptor(Gatherer.Name));
         }
     }
 }
