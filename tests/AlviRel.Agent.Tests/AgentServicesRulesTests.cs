@@ -1,5 +1,8 @@
 using System.Text;
+using System.Linq;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
+using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
+using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.configuration.impl;
@@ -106,6 +109,28 @@ namespace AlviRel.Agent.Tests
             Assert.Null(MemoryConfigCache.getConfigInfo(9102));
             Assert.Equal(9101L, MemoryConfigCache.getConfigIdForClassName("Shop.Cart"));
             Assert.Equal(9104L, MemoryConfigCache.getConfigIdForClassName("Shop.Cache"));
+        }
+        [Fact]
+        public void CountedClassesAreTheTrackedOnesAndTheLargestPerKindWithoutTheAgentsOwn()
+        {
+            var tracked = new ADHashSet<string>();
+            tracked.add("Shop.Tiny");
+            var config = new InstanceCounterConfig(1, 1, tracked, InstanceCounterConfig.DEFAULT_SYSTEM_PACKAGE_PREFIXES);
+            var histogram = new[]
+            {
+                new InstanceInfo("System.String", null, 900, 9000),
+                new InstanceInfo("Shop.Order", null, 50, 4000),
+                new InstanceInfo("AlviRel.Agent.MethodExecutionEnv", null, 70, 8000),
+                new InstanceInfo("System.Byte[]", null, 10, 20000),
+                new InstanceInfo("Shop.Cart", null, 5, 500),
+                new InstanceInfo("Shop.Tiny", null, 1, 8),
+            };
+
+            var counted = ClrHistoInstanceCounter.select(histogram, config);
+
+            Assert.Equal(new[] { "System.Byte[]", "Shop.Order", "Shop.Tiny" }, counted.Select(i => i.getClassName()));
+            Assert.Equal(new[] { "SYSTEM", "APPLICATION", "CUSTOM" }, counted.Select(i => i.getProperties().get("SUB_TYPE")));
+            Assert.Equal(50L, counted[1].getCount());
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+
+using Google.Protobuf;
+using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
 
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Communication.IPC.Proto;
@@ -89,6 +93,62 @@ namespace AlviRel.Agent.Communication.IPC
         {
             // This command takes no arguments, so an empty payload is sent.
             return _client.SendRequest(ClrPerfMetricsConfig.Parser, Command.GetClrPerfMetricsConfig, Array.Empty<byte>(), DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
+        }
+
+        /// <summary>
+        /// Null when the coordinator does not answer; otherwise whether counting is on afterwards.
+        /// </summary>
+        public bool? ControlInstanceCounting(bool enable, int processId, int clrMajorVersion, int clrMinorVersion)
+        {
+            var args = new ControlInstanceCountingArgs { Enable = enable, ProcessId = processId, ClrMajorVersion = clrMajorVersion, ClrMinorVersion = clrMinorVersion };
+            var response = _client.SendRequest(ControlInstanceCountingResponse.Parser, (Command)proto.Command.CONTROL_INSTANCE_COUNTING, AIpc.SerializeObject(args, Log), DotNetAgent.Configuration.Ipc.ResponseTimeoutDefault);
+            return response?.Enabled;
+        }
+
+        /// <summary>
+        /// Reads GetInstanceCountsResponse (repeated InstanceInfo 1 {className 1, shallowSize 2,
+        /// count 3}); null when the coordinator does not answer.
+        /// </summary>
+        public IList<InstanceInfo> GetInstanceCounts(int processId, bool x64)
+        {
+            var args = new MemoryStream();
+            var output = new CodedOutputStream(args);
+            output.WriteTag(1, WireFormat.WireType.Varint);
+            output.WriteInt32(processId);
+            output.WriteTag(2, WireFormat.WireType.Varint);
+            output.WriteInt32(x64 ? 1 : 0);
+            output.Flush();
+            byte[] body = _client.SendRequest((Command)proto.Command.GET_INSTANCE_COUNTS, args.ToArray(), DotNetAgent.Configuration.Ipc.ResponseTimeoutInstanceCounts);
+            if (body == null)
+            {
+                return null;
+            }
+            var counts = new List<InstanceInfo>();
+            var input = new CodedInputStream(body);
+            uint tag;
+            while ((tag = input.ReadTag()) != 0)
+            {
+                if (WireFormat.GetTagFieldNumber(tag) != 1)
+                {
+                    input.SkipLastField();
+                    continue;
+                }
+                var entry = new CodedInputStream(input.ReadBytes().ToByteArray());
+                string className = "";
+                ulong shallowSize = 0, count = 0;
+                while ((tag = entry.ReadTag()) != 0)
+                {
+                    switch (WireFormat.GetTagFieldNumber(tag))
+                    {
+                        case 1: className = entry.ReadString(); break;
+                        case 2: shallowSize = entry.ReadUInt64(); break;
+                        case 3: count = entry.ReadUInt64(); break;
+                        default: entry.SkipLastField(); break;
+                    }
+                }
+                counts.Add(new InstanceInfo(className, null, (long)count, (long)shallowSize));
+            }
+            return counts;
         }
     }
 }

@@ -18,5 +18,9 @@ namespace AlviRel.Agent.Communication.IPC
         string PrepareLogsForUpload(string nodeName, string appAgentIdentity);
 
         ClrPerfMetricsConfig GetClrPerfMetricsConfig();
+
+        bool? ControlInstanceCounting(bool enable, int processId, int clrMajorVersion, int clrMinorVersion);
+
+        IList<com.alvirel.ee.agent.appagent.services.objectmonitor.memory.InstanceInfo> GetInstanceCounts(int processId, bool x64);
     }
 }
