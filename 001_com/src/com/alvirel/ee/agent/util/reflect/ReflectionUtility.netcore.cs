@@ -49,6 +49,65 @@ namespace com.alvirel.ee.agent.util.reflect
         return false;
     }
 
+    public static bool declaresSuperClass(Type cls, string superClassName)
+    {
+        return cls.BaseType != null && hasName(cls.BaseType, superClassName);
+    }
+
+    public static bool declaresInterfaceRecursively(Type cls, string interfaceName)
+    {
+        foreach (Type intf in cls.GetInterfaces())
+        {
+            if (hasName(intf, interfaceName))
+                return true;
+        }
+        return false;
+    }
+
+    public static bool IsAssignableFrom(string className, Object obj)
+    {
+        for (Type type = obj.GetType(); type != null; type = type.BaseType)
+        {
+            if (hasName(type, className))
+                return true;
+        }
+        return declaresInterfaceRecursively(obj.GetType(), className);
+    }
+
+    public static bool hasAnnotation(Type cls, string annotationName)
+    {
+        foreach (Object attribute in cls.GetCustomAttributes(true))
+        {
+            if (hasName(attribute.GetType(), annotationName))
+                return true;
+        }
+        return false;
+    }
+
+    public static void printClassStructure(Type cls, StringBuilder sb)
+    {
+        BindingFlags members = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        sb.Append("Class [").Append(cls.FullName).Append("] extends [").Append(cls.BaseType == null ? null : cls.BaseType.FullName).Append("]");
+        foreach (Type intf in cls.GetInterfaces())
+        {
+            sb.Append(" implements [").Append(intf.FullName).Append("]");
+        }
+        sb.Append(Environment.NewLine);
+        foreach (FieldInfo field in cls.GetFields(members))
+        {
+            sb.Append("  field ").Append(field.FieldType.FullName).Append(' ').Append(field.Name).Append(Environment.NewLine);
+        }
+        foreach (MethodInfo method in cls.GetMethods(members))
+        {
+            sb.Append("  method ").Append(method).Append(Environment.NewLine);
+        }
+    }
+
+    private static bool hasName(Type type, string name)
+    {
+        return name == type.FullName || name == type.Name;
+    }
+
     public static string getClassSimpleName(Type methodClass)
     {
         return ReflectionUtilityCommon.getClassSimpleName(methodClass);

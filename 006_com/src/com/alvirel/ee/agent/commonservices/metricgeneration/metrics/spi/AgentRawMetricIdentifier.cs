@@ -24,12 +24,20 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi
 		private readonly MetricHoleHandlingType? holeType;
 		private readonly int hashValue;
 		private MetricAggregatorType? metricAggregatorType;
+		private readonly string liteAlertConfigId;
 
 
 		/// <summary>
 		/// Name and aggregator type are required; the rollup and hole types may be null.
 		/// </summary>
-		public AgentRawMetricIdentifier(string name, MetricAggregatorType? aggregatorType, MetricTimeRollupType? timeRollupType, MetricClusterRollupType? clusterRollupType, MetricHoleHandlingType? holeType)
+		public AgentRawMetricIdentifier(string name, MetricAggregatorType? aggregatorType, MetricTimeRollupType? timeRollupType, MetricClusterRollupType? clusterRollupType, MetricHoleHandlingType? holeType) : this(name, aggregatorType, timeRollupType, clusterRollupType, null, holeType)
+		{
+		}
+
+		/// <summary>
+		/// As above, with the lite alert configuration id that toDTO hands on (may be null).
+		/// </summary>
+		public AgentRawMetricIdentifier(string name, MetricAggregatorType? aggregatorType, MetricTimeRollupType? timeRollupType, MetricClusterRollupType? clusterRollupType, string liteAlertConfigId, MetricHoleHandlingType? holeType)
 		{
 			if (name == null)
 			{
@@ -47,6 +55,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi
 			this.timeRollupType = timeRollupType;
 			this.clusterRollupType = clusterRollupType;
 			this.holeType = holeType;
+			this.liteAlertConfigId = liteAlertConfigId;
 			// An id of 0 means not yet assigned; Equals then falls back to comparing names.
 			this.id = new com.alvirel.ee.util.csspecific.atomic.AgentVolatileLongImpl(0);
 			hashValue = name.GetHashCode();
@@ -149,7 +158,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi
 			dto.setHoleType(holeType);
 			dto.setId(id.get());
 			dto.setTimeRollupType(timeRollupType);
-			dto.setLiteAlertConfigId(null);
+			dto.setLiteAlertConfigId(liteAlertConfigId);
 
 			return dto;
 		}
