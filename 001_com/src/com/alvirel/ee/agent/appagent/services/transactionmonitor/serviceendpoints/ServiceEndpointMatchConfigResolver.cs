@@ -17,7 +17,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
         /// </summary>
         public virtual ServiceEndpoint resolveServiceEndpoint(ServiceEndPointConfiguration sepConfiguration, com.alvirel.ee.agent.appagent.services.transactionmonitor.common.IMatchPointPayload matchPointPayload, com.alvirel.ee.agent.appagent.services.transactionmonitor.common.IMatchPointRuleMatcher ruleMatcher, com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.IEntryPointDelegate entryPointDelegate, com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionAcceptor transactionAcceptor, com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi.ITransactionMonitor transactionMonitor, int transformationId)
         {
-            List<ServiceEndpointMatchConfig> serviceEndpointMatchConfigs = sepConfiguration.getServiceEndpointMatchConfigs();
+            IList<ServiceEndpointMatchConfig> serviceEndpointMatchConfigs = sepConfiguration.getServiceEndpointMatchConfigs();
             foreach (ServiceEndpointMatchConfig serviceEndpointMatchConfig in serviceEndpointMatchConfigs)
             {
                 // The auto-discovery check depends only on the entry point, so when it is false no

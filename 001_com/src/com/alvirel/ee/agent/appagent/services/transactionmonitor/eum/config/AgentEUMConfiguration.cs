@@ -97,7 +97,7 @@ public class AgentEUMConfiguration : com.alvirel.ee.agent.appagent.kernel.spi.IS
 
     private static EUMAttributeInjectionConfig attributeInjectionSet = new com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config.EUMAttributeInjectionConfig ();
 
-    private static InjectionTracker injectionTracker = new com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config.InjectionTracker ();
+    private static InjectionTracker injectionTracker = new com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.InjectionTracker ();
 
     public static com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config.AgentEUMConfiguration getInstance () {
         return instance;
