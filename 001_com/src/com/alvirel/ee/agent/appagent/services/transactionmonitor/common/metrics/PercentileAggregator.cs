@@ -58,7 +58,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
                 // Percent values become fractions for the estimators, e.g. 95 becomes 0.95.
                 percentVals[r] = percentVals[r] / 100.0f;
             }
-            if (percentileMethod == PercentileMethod.METHOD_1_EXTENDED_P_SQUARE_ALGORITHM)
+            if (percentileMethod == PercentileMethod.METHOD_1_EXTENDED_PSQUARE_ALGORITHM)
             {
                 return new ExtendedPSquareAlgorithm(StringOperations.toDoubleArray(percentVals), loggerForPercentileDebug);
             }
