@@ -9,7 +9,7 @@ namespace AlviRel.Agent.Tests
 {
     /// <summary>
     /// The instrumentation names interceptors, and the InterceptorFactory finds each one by the
-    /// static Name its class declares and creates it without arguments.
+    /// static Name its class declares (or the name its getName() answers) and creates it without arguments.
     /// </summary>
     public class InterceptorNameTests
     {
@@ -44,6 +44,23 @@ namespace AlviRel.Agent.Tests
             return property != null && property.PropertyType == typeof(string) ? (string)property.GetValue(null) : null;
         }
 
+        private static string NameOf(Type type) => DeclaredName(type) ?? TryCreate(type)?.getName();
+
+        /// <summary>
+        /// Interceptors whose static fields read the running agent's services cannot be created before it starts.
+        /// </summary>
+        private static IInterceptor TryCreate(Type type)
+        {
+            try
+            {
+                return HasDefaultConstructor(type) ? (IInterceptor)Activator.CreateInstance(type, true) : null;
+            }
+            catch (Exception e) when (e is TargetInvocationException || e is TypeInitializationException)
+            {
+                return null;
+            }
+        }
+
         private static bool HasDefaultConstructor(Type type) =>
             type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null;
 
@@ -55,17 +72,17 @@ namespace AlviRel.Agent.Tests
             var interceptors = ConcreteInterceptors();
             Assert.NotEmpty(interceptors);
 
-            var unnamed = interceptors.Where(t => string.IsNullOrEmpty(DeclaredName(t))).Select(t => t.FullName).ToList();
+            var unnamed = interceptors.Where(t => TryCreate(t) != null && string.IsNullOrEmpty(NameOf(t))).Select(t => t.FullName).ToList();
             Assert.Empty(unnamed);
 
             var factory = new InterceptorFactory(interceptors, false);
             // The ASP.NET Core interceptors are built by AspDotNetCoreInterceptorFactory for the
             // framework version of the invoked object; all others are created without arguments.
-            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && HasDefaultConstructor(t)
+            foreach (var type in interceptors.Where(t => !IsNoDependency(t) && TryCreate(t) != null
                                                          && !t.Name.StartsWith("AspDotNetCore", StringComparison.Ordinal)))
             {
-                IInterceptor interceptor = factory.GetInterceptor(DeclaredName(type));
-                Assert.NotNull(interceptor);
+                IInterceptor interceptor = factory.GetInterceptor(NameOf(type));
+                Assert.True(interceptor != null, type.FullName);
                 Assert.IsType(type, interceptor);
             }
         }

@@ -11,7 +11,7 @@ namespace AlviRel.Agent
 
     /// <summary>
     /// Hands out interceptors by the names the instrumentation assigns: each interceptor class
-    /// declares its name in a static Name member. Cached interceptors keep per-call state and are
+    /// declares its name in a static Name member or answers it from getName(). Cached interceptors keep per-call state and are
     /// pooled, singletons registered by the rule appliers are shared, and the others are created once
     /// and shared.
     /// </summary>
@@ -42,7 +42,8 @@ namespace AlviRel.Agent
                 {
                     continue;
                 }
-                string name = DeclaredName(type);
+                // A class without a static Name answers it from getName().
+                string name = DeclaredName(type) ?? Create(type)?.getName();
                 if (name == null)
                 {
                     continue;

@@ -10,6 +10,11 @@ namespace AlviRel.Agent.Interceptors.MicrosoftAzureServiceBusCore
         private static readonly LazyLogger Log =
             new LazyLogger("com.alvirel.tm.MessageSenderScheduleMessageAsyncInterceptor");
 
+        public override string getName()
+        {
+            return "Microsoft Azure Service Bus Core MessageSender Exit ScheduleMessageAsync";
+        }
+
         /// <summary>
         /// Schedules a single message, so only the first argument receives the header.
         /// </summary>

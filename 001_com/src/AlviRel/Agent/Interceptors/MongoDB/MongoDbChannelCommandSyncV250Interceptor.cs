@@ -4,13 +4,13 @@ namespace AlviRel.Agent.Interceptors.MongoDB
 {
     /// <summary>
     /// Sync variant for the v2.5.0 signature with the namespace and command at arguments 2 and 3.
-    /// Its name and id are the same as the older sync variant.
+    /// Its id is the same as the older sync variant; its name is the one the instrumentation assigns to that signature.
     /// </summary>
     class MongoDbChannelCommandSyncV250Interceptor : AMongoDbChannelSyncInterceptor
     {
         public override string getName()
         {
-            return "MongoDB Channel Command Sync";
+            return "MongoDB Channel Command Sync v2.5.0";
         }
 
         public override int getInterceptorId()
