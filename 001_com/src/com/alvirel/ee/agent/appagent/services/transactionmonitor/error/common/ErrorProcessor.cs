@@ -401,11 +401,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
             }
         }
 
-        internal virtual UrlErrorEventGenerator getUrlErrorEventGenerator()
-        {
-            return urlErrorEventGenerator;
-        }
-
         /// <summary>
         /// Caps the application error events sent between two counter resets (one minute).
         /// </summary>
