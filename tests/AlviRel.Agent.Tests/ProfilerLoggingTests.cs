@@ -5,6 +5,7 @@ using AlviRel.Agent.Conf;
 using AlviRel.Agent.Log;
 using AlviRel.Log;
 using AlviRel.Log.Boost;
+using AlviRel.Utils.Extensions;
 using Google.Protobuf;
 using Xunit;
 
@@ -29,12 +30,12 @@ namespace AlviRel.Agent.Tests
                 return ManagedAgentApiStatus.Ok;
             };
             LoggerNativeAPI.LogDelegate log = (clrId, channel, level, threadId, message) => logged.Add($"{clrId} {channel} {(LogLevel)level} {message}");
-            LoggerNativeAPI.GetFunctionDelegate getFunction = (uint clrId, ManagedAgentFunction function, ref IntPtr functionPointer) =>
+            LoggingConfigurationExtension.ManagedAgentGetFunction getFunction = (uint clrId, LoggingConfigurationExtension.ManagedAgentFunction function, ref IntPtr functionPointer) =>
             {
-                functionPointer = function == ManagedAgentFunction.LoggingConfiguration ? Marshal.GetFunctionPointerForDelegate(loggingConfiguration)
-                    : function == ManagedAgentFunction.Log ? Marshal.GetFunctionPointerForDelegate(log)
+                functionPointer = function == LoggingConfigurationExtension.ManagedAgentFunction.LoggingConfiguration ? Marshal.GetFunctionPointerForDelegate(loggingConfiguration)
+                    : function == LoggingConfigurationExtension.ManagedAgentFunction.Log ? Marshal.GetFunctionPointerForDelegate(log)
                     : IntPtr.Zero;
-                return functionPointer == IntPtr.Zero ? ManagedAgentApiStatus.Fail : ManagedAgentApiStatus.Ok;
+                return functionPointer == IntPtr.Zero ? LoggingConfigurationExtension.ManagedAgentApiStatus.FAIL : LoggingConfigurationExtension.ManagedAgentApiStatus.OK;
             };
             LoggerNativeAPI.Init(Marshal.GetFunctionPointerForDelegate(getFunction), 3);
 

@@ -46,9 +46,10 @@ namespace AlviRel.Agent
                 _triggered = true;
             }
 
-            ManagedAgentApi.Init(api, clrId);
             LoggerNativeAPI.Init(api, clrId);
             LoggingConfigurationExtension.InitAPI(api, clrId);
+            SetUpLogging();
+            ManagedAgentApi.Init(api, clrId);
 
             ManagedAgentApi.Instance.GetStandaloneAgentInfo(out string configPath, out string agentDirectory, out string appName, out bool isStandalone);
             var standalone = new StandaloneAgentConfiguration
@@ -58,8 +59,6 @@ namespace AlviRel.Agent
                 AgentDirectory = agentDirectory,
                 AppName = appName
             };
-            SetUpLogging(isStandalone ? agentDirectory : InstallationInformation.InstallationPath);
-
             if (startInBackground)
             {
                 new Thread(() => Start(standalone)) { IsBackground = true, Name = "AlviRel Agent Start" }.Start();
@@ -72,20 +71,27 @@ namespace AlviRel.Agent
 
         /// <summary>
         /// The profiler's own log when it hands a logging configuration, else the agent's NLog
-        /// configuration file.
+        /// configuration file in the standalone agent's or the installation's directory. Resolved at
+        /// the first log line, which may come from the managed API's own initialisation.
         /// </summary>
-        private static void SetUpLogging(string directory)
+        private static void SetUpLogging()
         {
             try
             {
                 LogManager.SetLogManagerResolver(() => LoggerNativeAPI.GetLoggingConfiguration(out byte[] _)
                     ? new BoostLogManager()
-                    : NLogLogger.CreateNLogManager(Path.Combine(directory ?? string.Empty, AgentLogConfigFile)));
+                    : NLogLogger.CreateNLogManager(Path.Combine(AgentDirectory() ?? string.Empty, AgentLogConfigFile)));
             }
             catch (Exception e)
             {
                 Console.Error.WriteLine("AlviRel agent logging was set up already: " + e.Message);
             }
+        }
+
+        private static string AgentDirectory()
+        {
+            ManagedAgentApi.Instance.GetStandaloneAgentInfo(out string _, out string agentDirectory, out string _, out bool isStandalone);
+            return isStandalone ? agentDirectory : InstallationInformation.InstallationPath;
         }
 
         private static void Start(StandaloneAgentConfiguration standalone)

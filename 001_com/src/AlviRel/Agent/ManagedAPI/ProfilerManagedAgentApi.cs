@@ -10,6 +10,9 @@ using Google.Protobuf;
 namespace AlviRel.Agent.ManagedAPI
 {
     using Log;
+    using GetFunctionDelegate = AlviRel.Utils.Extensions.LoggingConfigurationExtension.ManagedAgentGetFunction;
+    using NativeFunction = AlviRel.Utils.Extensions.LoggingConfigurationExtension.ManagedAgentFunction;
+    using NativeStatus = AlviRel.Utils.Extensions.LoggingConfigurationExtension.ManagedAgentApiStatus;
 
     /// <summary>
     /// The managed view of the native profiler's function table. The profiler hands the agent one
@@ -19,9 +22,6 @@ namespace AlviRel.Agent.ManagedAPI
     internal sealed class ProfilerManagedAgentApi : ManagedAgentApi
     {
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.ManagedAgentAPI");
-
-        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        internal delegate ManagedAgentApiStatus GetFunctionDelegate(uint clrId, ManagedAgentFunction function, ref IntPtr functionPointer);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         private delegate ManagedAgentApiStatus ThreadSampleDelegate(uint clrId, int managedThreadId, IntPtr stopFunction, [Out] long[] functionIds, int size, ref int count);
@@ -69,9 +69,10 @@ namespace AlviRel.Agent.ManagedAPI
             {
                 return null;
             }
+            // The getter's delegate type is the one the logging extension reads the same pointer with.
             var getFunction = (GetFunctionDelegate)Marshal.GetDelegateForFunctionPointer(api, typeof(GetFunctionDelegate));
             IntPtr functionPointer = IntPtr.Zero;
-            if (getFunction(clrId, function, ref functionPointer) != ManagedAgentApiStatus.Ok || functionPointer == IntPtr.Zero)
+            if (getFunction(clrId, (NativeFunction)function, ref functionPointer) != NativeStatus.OK || functionPointer == IntPtr.Zero)
             {
                 return null;
             }

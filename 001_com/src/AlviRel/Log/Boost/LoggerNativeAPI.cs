@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using AlviRel.Agent.Conf;
+using AlviRel.Agent.ManagedAPI;
 
 namespace AlviRel.Log.Boost
 {
@@ -11,9 +12,6 @@ namespace AlviRel.Log.Boost
     /// </summary>
     internal static class LoggerNativeAPI
     {
-        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-        internal delegate ManagedAgentApiStatus GetFunctionDelegate(uint clrId, ManagedAgentFunction function, ref IntPtr functionPointer);
-
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         internal delegate ManagedAgentApiStatus LoggingConfigurationDelegate(uint clrId, [Out] byte[] buffer, ref int bufferSize);
 
@@ -27,23 +25,8 @@ namespace AlviRel.Log.Boost
         internal static void Init(IntPtr api, uint clrId)
         {
             _clrId = clrId;
-            _loggingConfiguration = GetFunction<LoggingConfigurationDelegate>(api, clrId, ManagedAgentFunction.LoggingConfiguration);
-            _log = GetFunction<LogDelegate>(api, clrId, ManagedAgentFunction.Log);
-        }
-
-        private static T GetFunction<T>(IntPtr api, uint clrId, ManagedAgentFunction function) where T : class
-        {
-            if (api == IntPtr.Zero)
-            {
-                return null;
-            }
-            var getFunction = (GetFunctionDelegate)Marshal.GetDelegateForFunctionPointer(api, typeof(GetFunctionDelegate));
-            IntPtr functionPointer = IntPtr.Zero;
-            if (getFunction(clrId, function, ref functionPointer) != ManagedAgentApiStatus.Ok || functionPointer == IntPtr.Zero)
-            {
-                return null;
-            }
-            return Marshal.GetDelegateForFunctionPointer(functionPointer, typeof(T)) as T;
+            _loggingConfiguration = ProfilerManagedAgentApi.GetFunction<LoggingConfigurationDelegate>(api, clrId, ManagedAgentFunction.LoggingConfiguration);
+            _log = ProfilerManagedAgentApi.GetFunction<LogDelegate>(api, clrId, ManagedAgentFunction.Log);
         }
 
         /// <summary>

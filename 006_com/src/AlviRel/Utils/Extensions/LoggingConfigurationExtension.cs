@@ -318,7 +318,7 @@ internal class LoggingConfigurationExtension
         BUFFER_TOO_SMALL = 2,
     }
     
-    private enum ManagedAgentFunction : int
+    internal enum ManagedAgentFunction : int
     {
         // Do not modify, these are defined in NetAgentApiDelegates.h (Agent Core)
         LoggingConfiguration = 12,  // NetAgentApiDelegates::LoggingConfiguration
@@ -332,7 +332,7 @@ internal class LoggingConfigurationExtension
     /// corrupted.
     /// </summary>
     [UnmanagedFunctionPointer(CallingConvention.StdCall)]
-    private delegate ManagedAgentApiStatus ManagedAgentGetFunction(uint cldId, ManagedAgentFunction func, ref IntPtr pFunc);
+    internal delegate ManagedAgentApiStatus ManagedAgentGetFunction(uint cldId, ManagedAgentFunction func, ref IntPtr pFunc);
     
     /// <summary>
     /// The buffer is passed as in-only together with its length; the native side does not write
