@@ -170,13 +170,16 @@ namespace ProfilerHost
     internal static class Program
     {
         /// <summary>
-        /// ProfilerHost.exe [--standalone config.json appName] [--wait seconds]: coordinator mode
-        /// unless a standalone configuration is named.
+        /// ProfilerHost.exe [--standalone config.json appName] [--wait seconds] [--call name]... [--stay seconds]:
+        /// coordinator mode unless a standalone configuration is named; each --call runs the method of
+        /// that name in Calls once the agent has started; --stay keeps the process (and the agent's
+        /// reporting) alive afterwards.
         /// </summary>
         private static int Main(string[] args)
         {
             string configPath = null, appName = null;
-            int waitSeconds = 60;
+            int waitSeconds = 60, staySeconds = 0;
+            var calls = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--standalone" && i + 2 < args.Length)
@@ -187,6 +190,14 @@ namespace ProfilerHost
                 else if (args[i] == "--wait" && i + 1 < args.Length)
                 {
                     waitSeconds = int.Parse(args[++i]);
+                }
+                else if (args[i] == "--stay" && i + 1 < args.Length)
+                {
+                    staySeconds = int.Parse(args[++i]);
+                }
+                else if (args[i] == "--call" && i + 1 < args.Length)
+                {
+                    calls.Add(args[++i]);
                 }
             }
 
@@ -205,6 +216,17 @@ namespace ProfilerHost
                 return 1;
             }
             Console.WriteLine("Agent started");
+            foreach (string call in calls)
+            {
+                MethodInfo method = typeof(Calls).GetMethod(call, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (method == null)
+                {
+                    Console.WriteLine("No call named " + call);
+                    return 2;
+                }
+                Console.WriteLine(call + ": " + method.Invoke(null, null));
+            }
+            Thread.Sleep(TimeSpan.FromSeconds(staySeconds));
             return 0;
         }
 
