@@ -1,0 +1,112 @@
+// Part of the profiler host example (stand-in for the native profiler): errors inside a BT, logged
+// through System.Diagnostics.Trace, EventLog and NLog, and an exception thrown out of the request,
+// each under the interceptor the agent's instrumentors put on those methods.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Web;
+
+namespace ProfilerHost
+{
+    internal static partial class Calls
+    {
+        private static readonly NLog.Logger NLogLogger = NLog.LogManager.GetLogger("ProfilerHost.Orders");
+
+        /// <summary>
+        /// Trace reads its settings once; read here, before a request makes Mono's System.Web the
+        /// configuration system, which fails outside a web host.
+        /// </summary>
+        static Calls()
+        {
+            Console.WriteLine("Trace listeners: " + Trace.Listeners.Count);
+        }
+
+        /// <summary>
+        /// One ASP.NET request that logs three errors, and one that throws.
+        /// </summary>
+        internal static object ErrorRequests()
+        {
+            string thrown;
+            try
+            {
+                ErrorRequest("/errors/thrown", () => throw new InvalidOperationException("Order 42 could not be saved"));
+                thrown = "no exception";
+            }
+            catch (InvalidOperationException e)
+            {
+                thrown = e.Message;
+            }
+            return ErrorRequest("/errors/logged", LogErrors) + ", " + thrown;
+        }
+
+        private static void LogErrors()
+        {
+            Program.Call(new[] { "Trace Error" }, null, "System.Diagnostics.Trace", "TraceError", new object[] { "Trace: payment declined for order {0}", new object[] { 42 } }, () =>
+            {
+                Trace.TraceError("Trace: payment declined for order {0}", 42);
+                return null;
+            });
+
+            var eventLog = new EventLog("Application") { Source = "ProfilerHost" };
+            object[] entry = { "EventLog: inventory service unreachable", EventLogEntryType.Error, 7, (short)0, null };
+            Program.Call(new[] { "EventLog Error" }, eventLog, "System.Diagnostics.EventLog", "WriteEntry", entry, () =>
+            {
+                try
+                {
+                    eventLog.WriteEntry((string)entry[0], EventLogEntryType.Error, 7, 0, null);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("EventLog.WriteEntry: " + e.Message);
+                }
+                return null;
+            });
+
+            var exception = new TimeoutException("NLog: shipping quote timed out");
+            Program.Call(new[] { "NLog Exception" }, NLogLogger, "NLog.Logger", "Error", new object[] { exception, "Quote for order 42 failed" }, () =>
+            {
+                NLogLogger.Error(exception, "Quote for order 42 failed");
+                return null;
+            });
+        }
+
+        private static string ErrorRequest(string path, Action work)
+        {
+            var output = new StringWriter();
+            var context = new HttpContext(new HttpRequest("index.html", "http://localhost:8080" + path, ""), new HttpResponse(output));
+            var handler = new WorkHandler(work);
+            HttpContext.Current = context;
+            try
+            {
+                Program.Call(new[] { "ASP.NET" }, handler, typeof(WorkHandler).FullName, "ProcessRequest", new object[] { context }, () =>
+                {
+                    handler.ProcessRequest(context);
+                    return null;
+                });
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+            return path + " " + context.Response.StatusCode;
+        }
+
+        private sealed class WorkHandler : IHttpHandler
+        {
+            private readonly Action _work;
+
+            public WorkHandler(Action work)
+            {
+                _work = work;
+            }
+
+            public bool IsReusable => false;
+
+            public void ProcessRequest(HttpContext context)
+            {
+                _work();
+                context.Response.Write("done");
+            }
+        }
+    }
+}
