@@ -75,6 +75,8 @@ namespace ProfilerHost
         /// </summary>
         internal static object AspNetCoreRequest()
         {
+            // The node property the controller pushes to CLRMetricsService to pick this entry point.
+            com.alvirel.ee.agent.appagent.services.CLRService.BaseNodeProperties.PropertyChanged("aspdotnet-core-instrumentation", "Http");
             var context = new CoreHttpContext("/api/orders/42", 200);
             var hosting = new HostingContext { HttpContext = context };
             var task = (System.Threading.Tasks.Task)Program.Call(new[] { "ASP.NET Core Hosting Application" }, new object(),
