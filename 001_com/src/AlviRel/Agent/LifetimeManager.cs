@@ -99,6 +99,7 @@ namespace AlviRel.Agent
             try
             {
                 DotNetAgent.Communicator = AgentCommunicator.Instance;
+                AlviRel.Utils.XML.XMLParseUtilityHelper.setXMLDocumentFileProvider(new com.alvirel.ee.agent.util.xml.XmlDocumentFromFileProvier());
                 var dataScrubber = new SensitiveDataScrubber();
                 var configuration = new Configuration(standalone, dataScrubber);
                 DotNetAgent.Configuration = configuration;

@@ -18,7 +18,8 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 {
     /// <summary>
     /// The kernel's configuration: the services and their properties come from the app agent XML
-    /// of the agent's configuration, the controller and the names the node registers under from its
+    /// of the agent's configuration, a service's implementation class from it or else from the
+    /// agent's own app-agent-config.xml in its conf directory, the controller and the names the node registers under from its
     /// controller-info document; property and configuration listeners are served by the
     /// configuration watchdog and the configuration channel.
     /// </summary>
@@ -46,7 +47,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             try
             {
                 Element appAgentConfig = XMLParseUtility.getXmlDocumentFromString(AgentDotNetConfigXML.getAppAgentConfigXML()).getDocumentElement();
-                loadServices(appAgentConfig);
+                loadServices(appAgentConfig, loadServiceClassNames(configFileLocator.getAppAgentConfigFileToUse()));
                 Element controllerInfo = XMLParseUtility.getXmlDocumentFromString(AgentDotNetConfigXML.getControllerInfoXML()).getDocumentElement();
                 var configPropertyMap = new ConfigPropertyMap();
                 KernelProperties.getKernelProperties().init(configPropertyMap);
@@ -68,7 +69,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         /// Each agent-service element: name, enabled (default true), implementation class,
         /// comma-separated dependencies, configuration-properties and configuration.
         /// </summary>
-        private void loadServices(Element appAgentConfig)
+        private void loadServices(Element appAgentConfig, ADMap<string, string> defaultClassNames)
         {
             Element services = XMLParseUtility.getFirstDirectChildUnderWithName(appAgentConfig, AGENT_SERVICES);
             if (services == null)
@@ -82,11 +83,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                 {
                     continue;
                 }
-                string className = service.getAttribute(IMPLEMENTATION_CLASS_NAME);
-                if (StringOperations.isEmpty(className))
-                {
-                    className = XMLParseUtility.getTextForTagForElement(service, IMPLEMENTATION_CLASS_NAME);
-                }
+                string className = getClassName(service) ?? defaultClassNames.get(name);
                 ADHashSet<string> dependencies = splitNames(XMLParseUtility.getTextForTagForElement(service, SERVICE_DEPENDENCIES));
                 ADHashSet<string> optionalDependencies = splitNames(XMLParseUtility.getTextForTagForElement(service, OPTIONAL_SERVICE_DEPENDENCIES));
                 Element propertiesElement = XMLParseUtility.getFirstDirectChildUnderWithName(service, CONFIGURATION_PROPERTIES);
@@ -109,6 +106,39 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                     bootStrapRepository.addDisabledService(name, className, dependencies, optionalDependencies, properties, configData);
                 }
             }
+        }
+
+        private static string getClassName(Element service)
+        {
+            string className = service.getAttribute(IMPLEMENTATION_CLASS_NAME);
+            if (StringOperations.isEmpty(className))
+            {
+                className = XMLParseUtility.getTextForTagForElement(service, IMPLEMENTATION_CLASS_NAME);
+            }
+            return StringOperations.isEmpty(className) ? null : className;
+        }
+
+        /// <summary>
+        /// Service name to implementation class from the agent's own app-agent-config.xml; empty
+        /// when the file is missing.
+        /// </summary>
+        private static ADMap<string, string> loadServiceClassNames(File configFile)
+        {
+            var classNames = new ADHashMap<string, string>();
+            if (configFile.exists())
+            {
+                Element services = XMLParseUtility.getFirstDirectChildUnderWithName(
+                    XMLParseUtility.getXmlDocumentFromString(System.IO.File.ReadAllText(configFile.getAbsolutePath())).getDocumentElement(), AGENT_SERVICES);
+                foreach (Element service in XMLParseUtility.getListOfDirectSiblingsUnderWithName(services, AGENT_SERVICE))
+                {
+                    classNames.put(service.getAttribute(NAME), getClassName(service));
+                }
+            }
+            else
+            {
+                logger.Warn($"No agent service definitions at [{configFile.getAbsolutePath()}]");
+            }
+            return classNames;
         }
 
         private static ADHashSet<string> splitNames(string names)
