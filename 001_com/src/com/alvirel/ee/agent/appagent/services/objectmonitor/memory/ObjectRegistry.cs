@@ -93,7 +93,7 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.memory
 				if (enabled)
 				{
 					long interval = Math.Max(1, sizeMonitoringIntervalInMins);
-					monitorFuture = schedulerManager.getAgentGlobalScheduler().scheduleAtFixedRate(new MonitorTask(this), interval, interval, AgentTimeUnit.MINUTES);
+					monitorFuture = schedulerManager.getAgentGlobalScheduler().scheduleAtFixedRate(new MonitorTask(this), interval * 60, interval * 60, AgentTimeUnit.SECONDS);
 				}
 			}
 		}
