@@ -42,9 +42,13 @@ namespace ControllerStub
             Map("POST", "/controller/instance/{machine}/systemagentreregistration", machineAgents.Reregister);
             Map("POST", "/controller/instance/{machine}/current-time", machineAgents.CurrentTime);
             Map("POST", "/controller/instance/{machine}/metricregistration", machineAgents.RegisterMetrics);
-            Map("POST", "/controller/instance/{machine}/events_PB_", machineAgents.Record);
-            Map("POST", "/controller/instance/{machine}/metrics_PB_", machineAgents.Record);
-            Map("POST", "/controller/instance/{machine}/snapshotdata_PB_", machineAgents.Record);
+            var appAgents = new AppAgentsHandler(this, machineAgents);
+            Map("POST", "/controller/instance/{machine}/applicationConfiguration_PB_", appAgents.ApplicationConfiguration);
+            Map("POST", "/controller/instance/{machine}/btregistration_PB_", appAgents.RegisterTransactions);
+            Map("POST", "/controller/instance/{machine}/events_PB_", appAgents.Record);
+            Map("POST", "/controller/instance/{machine}/metrics_PB_", appAgents.Record);
+            Map("POST", "/controller/instance/{machine}/snapshotdata_PB_", appAgents.Record);
+            Map("POST", "/controller/instance/{machine}/topsummarystats_PB_", appAgents.Record);
             Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
             Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
 
@@ -223,6 +227,7 @@ namespace ControllerStub
                 response = new StubResponse(500, e.ToString());
             }
 
+            Console.WriteLine("{0} {1} -> {2}", context.Request.HttpMethod, context.Request.Url.PathAndQuery, response.Status);
             byte[] body = response.Bytes ?? Encoding.UTF8.GetBytes(response.Body ?? string.Empty);
             context.Response.StatusCode = response.Status;
             context.Response.ContentType = response.ContentType;

@@ -33,19 +33,28 @@ namespace ControllerStub
         public StubResponse Register(ReceivedRequest request)
         {
             string host = (string)XElement.Parse(request.Body).Element("unique-host-identifier") ?? string.Empty;
-            int machineId;
+            return new StubResponse(200, new XElement("request",
+                new XElement("machine-id", MachineIdOf(host)),
+                new XElement("account-key", _server.AccessKey),
+                new XElement("system-agent-init", "true")).ToString(), Xml);
+        }
+
+        /// <summary>
+        /// The host's machine id, new for a host not seen before; the app agents' registration
+        /// shares it.
+        /// </summary>
+        internal int MachineIdOf(string host)
+        {
             lock (_machineIdByHost)
             {
+                int machineId;
                 if (!_machineIdByHost.TryGetValue(host, out machineId))
                 {
                     machineId = _server.NextId();
                     _machineIdByHost.Add(host, machineId);
                 }
+                return machineId;
             }
-            return new StubResponse(200, new XElement("request",
-                new XElement("machine-id", machineId),
-                new XElement("account-key", _server.AccessKey),
-                new XElement("system-agent-init", "true")).ToString(), Xml);
         }
 
         public StubResponse Reregister(ReceivedRequest request)
@@ -161,7 +170,7 @@ namespace ControllerStub
             }
         }
 
-        private static string MachineOf(ReceivedRequest request)
+        internal static string MachineOf(ReceivedRequest request)
         {
             return request.Path.Split('/')[3];
         }
@@ -171,13 +180,13 @@ namespace ControllerStub
             return PostedValue(request, "machine-id");
         }
 
-        private static string PostedValue(ReceivedRequest request, string key)
+        internal static string PostedValue(ReceivedRequest request, string key)
         {
             return PayloadEntries.Read(request.RawBody).Where(e => e.Key == key)
                 .Select(e => PayloadEntries.ReadValue(e.Value)).FirstOrDefault();
         }
 
-        private bool IsKnown(ReceivedRequest request)
+        internal bool IsKnown(ReceivedRequest request)
         {
             lock (_machineIdByHost)
             {
@@ -185,12 +194,12 @@ namespace ControllerStub
             }
         }
 
-        private static StubResponse UnknownMachine(ReceivedRequest request)
+        internal static StubResponse UnknownMachine(ReceivedRequest request)
         {
             return new StubResponse(404, "No such machine: " + MachineOf(request));
         }
 
-        private static StubResponse Success(List<KeyValuePair<string, byte[]>> entries)
+        internal static StubResponse Success(List<KeyValuePair<string, byte[]>> entries)
         {
             entries.Insert(0, new KeyValuePair<string, byte[]>("STATUS", PayloadEntries.String("Success")));
             return new StubResponse(200, PayloadEntries.Write(entries), Protobuf);

@@ -112,6 +112,28 @@ namespace ControllerStub
             });
         }
 
+        /// <summary>
+        /// The values of one length-delimited field of a message, repeated or not, in order.
+        /// </summary>
+        public static List<byte[]> Fields(byte[] message, int field)
+        {
+            var values = new List<byte[]>();
+            var input = new CodedInputStream(message ?? new byte[0]);
+            uint tag;
+            while ((tag = input.ReadTag()) != 0)
+            {
+                if (WireFormat.GetTagFieldNumber(tag) == field && WireFormat.GetTagWireType(tag) == WireFormat.WireType.LengthDelimited)
+                {
+                    values.Add(input.ReadBytes().ToByteArray());
+                }
+                else
+                {
+                    input.SkipLastField();
+                }
+            }
+            return values;
+        }
+
         public static byte[] Bool(bool value)
         {
             return Message(output =>

@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ControllerStub
+{
+    /// <summary>
+    /// /controller/instance/{machine}/... as the app agents call it. applicationConfiguration_PB_
+    /// registers the node under the application, tier and node names posted (each held once by
+    /// name; the host gets its machine id as for the machine agent) and answers the machine,
+    /// application, tier and node ids with no configuration beside them; a later poll is answered
+    /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
+    /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
+    /// a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
+    /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
+    /// none are the machine agent's.
+    /// </summary>
+    internal sealed class AppAgentsHandler
+    {
+        private readonly ControllerServer _server;
+        private readonly MachineAgentsHandler _machineAgents;
+        private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
+
+        public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
+        {
+            _server = server;
+            _machineAgents = machineAgents;
+        }
+
+        public StubResponse ApplicationConfiguration(ReceivedRequest request)
+        {
+            string applicationName = MachineAgentsHandler.PostedValue(request, "application-name");
+            if (applicationName == null)
+            {
+                return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
+                    ? new List<KeyValuePair<string, byte[]>>()
+                    : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
+            }
+            string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
+            string nodeName = MachineAgentsHandler.PostedValue(request, "application-component-node-name") ?? string.Empty;
+            int machineId = _machineAgents.MachineIdOf(MachineAgentsHandler.PostedValue(request, "unique-host-identifier") ?? string.Empty);
+            StubApplication application;
+            StubNode node;
+            lock (_server)
+            {
+                application = _server.Applications.FirstOrDefault(a => a.Name == applicationName) ?? _server.AddApplication(applicationName);
+                StubTier tier = application.Tiers.FirstOrDefault(t => t.Name == tierName)
+                    ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
+                node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
+            }
+            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            {
+                Text("machine-id", machineId.ToString()),
+                Text("application-id", IdOf("application:" + application.Name).ToString()),
+                Text("component-id", node.Tier.Id.ToString()),
+                Text("node-id", node.Id.ToString()),
+            });
+        }
+
+        /// <summary>
+        /// business-transactions (BusinessTransactionList {repeated BusinessTransaction = 2}): each
+        /// transaction answered as posted, its id (parent.parent.parent.parent.id) set by merging
+        /// a second parent into it.
+        /// </summary>
+        public StubResponse RegisterTransactions(ReceivedRequest request)
+        {
+            StubNode node = NodeOf(request);
+            if (node == null)
+            {
+                return UnknownNode(request);
+            }
+            StubApplication application = _server.Applications.First(a => a.Nodes.Contains(node));
+            byte[] posted = PayloadEntries.Read(request.RawBody)
+                .Where(e => e.Key == "business-transactions").Select(e => e.Value).FirstOrDefault();
+            var registered = new List<byte>();
+            foreach (byte[] transaction in PayloadEntries.Fields(posted, 2))
+            {
+                byte[] name = new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
+                    (messages, field) => messages.SelectMany(m => PayloadEntries.Fields(m, field)).ToList())
+                    .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
+                int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
+                byte[] parent = new[] { 1, 1, 1, 1 }.Aggregate(PayloadEntries.Int64(2, id), (message, field) => PayloadEntries.Field(field, message));
+                registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).ToArray()));
+            }
+            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            {
+                new KeyValuePair<string, byte[]>("business-transactions", registered.ToArray()),
+            });
+        }
+
+        public StubResponse Record(ReceivedRequest request)
+        {
+            if (MachineAgentsHandler.PostedValue(request, "node-id") == null)
+            {
+                return _machineAgents.Record(request);
+            }
+            StubNode node = NodeOf(request);
+            if (node == null)
+            {
+                return UnknownNode(request);
+            }
+            lock (_server)
+            {
+                node.Reports.Add(request);
+            }
+            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>());
+        }
+
+        /// <summary>
+        /// The node the posted node-id names, when the machine of the path is the one posted and
+        /// known; else null.
+        /// </summary>
+        private StubNode NodeOf(ReceivedRequest request)
+        {
+            string nodeId = MachineAgentsHandler.PostedValue(request, "node-id");
+            if (!_machineAgents.IsKnown(request) || MachineAgentsHandler.PostedValue(request, "machine-id") != MachineAgentsHandler.MachineOf(request))
+            {
+                return null;
+            }
+            return _server.Applications.SelectMany(a => a.Nodes).FirstOrDefault(n => n.Id.ToString() == nodeId);
+        }
+
+        /// <summary>
+        /// The id of an application ("application:name") or business transaction
+        /// ("transaction:application/name"), the same each time it is named.
+        /// </summary>
+        private int IdOf(string key)
+        {
+            lock (_idByKey)
+            {
+                int id;
+                if (!_idByKey.TryGetValue(key, out id))
+                {
+                    id = _server.NextId();
+                    _idByKey.Add(key, id);
+                }
+                return id;
+            }
+        }
+
+        private static KeyValuePair<string, byte[]> Text(string key, string value)
+        {
+            return new KeyValuePair<string, byte[]>(key, PayloadEntries.String(value));
+        }
+
+        private static StubResponse UnknownNode(ReceivedRequest request)
+        {
+            return new StubResponse(404, "No such node: " + MachineAgentsHandler.PostedValue(request, "node-id"));
+        }
+    }
+}
