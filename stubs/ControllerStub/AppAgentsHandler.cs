@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -13,7 +14,7 @@ namespace ControllerStub
     /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
     /// a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
     /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
-    /// none are the machine agent's.
+    /// none, or node "0", are the machine agent's.
     /// </summary>
     internal sealed class AppAgentsHandler
     {
@@ -60,7 +61,7 @@ namespace ControllerStub
         /// <summary>
         /// business-transactions (BusinessTransactionList {repeated BusinessTransaction = 2}): each
         /// transaction answered as posted, its id (parent.parent.parent.parent.id) set by merging
-        /// a second parent into it.
+        /// a second parent into it, createdOn (7) now in seconds, as the agent reads it.
         /// </summary>
         public StubResponse RegisterTransactions(ReceivedRequest request)
         {
@@ -80,7 +81,8 @@ namespace ControllerStub
                     .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
                 int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
                 byte[] parent = new[] { 1, 1, 1, 1 }.Aggregate(PayloadEntries.Int64(2, id), (message, field) => PayloadEntries.Field(field, message));
-                registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).ToArray()));
+                byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
+                registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
             }
             return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
             {
@@ -90,7 +92,8 @@ namespace ControllerStub
 
         public StubResponse Record(ReceivedRequest request)
         {
-            if (MachineAgentsHandler.PostedValue(request, "node-id") == null)
+            string nodeId = MachineAgentsHandler.PostedValue(request, "node-id");
+            if (nodeId == null || nodeId == "0")
             {
                 return _machineAgents.Record(request);
             }
