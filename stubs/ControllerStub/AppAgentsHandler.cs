@@ -11,8 +11,8 @@ namespace ControllerStub
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
     /// application, tier and node ids with no configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
-    /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
-    /// a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
+    /// gave. btregistration_PB_ answers each posted business transaction and application
+    /// diagnostic data (error) with an id, the same for a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
     /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
     /// none, or node "0", are the machine agent's.
     /// </summary>
@@ -60,7 +60,8 @@ namespace ControllerStub
 
         /// <summary>
         /// business-transactions (BusinessTransactionList {repeated BusinessTransaction = 2}): each
-        /// transaction answered as posted, its id (parent.parent.parent.parent.id) set by merging
+        /// transaction answered as posted, its id (parent.parent.parent.parent.id), one per name (the
+        /// internal name when it has no name), set by merging
         /// a second parent into it, createdOn (7) now in seconds, as the agent reads it.
         /// </summary>
         public StubResponse RegisterTransactions(ReceivedRequest request)
@@ -78,16 +79,51 @@ namespace ControllerStub
             {
                 byte[] name = new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
                     (messages, field) => messages.SelectMany(m => PayloadEntries.Fields(m, field)).ToList())
-                    .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
+                    .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault();
+                if (name == null || name.Length == 0)
+                {
+                    // A BT the agent discovered carries only its internal name (3).
+                    name = PayloadEntries.Fields(transaction, 3).FirstOrDefault() ?? new byte[0];
+                }
                 int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
                 byte[] parent = new[] { 1, 1, 1, 1 }.Aggregate(PayloadEntries.Int64(2, id), (message, field) => PayloadEntries.Field(field, message));
                 byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
                 registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
             }
-            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 new KeyValuePair<string, byte[]>("business-transactions", registered.ToArray()),
-            });
+            };
+            byte[] diagnostics = PayloadEntries.Read(request.RawBody)
+                .Where(e => e.Key == "application-diagnostic-data").Select(e => e.Value).FirstOrDefault();
+            if (diagnostics != null)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("application-diagnostic-data", RegisterDiagnostics(application, diagnostics)));
+            }
+            return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// application-diagnostic-data (ApplicationDiagnosticDataList {repeated ApplicationDiagnosticData
+        /// = 2}, each with its key = 4 and diagnosticType = 9): answered as Entries of diagnostic type
+        /// to Entries of key to a LongPB id, the same for a key registered before.
+        /// </summary>
+        private byte[] RegisterDiagnostics(StubApplication application, byte[] posted)
+        {
+            var idsByType = new Dictionary<string, List<KeyValuePair<string, byte[]>>>();
+            foreach (byte[] diagnostic in PayloadEntries.Fields(posted, 2))
+            {
+                byte[] name = PayloadEntries.Fields(diagnostic, 4).FirstOrDefault() ?? new byte[0];
+                string type = Encoding.UTF8.GetString(PayloadEntries.Fields(diagnostic, 9).FirstOrDefault() ?? new byte[0]);
+                string text = Encoding.UTF8.GetString(name);
+                int id = IdOf("diagnostic:" + application.Name + "/" + type + "/" + text);
+                if (!idsByType.ContainsKey(type))
+                {
+                    idsByType.Add(type, new List<KeyValuePair<string, byte[]>>());
+                }
+                idsByType[type].Add(new KeyValuePair<string, byte[]>(text, PayloadEntries.Int64(1, id)));
+            }
+            return PayloadEntries.Write(idsByType.Select(t => new KeyValuePair<string, byte[]>(t.Key, PayloadEntries.Write(t.Value))));
         }
 
         public StubResponse Record(ReceivedRequest request)
