@@ -1,0 +1,74 @@
+// Part of the profiler host example (stand-in for the native profiler): ADO.NET exit calls inside a custom
+// (POCO) entry point: a SQLite database through Mono.Data.Sqlite (shipped with Mono), and a SqlClient
+// command whose connection string names a SQL Server that is not there.
+using System;
+using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.IO;
+
+namespace ProfilerHost
+{
+    internal static partial class Calls
+    {
+        private const string SqliteConnectionType = "Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756";
+
+        /// <summary>
+        /// Opens a SQLite database in the working directory, creates a table, inserts and reads a row
+        /// (SQL with literals), then runs a query on a SqlClient connection that is never opened; answers
+        /// what came back.
+        /// </summary>
+        internal static object AdoNetExits()
+        {
+            string file = Path.GetFullPath("orders.db");
+            File.Delete(file);
+            var connection = (DbConnection)Activator.CreateInstance(Type.GetType(SqliteConnectionType, true));
+            connection.ConnectionString = "Data Source=" + file + ";Version=3";
+            return Entry("ProfilerHost.Orders", "Store", () =>
+            {
+                using (connection)
+                {
+                    Execute(connection, "Open", () =>
+                    {
+                        connection.Open();
+                        return null;
+                    });
+                    Command(connection, "CREATE TABLE orders (id INTEGER, customer TEXT)", "ExecuteNonQuery");
+                    Command(connection, "INSERT INTO orders VALUES (42, 'alice')", "ExecuteNonQuery");
+                    object customer = Command(connection, "SELECT customer FROM orders WHERE id = 42", "ExecuteScalar");
+                    string sqlServer;
+                    using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=secret"))
+                    {
+                        try
+                        {
+                            sqlServer = "" + Command(sql, "SELECT total FROM invoices WHERE number = 'A-17'", "ExecuteScalar");
+                        }
+                        catch (InvalidOperationException e)
+                        {
+                            sqlServer = e.GetType().Name;
+                        }
+                    }
+                    return "sqlite " + customer + ", sqlserver " + sqlServer;
+                }
+            });
+        }
+
+        /// <summary>
+        /// ExecuteScalar or ExecuteNonQuery of a new command on the connection.
+        /// </summary>
+        private static object Command(DbConnection connection, string sql, string method)
+        {
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                return Program.Call(new[] { "ADO.NET" }, command, command.GetType().FullName, method, new object[0],
+                    () => method == "ExecuteScalar" ? command.ExecuteScalar() : command.ExecuteNonQuery());
+            }
+        }
+
+        private static object Execute(IDbConnection connection, string method, Func<object> body)
+        {
+            return Program.Call(new[] { "ADO.NET Connection" }, connection, connection.GetType().FullName, method, new object[0], body);
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// Part of the profiler host example (stand-in for the native profiler): HTTP exit calls inside a custom
+// (POCO) entry point, to a local HTTP listener that records the agent's headers on what it receives.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ProfilerHost
+{
+    internal static partial class Calls
+    {
+        private static readonly string[] AgentHeaders = { "ralbevelheader", "traceparent" };
+
+        /// <summary>
+        /// One entry call wrapping an HttpWebRequest.GetResponse and an HttpClientHandler.SendAsync to
+        /// the listener; answers what arrived there, per path, with the agent's headers.
+        /// </summary>
+        internal static object HttpExits()
+        {
+            var received = new List<string>();
+            using (var listener = new HttpListener())
+            {
+                string url = $"http://127.0.0.1:{FreePort()}/";
+                listener.Prefixes.Add(url);
+                listener.Start();
+                var serving = Task.Run(() => Serve(listener, 2, received));
+                Entry("ProfilerHost.Orders", "Checkout", () =>
+                {
+                    var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
+                    using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
+                        "System.Net.HttpWebRequest", "GetResponse", new object[0], () => request.GetResponse()))
+                    {
+                        new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    }
+                    var handler = new HttpClientHandler();
+                    var message = new HttpRequestMessage(HttpMethod.Get, url + "httpclient");
+                    using (var invoker = new HttpMessageInvoker(handler))
+                    {
+                        var task = (Task<HttpResponseMessage>)Program.Call(new[] { "HttpClient SendAsync Begin Exit" }, handler,
+                            "System.Net.Http.HttpClientHandler", "SendAsync", new object[] { message, CancellationToken.None },
+                            () => invoker.SendAsync(message, CancellationToken.None));
+                        return task.Result.StatusCode;
+                    }
+                });
+                serving.Wait(TimeSpan.FromSeconds(10));
+            }
+            lock (received)
+            {
+                return string.Join("; ", received);
+            }
+        }
+
+        /// <summary>
+        /// A custom entry point (the "POCO" interceptor) of a class of this host, running body inside.
+        /// </summary>
+        private static object Entry(string className, string methodName, Func<object> body)
+        {
+            return Program.Call(new[] { "POCO" }, new object(), className, methodName, new object[0], body);
+        }
+
+        private static void Serve(HttpListener listener, int requests, List<string> received)
+        {
+            for (int i = 0; i < requests; i++)
+            {
+                HttpListenerContext context = listener.GetContext();
+                var line = context.Request.Url.AbsolutePath;
+                foreach (string header in AgentHeaders)
+                {
+                    line += $" {header}={context.Request.Headers[header]}";
+                }
+                lock (received)
+                {
+                    received.Add(line);
+                }
+                byte[] answer = { (byte)'o', (byte)'k' };
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+            }
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+    }
+}
