@@ -1,5 +1,5 @@
-// Part of the profiler host example (stand-in for the native profiler): ADO.NET exit calls inside a custom
-// (POCO) entry point: a SQLite database through Mono.Data.Sqlite (shipped with Mono), and a SqlClient
+// Part of the profiler host example (stand-in for the native profiler): ADO.NET exit calls inside an ASP.NET
+// request: a SQLite database through Mono.Data.Sqlite (shipped with Mono), and a SqlClient
 // command whose connection string names a SQL Server that is not there.
 using System;
 using System.Data;
@@ -24,7 +24,7 @@ namespace ProfilerHost
             File.Delete(file);
             var connection = (DbConnection)Activator.CreateInstance(Type.GetType(SqliteConnectionType, true));
             connection.ConnectionString = "Data Source=" + file + ";Version=3";
-            return Entry("ProfilerHost.Orders", "Store", () =>
+            return Entry("/orders/store", () =>
             {
                 using (connection)
                 {

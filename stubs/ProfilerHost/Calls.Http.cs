@@ -1,5 +1,5 @@
-// Part of the profiler host example (stand-in for the native profiler): HTTP exit calls inside a custom
-// (POCO) entry point, to a local HTTP listener that records the agent's headers on what it receives.
+// Part of the profiler host example (stand-in for the native profiler): HTTP exit calls inside an ASP.NET
+// request, to a local HTTP listener that records the agent's headers on what it receives.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Web;
 
 namespace ProfilerHost
 {
@@ -28,7 +29,7 @@ namespace ProfilerHost
                 listener.Prefixes.Add(url);
                 listener.Start();
                 var serving = Task.Run(() => Serve(listener, 2, received));
-                Entry("ProfilerHost.Orders", "Checkout", () =>
+                Entry("/orders/checkout", () =>
                 {
                     var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
                     using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
@@ -55,11 +56,14 @@ namespace ProfilerHost
         }
 
         /// <summary>
-        /// A custom entry point (the "POCO" interceptor) of a class of this host, running body inside.
+        /// An ASP.NET request for path (IHttpHandler.ProcessRequest under the "ASP.NET" interceptor), running
+        /// body inside: the entry point that is discovered without configuration (POCO entries need a
+        /// custom match rule from the controller).
         /// </summary>
-        private static object Entry(string className, string methodName, Func<object> body)
+        private static object Entry(string path, Func<object> body)
         {
-            return Program.Call(new[] { "POCO" }, new object(), className, methodName, new object[0], body);
+            var context = new HttpContext(new HttpRequest("", "http://localhost" + path, ""), new HttpResponse(TextWriter.Null));
+            return Program.Call(new[] { "ASP.NET" }, new object(), "ProfilerHost.OrdersHandler", "ProcessRequest", new object[] { context }, body);
         }
 
         private static void Serve(HttpListener listener, int requests, List<string> received)
