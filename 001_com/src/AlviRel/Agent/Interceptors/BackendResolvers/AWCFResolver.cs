@@ -47,7 +47,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
             {
                 try
                 {
-                    int headerPosition = message.Headers.FindHeader("ralbevelheader", "http://correlation.example");
+                    int headerPosition = message.Headers.FindHeader("ralbevelheader", WCFExitInterceptor.CORRELATION_GLOBAL_HEADER_NAMESPACE);
                     string headerValue = null;
                     if (headerPosition >= 0)
                     {
@@ -125,7 +125,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 {
                     // Removing first keeps a single header when a message is sent again or already
                     // carried one; a failure is logged and the add still happens.
-                    message.Headers.RemoveAll("ralbevelheader", "http://correlation.example");
+                    message.Headers.RemoveAll("ralbevelheader", WCFExitInterceptor.CORRELATION_GLOBAL_HEADER_NAMESPACE);
                 }
                 catch (Exception ex)
                 {
@@ -133,7 +133,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 }
                 message.Headers.Add(MessageHeader.CreateHeader(
                     "ralbevelheader",
-                    "http://correlation.example",
+                    WCFExitInterceptor.CORRELATION_GLOBAL_HEADER_NAMESPACE,
                     corrHeader));
             }
             AddHttpHeader(message, "ralbevelheader", corrHeader);
