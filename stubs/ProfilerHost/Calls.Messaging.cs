@@ -9,6 +9,7 @@ using System.Net;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
+using Confluent.Kafka;
 
 namespace ProfilerHost
 {
@@ -210,6 +211,32 @@ namespace ProfilerHost
         public Collection<EndPoint> EndPoints { get; } = new Collection<EndPoint>();
     }
 
+    /// <summary>
+    /// Confluent.Kafka's Producer`2 over an in-process topic log: Produce is the rewritten method
+    /// ("Kafka Producer Exit Produce"); its arguments are the client's own TopicPartition and Message.
+    /// </summary>
+    public class HostKafkaProducer<TKey, TValue>
+    {
+        public readonly List<Message<TKey, TValue>> Log = new List<Message<TKey, TValue>>();
+
+        public void Produce(TopicPartition topicPartition, Message<TKey, TValue> message, Action<DeliveryReport<TKey, TValue>> deliveryHandler)
+        {
+            Program.Call(new[] { "Kafka Producer Exit Produce" }, this, "Confluent.Kafka.Producer`2", "Produce",
+                new object[] { topicPartition, message, deliveryHandler },
+                () =>
+                {
+                    Log.Add(message);
+                    deliveryHandler?.Invoke(new DeliveryReport<TKey, TValue>
+                    {
+                        TopicPartitionOffset = new TopicPartitionOffset(topicPartition, Log.Count - 1),
+                        Message = message,
+                        Status = PersistenceStatus.Persisted
+                    });
+                    return null;
+                });
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -257,6 +284,25 @@ namespace ProfilerHost
             model._Private_BasicPublish("", "stock", false, new HostBasicProperties(), Encoding.UTF8.GetBytes("7"));
             model.Dispatch();
             return "stock:42=" + read;
+        }
+
+        /// <summary>
+        /// A message on queue "events" (a "RabbitMQ BasicConsumer Entry" BT) whose handler produces it to
+        /// Kafka topic "events" ("Kafka Producer Exit Produce", the correlation header in the message's
+        /// Kafka headers).
+        /// </summary>
+        internal static object KafkaProduce()
+        {
+            var producer = new HostKafkaProducer<string, string>();
+            var model = new HostRabbitModel();
+            Offset offset = Offset.Unset;
+            model.BasicConsume("events", new HostBasicConsumer((queue, properties, body) =>
+                producer.Produce(new TopicPartition("events", new Partition(0)), new Message<string, string> { Key = "e1", Value = Encoding.UTF8.GetString(body) },
+                    report => offset = report.Offset)));
+            model._Private_BasicPublish("", "events", false, new HostBasicProperties(), Encoding.UTF8.GetBytes("clicked"));
+            model.Dispatch();
+            Message<string, string> produced = producer.Log[0];
+            return "events@" + offset + ": " + produced.Value + " headers " + (produced.Headers?.Count ?? 0);
         }
     }
 }
