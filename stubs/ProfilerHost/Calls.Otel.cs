@@ -4,6 +4,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.IO;
+using System.Web;
 using AlviRel.OtelBridge;
 using OpenTelemetry;
 using OpenTelemetry.Trace;
@@ -14,23 +16,26 @@ namespace ProfilerHost
     {
         internal static object OtelBridgeInBT()
         {
-            return Program.Call(new[] { "POCO" }, new object(), "HostApp.Orders", "Place", new object[0], () =>
+            var context = new HttpContext(new HttpRequest("", "http://localhost/orders/place", ""), new HttpResponse(TextWriter.Null));
+            return Program.Call(new[] { "ASP.NET" }, new object(), "HostApp.OrdersHandler", "ProcessRequest", new object[] { context }, RunPlugin);
+        }
+
+        private static string RunPlugin()
+        {
+            const string sourceName = "ProfilerHost.Otel";
+            var plugin = new Plugin();
+            plugin.Initializing();
+            var builder = plugin.BeforeConfigureTracerProvider(Sdk.CreateTracerProviderBuilder().AddSource(sourceName));
+            using (var provider = builder.Build())
+            using (var source = new ActivitySource(sourceName))
             {
-                const string sourceName = "ProfilerHost.Otel";
-                var plugin = new Plugin();
-                plugin.Initializing();
-                var builder = plugin.BeforeConfigureTracerProvider(Sdk.CreateTracerProviderBuilder().AddSource(sourceName));
-                using (var provider = builder.Build())
-                using (var source = new ActivitySource(sourceName))
+                plugin.TracerProviderInitialized(provider);
+                using (var root = source.StartActivity("root"))
+                using (var child = source.StartActivity("child"))
                 {
-                    plugin.TracerProviderInitialized(provider);
-                    using (var root = source.StartActivity("root"))
-                    using (var child = source.StartActivity("child"))
-                    {
-                        return "root: " + Tags(root) + "; child: " + Tags(child);
-                    }
+                    return "root: " + Tags(root) + "; child: " + Tags(child);
                 }
-            });
+            }
         }
 
         private static string Tags(Activity activity)
