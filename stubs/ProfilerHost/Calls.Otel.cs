@@ -1,0 +1,50 @@
+// Part of the profiler host example (stand-in for the native profiler): the OpenTelemetry bridge (004) inside
+// a business transaction. The body does what OpenTelemetry .NET Automatic Instrumentation does with the
+// plug-in (as stubs/OtelHost does) and answers the tags of a root span and its child.
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.IO;
+using System.Web;
+using AlviRel.OtelBridge;
+using OpenTelemetry;
+using OpenTelemetry.Trace;
+
+namespace ProfilerHost
+{
+    internal static partial class Calls
+    {
+        internal static object OtelBridgeInBT()
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/orders/place", ""), new HttpResponse(TextWriter.Null));
+            return Program.Call(new[] { "ASP.NET" }, new object(), "HostApp.OrdersHandler", "ProcessRequest", new object[] { context }, RunPlugin);
+        }
+
+        private static string RunPlugin()
+        {
+            const string sourceName = "ProfilerHost.Otel";
+            var plugin = new Plugin();
+            plugin.Initializing();
+            var builder = plugin.BeforeConfigureTracerProvider(Sdk.CreateTracerProviderBuilder().AddSource(sourceName));
+            using (var provider = builder.Build())
+            using (var source = new ActivitySource(sourceName))
+            {
+                plugin.TracerProviderInitialized(provider);
+                using (var root = source.StartActivity("root"))
+                using (var child = source.StartActivity("child"))
+                {
+                    return "root: " + Tags(root) + "; child: " + Tags(child);
+                }
+            }
+        }
+
+        private static string Tags(Activity activity)
+        {
+            if (activity == null)
+            {
+                return "(not sampled)";
+            }
+            return activity.Tags.Any() ? string.Join(", ", activity.Tags.Select(t => t.Key + "=" + t.Value)) : "no tags";
+        }
+    }
+}
