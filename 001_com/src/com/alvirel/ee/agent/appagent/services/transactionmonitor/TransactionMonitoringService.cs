@@ -488,6 +488,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor
         /// </summary>
         public virtual void start()
         {
+            com.alvirel.ee.agent.appagent.services.transactionmonitor.common.BTLogger.initialize(com.alvirel.ee.agent.appagent.kernel.JavaAgent.getInstance());
             TransactionMonitoringServiceHelper.setTxFilePath(this);
             backendResolutionDelegate = new com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.resolution.BackendResolutionDelegate(transactionMonitor.getTransactionRegistry().getExitCallRegistry(), this);
             transactionMonitor.setBackendResolutionDelegate(backendResolutionDelegate);
