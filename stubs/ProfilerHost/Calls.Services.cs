@@ -1,0 +1,81 @@
+// Part of the profiler host example (stand-in for the native profiler): calls that reach the agent's
+// services: the public transaction API, and log lines written through log4net, NLog and Serilog while a
+// business transaction runs.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using com.alvirel.apm.appagent.api;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
+using Serilog.Parsing;
+
+namespace ProfilerHost
+{
+    internal static partial class Calls
+    {
+        /// <summary>
+        /// An application's own business transaction through the agent's public API: begin a
+        /// transaction on this thread, one external call within it, end both.
+        /// </summary>
+        internal static object ApiTransaction()
+        {
+            ITransactionDemarcator api = TransactionMonitoringService.getTransactionDelegate();
+            if (api == null)
+            {
+                return "no transaction API (transaction monitor not started)";
+            }
+            string guid = api.beginOriginatingTransactionAndAddCurrentThread("Checkout API", null);
+            string exit = api.beginExternalCall("inventory.local:9000", "Inventory", true);
+            Thread.Sleep(30);
+            api.endExternalCall(false, null);
+            bool ended = api.endOriginatingTransactionAndRemoveCurrentThread();
+            return $"transaction {guid}, exit call {exit}, ended {ended}";
+        }
+
+        /// <summary>
+        /// Log context seen by log4net, NLog and Serilog inside a business transaction begun
+        /// through the public API (log metadata enrichment on:
+        /// alvirel_enable_log_metadata_enrichment=true); Serilog's event goes through the
+        /// interceptor of Logger.Dispatch.
+        /// </summary>
+        internal static object LogMetadata()
+        {
+            var sink = new CapturingSink();
+            Logger logger = new LoggerConfiguration().WriteTo.Sink(sink).CreateLogger();
+            NLog.MappedDiagnosticsContext.Clear();
+            log4net.MDC.Clear();
+
+            ITransactionDemarcator api = TransactionMonitoringService.getTransactionDelegate();
+            if (api == null)
+            {
+                return "no transaction API (transaction monitor not started)";
+            }
+            api.beginOriginatingTransactionAndAddCurrentThread("Log API", null);
+            string nlog = string.Join(",", NLog.MappedDiagnosticsContext.GetNames().Select(n => n + "=" + NLog.MappedDiagnosticsContext.Get(n)));
+            string log4Net = "torlelin_request_guid=" + log4net.MDC.Get("torlelin_request_guid") + ",torlelin_bt_id=" + log4net.MDC.Get("torlelin_bt_id");
+            var logEvent = new LogEvent(DateTimeOffset.Now, LogEventLevel.Information, null,
+                new MessageTemplateParser().Parse("order placed"), new LogEventProperty[0]);
+            Program.Call(new[] { "Serilog.Logger.Dispatch" }, logger, "Serilog.Core.Logger", "Dispatch", new object[] { logEvent }, () =>
+            {
+                logger.Write(logEvent);
+                return null;
+            });
+            string serilog = string.Join(",", sink.Events.SelectMany(e => e.Properties).Select(p => p.Key + "=" + p.Value));
+            api.endOriginatingTransactionAndRemoveCurrentThread();
+            return $"NLog [{nlog}] log4net [{log4Net}] Serilog [{serilog}]; after the transaction NLog holds {NLog.MappedDiagnosticsContext.GetNames().Count}";
+        }
+
+        private sealed class CapturingSink : ILogEventSink
+        {
+            public readonly List<LogEvent> Events = new List<LogEvent>();
+
+            public void Emit(LogEvent logEvent)
+            {
+                Events.Add(logEvent);
+            }
+        }
+    }
+}
