@@ -121,6 +121,7 @@ namespace AlviRel.Agent
                     Path.Combine(installDir ?? string.Empty, "logs"), new Instrumentation());
                 DotNetAgent.Kernel = kernel;
                 kernel.start();
+                configuration.SetupCustomTransformationMapUpdates();
 
                 BaseMethodInterceptorDelegatorBoot.register(new BaseMethodInterceptorDelegatorImpl());
                 MethodExecutionEnv.AgentStarted = true;
