@@ -88,10 +88,14 @@ namespace AlviRel.Agent
             }
         }
 
+        /// <summary>
+        /// The installation's directory, or, in standalone mode or where no installation is recorded
+        /// (an xcopy deployment, or off Windows), the agent directory the profiler names.
+        /// </summary>
         private static string AgentDirectory()
         {
             ManagedAgentApi.Instance.GetStandaloneAgentInfo(out string _, out string agentDirectory, out string _, out bool isStandalone);
-            return isStandalone ? agentDirectory : InstallationInformation.InstallationPath;
+            return isStandalone || string.IsNullOrEmpty(InstallationInformation.InstallationPath) ? agentDirectory : InstallationInformation.InstallationPath;
         }
 
         private static void Start(StandaloneAgentConfiguration standalone)
@@ -113,7 +117,7 @@ namespace AlviRel.Agent
                 DotNetAgent.InterceptorFactory = new InterceptorFactory(configuration.ProfilerOnFullNoDependencyMode);
 
                 string version = typeof(LifetimeManager).Assembly.GetName().Version.ToString();
-                string installDir = standalone.IsStandalone ? standalone.AgentDirectory : InstallationInformation.InstallationPath;
+                string installDir = AgentDirectory();
                 var installManager = new AgentInstallManager(version, installDir ?? string.Empty, AgentInstallManagerHelper.getAppAgentType(), null,
                     new AgentDirectoryResolver(), installDir ?? string.Empty);
                 AgentProperties agentProperties = AgentProperties.getInstance();
