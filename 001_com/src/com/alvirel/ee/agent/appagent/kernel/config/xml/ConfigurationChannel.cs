@@ -93,11 +93,16 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
             configContext.setLifeCycleManager(lifeCycleManager);
             var polling = new PollingForConfigUpdate(this);
             polling.run();
-            pollingFuture = scheduler.scheduleWithFixedDelay(polling,
-                registered ? CONFIG_REFRESH_INTERVAL_SECONDS : REGISTRATION_RETRY_INTERVAL_SECONDS,
-                registered ? CONFIG_REFRESH_INTERVAL_SECONDS : REGISTRATION_RETRY_INTERVAL_SECONDS, AgentTimeUnit.SECONDS);
+            schedulePolling(polling);
             skewFuture = scheduler.scheduleWithFixedDelay(skewHandler, 0,
                 AControllerTimeSkewHandler.SKEW_CALCULATION_INTERVAL_MILLIS, AgentTimeUnit.MILLISECONDS);
+        }
+
+        private void schedulePolling(PollingForConfigUpdate polling)
+        {
+            polling.scheduledRegistered = registered;
+            long interval = registered ? CONFIG_REFRESH_INTERVAL_SECONDS : REGISTRATION_RETRY_INTERVAL_SECONDS;
+            pollingFuture = scheduler.scheduleWithFixedDelay(polling, interval, interval, AgentTimeUnit.SECONDS);
         }
 
         public virtual void stop()
@@ -485,6 +490,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         public class PollingForConfigUpdate : IAgentRunnable
         {
             private readonly ConfigurationChannel channel;
+            internal bool scheduledRegistered;
 
             public PollingForConfigUpdate(ConfigurationChannel channel)
             {
@@ -501,6 +507,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
                     {
                         channel.registered = false;
                         channel.configContext.setInitialAgentRegistrationAttempt(true);
+                    }
+                    if (channel.pollingFuture != null && scheduledRegistered != channel.registered)
+                    {
+                        channel.pollingFuture.cancel(false);
+                        channel.schedulePolling(this);
                     }
                 }
                 catch (Exception e)
