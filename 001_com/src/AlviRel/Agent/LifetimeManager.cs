@@ -114,6 +114,11 @@ namespace AlviRel.Agent
 
                 string version = typeof(LifetimeManager).Assembly.GetName().Version.ToString();
                 string installDir = standalone.IsStandalone ? standalone.AgentDirectory : InstallationInformation.InstallationPath;
+                if (string.IsNullOrEmpty(installDir))
+                {
+                    // An xcopy deployment (no installation path) runs from the agent's own directory.
+                    installDir = Path.GetDirectoryName(typeof(LifetimeManager).Assembly.Location);
+                }
                 var installManager = new AgentInstallManager(version, installDir ?? string.Empty, AgentInstallManagerHelper.getAppAgentType(), null,
                     new AgentDirectoryResolver(), installDir ?? string.Empty);
                 AgentProperties agentProperties = AgentProperties.getInstance();
