@@ -250,15 +250,6 @@ namespace ProfilerHost
 
     internal static partial class Calls
     {
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         /// <summary>
         /// A WCF service on 127.0.0.1 (BasicHttpBinding): the host's client calls Front (a "WCF Entry"
         /// BT), whose body calls Back over a request channel ("WCF Exit", carrying the correlation
