@@ -18,7 +18,7 @@ namespace ProfilerHost
         /// </summary>
         static Calls()
         {
-            Console.WriteLine("Trace listeners: " + Trace.Listeners.Count);
+            _ = Trace.Listeners;
         }
 
         /// <summary>
