@@ -20,7 +20,7 @@ namespace AlviRel.Agent
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.InterceptorFactory");
         private const string NoDependencyNamespace = ".NoDependency.";
 
-        private readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+        private readonly Lazy<Dictionary<string, Type>> _types;
         private readonly ConcurrentDictionary<string, IInterceptor> _shared = new ConcurrentDictionary<string, IInterceptor>();
         private readonly ConcurrentDictionary<Type, ConcurrentBag<IInterceptor>> _pools = new ConcurrentDictionary<Type, ConcurrentBag<IInterceptor>>();
         private readonly ConcurrentDictionary<string, bool> _unknown = new ConcurrentDictionary<string, bool>();
@@ -31,11 +31,21 @@ namespace AlviRel.Agent
         }
 
         /// <summary>
-        /// Where two classes declare one name, the one in a NoDependency namespace serves in full
-        /// no-dependency mode and the other one otherwise.
+        /// The names are read at first use, once the kernel has set up the services that an
+        /// interceptor created to answer its name takes in its constructor.
         /// </summary>
         internal InterceptorFactory(IEnumerable<Type> types, bool fullNoDependencyMode)
         {
+            _types = new Lazy<Dictionary<string, Type>>(() => NamedTypes(types, fullNoDependencyMode));
+        }
+
+        /// <summary>
+        /// Where two classes declare one name, the one in a NoDependency namespace serves in full
+        /// no-dependency mode and the other one otherwise.
+        /// </summary>
+        private static Dictionary<string, Type> NamedTypes(IEnumerable<Type> types, bool fullNoDependencyMode)
+        {
+            var named = new Dictionary<string, Type>();
             foreach (var type in types)
             {
                 if (type.IsAbstract || type.IsInterface || !typeof(IInterceptor).IsAssignableFrom(type))
@@ -49,11 +59,12 @@ namespace AlviRel.Agent
                     continue;
                 }
                 bool noDependency = (type.Namespace + ".").Contains(NoDependencyNamespace);
-                if (!_types.TryGetValue(name, out var existing) || noDependency == fullNoDependencyMode)
+                if (!named.TryGetValue(name, out var existing) || noDependency == fullNoDependencyMode)
                 {
-                    _types[name] = type;
+                    named[name] = type;
                 }
             }
+            return named;
         }
 
         public IInterceptor GetInterceptor(string name)
@@ -66,7 +77,7 @@ namespace AlviRel.Agent
             {
                 return shared;
             }
-            if (!_types.TryGetValue(name, out var type))
+            if (!_types.Value.TryGetValue(name, out var type))
             {
                 if (_unknown.TryAdd(name, true))
                 {
