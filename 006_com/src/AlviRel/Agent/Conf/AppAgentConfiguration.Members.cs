@@ -49,7 +49,8 @@ namespace AlviRel.Agent.Conf
             }
             CustomTransformationsUpdateInterval = customTransformationsUpdateInterval;
             ConfigOverridePath = configOverridePath ?? string.Empty;
-            ActivitiesXml = activitiesConfig?.OuterXml ?? string.Empty;
+            // No custom activities reads as an empty <activities> document, as the coordinator builds it.
+            ActivitiesXml = activitiesConfig?.OuterXml ?? "<activities />";
             AppAgentXml = BuildAppAgentXml(appAgentBase, features, uniqueHostId, sensitiveFiltersAsXml);
         }
 
