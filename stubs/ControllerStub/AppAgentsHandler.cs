@@ -11,8 +11,9 @@ namespace ControllerStub
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
     /// application, tier and node ids with no configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
-    /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
-    /// a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
+    /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
+    /// (application diagnostic data) with an id, the same for a name the application registered
+    /// before; backends are held as the application's. metrics_PB_, snapshotdata_PB_, events_PB_ and
     /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
     /// none, or node "0", are the machine agent's.
     /// </summary>
@@ -59,9 +60,16 @@ namespace ControllerStub
         }
 
         /// <summary>
-        /// business-transactions (BusinessTransactionList {repeated BusinessTransaction = 2}): each
-        /// transaction answered as posted, its id (parent.parent.parent.parent.id) set by merging
-        /// a second parent into it, createdOn (7) now in seconds, as the agent reads it.
+        /// Each list posted is answered under the same key, an item as posted with an id merged
+        /// into it (a second parent holding only the id), the same id for the same name in the
+        /// application: business-transactions (BusinessTransactionList {repeated BusinessTransaction
+        /// = 2}, id at parent.parent.parent.parent.id; a discovered one, posted with its
+        /// internalName (3) only, is named by it at parent.parent.parent.name; createdOn = 7 set to
+        /// now in seconds, as the agent reads it); unregistered-backends, answered as registered-backends
+        /// (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
+        /// and display name) and held as the application's backends. application-diagnostic-data
+        /// (ApplicationDiagnosticDataList {repeated = 2}) is answered as Entries of diagnosticType
+        /// (9) to Entries of key (4) to LongPB id.
         /// </summary>
         public StubResponse RegisterTransactions(ReceivedRequest request)
         {
@@ -71,23 +79,51 @@ namespace ControllerStub
                 return UnknownNode(request);
             }
             StubApplication application = _server.Applications.First(a => a.Nodes.Contains(node));
-            byte[] posted = PayloadEntries.Read(request.RawBody)
-                .Where(e => e.Key == "business-transactions").Select(e => e.Value).FirstOrDefault();
-            var registered = new List<byte>();
-            foreach (byte[] transaction in PayloadEntries.Fields(posted, 2))
+            var posted = PayloadEntries.Read(request.RawBody);
+            var answer = new List<KeyValuePair<string, byte[]>>();
+
+            var transactions = new List<byte>();
+            foreach (byte[] transaction in Items(posted, "business-transactions"))
             {
-                byte[] name = new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
-                    (messages, field) => messages.SelectMany(m => PayloadEntries.Fields(m, field)).ToList())
-                    .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
-                int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
-                byte[] parent = new[] { 1, 1, 1, 1 }.Aggregate(PayloadEntries.Int64(2, id), (message, field) => PayloadEntries.Field(field, message));
+                string name = Read(transaction, 1, 1, 1, 2);
+                name = name.Length > 0 ? name : Read(transaction, 3);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("transaction:" + application.Name + "/" + name)))
+                    .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes(name))).ToArray();
+                byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
                 byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
-                registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
+                transactions.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
             }
-            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            if (transactions.Count > 0)
             {
-                new KeyValuePair<string, byte[]>("business-transactions", registered.ToArray()),
-            });
+                answer.Add(new KeyValuePair<string, byte[]>("business-transactions", transactions.ToArray()));
+            }
+
+            var backends = new List<byte>();
+            foreach (byte[] backend in Items(posted, "unregistered-backends"))
+            {
+                string name = Read(backend, 6);
+                string exitPointType = Read(backend, 2, 2);
+                StubBackend held;
+                lock (_server)
+                {
+                    held = application.Backends.FirstOrDefault(b => b.Name == name && b.ExitPointType == exitPointType)
+                        ?? application.AddBackend(name, exitPointType);
+                }
+                backends.AddRange(PayloadEntries.Field(2, backend.Concat(PayloadEntries.Field(1, PayloadEntries.Int64(2, held.Id))).ToArray()));
+            }
+            if (backends.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("registered-backends", backends.ToArray()));
+            }
+
+            var diagnostics = Items(posted, "application-diagnostic-data").GroupBy(d => Read(d, 9)).Select(type =>
+                new KeyValuePair<string, byte[]>(type.Key, PayloadEntries.Write(type.Select(d => Read(d, 4)).Distinct().Select(key =>
+                    new KeyValuePair<string, byte[]>(key, PayloadEntries.Int64(1, IdOf("diagnostic:" + application.Name + "/" + type.Key + "/" + key))))))).ToList();
+            if (diagnostics.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("application-diagnostic-data", PayloadEntries.Write(diagnostics)));
+            }
+            return MachineAgentsHandler.Success(answer);
         }
 
         public StubResponse Record(ReceivedRequest request)
@@ -139,6 +175,27 @@ namespace ControllerStub
                 }
                 return id;
             }
+        }
+
+        /// <summary>
+        /// The items of the list posted under the key (each list holds its items as field 2).
+        /// </summary>
+        private static List<byte[]> Items(List<KeyValuePair<string, byte[]>> posted, string key)
+        {
+            return PayloadEntries.Fields(posted.Where(e => e.Key == key).Select(e => e.Value).FirstOrDefault(), 2);
+        }
+
+        /// <summary>
+        /// The text at the path of fields (messages, then the string), "" where absent.
+        /// </summary>
+        private static string Read(byte[] message, params int[] path)
+        {
+            IEnumerable<byte[]> values = new[] { message };
+            foreach (int field in path)
+            {
+                values = values.SelectMany(m => PayloadEntries.Fields(m, field)).ToList();
+            }
+            return Encoding.UTF8.GetString(values.FirstOrDefault() ?? new byte[0]);
         }
 
         private static KeyValuePair<string, byte[]> Text(string key, string value)

@@ -6,6 +6,9 @@ using System.Net.Sockets;
 using AlviRel.Agent.Conf;
 using AlviRel.Controller_api.Communication.Http;
 using AlviRel.Log;
+using com.alvirel.ee.controller.api.constants;
+using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using com.alvirel.ee.rest.controller.request;
 using ControllerStub;
@@ -62,6 +65,27 @@ namespace AlviRel.Agent.Tests
             Assert.NotEqual(0, checkout);
             Assert.Equal(checkout, RegisterTransaction(node, "Checkout"));
             Assert.NotEqual(checkout, RegisterTransaction(node, "Cart"));
+        }
+
+        [Fact]
+        public void BackendsAndErrorTypesGetIdsAndBackendsAreHeld()
+        {
+            AppAgentConfigurationRequest node = Register("Shop", "Web", "web-1");
+            var request = new BTRegistrationRequest(Log, _communicator, node.getMachineID(), "key-1", node.getComponentNodeId().ToString(), node.getApplicationID());
+            var backend = new UnresolvedBackendCallInfo(new NodeResolutionInfo(TransactionExitPointType.HTTP, new NameValuePair("HOST", "payments")), 0);
+            backend.setDisplayName("payments");
+            request.setUnresolvedBackendCallInfos(new List<UnresolvedBackendCallInfo> { backend });
+            var error = new ApplicationDiagnosticData();
+            error.setKey("System.TimeoutException");
+            error.setDiagnosticType(ApplicationDiagnosticDataType.ERROR);
+            request.registerApplicationDiagnosticData(new List<ApplicationDiagnosticData> { error });
+
+            var response = new BTRegistrationRequest(request.sendRequest(), Log);
+
+            StubBackend held = _controller.Applications.Single().Backends.Single();
+            Assert.Equal(new[] { "payments", "HTTP" }, new[] { held.Name, held.ExitPointType });
+            Assert.Equal(held.Id, response.getRegisteredBackends().Single().getId());
+            Assert.True(response.getRegisteredApplicationDiagnosticDataMap().get(ApplicationDiagnosticDataType.ERROR).get("System.TimeoutException") > 0);
         }
 
         private AppAgentConfigurationRequest Register(string application, string tier, string node)
