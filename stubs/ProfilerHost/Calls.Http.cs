@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace ProfilerHost
 {
@@ -17,8 +18,8 @@ namespace ProfilerHost
         private static readonly string[] AgentHeaders = { "ralbevelheader", "traceparent" };
 
         /// <summary>
-        /// One entry call wrapping an HttpWebRequest.GetResponse and an HttpClientHandler.SendAsync to
-        /// the listener; answers what arrived there, per path, with the agent's headers.
+        /// An entry call wrapping an HttpWebRequest.GetResponse and an HttpClientHandler.SendAsync to the
+        /// listener; answers what arrived there, per path, with the agent's headers.
         /// </summary>
         internal static object HttpExits()
         {
@@ -28,7 +29,7 @@ namespace ProfilerHost
                 string url = $"http://127.0.0.1:{FreePort()}/";
                 listener.Prefixes.Add(url);
                 listener.Start();
-                var serving = Task.Run(() => Serve(listener, 2, received));
+                var serving = Task.Run(() => Serve(listener, received));
                 Entry("/orders/checkout", () =>
                 {
                     var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
@@ -47,6 +48,7 @@ namespace ProfilerHost
                         return task.Result.StatusCode;
                     }
                 });
+                listener.Stop();
                 serving.Wait(TimeSpan.FromSeconds(10));
             }
             lock (received)
@@ -58,19 +60,43 @@ namespace ProfilerHost
         /// <summary>
         /// An ASP.NET request for path (IHttpHandler.ProcessRequest under the "ASP.NET" interceptor), running
         /// body inside: the entry point that is discovered without configuration (POCO entries need a
-        /// custom match rule from the controller).
+        /// custom match rule from the controller). The request runs again once the controller has
+        /// registered its BT (up to 60 s), as snapshots are taken of registered BTs only; answers the
+        /// last run's result.
         /// </summary>
         private static object Entry(string path, Func<object> body)
+        {
+            object result = Request(path, body);
+            var registry = TransactionMonitoringService.getTransactionMonitor().getTransactionRegistry();
+            for (int i = 0; i < 300 && registry.findTransactionIDIfExists(path, "ASP_DOTNET") == null; i++)
+            {
+                Thread.Sleep(200);
+            }
+            return registry.findTransactionIDIfExists(path, "ASP_DOTNET") == null ? result : Request(path, body);
+        }
+
+        private static object Request(string path, Func<object> body)
         {
             var context = new HttpContext(new HttpRequest("", "http://localhost" + path, ""), new HttpResponse(TextWriter.Null));
             return Program.Call(new[] { "ASP.NET" }, new object(), "ProfilerHost.OrdersHandler", "ProcessRequest", new object[] { context }, body);
         }
 
-        private static void Serve(HttpListener listener, int requests, List<string> received)
+        /// <summary>
+        /// Answers "ok" to each request until the listener stops.
+        /// </summary>
+        private static void Serve(HttpListener listener, List<string> received)
         {
-            for (int i = 0; i < requests; i++)
+            while (true)
             {
-                HttpListenerContext context = listener.GetContext();
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    return;
+                }
                 var line = context.Request.Url.AbsolutePath;
                 foreach (string header in AgentHeaders)
                 {
