@@ -1,80 +1,43 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using ControllerStub;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
 {
     /// <summary>
-    /// The app agent started by the profiler host example (standalone mode) against the controller
-    /// stand-in, playing the WCF and remoting calls and the message-queue and cache calls once; what the
-    /// agent sends to the stand-in is then looked at per group.
+    /// The WCF and remoting calls and the message-queue and cache calls played once by the profiler
+    /// host example; what the agent sends to the controller stand-in is then looked at per group.
     /// </summary>
-    public class ProfilerHostCallsTests : IClassFixture<ProfilerHostCallsTests.HostRun>
+    public class ProfilerHostCallsTests : IClassFixture<ProfilerHostCallsTests.Calls>
     {
-        public sealed class HostRun : IDisposable
+        public sealed class Calls : IDisposable
         {
-            public readonly ControllerServer Controller;
-            public readonly string Output;
+            internal readonly ProfilerHostRun Run = new ProfilerHostRun(25, null, "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce");
 
-            public HostRun()
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                Controller = new ControllerServer(port, "customer1", "secret");
-                string config = Path.Combine(Path.GetTempPath(), "profilerhost-" + port + ".json");
-                File.WriteAllText(config, "{ \"controller\": { \"host\": \"127.0.0.1\", \"port\": " + port
-                    + ", \"account\": \"customer1\", \"password\": \"secret\", \"ssl\": false },"
-                    + " \"application\": { \"name\": \"HostApp\", \"tier\": \"HostTier\", \"node\": \"HostNode\" } }");
-                string calls = string.Join(" ", new[] { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce" }.Select(c => "--call " + c));
-                var start = new ProcessStartInfo("mono", "ProfilerHost.exe --standalone " + config + " HostApp " + calls + " --stay 25")
-                {
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true
-                };
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                using (Process host = Process.Start(start))
-                {
-                    Output = host.StandardOutput.ReadToEnd();
-                    host.WaitForExit();
-                }
-                File.Delete(config);
-            }
-
-            public string Posted(string endpoint)
-            {
-                return string.Join("\n", Controller.Received.Where(r => r.Path.EndsWith("/" + endpoint, StringComparison.Ordinal))
-                    .Select(r => Encoding.UTF8.GetString(r.RawBody)));
-            }
+            /// <summary>
+            /// Business transactions and the backends of their exit calls, both posted in btregistration_PB_.
+            /// </summary>
+            internal string Registration => string.Join("\n", Run.Controller.Received.Where(r => r.Path.EndsWith("/btregistration_PB_")).Select(r => r.Body));
 
             public void Dispose()
             {
-                Controller.Dispose();
+                Run.Dispose();
             }
         }
 
-        private readonly HostRun _run;
+        private readonly Calls _calls;
 
-        public ProfilerHostCallsTests(HostRun run)
+        public ProfilerHostCallsTests(Calls calls)
         {
-            _run = run;
+            _calls = calls;
         }
 
         [Fact]
-        public void WcfAndRemotingCallsRegisterTheirEntryBusinessTransactionsAndReportTheirExitBackends()
+        public void WcfAndRemotingCallsRegisterTheirEntryBusinessTransactionsAndTheirExitBackends()
         {
-            Assert.Contains("WcfFrontBack: front(back(wcf))", _run.Output);
-            Assert.Contains("RemotingAdd: 6", _run.Output);
-            // Business transactions and the backends of their exit calls, both in btregistration_PB_.
-            string registration = _run.Posted("btregistration_PB_");
+            Assert.Contains("WcfFrontBack: front(back(wcf))", _calls.Run.Output);
+            Assert.Contains("RemotingAdd: 6", _calls.Run.Output);
+            string registration = _calls.Registration;
             Assert.Contains("HostWcfService.Front", registration);
             Assert.Contains("HostServerSink.ProcessMessage", registration);
             Assert.Matches("Remote Address\\W*http://127.0.0.1:\\d+/HostWcf", registration);
@@ -82,10 +45,10 @@ namespace AlviRel.Agent.Tests
         }
 
         [Fact]
-        public void QueueAndCacheCallsRegisterTheConsumersBusinessTransactionsAndReportTheirExitBackends()
+        public void QueueAndCacheCallsRegisterTheConsumersBusinessTransactionsAndTheirExitBackends()
         {
-            Assert.Contains("RabbitMQPublishConsume: orders:order-1 shipping:order-1 audit:order-1", _run.Output);
-            string registration = _run.Posted("btregistration_PB_");
+            Assert.Contains("RabbitMQPublishConsume: orders:order-1 shipping:order-1 audit:order-1", _calls.Run.Output);
+            string registration = _calls.Registration;
             Assert.Contains("orders", registration);
             Assert.Contains("stock", registration);
             Assert.Matches("Host\\W*127.0.0.1:6379\\W*Redis Cache", registration);
