@@ -12,9 +12,9 @@ namespace ControllerStub
     /// application, tier and node ids with no configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
-    /// a name the application registered before. metrics_PB_, snapshotdata_PB_, events_PB_ and
-    /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
-    /// none, or node "0", are the machine agent's.
+    /// a name the application registered before (the internal name the agent posts, else the
+    /// name). metrics_PB_, snapshotdata_PB_, events_PB_ and topsummarystats_PB_ naming a node are
+    /// kept on the node (StubNode.Reports); those naming none, or node "0", are the machine agent's.
     /// </summary>
     internal sealed class AppAgentsHandler
     {
@@ -76,7 +76,7 @@ namespace ControllerStub
             var registered = new List<byte>();
             foreach (byte[] transaction in PayloadEntries.Fields(posted, 2))
             {
-                byte[] name = new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
+                byte[] name = PayloadEntries.Fields(transaction, 3).FirstOrDefault() ?? new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
                     (messages, field) => messages.SelectMany(m => PayloadEntries.Fields(m, field)).ToList())
                     .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
                 int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
