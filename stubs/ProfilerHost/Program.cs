@@ -4,6 +4,7 @@
 // (AgentBootstrap.StartStatic), and plays each "instrumented" call: a MethodExecutionEnv with the
 // interceptor names, InterceptorManager.MethodBegin, the call itself, then MethodEnd.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -22,14 +23,15 @@ namespace ProfilerHost
 {
     /// <summary>
     /// The profiler's function table as the agent's ManagedAgentApi sees it: the standalone settings
-    /// the host was started with, increasing transformation ids, no thread samples, and the new
-    /// instrumentations the agent sends, kept.
+    /// the host was started with, increasing transformation ids, samples of the calling thread's stack,
+    /// and the new instrumentations the agent sends, kept.
     /// </summary>
     internal sealed class HostAgentApi : ManagedAgentApi
     {
         private readonly string _configPath;
         private readonly string _appName;
         private int _lastTransformationId;
+        private readonly ConcurrentDictionary<long, MethodBase> _functions = new ConcurrentDictionary<long, MethodBase>();
 
         public readonly List<Instrumentation> NewInstrumentations = new List<Instrumentation>();
 
@@ -88,16 +90,42 @@ namespace ProfilerHost
             return TimeSpan.Zero;
         }
 
+        /// <summary>
+        /// The calling thread's stack, innermost first, up to the stop function, as function ids (the
+        /// methods' handles). Mono cannot walk another thread's stack, so another thread gives no sample.
+        /// </summary>
         public override bool GetThreadSample(Thread thread, out long[] functionIDs, MethodBase stopFunction, out int actualCountOfFunctionIDs)
         {
-            functionIDs = new long[0];
-            actualCountOfFunctionIDs = 0;
-            return false;
+            var ids = new List<long>();
+            if (thread == Thread.CurrentThread)
+            {
+                foreach (StackFrame frame in new StackTrace(1, false).GetFrames() ?? new StackFrame[0])
+                {
+                    MethodBase method = frame.GetMethod();
+                    if (method == null || method == stopFunction)
+                    {
+                        break;
+                    }
+                    long id = method.MethodHandle.Value.ToInt64();
+                    _functions[id] = method;
+                    ids.Add(id);
+                }
+            }
+            functionIDs = ids.ToArray();
+            actualCountOfFunctionIDs = functionIDs.Length;
+            return functionIDs.Length > 0;
         }
 
         public override bool GetFunctionNames(long[] functionIDs, int actualCountOfFunctionIDs, MethodNames functionNames)
         {
-            return false;
+            for (int i = 0; i < actualCountOfFunctionIDs; i++)
+            {
+                if (_functions.TryGetValue(functionIDs[i], out MethodBase method))
+                {
+                    functionNames.Add(new MethodName(method.DeclaringType?.FullName, method.Name));
+                }
+            }
+            return functionNames.Count > 0;
         }
 
         public override ManagedAgentApiStatus getFunctionNamesStub(long[] functionIDs, uint sizeOfFunctionIDs, char[] pStringBuffer, ref int dwStringBufferSize)
