@@ -12,7 +12,7 @@ namespace ProfilerHost
 {
     internal static partial class Calls
     {
-        internal static object ErrorRequests()
+        internal static object FailingRequests()
         {
             return Repeat("/orders/fail", () => throw new InvalidOperationException("order store unavailable"));
         }
