@@ -13,7 +13,7 @@ namespace ControllerStub
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
     /// (application diagnostic data) with an id, the same for a name the application registered
-    /// before; backends are held as the application's. metrics_PB_, snapshotdata_PB_, events_PB_ and
+    /// before (the internal name the agent posts, else the name); backends are held as the application's. metrics_PB_, snapshotdata_PB_, events_PB_ and
     /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
     /// none, or node "0", are the machine agent's.
     /// </summary>
@@ -85,8 +85,8 @@ namespace ControllerStub
             var transactions = new List<byte>();
             foreach (byte[] transaction in Items(posted, "business-transactions"))
             {
-                string name = Read(transaction, 1, 1, 1, 2);
-                name = name.Length > 0 ? name : Read(transaction, 3);
+                string name = Read(transaction, 3);
+                name = name.Length > 0 ? name : Read(transaction, 1, 1, 1, 2);
                 byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("transaction:" + application.Name + "/" + name)))
                     .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes(name))).ToArray();
                 byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
