@@ -37,9 +37,9 @@ namespace ProfilerHost
 
         /// <summary>
         /// Log context seen by log4net, NLog and Serilog inside a business transaction begun
-        /// through the public API (log metadata enrichment on:
-        /// alvirel_enable_log_metadata_enrichment=true); Serilog's event goes through the
-        /// interceptor of Logger.Dispatch.
+        /// through the public API, and the node's names in their global contexts (log metadata
+        /// enrichment on: alvirel_enable_log_metadata_enrichment=true); Serilog's event goes
+        /// through the interceptor of Logger.Dispatch.
         /// </summary>
         internal static object LogMetadata()
         {
@@ -53,6 +53,13 @@ namespace ProfilerHost
             {
                 return "no transaction API (transaction monitor not started)";
             }
+            // The application, tier and node go into the global contexts once the node has registered.
+            for (int i = 0; i < 50 && !NLog.GlobalDiagnosticsContext.Contains("torlelin_node_id"); i++)
+            {
+                Thread.Sleep(200);
+            }
+            string global = string.Join(",", NLog.GlobalDiagnosticsContext.GetNames().Select(n => n + "=" + NLog.GlobalDiagnosticsContext.Get(n)))
+                + " log4net node " + log4net.GlobalContext.Properties["torlelin_node_id"];
             api.beginOriginatingTransactionAndAddCurrentThread("Log API", null);
             string nlog = string.Join(",", NLog.MappedDiagnosticsContext.GetNames().Select(n => n + "=" + NLog.MappedDiagnosticsContext.Get(n)));
             string log4Net = "torlelin_request_guid=" + log4net.MDC.Get("torlelin_request_guid") + ",torlelin_bt_id=" + log4net.MDC.Get("torlelin_bt_id");
@@ -65,7 +72,7 @@ namespace ProfilerHost
             });
             string serilog = string.Join(",", sink.Events.SelectMany(e => e.Properties).Select(p => p.Key + "=" + p.Value));
             api.endOriginatingTransactionAndRemoveCurrentThread();
-            return $"NLog [{nlog}] log4net [{log4Net}] Serilog [{serilog}]; after the transaction NLog holds {NLog.MappedDiagnosticsContext.GetNames().Count}";
+            return $"global [{global}]; in the transaction NLog [{nlog}] log4net [{log4Net}] Serilog [{serilog}]; after it NLog holds {NLog.MappedDiagnosticsContext.GetNames().Count}";
         }
 
         private sealed class CapturingSink : ILogEventSink

@@ -410,6 +410,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
 
 			logGuidInjectionManager = new LogGuidInjectionManager();
 			enrichedLogMetadataInjectionManager = new EnrichedLogMetadataInjectionManager(configManager.getIConfigChannel());
+			var agentLogMetadataInjector = new global::AlviRel.Agent.Injectors.Log.AgentLogMetadataInjector();
+			configManager.registerConfigPropertyChangeListener(agentLogMetadataInjector);
+			configManager.getIConfigChannel().registerRegistrationCompleteListener(agentLogMetadataInjector);
 			// Enrichment starts on only when this system property parses as true. If it is absent
 			// or unparsable, enrichment stays off until the enable-log-metadata-enrichment node
 			// property turns it on.
