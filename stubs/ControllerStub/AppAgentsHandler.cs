@@ -13,9 +13,10 @@ namespace ControllerStub
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
     /// (application diagnostic data) with an id, the same for a name the application registered
-    /// before (the internal name the agent posts, else the name); backends are held as the application's. metrics_PB_, snapshotdata_PB_, events_PB_ and
-    /// topsummarystats_PB_ naming a node are kept on the node (StubNode.Reports); those naming
-    /// none, or node "0", are the machine agent's.
+    /// before (the internal name the agent posts, else the name); backends are held as the
+    /// application's. metrics_PB_, snapshotdata_PB_, events_PB_ and topsummarystats_PB_ naming a
+    /// node are kept on the node (StubNode.Reports); those naming none, or node "0", are the
+    /// machine agent's.
     /// </summary>
     internal sealed class AppAgentsHandler
     {
