@@ -37,6 +37,7 @@ namespace AlviRel.Agent.Tests
         public void AspNetRequestsAreBtsNamedByTheirFirstTwoSegmentsAndStatus500IsAnError()
         {
             Assert.Contains("AspNetRequests: /shop/cart/checkout 200 ok, /shop/orders/view 500 failed", _run.Host.Output);
+            Assert.Contains("Name [/shop/orders] Type [ASP_DOTNET]", _run.Host.Output);
             Assert.True(_run.Registered("/shop/cart"));
             Assert.True(_run.Registered("/shop/orders"));
             Assert.True(_run.Registered("Internal Server Error : 500"));
@@ -45,6 +46,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void AspNetCoreRequestIsABt()
         {
+            Assert.Contains("Name [/api/orders] Type [ASP_DOTNET]", _run.Host.Output);
             Assert.True(_run.Registered("/api/orders"));
         }
 
