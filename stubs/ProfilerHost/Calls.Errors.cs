@@ -1,5 +1,5 @@
 // Part of the profiler host example (stand-in for the native profiler): errors inside a BT, logged
-// through System.Diagnostics.Trace, EventLog and NLog, and an exception thrown out of the request,
+// through System.Diagnostics.Trace, EventLog, log4net and NLog, and an exception thrown out of the request,
 // each under the interceptor the agent's instrumentors put on those methods.
 using System;
 using System.Diagnostics;
@@ -11,6 +11,7 @@ namespace ProfilerHost
     internal static partial class Calls
     {
         private static readonly NLog.Logger NLogLogger = NLog.LogManager.GetLogger("ProfilerHost.Orders");
+        private static readonly log4net.ILog Log4NetLogger = log4net.LogManager.GetLogger(typeof(Calls));
 
         /// <summary>
         /// Trace reads its settings once; read here, before a request makes Mono's System.Web the
@@ -59,6 +60,18 @@ namespace ProfilerHost
                 {
                     Console.WriteLine("EventLog.WriteEntry: " + e.Message);
                 }
+                return null;
+            });
+
+            Program.Call(new[] { "log4net message" }, Log4NetLogger, Log4NetLogger.GetType().FullName, "ErrorFormat", new object[] { "log4net: invoice {0} not sent", 42 }, () =>
+            {
+                Log4NetLogger.ErrorFormat("log4net: invoice {0} not sent", 42);
+                return null;
+            });
+            var argument = new ArgumentException("log4net: bad discount code");
+            Program.Call(new[] { "log4net exception" }, Log4NetLogger, Log4NetLogger.GetType().FullName, "Error", new object[] { "Discount for order 42 failed", argument }, () =>
+            {
+                Log4NetLogger.Error("Discount for order 42 failed", argument);
                 return null;
             });
 

@@ -56,6 +56,7 @@ namespace AlviRel.Agent.Tests
             Assert.True(_run.Registered("/errors/logged"));
             Assert.True(_run.Registered(".NET Logger Error Messages"));
             Assert.True(_run.Registered("System.TimeoutException"));
+            Assert.True(_run.Registered("System.ArgumentException"));
             Assert.True(_run.Registered("System.InvalidOperationException"));
         }
     }
