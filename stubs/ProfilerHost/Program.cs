@@ -2,7 +2,7 @@
 // IL-rewriting profiler). It does the profiler's part and no more: it hands the agent a managed function
 // table (HostAgentApi) and the logging functions, starts the agent as the profiler does
 // (AgentBootstrap.StartStatic), and plays each "instrumented" call: a MethodExecutionEnv with the
-// interceptor names, InterceptorManager.MethodBegin, the call itself, then MethodEnd.
+// interceptor names, MethodBegin (into InterceptorManager), the call itself, then MethodEnd.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -276,7 +276,7 @@ namespace ProfilerHost
             bool intercepted = env.Initialize();
             if (intercepted)
             {
-                InterceptorManager.MethodBegin(env);
+                env.MethodBegin();
             }
             try
             {
@@ -292,7 +292,7 @@ namespace ProfilerHost
             {
                 if (intercepted)
                 {
-                    InterceptorManager.MethodEnd(env);
+                    env.MethodEnd();
                 }
             }
         }

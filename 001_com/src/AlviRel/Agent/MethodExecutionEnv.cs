@@ -69,6 +69,23 @@ namespace AlviRel.Agent
         }
 
         /// <summary>
+        /// The call the rewritten method makes before its body. Its frame marks where the agent's
+        /// interceptors begin in a stack sample (the call graph's root node, RootNodeHelper), so it
+        /// is never inlined.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void MethodBegin()
+        {
+            InterceptorManager.MethodBegin(this);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void MethodEnd()
+        {
+            InterceptorManager.MethodEnd(this);
+        }
+
+        /// <summary>
         /// Readies the environment for a new round of interceptors; false while the agent has not
         /// started, so the call runs without interception.
         /// </summary>
