@@ -9,7 +9,8 @@ namespace ControllerStub
     /// /controller/instance/{machine}/... as the app agents call it. applicationConfiguration_PB_
     /// registers the node under the application, tier and node names posted (each held once by
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
-    /// application, tier and node ids with no configuration beside them; a later poll is answered
+    /// application, tier and node ids, and the stand-in's node properties (NODE_PROPERTIES) when it
+    /// holds any, with no other configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction with an id, the same for
     /// a name the application registered before (the internal name the agent posts, else the
@@ -49,13 +50,33 @@ namespace ControllerStub
                     ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
             }
-            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 Text("machine-id", machineId.ToString()),
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
-            });
+            };
+            if (_server.NodeProperties.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
+            }
+            return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// NodeProperties {int64 timestamp = 2; repeated NameValuePair nameValuePairs = 3},
+        /// NameValuePair {string name = 2; string value = 3}.
+        /// </summary>
+        private byte[] NodeProperties()
+        {
+            var properties = new List<byte>(PayloadEntries.Int64(2, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds));
+            foreach (var property in _server.NodeProperties)
+            {
+                properties.AddRange(PayloadEntries.Field(3, PayloadEntries.Field(2, Encoding.UTF8.GetBytes(property.Key))
+                    .Concat(PayloadEntries.Field(3, Encoding.UTF8.GetBytes(property.Value))).ToArray()));
+            }
+            return properties.ToArray();
         }
 
         /// <summary>

@@ -65,6 +65,12 @@ namespace ControllerStub
 
         public string Account { get; private set; }
 
+        /// <summary>
+        /// The node properties (name, value) every app agent node gets when it registers, as set at
+        /// the account's level.
+        /// </summary>
+        public readonly IDictionary<string, string> NodeProperties = new Dictionary<string, string>();
+
         public string AccessKey { get; private set; }
 
         /// <summary>

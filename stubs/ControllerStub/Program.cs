@@ -9,13 +9,14 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]...
         /// </summary>
         public static int Main(string[] args)
         {
             int port = 8090;
             string account = "customer1";
             string key = "secret";
+            var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -29,14 +30,22 @@ namespace ControllerStub
                     case "--key":
                         key = args[i + 1];
                         break;
+                    case "--node-property":
+                        string[] property = args[i + 1].Split(new[] { '=' }, 2);
+                        nodeProperties[property[0]] = property.Length > 1 ? property[1] : string.Empty;
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]...");
                         return 1;
                 }
             }
 
             using (var server = new ControllerServer(port, account, key))
             {
+                foreach (var property in nodeProperties)
+                {
+                    server.NodeProperties.Add(property);
+                }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);
             }
