@@ -18,12 +18,24 @@ namespace AlviRel.Agent.Tests
         public readonly string Output;
 
         public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, params string[] calls)
+            : this(staySeconds, environment, null, calls)
+        {
+        }
+
+        /// <summary>
+        /// With node properties the stand-in gives the agent's node when it registers.
+        /// </summary>
+        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, params string[] calls)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             Controller = new ControllerServer(port, "customer1", "secret");
+            foreach (var property in nodeProperties ?? new Dictionary<string, string>())
+            {
+                Controller.NodeProperties.Add(property);
+            }
 
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "ProfilerHost")))

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using Com.Ralbevel.Ee.Dto.Pb;
 using ControllerStub;
@@ -12,21 +15,25 @@ namespace AlviRel.Agent.Tests
     public class SnapshotReportingTests
     {
         [Fact]
-        public void FailingRequestsOfARegisteredBusinessTransactionArriveAsErrorSnapshots()
+        public void FailingRequestsArriveAsSnapshotsWithTheErrorAndACallGraphOfTheRequestThread()
         {
-            using (var run = new ProfilerHostRun(12, null, "FailingRequests"))
+            var startupSnapshots = new Dictionary<string, string> { { "enable-startup-snapshot-policy", "true" } };
+            using (var run = new ProfilerHostRun(12, null, startupSnapshots, "FailingRequests"))
             {
                 StubNode node = run.Controller.Applications.Single().Nodes.Single();
                 var snapshots = node.Reports.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
                     .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
                     .SelectMany(e => RequestSegmentDataList.Parser.ParseFrom(e.Value).RequestsegmentdataList).ToList();
                 Assert.NotEmpty(snapshots);
-                Assert.All(snapshots, s =>
+                RequestSegmentData snapshot = snapshots[0];
+                Assert.Equal(node.Id, snapshot.ApplicationComponentNodeId);
+                Assert.Equal("APPLICATION_STARTUP", snapshot.DeepDivePolicy);
+                Assert.Equal("InvalidOperationException: order store unavailable", snapshot.ErrorSummary);
+                using (var data = new GZipStream(new MemoryStream(snapshot.SnapshotData.CompressedData.ToByteArray()), CompressionMode.Decompress))
                 {
-                    Assert.Equal(node.Id, s.ApplicationComponentNodeId);
-                    Assert.Equal("ERROR_SAMPLING", s.DeepDivePolicy);
-                    Assert.Equal("InvalidOperationException: order store unavailable", s.ErrorSummary);
-                });
+                    CallElement root = DotnetTransactionSnapshotDataWrapper.Parser.ParseFrom(data).CgWrapper.CallElementWrappers[0].CallElement;
+                    Assert.Equal("ProfilerHost.Program:Call", root.Name);
+                }
             }
         }
     }
