@@ -1,6 +1,7 @@
 // Part of the profiler host example (stand-in for the native profiler): the OpenTelemetry bridge (004) inside
-// a business transaction. The body does what OpenTelemetry .NET Automatic Instrumentation does with the
-// plug-in (as stubs/OtelHost does) and answers the tags of a root span and its child.
+// the business transaction of an ASP.NET request. The request's body does what OpenTelemetry .NET Automatic
+// Instrumentation does with the plug-in (as stubs/OtelHost does) and answers the tags of a root span and its
+// child.
 using System;
 using System.Diagnostics;
 using System.Linq;
