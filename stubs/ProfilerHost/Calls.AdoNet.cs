@@ -22,22 +22,21 @@ namespace ProfilerHost
         {
             string file = Path.GetFullPath("orders.db");
             File.Delete(file);
-            var connection = (DbConnection)Activator.CreateInstance(Type.GetType(SqliteConnectionType, true));
-            connection.ConnectionString = "Data Source=" + file + ";Version=3";
             return Entry("/orders/store", () =>
             {
-                using (connection)
+                using (var connection = (DbConnection)Activator.CreateInstance(Type.GetType(SqliteConnectionType, true)))
                 {
+                    connection.ConnectionString = "Data Source=" + file + ";Version=3";
                     Execute(connection, "Open", () =>
                     {
                         connection.Open();
                         return null;
                     });
-                    Command(connection, "CREATE TABLE orders (id INTEGER, customer TEXT)", "ExecuteNonQuery");
+                    Command(connection, "CREATE TABLE IF NOT EXISTS orders (id INTEGER, customer TEXT)", "ExecuteNonQuery");
                     Command(connection, "INSERT INTO orders VALUES (42, 'alice')", "ExecuteNonQuery");
                     object customer = Command(connection, "SELECT customer FROM orders WHERE id = 42", "ExecuteScalar");
                     string sqlServer;
-                    using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=secret"))
+                    using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=s3cr3t"))
                     {
                         try
                         {

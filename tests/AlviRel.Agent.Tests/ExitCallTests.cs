@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using System.Text;
+using Com.Ralbevel.Ee.Dto.Pb;
+using ControllerStub;
+using Xunit;
+
+namespace AlviRel.Agent.Tests
+{
+    /// <summary>
+    /// The profiler host example runs HTTP and ADO.NET exit calls inside ASP.NET requests; the agent
+    /// correlates the HTTP calls, resolves their backends and reports them to the controller stand-in.
+    /// </summary>
+    public class ExitCallTests : IClassFixture<ExitCallTests.Run>
+    {
+        public sealed class Run : IDisposable
+        {
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, "HttpExits", "AdoNetExits");
+
+            public void Dispose()
+            {
+                Host.Dispose();
+            }
+        }
+
+        private readonly ProfilerHostRun _run;
+        private readonly StubApplication _application;
+
+        public ExitCallTests(Run run)
+        {
+            _run = run.Host;
+            _application = _run.Controller.Applications.Single();
+        }
+
+        [Fact]
+        public void HttpExitsCarryTheCorrelationHeaderAndAreReportedAgainstTheirBackend()
+        {
+            string received = _run.Output.Split('\n').Single(l => l.StartsWith("HttpExits: "));
+            Assert.Contains("/webrequest ralbevelheader=appId=", received);
+            Assert.Contains("/httpclient ralbevelheader=appId=", received);
+            StubBackend listener = _application.Backends.Single(b => b.ExitPointType == "HTTP");
+            Assert.StartsWith("127.0.0.1:", listener.Name);
+            Assert.Contains("|Exit Call:HTTP|To:{[UNRESOLVED][" + listener.Id + "]}|Calls per Minute", Posted("metrics_PB_"));
+        }
+
+        [Fact]
+        public void AdoNetExitsAreReportedAgainstTheConnectionStringsBackendWithTheirSqlMasked()
+        {
+            StubBackend sqlServer = _application.Backends.Single(b => b.Name == @"tcp:127.0.0.1\SQLEXPRESS,1-Sales");
+            Assert.Equal("ADODOTNET", sqlServer.ExitPointType);
+            Assert.Contains("|Exit Call:ADODOTNET|To:{[UNRESOLVED][" + sqlServer.Id + "]}|Errors per Minute", Posted("metrics_PB_"));
+            var details = _run.Controller.Received.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
+                .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
+                .SelectMany(e => RequestSegmentDataList.Parser.ParseFrom(e.Value).RequestsegmentdataList)
+                .SelectMany(s => s.SnapshotExitCalls).Select(c => c.DetailString).ToList();
+            Assert.Contains("INSERT INTO ORDERS VALUES (?, ?)", details);
+            Assert.Contains("SELECT TOTAL FROM INVOICES WHERE NUMBER = ?", details);
+            Assert.DoesNotContain(_run.Controller.Received, r => Encoding.UTF8.GetString(r.RawBody).Contains("A-17") || Encoding.UTF8.GetString(r.RawBody).Contains("s3cr3t"));
+        }
+
+        private string Posted(string endpoint)
+        {
+            return string.Concat(_run.Controller.Received.Where(r => r.Path.EndsWith("/" + endpoint)).Select(r => Encoding.UTF8.GetString(r.RawBody)));
+        }
+    }
+}
