@@ -60,8 +60,9 @@ namespace ControllerStub
 
         /// <summary>
         /// business-transactions (BusinessTransactionList {repeated BusinessTransaction = 2}): each
-        /// transaction answered as posted, its id (parent.parent.parent.parent.id) set by merging
-        /// a second parent into it, createdOn (7) now in seconds, as the agent reads it.
+        /// transaction, known by its internal name (3; else parent.parent.parent.name), answered as
+        /// posted, its id (parent.parent.parent.parent.id) set by merging a second parent into it,
+        /// createdOn (7) now in seconds, as the agent reads it.
         /// </summary>
         public StubResponse RegisterTransactions(ReceivedRequest request)
         {
@@ -76,7 +77,7 @@ namespace ControllerStub
             var registered = new List<byte>();
             foreach (byte[] transaction in PayloadEntries.Fields(posted, 2))
             {
-                byte[] name = new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
+                byte[] name = PayloadEntries.Fields(transaction, 3).FirstOrDefault(n => n.Length > 0) ?? new[] { 1, 1, 1 }.Aggregate(new List<byte[]> { transaction },
                     (messages, field) => messages.SelectMany(m => PayloadEntries.Fields(m, field)).ToList())
                     .SelectMany(m => PayloadEntries.Fields(m, 2)).FirstOrDefault() ?? new byte[0];
                 int id = IdOf("transaction:" + application.Name + "/" + Encoding.UTF8.GetString(name));
