@@ -85,9 +85,27 @@ namespace ControllerStub
                 byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
                 registered.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
             }
+            // unregistered-backends (UnresolvedBackendCallInfoList {repeated UnresolvedBackendCallInfo = 2}):
+            // each backend of the application, known by display name (6) and exit point type
+            // (resolutionInfo 2 .exitPointType 2), answered as registered-backends with its id (parent 1 .id 2).
+            byte[] backends = PayloadEntries.Read(request.RawBody)
+                .Where(e => e.Key == "unregistered-backends").Select(e => e.Value).FirstOrDefault();
+            var registeredBackends = new List<byte>();
+            foreach (byte[] backend in PayloadEntries.Fields(backends, 2))
+            {
+                string name = Encoding.UTF8.GetString(PayloadEntries.Fields(backend, 6).FirstOrDefault() ?? new byte[0]);
+                string type = Encoding.UTF8.GetString(PayloadEntries.Fields(backend, 2).SelectMany(r => PayloadEntries.Fields(r, 2)).FirstOrDefault() ?? new byte[0]);
+                StubBackend known;
+                lock (_server)
+                {
+                    known = application.Backends.FirstOrDefault(b => b.Name == name && b.ExitPointType == type) ?? application.AddBackend(name, type);
+                }
+                registeredBackends.AddRange(PayloadEntries.Field(2, backend.Concat(PayloadEntries.Field(1, PayloadEntries.Int64(2, known.Id))).ToArray()));
+            }
             return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
             {
                 new KeyValuePair<string, byte[]>("business-transactions", registered.ToArray()),
+                new KeyValuePair<string, byte[]>("registered-backends", registeredBackends.ToArray()),
             });
         }
 
