@@ -250,65 +250,56 @@ namespace ProfilerHost
 
     internal static partial class Calls
     {
+        private static Uri _wcfFront;
+
         /// <summary>
         /// A WCF service on 127.0.0.1 (BasicHttpBinding): the host's client calls Front (a "WCF Entry"
         /// BT), whose body calls Back over a request channel ("WCF Exit", carrying the correlation
-        /// header; Back is the second, correlated entry).
+        /// header; Back is the second, correlated entry). The services stay open for later calls, so
+        /// the exit's backend stays the same.
         /// </summary>
         internal static object WcfFrontBack()
         {
-            // Mono's dispatcher serves one request of a listener at a time: Back gets a host of its own.
-            ServiceHost front = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"));
-            HostWcfService.Address = new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf");
-            ServiceHost back = OpenWcfHost(HostWcfService.Address);
-            try
+            if (_wcfFront == null)
             {
-                var factory = new ChannelFactory<IHostWcfService>(new BasicHttpBinding(), new EndpointAddress(front.BaseAddresses[0]));
-                string result = factory.CreateChannel().Front("wcf");
-                factory.Close();
-                return result;
+                // Mono's dispatcher serves one request of a listener at a time: Back gets a host of its own.
+                HostWcfService.Address = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"));
+                _wcfFront = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"));
             }
-            finally
-            {
-                front.Close();
-                back.Close();
-            }
+            var factory = new ChannelFactory<IHostWcfService>(new BasicHttpBinding(), new EndpointAddress(_wcfFront));
+            string result = factory.CreateChannel().Front("wcf");
+            factory.Close();
+            return result;
         }
 
-        private static ServiceHost OpenWcfHost(Uri address)
+        private static Uri OpenWcfHost(Uri address)
         {
             var host = new ServiceHost(typeof(HostWcfService), address);
             ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IHostWcfService), new BasicHttpBinding(), "");
             endpoint.Behaviors.Add(new HostInvokerBehavior());
             host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
             host.Open();
-            return host;
+            return address;
         }
 
         /// <summary>
         /// A .NET Remoting call over a loopback TCP channel: the server sink plays "Remoting entry" (a BT
-        /// named after the remoted method, Sum), the client sink "Remoting exit" for Sum's own remote Add.
+        /// named after the invoked sink and method), the client sink "Remoting exit" for Sum's own remote
+        /// Add. The channels stay registered for later calls.
         /// </summary>
         internal static object RemotingAdd()
         {
-            int port = FreePort();
-            var serverProvider = new BinaryServerFormatterSinkProvider { Next = new HostServerSinkProvider() };
-            var serverChannel = new TcpServerChannel(new Hashtable { ["name"] = "hostserver", ["port"] = port, ["bindTo"] = "127.0.0.1" }, serverProvider);
-            ChannelServices.RegisterChannel(serverChannel, false);
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(HostRemoteCalculator), "Calculator", WellKnownObjectMode.SingleCall);
-            var clientChannel = new TcpClientChannel(new Hashtable { ["name"] = "hostclient" },
-                new HostClientSinkProvider { Next = new BinaryClientFormatterSinkProvider() });
-            ChannelServices.RegisterChannel(clientChannel, false);
-            try
+            if (HostRemoteCalculator.Url == null)
             {
+                int port = FreePort();
+                var serverProvider = new BinaryServerFormatterSinkProvider { Next = new HostServerSinkProvider() };
+                ChannelServices.RegisterChannel(new TcpServerChannel(new Hashtable { ["name"] = "hostserver", ["port"] = port, ["bindTo"] = "127.0.0.1" }, serverProvider), false);
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(HostRemoteCalculator), "Calculator", WellKnownObjectMode.SingleCall);
+                ChannelServices.RegisterChannel(new TcpClientChannel(new Hashtable { ["name"] = "hostclient" },
+                    new HostClientSinkProvider { Next = new BinaryClientFormatterSinkProvider() }), false);
                 HostRemoteCalculator.Url = "tcp://127.0.0.1:" + port + "/Calculator";
-                return ((HostRemoteCalculator)Activator.GetObject(typeof(HostRemoteCalculator), HostRemoteCalculator.Url)).Sum(1, 2, 3);
             }
-            finally
-            {
-                ChannelServices.UnregisterChannel(clientChannel);
-                ChannelServices.UnregisterChannel(serverChannel);
-            }
+            return ((HostRemoteCalculator)Activator.GetObject(typeof(HostRemoteCalculator), HostRemoteCalculator.Url)).Sum(1, 2, 3);
         }
     }
 }
