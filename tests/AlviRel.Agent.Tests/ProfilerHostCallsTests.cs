@@ -5,19 +5,29 @@ using Xunit;
 namespace AlviRel.Agent.Tests
 {
     /// <summary>
-    /// The WCF and remoting calls and the message-queue and cache calls played once by the profiler
-    /// host example; what the agent sends to the controller stand-in is then looked at per group.
+    /// The WCF and remoting calls and the message-queue and cache calls played by the profiler host
+    /// example, again once the agent has registered their BTs and backends; what the agent sends to
+    /// the controller stand-in is then looked at per group.
     /// </summary>
     public class ProfilerHostCallsTests : IClassFixture<ProfilerHostCallsTests.Calls>
     {
         public sealed class Calls : IDisposable
         {
-            internal readonly ProfilerHostRun Run = new ProfilerHostRun(25, null, "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce");
+            private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce" };
+
+            internal readonly ProfilerHostRun Run = new ProfilerHostRun(60, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
             /// <summary>
             /// Business transactions and the backends of their exit calls, both posted in btregistration_PB_.
             /// </summary>
-            internal string Registration => string.Join("\n", Run.Controller.Received.Where(r => r.Path.EndsWith("/btregistration_PB_")).Select(r => r.Body));
+            internal string Registration => Posted("btregistration_PB_");
+
+            /// <summary>
+            /// The names of the metrics metrics_PB_ reports by id.
+            /// </summary>
+            internal string Metrics => Run.Controller.Received.Any(r => r.Path.EndsWith("/metrics_PB_")) ? Posted("metricregistration") : "";
+
+            private string Posted(string endpoint) => string.Join("\n", Run.Controller.Received.Where(r => r.Path.EndsWith("/" + endpoint)).Select(r => r.Body));
 
             public void Dispose()
             {
@@ -33,7 +43,7 @@ namespace AlviRel.Agent.Tests
         }
 
         [Fact]
-        public void WcfAndRemotingCallsRegisterTheirEntryBusinessTransactionsAndTheirExitBackends()
+        public void WcfAndRemotingCallsRegisterTheirBusinessTransactionsAndBackendsAndReportTheirExitCalls()
         {
             Assert.Contains("WcfFrontBack: front(back(wcf))", _calls.Run.Output);
             Assert.Contains("RemotingAdd: 6", _calls.Run.Output);
@@ -42,10 +52,12 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("HostServerSink.ProcessMessage", registration);
             Assert.Matches("Remote Address\\W*http://127.0.0.1:\\d+/HostWcf", registration);
             Assert.Matches("URL\\W*tcp://127.0.0.1:\\d+/Calculator", registration);
+            Assert.Contains("Exit Call:WCF|To:", _calls.Metrics);
+            Assert.Contains("Exit Call:DOTNETRemoting|To:", _calls.Metrics);
         }
 
         [Fact]
-        public void QueueAndCacheCallsRegisterTheConsumersBusinessTransactionsAndTheirExitBackends()
+        public void QueueAndCacheCallsRegisterTheConsumersBusinessTransactionsAndBackendsAndReportTheirExitCalls()
         {
             Assert.Contains("RabbitMQPublishConsume: orders:order-1 shipping:order-1 audit:order-1", _calls.Run.Output);
             string registration = _calls.Registration;
@@ -53,6 +65,8 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("stock", registration);
             Assert.Matches("Host\\W*127.0.0.1:6379\\W*Redis Cache", registration);
             Assert.Matches("Topic Name\\W*events\\W*Kafka", registration);
+            Assert.Contains("Exit Call:CACHE|To:", _calls.Metrics);
+            Assert.Contains("Exit Call:Kafka|To:", _calls.Metrics);
         }
     }
 }
