@@ -21,6 +21,7 @@ namespace ControllerStub
         private readonly ControllerServer _server;
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
+        private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
         {
@@ -34,7 +35,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? new List<KeyValuePair<string, byte[]>>()
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request)))
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -48,6 +49,7 @@ namespace ControllerStub
                 StubTier tier = application.Tiers.FirstOrDefault(t => t.Name == tierName)
                     ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
+                _applicationByMachine[machineId.ToString()] = application.Name;
             }
             return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
             {
@@ -55,7 +57,7 @@ namespace ControllerStub
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
-            });
+            }.Concat(Analytics(application.Name)).ToList());
         }
 
         /// <summary>
@@ -138,6 +140,46 @@ namespace ControllerStub
                     _idByKey.Add(key, id);
                 }
                 return id;
+            }
+        }
+
+        /// <summary>
+        /// With AnalyticsEnabled: analytics-dynamic-service-config (AnalyticsDynamicServiceConfig
+        /// {timestamp 1, enabled 2}) and analytics-enabled-transactions (LongList {repeated int64
+        /// 2}: every business transaction the application registered) with its timestamp.
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> Analytics(string applicationName)
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            if (!_server.AnalyticsEnabled || applicationName == null)
+            {
+                return entries;
+            }
+            var transactions = new List<byte>();
+            lock (_idByKey)
+            {
+                foreach (var id in _idByKey.Where(e => e.Key.StartsWith("transaction:" + applicationName + "/")))
+                {
+                    transactions.AddRange(PayloadEntries.Int64(2, id.Value));
+                }
+            }
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-dynamic-service-config",
+                PayloadEntries.Int64(1, 1).Concat(new byte[] { 2 << 3, 1 }).ToArray()));
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions", transactions.ToArray()));
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions-timestamp", PayloadEntries.Int64(1, transactions.Count)));
+            return entries;
+        }
+
+        /// <summary>
+        /// The application whose node last registered from that machine (a later poll names only
+        /// its machine); null for a machine none registered from.
+        /// </summary>
+        private string ApplicationOf(string machineId)
+        {
+            lock (_server)
+            {
+                string application;
+                return _applicationByMachine.TryGetValue(machineId ?? string.Empty, out application) ? application : null;
             }
         }
 

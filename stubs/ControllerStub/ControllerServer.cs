@@ -51,6 +51,9 @@ namespace ControllerStub
             Map("POST", "/controller/instance/{machine}/topsummarystats_PB_", appAgents.Record);
             Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
             Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
+            // The analytics agent's sinks (a separate server, taken here too): the records are kept
+            // in Received.
+            Map("POST", "/v2/sinks/{sink}", request => new StubResponse(200, string.Empty));
 
             Map("GET", "/controller/rest/v1/deployer/environment/{env}/update-time", _deployer.EnvironmentUpdateTime);
             Map("GET", "/controller/rest/v1/deployer/environment/{env}/configuration/update-time", _deployer.ConfigurationUpdateTime);
@@ -66,6 +69,12 @@ namespace ControllerStub
         public string Account { get; private set; }
 
         public string AccessKey { get; private set; }
+
+        /// <summary>
+        /// Whether the app agents' configuration turns analytics on for every business transaction
+        /// their application registered.
+        /// </summary>
+        public bool AnalyticsEnabled { get; set; }
 
         /// <summary>
         /// What the app-wide configuration answers the machine agents: stop reporting.

@@ -9,13 +9,14 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--analytics true]
         /// </summary>
         public static int Main(string[] args)
         {
             int port = 8090;
             string account = "customer1";
             string key = "secret";
+            bool analytics = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -29,13 +30,16 @@ namespace ControllerStub
                     case "--key":
                         key = args[i + 1];
                         break;
+                    case "--analytics":
+                        analytics = bool.Parse(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--analytics true]");
                         return 1;
                 }
             }
 
-            using (var server = new ControllerServer(port, account, key))
+            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics })
             {
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);

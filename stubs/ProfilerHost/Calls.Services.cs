@@ -36,6 +36,22 @@ namespace ProfilerHost
         }
 
         /// <summary>
+        /// The API transaction every 5 s for 75 s: analytics is turned on for a registered business
+        /// transaction by the configuration poll (every 60 s), so the later ones reach the analytics
+        /// sink.
+        /// </summary>
+        internal static object AnalyticsTransactions()
+        {
+            var results = new List<object>();
+            for (int i = 0; i < 15; i++)
+            {
+                results.Add(ApiTransaction());
+                Thread.Sleep(5000);
+            }
+            return results.Count + " transactions, the last: " + results.Last();
+        }
+
+        /// <summary>
         /// Log context seen by log4net, NLog and Serilog inside a business transaction begun
         /// through the public API, and the node's names in their global contexts (log metadata
         /// enrichment on: alvirel_enable_log_metadata_enrichment=true); Serilog's event goes

@@ -12,7 +12,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void ApiTransactionWithAnExitCallIsRegisteredWithTheController()
         {
-            using (var run = new ProfilerHostRun(12, null, "ApiTransaction"))
+            using (var run = new ProfilerHostRun(12, null, false, "ApiTransaction"))
             {
                 Assert.Matches("ApiTransaction: transaction [0-9a-f-]{36}, exit call .*exitguid=1, ended True", run.Output);
                 Assert.Contains(run.Controller.Received, r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains("Checkout API"));

@@ -14,7 +14,7 @@ namespace AlviRel.Agent.Tests
         public void TransactionAndNodeIdsReachTheLoggingLibrariesContexts()
         {
             var enrichment = new Dictionary<string, string> { { "alvirel_enable_log_metadata_enrichment", "true" } };
-            using (var run = new ProfilerHostRun(0, enrichment, "LogMetadata"))
+            using (var run = new ProfilerHostRun(0, enrichment, false, "LogMetadata"))
             {
                 Assert.Matches("global \\[torlelin_app_name=HostApp,torlelin_tier_name=HostTier,torlelin_node_id=[0-9]+", run.Output);
                 Assert.Matches("NLog \\[torlelin_request_guid=([0-9a-f-]{36})\\] log4net \\[torlelin_request_guid=\\1,.*Serilog \\[torlelin_request_guid=\"\\1\"\\]; after it NLog holds 0", run.Output);

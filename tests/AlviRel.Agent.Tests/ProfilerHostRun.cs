@@ -17,13 +17,17 @@ namespace AlviRel.Agent.Tests
         public readonly ControllerServer Controller;
         public readonly string Output;
 
-        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, params string[] calls)
+        /// <summary>
+        /// With analytics, the stand-in turns analytics on for the registered transactions; the
+        /// standalone configuration names the stand-in as the analytics agent either way.
+        /// </summary>
+        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, bool analytics, params string[] calls)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Controller = new ControllerServer(port, "customer1", "secret");
+            Controller = new ControllerServer(port, "customer1", "secret") { AnalyticsEnabled = analytics };
 
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "ProfilerHost")))

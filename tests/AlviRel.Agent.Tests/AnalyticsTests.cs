@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace AlviRel.Agent.Tests
+{
+    /// <summary>
+    /// Analytics in a running agent: once the controller turns analytics on for a registered
+    /// business transaction, each of its runs reaches the analytics agent's sink as a record.
+    /// </summary>
+    public class AnalyticsTests
+    {
+        [Fact]
+        public void TransactionsEnabledForAnalyticsArriveAtTheSink()
+        {
+            var soonDynamicServices = new Dictionary<string, string> { { "alvirel_dynamic_service_manager_initial_delay", "1" } };
+            using (var run = new ProfilerHostRun(3, soonDynamicServices, true, "AnalyticsTransactions"))
+            {
+                string records = string.Concat(run.Controller.Received.Where(r => r.Path == "/v2/sinks/bt").Select(r => r.Body));
+                Assert.Contains("\"transactionName\":\"Checkout API\"", records);
+                Assert.Contains("\"tier\":\"HostTier\"", records);
+            }
+        }
+    }
+}
