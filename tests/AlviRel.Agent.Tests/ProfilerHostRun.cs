@@ -17,6 +17,11 @@ namespace AlviRel.Agent.Tests
         public readonly ControllerServer Controller;
         public readonly string Output;
 
+        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, params string[] calls)
+            : this(staySeconds, environment, false, calls)
+        {
+        }
+
         /// <summary>
         /// With analytics, the stand-in turns analytics on for the registered transactions; the
         /// standalone configuration names the stand-in as the analytics agent either way.
