@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -17,6 +17,7 @@ namespace ControllerStub
             string account = "customer1";
             string key = "secret";
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
+            bool analytics = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -34,13 +35,16 @@ namespace ControllerStub
                         string[] property = args[i + 1].Split(new[] { '=' }, 2);
                         nodeProperties[property[0]] = property.Length > 1 ? property[1] : string.Empty;
                         break;
+                    case "--analytics":
+                        analytics = bool.Parse(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true]");
                         return 1;
                 }
             }
 
-            using (var server = new ControllerServer(port, account, key))
+            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics })
             {
                 foreach (var property in nodeProperties)
                 {
