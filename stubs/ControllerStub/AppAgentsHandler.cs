@@ -61,12 +61,12 @@ namespace ControllerStub
 
         /// <summary>
         /// Each list posted is answered under the same key, an item as posted with an id merged
-        /// into it (a second parent holding only the id), the same id for the same name in the
+        /// into it (a second parent holding the id), the same id for the same name in the
         /// application: business-transactions (BusinessTransactionList {repeated BusinessTransaction
         /// = 2}, id at parent.parent.parent.parent.id; a discovered one, posted with its
         /// internalName (3) only, is named by it at parent.parent.parent.name; createdOn = 7 set to
-        /// now in seconds, as the agent reads it); unregistered-backends, answered as registered-backends
-        /// (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
+        /// now in seconds, as the agent reads it); unregistered-backends, answered as
+        /// registered-backends (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
         /// and display name) and held as the application's backends. application-diagnostic-data
         /// (ApplicationDiagnosticDataList {repeated = 2}) is answered as Entries of diagnosticType
         /// (9) to Entries of key (4) to LongPB id.
@@ -160,8 +160,9 @@ namespace ControllerStub
         }
 
         /// <summary>
-        /// The id of an application ("application:name") or business transaction
-        /// ("transaction:application/name"), the same each time it is named.
+        /// The id of an application ("application:name"), business transaction
+        /// ("transaction:application/name") or error type ("diagnostic:application/type/key"),
+        /// the same each time it is named.
         /// </summary>
         private int IdOf(string key)
         {
