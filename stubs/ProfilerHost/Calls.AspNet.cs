@@ -72,11 +72,11 @@ namespace ProfilerHost
         /// <summary>
         /// An ASP.NET Core request through HostingApplication.ProcessRequestAsync(Context) under the
         /// "ASP.NET Core Hosting Application" interceptor; the BT ends when the returned task does.
+        /// That interceptor serves once the controller sets the node property
+        /// aspdotnet-core-instrumentation to Http (ControllerStub.exe --node-property).
         /// </summary>
         internal static object AspNetCoreRequest()
         {
-            // The node property the controller pushes to CLRMetricsService to pick this entry point.
-            com.alvirel.ee.agent.appagent.services.CLRService.BaseNodeProperties.PropertyChanged("aspdotnet-core-instrumentation", "Http");
             var context = new CoreHttpContext("/api/orders/42", 200);
             var hosting = new HostingContext { HttpContext = context };
             var task = (System.Threading.Tasks.Task)Program.Call(new[] { "ASP.NET Core Hosting Application" }, new object(),

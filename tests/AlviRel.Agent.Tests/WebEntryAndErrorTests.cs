@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -13,7 +14,9 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
+            // The controller picks the ASP.NET Core hosting-application entry with this node property.
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, new Dictionary<string, string> { { "aspdotnet-core-instrumentation", "Http" } },
+                "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
 
             public bool Registered(string name)
             {
