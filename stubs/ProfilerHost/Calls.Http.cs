@@ -18,8 +18,9 @@ namespace ProfilerHost
         private static readonly string[] AgentHeaders = { "ralbevelheader", "traceparent" };
 
         /// <summary>
-        /// An entry call wrapping an HttpWebRequest.GetResponse and an HttpClientHandler.SendAsync to the
-        /// listener; answers what arrived there, per path, with the agent's headers.
+        /// An entry call wrapping an HttpWebRequest.GetResponse, an HttpWebRequest.BeginGetResponse and
+        /// EndGetResponse, and an HttpClientHandler.SendAsync to the listener; answers what arrived there,
+        /// per path, with the agent's headers.
         /// </summary>
         internal static object HttpExits()
         {
@@ -35,6 +36,14 @@ namespace ProfilerHost
                     var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
                     using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
                         "System.Net.HttpWebRequest", "GetResponse", new object[0], () => request.GetResponse()))
+                    {
+                        new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    }
+                    var asyncRequest = (HttpWebRequest)WebRequest.Create(url + "beginget");
+                    var pending = (IAsyncResult)Program.Call(new[] { "HTTPRequest Begin Exit" }, asyncRequest, "System.Net.HttpWebRequest", "BeginGetResponse",
+                        new object[] { null, null }, () => asyncRequest.BeginGetResponse(null, null));
+                    using (var response = (WebResponse)Program.Call(new[] { "HTTPRequest Async End Exit" }, asyncRequest, "System.Net.HttpWebRequest", "EndGetResponse",
+                        new object[] { pending }, () => asyncRequest.EndGetResponse(pending)))
                     {
                         new StreamReader(response.GetResponseStream()).ReadToEnd();
                     }

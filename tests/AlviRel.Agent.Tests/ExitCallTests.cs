@@ -37,6 +37,7 @@ namespace AlviRel.Agent.Tests
         {
             string received = _run.Output.Split('\n').Single(l => l.StartsWith("HttpExits: "));
             Assert.Contains("/webrequest ralbevelheader=appId=", received);
+            Assert.Contains("/beginget ralbevelheader=appId=", received);
             Assert.Contains("/httpclient ralbevelheader=appId=", received);
             StubBackend listener = _application.Backends.Single(b => b.ExitPointType == "HTTP");
             Assert.StartsWith("127.0.0.1:", listener.Name);
