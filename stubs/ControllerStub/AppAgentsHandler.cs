@@ -57,7 +57,32 @@ namespace ControllerStub
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
+                new KeyValuePair<string, byte[]>("custom-exit-point-definitions", MessagingBackendDiscovery()),
             });
+        }
+
+        /// <summary>
+        /// custom-exit-point-definitions (CustomExitPointDefinitons: timestamp 2, backendConfigs 4)
+        /// holding the default discovery of messaging backends, by which the agent resolves its
+        /// messaging exits (RabbitMQ, MSMQ, ...): BackendDiscoveryConfig (parent 1 .name 2,
+        /// identityOptions 3 {name 2, namingOptions 3 {name 2, value 3}, enabled 5}, discoveryEnabled 4,
+        /// correlationEnabled 5, supportsCorrelation 6, exitPointType 8).
+        /// </summary>
+        private static byte[] MessagingBackendDiscovery()
+        {
+            var config = new List<byte>(PayloadEntries.Field(1, Utf8(2, "Default .NET JMS configuration")));
+            foreach (string option in new[] { "Host", "Destination", "DestinationType", "Vendor" })
+            {
+                byte[] useEntireString = Utf8(2, "use-entire-string").Concat(Utf8(3, "True")).ToArray();
+                config.AddRange(PayloadEntries.Field(3, Utf8(2, option).Concat(PayloadEntries.Field(3, useEntireString)).Concat(PayloadEntries.Int64(5, 1)).ToArray()));
+            }
+            config.AddRange(PayloadEntries.Int64(4, 1).Concat(PayloadEntries.Int64(5, 1)).Concat(PayloadEntries.Int64(6, 1)).Concat(Utf8(8, "JMS")));
+            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, config.ToArray())).ToArray();
+        }
+
+        private static byte[] Utf8(int field, string value)
+        {
+            return PayloadEntries.Field(field, Encoding.UTF8.GetBytes(value));
         }
 
         /// <summary>
