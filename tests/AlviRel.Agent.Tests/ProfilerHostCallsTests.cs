@@ -65,6 +65,7 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("stock", registration);
             Assert.Matches("Host\\W*127.0.0.1:6379\\W*Redis Cache", registration);
             Assert.Matches("Topic Name\\W*events\\W*Kafka", registration);
+            Assert.Contains("Exit Call:RABBITMQ|To:", _calls.Metrics);
             Assert.Contains("Exit Call:CACHE|To:", _calls.Metrics);
             Assert.Contains("Exit Call:Kafka|To:", _calls.Metrics);
         }
