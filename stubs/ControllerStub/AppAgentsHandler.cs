@@ -9,7 +9,8 @@ namespace ControllerStub
     /// /controller/instance/{machine}/... as the app agents call it. applicationConfiguration_PB_
     /// registers the node under the application, tier and node names posted (each held once by
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
-    /// application, tier and node ids with no configuration beside them; a later poll is answered
+    /// application, tier and node ids, and the stand-in's node properties (NODE_PROPERTIES) when it
+    /// holds any, with no other configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
     /// (application diagnostic data) with an id, the same for a name the application registered
@@ -23,6 +24,7 @@ namespace ControllerStub
         private readonly ControllerServer _server;
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
+        private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
         {
@@ -36,7 +38,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? new List<KeyValuePair<string, byte[]>>()
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request)))
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -50,15 +52,36 @@ namespace ControllerStub
                 StubTier tier = application.Tiers.FirstOrDefault(t => t.Name == tierName)
                     ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
+                _applicationByMachine[machineId.ToString()] = application.Name;
             }
-            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 Text("machine-id", machineId.ToString()),
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
                 new KeyValuePair<string, byte[]>("custom-exit-point-definitions", MessagingBackendDiscovery()),
-            });
+            }.Concat(Analytics(application.Name)).ToList();
+            if (_server.NodeProperties.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
+            }
+            return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// NodeProperties {int64 timestamp = 2; repeated NameValuePair nameValuePairs = 3},
+        /// NameValuePair {string name = 2; string value = 3}.
+        /// </summary>
+        private byte[] NodeProperties()
+        {
+            var properties = new List<byte>(PayloadEntries.Int64(2, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds));
+            foreach (var property in _server.NodeProperties)
+            {
+                properties.AddRange(PayloadEntries.Field(3, PayloadEntries.Field(2, Encoding.UTF8.GetBytes(property.Key))
+                    .Concat(PayloadEntries.Field(3, Encoding.UTF8.GetBytes(property.Value))).ToArray()));
+            }
+            return properties.ToArray();
         }
 
         /// <summary>
@@ -87,12 +110,12 @@ namespace ControllerStub
 
         /// <summary>
         /// Each list posted is answered under the same key, an item as posted with an id merged
-        /// into it (a second parent holding only the id), the same id for the same name in the
+        /// into it (a second parent holding the id), the same id for the same name in the
         /// application: business-transactions (BusinessTransactionList {repeated BusinessTransaction
         /// = 2}, id at parent.parent.parent.parent.id; a discovered one, posted with its
         /// internalName (3) only, is named by it at parent.parent.parent.name; createdOn = 7 set to
-        /// now in seconds, as the agent reads it); unregistered-backends, answered as registered-backends
-        /// (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
+        /// now in seconds, as the agent reads it); unregistered-backends, answered as
+        /// registered-backends (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
         /// and display name) and held as the application's backends. application-diagnostic-data
         /// (ApplicationDiagnosticDataList {repeated = 2}) is answered as Entries of diagnosticType
         /// (9) to Entries of key (4) to LongPB id.
@@ -186,8 +209,9 @@ namespace ControllerStub
         }
 
         /// <summary>
-        /// The id of an application ("application:name") or business transaction
-        /// ("transaction:application/name"), the same each time it is named.
+        /// The id of an application ("application:name"), business transaction
+        /// ("transaction:application/name") or error type ("diagnostic:application/type/key"),
+        /// the same each time it is named.
         /// </summary>
         private int IdOf(string key)
         {
@@ -200,6 +224,46 @@ namespace ControllerStub
                     _idByKey.Add(key, id);
                 }
                 return id;
+            }
+        }
+
+        /// <summary>
+        /// With AnalyticsEnabled: analytics-dynamic-service-config (AnalyticsDynamicServiceConfig
+        /// {timestamp 1, enabled 2}) and analytics-enabled-transactions (LongList {repeated int64
+        /// 2}: every business transaction the application registered) with its timestamp.
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> Analytics(string applicationName)
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            if (!_server.AnalyticsEnabled || applicationName == null)
+            {
+                return entries;
+            }
+            var transactions = new List<byte>();
+            lock (_idByKey)
+            {
+                foreach (var id in _idByKey.Where(e => e.Key.StartsWith("transaction:" + applicationName + "/")))
+                {
+                    transactions.AddRange(PayloadEntries.Int64(2, id.Value));
+                }
+            }
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-dynamic-service-config",
+                PayloadEntries.Int64(1, 1).Concat(new byte[] { 2 << 3, 1 }).ToArray()));
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions", transactions.ToArray()));
+            entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions-timestamp", PayloadEntries.Int64(1, transactions.Count)));
+            return entries;
+        }
+
+        /// <summary>
+        /// The application whose node last registered from that machine (a later poll names only
+        /// its machine); null for a machine none registered from.
+        /// </summary>
+        private string ApplicationOf(string machineId)
+        {
+            lock (_server)
+            {
+                string application;
+                return _applicationByMachine.TryGetValue(machineId ?? string.Empty, out application) ? application : null;
             }
         }
 

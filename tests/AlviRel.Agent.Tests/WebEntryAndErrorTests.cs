@@ -1,12 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
-using ControllerStub;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
@@ -16,78 +9,26 @@ namespace AlviRel.Agent.Tests
     /// requests that log errors and throw; the agent registers their BTs, named from the URL, and
     /// the errors with the controller stand-in.
     /// </summary>
-    public class WebEntryAndErrorTests : IClassFixture<WebEntryAndErrorTests.HostRun>
+    public class WebEntryAndErrorTests : IClassFixture<WebEntryAndErrorTests.Run>
     {
-        public sealed class HostRun : IDisposable
+        public sealed class Run : IDisposable
         {
-            public readonly ControllerServer Controller;
-            private readonly Process _host;
-            private readonly string _config = Path.GetTempFileName();
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
 
-            public HostRun()
+            public bool Registered(string name)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                Controller = new ControllerServer(port, "customer1", "secret");
-                File.WriteAllText(_config, "{ \"controller\": { \"host\": \"127.0.0.1\", \"port\": " + port + ", \"account\": \"customer1\", \"password\": \"secret\", \"ssl\": false },"
-                    + " \"application\": { \"name\": \"WebApp\", \"tier\": \"WebTier\", \"node\": \"WebNode\" } }");
-                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfilerHost.exe");
-                var info = new ProcessStartInfo("mono", $"\"{exe}\" --standalone \"{_config}\" WebApp --call AspNetRequests --call AspNetCoreRequest --call ErrorRequests --stay 60")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                    WorkingDirectory = Path.GetDirectoryName(exe)
-                };
-                info.EnvironmentVariables["MONO_IOMAP"] = "all";
-                _host = Process.Start(info);
-                _host.OutputDataReceived += (sender, e) => { };
-                _host.BeginOutputReadLine();
-            }
-
-            /// <summary>
-            /// True once a posted btregistration_PB_ body holds the text (names go out as UTF-8).
-            /// </summary>
-            public bool Registered(string text)
-            {
-                byte[] wanted = Encoding.UTF8.GetBytes(text);
-                return SpinWait.SpinUntil(() => Controller.Received.ToList()
-                    .Where(r => r.Path.EndsWith("/btregistration_PB_"))
-                    .Any(r => Contains(r.RawBody, wanted)), 60000);
-            }
-
-            private static bool Contains(byte[] body, byte[] wanted)
-            {
-                for (int i = 0; i + wanted.Length <= body.Length; i++)
-                {
-                    int j = 0;
-                    while (j < wanted.Length && body[i + j] == wanted[j])
-                    {
-                        j++;
-                    }
-                    if (j == wanted.Length)
-                    {
-                        return true;
-                    }
-                }
-                return false;
+                return Host.Controller.Received.Any(r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains(name));
             }
 
             public void Dispose()
             {
-                if (!_host.HasExited)
-                {
-                    _host.Kill();
-                }
-                Controller.Dispose();
-                File.Delete(_config);
+                Host.Dispose();
             }
         }
 
-        private readonly HostRun _run;
+        private readonly Run _run;
 
-        public WebEntryAndErrorTests(HostRun run)
+        public WebEntryAndErrorTests(Run run)
         {
             _run = run;
         }
@@ -95,6 +36,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void AspNetRequestsAreBtsNamedByTheirFirstTwoSegmentsAndStatus500IsAnError()
         {
+            Assert.Contains("AspNetRequests: /shop/cart/checkout 200 ok, /shop/orders/view 500 failed", _run.Host.Output);
             Assert.True(_run.Registered("/shop/cart"));
             Assert.True(_run.Registered("/shop/orders"));
             Assert.True(_run.Registered("Internal Server Error : 500"));
