@@ -68,6 +68,22 @@ namespace AlviRel.Coordinator.Tests
         }
 
         [Fact]
+        public void AnswersPerfCounterValuesOfAProcessByItsPid()
+        {
+            StartCoordinator(ValidConfig.Replace("enabled='false'", "enabled='true'"));
+
+            Assert.True(WaitForOutput(ReadyLine, 60000), string.Join("\n", Output()));
+            var args = new PerfCounterValuesArgs();
+            args.Definitions.Add(new PerfCounterMetricDefinition("Process", "Working Set", _watched.Id, true));
+            args.Definitions.Add(new PerfCounterMetricDefinition("Process", "Working Set", -1, true));
+            float?[] values = PerfCounterValuesResponse.Parser.ParseFrom(new PipeClient().Send(Command.GetPerfCounterValues, args, out CommandStatus status)).RetrieveValues();
+            Assert.Equal(CommandStatus.Ok, status);
+            Assert.Equal(2, values.Length);
+            Assert.True(values[0] > 0);
+            Assert.Null(values[1]);
+        }
+
+        [Fact]
         public void InvalidConfigIsReportedAndNeverReady()
         {
             StartCoordinator(ValidConfig.Replace("<machine-agent>", "<machine-agent><bogus />"));

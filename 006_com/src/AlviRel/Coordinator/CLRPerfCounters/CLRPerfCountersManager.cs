@@ -384,6 +384,19 @@ namespace AlviRel.Coordinator.CLRPerfCounters
             {
                 if (!PerformanceCounterWrapper.CounterExists(perfCounterName, perfCategoryName))
                 {
+                    // Mono has no pid counter; it names each process's instance "pid/name".
+                    foreach (string instanceName in PerformanceCounterWrapper.GetInstanceNames(perfCategoryName))
+                    {
+                        int slash = instanceName.IndexOf('/');
+                        if (slash > 0 && int.TryParse(instanceName.Substring(0, slash), out int instancePid))
+                        {
+                            mapPid2Instance[instancePid] = instanceName;
+                        }
+                    }
+                    if (mapPid2Instance.Count > 0)
+                    {
+                        return true;
+                    }
                     Log.Warn($"Performance counter '{perfCounterName}' does not exist in the category '{perfCategoryName}'");
                     return false;
                 }
