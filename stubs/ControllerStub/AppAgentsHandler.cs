@@ -9,7 +9,8 @@ namespace ControllerStub
     /// /controller/instance/{machine}/... as the app agents call it. applicationConfiguration_PB_
     /// registers the node under the application, tier and node names posted (each held once by
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
-    /// application, tier and node ids with no configuration beside them; a later poll is answered
+    /// application, tier and node ids, and the stand-in's node properties (NODE_PROPERTIES) when it
+    /// holds any, with no other configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
     /// (application diagnostic data) with an id, the same for a name the application registered
@@ -53,23 +54,43 @@ namespace ControllerStub
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
                 _applicationByMachine[machineId.ToString()] = application.Name;
             }
-            return MachineAgentsHandler.Success(new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 Text("machine-id", machineId.ToString()),
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
-            }.Concat(Analytics(application.Name)).ToList());
+            }.Concat(Analytics(application.Name)).ToList();
+            if (_server.NodeProperties.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
+            }
+            return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// NodeProperties {int64 timestamp = 2; repeated NameValuePair nameValuePairs = 3},
+        /// NameValuePair {string name = 2; string value = 3}.
+        /// </summary>
+        private byte[] NodeProperties()
+        {
+            var properties = new List<byte>(PayloadEntries.Int64(2, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds));
+            foreach (var property in _server.NodeProperties)
+            {
+                properties.AddRange(PayloadEntries.Field(3, PayloadEntries.Field(2, Encoding.UTF8.GetBytes(property.Key))
+                    .Concat(PayloadEntries.Field(3, Encoding.UTF8.GetBytes(property.Value))).ToArray()));
+            }
+            return properties.ToArray();
         }
 
         /// <summary>
         /// Each list posted is answered under the same key, an item as posted with an id merged
-        /// into it (a second parent holding only the id), the same id for the same name in the
+        /// into it (a second parent holding the id), the same id for the same name in the
         /// application: business-transactions (BusinessTransactionList {repeated BusinessTransaction
         /// = 2}, id at parent.parent.parent.parent.id; a discovered one, posted with its
         /// internalName (3) only, is named by it at parent.parent.parent.name; createdOn = 7 set to
-        /// now in seconds, as the agent reads it); unregistered-backends, answered as registered-backends
-        /// (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
+        /// now in seconds, as the agent reads it); unregistered-backends, answered as
+        /// registered-backends (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
         /// and display name) and held as the application's backends. application-diagnostic-data
         /// (ApplicationDiagnosticDataList {repeated = 2}) is answered as Entries of diagnosticType
         /// (9) to Entries of key (4) to LongPB id.
@@ -163,8 +184,9 @@ namespace ControllerStub
         }
 
         /// <summary>
-        /// The id of an application ("application:name") or business transaction
-        /// ("transaction:application/name"), the same each time it is named.
+        /// The id of an application ("application:name"), business transaction
+        /// ("transaction:application/name") or error type ("diagnostic:application/type/key"),
+        /// the same each time it is named.
         /// </summary>
         private int IdOf(string key)
         {
