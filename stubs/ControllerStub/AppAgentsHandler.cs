@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 
@@ -25,6 +26,7 @@ namespace ControllerStub
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
         private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
+        private bool _logCaptureSent;
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
         {
@@ -38,7 +40,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request)))
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture()).ToList()
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -227,6 +229,56 @@ namespace ControllerStub
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions", transactions.ToArray()));
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions-timestamp", PayloadEntries.Int64(1, transactions.Count)));
             return entries;
+        }
+
+        /// <summary>
+        /// With LogCaptureRequested, once: app-agent-operation-info (AppAgentOperationInfo
+        /// {repeated AppAgentOperation newOperations = 2}) holding operation 1,
+        /// OPERATION_APP_AGENT_LOGS (parent {id 2} = 1, operationName 2, status 6 "PENDING").
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> LogCapture()
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            lock (_idByKey)
+            {
+                if (!_server.LogCaptureRequested || _logCaptureSent)
+                {
+                    return entries;
+                }
+                _logCaptureSent = true;
+            }
+            byte[] operation = PayloadEntries.Field(1, PayloadEntries.Int64(2, 1))
+                .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes("OPERATION_APP_AGENT_LOGS")))
+                .Concat(PayloadEntries.Field(6, Encoding.UTF8.GetBytes("PENDING"))).ToArray();
+            entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info", PayloadEntries.Field(2, operation)));
+            return entries;
+        }
+
+        /// <summary>
+        /// fileupload: the multipart part ZippedLogFile is kept (UploadedFiles, and written to the
+        /// working directory under its file name).
+        /// </summary>
+        public StubResponse FileUpload(ReceivedRequest request)
+        {
+            string body = Encoding.GetEncoding("ISO-8859-1").GetString(request.RawBody);
+            int field = body.IndexOf("name=\"ZippedLogFile\"; filename=\"", StringComparison.Ordinal);
+            if (field < 0)
+            {
+                return new StubResponse(400, "No ZippedLogFile");
+            }
+            int nameStart = field + "name=\"ZippedLogFile\"; filename=\"".Length;
+            string fileName = Path.GetFileName(body.Substring(nameStart, body.IndexOf('"', nameStart) - nameStart));
+            string boundary = body.Substring(0, body.IndexOf("\r\n", body.IndexOf("--", StringComparison.Ordinal), StringComparison.Ordinal)).Trim();
+            int start = body.IndexOf("\r\n\r\n", nameStart, StringComparison.Ordinal) + 4;
+            int end = body.IndexOf("\r\n" + boundary, start, StringComparison.Ordinal);
+            byte[] content = request.RawBody.Skip(start).Take(end - start).ToArray();
+            lock (_server)
+            {
+                _server.UploadedFiles[fileName] = content;
+            }
+            File.WriteAllBytes(fileName, content);
+            Console.WriteLine("Kept ZippedLogFile {0} ({1} bytes)", fileName, content.Length);
+            return new StubResponse(200, string.Empty);
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace ControllerStub
             Map("POST", "/controller/instance/{machine}/metrics_PB_", appAgents.Record);
             Map("POST", "/controller/instance/{machine}/snapshotdata_PB_", appAgents.Record);
             Map("POST", "/controller/instance/{machine}/topsummarystats_PB_", appAgents.Record);
+            Map("POST", "/controller/instance/{machine}/fileupload", appAgents.FileUpload);
             Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
             Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
             // The analytics agent's sinks (a separate server, taken here too): the records are kept
@@ -81,6 +82,16 @@ namespace ControllerStub
         /// their application registered.
         /// </summary>
         public bool AnalyticsEnabled { get; set; }
+
+        /// <summary>
+        /// Whether the app agents' configuration polls carry one log capture operation.
+        /// </summary>
+        public bool LogCaptureRequested { get; set; }
+
+        /// <summary>
+        /// The files uploaded to fileupload, by file name.
+        /// </summary>
+        public readonly IDictionary<string, byte[]> UploadedFiles = new Dictionary<string, byte[]>();
 
         /// <summary>
         /// What the app-wide configuration answers the machine agents: stop reporting.

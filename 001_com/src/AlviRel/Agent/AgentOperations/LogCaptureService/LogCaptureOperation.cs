@@ -1,17 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
+using File = AlviRel.Utils.Wrappers.File;
 using com.alvirel.ee.agent.appagent.kernel;
+using com.alvirel.ee.agent.appagent.kernel.spi;
 using com.alvirel.ee.controller.api.constants;
 using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.rest.controller.request.spi;
 
 namespace AlviRel.Agent.AgentOperations.LogCaptureService
 {
     /// <summary>
     /// One log capture the controller asked for: on a pool thread the coordinator packs this
-    /// agent's logs into a zip (IPC PrepareLogsForUpload) that the agent's account may read. The
-    /// status is SUCCESSFUL once a zip path comes back, FAILED otherwise; a cancel wins over both.
+    /// agent's logs into a zip (IPC PrepareLogsForUpload) that the agent's account may read, and
+    /// the agent uploads it to the controller. The status is SUCCESSFUL once the zip is uploaded,
+    /// FAILED otherwise; a cancel wins over both.
     /// </summary>
     internal class LogCaptureOperation : IAgentOperation
     {
@@ -47,17 +52,25 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
         private void Capture()
         {
             string path = null;
+            var result = AppAgentOperationStatus.FAILED;
             try
             {
                 // The coordinator logs the first argument as the node id.
                 path = DotNetAgent.Communicator?.PrepareLogsForUpload(_operation.getApplicationComponentNodeId().ToString(), WindowsIdentity.GetCurrent().Name);
+                if (!string.IsNullOrEmpty(path))
+                {
+                    IConfigurationChannel channel = DotNetAgent.Kernel.getConfigManager().getIConfigChannel();
+                    IFileUploadRequest request = AgentRestRequestFactory.getAgentRESTRequestFactory().getFileUploadRequest(channel.getControllerHost(), channel.getControllerPort(), channel.getMachineID(), Log,
+                        new List<NameValuePair> { new NameValuePair("operation-id", _operation.getId().ToString()) });
+                    request.addFile(new File(path));
+                    result = request.sendRequest().isExceptionHappened() ? AppAgentOperationStatus.FAILED : AppAgentOperationStatus.SUCCESSFUL;
+                }
             }
             catch (Exception e)
             {
                 Log.Warn(e, $"Log capture operation {_operation.getId()} failed");
             }
 
-            var result = string.IsNullOrEmpty(path) ? AppAgentOperationStatus.FAILED : AppAgentOperationStatus.SUCCESSFUL;
             Interlocked.CompareExchange(ref _status, (int)result, (int)AppAgentOperationStatus.IN_PROGRESS);
             Log.Info($"Log capture operation {_operation.getId()}: {GetOperationStatusUpdates()}, logs at {path}");
         }

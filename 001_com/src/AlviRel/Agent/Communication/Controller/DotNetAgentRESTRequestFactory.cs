@@ -94,7 +94,7 @@ namespace AlviRel.Agent.Communication.Controller
 
         public IFileUploadRequest getFileUploadRequest(string controllerHost, int port, string machineId, ILogger logger, System.Collections.Generic.IList<com.alvirel.ee.controller.api.dto.NameValuePair> paramsList)
         {
-            throw new NotSupportedException("The app agent sends no file upload request");
+            return new FileUploadRequest(logger, DotNetAgent.ControllerCommunicator, machineId, paramsList);
         }
 
         public IAppAgentNodeNameRequest getAppAgentNodeNameRequest(string controllerHost, int controllerPort, string machineId, ILogger logger)
