@@ -1,9 +1,13 @@
 // Part of the profiler host example (stand-in for the native profiler): the other message-queue calls.
 // The clients are not run here; each call is made on a plain object shaped like the client's members that
-// the interceptors reflect on (Azure.Messaging.ServiceBus' AmqpSender, ReceiverManager and messages),
-// backed by a small in-process broker that does the work.
+// the interceptors reflect on (Azure.Messaging.ServiceBus' AmqpSender, ReceiverManager and messages;
+// NServiceBus' MainPipelineExecutor, dispatcher and transport operations), backed by small in-process
+// brokers that do the work.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -126,6 +130,163 @@ namespace ProfilerHost
         }
     }
 
+    /// <summary>
+    /// NServiceBus.Core 7's types as the agent knows them, by name and version: each is made once as a
+    /// subclass of the host's type of that shape, named as the client's, in an assembly of the client's name.
+    /// </summary>
+    public static class HostNServiceBusTypes
+    {
+        private static readonly Dictionary<string, Type> Types = new Dictionary<string, Type>();
+        private static ModuleBuilder _module;
+
+        public static T New<T>(string fullName) where T : new()
+        {
+            if (!Types.TryGetValue(fullName, out Type type))
+            {
+                if (_module == null)
+                {
+                    var name = new AssemblyName("NServiceBus.Core") { Version = new Version(7, 0, 0, 0) };
+                    _module = AssemblyBuilder.DefineDynamicAssembly(name, AssemblyBuilderAccess.Run).DefineDynamicModule("NServiceBus.Core");
+                }
+                TypeBuilder builder = _module.DefineType(fullName, TypeAttributes.Public, typeof(T));
+                builder.DefineDefaultConstructor(MethodAttributes.Public);
+                Types[fullName] = type = builder.CreateType();
+            }
+            return (T)Activator.CreateInstance(type);
+        }
+    }
+
+    /// <summary>
+    /// NServiceBus.Transport.MessageContext: an incoming message's headers and body.
+    /// </summary>
+    public class HostNServiceBusMessageContext
+    {
+        public Dictionary<string, string> Headers { get; set; }
+
+        public byte[] Body { get; set; }
+    }
+
+    /// <summary>
+    /// NServiceBus.Transport.OutgoingMessage.
+    /// </summary>
+    public class HostNServiceBusOutgoingMessage
+    {
+        public Dictionary<string, string> Headers { get; set; }
+
+        public byte[] Body { get; set; }
+    }
+
+    /// <summary>
+    /// NServiceBus.Transport.UnicastTransportOperation: one message to one endpoint's queue.
+    /// </summary>
+    public class HostNServiceBusUnicastTransportOperation
+    {
+        public HostNServiceBusOutgoingMessage Message { get; set; }
+
+        public string Destination { get; set; }
+    }
+
+    /// <summary>
+    /// NServiceBus.Transport.TransportOperations: what one Dispatch sends.
+    /// </summary>
+    public class HostNServiceBusTransportOperations
+    {
+        public IEnumerable<object> MulticastTransportOperations { get; set; } = new List<object>();
+
+        public IEnumerable<object> UnicastTransportOperations { get; set; }
+    }
+
+    /// <summary>
+    /// An in-process transport: a queue per endpoint; Dispatch (IMessageDispatcher, the rewritten
+    /// method "NServiceBus v6 Exit") puts each unicast message into its destination's queue, and an
+    /// endpoint's MainPipelineExecutor.Invoke (the rewritten method "NServiceBus v6 Entry") runs the
+    /// endpoint's handler per received message.
+    /// </summary>
+    public class HostNServiceBusTransport
+    {
+        private readonly Dictionary<string, Queue<HostNServiceBusMessageContext>> _queues = new Dictionary<string, Queue<HostNServiceBusMessageContext>>();
+
+        public Queue<HostNServiceBusMessageContext> Queue(string endpoint)
+        {
+            if (!_queues.TryGetValue(endpoint, out Queue<HostNServiceBusMessageContext> queue))
+            {
+                _queues[endpoint] = queue = new Queue<HostNServiceBusMessageContext>();
+            }
+            return queue;
+        }
+
+        /// <summary>
+        /// Sends one message from an endpoint to another, as the endpoint's Send does.
+        /// </summary>
+        public Task Send(string fromEndpoint, string destination, string body)
+        {
+            var operation = HostNServiceBusTypes.New<HostNServiceBusUnicastTransportOperation>("NServiceBus.Transport.UnicastTransportOperation");
+            operation.Destination = destination;
+            operation.Message = HostNServiceBusTypes.New<HostNServiceBusOutgoingMessage>("NServiceBus.Transport.OutgoingMessage");
+            operation.Message.Body = Encoding.UTF8.GetBytes(body);
+            operation.Message.Headers = new Dictionary<string, string>
+            {
+                ["NServiceBus.MessageIntent"] = "Send",
+                ["NServiceBus.OriginatingEndpoint"] = fromEndpoint
+            };
+            var operations = HostNServiceBusTypes.New<HostNServiceBusTransportOperations>("NServiceBus.Transport.TransportOperations");
+            operations.UnicastTransportOperations = new List<object> { operation };
+            return Dispatch(operations, null, CancellationToken.None);
+        }
+
+        public Task Dispatch(HostNServiceBusTransportOperations outgoingMessages, object transaction, CancellationToken cancellationToken)
+        {
+            return (Task)Program.Call(new[] { "NServiceBus v6 Exit" }, this, "NServiceBus.Transport.IMessageDispatcher", "Dispatch",
+                new object[] { outgoingMessages, transaction, cancellationToken },
+                () =>
+                {
+                    foreach (HostNServiceBusUnicastTransportOperation operation in outgoingMessages.UnicastTransportOperations)
+                    {
+                        var received = HostNServiceBusTypes.New<HostNServiceBusMessageContext>("NServiceBus.Transport.MessageContext");
+                        received.Headers = new Dictionary<string, string>(operation.Message.Headers);
+                        received.Body = operation.Message.Body;
+                        Queue(operation.Destination).Enqueue(received);
+                    }
+                    return Task.CompletedTask;
+                });
+        }
+    }
+
+    /// <summary>
+    /// NServiceBus.MainPipelineExecutor of one endpoint.
+    /// </summary>
+    public class HostMainPipelineExecutor
+    {
+        private readonly HostNServiceBusTransport _transport;
+        private readonly string _endpoint;
+        private readonly Func<HostNServiceBusMessageContext, Task> _handler;
+
+        public HostMainPipelineExecutor(HostNServiceBusTransport transport, string endpoint, Func<HostNServiceBusMessageContext, Task> handler)
+        {
+            _transport = transport;
+            _endpoint = endpoint;
+            _handler = handler;
+        }
+
+        /// <summary>
+        /// Receives and handles the endpoint's messages until none is left.
+        /// </summary>
+        public void Receive()
+        {
+            Queue<HostNServiceBusMessageContext> queue = _transport.Queue(_endpoint);
+            while (queue.Count > 0)
+            {
+                Invoke(queue.Dequeue(), CancellationToken.None).Wait();
+            }
+        }
+
+        public Task Invoke(HostNServiceBusMessageContext messageContext, CancellationToken cancellationToken)
+        {
+            return (Task)Program.Call(new[] { "NServiceBus v6 Entry" }, this, "NServiceBus.MainPipelineExecutor", "Invoke",
+                new object[] { messageContext, cancellationToken }, () => _handler(messageContext));
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -152,6 +313,31 @@ namespace ProfilerHost
             serviceBus.Queue("sborders").Enqueue(new HostServiceBusMessage("order-2"));
             orderProcessor.Receive();
             invoiceProcessor.Receive();
+            return string.Join(" ", log);
+        }
+
+        /// <summary>
+        /// Endpoint "Sales" sends an order to endpoint "Billing" from inside its handler of a message from
+        /// "Shop" (a "NServiceBus v6 Entry" BT with the "NServiceBus v6 Exit" dispatch to "Billing", the
+        /// correlation header in the message headers); "Billing" then handles it (a correlated entry).
+        /// </summary>
+        internal static object NServiceBusSendHandle()
+        {
+            var transport = new HostNServiceBusTransport();
+            var log = new List<string>();
+            var sales = new HostMainPipelineExecutor(transport, "Sales", context =>
+            {
+                log.Add("Sales:" + Encoding.UTF8.GetString(context.Body));
+                return transport.Send("Sales", "Billing", Encoding.UTF8.GetString(context.Body));
+            });
+            var billing = new HostMainPipelineExecutor(transport, "Billing", context =>
+            {
+                log.Add("Billing:" + Encoding.UTF8.GetString(context.Body) + (context.Headers.ContainsKey("ralbevelheader") ? " correlated" : ""));
+                return Task.CompletedTask;
+            });
+            transport.Send("Shop", "Sales", "order-3").Wait();
+            sales.Receive();
+            billing.Receive();
             return string.Join(" ", log);
         }
     }
