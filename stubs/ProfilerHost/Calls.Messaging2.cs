@@ -2,9 +2,10 @@
 // The clients are not run here; each call is made on a plain object shaped like the client's members that
 // the interceptors reflect on (Azure.Messaging.ServiceBus' AmqpSender, ReceiverManager and messages;
 // NServiceBus' MainPipelineExecutor, dispatcher and transport operations), backed by small in-process
-// brokers that do the work.
+// brokers that do the work; MSMQ's own MessageQueue and Message (Mono's System.Messaging) over an in-process queue.
 using System;
 using System.Collections.Generic;
+using System.Messaging;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
@@ -287,6 +288,32 @@ namespace ProfilerHost
         }
     }
 
+    /// <summary>
+    /// MSMQ sends: MessageQueue.SendInternal (the rewritten method "Messaging exit send") with
+    /// Message.AdjustToSend inside it ("Messaging exit send addheader"); Mono's MessageQueue has no
+    /// MSMQ behind it, so the messages go into an in-process queue per queue path.
+    /// </summary>
+    public static class HostMsmq
+    {
+        public static readonly Dictionary<string, Queue<Message>> Queues = new Dictionary<string, Queue<Message>>();
+
+        public static void Send(MessageQueue queue, Message message)
+        {
+            Program.Call(new[] { "Messaging exit send" }, queue, "System.Messaging.MessageQueue", "SendInternal",
+                new object[] { message, null, MessageQueueTransactionType.None },
+                () =>
+                {
+                    Program.Call(new[] { "Messaging exit send addheader" }, message, "System.Messaging.Message", "AdjustToSend", new object[0], () => null);
+                    if (!Queues.TryGetValue(queue.Path, out Queue<Message> messages))
+                    {
+                        Queues[queue.Path] = messages = new Queue<Message>();
+                    }
+                    messages.Enqueue(message);
+                    return null;
+                });
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -339,6 +366,23 @@ namespace ProfilerHost
             sales.Receive();
             billing.Receive();
             return string.Join(" ", log);
+        }
+
+        /// <summary>
+        /// A message on RabbitMQ queue "payments" (a "RabbitMQ BasicConsumer Entry" BT) whose handler sends
+        /// it to MSMQ queue private$\payments ("Messaging exit send"; backend by destination, as Mono's
+        /// MessageQueue.FormatName, which the host is read from, is not implemented).
+        /// </summary>
+        internal static object MsmqSend()
+        {
+            var queue = new MessageQueue(@"FormatName:DIRECT=OS:127.0.0.1\private$\payments");
+            var model = new HostRabbitModel();
+            model.BasicConsume("payments", new HostBasicConsumer((name, properties, body) =>
+                HostMsmq.Send(queue, new Message(Encoding.UTF8.GetString(body)))));
+            model._Private_BasicPublish("", "payments", false, new HostBasicProperties(), Encoding.UTF8.GetBytes("pay-4"));
+            model.Dispatch();
+            Message sent = HostMsmq.Queues[queue.Path].Dequeue();
+            return queue.QueueName + ": " + sent.Body;
         }
     }
 }
