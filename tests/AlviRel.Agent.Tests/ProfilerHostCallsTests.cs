@@ -13,7 +13,8 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Calls : IDisposable
         {
-            private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce" };
+            private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce",
+                "ServiceBusSendProcess", "NServiceBusSendHandle", "MsmqSend" };
 
             internal readonly ProfilerHostRun Run = new ProfilerHostRun(60, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
@@ -68,6 +69,21 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("Exit Call:RABBITMQ|To:", _calls.Metrics);
             Assert.Contains("Exit Call:CACHE|To:", _calls.Metrics);
             Assert.Contains("Exit Call:Kafka|To:", _calls.Metrics);
+        }
+
+        [Fact]
+        public void ServiceBusNServiceBusAndMsmqCallsRegisterTheirBusinessTransactionsAndBackendsAndReportTheirExitCalls()
+        {
+            Assert.Contains("ServiceBusSendProcess: sborders:order-2 sbinvoices:order-2 correlated", _calls.Run.Output);
+            Assert.Contains("NServiceBusSendHandle: Sales:order-3 Billing:order-3 correlated", _calls.Run.Output);
+            string registration = _calls.Registration;
+            Assert.Contains("sb://shop.servicebus.127.0.0.1/sborders", registration);
+            Assert.Matches("Path\\W*sbinvoices\\W*Azure Service Bus", registration);
+            Assert.Matches("Destination\\W*Billing\\W*NServiceBus", registration);
+            Assert.Contains("private$\\payments", registration);
+            Assert.Contains("Exit Call:Azure Service Bus|To:", _calls.Metrics);
+            Assert.Contains("Exit Call:NServiceBus|To:", _calls.Metrics);
+            Assert.Contains("Exit Call:MSMQ|To:", _calls.Metrics);
         }
     }
 }
