@@ -50,7 +50,7 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("RemotingAdd: 6", _calls.Run.Output);
             string registration = _calls.Registration;
             Assert.Contains("HostWcfService.Front", registration);
-            Assert.Contains("HostServerSink.ProcessMessage", registration);
+            Assert.Contains("HostServerSink.Sum", registration);
             Assert.Matches("Remote Address\\W*http://127.0.0.1:\\d+/HostWcf", registration);
             Assert.Matches("URL\\W*tcp://127.0.0.1:\\d+/Calculator", registration);
             Assert.Contains("Exit Call:WCF|To:", _calls.Metrics);

@@ -86,6 +86,12 @@ namespace AlviRel.Agent.Interceptors
             return -1;
         }
 
+        protected internal override IMatchPointPayload initPayLoad(IBTContext btContext, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
+        {
+            var method = ((IMethodCallMessage)paramValues[1]).MethodBase;
+            return ((BasicMatchPointPayload)btContext.getCachedPayloadInstance(typeof(BasicMatchPointPayload))).init(invokedObject, method.DeclaringType.FullName, method.Name, paramValues);
+        }
+
 
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.rmi.RemotingEntryInterceptor");
     }
