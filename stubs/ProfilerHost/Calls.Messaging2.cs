@@ -90,6 +90,37 @@ namespace ProfilerHost
     }
 
     /// <summary>
+    /// Azure.Messaging.ServiceBus.ServiceBusReceiver: the application receives a message and settles it
+    /// with CompleteMessageAsync, the rewritten method ("Azure Messaging Service Bus Receiver Entry").
+    /// </summary>
+    public class HostServiceBusReceiver
+    {
+        private readonly HostServiceBusConnection _connection;
+        private readonly HostServiceBusNamespace _namespace;
+
+        public HostServiceBusReceiver(HostServiceBusNamespace serviceBusNamespace, string entityPath)
+        {
+            _namespace = serviceBusNamespace;
+            _connection = serviceBusNamespace.Connection;
+            EntityPath = entityPath;
+        }
+
+        public string EntityPath { get; }
+
+        public HostServiceBusMessage ReceiveMessage()
+        {
+            Queue<HostServiceBusMessage> queue = _namespace.Queue(EntityPath);
+            return queue.Count > 0 ? queue.Dequeue() : null;
+        }
+
+        public Task CompleteMessageAsync(HostServiceBusMessage message, CancellationToken cancellationToken)
+        {
+            return (Task)Program.Call(new[] { "Azure Messaging Service Bus Receiver Entry" }, this, "Azure.Messaging.ServiceBus.ServiceBusReceiver", "CompleteMessageAsync",
+                new object[] { message, cancellationToken }, () => Task.CompletedTask);
+        }
+    }
+
+    /// <summary>
     /// Azure.Messaging.ServiceBus.ReceiverManager of a processor: ProcessOneMessage is the rewritten
     /// method ("Azure Messaging Service Bus ReceiverManager Entry") that runs the handler per message.
     /// </summary>
@@ -319,8 +350,9 @@ namespace ProfilerHost
         /// <summary>
         /// An order arrives on Service Bus queue "sborders" (a "Azure Messaging Service Bus ReceiverManager
         /// Entry" BT), whose handler sends it to queue "sbinvoices" ("Azure Messaging Service Bus Exit
-        /// Send", the correlation header in the message's application properties); the "sbinvoices"
-        /// processor then takes it (a correlated entry).
+        /// Send", the correlation header in the message's application properties); a receiver of
+        /// "sbinvoices" then takes it and completes it ("Azure Messaging Service Bus Receiver Entry", a
+        /// correlated entry).
         /// </summary>
         internal static object ServiceBusSendProcess()
         {
@@ -332,14 +364,12 @@ namespace ProfilerHost
                 log.Add("sborders:" + message.Body);
                 return invoices.SendAsync(new[] { new HostServiceBusMessage(message.Body) }, CancellationToken.None);
             });
-            var invoiceProcessor = new HostReceiverManager(serviceBus, "sbinvoices", message =>
-            {
-                log.Add("sbinvoices:" + message.Body + (message.ApplicationProperties.ContainsKey("ralbevelheader") ? " correlated" : ""));
-                return Task.CompletedTask;
-            });
+            var invoiceReceiver = new HostServiceBusReceiver(serviceBus, "sbinvoices");
             serviceBus.Queue("sborders").Enqueue(new HostServiceBusMessage("order-2"));
             orderProcessor.Receive();
-            invoiceProcessor.Receive();
+            HostServiceBusMessage invoice = invoiceReceiver.ReceiveMessage();
+            log.Add("sbinvoices:" + invoice.Body + (invoice.ApplicationProperties.ContainsKey("ralbevelheader") ? " correlated" : ""));
+            invoiceReceiver.CompleteMessageAsync(invoice, CancellationToken.None).Wait();
             return string.Join(" ", log);
         }
 
