@@ -62,12 +62,12 @@ namespace AlviRel.Agent.Interceptors
 
             if (request.Headers["ralbevelheader"] != null)
             {
-                // This flag is per interceptor instance and is never set back to true, so after
-                // one tagged request every later MethodEnd on this instance returns early.
+                // Set for each call, so only the MethodEnd of a skipped call returns early.
                 _shouldTrack = false;
                 return null;
             }
 
+            _shouldTrack = true;
             return base.MethodBegin(env);
         }
 
