@@ -19,50 +19,89 @@ namespace ProfilerHost
 
         /// <summary>
         /// An entry call wrapping an HttpWebRequest.GetResponse, an HttpWebRequest.BeginGetResponse and
-        /// EndGetResponse, and an HttpClientHandler.SendAsync to the listener; answers what arrived there,
-        /// per path, with the agent's headers.
+        /// EndGetResponse, and an HttpClientHandler.SendAsync to the listener.
         /// </summary>
         internal static object HttpExits()
         {
+            return Listened("/orders/checkout", url =>
+            {
+                var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
+                using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
+                    "System.Net.HttpWebRequest", "GetResponse", new object[0], () => request.GetResponse()))
+                {
+                    new StreamReader(response.GetResponseStream()).ReadToEnd();
+                }
+                BeginGet(url + "beginget", null);
+                var handler = new HttpClientHandler();
+                var message = new HttpRequestMessage(HttpMethod.Get, url + "httpclient");
+                using (var invoker = new HttpMessageInvoker(handler))
+                {
+                    var task = (Task<HttpResponseMessage>)Program.Call(new[] { "HttpClient SendAsync Begin Exit" }, handler,
+                        "System.Net.Http.HttpClientHandler", "SendAsync", new object[] { message, CancellationToken.None },
+                        () => invoker.SendAsync(message, CancellationToken.None));
+                    task.Wait();
+                }
+            });
+        }
+
+        /// <summary>
+        /// As a proxy forwards: an entry call wrapping a BeginGetResponse of a request that already carries
+        /// the upstream correlation header (sent as it is, with no exit call), then of one that does not.
+        /// </summary>
+        internal static object HttpForwarded()
+        {
+            return Listened("/orders/forward", url =>
+            {
+                BeginGet(url + "forwarded", "upstream");
+                BeginGet(url + "plain", null);
+            });
+        }
+
+        /// <summary>
+        /// Runs the requests to a listener on a free port inside an entry call for path; answers the
+        /// listener's address and what arrived there, per path, with the agent's headers.
+        /// </summary>
+        private static object Listened(string path, Action<string> requests)
+        {
             var received = new List<string>();
+            string address = "127.0.0.1:" + FreePort();
             using (var listener = new HttpListener())
             {
-                string url = $"http://127.0.0.1:{FreePort()}/";
+                string url = "http://" + address + "/";
                 listener.Prefixes.Add(url);
                 listener.Start();
                 var serving = Task.Run(() => Serve(listener, received));
-                Entry("/orders/checkout", () =>
+                Entry(path, () =>
                 {
-                    var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
-                    using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
-                        "System.Net.HttpWebRequest", "GetResponse", new object[0], () => request.GetResponse()))
-                    {
-                        new StreamReader(response.GetResponseStream()).ReadToEnd();
-                    }
-                    var asyncRequest = (HttpWebRequest)WebRequest.Create(url + "beginget");
-                    var pending = (IAsyncResult)Program.Call(new[] { "HTTPRequest Begin Exit" }, asyncRequest, "System.Net.HttpWebRequest", "BeginGetResponse",
-                        new object[] { null, null }, () => asyncRequest.BeginGetResponse(null, null));
-                    using (var response = (WebResponse)Program.Call(new[] { "HTTPRequest Async End Exit" }, asyncRequest, "System.Net.HttpWebRequest", "EndGetResponse",
-                        new object[] { pending }, () => asyncRequest.EndGetResponse(pending)))
-                    {
-                        new StreamReader(response.GetResponseStream()).ReadToEnd();
-                    }
-                    var handler = new HttpClientHandler();
-                    var message = new HttpRequestMessage(HttpMethod.Get, url + "httpclient");
-                    using (var invoker = new HttpMessageInvoker(handler))
-                    {
-                        var task = (Task<HttpResponseMessage>)Program.Call(new[] { "HttpClient SendAsync Begin Exit" }, handler,
-                            "System.Net.Http.HttpClientHandler", "SendAsync", new object[] { message, CancellationToken.None },
-                            () => invoker.SendAsync(message, CancellationToken.None));
-                        return task.Result.StatusCode;
-                    }
+                    requests(url);
+                    return null;
                 });
                 listener.Stop();
                 serving.Wait(TimeSpan.FromSeconds(10));
             }
             lock (received)
             {
-                return string.Join("; ", received);
+                return address + ": " + string.Join("; ", received);
+            }
+        }
+
+        /// <summary>
+        /// HttpWebRequest.BeginGetResponse and EndGetResponse, with the correlation header set beforehand
+        /// unless null.
+        /// </summary>
+        private static void BeginGet(string url, string correlationHeader)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(url);
+            if (correlationHeader != null)
+            {
+                request.Headers[AgentHeaders[0]] = correlationHeader;
+            }
+            var pending = (IAsyncResult)Program.Call(new[] { "HTTPRequest Begin Exit" }, request, "System.Net.HttpWebRequest", "BeginGetResponse",
+                new object[] { null, null }, () => request.BeginGetResponse(null, null));
+            using (var response = (WebResponse)Program.Call(new[] { "HTTPRequest Async End Exit" }, request, "System.Net.HttpWebRequest", "EndGetResponse",
+                new object[] { pending }, () => request.EndGetResponse(pending)))
+            {
+                new StreamReader(response.GetResponseStream()).ReadToEnd();
             }
         }
 

@@ -15,7 +15,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, "HttpExits", "AdoNetExits");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, "HttpExits", "AdoNetExits", "HttpForwarded");
 
             public void Dispose()
             {
@@ -35,13 +35,20 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void HttpExitsCarryTheCorrelationHeaderAndAreReportedAgainstTheirBackend()
         {
-            string received = _run.Output.Split('\n').Single(l => l.StartsWith("HttpExits: "));
+            string received = Received("HttpExits");
             Assert.Contains("/webrequest ralbevelheader=appId=", received);
             Assert.Contains("/beginget ralbevelheader=appId=", received);
             Assert.Contains("/httpclient ralbevelheader=appId=", received);
-            StubBackend listener = _application.Backends.Single(b => b.ExitPointType == "HTTP");
-            Assert.StartsWith("127.0.0.1:", listener.Name);
-            Assert.Contains("|Exit Call:HTTP|To:{[UNRESOLVED][" + listener.Id + "]}|Calls per Minute", Posted("metrics_PB_"));
+            Assert.Contains("|Exit Call:HTTP|To:{[UNRESOLVED][" + ListenerBackend(received).Id + "]}|Calls per Minute", Posted("metrics_PB_"));
+        }
+
+        [Fact]
+        public void AForwardedUpstreamHeaderIsLeftAndTheNextRequestIsStillAnExitCall()
+        {
+            string received = Received("HttpForwarded");
+            Assert.Contains("/forwarded ralbevelheader=upstream ", received);
+            Assert.Contains("/plain ralbevelheader=appId=", received);
+            Assert.Contains("|Exit Call:HTTP|To:{[UNRESOLVED][" + ListenerBackend(received).Id + "]}|Calls per Minute", Posted("metrics_PB_"));
         }
 
         [Fact]
@@ -57,6 +64,19 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("INSERT INTO ORDERS VALUES (?, ?)", details);
             Assert.Contains("SELECT TOTAL FROM INVOICES WHERE NUMBER = ?", details);
             Assert.DoesNotContain(_run.Controller.Received, r => Encoding.UTF8.GetString(r.RawBody).Contains("A-17") || Encoding.UTF8.GetString(r.RawBody).Contains("s3cr3t"));
+        }
+
+        /// <summary>
+        /// What the listener of the call received, after its address.
+        /// </summary>
+        private string Received(string call)
+        {
+            return _run.Output.Split('\n').Single(l => l.StartsWith(call + ": ")).Substring(call.Length + 2);
+        }
+
+        private StubBackend ListenerBackend(string received)
+        {
+            return _application.Backends.Single(b => b.ExitPointType == "HTTP" && received.StartsWith(b.Name + ": "));
         }
 
         private string Posted(string endpoint)
