@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 
@@ -25,6 +26,7 @@ namespace ControllerStub
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
         private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
+        private bool _logCaptureSent;
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
         {
@@ -38,7 +40,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request)))
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture()).ToList()
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -60,6 +62,7 @@ namespace ControllerStub
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
+                new KeyValuePair<string, byte[]>("custom-exit-point-definitions", MessagingBackendDiscovery()),
             }.Concat(Analytics(application.Name)).ToList();
             if (_server.NodeProperties.Count > 0)
             {
@@ -81,6 +84,30 @@ namespace ControllerStub
                     .Concat(PayloadEntries.Field(3, Encoding.UTF8.GetBytes(property.Value))).ToArray()));
             }
             return properties.ToArray();
+        }
+
+        /// <summary>
+        /// custom-exit-point-definitions (CustomExitPointDefinitons: timestamp 2, backendConfigs 4)
+        /// holding the default discovery of messaging backends, by which the agent resolves its
+        /// messaging exits (RabbitMQ, MSMQ, ...): BackendDiscoveryConfig (parent 1 .name 2,
+        /// identityOptions 3 {name 2, namingOptions 3 {name 2, value 3}, enabled 5}, discoveryEnabled 4,
+        /// correlationEnabled 5, supportsCorrelation 6, exitPointType 8).
+        /// </summary>
+        private static byte[] MessagingBackendDiscovery()
+        {
+            var config = new List<byte>(PayloadEntries.Field(1, Utf8(2, "Default .NET JMS configuration")));
+            foreach (string option in new[] { "Host", "Destination", "DestinationType", "Vendor" })
+            {
+                byte[] useEntireString = Utf8(2, "use-entire-string").Concat(Utf8(3, "True")).ToArray();
+                config.AddRange(PayloadEntries.Field(3, Utf8(2, option).Concat(PayloadEntries.Field(3, useEntireString)).Concat(PayloadEntries.Int64(5, 1)).ToArray()));
+            }
+            config.AddRange(PayloadEntries.Int64(4, 1).Concat(PayloadEntries.Int64(5, 1)).Concat(PayloadEntries.Int64(6, 1)).Concat(Utf8(8, "JMS")));
+            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, config.ToArray())).ToArray();
+        }
+
+        private static byte[] Utf8(int field, string value)
+        {
+            return PayloadEntries.Field(field, Encoding.UTF8.GetBytes(value));
         }
 
         /// <summary>
@@ -227,6 +254,56 @@ namespace ControllerStub
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions", transactions.ToArray()));
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions-timestamp", PayloadEntries.Int64(1, transactions.Count)));
             return entries;
+        }
+
+        /// <summary>
+        /// With LogCaptureRequested, once: app-agent-operation-info (AppAgentOperationInfo
+        /// {repeated AppAgentOperation newOperations = 2}) holding operation 1,
+        /// OPERATION_APP_AGENT_LOGS (parent {id 2} = 1, operationName 2, status 6 "PENDING").
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> LogCapture()
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            lock (_idByKey)
+            {
+                if (!_server.LogCaptureRequested || _logCaptureSent)
+                {
+                    return entries;
+                }
+                _logCaptureSent = true;
+            }
+            byte[] operation = PayloadEntries.Field(1, PayloadEntries.Int64(2, 1))
+                .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes("OPERATION_APP_AGENT_LOGS")))
+                .Concat(PayloadEntries.Field(6, Encoding.UTF8.GetBytes("PENDING"))).ToArray();
+            entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info", PayloadEntries.Field(2, operation)));
+            return entries;
+        }
+
+        /// <summary>
+        /// fileupload: the multipart part ZippedLogFile is kept (UploadedFiles, and written to the
+        /// working directory under its file name).
+        /// </summary>
+        public StubResponse FileUpload(ReceivedRequest request)
+        {
+            string body = Encoding.GetEncoding("ISO-8859-1").GetString(request.RawBody);
+            int field = body.IndexOf("name=\"ZippedLogFile\"; filename=\"", StringComparison.Ordinal);
+            if (field < 0)
+            {
+                return new StubResponse(400, "No ZippedLogFile");
+            }
+            int nameStart = field + "name=\"ZippedLogFile\"; filename=\"".Length;
+            string fileName = Path.GetFileName(body.Substring(nameStart, body.IndexOf('"', nameStart) - nameStart));
+            string boundary = body.Substring(0, body.IndexOf("\r\n", body.IndexOf("--", StringComparison.Ordinal), StringComparison.Ordinal)).Trim();
+            int start = body.IndexOf("\r\n\r\n", nameStart, StringComparison.Ordinal) + 4;
+            int end = body.IndexOf("\r\n" + boundary, start, StringComparison.Ordinal);
+            byte[] content = request.RawBody.Skip(start).Take(end - start).ToArray();
+            lock (_server)
+            {
+                _server.UploadedFiles[fileName] = content;
+            }
+            File.WriteAllBytes(fileName, content);
+            Console.WriteLine("Kept ZippedLogFile {0} ({1} bytes)", fileName, content.Length);
+            return new StubResponse(200, string.Empty);
         }
 
         /// <summary>
