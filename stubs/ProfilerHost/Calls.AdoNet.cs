@@ -15,7 +15,7 @@ namespace ProfilerHost
 
         /// <summary>
         /// Opens a SQLite database in the working directory, creates a table, inserts and reads a row
-        /// (SQL with literals), then runs a query on a SqlClient connection that is never opened; answers
+        /// (SQL with literals), counts rows by a parameter, then runs a query on a SqlClient connection that is never opened; answers
         /// what came back.
         /// </summary>
         internal static object AdoNetExits()
@@ -35,6 +35,7 @@ namespace ProfilerHost
                     Command(connection, "CREATE TABLE IF NOT EXISTS orders (id INTEGER, customer TEXT)", "ExecuteNonQuery");
                     Command(connection, "INSERT INTO orders VALUES (42, 'alice')", "ExecuteNonQuery");
                     object customer = Command(connection, "SELECT customer FROM orders WHERE id = 42", "ExecuteScalar");
+                    object count = Command(connection, "SELECT COUNT(*) FROM orders WHERE customer = @customer", "ExecuteScalar", customer);
                     string sqlServer;
                     using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=s3cr3t"))
                     {
@@ -47,19 +48,27 @@ namespace ProfilerHost
                             sqlServer = e.GetType().Name;
                         }
                     }
-                    return "sqlite " + customer + ", sqlserver " + sqlServer;
+                    return "sqlite " + customer + " " + count + ", sqlserver " + sqlServer;
                 }
             });
         }
 
         /// <summary>
-        /// ExecuteScalar or ExecuteNonQuery of a new command on the connection.
+        /// ExecuteScalar or ExecuteNonQuery of a new command on the connection, with the value of its
+        /// parameter @customer if one is given.
         /// </summary>
-        private static object Command(DbConnection connection, string sql, string method)
+        private static object Command(DbConnection connection, string sql, string method, object customer = null)
         {
             using (DbCommand command = connection.CreateCommand())
             {
                 command.CommandText = sql;
+                if (customer != null)
+                {
+                    DbParameter parameter = command.CreateParameter();
+                    parameter.ParameterName = "@customer";
+                    parameter.Value = customer;
+                    command.Parameters.Add(parameter);
+                }
                 return Program.Call(new[] { "ADO.NET" }, command, command.GetType().FullName, method, new object[0],
                     () => method == "ExecuteScalar" ? command.ExecuteScalar() : command.ExecuteNonQuery());
             }
