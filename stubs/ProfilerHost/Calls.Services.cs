@@ -88,7 +88,17 @@ namespace ProfilerHost
             });
             string serilog = string.Join(",", sink.Events.SelectMany(e => e.Properties).Select(p => p.Key + "=" + p.Value));
             api.endOriginatingTransactionAndRemoveCurrentThread();
-            return $"global [{global}]; in the transaction NLog [{nlog}] log4net [{log4Net}] Serilog [{serilog}]; after it NLog holds {NLog.MappedDiagnosticsContext.GetNames().Count}";
+            int after = NLog.MappedDiagnosticsContext.GetNames().Count;
+            // The BT id joins once the controller has registered the BT: the transaction again, up to 20 s.
+            object btId = null;
+            for (int i = 0; i < 20 && btId == null; i++)
+            {
+                Thread.Sleep(1000);
+                api.beginOriginatingTransactionAndAddCurrentThread("Log API", null);
+                btId = log4net.MDC.Get("torlelin_bt_id");
+                api.endOriginatingTransactionAndRemoveCurrentThread();
+            }
+            return $"global [{global}]; in the transaction NLog [{nlog}] log4net [{log4Net}] Serilog [{serilog}]; after it NLog holds {after}; once the BT is registered torlelin_bt_id={btId}";
         }
 
         private sealed class CapturingSink : ILogEventSink

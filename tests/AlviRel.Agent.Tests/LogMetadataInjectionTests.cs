@@ -17,7 +17,7 @@ namespace AlviRel.Agent.Tests
             using (var run = new ProfilerHostRun(0, enrichment, "LogMetadata"))
             {
                 Assert.Matches("global \\[torlelin_app_name=HostApp,torlelin_tier_name=HostTier,torlelin_node_id=[0-9]+", run.Output);
-                Assert.Matches("NLog \\[torlelin_request_guid=([0-9a-f-]{36})\\] log4net \\[torlelin_request_guid=\\1,.*Serilog \\[torlelin_request_guid=\"\\1\"\\]; after it NLog holds 0", run.Output);
+                Assert.Matches("NLog \\[torlelin_request_guid=([0-9a-f-]{36})\\] log4net \\[torlelin_request_guid=\\1,.*Serilog \\[torlelin_request_guid=\"\\1\"\\]; after it NLog holds 0; once the BT is registered torlelin_bt_id=[0-9]+", run.Output);
             }
         }
     }
