@@ -25,6 +25,8 @@ namespace ControllerStub
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
         private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
+        private readonly Dictionary<string, StubNode> _nodeByMachine = new Dictionary<string, StubNode>();
+        private readonly HashSet<StubNode> _logsCaptured = new HashSet<StubNode>();
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
         {
@@ -38,7 +40,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request)))
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture(MachineAgentsHandler.MachineOf(request))).ToList()
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -53,6 +55,7 @@ namespace ControllerStub
                     ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
                 _applicationByMachine[machineId.ToString()] = application.Name;
+                _nodeByMachine[machineId.ToString()] = node;
             }
             var answer = new List<KeyValuePair<string, byte[]>>
             {
@@ -226,6 +229,32 @@ namespace ControllerStub
                 PayloadEntries.Int64(1, 1).Concat(new byte[] { 2 << 3, 1 }).ToArray()));
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions", transactions.ToArray()));
             entries.Add(new KeyValuePair<string, byte[]>("analytics-enabled-transactions-timestamp", PayloadEntries.Int64(1, transactions.Count)));
+            return entries;
+        }
+
+        /// <summary>
+        /// With LogCaptureRequested, once per node (the one last registered from the polling
+        /// machine): app-agent-operation-info (AppAgentOperationInfo {repeated AppAgentOperation
+        /// newOperations 2}) with one OPERATION_APP_AGENT_LOGS operation (parent {id 2, version
+        /// 3} 1, operationName 2, applicationComponentNodeId 4, status 6 PENDING) and its timestamp.
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> LogCapture(string machineId)
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            StubNode node;
+            lock (_server)
+            {
+                if (!_server.LogCaptureRequested || !_nodeByMachine.TryGetValue(machineId ?? string.Empty, out node) || !_logsCaptured.Add(node))
+                {
+                    return entries;
+                }
+            }
+            byte[] operation = PayloadEntries.Field(1, PayloadEntries.Int64(2, _server.NextId()).Concat(PayloadEntries.Int64(3, 1)).ToArray())
+                .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes("OPERATION_APP_AGENT_LOGS")))
+                .Concat(PayloadEntries.Int64(4, node.Id))
+                .Concat(PayloadEntries.Field(6, Encoding.UTF8.GetBytes("PENDING"))).ToArray();
+            entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info", PayloadEntries.Field(2, operation)));
+            entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info-timestamp", PayloadEntries.Int64(1, 1)));
             return entries;
         }
 

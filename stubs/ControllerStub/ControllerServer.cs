@@ -83,6 +83,11 @@ namespace ControllerStub
         public bool AnalyticsEnabled { get; set; }
 
         /// <summary>
+        /// Whether a later configuration poll asks each app agent node, once, to capture its logs.
+        /// </summary>
+        public bool LogCaptureRequested { get; set; }
+
+        /// <summary>
         /// What the app-wide configuration answers the machine agents: stop reporting.
         /// </summary>
         public bool StopAgentFromReporting { get; set; }

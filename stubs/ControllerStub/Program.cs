@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -18,6 +18,7 @@ namespace ControllerStub
             string key = "secret";
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             bool analytics = false;
+            bool logCapture = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -38,13 +39,16 @@ namespace ControllerStub
                     case "--analytics":
                         analytics = bool.Parse(args[i + 1]);
                         break;
+                    case "--log-capture":
+                        logCapture = bool.Parse(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]");
                         return 1;
                 }
             }
 
-            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics })
+            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics, LogCaptureRequested = logCapture })
             {
                 foreach (var property in nodeProperties)
                 {
