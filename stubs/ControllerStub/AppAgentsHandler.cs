@@ -40,7 +40,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture()).ToList()
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture()).Concat(Eum()).ToList()
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -62,7 +62,7 @@ namespace ControllerStub
                 Text("application-id", IdOf("application:" + application.Name).ToString()),
                 Text("component-id", node.Tier.Id.ToString()),
                 Text("node-id", node.Id.ToString()),
-            }.Concat(Analytics(application.Name)).ToList();
+            }.Concat(Analytics(application.Name)).Concat(Eum()).ToList();
             if (_server.NodeProperties.Count > 0)
             {
                 answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
@@ -251,6 +251,30 @@ namespace ControllerStub
                 .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes("OPERATION_APP_AGENT_LOGS")))
                 .Concat(PayloadEntries.Field(6, Encoding.UTF8.GetBytes("PENDING"))).ToArray();
             entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info", PayloadEntries.Field(2, operation)));
+            return entries;
+        }
+
+        /// <summary>
+        /// With EumEnabled: callgraph-configuration-service (CallGraphConfiguration
+        /// {samplingRateInMilliSeconds 2 = 10}), which the agent needs to read the application
+        /// configuration at all, with instrumentation-level PRODUCTION, and eum-configuration (EUMConfiguration {enabled 2, injectedJSTemplate
+        /// 3, automatic 6, eumCloudApplicationKey 8, eumBeaconUrl 9, eumJSUrl 10}).
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> Eum()
+        {
+            var entries = new List<KeyValuePair<string, byte[]>>();
+            if (!_server.EumEnabled)
+            {
+                return entries;
+            }
+            entries.Add(new KeyValuePair<string, byte[]>("callgraph-configuration-service", PayloadEntries.Int64(2, 10)));
+            entries.Add(Text("instrumentation-level", "PRODUCTION"));
+            byte[] eum = new byte[] { 2 << 3, 1, 6 << 3, 1 }
+                .Concat(PayloadEntries.Field(3, Encoding.UTF8.GetBytes("window['adrum-app-key'] = 'EUM-STUB-KEY';")))
+                .Concat(PayloadEntries.Field(8, Encoding.UTF8.GetBytes("EUM-STUB-KEY")))
+                .Concat(PayloadEntries.Field(9, Encoding.UTF8.GetBytes("http://127.0.0.1/eum")))
+                .Concat(PayloadEntries.Field(10, Encoding.UTF8.GetBytes("http://127.0.0.1/adrum.js"))).ToArray();
+            entries.Add(new KeyValuePair<string, byte[]>("eum-configuration", eum));
             return entries;
         }
 

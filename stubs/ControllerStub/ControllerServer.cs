@@ -89,6 +89,11 @@ namespace ControllerStub
         public bool LogCaptureRequested { get; set; }
 
         /// <summary>
+        /// Whether the app agents' configuration turns end user monitoring on (automatic injection).
+        /// </summary>
+        public bool EumEnabled { get; set; }
+
+        /// <summary>
         /// The files uploaded to fileupload, by file name.
         /// </summary>
         public readonly IDictionary<string, byte[]> UploadedFiles = new Dictionary<string, byte[]>();

@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true] [--eum true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -19,6 +19,7 @@ namespace ControllerStub
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             bool analytics = false;
             bool logCapture = false;
+            bool eum = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -42,13 +43,16 @@ namespace ControllerStub
                     case "--log-capture":
                         logCapture = bool.Parse(args[i + 1]);
                         break;
+                    case "--eum":
+                        eum = bool.Parse(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true] [--eum true]");
                         return 1;
                 }
             }
 
-            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics, LogCaptureRequested = logCapture })
+            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics, LogCaptureRequested = logCapture, EumEnabled = eum })
             {
                 foreach (var property in nodeProperties)
                 {

@@ -18,7 +18,15 @@ namespace AlviRel.Agent.Tests
         public readonly string Output;
 
         public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, params string[] calls)
-            : this(staySeconds, environment, null, false, calls)
+            : this(staySeconds, environment, null, false, null, calls)
+        {
+        }
+
+        /// <summary>
+        /// With the stand-in set up before the host starts.
+        /// </summary>
+        public ProfilerHostRun(Action<ControllerServer> setUp, int staySeconds, params string[] calls)
+            : this(staySeconds, null, null, false, setUp, calls)
         {
         }
 
@@ -26,7 +34,7 @@ namespace AlviRel.Agent.Tests
         /// With node properties the stand-in gives the agent's node when it registers.
         /// </summary>
         public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, params string[] calls)
-            : this(staySeconds, environment, nodeProperties, false, calls)
+            : this(staySeconds, environment, nodeProperties, false, null, calls)
         {
         }
 
@@ -35,11 +43,11 @@ namespace AlviRel.Agent.Tests
         /// standalone configuration names the stand-in as the analytics agent either way.
         /// </summary>
         public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, bool analytics, params string[] calls)
-            : this(staySeconds, environment, null, analytics, calls)
+            : this(staySeconds, environment, null, analytics, null, calls)
         {
         }
 
-        private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, string[] calls)
+        private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, Action<ControllerServer> setUp, string[] calls)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -50,6 +58,7 @@ namespace AlviRel.Agent.Tests
             {
                 Controller.NodeProperties.Add(property);
             }
+            setUp?.Invoke(Controller);
 
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "ProfilerHost")))
