@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -13,7 +14,9 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
+            // The controller picks the ASP.NET Core hosting-application entry with this node property.
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, new Dictionary<string, string> { { "aspdotnet-core-instrumentation", "Http" } },
+                "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
 
             public bool Registered(string name)
             {
@@ -37,6 +40,7 @@ namespace AlviRel.Agent.Tests
         public void AspNetRequestsAreBtsNamedByTheirFirstTwoSegmentsAndStatus500IsAnError()
         {
             Assert.Contains("AspNetRequests: /shop/cart/checkout 200 ok, /shop/orders/view 500 failed", _run.Host.Output);
+            Assert.Contains("Name [/shop/orders] Type [ASP_DOTNET]", _run.Host.Output);
             Assert.True(_run.Registered("/shop/cart"));
             Assert.True(_run.Registered("/shop/orders"));
             Assert.True(_run.Registered("Internal Server Error : 500"));
@@ -45,6 +49,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void AspNetCoreRequestIsABt()
         {
+            Assert.Contains("Name [/api/orders] Type [ASP_DOTNET]", _run.Host.Output);
             Assert.True(_run.Registered("/api/orders"));
         }
 
@@ -54,6 +59,7 @@ namespace AlviRel.Agent.Tests
             Assert.True(_run.Registered("/errors/logged"));
             Assert.True(_run.Registered(".NET Logger Error Messages"));
             Assert.True(_run.Registered("System.TimeoutException"));
+            Assert.True(_run.Registered("System.ArgumentException"));
             Assert.True(_run.Registered("System.InvalidOperationException"));
         }
     }
