@@ -33,8 +33,7 @@ namespace AlviRel.Agent.Interceptors
                 return null;
             }
             var bciEnv = MethodExecutionEnvironmentUtils.Convert(env);
-            onMethodBegin(bciEnv.getInvokedObject(), bciEnv.getClassName(), bciEnv.getMethodName(), bciEnv.getParamValues(), _transformationId);
-            return null;
+            return onMethodBegin(bciEnv.getInvokedObject(), bciEnv.getClassName(), bciEnv.getMethodName(), bciEnv.getParamValues(), _transformationId);
         }
 
         public void MethodEnd(object state, MethodExecutionEnv env)
@@ -45,8 +44,7 @@ namespace AlviRel.Agent.Interceptors
             }
 
             var bciEnv = MethodExecutionEnvironmentUtils.Convert(env);
-            // No begin state is passed, since MethodBegin always returns null.
-            onMethodEnd(null, bciEnv.getInvokedObject(), bciEnv.getClassName(), bciEnv.getMethodName(),
+            onMethodEnd(state, bciEnv.getInvokedObject(), bciEnv.getClassName(), bciEnv.getMethodName(),
                 bciEnv.getParamValues(), bciEnv.getThrownException(), bciEnv.getReturnValue(), _transformationId);
         }
 

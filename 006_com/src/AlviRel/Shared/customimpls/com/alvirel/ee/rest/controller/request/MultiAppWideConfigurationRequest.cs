@@ -896,6 +896,7 @@ namespace AlviRel.Shared.customimpls.com.alvirel.ee.rest.controller.request
             cld.setDefinition(Convert(pbCustomLoggerDefinition.Definition));
             cld.setDisable(pbCustomLoggerDefinition.Disable);
             cld.setMethodParamExceptionIndex(pbCustomLoggerDefinition.MethodParamExceptionIndex);
+            cld.setMethodParamMessageIndex(pbCustomLoggerDefinition.MethodParamMessageIndex);
             cld.setName(pbCustomLoggerDefinition.Name);
             return cld;
         }
