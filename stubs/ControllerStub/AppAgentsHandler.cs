@@ -11,7 +11,8 @@ namespace ControllerStub
     /// registers the node under the application, tier and node names posted (each held once by
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
     /// application, tier and node ids, and the stand-in's node properties (NODE_PROPERTIES) when it
-    /// holds any, with no other configuration beside them; a later poll is answered
+    /// holds any, and its custom loggers (bt-error-configuration) when it holds any, with no other
+    /// configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
     /// (application diagnostic data) with an id, the same for a name the application registered
@@ -68,7 +69,35 @@ namespace ControllerStub
             {
                 answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
             }
+            if (_server.CustomLoggers.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("bt-error-configuration", ErrorConfiguration()));
+            }
             return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// bt-error-configuration (DotNetErrorConfiguration {ErrorConfiguration parent = 1}) with the
+        /// stand-in's custom loggers and the agent's default settings beside them: ErrorConfiguration
+        /// {parent 1 {id 2}, customerLoggerDefinitions 4, captureLoggerErrorAndFatalMessages 11,
+        /// maxFramesInRootCause 13, stackTraceLineLimit 14, markTransactionAsErrorOnErrorMessageLog 15};
+        /// CustomLoggerDefinition {parent 1 {id 2}, definition 2 (POJOMethodDefinition {parent 1 {id 2},
+        /// matchType 2, className 3, methodName 4}), methodParamExceptionIndex 3, name 4,
+        /// methodParamMessageIndex 6}.
+        /// </summary>
+        private byte[] ErrorConfiguration()
+        {
+            var configuration = new List<byte>(PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("error-configuration"))));
+            foreach (string logger in _server.CustomLoggers)
+            {
+                int dot = logger.LastIndexOf('.');
+                byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("custom-logger:" + logger)));
+                byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, logger.Substring(0, dot))).Concat(Utf8(4, logger.Substring(dot + 1))).ToArray();
+                configuration.AddRange(PayloadEntries.Field(4, id.Concat(PayloadEntries.Field(2, method)).Concat(PayloadEntries.Int64(3, 0))
+                    .Concat(Utf8(4, logger)).Concat(PayloadEntries.Int64(6, 1)).ToArray()));
+            }
+            configuration.AddRange(PayloadEntries.Int64(11, 1).Concat(PayloadEntries.Int64(13, 5)).Concat(PayloadEntries.Int64(14, 30)).Concat(PayloadEntries.Int64(15, 1)));
+            return PayloadEntries.Field(1, configuration.ToArray());
         }
 
         /// <summary>

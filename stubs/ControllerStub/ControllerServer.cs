@@ -78,6 +78,12 @@ namespace ControllerStub
         public string AccessKey { get; private set; }
 
         /// <summary>
+        /// The custom loggers ("Namespace.Class.Method", called as (exception, message)) every app
+        /// agent node gets in its error configuration.
+        /// </summary>
+        public readonly IList<string> CustomLoggers = new List<string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

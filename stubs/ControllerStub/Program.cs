@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--analytics true] [--log-capture true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -17,6 +17,7 @@ namespace ControllerStub
             string account = "customer1";
             string key = "secret";
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
+            var customLoggers = new System.Collections.Generic.List<string>();
             bool analytics = false;
             bool logCapture = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -36,6 +37,9 @@ namespace ControllerStub
                         string[] property = args[i + 1].Split(new[] { '=' }, 2);
                         nodeProperties[property[0]] = property.Length > 1 ? property[1] : string.Empty;
                         break;
+                    case "--custom-logger":
+                        customLoggers.Add(args[i + 1]);
+                        break;
                     case "--analytics":
                         analytics = bool.Parse(args[i + 1]);
                         break;
@@ -43,7 +47,7 @@ namespace ControllerStub
                         logCapture = bool.Parse(args[i + 1]);
                         break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--analytics true] [--log-capture true]");
                         return 1;
                 }
             }
@@ -53,6 +57,10 @@ namespace ControllerStub
                 foreach (var property in nodeProperties)
                 {
                     server.NodeProperties.Add(property);
+                }
+                foreach (string logger in customLoggers)
+                {
+                    server.CustomLoggers.Add(logger);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);

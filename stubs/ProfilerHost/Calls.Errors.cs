@@ -1,6 +1,7 @@
 // Part of the profiler host example (stand-in for the native profiler): errors inside a BT, logged
-// through System.Diagnostics.Trace, EventLog, log4net and NLog, and an exception thrown out of the request,
-// each under the interceptor the agent's instrumentors put on those methods.
+// through System.Diagnostics.Trace, EventLog, log4net, NLog and a custom logger (AuditLog.Failure, when the
+// controller names it), and an exception thrown out of the request, each under the interceptor the agent's
+// instrumentors put on those methods.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -81,6 +82,27 @@ namespace ProfilerHost
                 NLogLogger.Error(exception, "Quote for order 42 failed");
                 return null;
             });
+
+            var format = new FormatException("AuditLog: order 42 has no customer");
+            foreach (object[] failure in new[] { new object[] { format, "Audit of order 42 failed" }, new object[] { null, "Audit of order 43 skipped" } })
+            {
+                Program.Call(new[] { "Custom Logger Error" }, null, typeof(AuditLog).FullName, "Failure", failure, () =>
+                {
+                    AuditLog.Failure((Exception)failure[0], (string)failure[1]);
+                    return null;
+                });
+            }
+        }
+
+        /// <summary>
+        /// The application's own logger.
+        /// </summary>
+        internal static class AuditLog
+        {
+            public static void Failure(Exception exception, string message)
+            {
+                Console.WriteLine("AuditLog: " + message + (exception == null ? "" : ": " + exception.Message));
+            }
         }
 
         private static string ErrorRequest(string path, Action work)

@@ -8,6 +8,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -24,7 +25,7 @@ namespace ProfilerHost
     /// <summary>
     /// The profiler's function table as the agent's ManagedAgentApi sees it: the standalone settings
     /// the host was started with, increasing transformation ids, samples of the calling thread's stack,
-    /// and the new instrumentations the agent sends, kept.
+    /// and the new instrumentations the agent sends, kept: they give the context ids of the calls played.
     /// </summary>
     internal sealed class HostAgentApi : ManagedAgentApi
     {
@@ -70,6 +71,21 @@ namespace ProfilerHost
                 NewInstrumentations.AddRange(instrumentations);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The context ids the profiler rewrites a method with: per interceptor name, the last one a new
+        /// instrumentation gave it for that class and method name; -1 for none.
+        /// </summary>
+        public int[] ContextIds(string declaringType, string methodName, string[] interceptorNames)
+        {
+            lock (NewInstrumentations)
+            {
+                var assigned = NewInstrumentations.SelectMany(i => i.ClassMatches).Where(c => c.NameMatch?.Text == declaringType)
+                    .SelectMany(c => c.MethodMatches).Where(m => m.NameMatch?.Text == methodName && m.Transformation != null)
+                    .SelectMany(m => m.Transformation.Interceptors.Zip(m.Transformation.ContextIds, (name, id) => new { name, id })).ToList();
+                return interceptorNames.Select(name => assigned.Where(a => a.name == name).Select(a => a.id).DefaultIfEmpty(-1).Last()).ToArray();
+            }
         }
 
         public override bool GetThreadWalkingStats(out uint retMaxDepth, out uint retAverageDepth, out uint retTotalCSDeadlocks,
@@ -270,7 +286,8 @@ namespace ProfilerHost
                 MethodName = methodName,
                 ParameterValues = parameters,
                 InterceptorNames = interceptorNames,
-                TransformationId = ManagedAgentApi.Instance.NextTransformationId()
+                TransformationId = ManagedAgentApi.Instance.NextTransformationId(),
+                TransformationCtxIDs = ((HostAgentApi)ManagedAgentApi.Instance).ContextIds(declaringType, methodName, interceptorNames)
             };
             env.SetThis(instance);
             bool intercepted = env.Initialize();

@@ -31,6 +31,14 @@ namespace AlviRel.Agent.Tests
         }
 
         /// <summary>
+        /// With custom loggers ("Namespace.Class.Method") the stand-in names in the node's error configuration.
+        /// </summary>
+        public ProfilerHostRun(int staySeconds, IDictionary<string, string> nodeProperties, string[] customLoggers, params string[] calls)
+            : this(staySeconds, null, nodeProperties, false, calls, customLoggers)
+        {
+        }
+
+        /// <summary>
         /// With analytics, the stand-in turns analytics on for the registered transactions; the
         /// standalone configuration names the stand-in as the analytics agent either way.
         /// </summary>
@@ -39,7 +47,8 @@ namespace AlviRel.Agent.Tests
         {
         }
 
-        private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, string[] calls)
+        private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, string[] calls,
+            string[] customLoggers = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -49,6 +58,10 @@ namespace AlviRel.Agent.Tests
             foreach (var property in nodeProperties ?? new Dictionary<string, string>())
             {
                 Controller.NodeProperties.Add(property);
+            }
+            foreach (string logger in customLoggers ?? new string[0])
+            {
+                Controller.CustomLoggers.Add(logger);
             }
 
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -7,16 +7,17 @@ namespace AlviRel.Agent.Tests
 {
     /// <summary>
     /// The profiler host example runs ASP.NET requests (System.Web), an ASP.NET Core request and
-    /// requests that log errors and throw; the agent registers their BTs, named from the URL, and
-    /// the errors with the controller stand-in.
+    /// requests that log errors (one through a custom logger the controller names) and throw; the
+    /// agent registers their BTs, named from the URL, and the errors with the controller stand-in.
     /// </summary>
     public class WebEntryAndErrorTests : IClassFixture<WebEntryAndErrorTests.Run>
     {
         public sealed class Run : IDisposable
         {
             // The controller picks the ASP.NET Core hosting-application entry with this node property.
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, null, new Dictionary<string, string> { { "aspdotnet-core-instrumentation", "Http" } },
-                "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
+            // It also names the host's AuditLog.Failure(exception, message) as a custom logger.
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, new Dictionary<string, string> { { "aspdotnet-core-instrumentation", "Http" } },
+                new[] { "ProfilerHost.Calls+AuditLog.Failure" }, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
 
             public bool Registered(string name)
             {
@@ -61,6 +62,13 @@ namespace AlviRel.Agent.Tests
             Assert.True(_run.Registered("System.TimeoutException"));
             Assert.True(_run.Registered("System.ArgumentException"));
             Assert.True(_run.Registered("System.InvalidOperationException"));
+        }
+
+        [Fact]
+        public void CustomLoggerCallsAreErrorsByTheirExceptionOrElseTheirMessage()
+        {
+            Assert.True(_run.Registered("System.FormatException"));
+            Assert.True(_run.Registered("Custom Error Messages"));
         }
     }
 }
