@@ -11,7 +11,8 @@ namespace ControllerStub
     /// registers the node under the application, tier and node names posted (each held once by
     /// name; the host gets its machine id as for the machine agent) and answers the machine,
     /// application, tier and node ids, and the stand-in's node properties (NODE_PROPERTIES) when it
-    /// holds any, and its custom loggers (bt-error-configuration) when it holds any, with no other
+    /// holds any, its custom loggers (bt-error-configuration) and its BTs with slow thresholds
+    /// (business-transactions, bt-sla-configuration) when it holds any, with no other
     /// configuration beside them; a later poll is answered
     /// STATUS "Success", or asked to register again when its machine id is not one the stand-in
     /// gave. btregistration_PB_ answers each posted business transaction, backend and error type
@@ -73,7 +74,47 @@ namespace ControllerStub
             {
                 answer.Add(new KeyValuePair<string, byte[]>("bt-error-configuration", ErrorConfiguration()));
             }
+            if (_server.SlowThresholds.Count > 0)
+            {
+                answer.AddRange(SlowThresholds(application.Name, node.Tier.Id));
+            }
             return MachineAgentsHandler.Success(answer);
+        }
+
+        /// <summary>
+        /// The business transactions of SlowThresholds as the application's known ones
+        /// (business-transactions: BusinessTransactionList as in RegisterTransactions, entryPointType 2
+        /// and entryPointTypeString 13 "ASP_DOTNET", internalName 3, componentId 4 the tier's) and their
+        /// configuration (bt-sla-configuration: BTConfigurations {timestamp 2, Entries configs 3 of BT id
+        /// to BTConfiguration {SnapshotCollectionPolicy policy 3 (all off), BTRequestThresholds
+        /// requestThresholds 5 {startingNodeSlowThreshold 2, startingNodeExtremelySlowThreshold 3 (twice
+        /// it), exitCallSlowThreshold 4, continuingSegmentSlowThreshold 5, PercentileConfiguration 7
+        /// (off)}}}, each RequestThreshold {evaluationType 2 "STATIC", staticThresholdInMillis 5}).
+        /// </summary>
+        private List<KeyValuePair<string, byte[]>> SlowThresholds(string applicationName, int tierId)
+        {
+            var transactions = new List<byte>();
+            var configurations = new List<KeyValuePair<string, byte[]>>();
+            foreach (var threshold in _server.SlowThresholds)
+            {
+                int id = IdOf("transaction:" + applicationName + "/" + threshold.Key);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, threshold.Key)).ToArray();
+                byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
+                transactions.AddRange(PayloadEntries.Field(2, parent.Concat(Utf8(2, "ASP_DOTNET")).Concat(Utf8(3, threshold.Key))
+                    .Concat(PayloadEntries.Int64(4, tierId)).Concat(Utf8(13, "ASP_DOTNET")).ToArray()));
+                byte[] slow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, threshold.Value)).ToArray();
+                byte[] verySlow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, 2 * threshold.Value)).ToArray();
+                configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
+                    PayloadEntries.Field(3, new byte[0]).Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
+                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
+            }
+            byte[] timestamp = PayloadEntries.Int64(2, 1);
+            return new List<KeyValuePair<string, byte[]>>
+            {
+                new KeyValuePair<string, byte[]>("business-transactions", transactions.ToArray()),
+                new KeyValuePair<string, byte[]>("business-transactions-timestamp", PayloadEntries.Int64(1, 1)),
+                new KeyValuePair<string, byte[]>("bt-sla-configuration", timestamp.Concat(PayloadEntries.Field(3, PayloadEntries.Write(configurations))).ToArray()),
+            };
         }
 
         /// <summary>

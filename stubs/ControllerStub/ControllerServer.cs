@@ -84,6 +84,12 @@ namespace ControllerStub
         public readonly IList<string> CustomLoggers = new List<string>();
 
         /// <summary>
+        /// Business transactions (ASP.NET, by the name the agent gives them) every application holds
+        /// from the start, each with its static slow threshold in ms (very slow at twice it).
+        /// </summary>
+        public readonly IDictionary<string, int> SlowThresholds = new Dictionary<string, int>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

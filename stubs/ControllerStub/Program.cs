@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--analytics true] [--log-capture true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -18,6 +18,7 @@ namespace ControllerStub
             string key = "secret";
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             var customLoggers = new System.Collections.Generic.List<string>();
+            var slowThresholds = new System.Collections.Generic.Dictionary<string, int>();
             bool analytics = false;
             bool logCapture = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -40,6 +41,10 @@ namespace ControllerStub
                     case "--custom-logger":
                         customLoggers.Add(args[i + 1]);
                         break;
+                    case "--slow-threshold":
+                        string[] threshold = args[i + 1].Split('=');
+                        slowThresholds[threshold[0]] = int.Parse(threshold[1]);
+                        break;
                     case "--analytics":
                         analytics = bool.Parse(args[i + 1]);
                         break;
@@ -47,7 +52,7 @@ namespace ControllerStub
                         logCapture = bool.Parse(args[i + 1]);
                         break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--analytics true] [--log-capture true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true]");
                         return 1;
                 }
             }
@@ -61,6 +66,10 @@ namespace ControllerStub
                 foreach (string logger in customLoggers)
                 {
                     server.CustomLoggers.Add(logger);
+                }
+                foreach (var threshold in slowThresholds)
+                {
+                    server.SlowThresholds.Add(threshold);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);

@@ -31,10 +31,10 @@ namespace AlviRel.Agent.Tests
         }
 
         /// <summary>
-        /// With custom loggers ("Namespace.Class.Method") the stand-in names in the node's error configuration.
+        /// With the stand-in set up first (node properties, custom loggers, BTs with slow thresholds).
         /// </summary>
-        public ProfilerHostRun(int staySeconds, IDictionary<string, string> nodeProperties, string[] customLoggers, params string[] calls)
-            : this(staySeconds, null, nodeProperties, false, calls, customLoggers)
+        public ProfilerHostRun(Action<ControllerServer> setUp, int staySeconds, params string[] calls)
+            : this(staySeconds, null, null, false, calls, setUp)
         {
         }
 
@@ -48,7 +48,7 @@ namespace AlviRel.Agent.Tests
         }
 
         private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, string[] calls,
-            string[] customLoggers = null)
+            Action<ControllerServer> setUp = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -59,10 +59,7 @@ namespace AlviRel.Agent.Tests
             {
                 Controller.NodeProperties.Add(property);
             }
-            foreach (string logger in customLoggers ?? new string[0])
-            {
-                Controller.CustomLoggers.Add(logger);
-            }
+            setUp?.Invoke(Controller);
 
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "ProfilerHost")))

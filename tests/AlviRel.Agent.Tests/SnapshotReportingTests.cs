@@ -36,5 +36,27 @@ namespace AlviRel.Agent.Tests
                 }
             }
         }
+    
+        /// <summary>
+        /// The stand-in gives the application the BT and its static thresholds when the node
+        /// registers, so the in-flight checker finds the second request slow while it runs.
+        /// </summary>
+        [Fact]
+        public void SlowRequestsOfABtWithAStaticThresholdArriveAsInFlightSnapshots()
+        {
+            using (var run = new ProfilerHostRun(controller => controller.SlowThresholds.Add("/orders/slow", 600), 12, "SlowRequests"))
+            {
+                StubNode node = run.Controller.Applications.Single().Nodes.Single();
+                var snapshots = node.Reports.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
+                    .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
+                    .SelectMany(e => RequestSegmentDataList.Parser.ParseFrom(e.Value).RequestsegmentdataList).ToList();
+                Assert.NotEmpty(snapshots);
+                RequestSegmentData snapshot = snapshots[0];
+                Assert.Equal(node.Id, snapshot.ApplicationComponentNodeId);
+                Assert.Equal("INFLIGHT_SLOW_SESSION", snapshot.DeepDivePolicy);
+                Assert.Equal("SLOW", snapshot.UserExperience);
+                Assert.Equal("Request was slower than static threshold (600 ms).", snapshot.Summary);
+            }
+        }
     }
 }

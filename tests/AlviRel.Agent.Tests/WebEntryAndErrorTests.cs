@@ -16,8 +16,11 @@ namespace AlviRel.Agent.Tests
         {
             // The controller picks the ASP.NET Core hosting-application entry with this node property.
             // It also names the host's AuditLog.Failure(exception, message) as a custom logger.
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(15, new Dictionary<string, string> { { "aspdotnet-core-instrumentation", "Http" } },
-                new[] { "ProfilerHost.Calls+AuditLog.Failure" }, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(controller =>
+            {
+                controller.NodeProperties.Add("aspdotnet-core-instrumentation", "Http");
+                controller.CustomLoggers.Add("ProfilerHost.Calls+AuditLog.Failure");
+            }, 15, "AspNetRequests", "AspNetCoreRequest", "ErrorRequests");
 
             public bool Registered(string name)
             {
