@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true] [--eum true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -17,6 +17,8 @@ namespace ControllerStub
             string account = "customer1";
             string key = "secret";
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
+            var customLoggers = new System.Collections.Generic.List<string>();
+            var slowThresholds = new System.Collections.Generic.Dictionary<string, int>();
             bool analytics = false;
             bool logCapture = false;
             bool eum = false;
@@ -37,6 +39,13 @@ namespace ControllerStub
                         string[] property = args[i + 1].Split(new[] { '=' }, 2);
                         nodeProperties[property[0]] = property.Length > 1 ? property[1] : string.Empty;
                         break;
+                    case "--custom-logger":
+                        customLoggers.Add(args[i + 1]);
+                        break;
+                    case "--slow-threshold":
+                        string[] threshold = args[i + 1].Split('=');
+                        slowThresholds[threshold[0]] = int.Parse(threshold[1]);
+                        break;
                     case "--analytics":
                         analytics = bool.Parse(args[i + 1]);
                         break;
@@ -47,7 +56,7 @@ namespace ControllerStub
                         eum = bool.Parse(args[i + 1]);
                         break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--analytics true] [--log-capture true] [--eum true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true]");
                         return 1;
                 }
             }
@@ -57,6 +66,14 @@ namespace ControllerStub
                 foreach (var property in nodeProperties)
                 {
                     server.NodeProperties.Add(property);
+                }
+                foreach (string logger in customLoggers)
+                {
+                    server.CustomLoggers.Add(logger);
+                }
+                foreach (var threshold in slowThresholds)
+                {
+                    server.SlowThresholds.Add(threshold);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);

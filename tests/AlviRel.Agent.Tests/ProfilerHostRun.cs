@@ -23,7 +23,8 @@ namespace AlviRel.Agent.Tests
         }
 
         /// <summary>
-        /// With the stand-in set up before the host starts.
+        /// With the stand-in set up before the host starts (node properties, custom loggers, BTs with
+        /// slow thresholds, EUM).
         /// </summary>
         public ProfilerHostRun(Action<ControllerServer> setUp, int staySeconds, params string[] calls)
             : this(staySeconds, null, null, false, setUp, calls)
