@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 using Google.Protobuf;
-using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
+using InstanceInfo = com.alvirel.ee.agent.appagent.services.objectmonitor.memory.InstanceInfo;
 
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.Communication.IPC.Proto;
@@ -106,49 +107,13 @@ namespace AlviRel.Agent.Communication.IPC
         }
 
         /// <summary>
-        /// Reads GetInstanceCountsResponse (repeated InstanceInfo 1 {className 1, shallowSize 2,
-        /// count 3}); null when the coordinator does not answer.
+        /// Null when the coordinator does not answer.
         /// </summary>
         public IList<InstanceInfo> GetInstanceCounts(int processId, bool x64)
         {
-            var args = new MemoryStream();
-            var output = new CodedOutputStream(args);
-            output.WriteTag(1, WireFormat.WireType.Varint);
-            output.WriteInt32(processId);
-            output.WriteTag(2, WireFormat.WireType.Varint);
-            output.WriteInt32(x64 ? 1 : 0);
-            output.Flush();
-            byte[] body = _client.SendRequest((Command)proto.Command.GET_INSTANCE_COUNTS, args.ToArray(), DotNetAgent.Configuration.Ipc.ResponseTimeoutInstanceCounts);
-            if (body == null)
-            {
-                return null;
-            }
-            var counts = new List<InstanceInfo>();
-            var input = new CodedInputStream(body);
-            uint tag;
-            while ((tag = input.ReadTag()) != 0)
-            {
-                if (WireFormat.GetTagFieldNumber(tag) != 1)
-                {
-                    input.SkipLastField();
-                    continue;
-                }
-                var entry = new CodedInputStream(input.ReadBytes().ToByteArray());
-                string className = "";
-                ulong shallowSize = 0, count = 0;
-                while ((tag = entry.ReadTag()) != 0)
-                {
-                    switch (WireFormat.GetTagFieldNumber(tag))
-                    {
-                        case 1: className = entry.ReadString(); break;
-                        case 2: shallowSize = entry.ReadUInt64(); break;
-                        case 3: count = entry.ReadUInt64(); break;
-                        default: entry.SkipLastField(); break;
-                    }
-                }
-                counts.Add(new InstanceInfo(className, null, (long)count, (long)shallowSize));
-            }
-            return counts;
+            var args = new GetInstanceCountsArgs { ProcessId = processId, Architecture = x64 ? Proto.Architecture.X64 : Proto.Architecture.X86 };
+            var response = _client.SendRequest(GetInstanceCountsResponse.Parser, (Command)proto.Command.GET_INSTANCE_COUNTS, AIpc.SerializeObject(args, Log), DotNetAgent.Configuration.Ipc.ResponseTimeoutInstanceCounts);
+            return response?.Instances.Select(i => new InstanceInfo(i.ClassName, null, (long)i.Count, (long)i.ShallowSize)).ToList();
         }
     }
 }

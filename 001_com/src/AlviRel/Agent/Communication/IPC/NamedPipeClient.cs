@@ -241,16 +241,20 @@ namespace AlviRel.Agent.Communication.IPC
                     // A negative size matches neither branch, so the method returns null with the
                     // status taken from the header.
                     var responseBuff = new byte[header.SizeOfMessage];
-                    requestResult = strm.BeginRead(responseBuff, 0, responseBuff.Length, null, null);
-                    if (!requestResult.AsyncWaitHandle.WaitOne(timeout, false))
+                    // The pipe may deliver the body in pieces; they are read until it is complete.
+                    int count = 1;
+                    readBytes = 0;
+                    while (readBytes < responseBuff.Length && count > 0)
                     {
-                        Log.Warn("read response timeout");
-                        return null;
+                        requestResult = strm.BeginRead(responseBuff, readBytes, responseBuff.Length - readBytes, null, null);
+                        if (!requestResult.AsyncWaitHandle.WaitOne(timeout, false))
+                        {
+                            Log.Warn("read response timeout");
+                            return null;
+                        }
+                        count = strm.EndRead(requestResult);
+                        readBytes += count;
                     }
-
-                    readBytes = strm.EndRead(requestResult);
-                    // The body is also read in one call; a pipe delivering it in pieces yields a
-                    // size mismatch and null.
                     if (responseBuff.Length != readBytes)
                     {
                         Log.Warn($"problem reading response message. size mismatch: {responseBuff.Length} != {readBytes}");

@@ -5,6 +5,7 @@ using AlviRel.Coordinator.CLRPerfCounters;
 using AlviRel.Coordinator.MachineAgent;
 using AlviRel.Log;
 using AlviRel.Shared.Communication.IPC;
+using AlviRel.Utils.Communication;
 using System.Collections.Generic;
 
 namespace AlviRel.Coordinator.Communication.IPC
@@ -18,6 +19,8 @@ namespace AlviRel.Coordinator.Communication.IPC
     {
         protected static readonly LazyLogger Log =
             new LazyLogger("AlviRel.Agent.Communication.IPC.CoordinatorCommunicator");
+
+        private static readonly IInstanceCounter InstanceCounter = new HeapshotInstanceCounter();
 
         /// <summary>
         /// Returns null while the configuration manager is not ready, so the reply carries an Ok
@@ -209,6 +212,27 @@ namespace AlviRel.Coordinator.Communication.IPC
             }
          
             return config;
+        }
+    
+        /// <summary>
+        /// Counting is on afterwards only when it was asked for and the process can be counted.
+        /// </summary>
+        protected ControlInstanceCountingResponse ControlInstanceCounting(byte[] msg)
+        {
+            ControlInstanceCountingArgs args = AIpc.DeserializeObject<ControlInstanceCountingArgs>(ControlInstanceCountingArgs.Parser, msg, Log);
+            Log.Trace($"ARGS: {args}");
+            bool enabled = args.Enable && HeapshotInstanceCounter.ProfilerOptions(args.ProcessId) != null;
+            Log.Info($"Instance counting for process {args.ProcessId}: {(enabled ? "enabled" : "disabled")}");
+            return new ControlInstanceCountingResponse { Enabled = enabled };
+        }
+
+        protected GetInstanceCountsResponse GetInstanceCounts(byte[] msg)
+        {
+            GetInstanceCountsArgs args = AIpc.DeserializeObject<GetInstanceCountsArgs>(GetInstanceCountsArgs.Parser, msg, Log);
+            Log.Trace($"ARGS: {args}");
+            GetInstanceCountsResponse counts = InstanceCounter.GetInstanceCounts(args.ProcessId);
+            Log.Info($"Counted instances of {counts.Instances.Count} classes in process {args.ProcessId}");
+            return counts;
         }
     }
 }

@@ -77,6 +77,14 @@ namespace AlviRel.Coordinator.Communication.IPC
                     response = GetClrPerfMetricsConfig();
                     responseCode = CommandStatus.Ok;
                     break;
+                case (Command)AlviRel.Agent.Communication.IPC.proto.Command.CONTROL_INSTANCE_COUNTING:
+                    response = ControlInstanceCounting(msg);
+                    responseCode = CommandStatus.Ok;
+                    break;
+                case (Command)AlviRel.Agent.Communication.IPC.proto.Command.GET_INSTANCE_COUNTS:
+                    response = GetInstanceCounts(msg);
+                    responseCode = CommandStatus.Ok;
+                    break;
                 case Command.Unknown:
                     Log.Warn("unknown command");
                     break;
