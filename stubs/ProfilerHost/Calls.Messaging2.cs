@@ -237,6 +237,17 @@ namespace ProfilerHost
     public class HostNServiceBusTransport
     {
         private readonly Dictionary<string, Queue<HostNServiceBusMessageContext>> _queues = new Dictionary<string, Queue<HostNServiceBusMessageContext>>();
+        private readonly string basePath;
+
+        /// <summary>
+        /// With a base path, the transport is NServiceBus' LearningTransportDispatcher: its Dispatch is
+        /// left as is (the agent's dispatch exit is off by default) and each message goes through
+        /// WriteMessage, the rewritten method "NServiceBus v6 LearningTransport Exit".
+        /// </summary>
+        public HostNServiceBusTransport(string basePath = null)
+        {
+            this.basePath = basePath;
+        }
 
         public Queue<HostNServiceBusMessageContext> Queue(string endpoint)
         {
@@ -252,6 +263,21 @@ namespace ProfilerHost
         /// </summary>
         public Task Send(string fromEndpoint, string destination, string body)
         {
+            var operations = HostNServiceBusTypes.New<HostNServiceBusTransportOperations>("NServiceBus.Transport.TransportOperations");
+            operations.UnicastTransportOperations = new List<object> { Operation(fromEndpoint, destination, body) };
+            return Dispatch(operations, null, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// A message from an endpoint of another process arrives in an endpoint's queue.
+        /// </summary>
+        public void Arrive(string fromEndpoint, string destination, string body)
+        {
+            Enqueue(Operation(fromEndpoint, destination, body));
+        }
+
+        private static HostNServiceBusUnicastTransportOperation Operation(string fromEndpoint, string destination, string body)
+        {
             var operation = HostNServiceBusTypes.New<HostNServiceBusUnicastTransportOperation>("NServiceBus.Transport.UnicastTransportOperation");
             operation.Destination = destination;
             operation.Message = HostNServiceBusTypes.New<HostNServiceBusOutgoingMessage>("NServiceBus.Transport.OutgoingMessage");
@@ -261,26 +287,48 @@ namespace ProfilerHost
                 ["NServiceBus.MessageIntent"] = "Send",
                 ["NServiceBus.OriginatingEndpoint"] = fromEndpoint
             };
-            var operations = HostNServiceBusTypes.New<HostNServiceBusTransportOperations>("NServiceBus.Transport.TransportOperations");
-            operations.UnicastTransportOperations = new List<object> { operation };
-            return Dispatch(operations, null, CancellationToken.None);
+            return operation;
         }
 
         public Task Dispatch(HostNServiceBusTransportOperations outgoingMessages, object transaction, CancellationToken cancellationToken)
         {
+            if (basePath != null)
+            {
+                foreach (HostNServiceBusUnicastTransportOperation operation in outgoingMessages.UnicastTransportOperations)
+                {
+                    WriteMessage(operation.Destination, operation, transaction).Wait();
+                }
+                return Task.CompletedTask;
+            }
             return (Task)Program.Call(new[] { "NServiceBus v6 Exit" }, this, "NServiceBus.Transport.IMessageDispatcher", "Dispatch",
                 new object[] { outgoingMessages, transaction, cancellationToken },
                 () =>
                 {
                     foreach (HostNServiceBusUnicastTransportOperation operation in outgoingMessages.UnicastTransportOperations)
                     {
-                        var received = HostNServiceBusTypes.New<HostNServiceBusMessageContext>("NServiceBus.Transport.MessageContext");
-                        received.Headers = new Dictionary<string, string>(operation.Message.Headers);
-                        received.Body = operation.Message.Body;
-                        Queue(operation.Destination).Enqueue(received);
+                        Enqueue(operation);
                     }
                     return Task.CompletedTask;
                 });
+        }
+
+        public Task WriteMessage(string destination, HostNServiceBusUnicastTransportOperation transportOperation, object transaction)
+        {
+            return (Task)Program.Call(new[] { "NServiceBus v6 LearningTransport Exit" }, this, "NServiceBus.LearningTransportDispatcher", "WriteMessage",
+                new object[] { destination, transportOperation, transaction },
+                () =>
+                {
+                    Enqueue(transportOperation);
+                    return Task.CompletedTask;
+                });
+        }
+
+        private void Enqueue(HostNServiceBusUnicastTransportOperation operation)
+        {
+            var received = HostNServiceBusTypes.New<HostNServiceBusMessageContext>("NServiceBus.Transport.MessageContext");
+            received.Headers = new Dictionary<string, string>(operation.Message.Headers);
+            received.Body = operation.Message.Body;
+            Queue(operation.Destination).Enqueue(received);
         }
     }
 
@@ -380,7 +428,20 @@ namespace ProfilerHost
         /// </summary>
         internal static object NServiceBusSendHandle()
         {
-            var transport = new HostNServiceBusTransport();
+            return SendHandle(new HostNServiceBusTransport());
+        }
+
+        /// <summary>
+        /// The same over the learning transport (".learningtransport"): the send to "Billing" is a
+        /// "NServiceBus v6 LearningTransport Exit".
+        /// </summary>
+        internal static object NServiceBusLearningTransport()
+        {
+            return SendHandle(new HostNServiceBusTransport(".learningtransport"));
+        }
+
+        private static object SendHandle(HostNServiceBusTransport transport)
+        {
             var log = new List<string>();
             var sales = new HostMainPipelineExecutor(transport, "Sales", context =>
             {
@@ -392,7 +453,7 @@ namespace ProfilerHost
                 log.Add("Billing:" + Encoding.UTF8.GetString(context.Body) + (context.Headers.ContainsKey("ralbevelheader") ? " correlated" : ""));
                 return Task.CompletedTask;
             });
-            transport.Send("Shop", "Sales", "order-3").Wait();
+            transport.Arrive("Shop", "Sales", "order-3");
             sales.Receive();
             billing.Receive();
             return string.Join(" ", log);

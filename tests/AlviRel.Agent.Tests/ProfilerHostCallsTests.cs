@@ -14,7 +14,7 @@ namespace AlviRel.Agent.Tests
         public sealed class Calls : IDisposable
         {
             private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce",
-                "ServiceBusSendProcess", "NServiceBusSendHandle", "MsmqSend" };
+                "ServiceBusSendProcess", "NServiceBusSendHandle", "NServiceBusLearningTransport", "MsmqSend" };
 
             internal readonly ProfilerHostRun Run = new ProfilerHostRun(60, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
@@ -80,6 +80,7 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("sb://shop.servicebus.127.0.0.1/sborders", registration);
             Assert.Matches("Path\\W*sbinvoices\\W*Azure Service Bus", registration);
             Assert.Matches("Destination\\W*Billing\\W*NServiceBus", registration);
+            Assert.Matches("Base Path\\W*.learningtransport\\W*Destination\\W*Billing", registration);
             Assert.Contains("private$\\payments", registration);
             Assert.Contains("Exit Call:Azure Service Bus|To:", _calls.Metrics);
             Assert.Contains("Exit Call:NServiceBus|To:", _calls.Metrics);
