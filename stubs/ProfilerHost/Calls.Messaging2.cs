@@ -393,6 +393,43 @@ namespace ProfilerHost
         }
     }
 
+    /// <summary>
+    /// NServiceBus 5's TransportMessage and Address, as ISendMessages.Send takes them.
+    /// </summary>
+    public class HostTransportMessage
+    {
+        public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
+
+        public byte[] Body { get; set; }
+    }
+
+    public class HostNServiceBusAddress
+    {
+        public string Queue { get; set; }
+
+        public string Machine { get; set; }
+    }
+
+    /// <summary>
+    /// NServiceBus 5's MSMQ transport sender (ISendMessages): Send, the rewritten method "NServiceBus Exit",
+    /// sends the message through MSMQ (the agent's MSMQ exit inside it is skipped: the NServiceBus exit
+    /// carries the correlation).
+    /// </summary>
+    public class HostMsmqMessageSender
+    {
+        public void Send(HostTransportMessage message, HostNServiceBusAddress address)
+        {
+            Program.Call(new[] { "NServiceBus Exit" }, this, "NServiceBus.Transports.Msmq.MsmqMessageSender", "Send",
+                new object[] { message, address },
+                () =>
+                {
+                    var queue = new MessageQueue(@"FormatName:DIRECT=OS:" + address.Machine + @"\private$\" + address.Queue);
+                    HostMsmq.Send(queue, new Message(message.Body) { Label = string.Join(";", message.Headers.Keys) });
+                    return null;
+                });
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -474,6 +511,27 @@ namespace ProfilerHost
             model.Dispatch();
             Message sent = HostMsmq.Queues[queue.Path].Dequeue();
             return queue.QueueName + ": " + sent.Body;
+        }
+
+        /// <summary>
+        /// A message on RabbitMQ queue "refunds" (a "RabbitMQ BasicConsumer Entry" BT) whose handler sends
+        /// it with NServiceBus 5 over MSMQ to queue "refunds" on 127.0.0.1 ("NServiceBus Exit", the
+        /// correlation header in the transport message's headers).
+        /// </summary>
+        internal static object NServiceBusV5Send()
+        {
+            var sender = new HostMsmqMessageSender();
+            var model = new HostRabbitModel();
+            model.BasicConsume("refunds", new HostBasicConsumer((name, properties, body) =>
+            {
+                var message = new HostTransportMessage { Body = body };
+                message.Headers["NServiceBus.MessageIntent"] = "Send";
+                sender.Send(message, new HostNServiceBusAddress { Queue = "refunds", Machine = "127.0.0.1" });
+            }));
+            model._Private_BasicPublish("", "refunds", false, new HostBasicProperties(), Encoding.UTF8.GetBytes("refund-5"));
+            model.Dispatch();
+            Message sent = HostMsmq.Queues[@"FormatName:DIRECT=OS:127.0.0.1\private$\refunds"].Dequeue();
+            return "refunds: " + sent.Label;
         }
     }
 }

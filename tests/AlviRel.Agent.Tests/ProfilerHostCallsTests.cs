@@ -14,7 +14,7 @@ namespace AlviRel.Agent.Tests
         public sealed class Calls : IDisposable
         {
             private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce",
-                "ServiceBusSendProcess", "NServiceBusSendHandle", "NServiceBusLearningTransport", "MsmqSend" };
+                "ServiceBusSendProcess", "NServiceBusSendHandle", "NServiceBusLearningTransport", "NServiceBusV5Send", "MsmqSend" };
 
             internal readonly ProfilerHostRun Run = new ProfilerHostRun(60, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
@@ -82,6 +82,8 @@ namespace AlviRel.Agent.Tests
             Assert.Matches("Destination\\W*Billing\\W*NServiceBus", registration);
             Assert.Matches("Base Path\\W*.learningtransport\\W*Destination\\W*Billing", registration);
             Assert.Contains("private$\\payments", registration);
+            Assert.Contains("NServiceBusV5Send: refunds: NServiceBus.MessageIntent;ADCorrelationHeader;ADQueueName", _calls.Run.Output);
+            Assert.Matches("DESTINATION_NAME\\W*refunds\\W*DESTINATION_TYPE\\W*Queue\\W*VENDOR\\W*NServiceBus", registration);
             Assert.Contains("Exit Call:Azure Service Bus|To:", _calls.Metrics);
             Assert.Contains("Exit Call:NServiceBus|To:", _calls.Metrics);
             Assert.Contains("Exit Call:MSMQ|To:", _calls.Metrics);
