@@ -1,6 +1,6 @@
 // Part of the profiler host example (stand-in for the native profiler): ADO.NET exit calls inside an ASP.NET
 // request: a SQLite database through Mono.Data.Sqlite (shipped with Mono), and a SqlClient
-// command whose connection string names a SQL Server that is not there.
+// connection and command whose connection string names a SQL Server that is not there.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -15,8 +15,8 @@ namespace ProfilerHost
 
         /// <summary>
         /// Opens a SQLite database in the working directory, creates a table, inserts and reads a row
-        /// (SQL with literals), counts rows by a parameter, then runs a query on a SqlClient connection that is never opened; answers
-        /// what came back.
+        /// (SQL with literals), counts rows by a parameter, then opens a SqlClient connection to a SQL Server that
+        /// is not there and runs a query on it anyway; answers what came back.
         /// </summary>
         internal static object AdoNetExits()
         {
@@ -37,8 +37,19 @@ namespace ProfilerHost
                     object customer = Command(connection, "SELECT customer FROM orders WHERE id = 42", "ExecuteScalar");
                     object count = Command(connection, "SELECT COUNT(*) FROM orders WHERE customer = @customer", "ExecuteScalar", customer);
                     string sqlServer;
-                    using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=s3cr3t"))
+                    using (var sql = new SqlConnection(@"Data Source=tcp:127.0.0.1\SQLEXPRESS,1;Initial Catalog=Sales;User Id=sa;Password=s3cr3t;Connect Timeout=2"))
                     {
+                        try
+                        {
+                            Execute(sql, "Open", () =>
+                            {
+                                sql.Open();
+                                return null;
+                            });
+                        }
+                        catch (SqlException)
+                        {
+                        }
                         try
                         {
                             sqlServer = "" + Command(sql, "SELECT total FROM invoices WHERE number = 'A-17'", "ExecuteScalar");
