@@ -64,7 +64,7 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("INSERT INTO ORDERS VALUES (?, ?)", details);
             Assert.Contains("SELECT TOTAL FROM INVOICES WHERE NUMBER = ?", details);
             Assert.Contains("SELECT COUNT(*) FROM ORDERS WHERE CUSTOMER = @CUSTOMER", details);
-            Assert.DoesNotContain(_run.Controller.Received, r => Encoding.UTF8.GetString(r.RawBody).Contains("A-17") || Encoding.UTF8.GetString(r.RawBody).Contains("s3cr3t"));
+            Assert.DoesNotContain(_run.Controller.Received, r => new[] { "A-17", "alice", "s3cr3t" }.Any(Encoding.UTF8.GetString(r.RawBody).Contains));
         }
 
         /// <summary>
