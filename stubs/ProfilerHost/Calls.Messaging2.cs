@@ -31,6 +31,26 @@ namespace ProfilerHost
     }
 
     /// <summary>
+    /// A ServiceBusMessageBatch: its count and the AMQP batch of its messages.
+    /// </summary>
+    public class HostServiceBusMessageBatch
+    {
+        public HostServiceBusMessageBatch(params HostServiceBusMessage[] messages)
+        {
+            InnerBatch = new HostAmqpMessageBatch { BatchMessages = messages };
+        }
+
+        public int Count => InnerBatch.BatchMessages.Count;
+
+        public HostAmqpMessageBatch InnerBatch { get; }
+    }
+
+    public class HostAmqpMessageBatch
+    {
+        public IReadOnlyCollection<HostServiceBusMessage> BatchMessages { get; set; }
+    }
+
+    /// <summary>
     /// The connection scope the agent reads the namespace's endpoint from.
     /// </summary>
     public class HostServiceBusConnection
@@ -46,6 +66,8 @@ namespace ProfilerHost
     {
         public readonly HostServiceBusConnection Connection = new HostServiceBusConnection { ServiceEndpoint = new Uri("sb://shop.servicebus.127.0.0.1/") };
         public readonly Dictionary<string, Queue<HostServiceBusMessage>> Queues = new Dictionary<string, Queue<HostServiceBusMessage>>();
+        public readonly Dictionary<long, KeyValuePair<string, HostServiceBusMessage>> Scheduled = new Dictionary<long, KeyValuePair<string, HostServiceBusMessage>>();
+        public long SequenceNumber;
 
         public Queue<HostServiceBusMessage> Queue(string entityPath)
         {
@@ -83,6 +105,53 @@ namespace ProfilerHost
                     foreach (HostServiceBusMessage message in messages)
                     {
                         _namespace.Queue(_entityPath).Enqueue(new HostServiceBusMessage(message.Body, message.ApplicationProperties));
+                    }
+                    return Task.CompletedTask;
+                });
+        }
+
+        public Task SendBatchAsync(HostServiceBusMessageBatch messageBatch, CancellationToken cancellationToken)
+        {
+            return (Task)Program.Call(new[] { "Azure Messaging Service Bus Exit Send Batch" }, this, "Azure.Messaging.ServiceBus.Amqp.AmqpSender", "SendBatchAsync",
+                new object[] { messageBatch, cancellationToken },
+                () =>
+                {
+                    foreach (HostServiceBusMessage message in messageBatch.InnerBatch.BatchMessages)
+                    {
+                        _namespace.Queue(_entityPath).Enqueue(new HostServiceBusMessage(message.Body, message.ApplicationProperties));
+                    }
+                    return Task.CompletedTask;
+                });
+        }
+
+        /// <summary>
+        /// The messages wait in the namespace under their sequence numbers until they are cancelled.
+        /// </summary>
+        public Task<IReadOnlyList<long>> ScheduleMessagesAsync(IReadOnlyCollection<HostServiceBusMessage> messages, CancellationToken cancellationToken)
+        {
+            return (Task<IReadOnlyList<long>>)Program.Call(new[] { "Azure Messaging Service Bus Exit Schedule" }, this, "Azure.Messaging.ServiceBus.Amqp.AmqpSender", "ScheduleMessagesAsync",
+                new object[] { messages, cancellationToken },
+                () =>
+                {
+                    var sequenceNumbers = new List<long>();
+                    foreach (HostServiceBusMessage message in messages)
+                    {
+                        sequenceNumbers.Add(++_namespace.SequenceNumber);
+                        _namespace.Scheduled[_namespace.SequenceNumber] = new KeyValuePair<string, HostServiceBusMessage>(_entityPath, message);
+                    }
+                    return Task.FromResult<IReadOnlyList<long>>(sequenceNumbers);
+                });
+        }
+
+        public Task CancelScheduledMessagesAsync(long[] sequenceNumbers, CancellationToken cancellationToken)
+        {
+            return (Task)Program.Call(new[] { "Azure Messaging Service Bus Exit Cancel Schedule" }, this, "Azure.Messaging.ServiceBus.Amqp.AmqpSender", "CancelScheduledMessagesAsync",
+                new object[] { sequenceNumbers, cancellationToken },
+                () =>
+                {
+                    foreach (long sequenceNumber in sequenceNumbers)
+                    {
+                        _namespace.Scheduled.Remove(sequenceNumber);
                     }
                     return Task.CompletedTask;
                 });
@@ -435,7 +504,9 @@ namespace ProfilerHost
         /// <summary>
         /// An order arrives on Service Bus queue "sborders" (a "Azure Messaging Service Bus ReceiverManager
         /// Entry" BT), whose handler sends it to queue "sbinvoices" ("Azure Messaging Service Bus Exit
-        /// Send", the correlation header in the message's application properties); a receiver of
+        /// Send", the correlation header in the message's application properties; before it, a batch to
+        /// "sbaudit", "Exit Send Batch", and a reminder scheduled on "sbreminders" and cancelled, "Exit
+        /// Schedule" and "Exit Cancel Schedule"); a receiver of
         /// "sbinvoices" then takes it and completes it ("Azure Messaging Service Bus Receiver Entry", a
         /// correlated entry).
         /// </summary>
@@ -444,9 +515,15 @@ namespace ProfilerHost
             var serviceBus = new HostServiceBusNamespace();
             var invoices = new HostAmqpSender(serviceBus, "sbinvoices");
             var log = new List<string>();
+            var audit = new HostAmqpSender(serviceBus, "sbaudit");
+            var reminders = new HostAmqpSender(serviceBus, "sbreminders");
             var orderProcessor = new HostReceiverManager(serviceBus, "sborders", message =>
             {
                 log.Add("sborders:" + message.Body);
+                audit.SendBatchAsync(new HostServiceBusMessageBatch(new HostServiceBusMessage("received " + message.Body), new HostServiceBusMessage("accepted " + message.Body)),
+                    CancellationToken.None).Wait();
+                IReadOnlyList<long> reminder = reminders.ScheduleMessagesAsync(new[] { new HostServiceBusMessage("pay " + message.Body) }, CancellationToken.None).Result;
+                reminders.CancelScheduledMessagesAsync(new[] { reminder[0] }, CancellationToken.None).Wait();
                 return invoices.SendAsync(new[] { new HostServiceBusMessage(message.Body) }, CancellationToken.None);
             });
             var invoiceReceiver = new HostServiceBusReceiver(serviceBus, "sbinvoices");
@@ -455,6 +532,7 @@ namespace ProfilerHost
             HostServiceBusMessage invoice = invoiceReceiver.ReceiveMessage();
             log.Add("sbinvoices:" + invoice.Body + (invoice.ApplicationProperties.ContainsKey("ralbevelheader") ? " correlated" : ""));
             invoiceReceiver.CompleteMessageAsync(invoice, CancellationToken.None).Wait();
+            log.Add("sbaudit:" + serviceBus.Queue("sbaudit").Count + " sbreminders:" + serviceBus.Scheduled.Count);
             return string.Join(" ", log);
         }
 

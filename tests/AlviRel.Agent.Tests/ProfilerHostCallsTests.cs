@@ -79,6 +79,8 @@ namespace AlviRel.Agent.Tests
             string registration = _calls.Registration;
             Assert.Contains("sb://shop.servicebus.127.0.0.1/sborders", registration);
             Assert.Matches("Path\\W*sbinvoices\\W*Azure Service Bus", registration);
+            Assert.Matches("Path\\W*sbaudit\\W*Azure Service Bus", registration);
+            Assert.Matches("Path\\W*sbreminders\\W*Azure Service Bus", registration);
             Assert.Matches("Destination\\W*Billing\\W*NServiceBus", registration);
             Assert.Matches("Base Path\\W*.learningtransport\\W*Destination\\W*Billing", registration);
             Assert.Contains("private$\\payments", registration);
