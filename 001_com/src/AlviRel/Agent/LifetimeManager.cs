@@ -107,6 +107,7 @@ namespace AlviRel.Agent
                 var dataScrubber = new SensitiveDataScrubber();
                 var configuration = new Configuration(standalone, dataScrubber);
                 DotNetAgent.Configuration = configuration;
+                DotNetAgent.Services = new AgentServiceManager(configuration);
                 if (!configuration.Enabled)
                 {
                     Log.Info("The agent is not enabled for this process");
