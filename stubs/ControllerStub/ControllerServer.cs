@@ -52,6 +52,11 @@ namespace ControllerStub
             Map("POST", "/controller/instance/{machine}/fileupload", appAgents.FileUpload);
             Map("POST", "/controller/instance/{machine}/multiAppAppWideConfiguration_PB_", machineAgents.AppWideConfiguration);
             Map("POST", "/controller/rest/mark-nodes-historical", machineAgents.MarkNodesHistorical);
+            var secApp = new SecAppHandler(this);
+            Map("POST", "/controller/secapp/authenticate", secApp.Authenticate);
+            Map("POST", "/controller/secapp/register", secApp.Register);
+            Map("POST", "/controller/secapp/events", secApp.Report);
+            Map("POST", "/controller/secapp/vulnerabilities", secApp.Report);
             // The analytics agent's sinks (a separate server, taken here too): the records are kept
             // in Received.
             Map("POST", "/v2/sinks/{sink}", request => new StubResponse(200, string.Empty));
@@ -76,6 +81,11 @@ namespace ControllerStub
         public readonly IDictionary<string, string> NodeProperties = new Dictionary<string, string>();
 
         public string AccessKey { get; private set; }
+
+        /// <summary>
+        /// The commands (wildcard patterns) the SecureApp policy blocks.
+        /// </summary>
+        public readonly List<string> BlockedCommands = new List<string>();
 
         /// <summary>
         /// The custom loggers ("Namespace.Class.Method", called as (exception, message)) every app

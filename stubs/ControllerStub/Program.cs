@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true]
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...
         /// </summary>
         public static int Main(string[] args)
         {
@@ -22,6 +22,7 @@ namespace ControllerStub
             bool analytics = false;
             bool logCapture = false;
             bool eum = false;
+            var blockedCommands = new System.Collections.Generic.List<string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -55,8 +56,11 @@ namespace ControllerStub
                     case "--eum":
                         eum = bool.Parse(args[i + 1]);
                         break;
+                    case "--secapp-block":
+                        blockedCommands.Add(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true]");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...");
                         return 1;
                 }
             }
@@ -67,6 +71,7 @@ namespace ControllerStub
                 {
                     server.NodeProperties.Add(property);
                 }
+                server.BlockedCommands.AddRange(blockedCommands);
                 foreach (string logger in customLoggers)
                 {
                     server.CustomLoggers.Add(logger);
