@@ -1,8 +1,9 @@
 // Part of the profiler host example (stand-in for the native profiler): the other message-queue calls.
 // The clients are not run here; each call is made on a plain object shaped like the client's members that
-// the interceptors reflect on (Azure.Messaging.ServiceBus' AmqpSender, ReceiverManager and messages;
-// NServiceBus' MainPipelineExecutor, dispatcher and transport operations), backed by small in-process
-// brokers that do the work; MSMQ's own MessageQueue and Message (Mono's System.Messaging) over an in-process queue.
+// the interceptors reflect on (Azure.Messaging.ServiceBus' AmqpSender, ReceiverManager, ServiceBusReceiver and
+// messages; NServiceBus' MainPipelineExecutor, dispatchers, transport operations and NServiceBus 5's MSMQ sender),
+// backed by small in-process brokers that do the work; MSMQ's own MessageQueue and Message (Mono's
+// System.Messaging) over an in-process queue.
 using System;
 using System.Collections.Generic;
 using System.Messaging;
