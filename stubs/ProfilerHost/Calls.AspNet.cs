@@ -29,11 +29,19 @@ namespace ProfilerHost
         {
             var output = new StringWriter();
             var context = new HttpContext(new HttpRequest("index.html", "http://localhost:8080" + path, "id=7"), new HttpResponse(output));
-            var handler = new StatusHandler(status);
+            RunAspNetHandler(context, new StatusHandler(status));
+            return path + " " + context.Response.StatusCode + " " + output;
+        }
+
+        /// <summary>
+        /// The handler's ProcessRequest under the "ASP.NET" interceptor, with the context as HttpContext.Current.
+        /// </summary>
+        private static void RunAspNetHandler(HttpContext context, IHttpHandler handler)
+        {
             HttpContext.Current = context;
             try
             {
-                Program.Call(new[] { "ASP.NET" }, handler, typeof(StatusHandler).FullName, "ProcessRequest", new object[] { context }, () =>
+                Program.Call(new[] { "ASP.NET" }, handler, handler.GetType().FullName, "ProcessRequest", new object[] { context }, () =>
                 {
                     handler.ProcessRequest(context);
                     return null;
@@ -43,7 +51,6 @@ namespace ProfilerHost
             {
                 HttpContext.Current = null;
             }
-            return path + " " + context.Response.StatusCode + " " + output;
         }
 
         private sealed class StatusHandler : IHttpHandler

@@ -109,20 +109,7 @@ namespace ProfilerHost
         {
             var output = new StringWriter();
             var context = new HttpContext(new HttpRequest("index.html", "http://localhost:8080" + path, ""), new HttpResponse(output));
-            var handler = new WorkHandler(work);
-            HttpContext.Current = context;
-            try
-            {
-                Program.Call(new[] { "ASP.NET" }, handler, typeof(WorkHandler).FullName, "ProcessRequest", new object[] { context }, () =>
-                {
-                    handler.ProcessRequest(context);
-                    return null;
-                });
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            RunAspNetHandler(context, new WorkHandler(work));
             return path + " " + context.Response.StatusCode;
         }
 

@@ -37,20 +37,7 @@ namespace ProfilerHost
             page.Controls.Add(new LiteralControl("</head><body><p>3 products</p>"));
             page.Controls.Add(new PlaceHolder { ID = "AlviRel_JS_FOOTER" });
             page.Controls.Add(new LiteralControl("</body></html>"));
-            var handler = new PageHandler(page);
-            HttpContext.Current = context;
-            try
-            {
-                Program.Call(new[] { "ASP.NET" }, handler, typeof(PageHandler).FullName, "ProcessRequest", new object[] { context }, () =>
-                {
-                    handler.ProcessRequest(context);
-                    return null;
-                });
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            RunAspNetHandler(context, new PageHandler(page));
             return output.ToString();
         }
 
