@@ -5,8 +5,6 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.IO;
-using System.Web;
 using AlviRel.OtelBridge;
 using OpenTelemetry;
 using OpenTelemetry.Trace;
@@ -17,8 +15,7 @@ namespace ProfilerHost
     {
         internal static object OtelBridgeInBT()
         {
-            var context = new HttpContext(new HttpRequest("", "http://localhost/orders/place", ""), new HttpResponse(TextWriter.Null));
-            return Program.Call(new[] { "ASP.NET" }, new object(), "HostApp.OrdersHandler", "ProcessRequest", new object[] { context }, RunPlugin);
+            return Request("/orders/place", RunPlugin);
         }
 
         private static string RunPlugin()

@@ -4,9 +4,7 @@
 // registered ones.
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Threading;
-using System.Web;
 
 namespace ProfilerHost
 {
@@ -31,10 +29,9 @@ namespace ProfilerHost
             int requests = 0, errors = 0;
             for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 15; requests++)
             {
-                var context = new HttpContext(new HttpRequest("", "http://localhost" + path, ""), new HttpResponse(TextWriter.Null));
                 try
                 {
-                    Program.Call(new[] { "ASP.NET" }, new object(), "HostApp.OrdersHandler", "ProcessRequest", new object[] { context }, body);
+                    Request(path, body);
                 }
                 catch (InvalidOperationException)
                 {
