@@ -14,7 +14,7 @@ namespace AlviRel.Agent.Tests
         public void TransactionsEnabledForAnalyticsArriveAtTheSink()
         {
             var soonDynamicServices = new Dictionary<string, string> { { "alvirel_dynamic_service_manager_initial_delay", "1" } };
-            using (var run = new ProfilerHostRun(3, soonDynamicServices, true, "AnalyticsTransactions"))
+            using (var run = new ProfilerHostRun(3, soonDynamicServices, controller => controller.AnalyticsEnabled = true, "AnalyticsTransactions"))
             {
                 string records = string.Concat(run.Controller.Received.Where(r => r.Path == "/v2/sinks/bt").Select(r => r.Body));
                 Assert.Contains("\"transactionName\":\"Checkout API\"", records);

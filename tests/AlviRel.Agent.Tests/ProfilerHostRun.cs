@@ -18,7 +18,7 @@ namespace AlviRel.Agent.Tests
         public readonly string Output;
 
         public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, params string[] calls)
-            : this(staySeconds, environment, null, false, null, calls)
+            : this(staySeconds, environment, null, calls)
         {
         }
 
@@ -27,38 +27,21 @@ namespace AlviRel.Agent.Tests
         /// slow thresholds, EUM).
         /// </summary>
         public ProfilerHostRun(Action<ControllerServer> setUp, int staySeconds, params string[] calls)
-            : this(staySeconds, null, null, false, setUp, calls)
+            : this(staySeconds, null, setUp, calls)
         {
         }
 
         /// <summary>
-        /// With node properties the stand-in gives the agent's node when it registers.
+        /// With the host's environment and the stand-in's set-up; the standalone configuration names
+        /// the stand-in as the analytics agent.
         /// </summary>
-        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, params string[] calls)
-            : this(staySeconds, environment, nodeProperties, false, null, calls)
-        {
-        }
-
-        /// <summary>
-        /// With analytics, the stand-in turns analytics on for the registered transactions; the
-        /// standalone configuration names the stand-in as the analytics agent either way.
-        /// </summary>
-        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, bool analytics, params string[] calls)
-            : this(staySeconds, environment, null, analytics, null, calls)
-        {
-        }
-
-        private ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, IDictionary<string, string> nodeProperties, bool analytics, Action<ControllerServer> setUp, string[] calls)
+        public ProfilerHostRun(int staySeconds, IDictionary<string, string> environment, Action<ControllerServer> setUp, params string[] calls)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Controller = new ControllerServer(port, "customer1", "secret") { AnalyticsEnabled = analytics };
-            foreach (var property in nodeProperties ?? new Dictionary<string, string>())
-            {
-                Controller.NodeProperties.Add(property);
-            }
+            Controller = new ControllerServer(port, "customer1", "secret");
             setUp?.Invoke(Controller);
 
             string root = AppDomain.CurrentDomain.BaseDirectory;

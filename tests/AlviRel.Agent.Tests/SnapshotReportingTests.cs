@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -17,8 +16,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void FailingRequestsArriveAsSnapshotsWithTheErrorAndACallGraphOfTheRequestThread()
         {
-            var startupSnapshots = new Dictionary<string, string> { { "enable-startup-snapshot-policy", "true" } };
-            using (var run = new ProfilerHostRun(12, null, startupSnapshots, "FailingRequests"))
+            using (var run = new ProfilerHostRun(controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), 12, "FailingRequests"))
             {
                 StubNode node = run.Controller.Applications.Single().Nodes.Single();
                 var snapshots = node.Reports.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
