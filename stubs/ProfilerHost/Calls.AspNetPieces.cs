@@ -1,13 +1,15 @@
 // Part of the profiler host example (stand-in for the native profiler): the ASP.NET entries other than
 // IHttpHandler.ProcessRequest (MVC controllers, IHttpAsyncHandler, Web API controllers) and what refines
 // a request's BT, as the rewritten methods run them. Requests are Mono's System.Web, in process; the
-// MVC and Web API objects are plain ones shaped like the members the agent reflects on.
+// MVC, Web API and ASP.NET Core objects are plain ones shaped like the members the agent reflects on;
+// the ASP.NET Core feature collection and the request services feature are the real ones.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using Microsoft.AspNetCore.Http.Features;
 
 namespace ProfilerHost
 {
@@ -106,6 +108,89 @@ namespace ProfilerHost
             return context.Request.Path + " " + task.Status;
         }
 
+        /// <summary>
+        /// Three ASP.NET Core 1.x requests through RequestServicesContainerMiddleware.Invoke(HttpContext)
+        /// ("ASP.NET Core RequestServicesContainerMiddleWare Invoke"), each running UsePathBaseMiddleware
+        /// and RouterMiddleware (their "Capture" interceptors). The first is no BT: it finds no router
+        /// for MVC naming yet. The second sets the request services feature on the feature collection
+        /// ("ASP.NET Core HttpContext Set Feature"), which starts its BT; the third has its request
+        /// services already, so the middleware starts the BT, and Kestrel's HttpProtocol sets status
+        /// 503 ("HTTPResponseStatusCodeFromPath").
+        /// </summary>
+        internal static object AspNetCoreMiddlewareRequests()
+        {
+            return CoreMiddlewareRequest("/core/first/request", true, 200) + ", " + CoreMiddlewareRequest("/core/orders/list", false, 200)
+                + ", " + CoreMiddlewareRequest("/core/stock/count", true, 503);
+        }
+
+        private static string CoreMiddlewareRequest(string path, bool servicesSet, int status)
+        {
+            var inner = new CoreHttpContext(path, 200);
+            var features = new FeatureCollection();
+            var context = new Microsoft.AspNetCore.Http.HttpContext(inner, features);
+            var services = new ServiceProvidersFeature();
+            if (servicesSet)
+            {
+                features.Set<IServiceProvidersFeature>(services);
+            }
+            var protocol = new HttpProtocol(inner);
+            var task = (Task)Program.Call(new[] { "ASP.NET Core RequestServicesContainerMiddleWare Invoke" }, new Middleware(),
+                "Microsoft.AspNetCore.Hosting.Internal.RequestServicesContainerMiddleware", "Invoke", new object[] { context }, () =>
+                {
+                    if (!servicesSet)
+                    {
+                        Program.Call(new[] { "ASP.NET Core HttpContext Set Feature" }, features, "Microsoft.AspNetCore.Http.Features.FeatureCollection", "Set",
+                            new object[] { services }, () =>
+                            {
+                                features.Set<IServiceProvidersFeature>(services);
+                                return null;
+                            });
+                    }
+                    return Program.Call(new[] { "ASP.NET Core UsePathBaseMiddleware Capture" }, new Middleware(),
+                        "Microsoft.AspNetCore.Builder.Extensions.UsePathBaseMiddleware", "Invoke", new object[] { context }, () =>
+                            Program.Call(new[] { "ASP.NET Core RouterMiddleware Capture" }, new Middleware(),
+                                "Microsoft.AspNetCore.Builder.RouterMiddleware", "Invoke", new object[] { context }, () =>
+                                {
+                                    Program.Call(new[] { "HTTPResponseStatusCodeFromPath" }, protocol,
+                                        "Microsoft.AspNetCore.Server.Kestrel.Core.Internal.Http.HttpProtocol", "set_StatusCode", new object[] { status }, () =>
+                                        {
+                                            protocol.StatusCode = status;
+                                            return null;
+                                        });
+                                    return Task.CompletedTask;
+                                }));
+                });
+            task.Wait();
+            return path + " " + inner.Response.StatusCode;
+        }
+
+        private sealed class Middleware
+        {
+        }
+
+        private sealed class ServiceProvidersFeature : IServiceProvidersFeature
+        {
+            public IServiceProvider RequestServices { get; set; } = new System.ComponentModel.Design.ServiceContainer();
+        }
+
+        // Kestrel's HttpProtocol: the request path and the response status code.
+        private sealed class HttpProtocol
+        {
+            private readonly CoreHttpContext _context;
+
+            public HttpProtocol(CoreHttpContext context)
+            {
+                _context = context;
+            }
+
+            public string Path => _context.Request.Path.Value;
+
+            public int StatusCode
+            {
+                set { _context.Response.StatusCode = value; }
+            }
+        }
+
         private sealed class Controller
         {
         }
@@ -156,5 +241,38 @@ namespace ProfilerHost
         {
             public IDictionary<string, object> Environment { get; } = new Dictionary<string, object>();
         }
+    }
+}
+
+namespace Microsoft.AspNetCore.Http
+{
+    using System.Collections.Generic;
+    using System.Security.Principal;
+    using Microsoft.AspNetCore.Http.Features;
+    using ProfilerHost;
+
+    /// <summary>
+    /// The ASP.NET Core HttpContext as the agent matches it (by this full name): the request,
+    /// response, user and items of a host request shape, and a real feature collection.
+    /// </summary>
+    internal sealed class HttpContext
+    {
+        private readonly Calls.CoreHttpContext _context;
+
+        public HttpContext(Calls.CoreHttpContext context, IFeatureCollection features)
+        {
+            _context = context;
+            Features = features;
+        }
+
+        public IFeatureCollection Features { get; }
+
+        public Calls.CoreHttpRequest Request => _context.Request;
+
+        public Calls.CoreHttpResponse Response => _context.Response;
+
+        public IPrincipal User => _context.User;
+
+        public IDictionary<object, object> Items => _context.Items;
     }
 }
