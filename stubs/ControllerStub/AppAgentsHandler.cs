@@ -89,7 +89,8 @@ namespace ControllerStub
         /// to BTConfiguration {SnapshotCollectionPolicy policy 3 (all off), BTRequestThresholds
         /// requestThresholds 5 {startingNodeSlowThreshold 2, startingNodeExtremelySlowThreshold 3 (twice
         /// it), exitCallSlowThreshold 4, continuingSegmentSlowThreshold 5, PercentileConfiguration 7
-        /// (off)}}}, each RequestThreshold {evaluationType 2 "STATIC", staticThresholdInMillis 5}).
+        /// (off)}, enabledForEUM 6 with EumEnabled}}, each RequestThreshold {evaluationType 2 "STATIC",
+        /// staticThresholdInMillis 5}).
         /// </summary>
         private List<KeyValuePair<string, byte[]>> SlowThresholds(string applicationName, int tierId)
         {
@@ -106,7 +107,8 @@ namespace ControllerStub
                 byte[] verySlow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, 2 * threshold.Value)).ToArray();
                 configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
                     PayloadEntries.Field(3, new byte[0]).Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
-                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
+                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray()))
+                    .Concat(_server.EumEnabled ? PayloadEntries.Int64(6, 1) : new byte[0]).ToArray()));
             }
             byte[] timestamp = PayloadEntries.Int64(2, 1);
             return new List<KeyValuePair<string, byte[]>>
