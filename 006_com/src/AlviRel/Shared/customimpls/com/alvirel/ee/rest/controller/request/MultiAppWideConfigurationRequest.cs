@@ -1030,12 +1030,12 @@ namespace AlviRel.Shared.customimpls.com.alvirel.ee.rest.controller.request
             var sm = new StringMatch();
             sm.setMatchType(
                 (StringMatchType?)Enum.Parse(typeof(StringMatchType), pbStringMatch.MatchType));
-            sm.setExtendedMatchType(pbStringMatch.ExtendedMatchType);
+            sm.setExtendedMatchType(pbStringMatch.ExtendedMatchType == "" ? null : pbStringMatch.ExtendedMatchType);
             sm.setRegexGroups(pbStringMatch.RegexGroups.ToList().ToArray());
             sm.setInList(pbStringMatch.InList.ToList().ToArray());
             sm.setInverse(pbStringMatch.Inverse);
             sm.setMatchPattern(pbStringMatch.MatchPattern);
-            sm.setExtendedMatchPattern(pbStringMatch.ExtendedMatchPattern);
+            sm.setExtendedMatchPattern(pbStringMatch.ExtendedMatchPattern == "" ? null : pbStringMatch.ExtendedMatchPattern);
             return sm;
         }
 
