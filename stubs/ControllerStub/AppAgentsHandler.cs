@@ -70,7 +70,7 @@ namespace ControllerStub
             {
                 answer.Add(new KeyValuePair<string, byte[]>("NODE_PROPERTIES", NodeProperties()));
             }
-            if (_server.CustomLoggers.Count > 0)
+            if (_server.CustomLoggers.Count > 0 || _server.ErrorRedirectPages.Count > 0)
             {
                 answer.Add(new KeyValuePair<string, byte[]>("bt-error-configuration", ErrorConfiguration()));
             }
@@ -122,11 +122,12 @@ namespace ControllerStub
         /// <summary>
         /// bt-error-configuration (DotNetErrorConfiguration {ErrorConfiguration parent = 1}) with the
         /// stand-in's custom loggers and the agent's default settings beside them: ErrorConfiguration
-        /// {parent 1 {id 2}, customerLoggerDefinitions 4, captureLoggerErrorAndFatalMessages 11,
+        /// {parent 1 {id 2}, customerLoggerDefinitions 4, errorRedirectPages 6, captureLoggerErrorAndFatalMessages 11,
         /// maxFramesInRootCause 13, stackTraceLineLimit 14, markTransactionAsErrorOnErrorMessageLog 15};
         /// CustomLoggerDefinition {parent 1 {id 2}, definition 2 (POJOMethodDefinition {parent 1 {id 2},
         /// matchType 2, className 3, methodName 4}), methodParamExceptionIndex 3, name 4,
-        /// methodParamMessageIndex 6}.
+        /// methodParamMessageIndex 6}; ErrorRedirectPage {parent 1 {id 2}, name 2, match 3 (StringMatch
+        /// {matchType 2 "CONTAINS", matchPattern 3})}.
         /// </summary>
         private byte[] ErrorConfiguration()
         {
@@ -138,6 +139,12 @@ namespace ControllerStub
                 byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, logger.Substring(0, dot))).Concat(Utf8(4, logger.Substring(dot + 1))).ToArray();
                 configuration.AddRange(PayloadEntries.Field(4, id.Concat(PayloadEntries.Field(2, method)).Concat(PayloadEntries.Int64(3, 0))
                     .Concat(Utf8(4, logger)).Concat(PayloadEntries.Int64(6, 1)).ToArray()));
+            }
+            foreach (var page in _server.ErrorRedirectPages)
+            {
+                byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("error-page:" + page.Key)));
+                configuration.AddRange(PayloadEntries.Field(6, id.Concat(Utf8(2, page.Key))
+                    .Concat(PayloadEntries.Field(3, Utf8(2, "CONTAINS").Concat(Utf8(3, page.Value)).ToArray())).ToArray()));
             }
             configuration.AddRange(PayloadEntries.Int64(11, 1).Concat(PayloadEntries.Int64(13, 5)).Concat(PayloadEntries.Int64(14, 30)).Concat(PayloadEntries.Int64(15, 1)));
             return PayloadEntries.Field(1, configuration.ToArray());

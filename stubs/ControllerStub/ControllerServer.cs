@@ -94,6 +94,12 @@ namespace ControllerStub
         public readonly IList<string> CustomLoggers = new List<string>();
 
         /// <summary>
+        /// The error redirect pages (name, text their URL contains) every app agent node gets in its
+        /// error configuration.
+        /// </summary>
+        public readonly IDictionary<string, string> ErrorRedirectPages = new Dictionary<string, string>();
+
+        /// <summary>
         /// Business transactions (ASP.NET, by the name the agent gives them) every application holds
         /// from the start, each with its static slow threshold in ms (very slow at twice it).
         /// </summary>
