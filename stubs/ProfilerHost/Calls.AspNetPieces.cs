@@ -9,6 +9,8 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
 using Microsoft.AspNetCore.Http.Features;
 
 namespace ProfilerHost
@@ -189,6 +191,97 @@ namespace ProfilerHost
             {
                 set { _context.Response.StatusCode = value; }
             }
+        }
+
+        /// <summary>
+        /// The page /store/home/index, whose BT the controller enabled for EUM: the page's head renders
+        /// its children under "EUMHead", and HttpRuntime.FinishRequestNotification runs under
+        /// "EUMFooter" after the request's BT. Returns the response as sent.
+        /// </summary>
+        internal static object EumHeadFooterPage()
+        {
+            var output = new StringWriter();
+            var context = new HttpContext(new HttpRequest("index.aspx", "http://localhost:8080/store/home/index", ""), new HttpResponse(output));
+            context.Response.ContentType = "text/html";
+            RunAspNetHandler(context, new HeadPageHandler());
+            HttpContext.Current = context;
+            try
+            {
+                Program.Call(new[] { "EUMFooter" }, null, "System.Web.HttpRuntime", "FinishRequestNotification", new object[] { null, context, null }, () => null);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+            return output.ToString();
+        }
+
+        private sealed class HeadPageHandler : IHttpHandler
+        {
+            public bool IsReusable => false;
+
+            public void ProcessRequest(HttpContext context)
+            {
+                var writer = new HtmlTextWriter(context.Response.Output);
+                writer.Write("<html><head>");
+                Program.Call(new[] { "EUMHead" }, new HtmlHead(), "System.Web.UI.HtmlControls.HtmlHead", "RenderChildren", new object[] { writer }, () =>
+                {
+                    writer.Write("<title>Home</title>");
+                    return null;
+                });
+                writer.Write("</head><body><p>welcome</p></body></html>");
+                writer.Flush();
+            }
+        }
+
+        /// <summary>
+        /// An ASP.NET request whose handler redirects to /errors/oops.aspx (HttpResponse.set_RedirectLocation
+        /// under "HTTPResponseRedirectLocation"), a page the controller names as an error page.
+        /// </summary>
+        internal static object RedirectToErrorPage()
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost:8080/checkout/pay/card", ""), new HttpResponse(new StringWriter()));
+            RunAspNetHandler(context, new RedirectHandler("/errors/oops.aspx"));
+            return context.Request.Path + " " + context.Response.StatusCode + " " + context.Response.RedirectLocation;
+        }
+
+        private sealed class RedirectHandler : IHttpHandler
+        {
+            private readonly string _location;
+
+            public RedirectHandler(string location)
+            {
+                _location = location;
+            }
+
+            public bool IsReusable => false;
+
+            public void ProcessRequest(HttpContext context)
+            {
+                HttpResponse response = context.Response;
+                response.StatusCode = 302;
+                Program.Call(new[] { "HTTPResponseRedirectLocation" }, response, "System.Web.HttpResponse", "set_RedirectLocation", new object[] { _location }, () =>
+                {
+                    response.RedirectLocation = _location;
+                    return null;
+                });
+            }
+        }
+
+        /// <summary>
+        /// A request's HttpContext moved to a pool thread and back (HttpContext.set_CurrentThread under
+        /// "HttpContextCurrentThread"); returns the switches the agent counted in the context's items.
+        /// </summary>
+        internal static object HttpContextThreadSwitches()
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost:8080/work/moves", ""), new HttpResponse(new StringWriter()));
+            Action<Thread> setThread = thread => Program.Call(new[] { "HttpContextCurrentThread" }, context, "System.Web.HttpContext", "set_CurrentThread",
+                new object[] { thread }, () => null);
+            setThread(Thread.CurrentThread);
+            Task.Run(() => setThread(Thread.CurrentThread)).Wait();
+            setThread(Thread.CurrentThread);
+            object tracked = context.Items["AlviRel_execution_context"];
+            return "switches " + tracked?.GetType().GetProperty("ContextSwitches")?.GetValue(tracked);
         }
 
         private sealed class Controller
