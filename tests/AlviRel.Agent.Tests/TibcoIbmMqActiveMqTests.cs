@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using AlviRel.Agent.Interceptors.BackendResolvers;
 using ControllerStub;
 using Xunit;
 
@@ -75,6 +76,28 @@ namespace AlviRel.Agent.Tests
         {
             Assert.Contains("RabbitSharedQueueActiveMq: rmq.orders:order-3", _run.Output);
             Assert.Contains("rmq.orders", _registration);
+        }
+
+        /// <summary>
+        /// The Rendezvous resolver tells a listener by its class name and reads the host through its
+        /// transport.
+        /// </summary>
+        [Fact]
+        public void TibcoRendezvousResolverReadsAListenersHostThroughItsTransport()
+        {
+            Assert.Equal("127.0.0.1_7500", new TibcoRVResolver(new object[0]).GetHost(new Listener()));
+        }
+
+        private sealed class Listener
+        {
+            public Transport Transport { get; } = new Transport();
+        }
+
+        private sealed class Transport
+        {
+            public string Network => "127.0.0.1";
+
+            public string Service => "7500";
         }
     }
 }

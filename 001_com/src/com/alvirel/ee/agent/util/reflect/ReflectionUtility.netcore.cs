@@ -118,6 +118,11 @@ namespace com.alvirel.ee.agent.util.reflect
         return AgentReflectionUtility.getClassName(obj.GetType());
     }
 
+    public static string getClassName(Type type)
+    {
+        return AgentReflectionUtility.getClassName(type);
+    }
+
 		#region Package Private Core Methods   
 
     internal static bool implementsInterface(Type cls, Type matchIntf)
