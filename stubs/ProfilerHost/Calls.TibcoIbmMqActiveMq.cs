@@ -497,6 +497,23 @@ namespace ProfilerHost
             _queue.Enqueue(item);
         }
 
+        /// <summary>
+        /// The timed take: the delivery comes back through the out parameter, which the rewritten method
+        /// hands the interceptor in its parameter values.
+        /// </summary>
+        public bool Dequeue(int millisecondsTimeout, out T result)
+        {
+            var parameters = new object[] { millisecondsTimeout, null };
+            bool taken = (bool)Program.Call(new[] { "RabbitMQ SharedQueue Entry" }, this, "RabbitMQ.Util.SharedQueue`1", "Dequeue", parameters,
+                () =>
+                {
+                    parameters[1] = _queue.Count > 0 ? _queue.Dequeue() : null;
+                    return parameters[1] != null;
+                });
+            result = (T)parameters[1];
+            return taken;
+        }
+
         public T DequeueNoWait(T defaultValue)
         {
             return (T)Program.Call(new[] { "RabbitMQ SharedQueue Entry" }, this, "RabbitMQ.Util.SharedQueue`1", "DequeueNoWait", new object[] { defaultValue },
@@ -584,8 +601,9 @@ namespace ProfilerHost
         }
 
         /// <summary>
-        /// A RabbitMQ delivery on queue "rmq.orders" taken from the consumer's SharedQueue ("RabbitMQ
-        /// SharedQueue Entry" BT, up to the next take) whose handling sends it to ActiveMQ queue "amq.billing"
+        /// RabbitMQ deliveries on queues "rmq.orders" and "rmq.returns" taken from the consumer's SharedQueue, the
+        /// first with the timed Dequeue, the next with DequeueNoWait ("RabbitMQ SharedQueue Entry" BTs, each up
+        /// to the next take), whose handling sends them to ActiveMQ queue "amq.billing"
         /// ("ActiveMQ exit send", the correlation header a message property); the "amq.billing" consumer then
         /// gets it ("ActiveMQ Callback", a correlated entry); a message put on "amq.refunds" from outside is an
         /// "ActiveMQ Callback" BT of its own.
@@ -597,7 +615,9 @@ namespace ProfilerHost
             var billing = new HostNmsMessageConsumer("amq.billing", message => log.Add("amq.billing:" + message));
             var deliveries = new HostSharedQueue<HostBasicDeliverEventArgs>();
             deliveries.Enqueue(HostBasicDeliverEventArgs.Create("", "rmq.orders", "order-3"));
-            for (HostBasicDeliverEventArgs delivery = deliveries.DequeueNoWait(null); delivery != null; delivery = deliveries.DequeueNoWait(null))
+            deliveries.Enqueue(HostBasicDeliverEventArgs.Create("", "rmq.returns", "return-3"));
+            deliveries.Dequeue(100, out HostBasicDeliverEventArgs delivery);
+            for (; delivery != null; delivery = deliveries.DequeueNoWait(null))
             {
                 string body = Encoding.UTF8.GetString(delivery.Body);
                 log.Add(delivery.RoutingKey + ":" + body);

@@ -66,16 +66,17 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void ActiveMqSendsAreReportedAgainstTheBrokerAndItsConsumerIsABusinessTransaction()
         {
-            Assert.Contains("amq.billing:order-3 correlated amq.refunds:refund-3", _run.Output);
+            Assert.Contains("amq.billing:order-3 correlated amq.billing:return-3 correlated amq.refunds:refund-3", _run.Output);
             Assert.Contains("queue://amq.refunds", _registration);
             Assert.Single(_application.Backends, b => b.Name == "tcp://127.0.0.1:61616/-queue://amq.billing-Queue-Active MQ" && b.ExitPointType == "JMS");
         }
 
         [Fact]
-        public void RabbitMqSharedQueueDeliveryIsABusinessTransactionUpToTheNextTake()
+        public void RabbitMqSharedQueueDeliveriesAreBusinessTransactionsUpToTheNextTake()
         {
-            Assert.Contains("RabbitSharedQueueActiveMq: rmq.orders:order-3", _run.Output);
+            Assert.Contains("RabbitSharedQueueActiveMq: rmq.orders:order-3 rmq.returns:return-3", _run.Output);
             Assert.Contains("rmq.orders", _registration);
+            Assert.Contains("rmq.returns", _registration);
         }
 
         /// <summary>
