@@ -159,20 +159,33 @@ namespace ControllerStub
         /// <summary>
         /// custom-exit-point-definitions (CustomExitPointDefinitons: timestamp 2, backendConfigs 4)
         /// holding the default discovery of messaging backends, by which the agent resolves its
-        /// messaging exits (RabbitMQ, MSMQ, ...): BackendDiscoveryConfig (parent 1 .name 2,
-        /// identityOptions 3 {name 2, namingOptions 3 {name 2, value 3}, enabled 5}, discoveryEnabled 4,
-        /// correlationEnabled 5, supportsCorrelation 6, exitPointType 8).
+        /// messaging exits (RabbitMQ, MSMQ, ...), and of Azure Service Fabric (a custom exit of that
+        /// subtype, named by its URL): BackendDiscoveryConfig (parent 1 .name 2, identityOptions 3
+        /// {name 2, namingOptions 3 {name 2, value 3}, enabled 5}, discoveryEnabled 4,
+        /// correlationEnabled 5, supportsCorrelation 6, exitPointType 8, exitPointSubType 9).
         /// </summary>
         private static byte[] MessagingBackendDiscovery()
         {
-            var config = new List<byte>(PayloadEntries.Field(1, Utf8(2, "Default .NET JMS configuration")));
-            foreach (string option in new[] { "Host", "Destination", "DestinationType", "Vendor" })
+            byte[] jms = BackendDiscovery("Default .NET JMS configuration", new[] { "Host", "Destination", "DestinationType", "Vendor" }, 4, Utf8(8, "JMS"));
+            byte[] serviceFabric = BackendDiscovery("Default .NET Azure Service Fabric configuration", new[] { "URL", "OperationContract", "ServiceContract" }, 1,
+                Utf8(8, "CUSTOM").Concat(Utf8(9, "Azure Service Fabric")).ToArray());
+            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, jms)).Concat(PayloadEntries.Field(4, serviceFabric)).ToArray();
+        }
+
+        /// <summary>
+        /// A discovery, correlation-enabled configuration whose first options are enabled, each option
+        /// using its entire value.
+        /// </summary>
+        private static byte[] BackendDiscovery(string name, string[] options, int enabledOptions, byte[] exitPointType)
+        {
+            var config = new List<byte>(PayloadEntries.Field(1, Utf8(2, name)));
+            for (int i = 0; i < options.Length; i++)
             {
                 byte[] useEntireString = Utf8(2, "use-entire-string").Concat(Utf8(3, "True")).ToArray();
-                config.AddRange(PayloadEntries.Field(3, Utf8(2, option).Concat(PayloadEntries.Field(3, useEntireString)).Concat(PayloadEntries.Int64(5, 1)).ToArray()));
+                config.AddRange(PayloadEntries.Field(3, Utf8(2, options[i]).Concat(PayloadEntries.Field(3, useEntireString)).Concat(PayloadEntries.Int64(5, i < enabledOptions ? 1 : 0)).ToArray()));
             }
-            config.AddRange(PayloadEntries.Int64(4, 1).Concat(PayloadEntries.Int64(5, 1)).Concat(PayloadEntries.Int64(6, 1)).Concat(Utf8(8, "JMS")));
-            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, config.ToArray())).ToArray();
+            config.AddRange(PayloadEntries.Int64(4, 1).Concat(PayloadEntries.Int64(5, 1)).Concat(PayloadEntries.Int64(6, 1)).Concat(exitPointType));
+            return config.ToArray();
         }
 
         private static byte[] Utf8(int field, string value)
