@@ -21,10 +21,16 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric
         #endregion
 
         /// <summary>
-        /// Built on first use and then reused by every later call on this interceptor instance. The
-        /// arguments of later calls are ignored.
+        /// Built on first use in a call and dropped when the call ends, so calls on one instance must
+        /// not overlap.
         /// </summary>
         private ServiceFabricBackendResolver _resolver;
+
+        public override void MethodEnd(object state, MethodExecutionEnv env)
+        {
+            base.MethodEnd(state, env);
+            _resolver = null;
+        }
 
         #region Configuration
         public override string getDescription()
