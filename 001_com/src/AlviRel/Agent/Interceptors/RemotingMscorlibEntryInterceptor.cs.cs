@@ -73,7 +73,7 @@ namespace AlviRel.Agent.Interceptors
 
             try
             {
-                var getUriMethod = DynamicMethodUtils.InitOnceGetterDelegateCache<Uri, object>(message, "Uri", false, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                var getUriMethod = DynamicMethodUtils.InitOnceGetterDelegateCache<string, object>(message, "Uri", false, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
                 this._Uri = getUriMethod.Call(message);
             }
             catch (Exception ex)
