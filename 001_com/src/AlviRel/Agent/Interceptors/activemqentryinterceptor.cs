@@ -48,7 +48,7 @@ internal class ActiveMQEntryInterceptor: ATransactionEntryPointInterceptor, IInt
     }
 
     public object MethodBegin(MethodExecutionEnv env) {
-        Log.Trace("{Name} transaction started");
+        Log.Trace($"{Name} transaction started");
         return onMethodBegin(env.This, env.DeclaringType, env.MethodName, env.ParameterValues, env.CurrentTransformationContextId);
     }
 

@@ -42,12 +42,12 @@ internal class ActiveMQSendInterceptor : AFastTransactionExitPointInterceptor, I
     public bool IsExit => true;
 
     public object MethodBegin(MethodExecutionEnv env) {
-        Log.Trace("{Name} transaction started");
+        Log.Trace($"{Name} transaction started");
         return onMethodBeginTracked(env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), -1);
     }
 
     public void MethodEnd(object state, MethodExecutionEnv env) {
-        Log.Trace("{Name} transaction ended");
+        Log.Trace($"{Name} transaction ended");
         onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), env.Exception as Exception, env.Returnvalue, -1);
         // The resolver is cached per call through GetResolver; clearing it stops the next send
         // from reusing this call's arguments.
