@@ -31,6 +31,7 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric
 
         public object MethodBegin(MethodExecutionEnv env)
         {
+            _correlationHeader = null;
             object remotingRequestMessage = env.ParameterValues[1];
             // Two parameters mark the v2 dispatcher with a request message; otherwise parameter 1
             // holds v1 message headers.
