@@ -21,6 +21,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace ProfilerHost
 {
@@ -186,9 +187,15 @@ namespace ProfilerHost
 
         public string LastHeader { get; private set; }
 
+        /// <summary>
+        /// The request GUID of the BT the last call ran in, as the agent keeps it; "none" outside a BT.
+        /// </summary>
+        public string LastTransaction { get; private set; }
+
         public object Invoke(HostRemotingHeaders headers, object[] arguments)
         {
             LastHeader = headers.TryGetHeaderValue("ralbevelheader", out byte[] header) ? Encoding.UTF8.GetString(header) : null;
+            LastTransaction = TransactionMonitoringService.getTransactionMonitor().getCurrentTransaction()?.getRequestGUID() ?? "none";
             MethodInfo method = Interface.GetMethods().Single(m => HostInterfaceDescription.Id(m.Name) == headers.MethodId);
             return method.Invoke(Implementation, arguments);
         }
@@ -718,8 +725,9 @@ namespace ProfilerHost
         /// An ASP.NET request places an order with the services of an in-process Service Fabric cluster:
         /// it reserves the item at the inventory service over v2 service remoting and adds it to two cart
         /// actors, over remoting v1 and v2 (each an exit with its method name interceptor; the called side's
-        /// "Azure Service Fabric Entry" continues the BT from the header). Answers the result and the header
-        /// each called service received.
+        /// "Azure Service Fabric Entry" continues the BT from the header). Then a request without a header
+        /// reaches the inventory service. Answers the result, the header each called service received and
+        /// the BT the last request ran in.
         /// </summary>
         internal static object ServiceFabricOrder()
         {
@@ -744,8 +752,12 @@ namespace ProfilerHost
                     CartV2 = generator.CreateActorProxy(new HostRemotingPartitionClient(cartsV2), null)
                 };
             }
-            return Entry("/fabric/order", () => _order.PlaceOrder("book") + " headers: " + string.Join(" ", HostFabricCluster.Dispatchers.OrderBy(d => d.Key.ToString())
+            string result = (string)Entry("/fabric/order", () => _order.PlaceOrder("book") + " headers: " + string.Join(" ", HostFabricCluster.Dispatchers.OrderBy(d => d.Key.ToString())
                 .Select(d => d.Key + "=" + ((d.Value as HostRemotingMessageDispatcher)?.Service ?? ((HostRemotingDispatcher)d.Value).Service).LastHeader)));
+            var inventoryService = (HostRemotingMessageDispatcher)HostFabricCluster.Dispatchers[new Uri("fabric:/Shop/Inventory")];
+            var request = new HostRemotingRequestMessage(HostRemotingHeaders.V2(HostInterfaceDescription.Id(typeof(IHostInventoryService).FullName), HostInterfaceDescription.Id("Reserve")), new object[] { "pen" });
+            Task.Run(() => inventoryService.HandleRequestResponseAsync(null, request).Result).Wait();
+            return result + " uncorrelated request's BT: " + inventoryService.Service.LastTransaction;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
@@ -31,7 +32,7 @@ namespace AlviRel.Agent.Tests
         }
 
         [Fact]
-        public void ServiceFabricExitsAreReportedAgainstTheCalledServicesWhoseEntriesReceiveTheCorrelation()
+        public void ServiceFabricExitsAreReportedAgainstTheCalledServicesWhoseEntriesContinueOnlyFromTheirHeader()
         {
             string received = Received("ServiceFabricOrder");
             Assert.StartsWith("order(reserved book cart book cart book) headers: ", received);
@@ -41,6 +42,8 @@ namespace AlviRel.Agent.Tests
                 Assert.Matches("URL\\W*" + service + "\\W*Azure Service Fabric", _run.Registration);
             }
             Assert.Contains("/fabric/order", _run.Registration);
+            string orderGuid = Regex.Match(received, "\\*guid=([0-9a-f-]+)").Groups[1].Value;
+            Assert.DoesNotContain(orderGuid, received.Substring(received.IndexOf(" uncorrelated request's BT: ")));
         }
 
         [Fact]
