@@ -99,6 +99,27 @@ namespace AlviRel.Agent.Tests
             Assert.Empty(clashes);
         }
 
+        /// <summary>
+        /// The gRPC Core entry and the three Cosmos DB exits are one class each, built per name with
+        /// the parts of that name; the Cosmos DB interceptor answers the name of its detector.
+        /// </summary>
+        [Fact]
+        public void TheNamesOneClassServesResolveToItWithTheirParts()
+        {
+            var factory = new InterceptorFactory(ConcreteInterceptors(), false);
+            var assigned = new AlviRel.Agent.Instrumentors.AInstrumentor[] { new AlviRel.Agent.Instrumentors.GrpcCoreEntryInstrumentor(), new AlviRel.Agent.Instrumentors.CosmosDbExitInstrumentor() }
+                .SelectMany(i => i.ClassesToInstrument).SelectMany(c => c.MethodMatches).SelectMany(m => m.Transformation.Interceptors).Distinct()
+                .ToDictionary(n => n, n => factory.GetInterceptor(n)?.getName());
+            Assert.Equal(new Dictionary<string, string>
+            {
+                { "Grpc Core Entry", "Grpc Core Entry" },
+                { "CosmosDB Direct", "CosmosDbDirectBackendDetector" },
+                { "CosmosDB Gateway", "CosmosDbGatewayBackendDetector" },
+                { "CosmosDB Connect", "CosmosDbConnectBackendDetector" },
+            }, assigned);
+            Assert.Same(factory.GetInterceptor("CosmosDB Connect"), factory.GetInterceptor("CosmosDB Connect"));
+        }
+
         private class Gatherer : ISingletonInterceptor
         {
             public const string Name = "Gatherer";

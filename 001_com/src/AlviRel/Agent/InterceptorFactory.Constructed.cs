@@ -1,9 +1,13 @@
 using System;
+using AlviRel.Agent.Instrumentors;
 using AlviRel.Agent.Interceptors;
+using AlviRel.Agent.Interceptors.CosmosDb;
+using AlviRel.Agent.Interceptors.Grpc;
 using AlviRel.Agent.Interceptors.RCE;
 using AlviRel.Agent.Services;
 using AlviRel.Agent.Services.Events;
 using AlviRel.Agent.Services.Metadata;
+using AlviRel.Utils.Reflection;
 using com.alvirel.ee.agent.appagent.kernel;
 
 namespace AlviRel.Agent
@@ -64,6 +68,29 @@ namespace AlviRel.Agent
             {
                 Log.Warn(e, $"Could not create interceptor {type.FullName}");
                 interceptor = null;
+            }
+        }
+
+        /// <summary>
+        /// The gRPC entry reads the Grpc.Core ServerRpcNew it is handed; each Cosmos DB transformation
+        /// has its detector, and account discovery (Connect) its collector of the account URI.
+        /// </summary>
+        partial void ConstructNamed(string name, ref IInterceptor interceptor)
+        {
+            switch (name)
+            {
+                case GrpcCoreEntryInstrumentor.GrpcCoreEntry:
+                    interceptor = new GrpcEntryInterceptor(name, new GrpcCorePayloadGenerator(), new GrpcCoreCorrelationSetter());
+                    break;
+                case TransformationName.CosmosConnect:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbConnectBackendDetector(), new CosmosDbConnectExitCollector());
+                    break;
+                case TransformationName.CosmosDirect:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbDirectBackendDetector(), new CosmosDbExitCollector());
+                    break;
+                case TransformationName.CosmosGateway:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbGatewayBackendDetector(), new CosmosDbExitCollector());
+                    break;
             }
         }
 

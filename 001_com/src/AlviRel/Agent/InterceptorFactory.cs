@@ -79,6 +79,12 @@ namespace AlviRel.Agent
             }
             if (!_types.Value.TryGetValue(name, out var type))
             {
+                IInterceptor named = null;
+                ConstructNamed(name, ref named);
+                if (named != null)
+                {
+                    return _shared.GetOrAdd(name, named);
+                }
                 if (_unknown.TryAdd(name, true))
                 {
                     Log.Warn($"No interceptor is named {name}");
@@ -132,6 +138,11 @@ namespace AlviRel.Agent
         /// that hands out one per call sets perCall, and none handed out means none for this call.
         /// </summary>
         partial void Construct(Type type, ref IInterceptor interceptor, ref bool perCall);
+
+        /// <summary>
+        /// Interceptors of one class that serves several names, each name with its own parts.
+        /// </summary>
+        partial void ConstructNamed(string name, ref IInterceptor interceptor);
 
         /// <summary>
         /// A class with no parameterless constructor comes only from Construct or a registered
