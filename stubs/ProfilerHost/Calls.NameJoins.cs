@@ -1,7 +1,8 @@
 // Part of the profiler host example (stand-in for the native profiler): the calls of interceptors that one class
-// serves under several names (the Grpc.Core server entry, the Cosmos DB exits). The clients are not run here; each
-// call is made on a plain object shaped like the client's members that the interceptors reflect on (Grpc.Core's
-// UnaryServerCallHandler, ServerRpcNew and Metadata; the Cosmos DB SDK's GlobalEndpointManager, GatewayStoreModel,
+// serves under several names (the Grpc.Core and Grpc.AspNetCore server entries, the Cosmos DB exits). The clients are
+// not run here; each call is made on a plain object shaped like the client's members that the interceptors reflect on
+// (Grpc.Core's UnaryServerCallHandler, ServerRpcNew and Metadata; Grpc.AspNetCore's UnaryServerCallHandler, its method
+// invoker and HttpContextServerCallContext; the Cosmos DB SDK's GlobalEndpointManager, GatewayStoreModel,
 // StoreClient and DocumentServiceRequest), backed by a small in-process document store that does the work.
 using System;
 using System.Collections.Generic;
@@ -61,6 +62,54 @@ namespace ProfilerHost
         {
             return (Task<string>)Program.Call(new[] { "Grpc Core Entry" }, this, "Grpc.Core.Internal.UnaryServerCallHandler`2", "HandleCall",
                 new[] { newRpc, completionQueue }, () => _handler(newRpc));
+        }
+    }
+
+    /// <summary>
+    /// Grpc.Core.Method: its full name ("/package.Service/Method").
+    /// </summary>
+    public class HostGrpcMethod
+    {
+        public string FullName { get; set; }
+    }
+
+    public class HostGrpcMethodInvoker
+    {
+        public HostGrpcMethod Method { get; set; }
+    }
+
+    /// <summary>
+    /// Grpc.AspNetCore.Server.Internal.HttpContextServerCallContext: the method and the request headers.
+    /// </summary>
+    public class HostServerCallContext
+    {
+        public string Method { get; set; }
+
+        public string Host { get; set; }
+
+        public HostGrpcMetadata RequestHeaders { get; set; }
+    }
+
+    /// <summary>
+    /// Grpc.AspNetCore.Server.Internal.CallHandlers.UnaryServerCallHandler`3: HandleCallAsyncCore is the rewritten
+    /// method ("Grpc AspNetCore Entry") that runs the service method of its invoker for one request.
+    /// </summary>
+    public class HostAspNetCoreUnaryServerCallHandler
+    {
+        private readonly Func<HostServerCallContext, Task<string>> _handler;
+
+        public HostAspNetCoreUnaryServerCallHandler(string method, Func<HostServerCallContext, Task<string>> handler)
+        {
+            MethodInvoker = new HostGrpcMethodInvoker { Method = new HostGrpcMethod { FullName = method } };
+            _handler = handler;
+        }
+
+        public HostGrpcMethodInvoker MethodInvoker { get; }
+
+        public Task<string> HandleCallAsyncCore(object httpContext, HostServerCallContext serverCallContext)
+        {
+            return (Task<string>)Program.Call(new[] { "Grpc AspNetCore Entry" }, this, "Grpc.AspNetCore.Server.Internal.CallHandlers.UnaryServerCallHandler`3",
+                "HandleCallAsyncCore", new[] { httpContext, serverCallContext }, () => _handler(serverCallContext));
         }
     }
 
@@ -198,6 +247,20 @@ namespace ProfilerHost
                 }, CancellationToken.None, null, r => Task.CompletedTask);
             });
             return "orders: " + handler.HandleCall(new HostServerRpcNew("/orders.OrderService/PlaceOrder", new HostGrpcMetadata()), null).Result;
+        }
+
+        /// <summary>
+        /// A gRPC call "/stock.StockService/Reserve" to a Grpc.AspNetCore server (a "Grpc AspNetCore Entry" BT
+        /// named from the handler's method) that counts down the stock of the item named in the request headers.
+        /// </summary>
+        internal static object GrpcAspNetCoreReserve()
+        {
+            var stock = new Dictionary<string, int> { { "item-4", 3 } };
+            var handler = new HostAspNetCoreUnaryServerCallHandler("/stock.StockService/Reserve",
+                context => Task.Run(() => context.RequestHeaders.GetValue("item") + " left " + --stock[context.RequestHeaders.GetValue("item")]));
+            var headers = new HostGrpcMetadata();
+            headers.Add("item", "item-4");
+            return handler.HandleCallAsyncCore(new object(), new HostServerCallContext { Method = "/stock.StockService/Reserve", Host = "127.0.0.1:5001", RequestHeaders = headers }).Result;
         }
     }
 }

@@ -100,19 +100,21 @@ namespace AlviRel.Agent.Tests
         }
 
         /// <summary>
-        /// The gRPC Core entry and the three Cosmos DB exits are one class each, built per name with
+        /// The two gRPC entries and the three Cosmos DB exits are one class each, built per name with
         /// the parts of that name; the Cosmos DB interceptor answers the name of its detector.
         /// </summary>
         [Fact]
         public void TheNamesOneClassServesResolveToItWithTheirParts()
         {
             var factory = new InterceptorFactory(ConcreteInterceptors(), false);
-            var assigned = new AlviRel.Agent.Instrumentors.AInstrumentor[] { new AlviRel.Agent.Instrumentors.GrpcCoreEntryInstrumentor(), new AlviRel.Agent.Instrumentors.CosmosDbExitInstrumentor() }
+            var assigned = new AlviRel.Agent.Instrumentors.AInstrumentor[] { new AlviRel.Agent.Instrumentors.GrpcCoreEntryInstrumentor(), new AlviRel.Agent.Instrumentors.GrpcAspNetCoreEntryInstrumentor(),
+                    new AlviRel.Agent.Instrumentors.CosmosDbExitInstrumentor() }
                 .SelectMany(i => i.ClassesToInstrument).SelectMany(c => c.MethodMatches).SelectMany(m => m.Transformation.Interceptors).Distinct()
                 .ToDictionary(n => n, n => factory.GetInterceptor(n)?.getName());
             Assert.Equal(new Dictionary<string, string>
             {
                 { "Grpc Core Entry", "Grpc Core Entry" },
+                { "Grpc AspNetCore Entry", "Grpc AspNetCore Entry" },
                 { "CosmosDB Direct", "CosmosDbDirectBackendDetector" },
                 { "CosmosDB Gateway", "CosmosDbGatewayBackendDetector" },
                 { "CosmosDB Connect", "CosmosDbConnectBackendDetector" },

@@ -72,8 +72,9 @@ namespace AlviRel.Agent
         }
 
         /// <summary>
-        /// The gRPC entry reads the Grpc.Core ServerRpcNew it is handed; each Cosmos DB transformation
-        /// has its detector, and account discovery (Connect) its collector of the account URI.
+        /// The gRPC entries read what Grpc.Core (ServerRpcNew) or Grpc.AspNetCore (the call handler and its
+        /// server call context) hands them; each Cosmos DB transformation has its detector, and account
+        /// discovery (Connect) its collector of the account URI.
         /// </summary>
         partial void ConstructNamed(string name, ref IInterceptor interceptor)
         {
@@ -81,6 +82,9 @@ namespace AlviRel.Agent
             {
                 case GrpcCoreEntryInstrumentor.GrpcCoreEntry:
                     interceptor = new GrpcEntryInterceptor(name, new GrpcCorePayloadGenerator(), new GrpcCoreCorrelationSetter());
+                    break;
+                case GrpcAspNetCoreEntryInstrumentor.GrpcAspNetCoreEntry:
+                    interceptor = new GrpcEntryInterceptor(name, new GrpcAspNetCorePayloadGenerator(), new GrpcAspNetCoreCorrelationGetter());
                     break;
                 case TransformationName.CosmosConnect:
                     interceptor = new CosmosDbExitInterceptor(new CosmosDbConnectBackendDetector(), new CosmosDbConnectExitCollector());
