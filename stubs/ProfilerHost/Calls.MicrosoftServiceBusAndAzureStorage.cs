@@ -582,11 +582,12 @@ namespace ProfilerHost
     {
         /// <summary>
         /// A MessageReceiver of Microsoft.ServiceBus queue "legacyorders" receives an order ("MicrosoftServiceBus
-        /// Entry" BT, ended by the next, empty, Receive); its processing looks up queue "legacyinvoices"
-        /// ("MicrosoftServiceBusQueue Exit"), sends the invoice there ("MicrosoftServiceBus Exit", the correlation
-        /// header in the message properties) and an audit message to "legacyaudit" through QueueClient's
-        /// BeginSend/EndSend ("Microsoft ServiceBus Exit Async Begin/End"); a message pump on "legacyinvoices"
-        /// then handles the invoice ("MicrosoftServiceBus SyncCallback", a correlated entry).
+        /// Entry" BT, ended by the next, empty, Receive); its processing looks up queue "legacyshipping" and
+        /// creates it ("MicrosoftServiceBusQueue Exit"), sends the invoice to "legacyinvoices" ("MicrosoftServiceBus
+        /// Exit", the correlation header in the message properties) and an audit message to "legacyaudit" through
+        /// QueueClient's BeginSend/EndSend ("Microsoft ServiceBus Exit Async Begin/End"); a message pump on
+        /// "legacyinvoices" then handles a refund sent there before and the invoice ("MicrosoftServiceBus
+        /// SyncCallback": a BT, then a correlated entry).
         /// </summary>
         internal static object MicrosoftServiceBusReceiveSend()
         {
@@ -597,13 +598,14 @@ namespace ProfilerHost
             var audit = new HostQueueClient(factory, "legacyaudit");
             var manager = new NamespaceManager(factory);
             factory.Enqueue("legacyorders", new BrokeredMessage("order-6"));
+            factory.Enqueue("legacyinvoices", new BrokeredMessage("refund-6"));
             BrokeredMessage order;
             while ((order = orders.Receive()) != null)
             {
                 log.Add("legacyorders:" + order.Body);
-                if (manager.GetQueue("legacyinvoices") == null)
+                if (manager.GetQueue("legacyshipping") == null)
                 {
-                    manager.CreateQueue("legacyinvoices");
+                    manager.CreateQueue("legacyshipping");
                 }
                 invoices.Send(new BrokeredMessage(order.Body));
                 audit.EndSend(audit.BeginSend(new BrokeredMessage("audit " + order.Body), null, null));
@@ -649,8 +651,10 @@ namespace ProfilerHost
         /// <summary>
         /// Azure Functions: function "ShipOrder" triggered by a Service Bus message on "legacyshipping" (a
         /// WebJobs SDK run, "AzureFunctions Entry" BT) sends a Microsoft.ServiceBus message to "legacyinvoices"
-        /// ("MicrosoftServiceBus Exit"); function "ResizeImage" (a Functions host run, "AzureFunctions Generic
-        /// Trigger", the BT named after the function) then writes a blob ("Azure Blob Exit").
+        /// ("MicrosoftServiceBus Exit"); function "MakeThumbnail", triggered by a message on storage queue
+        /// "thumbnails" (the same, its BT named after the queue), writes a blob ("Azure Blob Exit"), as does
+        /// function "ResizeImage" (a Functions host run, "AzureFunctions Generic Trigger", the BT named after the
+        /// function).
         /// </summary>
         internal static object AzureFunctionsRuns()
         {
