@@ -654,7 +654,8 @@ namespace ProfilerHost
         /// ("MicrosoftServiceBus Exit"); function "MakeThumbnail", triggered by a message on storage queue
         /// "thumbnails" (the same, its BT named after the queue), writes a blob ("Azure Blob Exit"), as does
         /// function "ResizeImage" (a Functions host run, "AzureFunctions Generic Trigger", the BT named after the
-        /// function).
+        /// function); function "BillInvoice", run by the Functions host for the message "ShipOrder" sent, continues
+        /// "ShipOrder"'s BT once that is registered (the correlation header in the message's properties).
         /// </summary>
         internal static object AzureFunctionsRuns()
         {
@@ -700,7 +701,19 @@ namespace ProfilerHost
                 }
             };
             new HostFunctionExecutor("AzureFunctions Generic Trigger").ExecuteWithWatchersAsync(resizeImage, null, null, new CancellationTokenSource()).Wait();
-            return string.Join(" ", log) + " legacyinvoices:" + factory.Queue("legacyinvoices").Count;
+            BrokeredMessage invoice = new HostMessageReceiver(factory, "legacyinvoices").Take();
+            var billInvoice = new HostFunctionInstance
+            {
+                BindingSource = new HostTriggerBindingSource<BrokeredMessage>(invoice),
+                FunctionDescriptor = new HostFunctionDescriptor { LogName = "BillInvoice" },
+                Invoke = () =>
+                {
+                    log.Add("BillInvoice:" + invoice.Body + (invoice.Properties.ContainsKey("ralbevelheader") ? " correlated" : ""));
+                    return Task.CompletedTask;
+                }
+            };
+            new HostFunctionExecutor("AzureFunctions Generic Trigger").ExecuteWithWatchersAsync(billInvoice, null, null, new CancellationTokenSource()).Wait();
+            return string.Join(" ", log);
         }
     }
 }

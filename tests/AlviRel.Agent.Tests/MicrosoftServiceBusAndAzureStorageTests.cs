@@ -61,7 +61,7 @@ namespace AlviRel.Agent.Tests
         [Fact]
         public void AzureFunctionsRunsAreBusinessTransactionsNamedByTriggerOrFunction()
         {
-            Assert.Contains("AzureFunctionsRuns: ShipOrder:order-7 MakeThumbnail:thumbnails/order-7.png ResizeImage:dog.txt legacyinvoices:1", _run.Output);
+            Assert.Contains("AzureFunctionsRuns: ShipOrder:order-7 MakeThumbnail:thumbnails/order-7.png ResizeImage:dog.txt BillInvoice:order-7 correlated", _run.Output);
             AssertBusinessTransaction("legacyshipping", "destination-name");
             AssertBusinessTransaction("thumbnails", "destination-name");
             AssertBusinessTransaction("ResizeImage", "fully-qualified-class-name");
