@@ -14,7 +14,12 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, "MicrosoftServiceBusReceiveSend", "AzureQueueAndBlob", "AzureFunctionsRuns");
+            private static readonly string[] Round = { "MicrosoftServiceBusReceiveSend", "AzureQueueAndBlob", "AzureFunctionsRuns" };
+
+            /// <summary>
+            /// The calls again once their BTs and backends are registered, so that their exits reach the metrics.
+            /// </summary>
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
             public void Dispose()
             {
@@ -24,11 +29,13 @@ namespace AlviRel.Agent.Tests
 
         private readonly ProfilerHostRun _run;
         private readonly string _registration;
+        private readonly string _metrics;
 
         public MicrosoftServiceBusAndAzureStorageTests(Run run)
         {
             _run = run.Host;
             _registration = string.Join("\n", _run.Controller.Received.Where(r => r.Path.EndsWith("/btregistration_PB_")).Select(r => r.Body));
+            _metrics = string.Join("\n", _run.Controller.Received.Where(r => r.Path.EndsWith("/metrics_PB_")).Select(r => r.Body));
         }
 
         [Fact]
@@ -41,6 +48,8 @@ namespace AlviRel.Agent.Tests
             {
                 Assert.Equal("DOTNETMessaging", Backend("legacy.servicebus.127.0.0.1-" + queue + "-Queue-Microsoft").ExitPointType);
             }
+            // The asynchronous send is counted when EndSend ends it.
+            Assert.Contains("|Exit Call:DOTNETMessaging|To:{[UNRESOLVED][" + Backend("legacy.servicebus.127.0.0.1-legacyaudit-Queue-Microsoft").Id + "]}|Calls per Minute", _metrics);
         }
 
         [Fact]
@@ -56,6 +65,8 @@ namespace AlviRel.Agent.Tests
         {
             Assert.Contains("photos:meow blobs:/photos/cat.txt,/thumbnails/cat.txt,/thumbnails/cat.txt.bak thumbnails:1", _run.Output);
             Assert.Equal("FILE_SERVER", Backend("Azure Blob :shop.blob.127.0.0.1").ExitPointType);
+            // The executor's asynchronous call is counted, under its exit point name, when OnComplete ends it.
+            Assert.Contains("|Exit Call:AzureBlob|To:{[UNRESOLVED][" + Backend("Azure Blob :shop.blob.127.0.0.1").Id + "]}|Calls per Minute", _metrics);
         }
 
         [Fact]
