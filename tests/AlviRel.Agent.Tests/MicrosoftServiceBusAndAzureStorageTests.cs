@@ -8,7 +8,8 @@ namespace AlviRel.Agent.Tests
 {
     /// <summary>
     /// The older Microsoft.ServiceBus client, Azure Storage queues and blobs and Azure Functions runs played
-    /// by the profiler host example; what the agent registers at the controller stand-in is looked at per group.
+    /// by the profiler host example; what the agent registers and reports at the controller stand-in is looked at
+    /// per group.
     /// </summary>
     public class MicrosoftServiceBusAndAzureStorageTests : IClassFixture<MicrosoftServiceBusAndAzureStorageTests.Run>
     {
