@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 
 namespace ControllerStub
 {
@@ -78,6 +79,15 @@ namespace ControllerStub
             {
                 answer.AddRange(SlowThresholds(application.Name, node.Tier.Id));
             }
+            if (_server.ServiceEndpoints.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("service-end-points", ServiceEndpoints()));
+                answer.Add(new KeyValuePair<string, byte[]>("service-end-points-timestamp", PayloadEntries.Int64(1, 1)));
+            }
+            if (_server.PocoEntryPoints.Count > 0)
+            {
+                answer.Add(Text("transaction-monitoring-service", TransactionConfiguration()));
+            }
             return MachineAgentsHandler.Success(answer);
         }
 
@@ -115,6 +125,72 @@ namespace ControllerStub
                 new KeyValuePair<string, byte[]>("business-transactions-timestamp", PayloadEntries.Int64(1, 1)),
                 new KeyValuePair<string, byte[]>("bt-sla-configuration", timestamp.Concat(PayloadEntries.Field(3, PayloadEntries.Write(configurations))).ToArray()),
             };
+        }
+
+        /// <summary>
+        /// transaction-monitoring-service: the business-transactions document (time-stamp 1) of a
+        /// new application, each entry point type on with automatic discovery by its usual naming
+        /// scheme, POCO's discovery off and a custom transaction per POCO entry point, a poco-rule
+        /// matching its class (matches-class) and method by name (EQUALS).
+        /// </summary>
+        private string TransactionConfiguration()
+        {
+            var root = new XElement("business-transactions", new XAttribute("time-stamp", 1));
+            var uriNaming = new[] { new XElement("property", new XAttribute("name", "uri-length"), new XAttribute("value", "first-n-segments")),
+                new XElement("property", new XAttribute("name", "segment-length"), new XAttribute("value", "2")) };
+            foreach (var type in new[] { new { Tag = "asp-dotnet-entry-points", Naming = "uri" }, new { Tag = "asp-dotnet-web-service-entry-points", Naming = "service-name-and-operation-name" },
+                new { Tag = "wcf-entry-points", Naming = "service-name-and-operation-name" }, new { Tag = "poco-entry-points", Naming = "fully-qualified-class-name" },
+                new { Tag = "dotnet-jms-entry-points", Naming = "destination-name" }, new { Tag = "dotnet-remoting-entry-points", Naming = "service-name-and-operation-name" } })
+            {
+                var custom = new XElement("custom");
+                if (type.Tag == "poco-entry-points")
+                {
+                    foreach (var entryPoint in _server.PocoEntryPoints)
+                    {
+                        custom.Add(new XElement("transaction", new XAttribute("name", entryPoint.Value), new XAttribute("id", IdOf("poco:" + entryPoint.Key)),
+                            PocoRule(entryPoint.Key)));
+                    }
+                }
+                root.Add(new XElement(type.Tag, new XAttribute("enabled", "true"), custom,
+                    new XElement("automatic-transaction-discovery", new XAttribute("enabled", type.Tag != "poco-entry-points"), new XAttribute("resolution", "first-entry-point"),
+                        new XElement("excludes"), new XElement("naming-scheme", new XAttribute("type", type.Naming), type.Naming == "uri" ? uriNaming : null))));
+            }
+            return root.ToString();
+        }
+
+        /// <summary>
+        /// ServiceEndpointDefinitionList {repeated ServiceEndpointDefinition = 2}: per service
+        /// endpoint, parent 1 {parent 1 {parent 1 {id 2}}, name 2}, definitionName 3 (the name again),
+        /// matchPointRuleXml 4 (its
+        /// poco-rule) and entryPointTypeString 5 "POCO".
+        /// </summary>
+        private byte[] ServiceEndpoints()
+        {
+            var definitions = new List<byte>();
+            foreach (var endpoint in _server.ServiceEndpoints)
+            {
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("sep:" + endpoint.Key)))).Concat(Utf8(2, endpoint.Value)).ToArray();
+                definitions.AddRange(PayloadEntries.Field(2, PayloadEntries.Field(1, parent).Concat(Utf8(3, endpoint.Value)).Concat(Utf8(4, PocoRule(endpoint.Key).ToString()))
+                    .Concat(Utf8(5, "POCO")).ToArray()));
+            }
+            return definitions.ToArray();
+        }
+
+        /// <summary>
+        /// A poco-rule matching the class of "Namespace.Class.Method" (matches-class) and its method
+        /// by name (EQUALS).
+        /// </summary>
+        private static XElement PocoRule(string method)
+        {
+            int dot = method.LastIndexOf('.');
+            return new XElement("poco-rule",
+                new XElement("match-class", new XAttribute("type", "matches-class"), NameMatch(method.Substring(0, dot))),
+                new XElement("match-method", NameMatch(method.Substring(dot + 1))));
+        }
+
+        private static XElement NameMatch(string value)
+        {
+            return new XElement("name", new XAttribute("filter-type", "EQUALS"), new XAttribute("filter-value", value));
         }
 
         /// <summary>

@@ -100,6 +100,18 @@ namespace ControllerStub
         public readonly IDictionary<string, int> SlowThresholds = new Dictionary<string, int>();
 
         /// <summary>
+        /// Custom POCO entry points ("Namespace.Class.Method" to the name of the BT it starts) every
+        /// application holds.
+        /// </summary>
+        public readonly IDictionary<string, string> PocoEntryPoints = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Service endpoints of POCO methods ("Namespace.Class.Method" to the endpoint's name) every
+        /// application holds.
+        /// </summary>
+        public readonly IDictionary<string, string> ServiceEndpoints = new Dictionary<string, string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]...
         /// </summary>
         public static int Main(string[] args)
         {
@@ -23,6 +23,8 @@ namespace ControllerStub
             bool logCapture = false;
             bool eum = false;
             var blockedCommands = new System.Collections.Generic.List<string>();
+            var pocoEntryPoints = new System.Collections.Generic.Dictionary<string, string>();
+            var serviceEndpoints = new System.Collections.Generic.Dictionary<string, string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -59,8 +61,16 @@ namespace ControllerStub
                     case "--secapp-block":
                         blockedCommands.Add(args[i + 1]);
                         break;
+                    case "--poco-entry-point":
+                        string[] entryPoint = args[i + 1].Split(new[] { '=' }, 2);
+                        pocoEntryPoints[entryPoint[0]] = entryPoint[1];
+                        break;
+                    case "--service-endpoint":
+                        string[] endpoint = args[i + 1].Split(new[] { '=' }, 2);
+                        serviceEndpoints[endpoint[0]] = endpoint[1];
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]...");
                         return 1;
                 }
             }
@@ -79,6 +89,14 @@ namespace ControllerStub
                 foreach (var threshold in slowThresholds)
                 {
                     server.SlowThresholds.Add(threshold);
+                }
+                foreach (var entryPoint in pocoEntryPoints)
+                {
+                    server.PocoEntryPoints.Add(entryPoint);
+                }
+                foreach (var endpoint in serviceEndpoints)
+                {
+                    server.ServiceEndpoints.Add(endpoint);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);
