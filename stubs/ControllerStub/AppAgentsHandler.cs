@@ -84,6 +84,10 @@ namespace ControllerStub
                 answer.Add(new KeyValuePair<string, byte[]>("service-end-points", ServiceEndpoints()));
                 answer.Add(new KeyValuePair<string, byte[]>("service-end-points-timestamp", PayloadEntries.Int64(1, 1)));
             }
+            if (_server.InfoPoints.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("info-point-gatherer-config", InfoPointConfiguration()));
+            }
             if (_server.PocoEntryPoints.Count > 0)
             {
                 answer.Add(Text("transaction-monitoring-service", TransactionConfiguration()));
@@ -156,6 +160,42 @@ namespace ControllerStub
                         new XElement("excludes"), new XElement("naming-scheme", new XAttribute("type", type.Naming), type.Naming == "uri" ? uriNaming : null))));
             }
             return root.ToString();
+        }
+
+        /// <summary>
+        /// InfoPointGathererConfigs {timestamp 2, repeated InfoPointGathererConfig 3}: per information
+        /// point, parent 1 (AAppConfigObject {parent 1 (AConfigObject {parent 1 {id 2}, name 2})}),
+        /// methodDefinition 2 (its method) and metricDefinitions 3: InfoPointMetricDefinition {parent 1
+        /// (AConfigObject, name "Parameter 0"), methodDataGathererConfig 2 {gathererType 2
+        /// POSITION_GATHERER_TYPE, position 5 = 0, objectDataTransformer 6 {transformerType 2
+        /// TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE}}, metricTimeRollupType 4 SUM}.
+        /// </summary>
+        private byte[] InfoPointConfiguration()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (var infoPoint in _server.InfoPoints)
+            {
+                int id = IdOf("info-point:" + infoPoint.Key);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, infoPoint.Value)).ToArray();
+                byte[] gatherer = Utf8(2, "POSITION_GATHERER_TYPE").Concat(Utf8(3, "Parameter 0"))
+                    .Concat(PayloadEntries.Field(6, Utf8(2, "TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE"))).ToArray();
+                byte[] metric = PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("info-point-metric:" + infoPoint.Key))).Concat(Utf8(2, "Parameter 0")).ToArray())
+                    .Concat(PayloadEntries.Field(2, gatherer)).Concat(Utf8(4, "SUM")).ToArray();
+                configs.AddRange(PayloadEntries.Field(3, PayloadEntries.Field(1, PayloadEntries.Field(1, named))
+                    .Concat(PayloadEntries.Field(2, MethodDefinition(id, infoPoint.Key))).Concat(PayloadEntries.Field(3, metric)).ToArray()));
+            }
+            return configs.ToArray();
+        }
+
+        /// <summary>
+        /// POJOMethodDefinition {parent 1 {id 2}, matchType 2 MATCHES_CLASS, className 3, methodName 4}
+        /// of "Namespace.Class.Method".
+        /// </summary>
+        private static byte[] MethodDefinition(int id, string method)
+        {
+            int dot = method.LastIndexOf('.');
+            return PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, method.Substring(0, dot)))
+                .Concat(Utf8(4, method.Substring(dot + 1))).ToArray();
         }
 
         /// <summary>

@@ -112,6 +112,12 @@ namespace ControllerStub
         public readonly IDictionary<string, string> ServiceEndpoints = new Dictionary<string, string>();
 
         /// <summary>
+        /// Information points ("Namespace.Class.Method" to the information point's name) every
+        /// application holds, each with the method's first parameter as its custom metric "Parameter 0".
+        /// </summary>
+        public readonly IDictionary<string, string> InfoPoints = new Dictionary<string, string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>
