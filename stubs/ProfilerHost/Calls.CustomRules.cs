@@ -28,6 +28,11 @@ namespace ProfilerHost
             {
                 return orders;
             }
+
+            public int Weigh(int parcels)
+            {
+                return parcels * 3;
+            }
         }
 
         /// <summary>
@@ -47,6 +52,21 @@ namespace ProfilerHost
         {
             var importer = new OrderImporter();
             return Program.Call(new[] { "SEP" }, importer, typeof(OrderImporter).FullName, "Reconcile", new object[] { 2 }, () => importer.Reconcile(2)) + " orders reconciled";
+        }
+
+        /// <summary>
+        /// OrderImporter.Weigh twice (12 and 30 parcels), under the Info Point interceptor the
+        /// information point rule applier gives it.
+        /// </summary>
+        internal static object InfoPoint()
+        {
+            var importer = new OrderImporter();
+            int weight = 0;
+            foreach (int parcels in new[] { 12, 30 })
+            {
+                weight += (int)Program.Call(new[] { "Info Point" }, importer, typeof(OrderImporter).FullName, "Weigh", new object[] { parcels }, () => importer.Weigh(parcels));
+            }
+            return weight + " kg weighed";
         }
 
         /// <summary>

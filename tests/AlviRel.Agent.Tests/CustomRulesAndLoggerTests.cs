@@ -18,11 +18,17 @@ namespace AlviRel.Agent.Tests
                 controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Import", "Order Import");
                 controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Reconcile", "Order Reconcile");
                 controller.ServiceEndpoints.Add("ProfilerHost.Calls+OrderImporter.Reconcile", "Reconcile Service");
-            }, 15, "LoggerMessages", "PocoEntry", "ServiceEndpoint");
+                controller.InfoPoints.Add("ProfilerHost.Calls+OrderImporter.Weigh", "Parcel Weight");
+            }, 65, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint");
 
             public bool Registered(string name)
             {
                 return Host.Controller.Received.Any(r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains(name));
+            }
+
+            public string Posted(string path)
+            {
+                return string.Join("\n", Host.Controller.Received.Where(r => r.Path.EndsWith("/" + path)).Select(r => r.Body));
             }
 
             public void Dispose()
@@ -51,6 +57,14 @@ namespace AlviRel.Agent.Tests
         {
             Assert.True(_run.Registered("Order Reconcile"));
             Assert.True(_run.Registered("Reconcile Service:POCO"));
+        }
+
+        [Fact]
+        public void InfoPointReportsItsCallsAndItsCustomMetric()
+        {
+            Assert.Contains("InfoPoint: 126 kg weighed", _run.Host.Output);
+            Assert.Matches("name=\"BTM\\|IPs\\|IP:[0-9]+\\|Calls per Minute\"", _run.Posted("metricregistration"));
+            Assert.Matches("name=\"BTM\\|IPs\\|IP:[0-9]+\\|Parameter 0\"", _run.Posted("metricregistration"));
         }
 
         [Fact]
