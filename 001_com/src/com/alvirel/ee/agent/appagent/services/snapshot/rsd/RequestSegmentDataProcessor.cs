@@ -51,7 +51,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.rsd
 				}
 			}
 			addErrors(rsd, csd.getErrors());
-			if (rsd.getBusinessData() == null && csd.getUserData() != null && csd.getUserData().Count > 0)
+			if ((rsd.getBusinessData() == null || rsd.getBusinessData().Length == 0) && csd.getUserData() != null && csd.getUserData().Count > 0)
 			{
 				rsd.setBusinessData(NameValuePair.convertMap(csd.getUserData()));
 			}
