@@ -75,9 +75,13 @@ namespace ControllerStub
             {
                 answer.Add(new KeyValuePair<string, byte[]>("bt-error-configuration", ErrorConfiguration()));
             }
-            if (_server.SlowThresholds.Count > 0)
+            if (_server.SlowThresholds.Count > 0 || _server.DataGatherers.Count > 0)
             {
                 answer.AddRange(SlowThresholds(application.Name, node.Tier.Id));
+            }
+            if (_server.DataGatherers.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("data-gatherer-config", DataGathererConfiguration()));
             }
             if (_server.ServiceEndpoints.Count > 0)
             {
@@ -103,7 +107,11 @@ namespace ControllerStub
         /// to BTConfiguration {SnapshotCollectionPolicy policy 3 (all off), BTRequestThresholds
         /// requestThresholds 5 {startingNodeSlowThreshold 2, startingNodeExtremelySlowThreshold 3 (twice
         /// it), exitCallSlowThreshold 4, continuingSegmentSlowThreshold 5, PercentileConfiguration 7
-        /// (off)}}}, each RequestThreshold {evaluationType 2 "STATIC", staticThresholdInMillis 5}).
+        /// (off)}}}, each RequestThreshold {evaluationType 2 "STATIC", staticThresholdInMillis 5}), and
+        /// the POCO BTs of DataGatherers (entryPointType "POCO"), each configured with its data gatherer
+        /// (dataGathererIds 4), a snapshot of every call (policy 3 {occuranceSnapshotCollectionEnabled
+        /// 12, nthOccurance 13 = 1}) and the usual thresholds (slow at 3 standard deviations, very slow
+        /// at 4: evaluationType "STANDARD_DEVIATION", standardDeviationThreshold 6, a float).
         /// </summary>
         private List<KeyValuePair<string, byte[]>> SlowThresholds(string applicationName, int tierId)
         {
@@ -120,6 +128,21 @@ namespace ControllerStub
                 byte[] verySlow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, 2 * threshold.Value)).ToArray();
                 configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
                     PayloadEntries.Field(3, new byte[0]).Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
+                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
+            }
+            foreach (var gatherer in _server.DataGatherers)
+            {
+                int id = IdOf("transaction:" + applicationName + "/" + gatherer.Value);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, gatherer.Value)).ToArray();
+                byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
+                transactions.AddRange(PayloadEntries.Field(2, parent.Concat(Utf8(2, "POCO")).Concat(Utf8(3, gatherer.Value))
+                    .Concat(PayloadEntries.Int64(4, tierId)).Concat(Utf8(13, "POCO")).ToArray()));
+                byte[] everyCall = PayloadEntries.Int64(12, 1).Concat(PayloadEntries.Int64(13, 1)).ToArray();
+                byte[] slow = Utf8(2, "STANDARD_DEVIATION").Concat(new byte[] { 6 << 3 | 5 }).Concat(BitConverter.GetBytes(3f)).ToArray();
+                byte[] verySlow = Utf8(2, "STANDARD_DEVIATION").Concat(new byte[] { 6 << 3 | 5 }).Concat(BitConverter.GetBytes(4f)).ToArray();
+                configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
+                    PayloadEntries.Field(3, everyCall).Concat(PayloadEntries.Int64(4, IdOf("data-gatherer:" + gatherer.Key)))
+                        .Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
                         .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
             }
             byte[] timestamp = PayloadEntries.Int64(2, 1);
@@ -160,6 +183,29 @@ namespace ControllerStub
                         new XElement("excludes"), new XElement("naming-scheme", new XAttribute("type", type.Naming), type.Naming == "uri" ? uriNaming : null))));
             }
             return root.ToString();
+        }
+
+        /// <summary>
+        /// ProtocolBufferDataGathererConfigs {timestamp 2, repeated POJODataGathererConfig 4}: per data
+        /// gatherer, parent 1 (ADataGathererConfig {parent 1 (AAppConfigObject {parent 1 (AConfigObject
+        /// {parent 1 {id 2}, name 2 "Parameter 0"})}), enabledForApm 3}), definition 2 (its method) and
+        /// methodDataGathererConfigs 3: the first parameter (gathererType 2 POSITION_GATHERER_TYPE, name
+        /// 3, position 5 = 0, objectDataTransformer 6 {transformerType 2 TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE}).
+        /// </summary>
+        private byte[] DataGathererConfiguration()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (var gatherer in _server.DataGatherers)
+            {
+                int id = IdOf("data-gatherer:" + gatherer.Key);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, "Parameter 0")).ToArray();
+                byte[] parameter = Utf8(2, "POSITION_GATHERER_TYPE").Concat(Utf8(3, "Parameter 0"))
+                    .Concat(PayloadEntries.Field(6, Utf8(2, "TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE"))).ToArray();
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, named)).Concat(PayloadEntries.Int64(3, 1)).ToArray();
+                configs.AddRange(PayloadEntries.Field(4, PayloadEntries.Field(1, parent).Concat(PayloadEntries.Field(2, MethodDefinition(id, gatherer.Key)))
+                    .Concat(PayloadEntries.Field(3, parameter)).ToArray()));
+            }
+            return configs.ToArray();
         }
 
         /// <summary>

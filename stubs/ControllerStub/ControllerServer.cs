@@ -118,6 +118,13 @@ namespace ControllerStub
         public readonly IDictionary<string, string> InfoPoints = new Dictionary<string, string>();
 
         /// <summary>
+        /// Data gatherers ("Namespace.Class.Method" to the name of the POCO BT they gather for) every
+        /// application holds, each gathering the method's first parameter ("Parameter 0") into the
+        /// snapshots of that BT, which snapshots every call.
+        /// </summary>
+        public readonly IDictionary<string, string> DataGatherers = new Dictionary<string, string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...
         /// </summary>
         public static int Main(string[] args)
         {
@@ -26,6 +26,7 @@ namespace ControllerStub
             var pocoEntryPoints = new System.Collections.Generic.Dictionary<string, string>();
             var serviceEndpoints = new System.Collections.Generic.Dictionary<string, string>();
             var infoPoints = new System.Collections.Generic.Dictionary<string, string>();
+            var dataGatherers = new System.Collections.Generic.Dictionary<string, string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -74,8 +75,12 @@ namespace ControllerStub
                         string[] infoPoint = args[i + 1].Split(new[] { '=' }, 2);
                         infoPoints[infoPoint[0]] = infoPoint[1];
                         break;
+                    case "--data-gatherer":
+                        string[] gatherer = args[i + 1].Split(new[] { '=' }, 2);
+                        dataGatherers[gatherer[0]] = gatherer[1];
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...");
                         return 1;
                 }
             }
@@ -106,6 +111,10 @@ namespace ControllerStub
                 foreach (var infoPoint in infoPoints)
                 {
                     server.InfoPoints.Add(infoPoint);
+                }
+                foreach (var gatherer in dataGatherers)
+                {
+                    server.DataGatherers.Add(gatherer);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);
