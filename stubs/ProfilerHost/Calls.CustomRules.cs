@@ -33,6 +33,11 @@ namespace ProfilerHost
             {
                 return parcels * 3;
             }
+
+            public string Quote(string customer)
+            {
+                return "quote for " + customer;
+            }
         }
 
         /// <summary>
@@ -67,6 +72,16 @@ namespace ProfilerHost
                 weight += (int)Program.Call(new[] { "Info Point" }, importer, typeof(OrderImporter).FullName, "Weigh", new object[] { parcels }, () => importer.Weigh(parcels));
             }
             return weight + " kg weighed";
+        }
+
+        /// <summary>
+        /// OrderImporter.Quote, a POCO entry point whose first parameter a data gatherer collects,
+        /// under the POCO and POCO Data Gatherer interceptors the two rule appliers give it.
+        /// </summary>
+        internal static object GatheredQuote()
+        {
+            var importer = new OrderImporter();
+            return Program.Call(new[] { "POCO", "POCO Data Gatherer" }, importer, typeof(OrderImporter).FullName, "Quote", new object[] { "ACME Ltd" }, () => importer.Quote("ACME Ltd"));
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Com.Ralbevel.Ee.Dto.Pb;
+using ControllerStub;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
@@ -19,7 +21,9 @@ namespace AlviRel.Agent.Tests
                 controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Reconcile", "Order Reconcile");
                 controller.ServiceEndpoints.Add("ProfilerHost.Calls+OrderImporter.Reconcile", "Reconcile Service");
                 controller.InfoPoints.Add("ProfilerHost.Calls+OrderImporter.Weigh", "Parcel Weight");
-            }, 65, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint");
+                controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
+                controller.DataGatherers.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
+            }, 65, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint", "GatheredQuote");
 
             public bool Registered(string name)
             {
@@ -57,6 +61,17 @@ namespace AlviRel.Agent.Tests
         {
             Assert.True(_run.Registered("Order Reconcile"));
             Assert.True(_run.Registered("Reconcile Service:POCO"));
+        }
+
+        [Fact]
+        public void DataGathererPutsTheCustomerIntoTheSnapshotOfItsBt()
+        {
+            Assert.Contains("GatheredQuote: quote for ACME Ltd", _run.Host.Output);
+            StubNode node = _run.Host.Controller.Applications.Single().Nodes.Single();
+            var snapshots = node.Reports.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
+                .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
+                .SelectMany(e => RequestSegmentDataList.Parser.ParseFrom(e.Value).RequestsegmentdataList).ToList();
+            Assert.Contains(snapshots, s => s.BusinessData.Any(d => d.Name == "Parameter 0" && d.Value == "[ACME Ltd]"));
         }
 
         [Fact]
