@@ -23,7 +23,7 @@ namespace AlviRel.Agent.Tests
                 controller.InfoPoints.Add("ProfilerHost.Calls+OrderImporter.Weigh", "Parcel Weight");
                 controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
                 controller.DataGatherers.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
-            }, 65, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint", "GatheredQuote");
+            }, 70, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint", "GatheredQuote");
 
             public bool Registered(string name)
             {
