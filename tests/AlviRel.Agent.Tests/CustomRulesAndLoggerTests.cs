@@ -7,9 +7,10 @@ using Xunit;
 namespace AlviRel.Agent.Tests
 {
     /// <summary>
-    /// The profiler host example plays methods the controller's rules name (a custom POCO entry
-    /// point, a service endpoint) and error messages logged through NLog and Serilog inside a
-    /// request; the agent reports them to the controller stand-in.
+    /// The profiler host example plays methods the controller's rules name (custom POCO entry
+    /// points, a service endpoint, an information point, a data gatherer) and error messages logged
+    /// through NLog and Serilog inside a request; the agent reports them to the controller stand-in.
+    /// The run stays 70 s: the information point is seen only in the per-minute metrics.
     /// </summary>
     public class CustomRulesAndLoggerTests : IClassFixture<CustomRulesAndLoggerTests.Run>
     {
