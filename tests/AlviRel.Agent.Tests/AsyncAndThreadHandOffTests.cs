@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace AlviRel.Agent.Tests
+{
+    /// <summary>
+    /// The profiler host example hands work to other threads and continuations inside BTs; the
+    /// agent tracks that work as part of the BT that handed it off.
+    /// </summary>
+    public class AsyncAndThreadHandOffTests : IClassFixture<AsyncAndThreadHandOffTests.Run>
+    {
+        public sealed class Run : IDisposable
+        {
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(3, null, "ThreadHandOffs");
+
+            public void Dispose()
+            {
+                Host.Dispose();
+            }
+        }
+
+        private readonly ProfilerHostRun _run;
+
+        public AsyncAndThreadHandOffTests(Run run)
+        {
+            _run = run.Host;
+        }
+
+        [Fact]
+        public void ExitCallsOnTheThreadsATaskAWorkItemAThreadAndAnAwaitHandOffToBelongToTheRequestsBusinessTransaction()
+        {
+            string[] received = Output("ThreadHandOffs").Split(';');
+            var segments = new[] { "/ontask", "/onpool", "/onthread", "/onawait" }
+                .Select(path => Regex.Match(received.Last(r => r.Contains(path + " ")), @"\*btid=(\d+)\*.*\*guid=([0-9a-f-]+)\*exitguid=\d+\|1 "))
+                .ToList();
+            Assert.All(segments, s => Assert.True(s.Success));
+            Assert.Single(segments.Select(s => s.Groups[1].Value + s.Groups[2].Value).Distinct());
+            Assert.Contains("/async/handoffs", Posted("btregistration_PB_"));
+        }
+
+        private string Output(string call)
+        {
+            return _run.Output.Split('\n').Single(l => l.StartsWith(call + ": ")).Substring(call.Length + 2);
+        }
+
+        private string Posted(string endpoint)
+        {
+            return string.Join("\n", _run.Controller.Received.Where(r => r.Path.EndsWith("/" + endpoint)).Select(r => r.Body));
+        }
+    }
+}
