@@ -6,12 +6,115 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
+using System.Runtime.Remoting.Messaging;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.Xml;
+using System.Xml.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace ProfilerHost
 {
+    [ServiceContract(Namespace = "http://tempuri.org/")]
+    public interface IHostWcfAsyncService
+    {
+        [OperationContract(AsyncPattern = true)]
+        IAsyncResult BeginQuote(string value, AsyncCallback callback, object state);
+
+        string EndQuote(IAsyncResult result);
+    }
+
+    /// <summary>
+    /// Quote completes on a pool thread, answering the correlation header it received.
+    /// </summary>
+    public class HostWcfAsyncService : IHostWcfAsyncService
+    {
+        public IAsyncResult BeginQuote(string value, AsyncCallback callback, object state)
+        {
+            var http = (HttpRequestMessageProperty)OperationContext.Current.IncomingMessageProperties[HttpRequestMessageProperty.Name];
+            string header = http.Headers["ralbevelheader"];
+            var quote = new TaskCompletionSource<string>(state);
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                Thread.Sleep(50);
+                quote.SetResult("quote(" + value + ") ralbevelheader=" + header);
+                callback?.Invoke(quote.Task);
+            });
+            return quote.Task;
+        }
+
+        public string EndQuote(IAsyncResult result)
+        {
+            return ((Task<string>)result).Result;
+        }
+    }
+
+    /// <summary>
+    /// Plays the rewritten AsyncMethodInvoker.InvokeBegin ("WCF Async Entry Begin") and InvokeEnd
+    /// ("WCF Async Entry End") around the dispatcher's own invoker.
+    /// </summary>
+    internal sealed class HostAsyncMethodInvoker : IOperationInvoker
+    {
+        private const string Invoker = "System.ServiceModel.Dispatcher.AsyncMethodInvoker";
+        private readonly IOperationInvoker _invoker;
+
+        public HostAsyncMethodInvoker(IOperationInvoker invoker, string methodName)
+        {
+            _invoker = invoker;
+            MethodName = methodName;
+        }
+
+        public string MethodName { get; }
+
+        public bool IsSynchronous => _invoker.IsSynchronous;
+
+        public object[] AllocateInputs() => _invoker.AllocateInputs();
+
+        public object Invoke(object instance, object[] inputs, out object[] outputs) => _invoker.Invoke(instance, inputs, out outputs);
+
+        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
+        {
+            return (IAsyncResult)Program.Call(new[] { "WCF Async Entry Begin" }, this, Invoker, "InvokeBegin", new[] { instance, inputs, callback, state },
+                () => _invoker.InvokeBegin(instance, inputs, callback, state));
+        }
+
+        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
+        {
+            object[] results = null;
+            object value = Program.Call(new[] { "WCF Async Entry End" }, this, Invoker, "InvokeEnd", new object[] { instance, null, result },
+                () => _invoker.InvokeEnd(instance, out results, result));
+            outputs = results;
+            return value;
+        }
+    }
+
+    internal sealed class HostAsyncInvokerBehavior : IEndpointBehavior
+    {
+        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+            foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
+            {
+                operation.Invoker = new HostAsyncMethodInvoker(operation.Invoker, operation.Name);
+            }
+        }
+
+        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
+        {
+        }
+
+        public void Validate(ServiceEndpoint endpoint)
+        {
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -147,6 +250,138 @@ namespace ProfilerHost
                     return null;
                 });
             }
+        }
+
+        private static Uri _wcfAsync;
+
+        /// <summary>
+        /// Inside an ASP.NET request, an asynchronous WCF request to an async-pattern service on
+        /// 127.0.0.1, as the client's rewritten framework methods run it: ServiceChannelProxy.InvokeBeginService
+        /// ("WCF Async InvokeBegin") around SendAsyncResult.Begin ("WCF Async Begin Exit") around
+        /// StartSend ("WCF Async Exit Correlator", which puts the correlation header on the request),
+        /// then CallComplete ("WCF AsyncResult Complete") when the reply arrives and ServiceChannel.EndCall
+        /// ("WCF Async End Exit"). The service's dispatcher plays "WCF Async Entry Begin" and "WCF
+        /// Async Entry End"; it answers the header it received. Then the same request is routed.
+        /// </summary>
+        internal static object WcfAsync()
+        {
+            if (_wcfAsync == null)
+            {
+                _wcfAsync = new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync");
+                var host = new ServiceHost(typeof(HostWcfAsyncService), _wcfAsync);
+                host.AddServiceEndpoint(typeof(IHostWcfAsyncService), new BasicHttpBinding(), "").Behaviors.Add(new HostAsyncInvokerBehavior());
+                host.Open();
+            }
+            AwaitAsyncRegistrations("Asynchronous Operation");
+            return Entry("/async/wcf", () => SendAsync("wcf") + "; " + Routed());
+        }
+
+        /// <summary>
+        /// As the routing service forwards a message: RoutingClientBase's OperationAsyncResult is
+        /// constructed in the request ("WCF Routing OperationAsyncResult Constructor") and its
+        /// CallOperation ("WCF Routing OperationAsyncResult CallOperation") sends on a pool thread.
+        /// </summary>
+        private static string Routed()
+        {
+            const string type = "System.ServiceModel.Routing.RoutingClientBase`1+OperationAsyncResult";
+            var operation = new OperationAsyncResult();
+            Program.Call(new[] { "WCF Routing OperationAsyncResult Constructor" }, operation, type, ".ctor", new object[0], () => null);
+            string answer = null;
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                answer = (string)Program.Call(new[] { "WCF Routing OperationAsyncResult CallOperation" }, operation, type, "CallOperation", new object[0], () => SendAsync("routed"));
+                operation.Done.Set();
+            });
+            operation.Done.WaitOne(TimeSpan.FromSeconds(20));
+            return answer;
+        }
+
+        private sealed class OperationAsyncResult : IAsyncResult
+        {
+            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
+
+            public bool IsCompleted => Done.WaitOne(0);
+
+            public WaitHandle AsyncWaitHandle => Done;
+
+            public object AsyncState => null;
+
+            public bool CompletedSynchronously => false;
+        }
+
+        private static string SendAsync(string value)
+        {
+            var binding = new BasicHttpBinding();
+            IChannelFactory<IRequestChannel> factory = binding.BuildChannelFactory<IRequestChannel>();
+            factory.Open();
+            IRequestChannel channel = factory.CreateChannel(new EndpointAddress(_wcfAsync));
+            channel.Open();
+            try
+            {
+                const string action = "http://tempuri.org/IHostWcfAsyncService/Quote";
+                Message request = Message.CreateMessage(binding.MessageVersion, action,
+                    XmlReader.Create(new StringReader("<Quote xmlns=\"http://tempuri.org/\"><value>" + value + "</value></Quote>")));
+                var sent = new SendAsyncResult(channel, request, action);
+                var call = new MethodCall(new[] { new Header("__MethodName", "BeginQuote"), new Header("__TypeName", typeof(IHostWcfAsyncService).AssemblyQualifiedName),
+                    new Header("__Args", new object[] { value, (AsyncCallback)(r => { }), null }) });
+                Program.Call(new[] { "WCF Async InvokeBegin" }, null, "System.ServiceModel.Channels.ServiceChannelProxy", "InvokeBeginService", new object[] { call, null }, () =>
+                    Program.Call(new[] { "WCF Async Begin Exit" }, sent, SendAsyncResult.Type, "Begin", new object[0], () =>
+                        Program.Call(new[] { "WCF Async Exit Correlator" }, sent, SendAsyncResult.Type, "StartSend", new object[] { false }, () =>
+                            sent.Inner = channel.BeginRequest(request, inner => Program.Call(new[] { "WCF AsyncResult Complete" }, sent, SendAsyncResult.Type, "CallComplete",
+                                new object[] { false, null }, () => sent.Done.Set()), null))));
+                var reply = (Message)Program.Call(new[] { "WCF Async End Exit" }, null, "System.ServiceModel.Channels.ServiceChannel", "EndCall", new object[] { action, new object[0], sent },
+                    () =>
+                    {
+                        sent.Done.WaitOne(TimeSpan.FromSeconds(20));
+                        return channel.EndRequest(sent.Inner);
+                    });
+                return ((XElement)XNode.ReadFrom(reply.GetReaderAtBodyContents())).Value;
+            }
+            finally
+            {
+                channel.Close();
+                factory.Close();
+            }
+        }
+
+        /// <summary>
+        /// The members of ServiceChannel+SendAsyncResult the agent reads: the operation's Action and
+        /// the call's channel and request message.
+        /// </summary>
+        private sealed class SendAsyncResult : IAsyncResult
+        {
+            internal const string Type = "System.ServiceModel.Channels.ServiceChannel+SendAsyncResult";
+            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
+            internal IAsyncResult Inner;
+            private readonly Operation operation;
+
+            public SendAsyncResult(IRequestChannel channel, Message request, string action)
+            {
+                Rpc = new ProxyRpc { Channel = channel, Request = request };
+                operation = new Operation { Action = action };
+            }
+
+            public ProxyRpc Rpc { get; }
+
+            public bool IsCompleted => Done.WaitOne(0);
+
+            public WaitHandle AsyncWaitHandle => Done;
+
+            public object AsyncState => null;
+
+            public bool CompletedSynchronously => false;
+        }
+
+        private sealed class ProxyRpc
+        {
+            public IRequestChannel Channel { get; set; }
+
+            public Message Request { get; set; }
+        }
+
+        private sealed class Operation
+        {
+            public string Action { get; set; }
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(3, null, "ThreadHandOffs");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(3, null, "ThreadHandOffs", "WcfAsync");
 
             public void Dispose()
             {
@@ -38,6 +38,17 @@ namespace AlviRel.Agent.Tests
             Assert.All(segments, s => Assert.True(s.Success));
             Assert.Single(segments.Select(s => s.Groups[1].Value + s.Groups[2].Value).Distinct());
             Assert.Contains("/async/handoffs", Posted("btregistration_PB_"));
+        }
+
+        [Fact]
+        public void AnAsynchronousWcfCallAndItsRoutedContinuationCarryTheRequestsCorrelationToTheRegisteredBackend()
+        {
+            string[] answers = Output("WcfAsync").Split(';');
+            Match call = Regex.Match(answers[0], @"^quote\(wcf\) ralbevelheader=appId=.*\*btid=(\d+)\*.*\*guid=([0-9a-f-]+)\*exitguid=1\*");
+            Match routed = Regex.Match(answers[1], @"^ quote\(routed\) ralbevelheader=appId=.*\*btid=(\d+)\*.*\*guid=([0-9a-f-]+)\*exitguid=\d+\|1\*");
+            Assert.True(call.Success && routed.Success);
+            Assert.Equal(call.Groups[1].Value + call.Groups[2].Value, routed.Groups[1].Value + routed.Groups[2].Value);
+            Assert.Matches("Remote Address\\W*http://127.0.0.1:\\d+/HostWcfAsync", Posted("btregistration_PB_"));
         }
 
         private string Output(string call)
