@@ -1,19 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Com.Ralbevel.Ee.Dto.Pb;
+using ControllerStub;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
 {
     /// <summary>
     /// The profiler host example hands work to other threads and continuations inside BTs; the
-    /// agent tracks that work as part of the BT that handed it off.
+    /// agent tracks that work as part of the BT that handed it off, in async segments whose
+    /// snapshots (startup snapshot policy) reach the controller stand-in with the BT's.
     /// </summary>
     public class AsyncAndThreadHandOffTests : IClassFixture<AsyncAndThreadHandOffTests.Run>
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(3, null, "ThreadHandOffs", "WcfAsync");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"),
+                12, "ThreadHandOffs", "WcfAsync");
 
             public void Dispose()
             {
@@ -22,10 +27,14 @@ namespace AlviRel.Agent.Tests
         }
 
         private readonly ProfilerHostRun _run;
+        private readonly List<RequestSegmentData> _snapshots;
 
         public AsyncAndThreadHandOffTests(Run run)
         {
             _run = run.Host;
+            _snapshots = _run.Controller.Received.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
+                .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
+                .SelectMany(e => RequestSegmentDataList.Parser.ParseFrom(e.Value).RequestsegmentdataList).ToList();
         }
 
         [Fact]
@@ -37,7 +46,10 @@ namespace AlviRel.Agent.Tests
                 .ToList();
             Assert.All(segments, s => Assert.True(s.Success));
             Assert.Single(segments.Select(s => s.Groups[1].Value + s.Groups[2].Value).Distinct());
-            Assert.Contains("/async/handoffs", Posted("btregistration_PB_"));
+            string guid = segments[0].Groups[2].Value;
+            Assert.Equal(4, _snapshots.Count(s => s.RequestGUID == guid && s.Async && s.DeepDivePolicy == "CONTINUING"));
+            RequestSegmentData request = _snapshots.Single(s => s.RequestGUID == guid && s.FirstInChain);
+            Assert.Equal(new[] { "Thread Pool Correlation@HostTier", "Thread.Start Correlation@HostTier" }, request.SnapshotExitCalls.Select(c => c.ExitPointName));
         }
 
         [Fact]
@@ -49,6 +61,11 @@ namespace AlviRel.Agent.Tests
             Assert.True(call.Success && routed.Success);
             Assert.Equal(call.Groups[1].Value + call.Groups[2].Value, routed.Groups[1].Value + routed.Groups[2].Value);
             Assert.Matches("Remote Address\\W*http://127.0.0.1:\\d+/HostWcfAsync", Posted("btregistration_PB_"));
+            RequestSegmentData request = _snapshots.Single(s => s.RequestGUID == call.Groups[2].Value && s.FirstInChain);
+            SnapshotExitCall wcf = request.SnapshotExitCalls.Single(c => c.ExitPointName == "WCF");
+            Assert.EndsWith("/HostWcfAsync", wcf.DetailString);
+            Assert.True(wcf.TimeTakenInMillis > 0);
+            Assert.Contains(request.SnapshotExitCalls, c => c.ExitPointName == "CallOperation@HostTier");
         }
 
         private string Output(string call)
