@@ -126,7 +126,8 @@ namespace ProfilerHost
         /// Tracker" on Thread.Start, "Forking Thread Start Execution Tracker" on
         /// ThreadHelper.ThreadStart_Context) and an await ("Awaiter Announcement" on the awaiter's
         /// UnsafeOnCompleted, "MoveNextRunner Execute" on MoveNextRunner.Run). The activities the
-        /// hand-offs register are awaited first, so the request's second run is tracked.
+        /// hand-offs register are awaited first, so the request's second run is tracked. Before them,
+        /// a task-returning method is called.
         /// </summary>
         internal static object ThreadHandOffs()
         {
@@ -134,11 +135,21 @@ namespace ProfilerHost
             AwaitAsyncRegistrations("Asynchronous Operation", "Thread Pool Correlation@" + component, "Thread.Start Correlation@" + component);
             return Listened("/async/handoffs", url =>
             {
+                StartQuoteTask().Wait();
                 RunTask(url + "ontask");
                 RunWorkItem(url + "onpool");
                 RunThread(url + "onthread");
                 Awaiting(url + "onawait").Wait(TimeSpan.FromSeconds(20));
             });
+        }
+
+        /// <summary>
+        /// Calls a task-returning method ("MethodWithTaskReturn"), whose end takes a call stack
+        /// sample of this method's thread into the request's snapshot.
+        /// </summary>
+        private static Task StartQuoteTask()
+        {
+            return (Task)Program.Call(new[] { "MethodWithTaskReturn" }, null, "ProfilerHost.Calls", "QuoteAsync", new object[0], () => Task.FromResult("quote"));
         }
 
         private static void AwaitAsyncRegistrations(params string[] names)

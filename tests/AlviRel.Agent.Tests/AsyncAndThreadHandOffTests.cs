@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Com.Ralbevel.Ee.Dto.Pb;
@@ -50,6 +52,7 @@ namespace AlviRel.Agent.Tests
             Assert.Equal(4, _snapshots.Count(s => s.RequestGUID == guid && s.Async && s.DeepDivePolicy == "CONTINUING"));
             RequestSegmentData request = _snapshots.Single(s => s.RequestGUID == guid && s.FirstInChain);
             Assert.Equal(new[] { "Thread Pool Correlation@HostTier", "Thread.Start Correlation@HostTier" }, request.SnapshotExitCalls.Select(c => c.ExitPointName));
+            Assert.Contains("ProfilerHost.Calls:StartQuoteTask", CallGraph(request).Select(e => e.Name));
         }
 
         [Fact]
@@ -66,6 +69,26 @@ namespace AlviRel.Agent.Tests
             Assert.EndsWith("/HostWcfAsync", wcf.DetailString);
             Assert.True(wcf.TimeTakenInMillis > 0);
             Assert.Contains(request.SnapshotExitCalls, c => c.ExitPointName == "CallOperation@HostTier");
+        }
+
+        /// <summary>
+        /// The snapshot's call graph elements, depth first.
+        /// </summary>
+        private static IEnumerable<CallElement> CallGraph(RequestSegmentData snapshot)
+        {
+            using (var data = new GZipStream(new MemoryStream(snapshot.SnapshotData.CompressedData.ToByteArray()), CompressionMode.Decompress))
+            {
+                var pending = new Stack<CallElement>(DotnetTransactionSnapshotDataWrapper.Parser.ParseFrom(data).CgWrapper.CallElementWrappers.Select(w => w.CallElement));
+                while (pending.Count > 0)
+                {
+                    CallElement element = pending.Pop();
+                    yield return element;
+                    foreach (CallElement child in element.Children)
+                    {
+                        pending.Push(child);
+                    }
+                }
+            }
         }
 
         private string Output(string call)
