@@ -104,17 +104,46 @@ namespace ControllerStub
                     .Concat(PayloadEntries.Int64(4, tierId)).Concat(Utf8(13, "ASP_DOTNET")).ToArray()));
                 byte[] slow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, threshold.Value)).ToArray();
                 byte[] verySlow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, 2 * threshold.Value)).ToArray();
+                _server.EndToEndDemarcations.TryGetValue(threshold.Key, out string demarcation);
+                byte[] asyncConfigIds = demarcation == null ? new byte[0] : PayloadEntries.Int64(7, IdOf("async-transaction-config:" + demarcation));
                 configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
                     PayloadEntries.Field(3, new byte[0]).Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
-                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
+                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray()))
+                        .Concat(asyncConfigIds).ToArray()));
             }
             byte[] timestamp = PayloadEntries.Int64(2, 1);
-            return new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 new KeyValuePair<string, byte[]>("business-transactions", transactions.ToArray()),
                 new KeyValuePair<string, byte[]>("business-transactions-timestamp", PayloadEntries.Int64(1, 1)),
                 new KeyValuePair<string, byte[]>("bt-sla-configuration", timestamp.Concat(PayloadEntries.Field(3, PayloadEntries.Write(configurations))).ToArray()),
             };
+            if (_server.EndToEndDemarcations.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("async-transaction-configs", AsyncTransactionConfigs()));
+            }
+            return answer;
+        }
+
+        /// <summary>
+        /// async-transaction-configs: AsyncTransactionConfigs {timestamp 2, AsyncTransactionConfig
+        /// asyncTransactionConfigs 3 {parent 1 (AAppConfigObject {parent 1 (AConfigObject {parent 1
+        /// {id 2}})}), configType 2 "CLASS_METHOD_DEMARCATION",
+        /// methodDefinition 3 (POJOMethodDefinition as in ErrorConfiguration)}}, one per method of
+        /// EndToEndDemarcations.
+        /// </summary>
+        private byte[] AsyncTransactionConfigs()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (string demarcation in _server.EndToEndDemarcations.Values.Distinct())
+            {
+                int dot = demarcation.LastIndexOf('.');
+                byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("async-transaction-config:" + demarcation)));
+                byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, demarcation.Substring(0, dot))).Concat(Utf8(4, demarcation.Substring(dot + 1))).ToArray();
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, id));
+                configs.AddRange(PayloadEntries.Field(3, parent.Concat(Utf8(2, "CLASS_METHOD_DEMARCATION")).Concat(PayloadEntries.Field(3, method)).ToArray()));
+            }
+            return configs.ToArray();
         }
 
         /// <summary>

@@ -100,6 +100,13 @@ namespace ControllerStub
         public readonly IDictionary<string, int> SlowThresholds = new Dictionary<string, int>();
 
         /// <summary>
+        /// Per business transaction of SlowThresholds, the method ("Namespace.Class.Method") that
+        /// ends its end-to-end latency: the application's async transaction configuration
+        /// (CLASS_METHOD_DEMARCATION) and the BT's configuration naming it.
+        /// </summary>
+        public readonly IDictionary<string, string> EndToEndDemarcations = new Dictionary<string, string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...
         /// </summary>
         public static int Main(string[] args)
         {
@@ -19,6 +19,7 @@ namespace ControllerStub
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             var customLoggers = new System.Collections.Generic.List<string>();
             var slowThresholds = new System.Collections.Generic.Dictionary<string, int>();
+            var demarcations = new System.Collections.Generic.Dictionary<string, string>();
             bool analytics = false;
             bool logCapture = false;
             bool eum = false;
@@ -47,6 +48,10 @@ namespace ControllerStub
                         string[] threshold = args[i + 1].Split('=');
                         slowThresholds[threshold[0]] = int.Parse(threshold[1]);
                         break;
+                    case "--ete-demarcation":
+                        string[] demarcation = args[i + 1].Split('=');
+                        demarcations[demarcation[0]] = demarcation[1];
+                        break;
                     case "--analytics":
                         analytics = bool.Parse(args[i + 1]);
                         break;
@@ -60,7 +65,7 @@ namespace ControllerStub
                         blockedCommands.Add(args[i + 1]);
                         break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]...");
                         return 1;
                 }
             }
@@ -79,6 +84,10 @@ namespace ControllerStub
                 foreach (var threshold in slowThresholds)
                 {
                     server.SlowThresholds.Add(threshold);
+                }
+                foreach (var demarcation in demarcations)
+                {
+                    server.EndToEndDemarcations.Add(demarcation);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);
