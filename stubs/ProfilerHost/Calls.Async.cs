@@ -137,7 +137,7 @@ namespace ProfilerHost
             {
                 StartQuoteTask().Wait();
                 RunTask(url + "ontask");
-                RunWorkItem(url + "onpool");
+                RunWorkItem(() => HttpGet(url + "onpool"));
                 RunThread(url + "onthread");
                 Awaiting(url + "onawait").Wait(TimeSpan.FromSeconds(20));
             });
@@ -150,6 +150,28 @@ namespace ProfilerHost
         private static Task StartQuoteTask()
         {
             return (Task)Program.Call(new[] { "MethodWithTaskReturn" }, null, "ProfilerHost.Calls", "QuoteAsync", new object[0], () => Task.FromResult("quote"));
+        }
+
+        /// <summary>
+        /// A request for /async/ete hands a work item to the thread pool, where
+        /// ProfilerHost.OrderWorkflow.Complete runs under "ETE Demarcator": with the controller
+        /// stand-in naming that method as the end of the BT's end-to-end latency
+        /// (ControllerStub.exe --slow-threshold /async/ete=10000 --ete-demarcation
+        /// /async/ete=ProfilerHost.OrderWorkflow.Complete), the latency ends there.
+        /// </summary>
+        internal static object EndToEndLatency()
+        {
+            string component = TransactionMonitoringService.getTransactionMonitor().getConfigChannel().getComponentName();
+            AwaitAsyncRegistrations("Thread Pool Correlation@" + component);
+            return Request("/async/ete", () =>
+            {
+                RunWorkItem(() => Program.Call(new[] { "ETE Demarcator" }, null, "ProfilerHost.OrderWorkflow", "Complete", new object[0], () =>
+                {
+                    Thread.Sleep(20);
+                    return "completed";
+                }));
+                return "handed off";
+            });
         }
 
         private static void AwaitAsyncRegistrations(params string[] names)
@@ -181,7 +203,7 @@ namespace ProfilerHost
             done.WaitOne(TimeSpan.FromSeconds(20));
         }
 
-        private static void RunWorkItem(string url)
+        private static void RunWorkItem(Action work)
         {
             var workItem = new WorkItem();
             var done = new ManualResetEvent(false);
@@ -193,7 +215,7 @@ namespace ProfilerHost
                     Program.Call(new[] { "Forking Thread Pool CLR4 Callback Object Tracker" }, null, "System.Threading.ThreadPoolWorkQueue", "Dequeue", dequeued, () => dequeued[1] = workItem);
                     Program.Call(new[] { "Forking Thread Pool Execution Tracker" }, workItem, typeof(WorkItem).FullName, "System.Threading.IThreadPoolWorkItem.ExecuteWorkItem", new object[0], () =>
                     {
-                        HttpGet(url);
+                        work();
                         return null;
                     });
                     done.Set();

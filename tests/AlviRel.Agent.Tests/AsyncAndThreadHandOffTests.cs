@@ -19,8 +19,12 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"),
-                12, "ThreadHandOffs", "WcfAsync");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(controller =>
+            {
+                controller.NodeProperties.Add("enable-startup-snapshot-policy", "true");
+                controller.SlowThresholds.Add("/async/ete", 10000);
+                controller.EndToEndDemarcations.Add("/async/ete", "ProfilerHost.OrderWorkflow.Complete");
+            }, 12, "ThreadHandOffs", "WcfAsync", "EndToEndLatency");
 
             public void Dispose()
             {
@@ -89,6 +93,14 @@ namespace AlviRel.Agent.Tests
                     }
                 }
             }
+        }
+
+        [Fact]
+        public void TheEndToEndLatencyOfABusinessTransactionEndsAtTheMethodTheControllerDemarcatesOnTheThreadTheWorkWasHandedTo()
+        {
+            RequestSegmentData segment = _snapshots.Single(s => s.EndToEndLatency > 0);
+            Assert.True(segment.Async && segment.EndToEndLatency >= 20);
+            Assert.Contains(_snapshots, s => s.RequestGUID == segment.RequestGUID && s.FirstInChain);
         }
 
         private string Output(string call)
