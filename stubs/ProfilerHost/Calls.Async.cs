@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.ServiceModel;
@@ -140,7 +141,24 @@ namespace ProfilerHost
                 RunWorkItem(() => HttpGet(url + "onpool"));
                 RunThread(url + "onthread");
                 Awaiting(url + "onawait").Wait(TimeSpan.FromSeconds(20));
+                SendAsyncToTaskEnd(url + "httpclient");
             });
+        }
+
+        /// <summary>
+        /// HttpClientHandler.SendAsync ("HttpClient SendAsync Begin Exit"), whose exit call goes on
+        /// with the returned task; the task's FinishContinuations ("Task End") ends it.
+        /// </summary>
+        private static void SendAsyncToTaskEnd(string url)
+        {
+            var message = new HttpRequestMessage(HttpMethod.Get, url);
+            using (var invoker = new HttpMessageInvoker(new HttpClientHandler()))
+            {
+                var task = (Task<HttpResponseMessage>)Program.Call(new[] { "HttpClient SendAsync Begin Exit" }, invoker, "System.Net.Http.HttpClientHandler", "SendAsync",
+                    new object[] { message, CancellationToken.None }, () => invoker.SendAsync(message, CancellationToken.None));
+                ((IAsyncResult)task).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20));
+                Program.Call(new[] { "Task End" }, task, "System.Threading.Tasks.Task", "FinishContinuations", new object[0], () => null);
+            }
         }
 
         /// <summary>
