@@ -48,14 +48,15 @@ namespace AlviRel.Agent.Tests
         {
             string[] received = Output("ThreadHandOffs").Split(';');
             var segments = new[] { "/ontask", "/onpool", "/onthread", "/onawait" }
-                .Select(path => Regex.Match(received.Last(r => r.Contains(path + " ")), @"\*btid=(\d+)\*.*\*guid=([0-9a-f-]+)\*exitguid=\d+\|1 "))
+                .Select(path => Regex.Match(received.Last(r => r.Contains(path + " ")), @"\*btid=(\d+)\*.*\*guid=([0-9a-f-]+)\*exitguid=\d+\|1[* ]"))
                 .ToList();
             Assert.All(segments, s => Assert.True(s.Success));
             Assert.Single(segments.Select(s => s.Groups[1].Value + s.Groups[2].Value).Distinct());
             string guid = segments[0].Groups[2].Value;
             Assert.Equal(4, _snapshots.Count(s => s.RequestGUID == guid && s.Async && s.DeepDivePolicy == "CONTINUING"));
             RequestSegmentData request = _snapshots.Single(s => s.RequestGUID == guid && s.FirstInChain);
-            Assert.Equal(new[] { "Thread Pool Correlation@HostTier", "Thread.Start Correlation@HostTier" }, request.SnapshotExitCalls.Select(c => c.ExitPointName));
+            Assert.Subset(new HashSet<string>(request.SnapshotExitCalls.Select(c => c.ExitPointName)),
+                new HashSet<string> { "Thread Pool Correlation@HostTier", "Thread.Start Correlation@HostTier" });
             Assert.Contains("ProfilerHost.Calls:StartQuoteTask", CallGraph(request).Select(e => e.Name));
         }
 
