@@ -1,6 +1,9 @@
 // Part of the profiler host example (stand-in for the native profiler): work handed to another thread
-// or continuation inside an ASP.NET request, as the rewritten framework methods run it (TaskScheduler.QueueTask,
-// Task.ExecuteWithThreadLocal, Task.FinishContinuations), with an HTTP exit call made on the pool thread.
+// or continuation inside an ASP.NET request, as the rewritten framework methods run it (tasks, thread-pool
+// work items, started threads, awaits), with exit calls made on the other thread; asynchronous WCF calls
+// (client, async-pattern service, routing) over Mono's System.ServiceModel on loopback; an end-to-end
+// latency demarcated on a handed-off thread. Framework objects the agent reads but this runtime lacks
+// (ServiceChannel+SendAsyncResult, the routing OperationAsyncResult) are small objects with their members.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,10 +15,10 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
-using System.Xml;
-using System.Xml.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.Linq;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 
 namespace ProfilerHost
