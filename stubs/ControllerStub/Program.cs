@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...
         /// </summary>
         public static int Main(string[] args)
         {
@@ -19,6 +19,7 @@ namespace ControllerStub
             var nodeProperties = new System.Collections.Generic.Dictionary<string, string>();
             var customLoggers = new System.Collections.Generic.List<string>();
             var slowThresholds = new System.Collections.Generic.Dictionary<string, int>();
+            var demarcations = new System.Collections.Generic.Dictionary<string, string>();
             var errorPages = new System.Collections.Generic.Dictionary<string, string>();
             bool analytics = false;
             bool logCapture = false;
@@ -51,6 +52,10 @@ namespace ControllerStub
                     case "--slow-threshold":
                         string[] threshold = args[i + 1].Split('=');
                         slowThresholds[threshold[0]] = int.Parse(threshold[1]);
+                        break;
+                    case "--ete-demarcation":
+                        string[] demarcation = args[i + 1].Split('=');
+                        demarcations[demarcation[0]] = demarcation[1];
                         break;
                     case "--error-page":
                         string[] page = args[i + 1].Split(new[] { '=' }, 2);
@@ -85,7 +90,7 @@ namespace ControllerStub
                         dataGatherers[gatherer[0]] = gatherer[1];
                         break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...");
                         return 1;
                 }
             }
@@ -124,6 +129,10 @@ namespace ControllerStub
                 foreach (var gatherer in dataGatherers)
                 {
                     server.DataGatherers.Add(gatherer);
+                }
+                foreach (var demarcation in demarcations)
+                {
+                    server.EndToEndDemarcations.Add(demarcation);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);
