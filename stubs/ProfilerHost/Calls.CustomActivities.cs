@@ -9,6 +9,8 @@ using AlviRel.Agent.Communication.IPC;
 using AlviRel.Agent.Conf;
 using AlviRel.Agent.ManagedAPI;
 using com.alvirel.ee.agent.appagent.kernel;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 
 namespace ProfilerHost
 {
@@ -38,9 +40,13 @@ namespace ProfilerHost
 
     public class HostWorker
     {
+        /// <summary>
+        /// The request GUID and BT id of the transaction the item is handled in, if any.
+        /// </summary>
         public string Handle(HostWorkItem item)
         {
-            return "handled " + item.Body;
+            ICurrentTransactionContext transaction = TransactionMonitoringService.getTransactionMonitor().getCurrentTransaction();
+            return "handled " + item.Body + " in " + (transaction == null ? "no BT" : transaction.getRequestGUID() + " btid=" + transaction.getTransaction()?.getId());
         }
     }
 
