@@ -175,11 +175,9 @@ namespace ControllerStub
             var configs = new List<byte>(PayloadEntries.Int64(2, 1));
             foreach (string demarcation in _server.EndToEndDemarcations.Values.Distinct())
             {
-                int dot = demarcation.LastIndexOf('.');
-                byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("async-transaction-config:" + demarcation)));
-                byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, demarcation.Substring(0, dot))).Concat(Utf8(4, demarcation.Substring(dot + 1))).ToArray();
-                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, id));
-                configs.AddRange(PayloadEntries.Field(3, parent.Concat(Utf8(2, "CLASS_METHOD_DEMARCATION")).Concat(PayloadEntries.Field(3, method)).ToArray()));
+                int id = IdOf("async-transaction-config:" + demarcation);
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Int64(2, id))));
+                configs.AddRange(PayloadEntries.Field(3, parent.Concat(Utf8(2, "CLASS_METHOD_DEMARCATION")).Concat(PayloadEntries.Field(3, MethodDefinition(id, demarcation))).ToArray()));
             }
             return configs.ToArray();
         }
@@ -324,9 +322,8 @@ namespace ControllerStub
             var configuration = new List<byte>(PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("error-configuration"))));
             foreach (string logger in _server.CustomLoggers)
             {
-                int dot = logger.LastIndexOf('.');
                 byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("custom-logger:" + logger)));
-                byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, logger.Substring(0, dot))).Concat(Utf8(4, logger.Substring(dot + 1))).ToArray();
+                byte[] method = MethodDefinition(IdOf("custom-logger:" + logger), logger);
                 configuration.AddRange(PayloadEntries.Field(4, id.Concat(PayloadEntries.Field(2, method)).Concat(PayloadEntries.Int64(3, 0))
                     .Concat(Utf8(4, logger)).Concat(PayloadEntries.Int64(6, 1)).ToArray()));
             }
