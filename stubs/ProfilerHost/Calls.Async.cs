@@ -13,7 +13,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Threading;
 using System.Threading.Tasks;
@@ -93,29 +92,6 @@ namespace ProfilerHost
                 () => _invoker.InvokeEnd(instance, out results, result));
             outputs = results;
             return value;
-        }
-    }
-
-    internal sealed class HostAsyncInvokerBehavior : IEndpointBehavior
-    {
-        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
-        {
-            foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
-            {
-                operation.Invoker = new HostAsyncMethodInvoker(operation.Invoker, operation.Name);
-            }
-        }
-
-        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
-        {
-        }
-
-        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
-        {
-        }
-
-        public void Validate(ServiceEndpoint endpoint)
-        {
         }
     }
 
@@ -323,7 +299,7 @@ namespace ProfilerHost
             {
                 _wcfAsync = new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync");
                 var host = new ServiceHost(typeof(HostWcfAsyncService), _wcfAsync);
-                host.AddServiceEndpoint(typeof(IHostWcfAsyncService), new BasicHttpBinding(), "").Behaviors.Add(new HostAsyncInvokerBehavior());
+                host.AddServiceEndpoint(typeof(IHostWcfAsyncService), new BasicHttpBinding(), "").Behaviors.Add(new HostInvokerBehavior { Async = true });
                 host.Open();
             }
             AwaitAsyncRegistrations("Asynchronous Operation");

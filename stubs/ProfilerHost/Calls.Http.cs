@@ -25,12 +25,7 @@ namespace ProfilerHost
         {
             return Listened("/orders/checkout", url =>
             {
-                var request = (HttpWebRequest)WebRequest.Create(url + "webrequest");
-                using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request,
-                    "System.Net.HttpWebRequest", "GetResponse", new object[0], () => request.GetResponse()))
-                {
-                    new StreamReader(response.GetResponseStream()).ReadToEnd();
-                }
+                HttpGet(url + "webrequest");
                 BeginGet(url + "beginget", null);
                 var handler = new HttpClientHandler();
                 var message = new HttpRequestMessage(HttpMethod.Get, url + "httpclient");

@@ -450,22 +450,11 @@ namespace ProfilerHost
     /// Storage client v2's StorageCommandAsyncResult: OnComplete is the rewritten method ("Azure Blob Exit
     /// Async End").
     /// </summary>
-    public class HostStorageCommandAsyncResult : IAsyncResult
+    public class HostStorageCommandAsyncResult : HostSendAsyncResult
     {
-        private readonly ManualResetEvent _done = new ManualResetEvent(false);
-
-        public HostStorageCommandAsyncResult(object asyncState)
+        public HostStorageCommandAsyncResult(object asyncState) : base(asyncState)
         {
-            AsyncState = asyncState;
         }
-
-        public object AsyncState { get; }
-
-        public WaitHandle AsyncWaitHandle => _done;
-
-        public bool CompletedSynchronously => false;
-
-        public bool IsCompleted { get; private set; }
 
         public object Result { get; set; }
 
@@ -474,8 +463,7 @@ namespace ProfilerHost
             Program.Call(new[] { "Azure Blob Exit Async End" }, this, "Microsoft.WindowsAzure.Storage.Core.Util.StorageCommandAsyncResult", "OnComplete", new object[0],
                 () =>
                 {
-                    IsCompleted = true;
-                    _done.Set();
+                    Complete();
                     return null;
                 });
         }

@@ -4,8 +4,6 @@
 // broker (a queue per destination name).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 
 namespace ProfilerHost
@@ -454,8 +452,6 @@ namespace ProfilerHost
     /// </summary>
     public class HostBasicDeliverEventArgs
     {
-        private static Type _namedType;
-
         public string Exchange { get; set; }
 
         public string RoutingKey { get; set; }
@@ -466,15 +462,7 @@ namespace ProfilerHost
 
         public static HostBasicDeliverEventArgs Create(string exchange, string routingKey, string body)
         {
-            if (_namedType == null)
-            {
-                AssemblyBuilder assembly = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("RabbitMQ.Client"), AssemblyBuilderAccess.Run);
-                TypeBuilder type = assembly.DefineDynamicModule("RabbitMQ.Client").DefineType("RabbitMQ.Client.Events.BasicDeliverEventArgs",
-                    TypeAttributes.Public, typeof(HostBasicDeliverEventArgs));
-                type.DefineDefaultConstructor(MethodAttributes.Public);
-                _namedType = type.CreateType();
-            }
-            var delivery = (HostBasicDeliverEventArgs)Activator.CreateInstance(_namedType);
+            var delivery = HostLibraryTypes.New<HostBasicDeliverEventArgs>("RabbitMQ.Client", "RabbitMQ.Client.Events.BasicDeliverEventArgs");
             delivery.Exchange = exchange;
             delivery.RoutingKey = routingKey;
             delivery.BasicProperties = new HostBasicProperties { Headers = new Dictionary<string, object>() };

@@ -102,11 +102,13 @@ namespace ProfilerHost
 
     internal sealed class HostInvokerBehavior : IEndpointBehavior
     {
+        public bool Async { get; set; }
+
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
             foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
             {
-                operation.Invoker = new HostSyncMethodInvoker(operation.Invoker, operation.Name);
+                operation.Invoker = Async ? new HostAsyncMethodInvoker(operation.Invoker, operation.Name) : (IOperationInvoker)new HostSyncMethodInvoker(operation.Invoker, operation.Name);
             }
         }
 
