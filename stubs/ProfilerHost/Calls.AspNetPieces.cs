@@ -240,32 +240,18 @@ namespace ProfilerHost
         /// </summary>
         internal static object RedirectToErrorPage()
         {
-            var context = new HttpContext(new HttpRequest("", "http://localhost:8080/checkout/pay/card", ""), new HttpResponse(new StringWriter()));
-            RunAspNetHandler(context, new RedirectHandler("/errors/oops.aspx"));
-            return context.Request.Path + " " + context.Response.StatusCode + " " + context.Response.RedirectLocation;
-        }
-
-        private sealed class RedirectHandler : IHttpHandler
-        {
-            private readonly string _location;
-
-            public RedirectHandler(string location)
+            HttpResponse response = null;
+            string request = ErrorRequest("/checkout/pay/card", () =>
             {
-                _location = location;
-            }
-
-            public bool IsReusable => false;
-
-            public void ProcessRequest(HttpContext context)
-            {
-                HttpResponse response = context.Response;
+                response = HttpContext.Current.Response;
                 response.StatusCode = 302;
-                Program.Call(new[] { "HTTPResponseRedirectLocation" }, response, "System.Web.HttpResponse", "set_RedirectLocation", new object[] { _location }, () =>
+                Program.Call(new[] { "HTTPResponseRedirectLocation" }, response, "System.Web.HttpResponse", "set_RedirectLocation", new object[] { "/errors/oops.aspx" }, () =>
                 {
-                    response.RedirectLocation = _location;
+                    response.RedirectLocation = "/errors/oops.aspx";
                     return null;
                 });
-            }
+            });
+            return request + " " + response.RedirectLocation;
         }
 
         /// <summary>
