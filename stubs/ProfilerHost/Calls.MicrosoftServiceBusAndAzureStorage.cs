@@ -55,13 +55,17 @@ namespace Microsoft.ServiceBus
         public ProfilerHost.HostQueueDescription GetQueue(string path)
         {
             return (ProfilerHost.HostQueueDescription)ProfilerHost.Program.Call(new[] { "MicrosoftServiceBusQueue Exit" }, this, "Microsoft.ServiceBus.NamespaceManager", "GetQueue",
-                new object[] { path }, () => _factory.Queues.ContainsKey(path) ? new ProfilerHost.HostQueueDescription(path, _factory.Queue(path).Count) : null);
+                new object[] { path }, () => _factory.Queues.ContainsKey(path) ? new ProfilerHost.HostQueueDescription() : null);
         }
 
         public ProfilerHost.HostQueueDescription CreateQueue(string path)
         {
             return (ProfilerHost.HostQueueDescription)ProfilerHost.Program.Call(new[] { "MicrosoftServiceBusQueue Exit" }, this, "Microsoft.ServiceBus.NamespaceManager", "CreateQueue",
-                new object[] { path }, () => new ProfilerHost.HostQueueDescription(path, _factory.Queue(path).Count));
+                new object[] { path }, () =>
+                {
+                    _factory.Queue(path);
+                    return new ProfilerHost.HostQueueDescription();
+                });
         }
     }
 }
@@ -126,15 +130,6 @@ namespace ProfilerHost
 
     public class HostQueueDescription
     {
-        public HostQueueDescription(string path, long messageCount)
-        {
-            Path = path;
-            MessageCount = messageCount;
-        }
-
-        public string Path { get; }
-
-        public long MessageCount { get; }
     }
 
     public class HostReceiveContext
@@ -456,8 +451,6 @@ namespace ProfilerHost
         {
         }
 
-        public object Result { get; set; }
-
         public void OnComplete()
         {
             Program.Call(new[] { "Azure Blob Exit Async End" }, this, "Microsoft.WindowsAzure.Storage.Core.Util.StorageCommandAsyncResult", "OnComplete", new object[0],
@@ -491,7 +484,7 @@ namespace ProfilerHost
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
                         Thread.Sleep(50);
-                        result.Result = cmd.Execute();
+                        cmd.Execute();
                         result.OnComplete();
                         callback?.Invoke(result);
                     });
