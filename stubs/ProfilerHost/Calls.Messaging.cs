@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Net;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 using Confluent.Kafka;
 
@@ -155,22 +153,13 @@ namespace ProfilerHost
     /// </summary>
     public class HostConnectionMultiplexer
     {
-        private static Type _namedType;
         private readonly Dictionary<string, string> _store = new Dictionary<string, string>();
 
         public HostRedisConfiguration RawConfig { get; } = new HostRedisConfiguration();
 
         public static HostConnectionMultiplexer Connect(EndPoint endPoint)
         {
-            if (_namedType == null)
-            {
-                AssemblyBuilder assembly = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("StackExchange.Redis"), AssemblyBuilderAccess.Run);
-                TypeBuilder type = assembly.DefineDynamicModule("StackExchange.Redis").DefineType("StackExchange.Redis.ConnectionMultiplexer",
-                    TypeAttributes.Public, typeof(HostConnectionMultiplexer));
-                type.DefineDefaultConstructor(MethodAttributes.Public);
-                _namedType = type.CreateType();
-            }
-            var multiplexer = (HostConnectionMultiplexer)Activator.CreateInstance(_namedType);
+            var multiplexer = HostLibraryTypes.New<HostConnectionMultiplexer>("StackExchange.Redis", "StackExchange.Redis.ConnectionMultiplexer");
             multiplexer.RawConfig.EndPoints.Add(endPoint);
             return multiplexer;
         }
