@@ -314,29 +314,16 @@ namespace ProfilerHost
         private static string Routed()
         {
             const string type = "System.ServiceModel.Routing.RoutingClientBase`1+OperationAsyncResult";
-            var operation = new OperationAsyncResult();
+            var operation = new HostSendAsyncResult(null);
             Program.Call(new[] { "WCF Routing OperationAsyncResult Constructor" }, operation, type, ".ctor", new object[0], () => null);
             string answer = null;
             ThreadPool.QueueUserWorkItem(_ =>
             {
                 answer = (string)Program.Call(new[] { "WCF Routing OperationAsyncResult CallOperation" }, operation, type, "CallOperation", new object[0], () => SendAsync("routed"));
-                operation.Done.Set();
+                operation.Complete();
             });
-            operation.Done.WaitOne(TimeSpan.FromSeconds(20));
+            operation.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20));
             return answer;
-        }
-
-        private sealed class OperationAsyncResult : IAsyncResult
-        {
-            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
-
-            public bool IsCompleted => Done.WaitOne(0);
-
-            public WaitHandle AsyncWaitHandle => Done;
-
-            public object AsyncState => null;
-
-            public bool CompletedSynchronously => false;
         }
 
         private static string SendAsync(string value)
@@ -358,11 +345,15 @@ namespace ProfilerHost
                     Program.Call(new[] { "WCF Async Begin Exit" }, sent, SendAsyncResult.Type, "Begin", new object[0], () =>
                         Program.Call(new[] { "WCF Async Exit Correlator" }, sent, SendAsyncResult.Type, "StartSend", new object[] { false }, () =>
                             sent.Inner = channel.BeginRequest(request, inner => Program.Call(new[] { "WCF AsyncResult Complete" }, sent, SendAsyncResult.Type, "CallComplete",
-                                new object[] { false, null }, () => sent.Done.Set()), null))));
+                                new object[] { false, null }, () =>
+                            {
+                                sent.Complete();
+                                return null;
+                            }), null))));
                 var reply = (Message)Program.Call(new[] { "WCF Async End Exit" }, null, "System.ServiceModel.Channels.ServiceChannel", "EndCall", new object[] { action, new object[0], sent },
                     () =>
                     {
-                        sent.Done.WaitOne(TimeSpan.FromSeconds(20));
+                        sent.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20));
                         return channel.EndRequest(sent.Inner);
                     });
                 return ((XElement)XNode.ReadFrom(reply.GetReaderAtBodyContents())).Value;
@@ -378,28 +369,19 @@ namespace ProfilerHost
         /// The members of ServiceChannel+SendAsyncResult the agent reads: the operation's Action and
         /// the call's channel and request message.
         /// </summary>
-        private sealed class SendAsyncResult : IAsyncResult
+        private sealed class SendAsyncResult : HostSendAsyncResult
         {
             internal const string Type = "System.ServiceModel.Channels.ServiceChannel+SendAsyncResult";
-            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
             internal IAsyncResult Inner;
             private readonly Operation operation;
 
-            public SendAsyncResult(IRequestChannel channel, Message request, string action)
+            public SendAsyncResult(IRequestChannel channel, Message request, string action) : base(null)
             {
                 Rpc = new ProxyRpc { Channel = channel, Request = request };
                 operation = new Operation { Action = action };
             }
 
             public ProxyRpc Rpc { get; }
-
-            public bool IsCompleted => Done.WaitOne(0);
-
-            public WaitHandle AsyncWaitHandle => Done;
-
-            public object AsyncState => null;
-
-            public bool CompletedSynchronously => false;
         }
 
         private sealed class ProxyRpc
