@@ -13,7 +13,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Dispatcher;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
@@ -53,45 +52,6 @@ namespace ProfilerHost
         public string EndQuote(IAsyncResult result)
         {
             return ((Task<string>)result).Result;
-        }
-    }
-
-    /// <summary>
-    /// Plays the rewritten AsyncMethodInvoker.InvokeBegin ("WCF Async Entry Begin") and InvokeEnd
-    /// ("WCF Async Entry End") around the dispatcher's own invoker.
-    /// </summary>
-    internal sealed class HostAsyncMethodInvoker : IOperationInvoker
-    {
-        private const string Invoker = "System.ServiceModel.Dispatcher.AsyncMethodInvoker";
-        private readonly IOperationInvoker _invoker;
-
-        public HostAsyncMethodInvoker(IOperationInvoker invoker, string methodName)
-        {
-            _invoker = invoker;
-            MethodName = methodName;
-        }
-
-        public string MethodName { get; }
-
-        public bool IsSynchronous => _invoker.IsSynchronous;
-
-        public object[] AllocateInputs() => _invoker.AllocateInputs();
-
-        public object Invoke(object instance, object[] inputs, out object[] outputs) => _invoker.Invoke(instance, inputs, out outputs);
-
-        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
-        {
-            return (IAsyncResult)Program.Call(new[] { "WCF Async Entry Begin" }, this, Invoker, "InvokeBegin", new[] { instance, inputs, callback, state },
-                () => _invoker.InvokeBegin(instance, inputs, callback, state));
-        }
-
-        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
-        {
-            object[] results = null;
-            object value = Program.Call(new[] { "WCF Async Entry End" }, this, Invoker, "InvokeEnd", new object[] { instance, null, result },
-                () => _invoker.InvokeEnd(instance, out results, result));
-            outputs = results;
-            return value;
         }
     }
 
@@ -297,10 +257,7 @@ namespace ProfilerHost
         {
             if (_wcfAsync == null)
             {
-                _wcfAsync = new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync");
-                var host = new ServiceHost(typeof(HostWcfAsyncService), _wcfAsync);
-                host.AddServiceEndpoint(typeof(IHostWcfAsyncService), new BasicHttpBinding(), "").Behaviors.Add(new HostInvokerBehavior { Async = true });
-                host.Open();
+                _wcfAsync = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync"), typeof(HostWcfAsyncService), typeof(IHostWcfAsyncService));
             }
             AwaitAsyncRegistrations("Asynchronous Operation");
             return Entry("/async/wcf", () => SendAsync("wcf") + "; " + Routed());

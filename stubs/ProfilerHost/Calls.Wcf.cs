@@ -68,7 +68,8 @@ namespace ProfilerHost
     }
 
     /// <summary>
-    /// Plays the rewritten SyncMethodInvoker.Invoke ("WCF Entry") around the dispatcher's own invoker.
+    /// Plays the rewritten SyncMethodInvoker.Invoke ("WCF Entry"), and AsyncMethodInvoker.InvokeBegin
+    /// ("WCF Async Entry Begin") and InvokeEnd ("WCF Async Entry End"), around the dispatcher's own invoker.
     /// </summary>
     internal sealed class HostSyncMethodInvoker : IOperationInvoker
     {
@@ -95,20 +96,29 @@ namespace ProfilerHost
             return result;
         }
 
-        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) => _invoker.InvokeBegin(instance, inputs, callback, state);
+        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
+        {
+            return (IAsyncResult)Program.Call(new[] { "WCF Async Entry Begin" }, this, "System.ServiceModel.Dispatcher.AsyncMethodInvoker", "InvokeBegin",
+                new[] { instance, inputs, callback, state }, () => _invoker.InvokeBegin(instance, inputs, callback, state));
+        }
 
-        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) => _invoker.InvokeEnd(instance, out outputs, result);
+        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
+        {
+            object[] results = null;
+            object value = Program.Call(new[] { "WCF Async Entry End" }, this, "System.ServiceModel.Dispatcher.AsyncMethodInvoker", "InvokeEnd",
+                new object[] { instance, null, result }, () => _invoker.InvokeEnd(instance, out results, result));
+            outputs = results;
+            return value;
+        }
     }
 
     internal sealed class HostInvokerBehavior : IEndpointBehavior
     {
-        public bool Async { get; set; }
-
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
             foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
             {
-                operation.Invoker = Async ? new HostAsyncMethodInvoker(operation.Invoker, operation.Name) : (IOperationInvoker)new HostSyncMethodInvoker(operation.Invoker, operation.Name);
+                operation.Invoker = new HostSyncMethodInvoker(operation.Invoker, operation.Name);
             }
         }
 
@@ -265,8 +275,8 @@ namespace ProfilerHost
             if (_wcfFront == null)
             {
                 // Mono's dispatcher serves one request of a listener at a time: Back gets a host of its own.
-                HostWcfService.Address = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"));
-                _wcfFront = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"));
+                HostWcfService.Address = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"), typeof(HostWcfService), typeof(IHostWcfService));
+                _wcfFront = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcf"), typeof(HostWcfService), typeof(IHostWcfService));
             }
             var factory = new ChannelFactory<IHostWcfService>(new BasicHttpBinding(), new EndpointAddress(_wcfFront));
             string result = factory.CreateChannel().Front("wcf");
@@ -274,10 +284,10 @@ namespace ProfilerHost
             return result;
         }
 
-        private static Uri OpenWcfHost(Uri address)
+        private static Uri OpenWcfHost(Uri address, Type service, Type contract)
         {
-            var host = new ServiceHost(typeof(HostWcfService), address);
-            ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IHostWcfService), new BasicHttpBinding(), "");
+            var host = new ServiceHost(service, address);
+            ServiceEndpoint endpoint = host.AddServiceEndpoint(contract, new BasicHttpBinding(), "");
             endpoint.Behaviors.Add(new HostInvokerBehavior());
             host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
             host.Open();
