@@ -13,8 +13,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Description;
-using System.ServiceModel.Dispatcher;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
@@ -54,68 +52,6 @@ namespace ProfilerHost
         public string EndQuote(IAsyncResult result)
         {
             return ((Task<string>)result).Result;
-        }
-    }
-
-    /// <summary>
-    /// Plays the rewritten AsyncMethodInvoker.InvokeBegin ("WCF Async Entry Begin") and InvokeEnd
-    /// ("WCF Async Entry End") around the dispatcher's own invoker.
-    /// </summary>
-    internal sealed class HostAsyncMethodInvoker : IOperationInvoker
-    {
-        private const string Invoker = "System.ServiceModel.Dispatcher.AsyncMethodInvoker";
-        private readonly IOperationInvoker _invoker;
-
-        public HostAsyncMethodInvoker(IOperationInvoker invoker, string methodName)
-        {
-            _invoker = invoker;
-            MethodName = methodName;
-        }
-
-        public string MethodName { get; }
-
-        public bool IsSynchronous => _invoker.IsSynchronous;
-
-        public object[] AllocateInputs() => _invoker.AllocateInputs();
-
-        public object Invoke(object instance, object[] inputs, out object[] outputs) => _invoker.Invoke(instance, inputs, out outputs);
-
-        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state)
-        {
-            return (IAsyncResult)Program.Call(new[] { "WCF Async Entry Begin" }, this, Invoker, "InvokeBegin", new[] { instance, inputs, callback, state },
-                () => _invoker.InvokeBegin(instance, inputs, callback, state));
-        }
-
-        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result)
-        {
-            object[] results = null;
-            object value = Program.Call(new[] { "WCF Async Entry End" }, this, Invoker, "InvokeEnd", new object[] { instance, null, result },
-                () => _invoker.InvokeEnd(instance, out results, result));
-            outputs = results;
-            return value;
-        }
-    }
-
-    internal sealed class HostAsyncInvokerBehavior : IEndpointBehavior
-    {
-        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
-        {
-            foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
-            {
-                operation.Invoker = new HostAsyncMethodInvoker(operation.Invoker, operation.Name);
-            }
-        }
-
-        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
-        {
-        }
-
-        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
-        {
-        }
-
-        public void Validate(ServiceEndpoint endpoint)
-        {
         }
     }
 
@@ -321,10 +257,7 @@ namespace ProfilerHost
         {
             if (_wcfAsync == null)
             {
-                _wcfAsync = new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync");
-                var host = new ServiceHost(typeof(HostWcfAsyncService), _wcfAsync);
-                host.AddServiceEndpoint(typeof(IHostWcfAsyncService), new BasicHttpBinding(), "").Behaviors.Add(new HostAsyncInvokerBehavior());
-                host.Open();
+                _wcfAsync = OpenWcfHost(new Uri("http://127.0.0.1:" + FreePort() + "/HostWcfAsync"), typeof(HostWcfAsyncService), typeof(IHostWcfAsyncService));
             }
             AwaitAsyncRegistrations("Asynchronous Operation");
             return Entry("/async/wcf", () => SendAsync("wcf") + "; " + Routed());
@@ -338,29 +271,16 @@ namespace ProfilerHost
         private static string Routed()
         {
             const string type = "System.ServiceModel.Routing.RoutingClientBase`1+OperationAsyncResult";
-            var operation = new OperationAsyncResult();
+            var operation = new HostSendAsyncResult(null);
             Program.Call(new[] { "WCF Routing OperationAsyncResult Constructor" }, operation, type, ".ctor", new object[0], () => null);
             string answer = null;
             ThreadPool.QueueUserWorkItem(_ =>
             {
                 answer = (string)Program.Call(new[] { "WCF Routing OperationAsyncResult CallOperation" }, operation, type, "CallOperation", new object[0], () => SendAsync("routed"));
-                operation.Done.Set();
+                operation.Complete();
             });
-            operation.Done.WaitOne(TimeSpan.FromSeconds(20));
+            operation.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20));
             return answer;
-        }
-
-        private sealed class OperationAsyncResult : IAsyncResult
-        {
-            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
-
-            public bool IsCompleted => Done.WaitOne(0);
-
-            public WaitHandle AsyncWaitHandle => Done;
-
-            public object AsyncState => null;
-
-            public bool CompletedSynchronously => false;
         }
 
         private static string SendAsync(string value)
@@ -382,11 +302,15 @@ namespace ProfilerHost
                     Program.Call(new[] { "WCF Async Begin Exit" }, sent, SendAsyncResult.Type, "Begin", new object[0], () =>
                         Program.Call(new[] { "WCF Async Exit Correlator" }, sent, SendAsyncResult.Type, "StartSend", new object[] { false }, () =>
                             sent.Inner = channel.BeginRequest(request, inner => Program.Call(new[] { "WCF AsyncResult Complete" }, sent, SendAsyncResult.Type, "CallComplete",
-                                new object[] { false, null }, () => sent.Done.Set()), null))));
+                                new object[] { false, null }, () =>
+                            {
+                                sent.Complete();
+                                return null;
+                            }), null))));
                 var reply = (Message)Program.Call(new[] { "WCF Async End Exit" }, null, "System.ServiceModel.Channels.ServiceChannel", "EndCall", new object[] { action, new object[0], sent },
                     () =>
                     {
-                        sent.Done.WaitOne(TimeSpan.FromSeconds(20));
+                        sent.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20));
                         return channel.EndRequest(sent.Inner);
                     });
                 return ((XElement)XNode.ReadFrom(reply.GetReaderAtBodyContents())).Value;
@@ -402,28 +326,19 @@ namespace ProfilerHost
         /// The members of ServiceChannel+SendAsyncResult the agent reads: the operation's Action and
         /// the call's channel and request message.
         /// </summary>
-        private sealed class SendAsyncResult : IAsyncResult
+        private sealed class SendAsyncResult : HostSendAsyncResult
         {
             internal const string Type = "System.ServiceModel.Channels.ServiceChannel+SendAsyncResult";
-            internal readonly ManualResetEvent Done = new ManualResetEvent(false);
             internal IAsyncResult Inner;
             private readonly Operation operation;
 
-            public SendAsyncResult(IRequestChannel channel, Message request, string action)
+            public SendAsyncResult(IRequestChannel channel, Message request, string action) : base(null)
             {
                 Rpc = new ProxyRpc { Channel = channel, Request = request };
                 operation = new Operation { Action = action };
             }
 
             public ProxyRpc Rpc { get; }
-
-            public bool IsCompleted => Done.WaitOne(0);
-
-            public WaitHandle AsyncWaitHandle => Done;
-
-            public object AsyncState => null;
-
-            public bool CompletedSynchronously => false;
         }
 
         private sealed class ProxyRpc

@@ -55,13 +55,17 @@ namespace Microsoft.ServiceBus
         public ProfilerHost.HostQueueDescription GetQueue(string path)
         {
             return (ProfilerHost.HostQueueDescription)ProfilerHost.Program.Call(new[] { "MicrosoftServiceBusQueue Exit" }, this, "Microsoft.ServiceBus.NamespaceManager", "GetQueue",
-                new object[] { path }, () => _factory.Queues.ContainsKey(path) ? new ProfilerHost.HostQueueDescription(path, _factory.Queue(path).Count) : null);
+                new object[] { path }, () => _factory.Queues.ContainsKey(path) ? new ProfilerHost.HostQueueDescription() : null);
         }
 
         public ProfilerHost.HostQueueDescription CreateQueue(string path)
         {
             return (ProfilerHost.HostQueueDescription)ProfilerHost.Program.Call(new[] { "MicrosoftServiceBusQueue Exit" }, this, "Microsoft.ServiceBus.NamespaceManager", "CreateQueue",
-                new object[] { path }, () => new ProfilerHost.HostQueueDescription(path, _factory.Queue(path).Count));
+                new object[] { path }, () =>
+                {
+                    _factory.Queue(path);
+                    return new ProfilerHost.HostQueueDescription();
+                });
         }
     }
 }
@@ -126,15 +130,6 @@ namespace ProfilerHost
 
     public class HostQueueDescription
     {
-        public HostQueueDescription(string path, long messageCount)
-        {
-            Path = path;
-            MessageCount = messageCount;
-        }
-
-        public string Path { get; }
-
-        public long MessageCount { get; }
     }
 
     public class HostReceiveContext
@@ -450,32 +445,18 @@ namespace ProfilerHost
     /// Storage client v2's StorageCommandAsyncResult: OnComplete is the rewritten method ("Azure Blob Exit
     /// Async End").
     /// </summary>
-    public class HostStorageCommandAsyncResult : IAsyncResult
+    public class HostStorageCommandAsyncResult : HostSendAsyncResult
     {
-        private readonly ManualResetEvent _done = new ManualResetEvent(false);
-
-        public HostStorageCommandAsyncResult(object asyncState)
+        public HostStorageCommandAsyncResult(object asyncState) : base(asyncState)
         {
-            AsyncState = asyncState;
         }
-
-        public object AsyncState { get; }
-
-        public WaitHandle AsyncWaitHandle => _done;
-
-        public bool CompletedSynchronously => false;
-
-        public bool IsCompleted { get; private set; }
-
-        public object Result { get; set; }
 
         public void OnComplete()
         {
             Program.Call(new[] { "Azure Blob Exit Async End" }, this, "Microsoft.WindowsAzure.Storage.Core.Util.StorageCommandAsyncResult", "OnComplete", new object[0],
                 () =>
                 {
-                    IsCompleted = true;
-                    _done.Set();
+                    Complete();
                     return null;
                 });
         }
@@ -503,7 +484,7 @@ namespace ProfilerHost
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
                         Thread.Sleep(50);
-                        result.Result = cmd.Execute();
+                        cmd.Execute();
                         result.OnComplete();
                         callback?.Invoke(result);
                     });
