@@ -22,7 +22,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 		private long timeTakenInNanos;
 		private int maxTimeTakenInMs = int.MinValue;
 		private int minTimeTakenInMs = int.MaxValue;
-		private int count;
+		private int count = 1;
 		private int errorCount;
 		private string errorDetails;
 		private string snapshotSequenceCounter;
