@@ -3,6 +3,7 @@
 // work where Mono has them (Mono.Data.Sqlite, HttpWebRequest, HttpClientHandler, SoapHttpClientProtocol); the
 // other clients are plain objects shaped like the members the interceptors reflect on.
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Net;
@@ -11,6 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Services.Protocols;
+using Grpc.Core;
 
 namespace ProfilerHost
 {
@@ -26,6 +28,214 @@ namespace ProfilerHost
             var parameters = new object[] { "GetOrder", new object[] { number } };
             return (object[])Program.Call(new[] { "SOAP Exit" }, this, "System.Web.Services.Protocols.SoapHttpClientProtocol", "Invoke", parameters,
                 () => Invoke("GetOrder", new object[] { number }));
+        }
+    }
+
+    /// <summary>
+    /// A BizTalk message: the context the agent reads the correlation header from, with
+    /// Read(name, namespace) as the message context's.
+    /// </summary>
+    public class HostBizTalkMessage
+    {
+        public HostBizTalkMessage(string body, string correlationHeader)
+        {
+            Body = body;
+            if (correlationHeader != null)
+            {
+                Context.Properties["ralbevelheader http://alvirel.com"] = "<ralbevelheader xmlns=\"http://alvirel.com\">" + correlationHeader + "</ralbevelheader>";
+            }
+        }
+
+        public string Body { get; }
+
+        public HostBizTalkMessageContext Context { get; } = new HostBizTalkMessageContext();
+    }
+
+    public class HostBizTalkMessageContext
+    {
+        public readonly Dictionary<string, object> Properties = new Dictionary<string, object>();
+
+        public object Read(string name, string ns)
+        {
+            return Properties.TryGetValue(name + " " + ns, out object value) ? value : null;
+        }
+    }
+
+    /// <summary>
+    /// BizTalk's WCF adapter client: SendMessage is the rewritten method ("BizTalk Send"); the message body
+    /// goes to the address by an HttpWebRequest POST (an HTTP exit).
+    /// </summary>
+    public class HostBizTalkWcfClient
+    {
+        private readonly string _address;
+
+        public HostBizTalkWcfClient(string address)
+        {
+            _address = address;
+        }
+
+        public string SendMessage(HostBizTalkMessage message)
+        {
+            return (string)Program.Call(new[] { "BizTalk Send" }, this, "Microsoft.BizTalk.Adapter.Wcf.Runtime.WcfClient`2", "SendMessage", new object[] { message },
+                () =>
+                {
+                    var request = (HttpWebRequest)WebRequest.Create(_address);
+                    request.Method = "POST";
+                    using (Stream stream = request.GetRequestStream())
+                    {
+                        stream.Write(Encoding.UTF8.GetBytes(message.Body), 0, message.Body.Length);
+                    }
+                    using (var response = (WebResponse)Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request, "System.Net.HttpWebRequest", "GetResponse",
+                        new object[0], () => request.GetResponse()))
+                    {
+                        return new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    }
+                });
+        }
+    }
+
+    /// <summary>
+    /// A WCF Data Services client context (System.Data.Services.Client.DataServiceContext): its BaseUri, and
+    /// SaveChanges, the rewritten method ("WCFDS Exit"), posting a batch there.
+    /// </summary>
+    public class HostDataServiceContext
+    {
+        public HostDataServiceContext(Uri baseUri)
+        {
+            BaseUri = baseUri;
+        }
+
+        public Uri BaseUri { get; }
+
+        public string SaveChanges()
+        {
+            return (string)Program.Call(new[] { "WCFDS Exit" }, this, "System.Data.Services.Client.DataServiceContext", "SaveChanges", new object[0],
+                () => new WebClient().UploadString(new Uri(BaseUri, "$batch"), "changes"));
+        }
+    }
+
+    /// <summary>
+    /// Grpc.Core's client call (Grpc.Core.Internal.AsyncCall`2): its details (method, host, the channel's
+    /// target, the options' headers), UnaryCall and UnaryCallAsync, the rewritten methods ("gRPC Core Exit
+    /// Sync" and "gRPC Core Exit Async"). The call goes to the channel's target over HTTP, the headers as
+    /// HTTP headers.
+    /// </summary>
+    public class HostGrpcAsyncCall
+    {
+        private readonly HostGrpcCallDetails details;
+
+        public HostGrpcAsyncCall(string target, string method, Metadata headers)
+        {
+            details = new HostGrpcCallDetails(target, method, headers);
+        }
+
+        public HostGrpcCallDetails Details => details;
+
+        public string UnaryCall(string request)
+        {
+            return (string)Program.Call(new[] { "gRPC Core Exit Sync" }, this, "Grpc.Core.Internal.AsyncCall`2", "UnaryCall", new object[] { request },
+                () => Send(request).Result);
+        }
+
+        public Task<string> UnaryCallAsync(string request)
+        {
+            return (Task<string>)Program.Call(new[] { "gRPC Core Exit Async" }, this, "Grpc.Core.Internal.AsyncCall`2", "UnaryCallAsync", new object[] { request },
+                () => Send(request));
+        }
+
+        /// <summary>
+        /// The headers are read when the call starts, as the client writes them then.
+        /// </summary>
+        private async Task<string> Send(string request)
+        {
+            var message = new HttpRequestMessage(HttpMethod.Post, "http://" + details.Channel.Target + details.Method) { Content = new StringContent(request) };
+            foreach (Metadata.Entry entry in details.Options.Headers)
+            {
+                message.Headers.Add(entry.Key, entry.Value);
+            }
+            await Task.Delay(100);
+            using (var client = new HttpClient())
+            {
+                return await (await client.SendAsync(message)).Content.ReadAsStringAsync();
+            }
+        }
+    }
+
+    public class HostGrpcCallDetails
+    {
+        private readonly HostGrpcCallOptions options;
+
+        public HostGrpcCallDetails(string target, string method, Metadata headers)
+        {
+            Channel = new HostGrpcChannel { Target = target };
+            Method = method;
+            Host = target;
+            options = new HostGrpcCallOptions(headers);
+        }
+
+        public HostGrpcChannel Channel { get; }
+
+        public string Method { get; }
+
+        public string Host { get; }
+
+        public HostGrpcCallOptions Options => options;
+    }
+
+    public class HostGrpcChannel
+    {
+        public string Target { get; set; }
+
+        public Uri Address { get; set; }
+    }
+
+    public class HostGrpcCallOptions
+    {
+        private Metadata headers;
+
+        public HostGrpcCallOptions(Metadata headers)
+        {
+            this.headers = headers;
+        }
+
+        public Metadata Headers => headers;
+    }
+
+    /// <summary>
+    /// Grpc.Net.Client's call (Grpc.Net.Client.Internal.GrpcCall`2): the channel's address, the method
+    /// (Grpc.Core.Api's own Method), the options' headers, GetResponseAsync, and RunCall, the rewritten method
+    /// ("gRPC Async Exit"), sending the request message over HTTP.
+    /// </summary>
+    public class HostGrpcNetCall
+    {
+        private readonly TaskCompletionSource<string> _response = new TaskCompletionSource<string>();
+
+        public HostGrpcNetCall(Uri address, Method<string, string> method)
+        {
+            Channel = new HostGrpcChannel { Address = address };
+            Method = method;
+            Options = new HostGrpcCallOptions(new Metadata());
+        }
+
+        public HostGrpcChannel Channel { get; }
+
+        public Method<string, string> Method { get; }
+
+        public HostGrpcCallOptions Options { get; }
+
+        public Task<string> GetResponseAsync() => _response.Task;
+
+        public Task RunCall(HttpRequestMessage request, TimeSpan? timeout)
+        {
+            return (Task)Program.Call(new[] { "gRPC Async Exit" }, this, "Grpc.Net.Client.Internal.GrpcCall`2", "RunCall", new object[] { request, timeout },
+                () => Task.Run(async () =>
+                {
+                    await Task.Delay(100);
+                    using (var client = new HttpClient())
+                    {
+                        _response.SetResult(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
+                    }
+                }));
         }
     }
 
@@ -144,6 +354,60 @@ namespace ProfilerHost
                 {
                     Console.WriteLine("SoapExit error: " + e.GetType().Name);
                 }
+            });
+        }
+
+        /// <summary>
+        /// An entry call whose HTTP exit hands its correlation header on, then BizTalk sends ("BizTalk Send"
+        /// entries) of a message carrying that header in its context and of one carrying none; answers the
+        /// header and what the BizTalk sends' address received.
+        /// </summary>
+        internal static object BizTalkSends()
+        {
+            string upstream = (string)Listened("/orders/biztalk", url =>
+            {
+                var request = (HttpWebRequest)WebRequest.Create(url + "upstream");
+                Program.Call(new[] { "HttpWebRequest GetResponse exit" }, request, "System.Net.HttpWebRequest", "GetResponse", new object[0],
+                    () => request.GetResponse()).GetType();
+            });
+            string header = upstream.Substring(upstream.LastIndexOf("ralbevelheader=") + 15).Split(' ')[0];
+            var received = new List<string>();
+            string url = "http://127.0.0.1:" + FreePort() + "/";
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                var serving = Task.Run(() => Serve(listener, received));
+                new HostBizTalkWcfClient(url + "biztalk/correlated").SendMessage(new HostBizTalkMessage("order-7", header));
+                new HostBizTalkWcfClient(url + "biztalk/plain").SendMessage(new HostBizTalkMessage("order-8", null));
+                listener.Stop();
+                serving.Wait(TimeSpan.FromSeconds(10));
+            }
+            return header + " " + string.Join("; ", received);
+        }
+
+        /// <summary>
+        /// An entry call wrapping a WCF Data Services SaveChanges ("WCFDS Exit") to the listener.
+        /// </summary>
+        internal static object WcfDataServiceExit()
+        {
+            return Listened("/orders/dataservice", url => new HostDataServiceContext(new Uri(url + "shop.svc/")).SaveChanges());
+        }
+
+        /// <summary>
+        /// An entry call wrapping Grpc.Core unary calls, sync and async ("gRPC Core Exit Sync", "gRPC Core Exit
+        /// Async"), and a Grpc.Net.Client call ("gRPC Async Exit"), to the listener, which records the headers.
+        /// </summary>
+        internal static object GrpcExits()
+        {
+            return Listened("/orders/grpc", url =>
+            {
+                string target = url.Substring("http://".Length).TrimEnd('/');
+                new HostGrpcAsyncCall(target, "/shop.Orders/Place", new Metadata { { "tenant", "t1" } }).UnaryCall("order-1");
+                new HostGrpcAsyncCall(target, "/shop.Orders/Track", new Metadata()).UnaryCallAsync("order-1").Wait();
+                var method = new Method<string, string>(MethodType.Unary, "shop.Stock", "Reserve", Marshallers.StringMarshaller, Marshallers.StringMarshaller);
+                var call = new HostGrpcNetCall(new Uri(url), method);
+                call.RunCall(new HttpRequestMessage(HttpMethod.Post, url + "shop.Stock/Reserve") { Content = new StringContent("bolt") }, null).Wait();
             });
         }
     }

@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit", "BizTalkSends", "WcfDataServiceExit", "GrpcExits");
 
             internal List<SnapshotExitCall> SnapshotExitCalls => Host.Controller.Received.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
                 .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
@@ -55,8 +55,7 @@ namespace AlviRel.Agent.Tests
             string address = received.Substring(0, received.IndexOf(": "));
             Assert.Contains("/send ralbevelheader=appId=", received);
             Assert.Contains("/getresponseasync ralbevelheader=appId=", received);
-            StubBackend listener = _run.Host.Controller.Applications.Single().Backends.Single(b => b.ExitPointType == "HTTP");
-            Assert.Equal(address, listener.Name);
+            StubBackend listener = Backend("HTTP", address);
             Assert.Equal("{[UNRESOLVED][" + listener.Id + "]}", ExitCall("http://" + address + "/send").ToComponentId);
             Assert.Equal("{[UNRESOLVED][" + listener.Id + "]}", ExitCall("http://" + address + "/getresponseasync").ToComponentId);
             Assert.Equal("Callback@HostTier", ExitCall(address + "/requeststream").ExitPointName);
@@ -66,8 +65,7 @@ namespace AlviRel.Agent.Tests
         public void RedisAsyncExitsFromRedisBaseAreReportedAgainstTheMultiplexersEndpoint()
         {
             Assert.Equal("7 in stock", Received("RedisAsyncGet"));
-            StubBackend redis = _run.Host.Controller.Applications.Single().Backends.Single(b => b.ExitPointType == "CACHE");
-            Assert.Equal("127.0.0.1:6380", redis.Name);
+            StubBackend redis = Backend("CACHE", "127.0.0.1:6380");
             Assert.Equal("{[UNRESOLVED][" + redis.Id + "]}", ExitCall("127.0.0.1:6380").ToComponentId);
         }
 
@@ -76,8 +74,45 @@ namespace AlviRel.Agent.Tests
         {
             string received = Received("SoapExit");
             string url = "http://" + received.Substring(0, received.IndexOf(": ")) + "/orderservice.asmx";
-            StubBackend service = _run.Host.Controller.Applications.Single().Backends.Single(b => b.ExitPointType == "WEB_SERVICE" && b.Name == url);
+            StubBackend service = Backend("WEB_SERVICE", url);
             Assert.Equal("{[UNRESOLVED][" + service.Id + "]}", ExitCall(url + ":HostSoapOrderService.GetOrder").ToComponentId);
+        }
+
+        [Fact]
+        public void ABizTalkSendOfAMessageCarryingTheCorrelationHeaderContinuesTheUpstreamRequest()
+        {
+            string received = Received("BizTalkSends");
+            string upstream = received.Substring(0, received.IndexOf(' '));
+            string guid = upstream.Split('*').Single(p => p.StartsWith("guid="));
+            Assert.Matches("/biztalk/correlated ralbevelheader=\\S*\\*" + guid + "\\*exitguid=1\\|1\\*", received);
+            Assert.Contains("/biztalk/plain ralbevelheader= ", received);
+        }
+
+        [Fact]
+        public void WcfDataServiceExitsAreReportedAgainstTheServicesBaseUri()
+        {
+            string received = Received("WcfDataServiceExit");
+            string baseUri = "http://" + received.Substring(0, received.IndexOf(": ")) + "/shop.svc/";
+            StubBackend service = Backend("WCF", baseUri);
+            Assert.Equal("{[UNRESOLVED][" + service.Id + "]}", ExitCall(baseUri).ToComponentId);
+        }
+
+        [Fact]
+        public void GrpcClientCallsCarryTheCorrelationInTheirHeadersAndAreReportedPerService()
+        {
+            string received = Received("GrpcExits");
+            Assert.Contains("/shop.Orders/Place ralbevelheader=appId=", received);
+            Assert.Contains("/shop.Orders/Track ralbevelheader=appId=", received);
+            Assert.Contains("/shop.Stock/Reserve ralbevelheader=appId=", received);
+            StubBackend orders = Backend("WEB_SERVICE", "shop.Orders-gRPC");
+            Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Place").ToComponentId);
+            Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Track").ToComponentId);
+            Assert.Equal("{[UNRESOLVED][" + Backend("WEB_SERVICE", "shop.Stock-gRPC").Id + "]}", ExitCall("shop.Stock/Reserve").ToComponentId);
+        }
+
+        private StubBackend Backend(string type, string name)
+        {
+            return _run.Host.Controller.Applications.Single().Backends.Single(b => b.ExitPointType == type && b.Name == name);
         }
 
         private SnapshotExitCall ExitCall(string detail)
