@@ -239,6 +239,26 @@ namespace ProfilerHost
         }
     }
 
+    [System.ServiceModel.ServiceContract(Namespace = "http://tempuri.org/")]
+    public interface IHostDataService
+    {
+        [System.ServiceModel.OperationContract]
+        string Query(string entitySet);
+    }
+
+    /// <summary>
+    /// A WCF Data Service on Mono's WCF: each request runs the rewritten DataService`1.HandleRequest ("WCFDS
+    /// Entry") inside the operation, where OperationContext.Current is the request's.
+    /// </summary>
+    public class HostDataService : IHostDataService
+    {
+        public string Query(string entitySet)
+        {
+            return (string)Program.Call(new[] { "WCFDS Entry" }, this, "System.Data.Services.DataService`1", "HandleRequest", new object[0],
+                () => entitySet + ": 2 rows");
+        }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -409,6 +429,29 @@ namespace ProfilerHost
                 var call = new HostGrpcNetCall(new Uri(url), method);
                 call.RunCall(new HttpRequestMessage(HttpMethod.Post, url + "shop.Stock/Reserve") { Content = new StringContent("bolt") }, null).Wait();
             });
+        }
+
+        /// <summary>
+        /// Two requests to a WCF Data Service over loopback (BasicHttpBinding); answers the replies.
+        /// </summary>
+        internal static object WcfDataServiceEntry()
+        {
+            var address = new Uri("http://127.0.0.1:" + FreePort() + "/shop.svc");
+            var host = new System.ServiceModel.ServiceHost(typeof(HostDataService), address);
+            host.AddServiceEndpoint(typeof(IHostDataService), new System.ServiceModel.BasicHttpBinding(), "");
+            host.Open();
+            try
+            {
+                var factory = new System.ServiceModel.ChannelFactory<IHostDataService>(new System.ServiceModel.BasicHttpBinding(), new System.ServiceModel.EndpointAddress(address));
+                IHostDataService service = factory.CreateChannel();
+                string replies = service.Query("Orders") + ", " + service.Query("Customers");
+                factory.Close();
+                return replies;
+            }
+            finally
+            {
+                host.Close();
+            }
         }
     }
 }

@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit", "BizTalkSends", "WcfDataServiceExit", "GrpcExits");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit", "BizTalkSends", "WcfDataServiceExit", "WcfDataServiceEntry", "GrpcExits");
 
             internal List<SnapshotExitCall> SnapshotExitCalls => Host.Controller.Received.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
                 .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
@@ -86,6 +86,13 @@ namespace AlviRel.Agent.Tests
             string guid = upstream.Split('*').Single(p => p.StartsWith("guid="));
             Assert.Matches("/biztalk/correlated ralbevelheader=\\S*\\*" + guid + "\\*exitguid=1\\|1\\*", received);
             Assert.Contains("/biztalk/plain ralbevelheader= ", received);
+        }
+
+        [Fact]
+        public void WcfDataServiceRequestsAreABusinessTransactionNamedAfterTheServiceAndItsAddress()
+        {
+            Assert.Equal("Orders: 2 rows, Customers: 2 rows", Received("WcfDataServiceEntry"));
+            Assert.Contains("HostDataService./shop.svc", string.Join("\n", _run.Host.Controller.Received.Where(r => r.Path.EndsWith("/btregistration_PB_")).Select(r => r.Body)));
         }
 
         [Fact]
