@@ -168,8 +168,8 @@ namespace ControllerStub
         /// <summary>
         /// custom-exit-point-definitions (CustomExitPointDefinitons: timestamp 2, backendConfigs 4)
         /// holding the default discovery of messaging backends, by which the agent resolves its
-        /// messaging exits (RabbitMQ, MSMQ, ...), and of Azure Service Fabric (a custom exit of that
-        /// subtype, named by its URL): BackendDiscoveryConfig (parent 1 .name 2, identityOptions 3
+        /// messaging exits (RabbitMQ, MSMQ, ...), of Azure Service Fabric (a custom exit of that
+        /// subtype, named by its URL) and of Mongo DB (by host, port and database): BackendDiscoveryConfig (parent 1 .name 2, identityOptions 3
         /// {name 2, namingOptions 3 {name 2, value 3}, enabled 5}, discoveryEnabled 4,
         /// correlationEnabled 5, supportsCorrelation 6, exitPointType 8, exitPointSubType 9).
         /// </summary>
@@ -178,7 +178,8 @@ namespace ControllerStub
             byte[] jms = BackendDiscovery("Default .NET JMS configuration", new[] { "Host", "Destination", "DestinationType", "Vendor" }, 4, Utf8(8, "JMS"));
             byte[] serviceFabric = BackendDiscovery("Default .NET Azure Service Fabric configuration", new[] { "URL", "OperationContract", "ServiceContract" }, 1,
                 Utf8(8, "CUSTOM").Concat(Utf8(9, "Azure Service Fabric")).ToArray());
-            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, jms)).Concat(PayloadEntries.Field(4, serviceFabric)).ToArray();
+            byte[] mongo = BackendDiscovery("Default MongoDB configuration", new[] { "Host", "Port", "Database" }, 3, Utf8(8, "CUSTOM").Concat(Utf8(9, "Mongo DB")).ToArray());
+            return PayloadEntries.Int64(2, 1).Concat(PayloadEntries.Field(4, jms)).Concat(PayloadEntries.Field(4, serviceFabric)).Concat(PayloadEntries.Field(4, mongo)).ToArray();
         }
 
         /// <summary>
