@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -13,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Services.Protocols;
 using Grpc.Core;
+using MongoDB.Bson;
 
 namespace ProfilerHost
 {
@@ -259,6 +261,66 @@ namespace ProfilerHost
         }
     }
 
+    /// <summary>
+    /// A MongoDB driver channel (MongoDB.Driver.Core.Bindings.IChannel) to an in-process server holding
+    /// collections of BSON documents: its connection description's server endpoint, and Command, the
+    /// rewritten method ("MongoDB Channel Command Sync"), running find and insert commands (MongoDB.Bson's
+    /// own documents).
+    /// </summary>
+    public class HostMongoChannel
+    {
+        private readonly Dictionary<string, List<BsonDocument>> _collections = new Dictionary<string, List<BsonDocument>>();
+
+        public HostMongoChannel(EndPoint endPoint)
+        {
+            ConnectionDescription = new HostMongoConnectionDescription { ConnectionId = new HostMongoConnectionId { ServerId = new HostMongoServerId { EndPoint = endPoint } } };
+        }
+
+        public HostMongoConnectionDescription ConnectionDescription { get; }
+
+        public BsonDocument Command(HostMongoDatabaseNamespace databaseNamespace, BsonDocument command)
+        {
+            return (BsonDocument)Program.Call(new[] { "MongoDB Channel Command Sync" }, this, "MongoDB.Driver.Core.Bindings.IChannel", "Command",
+                new object[] { databaseNamespace, command, null, null, false, null, null, CancellationToken.None }, () =>
+                {
+                    BsonElement first = command.GetElement(0);
+                    string key = databaseNamespace.DatabaseName + "." + first.Value.AsString;
+                    if (!_collections.TryGetValue(key, out List<BsonDocument> documents))
+                    {
+                        _collections[key] = documents = new List<BsonDocument>();
+                    }
+                    if (first.Name == "insert")
+                    {
+                        documents.AddRange(command["documents"].AsBsonArray.Select(d => d.AsBsonDocument));
+                        return new BsonDocument { { "ok", 1 }, { "n", command["documents"].AsBsonArray.Count } };
+                    }
+                    BsonDocument filter = command["filter"].AsBsonDocument;
+                    var batch = new BsonArray(documents.Where(d => filter.All(f => d.Contains(f.Name) && d[f.Name] == f.Value)));
+                    return new BsonDocument { { "ok", 1 }, { "cursor", new BsonDocument { { "firstBatch", batch } } } };
+                });
+        }
+    }
+
+    public class HostMongoConnectionDescription
+    {
+        public HostMongoConnectionId ConnectionId { get; set; }
+    }
+
+    public class HostMongoConnectionId
+    {
+        public HostMongoServerId ServerId { get; set; }
+    }
+
+    public class HostMongoServerId
+    {
+        public EndPoint EndPoint { get; set; }
+    }
+
+    public class HostMongoDatabaseNamespace
+    {
+        public string DatabaseName { get; set; }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -452,6 +514,22 @@ namespace ProfilerHost
             {
                 host.Close();
             }
+        }
+
+        /// <summary>
+        /// An entry call wrapping MongoDB insert and find commands on a channel to 127.0.0.1:27017, database
+        /// "shop"; answers what the find returned.
+        /// </summary>
+        internal static object MongoCommands()
+        {
+            var shop = new HostMongoDatabaseNamespace { DatabaseName = "shop" };
+            return Entry("/orders/mongo", () =>
+            {
+                var channel = new HostMongoChannel(new IPEndPoint(IPAddress.Loopback, 27017));
+                channel.Command(shop, new BsonDocument { { "insert", "orders" }, { "documents", new BsonArray { new BsonDocument { { "number", 17 }, { "customer", "alice" } } } } });
+                BsonDocument found = channel.Command(shop, new BsonDocument { { "find", "orders" }, { "filter", new BsonDocument("customer", "alice") } });
+                return found["cursor"]["firstBatch"].AsBsonArray.Count + " found";
+            });
         }
     }
 }

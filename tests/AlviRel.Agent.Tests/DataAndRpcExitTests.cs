@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit", "BizTalkSends", "WcfDataServiceExit", "WcfDataServiceEntry", "GrpcExits");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(12, null, controller => controller.NodeProperties.Add("enable-startup-snapshot-policy", "true"), "AdoNetAsyncExits", "HttpMoreExits", "RedisAsyncGet", "SoapExit", "BizTalkSends", "WcfDataServiceExit", "WcfDataServiceEntry", "GrpcExits", "MongoCommands");
 
             internal List<SnapshotExitCall> SnapshotExitCalls => Host.Controller.Received.Where(r => r.Path.EndsWith("/snapshotdata_PB_"))
                 .SelectMany(r => PayloadEntries.Read(r.RawBody).Where(e => e.Key == "request-segment-data"))
@@ -115,6 +115,15 @@ namespace AlviRel.Agent.Tests
             Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Place").ToComponentId);
             Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Track").ToComponentId);
             Assert.Equal("{[UNRESOLVED][" + Backend("WEB_SERVICE", "shop.Stock-gRPC").Id + "]}", ExitCall("shop.Stock/Reserve").ToComponentId);
+        }
+
+        [Fact]
+        public void MongoDbCommandsAreReportedAgainstTheServersDatabaseWithTheirCommandAndCollection()
+        {
+            Assert.Equal("1 found", Received("MongoCommands"));
+            StubBackend mongo = Backend("CUSTOM", "127.0.0.1.27017.shop");
+            Assert.Equal("{[UNRESOLVED][" + mongo.Id + "]}", _run.SnapshotExitCalls.First(c => c.DetailString.StartsWith("find : orders Expression:")).ToComponentId);
+            Assert.Contains(_run.SnapshotExitCalls, c => c.DetailString.StartsWith("insert : orders Expression:"));
         }
 
         private StubBackend Backend(string type, string name)
