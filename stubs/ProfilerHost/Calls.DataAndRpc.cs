@@ -321,6 +321,60 @@ namespace ProfilerHost
         public string DatabaseName { get; set; }
     }
 
+    /// <summary>
+    /// A legacy (1.x) MongoDB driver collection: its name, and its database's name and server instances'
+    /// addresses, which the agent reads; RemoveAll, the rewritten method ("MongoDB Sync General"), empties
+    /// the in-process documents.
+    /// </summary>
+    public class HostLegacyMongoCollection
+    {
+        public readonly List<BsonDocument> Documents = new List<BsonDocument>();
+
+        public HostLegacyMongoCollection(string host, int port, string database, string name)
+        {
+            Name = name;
+            Database = new HostLegacyMongoDatabase { Name = database, Server = new HostLegacyMongoServer { Instances = new[] { new HostLegacyMongoServerInstance { Address = new HostLegacyMongoServerAddress { Host = host, Port = port } } } } };
+        }
+
+        public string Name { get; }
+
+        public HostLegacyMongoDatabase Database { get; }
+
+        public int RemoveAll()
+        {
+            return (int)Program.Call(new[] { "MongoDB Sync General" }, this, "MongoDB.Driver.MongoCollection", "RemoveAll", new object[0], () =>
+            {
+                int removed = Documents.Count;
+                Documents.Clear();
+                return removed;
+            });
+        }
+    }
+
+    public class HostLegacyMongoDatabase
+    {
+        public string Name { get; set; }
+
+        public HostLegacyMongoServer Server { get; set; }
+    }
+
+    public class HostLegacyMongoServer
+    {
+        public HostLegacyMongoServerInstance[] Instances { get; set; }
+    }
+
+    public class HostLegacyMongoServerInstance
+    {
+        public HostLegacyMongoServerAddress Address { get; set; }
+    }
+
+    public class HostLegacyMongoServerAddress
+    {
+        public string Host { get; set; }
+
+        public int Port { get; set; }
+    }
+
     internal static partial class Calls
     {
         /// <summary>
@@ -518,7 +572,8 @@ namespace ProfilerHost
 
         /// <summary>
         /// An entry call wrapping MongoDB insert and find commands on a channel to 127.0.0.1:27017, database
-        /// "shop"; answers what the find returned.
+        /// "shop", and a legacy driver's RemoveAll on collection "carts" of database "legacy"; answers what
+        /// the find returned and how many were removed.
         /// </summary>
         internal static object MongoCommands()
         {
@@ -528,7 +583,9 @@ namespace ProfilerHost
                 var channel = new HostMongoChannel(new IPEndPoint(IPAddress.Loopback, 27017));
                 channel.Command(shop, new BsonDocument { { "insert", "orders" }, { "documents", new BsonArray { new BsonDocument { { "number", 17 }, { "customer", "alice" } } } } });
                 BsonDocument found = channel.Command(shop, new BsonDocument { { "find", "orders" }, { "filter", new BsonDocument("customer", "alice") } });
-                return found["cursor"]["firstBatch"].AsBsonArray.Count + " found";
+                var legacy = new HostLegacyMongoCollection("127.0.0.1", 27017, "legacy", "carts");
+                legacy.Documents.Add(new BsonDocument("cart", 1));
+                return found["cursor"]["firstBatch"].AsBsonArray.Count + " found, " + legacy.RemoveAll() + " removed";
             });
         }
     }
