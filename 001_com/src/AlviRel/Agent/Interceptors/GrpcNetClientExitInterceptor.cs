@@ -49,7 +49,7 @@ namespace AlviRel.Agent.Interceptors
 
         private IGrpcCall GetGrpcCall(object invokedObject)
         {
-            if (_grpcCallReflector == null)
+            if (_grpcCallReflector == null || _grpcCallReflector.Object != invokedObject)
             {
                 _grpcCallReflector = _grpcCallActivators.New(invokedObject);
             }
