@@ -532,7 +532,7 @@ namespace ProfilerHost
 
         /// <summary>
         /// An entry call wrapping Grpc.Core unary calls, sync and async ("gRPC Core Exit Sync", "gRPC Core Exit
-        /// Async"), and a Grpc.Net.Client call ("gRPC Async Exit"), to the listener, which records the headers.
+        /// Async"), and two Grpc.Net.Client calls ("gRPC Async Exit"), to the listener, which records the headers.
         /// </summary>
         internal static object GrpcExits()
         {
@@ -542,8 +542,9 @@ namespace ProfilerHost
                 new HostGrpcAsyncCall(target, "/shop.Orders/Place", new Metadata { { "tenant", "t1" } }).UnaryCall("order-1");
                 new HostGrpcAsyncCall(target, "/shop.Orders/Track", new Metadata()).UnaryCallAsync("order-1").Wait();
                 var method = new Method<string, string>(MethodType.Unary, "shop.Stock", "Reserve", Marshallers.StringMarshaller, Marshallers.StringMarshaller);
-                var call = new HostGrpcNetCall(new Uri(url), method);
-                call.RunCall(new HttpRequestMessage(HttpMethod.Post, url + "shop.Stock/Reserve") { Content = new StringContent("bolt") }, null).Wait();
+                new HostGrpcNetCall(new Uri(url), method).RunCall(new HttpRequestMessage(HttpMethod.Post, url + "shop.Stock/Reserve") { Content = new StringContent("bolt") }, null).Wait();
+                var charge = new Method<string, string>(MethodType.Unary, "shop.Billing", "Charge", Marshallers.StringMarshaller, Marshallers.StringMarshaller);
+                new HostGrpcNetCall(new Uri(url), charge).RunCall(new HttpRequestMessage(HttpMethod.Post, url + "shop.Billing/Charge") { Content = new StringContent("12") }, null).Wait();
             });
         }
 

@@ -111,10 +111,12 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("/shop.Orders/Place ralbevelheader=appId=", received);
             Assert.Contains("/shop.Orders/Track ralbevelheader=appId=", received);
             Assert.Contains("/shop.Stock/Reserve ralbevelheader=appId=", received);
+            Assert.Contains("/shop.Billing/Charge ralbevelheader=appId=", received);
             StubBackend orders = Backend("WEB_SERVICE", "shop.Orders-gRPC");
             Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Place").ToComponentId);
             Assert.Equal("{[UNRESOLVED][" + orders.Id + "]}", ExitCall("shop.Orders/Track").ToComponentId);
             Assert.Equal("{[UNRESOLVED][" + Backend("WEB_SERVICE", "shop.Stock-gRPC").Id + "]}", ExitCall("shop.Stock/Reserve").ToComponentId);
+            Assert.Contains(_run.SnapshotExitCalls, c => c.DetailString == "shop.Billing/Charge");
         }
 
         [Fact]
