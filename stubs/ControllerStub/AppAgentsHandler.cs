@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 
 namespace ControllerStub
 {
@@ -74,9 +75,26 @@ namespace ControllerStub
             {
                 answer.Add(new KeyValuePair<string, byte[]>("bt-error-configuration", ErrorConfiguration()));
             }
-            if (_server.SlowThresholds.Count > 0)
+            if (_server.SlowThresholds.Count > 0 || _server.DataGatherers.Count > 0)
             {
                 answer.AddRange(SlowThresholds(application.Name, node.Tier.Id));
+            }
+            if (_server.DataGatherers.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("data-gatherer-config", DataGathererConfiguration()));
+            }
+            if (_server.ServiceEndpoints.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("service-end-points", ServiceEndpoints()));
+                answer.Add(new KeyValuePair<string, byte[]>("service-end-points-timestamp", PayloadEntries.Int64(1, 1)));
+            }
+            if (_server.InfoPoints.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("info-point-gatherer-config", InfoPointConfiguration()));
+            }
+            if (_server.PocoEntryPoints.Count > 0)
+            {
+                answer.Add(Text("transaction-monitoring-service", TransactionConfiguration()));
             }
             return MachineAgentsHandler.Success(answer);
         }
@@ -90,7 +108,11 @@ namespace ControllerStub
         /// requestThresholds 5 {startingNodeSlowThreshold 2, startingNodeExtremelySlowThreshold 3 (twice
         /// it), exitCallSlowThreshold 4, continuingSegmentSlowThreshold 5, PercentileConfiguration 7
         /// (off)}, enabledForEUM 6 with EumEnabled}}, each RequestThreshold {evaluationType 2 "STATIC",
-        /// staticThresholdInMillis 5}).
+        /// staticThresholdInMillis 5}), and the POCO BTs of DataGatherers (entryPointType "POCO"), each
+        /// configured with its data gatherer (dataGathererIds 4), a snapshot of every call (policy 3
+        /// {occuranceSnapshotCollectionEnabled 12, nthOccurance 13 = 1}) and the usual thresholds (slow
+        /// at 3 standard deviations, very slow at 4: evaluationType "STANDARD_DEVIATION",
+        /// standardDeviationThreshold 6, a float).
         /// </summary>
         private List<KeyValuePair<string, byte[]>> SlowThresholds(string applicationName, int tierId)
         {
@@ -105,18 +127,186 @@ namespace ControllerStub
                     .Concat(PayloadEntries.Int64(4, tierId)).Concat(Utf8(13, "ASP_DOTNET")).ToArray()));
                 byte[] slow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, threshold.Value)).ToArray();
                 byte[] verySlow = Utf8(2, "STATIC").Concat(PayloadEntries.Int64(5, 2 * threshold.Value)).ToArray();
+                _server.EndToEndDemarcations.TryGetValue(threshold.Key, out string demarcation);
+                byte[] asyncConfigIds = demarcation == null ? new byte[0] : PayloadEntries.Int64(7, IdOf("async-transaction-config:" + demarcation));
                 configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
                     PayloadEntries.Field(3, new byte[0]).Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
                         .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray()))
-                    .Concat(_server.EumEnabled ? PayloadEntries.Int64(6, 1) : new byte[0]).ToArray()));
+                    .Concat(_server.EumEnabled ? PayloadEntries.Int64(6, 1) : new byte[0]).Concat(asyncConfigIds).ToArray()));
+            }
+            foreach (var gatherer in _server.DataGatherers)
+            {
+                int id = IdOf("transaction:" + applicationName + "/" + gatherer.Value);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, gatherer.Value)).ToArray();
+                byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
+                transactions.AddRange(PayloadEntries.Field(2, parent.Concat(Utf8(2, "POCO")).Concat(Utf8(3, gatherer.Value))
+                    .Concat(PayloadEntries.Int64(4, tierId)).Concat(Utf8(13, "POCO")).ToArray()));
+                byte[] everyCall = PayloadEntries.Int64(12, 1).Concat(PayloadEntries.Int64(13, 1)).ToArray();
+                byte[] slow = Utf8(2, "STANDARD_DEVIATION").Concat(new byte[] { 6 << 3 | 5 }).Concat(BitConverter.GetBytes(3f)).ToArray();
+                byte[] verySlow = Utf8(2, "STANDARD_DEVIATION").Concat(new byte[] { 6 << 3 | 5 }).Concat(BitConverter.GetBytes(4f)).ToArray();
+                configurations.Add(new KeyValuePair<string, byte[]>(id.ToString(),
+                    PayloadEntries.Field(3, everyCall).Concat(PayloadEntries.Int64(4, IdOf("data-gatherer:" + gatherer.Key)))
+                        .Concat(PayloadEntries.Field(5, PayloadEntries.Field(2, slow).Concat(PayloadEntries.Field(3, verySlow))
+                        .Concat(PayloadEntries.Field(4, slow)).Concat(PayloadEntries.Field(5, slow)).Concat(PayloadEntries.Field(7, new byte[0])).ToArray())).ToArray()));
             }
             byte[] timestamp = PayloadEntries.Int64(2, 1);
-            return new List<KeyValuePair<string, byte[]>>
+            var answer = new List<KeyValuePair<string, byte[]>>
             {
                 new KeyValuePair<string, byte[]>("business-transactions", transactions.ToArray()),
                 new KeyValuePair<string, byte[]>("business-transactions-timestamp", PayloadEntries.Int64(1, 1)),
                 new KeyValuePair<string, byte[]>("bt-sla-configuration", timestamp.Concat(PayloadEntries.Field(3, PayloadEntries.Write(configurations))).ToArray()),
             };
+            if (_server.EndToEndDemarcations.Count > 0)
+            {
+                answer.Add(new KeyValuePair<string, byte[]>("async-transaction-configs", AsyncTransactionConfigs()));
+            }
+            return answer;
+        }
+
+        /// <summary>
+        /// async-transaction-configs: AsyncTransactionConfigs {timestamp 2, AsyncTransactionConfig
+        /// asyncTransactionConfigs 3 {parent 1 (AAppConfigObject {parent 1 (AConfigObject {parent 1
+        /// {id 2}})}), configType 2 "CLASS_METHOD_DEMARCATION",
+        /// methodDefinition 3 (POJOMethodDefinition as in ErrorConfiguration)}}, one per method of
+        /// EndToEndDemarcations.
+        /// </summary>
+        private byte[] AsyncTransactionConfigs()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (string demarcation in _server.EndToEndDemarcations.Values.Distinct())
+            {
+                int dot = demarcation.LastIndexOf('.');
+                byte[] id = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("async-transaction-config:" + demarcation)));
+                byte[] method = id.Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, demarcation.Substring(0, dot))).Concat(Utf8(4, demarcation.Substring(dot + 1))).ToArray();
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, id));
+                configs.AddRange(PayloadEntries.Field(3, parent.Concat(Utf8(2, "CLASS_METHOD_DEMARCATION")).Concat(PayloadEntries.Field(3, method)).ToArray()));
+            }
+            return configs.ToArray();
+        }
+
+        /// <summary>
+        /// transaction-monitoring-service: the business-transactions document (time-stamp 1) of a
+        /// new application, each entry point type on with automatic discovery by its usual naming
+        /// scheme, POCO's discovery off and a custom transaction per POCO entry point, a poco-rule
+        /// matching its class (matches-class) and method by name (EQUALS).
+        /// </summary>
+        private string TransactionConfiguration()
+        {
+            var root = new XElement("business-transactions", new XAttribute("time-stamp", 1));
+            var uriNaming = new[] { new XElement("property", new XAttribute("name", "uri-length"), new XAttribute("value", "first-n-segments")),
+                new XElement("property", new XAttribute("name", "segment-length"), new XAttribute("value", "2")) };
+            foreach (var type in new[] { new { Tag = "asp-dotnet-entry-points", Naming = "uri" }, new { Tag = "asp-dotnet-web-service-entry-points", Naming = "service-name-and-operation-name" },
+                new { Tag = "wcf-entry-points", Naming = "service-name-and-operation-name" }, new { Tag = "poco-entry-points", Naming = "fully-qualified-class-name" },
+                new { Tag = "dotnet-jms-entry-points", Naming = "destination-name" }, new { Tag = "dotnet-remoting-entry-points", Naming = "service-name-and-operation-name" } })
+            {
+                var custom = new XElement("custom");
+                if (type.Tag == "poco-entry-points")
+                {
+                    foreach (var entryPoint in _server.PocoEntryPoints)
+                    {
+                        custom.Add(new XElement("transaction", new XAttribute("name", entryPoint.Value), new XAttribute("id", IdOf("poco:" + entryPoint.Key)),
+                            PocoRule(entryPoint.Key)));
+                    }
+                }
+                root.Add(new XElement(type.Tag, new XAttribute("enabled", "true"), custom,
+                    new XElement("automatic-transaction-discovery", new XAttribute("enabled", type.Tag != "poco-entry-points"), new XAttribute("resolution", "first-entry-point"),
+                        new XElement("excludes"), new XElement("naming-scheme", new XAttribute("type", type.Naming), type.Naming == "uri" ? uriNaming : null))));
+            }
+            return root.ToString();
+        }
+
+        /// <summary>
+        /// ProtocolBufferDataGathererConfigs {timestamp 2, repeated POJODataGathererConfig 4}: per data
+        /// gatherer, parent 1 (ADataGathererConfig {parent 1 (AAppConfigObject {parent 1 (AConfigObject
+        /// {parent 1 {id 2}, name 2 "Parameter 0"})}), enabledForApm 3}), definition 2 (its method) and
+        /// methodDataGathererConfigs 3: the first parameter (gathererType 2 POSITION_GATHERER_TYPE, name
+        /// 3, position 5 = 0, objectDataTransformer 6 {transformerType 2 TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE}).
+        /// </summary>
+        private byte[] DataGathererConfiguration()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (var gatherer in _server.DataGatherers)
+            {
+                int id = IdOf("data-gatherer:" + gatherer.Key);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, "Parameter 0")).ToArray();
+                byte[] parameter = Utf8(2, "POSITION_GATHERER_TYPE").Concat(Utf8(3, "Parameter 0"))
+                    .Concat(PayloadEntries.Field(6, Utf8(2, "TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE"))).ToArray();
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, named)).Concat(PayloadEntries.Int64(3, 1)).ToArray();
+                configs.AddRange(PayloadEntries.Field(4, PayloadEntries.Field(1, parent).Concat(PayloadEntries.Field(2, MethodDefinition(id, gatherer.Key)))
+                    .Concat(PayloadEntries.Field(3, parameter)).ToArray()));
+            }
+            return configs.ToArray();
+        }
+
+        /// <summary>
+        /// InfoPointGathererConfigs {timestamp 2, repeated InfoPointGathererConfig 3}: per information
+        /// point, parent 1 (AAppConfigObject {parent 1 (AConfigObject {parent 1 {id 2}, name 2})}),
+        /// methodDefinition 2 (its method) and metricDefinitions 3: InfoPointMetricDefinition {parent 1
+        /// (AConfigObject, name "Parameter 0"), methodDataGathererConfig 2 {gathererType 2
+        /// POSITION_GATHERER_TYPE, position 5 = 0, objectDataTransformer 6 {transformerType 2
+        /// TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE}}, metricTimeRollupType 4 SUM}.
+        /// </summary>
+        private byte[] InfoPointConfiguration()
+        {
+            var configs = new List<byte>(PayloadEntries.Int64(2, 1));
+            foreach (var infoPoint in _server.InfoPoints)
+            {
+                int id = IdOf("info-point:" + infoPoint.Key);
+                byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, infoPoint.Value)).ToArray();
+                byte[] gatherer = Utf8(2, "POSITION_GATHERER_TYPE").Concat(Utf8(3, "Parameter 0"))
+                    .Concat(PayloadEntries.Field(6, Utf8(2, "TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE"))).ToArray();
+                byte[] metric = PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("info-point-metric:" + infoPoint.Key))).Concat(Utf8(2, "Parameter 0")).ToArray())
+                    .Concat(PayloadEntries.Field(2, gatherer)).Concat(Utf8(4, "SUM")).ToArray();
+                configs.AddRange(PayloadEntries.Field(3, PayloadEntries.Field(1, PayloadEntries.Field(1, named))
+                    .Concat(PayloadEntries.Field(2, MethodDefinition(id, infoPoint.Key))).Concat(PayloadEntries.Field(3, metric)).ToArray()));
+            }
+            return configs.ToArray();
+        }
+
+        /// <summary>
+        /// POJOMethodDefinition {parent 1 {id 2}, matchType 2 MATCHES_CLASS, className 3, methodName 4}
+        /// of "Namespace.Class.Method".
+        /// </summary>
+        private static byte[] MethodDefinition(int id, string method)
+        {
+            int dot = method.LastIndexOf('.');
+            return PayloadEntries.Field(1, PayloadEntries.Int64(2, id)).Concat(Utf8(2, "MATCHES_CLASS")).Concat(Utf8(3, method.Substring(0, dot)))
+                .Concat(Utf8(4, method.Substring(dot + 1))).ToArray();
+        }
+
+        /// <summary>
+        /// ServiceEndpointDefinitionList {repeated ServiceEndpointDefinition = 2}: per service
+        /// endpoint, parent 1 {parent 1 {parent 1 {id 2}}, name 2}, definitionName 3 (the name again),
+        /// matchPointRuleXml 4 (its
+        /// poco-rule) and entryPointTypeString 5 "POCO".
+        /// </summary>
+        private byte[] ServiceEndpoints()
+        {
+            var definitions = new List<byte>();
+            foreach (var endpoint in _server.ServiceEndpoints)
+            {
+                byte[] parent = PayloadEntries.Field(1, PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("sep:" + endpoint.Key)))).Concat(Utf8(2, endpoint.Value)).ToArray();
+                definitions.AddRange(PayloadEntries.Field(2, PayloadEntries.Field(1, parent).Concat(Utf8(3, endpoint.Value)).Concat(Utf8(4, PocoRule(endpoint.Key).ToString()))
+                    .Concat(Utf8(5, "POCO")).ToArray()));
+            }
+            return definitions.ToArray();
+        }
+
+        /// <summary>
+        /// A poco-rule matching the class of "Namespace.Class.Method" (matches-class) and its method
+        /// by name (EQUALS).
+        /// </summary>
+        private static XElement PocoRule(string method)
+        {
+            int dot = method.LastIndexOf('.');
+            return new XElement("poco-rule",
+                new XElement("match-class", new XAttribute("type", "matches-class"), NameMatch(method.Substring(0, dot))),
+                new XElement("match-method", NameMatch(method.Substring(dot + 1))));
+        }
+
+        private static XElement NameMatch(string value)
+        {
+            return new XElement("name", new XAttribute("filter-type", "EQUALS"), new XAttribute("filter-value", value));
         }
 
         /// <summary>

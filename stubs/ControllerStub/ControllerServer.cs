@@ -106,6 +106,38 @@ namespace ControllerStub
         public readonly IDictionary<string, int> SlowThresholds = new Dictionary<string, int>();
 
         /// <summary>
+        /// Custom POCO entry points ("Namespace.Class.Method" to the name of the BT it starts) every
+        /// application holds.
+        /// </summary>
+        public readonly IDictionary<string, string> PocoEntryPoints = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Service endpoints of POCO methods ("Namespace.Class.Method" to the endpoint's name) every
+        /// application holds.
+        /// </summary>
+        public readonly IDictionary<string, string> ServiceEndpoints = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Information points ("Namespace.Class.Method" to the information point's name) every
+        /// application holds, each with the method's first parameter as its custom metric "Parameter 0".
+        /// </summary>
+        public readonly IDictionary<string, string> InfoPoints = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Data gatherers ("Namespace.Class.Method" to the name of the POCO BT they gather for) every
+        /// application holds, each gathering the method's first parameter ("Parameter 0") into the
+        /// snapshots of that BT, which snapshots every call.
+        /// </summary>
+        public readonly IDictionary<string, string> DataGatherers = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Per business transaction of SlowThresholds, the method ("Namespace.Class.Method") that
+        /// ends its end-to-end latency: the application's async transaction configuration
+        /// (CLASS_METHOD_DEMARCATION) and the BT's configuration naming it.
+        /// </summary>
+        public readonly IDictionary<string, string> EndToEndDemarcations = new Dictionary<string, string>();
+
+        /// <summary>
         /// Whether the app agents' configuration turns analytics on for every business transaction
         /// their application registered.
         /// </summary>

@@ -1,9 +1,13 @@
 using System;
+using AlviRel.Agent.Instrumentors;
 using AlviRel.Agent.Interceptors;
+using AlviRel.Agent.Interceptors.CosmosDb;
+using AlviRel.Agent.Interceptors.Grpc;
 using AlviRel.Agent.Interceptors.RCE;
 using AlviRel.Agent.Services;
 using AlviRel.Agent.Services.Events;
 using AlviRel.Agent.Services.Metadata;
+using AlviRel.Utils.Reflection;
 using com.alvirel.ee.agent.appagent.kernel;
 
 namespace AlviRel.Agent
@@ -64,6 +68,33 @@ namespace AlviRel.Agent
             {
                 Log.Warn(e, $"Could not create interceptor {type.FullName}");
                 interceptor = null;
+            }
+        }
+
+        /// <summary>
+        /// The gRPC entries read what Grpc.Core (ServerRpcNew) or Grpc.AspNetCore (the call handler and its
+        /// server call context) hands them; each Cosmos DB transformation has its detector, and account
+        /// discovery (Connect) its collector of the account URI.
+        /// </summary>
+        partial void ConstructNamed(string name, ref IInterceptor interceptor)
+        {
+            switch (name)
+            {
+                case GrpcCoreEntryInstrumentor.GrpcCoreEntry:
+                    interceptor = new GrpcEntryInterceptor(name, new GrpcCorePayloadGenerator(), new GrpcCoreCorrelationSetter());
+                    break;
+                case GrpcAspNetCoreEntryInstrumentor.GrpcAspNetCoreEntry:
+                    interceptor = new GrpcEntryInterceptor(name, new GrpcAspNetCorePayloadGenerator(), new GrpcAspNetCoreCorrelationGetter());
+                    break;
+                case TransformationName.CosmosConnect:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbConnectBackendDetector(), new CosmosDbConnectExitCollector());
+                    break;
+                case TransformationName.CosmosDirect:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbDirectBackendDetector(), new CosmosDbExitCollector());
+                    break;
+                case TransformationName.CosmosGateway:
+                    interceptor = new CosmosDbExitInterceptor(new CosmosDbGatewayBackendDetector(), new CosmosDbExitCollector());
+                    break;
             }
         }
 
