@@ -33,10 +33,10 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         /// </summary>
         private AGenericExitTypeBackendResolver _resolver;
         /// <summary>
-        /// Built once from the first invoked object and reused for every later call on this
-        /// interceptor instance.
+        /// Built for the invoked object, and again when a call has another one.
         /// </summary>
         private Mongo10CollectionReflector _reflector;
+        private object _reflected;
 
         /// <summary>
         /// Subclasses that need to dig through the invoked object's environment override this to
@@ -52,13 +52,15 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         public bool IsExit => true;
 
         /// <summary>
-        /// The reflector is cached lazily with no lock, and whichever object is seen first fixes
-        /// its settings.
+        /// The reflector is cached lazily with no lock, per invoked object.
         /// </summary>
         protected Mongo10CollectionReflector GetReflector(object invokedObject)
         {
-            if (_reflector == null)
+            if (_reflector == null || _reflected != invokedObject)
+            {
                 _reflector = new Mongo10CollectionReflector(invokedObject, ShouldDrillIntoEnvironment);
+                _reflected = invokedObject;
+            }
             return _reflector;
         }
 
