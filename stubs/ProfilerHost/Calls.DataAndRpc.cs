@@ -573,8 +573,8 @@ namespace ProfilerHost
 
         /// <summary>
         /// An entry call wrapping MongoDB insert and find commands on a channel to 127.0.0.1:27017, database
-        /// "shop", and a legacy driver's RemoveAll on collection "carts" of database "legacy"; answers what
-        /// the find returned and how many were removed.
+        /// "shop", and a legacy driver's RemoveAll on collection "carts" of database "legacy" and on "lists" of
+        /// "wishes" on another server; answers what the find returned and how many were removed.
         /// </summary>
         internal static object MongoCommands()
         {
@@ -584,9 +584,10 @@ namespace ProfilerHost
                 var channel = new HostMongoChannel(new IPEndPoint(IPAddress.Loopback, 27017));
                 channel.Command(shop, new BsonDocument { { "insert", "orders" }, { "documents", new BsonArray { new BsonDocument { { "number", 17 }, { "customer", "alice" } } } } });
                 BsonDocument found = channel.Command(shop, new BsonDocument { { "find", "orders" }, { "filter", new BsonDocument("customer", "alice") } });
-                var legacy = new HostLegacyMongoCollection("127.0.0.1", 27017, "legacy", "carts");
-                legacy.Documents.Add(new BsonDocument("cart", 1));
-                return found["cursor"]["firstBatch"].AsBsonArray.Count + " found, " + legacy.RemoveAll() + " removed";
+                var carts = new HostLegacyMongoCollection("127.0.0.1", 27017, "legacy", "carts");
+                carts.Documents.Add(new BsonDocument("cart", 1));
+                var wishes = new HostLegacyMongoCollection("127.0.0.1", 27018, "wishes", "lists");
+                return found["cursor"]["firstBatch"].AsBsonArray.Count + " found, " + (carts.RemoveAll() + wishes.RemoveAll()) + " removed";
             });
         }
     }

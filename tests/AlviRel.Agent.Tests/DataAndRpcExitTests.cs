@@ -124,6 +124,7 @@ namespace AlviRel.Agent.Tests
         {
             Assert.Equal("1 found, 1 removed", Received("MongoCommands"));
             Assert.Equal("{[UNRESOLVED][" + Backend("CUSTOM", "127.0.0.1.27017.legacy").Id + "]}", ExitCall("RemoveAll : carts").ToComponentId);
+            Assert.Equal("{[UNRESOLVED][" + Backend("CUSTOM", "127.0.0.1.27018.wishes").Id + "]}", ExitCall("RemoveAll : lists").ToComponentId);
             StubBackend mongo = Backend("CUSTOM", "127.0.0.1.27017.shop");
             Assert.Equal("{[UNRESOLVED][" + mongo.Id + "]}", _run.SnapshotExitCalls.First(c => c.DetailString.StartsWith("find : orders Expression:")).ToComponentId);
             Assert.Contains(_run.SnapshotExitCalls, c => c.DetailString.StartsWith("insert : orders Expression:"));
