@@ -58,6 +58,7 @@ namespace AlviRel.Agent.Interceptors
         {
             onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues),
                 env.Exception as Exception, env.Returnvalue, -1);
+            _resolver = null;
         }
         protected internal override bool isMetricsReporter()
         {
