@@ -523,11 +523,15 @@ namespace ProfilerHost
         }
 
         /// <summary>
-        /// An entry call wrapping a WCF Data Services SaveChanges ("WCFDS Exit") to the listener.
+        /// An entry call wrapping WCF Data Services SaveChanges ("WCFDS Exit") of two services at the listener.
         /// </summary>
         internal static object WcfDataServiceExit()
         {
-            return Listened("/orders/dataservice", url => new HostDataServiceContext(new Uri(url + "shop.svc/")).SaveChanges());
+            return Listened("/orders/dataservice", url =>
+            {
+                new HostDataServiceContext(new Uri(url + "shop.svc/")).SaveChanges();
+                new HostDataServiceContext(new Uri(url + "billing.svc/")).SaveChanges();
+            });
         }
 
         /// <summary>

@@ -99,9 +99,11 @@ namespace AlviRel.Agent.Tests
         public void WcfDataServiceExitsAreReportedAgainstTheServicesBaseUri()
         {
             string received = Received("WcfDataServiceExit");
-            string baseUri = "http://" + received.Substring(0, received.IndexOf(": ")) + "/shop.svc/";
-            StubBackend service = Backend("WCF", baseUri);
-            Assert.Equal("{[UNRESOLVED][" + service.Id + "]}", ExitCall(baseUri).ToComponentId);
+            foreach (string service in new[] { "/shop.svc/", "/billing.svc/" })
+            {
+                string baseUri = "http://" + received.Substring(0, received.IndexOf(": ")) + service;
+                Assert.Equal("{[UNRESOLVED][" + Backend("WCF", baseUri).Id + "]}", ExitCall(baseUri).ToComponentId);
+            }
         }
 
         [Fact]
