@@ -3,6 +3,7 @@ extern alias agent;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -90,22 +91,31 @@ namespace AlviRel.Coordinator.Tests
 
         private void StartCoordinator(string config)
         {
-            File.WriteAllText(Path.Combine(_root, "Config", "config.xml"), config);
+            _coordinator = StartCoordinator(_root, config, _watched, _exiting);
+        }
+
+        /// <summary>
+        /// The coordinator in console mode, watching the given processes, once it is ready.
+        /// </summary>
+        internal static Process StartCoordinator(string root, string config, params Process[] watched)
+        {
+            File.WriteAllText(Path.Combine(root, "Config", "config.xml"), config);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AlviRel.Coordinator.exe");
-            var info = new ProcessStartInfo("mono", $"\"{exe}\" {_watched.Id} {_exiting.Id}")
+            var info = new ProcessStartInfo("mono", $"\"{exe}\" {string.Join(" ", watched.Select(p => p.Id))}")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 WorkingDirectory = Path.GetDirectoryName(exe)
             };
-            info.EnvironmentVariables[ConfigurationLoader.DotNetAgentFolder] = _root;
+            info.EnvironmentVariables[ConfigurationLoader.DotNetAgentFolder] = root;
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            _coordinator = Process.Start(info);
+            Process coordinator = Process.Start(info);
             string line;
-            while ((line = _coordinator.StandardOutput.ReadLine()) != null && !line.StartsWith("Coordinator Service ready"))
+            while ((line = coordinator.StandardOutput.ReadLine()) != null && !line.StartsWith("Coordinator Service ready"))
             {
             }
             Assert.NotNull(line);
+            return coordinator;
         }
     }
 }

@@ -61,12 +61,12 @@ namespace AlviRel.Coordinator.Tests
         public void ProducerExitCarriesItsBusinessTransactionToTheConsumerWhichContinuesIt()
         {
             // Under Mono every managed program's process is mono-sgen.
-            StartCoordinator("<alvirel-agent>" +
+            _coordinator = CoordinatorModeAgentTests.StartCoordinator(_root, "<alvirel-agent>" +
                 $"<controller host='127.0.0.1' port='{_port}'><application name='HostApp' /><account name='customer1' password='secret' /></controller>" +
                 "<machine-agent><perf-counters enabled='false' /></machine-agent>" +
                 "<app-agents>" + Activities +
                 "<standalone-applications><standalone-application executable='mono-sgen'><tier name='HostTier' /></standalone-application></standalone-applications>" +
-                "</app-agents></alvirel-agent>");
+                "</app-agents></alvirel-agent>", _watched);
 
             string output = RunHost("--call CustomActivities --call Pause --call CustomActivities --stay 1");
 
@@ -79,26 +79,6 @@ namespace AlviRel.Coordinator.Tests
             StubApplication application = _controller.Applications.Single();
             Assert.Contains(application.Backends, b => b.Name.Contains("orders") && b.ExitPointType == "CUSTOM");
             Assert.Contains(_controller.Received, r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains("/shop/orders"));
-        }
-
-        private void StartCoordinator(string config)
-        {
-            File.WriteAllText(Path.Combine(_root, "Config", "config.xml"), config);
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AlviRel.Coordinator.exe");
-            var info = new ProcessStartInfo("mono", $"\"{exe}\" {_watched.Id}")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                WorkingDirectory = Path.GetDirectoryName(exe)
-            };
-            info.EnvironmentVariables[ConfigurationLoader.DotNetAgentFolder] = _root;
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            _coordinator = Process.Start(info);
-            string line;
-            while ((line = _coordinator.StandardOutput.ReadLine()) != null && !line.StartsWith("Coordinator Service ready"))
-            {
-            }
-            Assert.NotNull(line);
         }
 
         private static string RunHost(string arguments)
