@@ -434,21 +434,30 @@ namespace ProfilerHost
                 var task = (Task<WebResponse>)Program.Call(new[] { "HTTPRequest GetResponseAsync Exit" }, request, "System.Net.WebRequest", "GetResponseAsync",
                     new object[0], () => request.GetResponseAsync());
                 task.Result.Close();
-                var post = (HttpWebRequest)WebRequest.Create(url + "requeststream?id=7");
-                post.Method = "POST";
-                var written = new ManualResetEventSlim();
-                AsyncCallback callback = result =>
+                // Mono sometimes hands the request stream over at once (CompletedSynchronously), and the agent
+                // leaves such a callback untracked, so the POST is sent again until one completes later.
+                for (int i = 0; i < 5; i++)
                 {
-                    using (Stream stream = post.EndGetRequestStream(result))
+                    var post = (HttpWebRequest)WebRequest.Create(url + "requeststream?id=7");
+                    post.Method = "POST";
+                    var written = new ManualResetEventSlim();
+                    AsyncCallback callback = result =>
                     {
-                        stream.Write(Encoding.UTF8.GetBytes("item=bolt"), 0, 9);
+                        using (Stream stream = post.EndGetRequestStream(result))
+                        {
+                            stream.Write(Encoding.UTF8.GetBytes("item=bolt"), 0, 9);
+                        }
+                        written.Set();
+                    };
+                    var pending = (IAsyncResult)Program.Call(new[] { "HTTPRequest BeginGetRequestStream" }, post, "System.Net.HttpWebRequest", "BeginGetRequestStream",
+                        new object[] { callback, null }, () => post.BeginGetRequestStream(callback, null));
+                    written.Wait(TimeSpan.FromSeconds(10));
+                    post.GetResponse().Close();
+                    if (!pending.CompletedSynchronously)
+                    {
+                        break;
                     }
-                    written.Set();
-                };
-                Program.Call(new[] { "HTTPRequest BeginGetRequestStream" }, post, "System.Net.HttpWebRequest", "BeginGetRequestStream",
-                    new object[] { callback, null }, () => post.BeginGetRequestStream(callback, null));
-                written.Wait(TimeSpan.FromSeconds(10));
-                post.GetResponse().Close();
+                }
             });
         }
 
