@@ -417,10 +417,12 @@ namespace ProfilerHost
         /// <summary>
         /// An entry call wrapping HttpClientHandler.Send ("HttpClient Send Exit"), WebRequest.GetResponseAsync
         /// ("HTTPRequest GetResponseAsync Exit") and a POST whose body is written in the callback of
-        /// BeginGetRequestStream ("HTTPRequest BeginGetRequestStream"), to the listener.
+        /// BeginGetRequestStream ("HTTPRequest BeginGetRequestStream"), to the listener, once the async
+        /// correlation's ADD is registered (until then the agent tracks no callback).
         /// </summary>
         internal static object HttpMoreExits()
         {
+            AwaitAsyncRegistrations("Asynchronous Operation");
             return Listened("/orders/more", url =>
             {
                 var handler = new HttpClientHandler();

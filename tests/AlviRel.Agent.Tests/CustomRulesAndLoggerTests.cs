@@ -10,7 +10,7 @@ namespace AlviRel.Agent.Tests
     /// The profiler host example plays methods the controller's rules name (custom POCO entry
     /// points, a service endpoint, an information point, a data gatherer) and error messages logged
     /// through NLog and Serilog inside a request; the agent reports them to the controller stand-in.
-    /// The run stays 70 s: the information point is seen only in the per-minute metrics.
+    /// The run stays 75 s: the information point is seen only in the per-minute metrics.
     /// </summary>
     public class CustomRulesAndLoggerTests : IClassFixture<CustomRulesAndLoggerTests.Run>
     {
@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Tests
                 controller.InfoPoints.Add("ProfilerHost.Calls+OrderImporter.Weigh", "Parcel Weight");
                 controller.PocoEntryPoints.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
                 controller.DataGatherers.Add("ProfilerHost.Calls+OrderImporter.Quote", "Order Quote");
-            }, 70, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint", "GatheredQuote");
+            }, 75, "LoggerMessages", "PocoEntry", "ServiceEndpoint", "InfoPoint", "GatheredQuote");
 
             public bool Registered(string name)
             {

@@ -15,7 +15,7 @@ namespace AlviRel.Agent.Tests
     {
         public sealed class Run : IDisposable
         {
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, "HttpExits", "AdoNetExits", "HttpForwarded");
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(75, null, "HttpExits", "AdoNetExits", "HttpForwarded");
 
             public void Dispose()
             {

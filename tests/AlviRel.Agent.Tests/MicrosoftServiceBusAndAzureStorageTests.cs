@@ -20,7 +20,7 @@ namespace AlviRel.Agent.Tests
             /// <summary>
             /// The calls again once their BTs and backends are registered, so that their exits reach the metrics.
             /// </summary>
-            internal readonly ProfilerHostRun Host = new ProfilerHostRun(65, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
+            internal readonly ProfilerHostRun Host = new ProfilerHostRun(75, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
             public void Dispose()
             {

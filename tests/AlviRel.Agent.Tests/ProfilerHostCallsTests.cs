@@ -16,7 +16,7 @@ namespace AlviRel.Agent.Tests
             private static readonly string[] Round = { "WcfFrontBack", "RemotingAdd", "RabbitMQPublishConsume", "RedisGetSet", "KafkaProduce",
                 "ServiceBusSendProcess", "NServiceBusSendHandle", "NServiceBusLearningTransport", "NServiceBusV5Send", "MsmqSend" };
 
-            internal readonly ProfilerHostRun Run = new ProfilerHostRun(60, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
+            internal readonly ProfilerHostRun Run = new ProfilerHostRun(75, null, Round.Concat(new[] { "Pause" }).Concat(Round).ToArray());
 
             /// <summary>
             /// Business transactions and the backends of their exit calls, both posted in btregistration_PB_.
