@@ -81,9 +81,10 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
             CoordinatorService.Instance.PullDeployerConfigFromController();
 
+            // The machine agent's configuration poll may have taken the assignment first and still be loading it.
+            Assert.True(SpinWait.SpinUntil(() => Configuration.Instance.ApplicationNames?.ContainsKey("assignedapp") == true, 10000));
             Assert.Contains("AssignedApp", File.ReadAllText(configFile));
             Assert.Contains("SampleApp", File.ReadAllText(Directory.GetFiles(Path.Combine(_root, "Config"), "config-*.xml", SearchOption.AllDirectories).Single()));
-            Assert.Contains("assignedapp", Configuration.Instance.ApplicationNames.Keys);
         }
 
         [Fact]
