@@ -18,11 +18,6 @@ namespace SF.Controls.Tree
             this.fullPath[parent.fullPath.Length] = node;
         }
 
-        public object[] FullPath
-        {
-            get { return this.fullPath; }
-        }
-
         public object LastNode
         {
             get { return this.fullPath.Length == 0 ? null : this.fullPath[this.fullPath.Length - 1]; }

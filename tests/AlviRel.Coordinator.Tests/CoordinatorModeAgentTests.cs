@@ -4,8 +4,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using AlviRel.Agent.Conf;
 using ControllerStub;
@@ -34,10 +32,7 @@ namespace AlviRel.Coordinator.Tests
 
         public CoordinatorModeAgentTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            _port = InstanceCounterTests.FreePort();
             _controller = new ControllerServer(_port, "customer1", "secret");
             Directory.CreateDirectory(Path.Combine(_root, "Config"));
         }

@@ -19,7 +19,10 @@ namespace AlviRel.Coordinator.Tests
     /// </summary>
     public class InstanceCounterTests
     {
-        private static int FreePort()
+        /// <summary>
+        /// A loopback port free at the time of the call; the other tests take theirs here too.
+        /// </summary>
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

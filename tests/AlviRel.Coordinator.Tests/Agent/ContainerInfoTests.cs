@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using com.alvirel.ee.agent.util.container;
@@ -14,7 +13,7 @@ namespace AlviRel.Coordinator.Tests.Agent
         [Fact]
         public void ClusterAgentAnswerGivesTheContainerMetadata()
         {
-            int port = FreePort();
+            int port = InstanceCounterTests.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -102,15 +101,6 @@ namespace AlviRel.Coordinator.Tests.Agent
             Assert.Equal("9ab1", Probe.Format("docker://9ab1"));
             Assert.Equal("77cd", Probe.Format("containerd://77cd"));
             Assert.Equal("77cd", Probe.Format("77cd"));
-        }
-
-        private static int FreePort()
-        {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            int port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            return port;
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
 using AlviRel.Controller_api.Communication.Http;
@@ -33,10 +32,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
         public ControllerRequestsTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = InstanceCounterTests.FreePort();
             _controller = new ControllerServer(port, "customer1", "key-1");
             _communicator = new ControllerConfiguration { Host = "127.0.0.1", Port = port }.CreateHttpCommunicator();
         }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
@@ -38,10 +36,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
 
         public MachineAgentJobsTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = InstanceCounterTests.FreePort();
             _port = port;
             _controller = new ControllerServer(port, "customer1", "key-1");
             Directory.CreateDirectory(Path.Combine(_root, "Config"));
