@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using AlviRel.Agent.Communication.IPC.Proto;
 using AlviRel.Agent.Conf;
+using AlviRel.Coordinator.Conf;
 using Xunit;
 
 namespace AlviRel.Coordinator.Tests
@@ -58,6 +61,22 @@ namespace AlviRel.Coordinator.Tests
             var e = Assert.Throws<InvalidOperationException>(() => new ConfigurationLoader().LoadAgentConfiguration());
 
             Assert.Contains("bogus", e.InnerException.Message);
+        }
+
+        [Fact]
+        public void SecuredCredentialsAreServedFromTheCredentialStore()
+        {
+            Environment.SetEnvironmentVariable("CREDENTIAL_STORE_DIR", Path.Combine(_root, "credentials"));
+            ManagedCredentialsCrypto.SaveCredentials(null, "stored-key", null, null, null);
+            // config.xml as -SecuredCredentials leaves it: secure, without the account.
+            WriteConfig(SampleConfig.Replace("<controller ", "<controller secure='true' ").Replace("<account name='customer1' password='secret-key' />", ""));
+
+            var manager = new ConfigurationManager(false, false, _root, null, null, null, null);
+            var served = manager.GetAppAgentConfiguration(new AppAgentConfigurationArgs { ProcessId = Process.GetCurrentProcess().Id, CommandLine = "SampleService.exe" });
+
+            Assert.Equal("stored-key", served.ControllerConfiguration.Password);
+            // The account name was never written to the store.
+            Assert.Null(manager.ConfigurationLoader.LoadAgentConfiguration().Controller.Account.Name);
         }
 
         [Fact]

@@ -153,14 +153,16 @@ namespace Galvovo.Tests
                     new XElement("account", new XAttribute("name", "acme"), new XAttribute("password", "key-1")))));
 
             // With a host and an application in config.xml, each run restarts the coordinator,
-            // which fails here.
+            // which fails here until the service is installed.
             Assert.Equal(1, _machine.Run("-CommandLine", "-ControllerAccessKey", "key-2"));
             Assert.Equal("key-2", (string)_machine.ReadConfigXml().Element("controller").Element("account").Attribute("password"));
 
-            Assert.Equal(1, _machine.Run("-CommandLine", "-SecuredCredentials", "-ControllerAccessKey", "key-3"));
+            _machine.InstallCoordinator(1);
+            Assert.Equal(0, _machine.Run("-CommandLine", "-SecuredCredentials", "-ControllerAccessKey", "key-3"));
             XElement controller = _machine.ReadConfigXml().Element("controller");
             Assert.True((bool)controller.Attribute("secure"));
             Assert.Null(controller.Element("account"));
+            Assert.Equal("4", _machine.CoordinatorStatus());
         }
 
         private XElement Accounts()

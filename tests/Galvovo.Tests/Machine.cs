@@ -160,6 +160,7 @@ namespace Galvovo.Tests
             start.EnvironmentVariables["MONO_PATH"] = AppDomain.CurrentDomain.BaseDirectory;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Registry;
+            start.EnvironmentVariables["CREDENTIAL_STORE_DIR"] = Path.Combine(Root, "credentials");
             start.EnvironmentVariables["DotNetAgentFolder"] = AgentFolder;
             if (environment != null)
             {
