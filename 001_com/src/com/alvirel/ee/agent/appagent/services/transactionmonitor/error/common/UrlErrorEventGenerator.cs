@@ -50,7 +50,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
             var schedulerFrequency = HTTP_ERROR_REPORTER_FREQUENCY_MILLIS;
 			// The property is in seconds. Missing or unparsable input gives -1 and keeps the
 			// 15-minute default; any other value, including 0 or a negative, is used as is.
-			long frequency = StringOperations.safeParseLong(SystemUtils.getProperty("url.error.report.frequency"));
+			long frequency = StringOperations.safeParseLong(SystemUtils.getProperty("url.error.report.frequency"), -1L);
 
 			if (frequency == -1)
 			{
