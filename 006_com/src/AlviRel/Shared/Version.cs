@@ -53,13 +53,11 @@ namespace AlviRel.Shared
 		{
 			var version = GetFileVersion(System.Reflection.Assembly.GetExecutingAssembly());
 			var compVersion = GetCompatibilityVersion(System.Reflection.Assembly.GetExecutingAssembly());
-			// With no compatibility attribute this returns the empty string rather than the plain
-			// version.
 			if (!String.IsNullOrEmpty(compVersion))
 			{
 				return string.Format("{0} compatible with {1}", version, compVersion);
 			}
-			return compVersion;
+			return version.ToString();
 		}
 
 		public static string GetAgentVersion()
