@@ -58,6 +58,7 @@ namespace ControllerStub
                 new XElement("id", b.Id),
                 new XElement("name", b.Name),
                 new XElement("exitPointType", b.ExitPointType),
+                new XElement("tierId", b.TierId),
                 new XElement("applicationComponentNodeId", b.ApplicationComponentNodeId)))));
         }
 

@@ -533,9 +533,7 @@ namespace AlviRel.Agent.Galvovo.ControllerCommunication
                         var name = GetValueOfChildNode(node, "name");
                         var id = GetValueOfChildNode(node, "id");
                         var exitPointType = GetValueOfChildNode(node, "exitPointType");
-                        // Both the tier and node arguments are read from the same
-                        // applicationComponentNodeId element.
-                        var tierId = GetValueOfChildNode(node, "applicationComponentNodeId");
+                        var tierId = GetValueOfChildNode(node, "tierId", true);
                         var appnodeId = GetValueOfChildNode(node, "applicationComponentNodeId");
 
                         var backend = new Backend(name, id, exitPointType, tierId, appnodeId);
