@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AlviRel.Agent.Communication;
 using AlviRel.Agent.Conf;
@@ -61,6 +62,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.True(SpinWait.SpinUntil(() => _controller.Received.Any(r => r.Path.EndsWith("/multiAppAppWideConfiguration_PB_")), 20000));
             var registration = _controller.Received.First(r => r.Path.EndsWith("/systemagentregistration"));
             Assert.Contains("<application-name name=\"SampleApp\"", registration.Body);
+            Assert.Contains("<agent-version>" + typeof(CoordinatorService).Assembly.GetCustomAttribute<AssemblyFileVersionAttribute>().Version + "</agent-version>", registration.Body);
             Assert.False(string.IsNullOrEmpty(AgentContext.MachineID));
             Assert.Equal("key-1", CoordinatorService.Instance.MachineAgentManager.getAccountKey());
             Assert.Contains(_controller.Received, r => r.Path == "/controller/instance/" + AgentContext.MachineID + "/current-time");
