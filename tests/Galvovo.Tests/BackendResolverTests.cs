@@ -13,7 +13,7 @@ namespace Galvovo.Tests
 {
     /// <summary>
     /// "-b": log on to the controller stand-in, list an application's backends and resolve one to
-    /// a tier.
+    /// a tier, which is no longer listed as unresolved when the application is chosen again.
     /// </summary>
     public class BackendResolverTests
     {
@@ -30,6 +30,7 @@ namespace Galvovo.Tests
                 StubBackend orders = shop.AddBackend("orders-db", "DB");
                 StubBackend queue = shop.AddBackend("jobs-queue", "JMS");
                 shop.AddBackend("cache", "CACHE").ApplicationComponentNodeId = node.Id;
+                controller.AddApplication("Bank");
 
                 string output;
                 Assert.True(machine.RunWindow("resolver", out output, "-b") == 0, output);
@@ -77,6 +78,10 @@ namespace Galvovo.Tests
             ClickLater(Find<Button>(form, "sendResolvedBackendsButton"));
             yield return () => AnswerMessageBox(form, "Yes");
             yield return () => selected.Items.Count == 0;
+            var applications = Find<ComboBox>(form, "applicationComboBox");
+            applications.SelectedItem = "Bank";
+            applications.SelectedItem = "Shop";
+            Assert.Equal(new[] { "jobs-queue" }, assignable.Items.Cast<Backend>().Select(b => b.Name));
             form.Close();
         }
     }
