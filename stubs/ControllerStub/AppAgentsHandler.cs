@@ -29,6 +29,7 @@ namespace ControllerStub
         private readonly MachineAgentsHandler _machineAgents;
         private readonly Dictionary<string, int> _idByKey = new Dictionary<string, int>();
         private readonly Dictionary<string, string> _applicationByMachine = new Dictionary<string, string>();
+        private readonly Dictionary<string, int> _nodeByMachine = new Dictionary<string, int>();
         private bool _logCaptureSent;
 
         public AppAgentsHandler(ControllerServer server, MachineAgentsHandler machineAgents)
@@ -43,7 +44,7 @@ namespace ControllerStub
             if (applicationName == null)
             {
                 return MachineAgentsHandler.Success(_machineAgents.IsKnown(request)
-                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture()).Concat(Eum()).ToList()
+                    ? Analytics(ApplicationOf(MachineAgentsHandler.MachineOf(request))).Concat(LogCapture(MachineAgentsHandler.MachineOf(request))).Concat(Eum()).ToList()
                     : new List<KeyValuePair<string, byte[]>> { Text("app-agent-reregistration", "true") });
             }
             string tierName = MachineAgentsHandler.PostedValue(request, "application-component-name") ?? string.Empty;
@@ -58,6 +59,7 @@ namespace ControllerStub
                     ?? application.AddTier(tierName, MachineAgentsHandler.PostedValue(request, "agent-type"));
                 node = application.Nodes.FirstOrDefault(n => n.Tier == tier && n.Name == nodeName) ?? application.AddNode(nodeName, tier);
                 _applicationByMachine[machineId.ToString()] = application.Name;
+                _nodeByMachine[machineId.ToString()] = node.Id;
             }
             var answer = new List<KeyValuePair<string, byte[]>>
             {
@@ -539,9 +541,10 @@ namespace ControllerStub
         /// <summary>
         /// With LogCaptureRequested, once: app-agent-operation-info (AppAgentOperationInfo
         /// {repeated AppAgentOperation newOperations = 2}) holding operation 1,
-        /// OPERATION_APP_AGENT_LOGS (parent {id 2} = 1, operationName 2, status 6 "PENDING").
+        /// OPERATION_APP_AGENT_LOGS (parent {id 2} = 1, operationName 2, applicationComponentNodeId 4:
+        /// the node last registered from the poll's machine, status 6 "PENDING").
         /// </summary>
-        private List<KeyValuePair<string, byte[]>> LogCapture()
+        private List<KeyValuePair<string, byte[]>> LogCapture(string machineId)
         {
             var entries = new List<KeyValuePair<string, byte[]>>();
             lock (_idByKey)
@@ -552,8 +555,14 @@ namespace ControllerStub
                 }
                 _logCaptureSent = true;
             }
+            int nodeId;
+            lock (_server)
+            {
+                _nodeByMachine.TryGetValue(machineId, out nodeId);
+            }
             byte[] operation = PayloadEntries.Field(1, PayloadEntries.Int64(2, 1))
                 .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes("OPERATION_APP_AGENT_LOGS")))
+                .Concat(PayloadEntries.Int64(4, nodeId))
                 .Concat(PayloadEntries.Field(6, Encoding.UTF8.GetBytes("PENDING"))).ToArray();
             entries.Add(new KeyValuePair<string, byte[]>("app-agent-operation-info", PayloadEntries.Field(2, operation)));
             return entries;

@@ -9,8 +9,9 @@ using System.Threading;
 namespace ControllerStub
 {
     /// <summary>
-    /// The HTTP server of the controller stand-in: one handler per route, and every request kept
-    /// in Received for tests to read back.
+    /// The HTTP server of the controller stand-in: one handler per route (the agents'
+    /// /controller/instance/... calls 401 unless IsAuthorized), and every request kept in Received
+    /// for tests to read back.
     /// </summary>
     public sealed class ControllerServer : IDisposable
     {
@@ -309,9 +310,11 @@ namespace ControllerStub
                 }
 
                 Func<ReceivedRequest, StubResponse> handler = Route(request.Method + " " + request.Path);
-                response = handler != null
-                    ? handler(request)
-                    : new StubResponse(404, "No such route: " + request.Method + " " + request.Path);
+                response = handler == null
+                    ? new StubResponse(404, "No such route: " + request.Method + " " + request.Path)
+                    : request.Path.StartsWith("/controller/instance/", StringComparison.OrdinalIgnoreCase) && !IsAuthorized(request)
+                    ? new StubResponse(401, "Unauthorized")
+                    : handler(request);
             }
             catch (Exception e)
             {

@@ -9,7 +9,7 @@ namespace ControllerStub
     public static class Program
     {
         /// <summary>
-        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...
+        /// ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]... [--deployer-config environment=config.xml]... [--stop-reporting true]
         /// </summary>
         public static int Main(string[] args)
         {
@@ -24,6 +24,8 @@ namespace ControllerStub
             bool analytics = false;
             bool logCapture = false;
             bool eum = false;
+            bool stopReporting = false;
+            var deployerConfigs = new System.Collections.Generic.Dictionary<string, string>();
             var blockedCommands = new System.Collections.Generic.List<string>();
             var pocoEntryPoints = new System.Collections.Generic.Dictionary<string, string>();
             var serviceEndpoints = new System.Collections.Generic.Dictionary<string, string>();
@@ -89,13 +91,20 @@ namespace ControllerStub
                         string[] gatherer = args[i + 1].Split(new[] { '=' }, 2);
                         dataGatherers[gatherer[0]] = gatherer[1];
                         break;
+                    case "--deployer-config":
+                        string[] deployerConfig = args[i + 1].Split(new[] { '=' }, 2);
+                        deployerConfigs[deployerConfig[0]] = System.IO.File.ReadAllText(deployerConfig[1]);
+                        break;
+                    case "--stop-reporting":
+                        stopReporting = bool.Parse(args[i + 1]);
+                        break;
                     default:
-                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]...");
+                        Console.Error.WriteLine("Usage: ControllerStub.exe [--port 8090] [--account customer1] [--key secret] [--node-property name=value]... [--custom-logger Namespace.Class.Method]... [--slow-threshold btName=ms]... [--ete-demarcation btName=Namespace.Class.Method]... [--error-page name=urlText]... [--analytics true] [--log-capture true] [--eum true] [--secapp-block command]... [--poco-entry-point Namespace.Class.Method=btName]... [--service-endpoint Namespace.Class.Method=name]... [--info-point Namespace.Class.Method=name]... [--data-gatherer Namespace.Class.Method=pocoBtName]... [--deployer-config environment=config.xml]... [--stop-reporting true]");
                         return 1;
                 }
             }
 
-            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics, LogCaptureRequested = logCapture, EumEnabled = eum })
+            using (var server = new ControllerServer(port, account, key) { AnalyticsEnabled = analytics, LogCaptureRequested = logCapture, EumEnabled = eum, StopAgentFromReporting = stopReporting })
             {
                 foreach (var property in nodeProperties)
                 {
@@ -133,6 +142,10 @@ namespace ControllerStub
                 foreach (var demarcation in demarcations)
                 {
                     server.EndToEndDemarcations.Add(demarcation);
+                }
+                foreach (var deployerConfig in deployerConfigs)
+                {
+                    server.AssignDeployerConfiguration(deployerConfig.Key, deployerConfig.Value);
                 }
                 Console.WriteLine("Controller stand-in on http://127.0.0.1:{0}/ for account {1}", port, account);
                 Thread.Sleep(Timeout.Infinite);

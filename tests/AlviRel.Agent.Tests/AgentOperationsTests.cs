@@ -74,7 +74,7 @@ namespace AlviRel.Agent.Tests
             File.WriteAllBytes(zip, new byte[] { 0x50, 0x4b, 5, 6, 0, 13, 10, 45, 45 });
             using (var controller = new ControllerServer(port, "customer1", "key-1"))
             {
-                com.alvirel.ee.agent.appagent.kernel.DotNetAgent.ControllerCommunicator = new ControllerConfiguration { Host = "127.0.0.1", Port = port }.CreateHttpCommunicator();
+                com.alvirel.ee.agent.appagent.kernel.DotNetAgent.ControllerCommunicator = new ControllerConfiguration { Host = "127.0.0.1", Port = port, Password = "key-1" }.CreateHttpCommunicator();
                 var request = new com.alvirel.ee.agent.appagent.services.transactionmonitor.common.RestRequestFactory().agentRestRequestFactory().getFileUploadRequest("127.0.0.1", port, "3", new LazyLogger("AgentOperationsTests"),
                     new List<NameValuePair> { new NameValuePair("operation-id", "7") });
                 request.addFile(new AlviRel.Utils.Wrappers.File(zip));

@@ -141,7 +141,7 @@ namespace AlviRel.Agent.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

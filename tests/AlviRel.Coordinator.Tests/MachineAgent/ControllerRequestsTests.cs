@@ -34,7 +34,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         {
             int port = InstanceCounterTests.FreePort();
             _controller = new ControllerServer(port, "customer1", "key-1");
-            _communicator = new ControllerConfiguration { Host = "127.0.0.1", Port = port }.CreateHttpCommunicator();
+            _communicator = new ControllerConfiguration { Host = "127.0.0.1", Port = port, Password = "key-1" }.CreateHttpCommunicator();
         }
 
         public void Dispose()

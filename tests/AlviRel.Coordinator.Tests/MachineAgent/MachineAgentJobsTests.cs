@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -34,12 +35,13 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         private readonly string _previousFolder = Environment.GetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder);
         private readonly int _port;
         private ControllerServer _controller;
+        private Process _stub;
 
         public MachineAgentJobsTests()
         {
             int port = InstanceCounterTests.FreePort();
             _port = port;
-            _controller = new ControllerServer(port, "customer1", "key-1");
+            _controller = new ControllerServer(port, "customer1", "secret-key");
             Directory.CreateDirectory(Path.Combine(_root, "Config"));
             File.WriteAllText(Path.Combine(_root, "Config", "config.xml"),
                 ConfigurationLoaderTests.SampleConfig.Replace("8090", port.ToString()));
@@ -51,6 +53,11 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             CoordinatorService.SetMachineAgentDisabledStatus(false);
             CoordinatorService.Instance.MachineAgentManager?.stop();
             _controller.Dispose();
+            if (_stub != null)
+            {
+                _stub.Kill();
+                _stub.WaitForExit();
+            }
             Environment.SetEnvironmentVariable(ConfigurationLoader.DotNetAgentFolder, _previousFolder);
         }
 
@@ -64,17 +71,18 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Contains("<application-name name=\"SampleApp\"", registration.Body);
             Assert.Contains("<agent-version>" + typeof(CoordinatorService).Assembly.GetCustomAttribute<AssemblyFileVersionAttribute>().Version + "</agent-version>", registration.Body);
             Assert.False(string.IsNullOrEmpty(AgentContext.MachineID));
-            Assert.Equal("key-1", CoordinatorService.Instance.MachineAgentManager.getAccountKey());
+            Assert.Equal("secret-key", CoordinatorService.Instance.MachineAgentManager.getAccountKey());
             Assert.Contains(_controller.Received, r => r.Path == "/controller/instance/" + AgentContext.MachineID + "/current-time");
         }
 
         [Fact]
         public void AssignedConfigurationIsPulledBackedUpAndLoaded()
         {
-            CoordinatorService.Instance.InitManagers(true, true);
             string configFile = Path.Combine(_root, "Config", "config.xml");
-            string assigned = File.ReadAllText(configFile).Replace("SampleApp", "AssignedApp");
-            _controller.AssignDeployerConfiguration(Environment.MachineName, assigned);
+            string template = Path.Combine(_root, "template.xml");
+            File.WriteAllText(template, File.ReadAllText(configFile).Replace("SampleApp", "AssignedApp"));
+            StartControllerStub("--deployer-config " + Environment.MachineName + "=" + template);
+            CoordinatorService.Instance.InitManagers(true, true);
 
             CoordinatorService.Instance.PullDeployerConfigFromController();
 
@@ -100,7 +108,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         [Fact]
         public void StopReportingFromTheControllerDisablesTheMachineAgent()
         {
-            _controller.StopAgentFromReporting = true;
+            StartControllerStub("--stop-reporting true");
 
             CoordinatorService.Instance.InitManagers(true, true);
 
@@ -166,9 +174,20 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             Assert.Null(channel.checkIfReregistrationRequested());
 
             _controller.Dispose();
-            _controller = new ControllerServer(_port, "customer1", "key-1");
+            _controller = new ControllerServer(_port, "customer1", "secret-key");
 
             Assert.False(channel.checkIfReregistrationRequested().isMoveNode());
+        }
+
+        /// <summary>
+        /// The controller stand-in's program, with the options given, in place of the stand-in held here.
+        /// </summary>
+        private void StartControllerStub(string options)
+        {
+            _controller.Dispose();
+            _stub = Process.Start(new ProcessStartInfo("mono", typeof(ControllerServer).Assembly.Location + " --port " + _port + " --account customer1 --key secret-key " + options)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            _stub.StandardOutput.ReadLine();
         }
 
         private void StartAndRegister()
