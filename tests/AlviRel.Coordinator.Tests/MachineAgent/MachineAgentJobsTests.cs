@@ -185,7 +185,7 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         private void StartControllerStub(string options)
         {
             _controller.Dispose();
-            _stub = Process.Start(new ProcessStartInfo("mono", typeof(ControllerServer).Assembly.Location + " --port " + _port + " --account customer1 --key secret-key " + options)
+            _stub = Process.Start(new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ControllerStub.exe") + " --port " + _port + " --account customer1 --key secret-key " + options)
                 { UseShellExecute = false, RedirectStandardOutput = true });
             _stub.StandardOutput.ReadLine();
         }
