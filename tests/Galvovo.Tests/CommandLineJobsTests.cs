@@ -144,6 +144,35 @@ namespace Galvovo.Tests
         }
 
         [Fact]
+        public void EnableInProcessesMigratesTheServiceRunningTheProcessIntoWindowsServices()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_machine.Root, "Order Jobs")).FullName;
+            new XElement("configuration", new XElement("AlviRelAgent", new XElement("controller-info",
+                new XElement("controller-host", "127.0.0.1"), new XElement("controller-port", _machine.Port),
+                new XElement("account-name", "acme"), new XElement("account-access-key", "key-1"),
+                new XElement("application-name", "Shop"), new XElement("tier-name", "Jobs"))))
+                .Save(Path.Combine(folder, "Worker.exe.config"));
+            _machine.InstallService("orderworker", "Order Worker", "\"" + Path.Combine(folder, "Worker.exe") + "\" -service");
+            _machine.InstallCoordinator(1);
+
+            Assert.Equal(0, _machine.Run(new Dictionary<string, string> { { "AlviRelAgent_EnableInProcesses", "Worker.exe|Mailer.exe" } }, "-CommandLine"));
+
+            XElement written = _machine.ReadConfigXml();
+            XElement service = written.Element("app-agents").Element("windows-services").Elements().Single();
+            Assert.Equal("orderworker", (string)service.Attribute("name"));
+            // Enabled is the default, which is left out.
+            Assert.Null(service.Attribute("enabled"));
+            Assert.Equal("Jobs", (string)service.Element("tier").Attribute("name"));
+            // No service runs Mailer.exe: the service list answers an empty list, never null, so it is dropped.
+            Assert.Null(written.Element("app-agents").Element("standalone-applications"));
+            XElement controller = written.Element("controller");
+            Assert.Equal("127.0.0.1", (string)controller.Attribute("host"));
+            Assert.Equal(_machine.Port, (int)controller.Attribute("port"));
+            Assert.Equal("Shop", (string)controller.Element("application").Attribute("name"));
+            Assert.Equal("acme", (string)controller.Element("account").Attribute("name"));
+        }
+
+        [Fact]
         public void AccessKeyAndSecuredCredentialsRewriteTheControllerAccount()
         {
             _machine.SetAgentValue("ConfigUpgradeStatus", "int", 3);

@@ -75,6 +75,19 @@ namespace Galvovo.Tests
                 .Save(Path.Combine(key, "values.xml"));
         }
 
+        /// <summary>
+        /// Installs a service that runs the given command line (ImagePath), as the service list and
+        /// WMI stand-ins read it.
+        /// </summary>
+        public void InstallService(string name, string displayName, string imagePath)
+        {
+            string key = Directory.CreateDirectory(Path.Combine(ServicesKey, name)).FullName;
+            new XElement("values",
+                new XElement("value", new XAttribute("name", "DisplayName"), new XAttribute("type", "string"), displayName),
+                new XElement("value", new XAttribute("name", "ImagePath"), new XAttribute("type", "expand"), imagePath))
+                .Save(Path.Combine(key, "values.xml"));
+        }
+
         public string CoordinatorStatus()
         {
             return Value(CoordinatorKey, "Status");
@@ -85,9 +98,14 @@ namespace Galvovo.Tests
             return Value(Path.Combine(Registry, "LocalMachine", "software", "alvirel", "dotnet agent"), name);
         }
 
+        private string ServicesKey
+        {
+            get { return Path.Combine(Registry, "LocalMachine", "system", "currentcontrolset", "services"); }
+        }
+
         private string CoordinatorKey
         {
-            get { return Path.Combine(Registry, "LocalMachine", "system", "currentcontrolset", "services", "alvirel.agent.coordinator_service"); }
+            get { return Path.Combine(ServicesKey, "alvirel.agent.coordinator_service"); }
         }
 
         private static string Value(string key, string name)
