@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -14,6 +15,7 @@ using AlviRel.Utils.Communication;
 using com.alvirel.ee.agent.commonservices.eventgeneration.events;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
+using com.alvirel.ee.agent.systemagent;
 using com.alvirel.ee.agent.systemagent.components.monitormanager.managed;
 using RawMetricValue = com.alvirel.ee.controller.api.dto.RawMetricValue;
 using AlviRel.Log;
@@ -153,17 +155,22 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         }
 
         [Fact]
-        public void MachineSnapshotsArrive()
+        public void MachineSnapshotsArriveWithTheRunningProcesses()
         {
             StartAndRegister();
             var reporter = new MachineSnapshotReporter();
-            reporter.Queue(new MachineSnapshotData());
+            var skewHandler = new SystemAgentControllerTimeSkewHandler(LogManager.GetLogger("MachineAgentJobsTests"), "127.0.0.1", _port, AgentContext.MachineID, false);
+            new MachineSnapshotPeriodicCollector(new MachineSnapshotCollector(new ProcessDataSource(false, null), skewHandler), reporter).run();
 
             reporter.run();
 
             var payload = new ProtobufPayload();
             payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/snapshotdata_PB_")).RawBody));
-            Assert.Single(MachineSnapshotDataList.Parser.ParseFrom(payload.GetFirstValueByKey("machine-snapshot-data")).MachineSnapshotDataList_);
+            var snapshot = MachineSnapshotDataList.Parser.ParseFrom(payload.GetFirstValueByKey("machine-snapshot-data")).MachineSnapshotDataList_.Single();
+            var state = DotNetMachineSnapshotState.Parser.ParseFrom(new GZipStream(new MemoryStream(snapshot.MachineSnapshotContents.CompressedData.ToByteArray()), CompressionMode.Decompress));
+            // The coordinator's own process (here the test's) among the running processes, with its memory.
+            Process self = Process.GetCurrentProcess();
+            Assert.Contains(state.ProcessInfo, p => p.ProcessId == self.Id && p.ProcessName == self.ProcessName && p.MemoryUsage > 0);
         }
 
         [Fact]
