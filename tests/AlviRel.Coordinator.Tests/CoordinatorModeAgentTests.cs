@@ -90,7 +90,8 @@ namespace AlviRel.Coordinator.Tests
         }
 
         /// <summary>
-        /// The coordinator in console mode, watching the given processes, once it is ready.
+        /// The coordinator in console mode, watching the given processes, once it is ready. Its registry
+        /// is the folder registry under the root.
         /// </summary>
         internal static Process StartCoordinator(string root, string config, params Process[] watched)
         {
@@ -104,6 +105,7 @@ namespace AlviRel.Coordinator.Tests
             };
             info.EnvironmentVariables[ConfigurationLoader.DotNetAgentFolder] = root;
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "registry");
             Process coordinator = Process.Start(info);
             string line;
             while ((line = coordinator.StandardOutput.ReadLine()) != null && !line.StartsWith("Coordinator Service ready"))
