@@ -3,7 +3,6 @@
 // watched by looking under /proc every second for processes that were not there before; any other class is
 // invalid.
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 
@@ -29,10 +28,6 @@ namespace System.Management
             {
                 throw new ManagementException("Invalid class");
             }
-            // Like WMI, refuse at subscription a query naming properties the class lacks.
-            IDictionary<string, object> self = LocalMachine.StartTraces(new[] { Process.GetCurrentProcess().Id }).Single();
-            query.Matches(self);
-            query.Select(self);
             _running = new HashSet<int>(LocalMachine.ProcessIds());
             _timer = new Timer(state => RaiseStarted(query), null, 1000, 1000);
         }

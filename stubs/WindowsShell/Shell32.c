@@ -3,15 +3,11 @@
  * by Windows' rules: the program path (first argument) runs to the next quote when it starts with one, else to the
  * next blank, taking backslashes and quotes literally; in the other arguments blanks outside quotes separate, double
  * quotes group, backslashes count only before a quote (2n and a quote: n backslashes, and the quote groups; 2n+1:
- * n backslashes and a literal quote), and a quote right after a quote that closed a group is a literal quote. An
- * empty line gives the path of the running program. The answer is one block, the argument pointers followed by the
+ * n backslashes and a literal quote), and a quote right after a quote that closed a group is a literal quote. The
+ * caller never passes an empty line. The answer is one block, the argument pointers followed by the
  * UTF-16 strings, which the caller frees with LocalFree (Kernel32.c, built into the same library). */
-#include <iconv.h>
-#include <limits.h>
 #include <stdint.h>
 #include <stdlib.h>
-#include <string.h>
-#include <unistd.h>
 
 static int IsBlank(uint16_t c)
 {
@@ -117,68 +113,17 @@ static int Split(const uint16_t *line, uint16_t *text, uint16_t **argv, size_t *
     }
 }
 
-/* The running program's path in UTF-16 and, in *length, its characters with the ending 0; NULL when unreadable. */
-static uint16_t *ProgramPath(size_t *length)
-{
-    char path[PATH_MAX];
-    ssize_t size = readlink("/proc/self/exe", path, sizeof(path));
-    size_t left = size > 0 ? (size_t)size : 0;
-    size_t room = left * sizeof(uint16_t) * 2;
-    uint16_t *wide = size > 0 ? malloc(room) : NULL;
-    char *in = path;
-    char *out = (char *)wide;
-    iconv_t converter = wide != NULL ? iconv_open("UTF-16LE", "UTF-8") : (iconv_t)-1;
-
-    if (converter == (iconv_t)-1 || iconv(converter, &in, &left, &out, &room) == (size_t)-1)
-    {
-        free(wide);
-        wide = NULL;
-    }
-    else
-    {
-        *length = (size_t)(out - (char *)wide) / sizeof(uint16_t) + 1;
-        wide[*length - 1] = 0;
-    }
-    if (converter != (iconv_t)-1)
-    {
-        iconv_close(converter);
-    }
-    return wide;
-}
-
 void *CommandLineToArgvW(const uint16_t *commandLine, int *count)
 {
-    uint16_t *program = NULL;
     size_t length;
     uint16_t **argv;
 
-    if (commandLine == NULL || commandLine[0] == 0)
-    {
-        program = ProgramPath(&length);
-        if (program == NULL)
-        {
-            return NULL;
-        }
-        *count = 1;
-    }
-    else
-    {
-        *count = Split(commandLine, NULL, NULL, &length);
-    }
+    *count = Split(commandLine, NULL, NULL, &length);
     argv = malloc((size_t)(*count + 1) * sizeof(uint16_t *) + length * sizeof(uint16_t));
     if (argv != NULL)
     {
-        if (program != NULL)
-        {
-            argv[0] = (uint16_t *)(argv + 2);
-            memcpy(argv[0], program, length * sizeof(uint16_t));
-        }
-        else
-        {
-            Split(commandLine, (uint16_t *)(argv + *count + 1), argv, &length);
-        }
+        Split(commandLine, (uint16_t *)(argv + *count + 1), argv, &length);
         argv[*count] = NULL;
     }
-    free(program);
     return argv;
 }
