@@ -18,7 +18,8 @@ namespace AlviRel.Agent.Tests
 {
     /// <summary>
     /// Controller operations through the agent's operations manager: only log captures are taken,
-    /// a capture the coordinator cannot serve ends FAILED and is then cleaned, a cancel drops it.
+    /// a capture the coordinator cannot serve ends FAILED and is then cleaned, a cancel drops it,
+    /// also when the cancel names ids that it does not hold.
     /// </summary>
     public class AgentOperationsTests
     {
@@ -59,6 +60,17 @@ namespace AlviRel.Agent.Tests
             manager.addOperations(new List<AppAgentOperation> { Operation(9, "OPERATION_APP_AGENT_LOGS") });
 
             manager.cancelOperations(new List<long?> { 9 });
+
+            Assert.False(manager.getOperationsStatusUpdate().containsKey(9));
+        }
+
+        [Fact]
+        public void CancelOfAnIdNotHeldStillCancelsTheOthers()
+        {
+            var manager = new DotNetAgentOperationsManager();
+            manager.addOperations(new List<AppAgentOperation> { Operation(9, "OPERATION_APP_AGENT_LOGS") });
+
+            manager.cancelOperations(new List<long?> { 5, 9 });
 
             Assert.False(manager.getOperationsStatusUpdate().containsKey(9));
         }

@@ -96,10 +96,14 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
         {
             foreach (var id in cancelOperationForAddIds)
             {
-                // An id that is null or absent from the map throws here, which stops the
-                // cancellation of the remaining ids.
+                // An id that is null or absent from the map is skipped, so the remaining ids
+                // are still cancelled.
+                if (id == null)
+                {
+                    continue;
+                }
                 var intId = id.Value;
-                operations.remove(intId).Cancel();
+                operations.remove(intId)?.Cancel();
             }
         }
 
