@@ -143,7 +143,17 @@ namespace AlviRel.Agent.Configurations
             // The write runs on a pool thread so that registration does not wait on file I/O.
             // Filename resolution and JSON generation also run there, and read the fields at that
             // later time.
-            ThreadPool.QueueUserWorkItem(state => MetadataWriteThread(ResolveAppMetadataFilename(), GenerateJson()));
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                try
+                {
+                    MetadataWriteThread(ResolveAppMetadataFilename(), GenerateJson());
+                }
+                catch (Exception e)
+                {
+                    Log.Warn(e, $"Failed to write app metadata. {e.Message}");
+                }
+            });
         }
 
         /// <summary>
