@@ -45,53 +45,61 @@ internal class Log4NetGlobalMetadataInjector : LogMetadataInjectorBase
         
         // EnsureInitialized reruns the factory while the field is still null, so a failed lookup
         // is retried on a later call unless _Initialized was already set.
-        return LazyInitializer.EnsureInitialized(ref _GlobalContextProperties, () =>
+        try
         {
-            try
+            return LazyInitializer.EnsureInitialized(ref _GlobalContextProperties, () =>
             {
-                var gcType = GlobalContextType.GetOrResolveType();
+                try
+                {
+                    var gcType = GlobalContextType.GetOrResolveType();
                 
-                if (gcType == null)
-                {
-                    Log.Warn($"Could not find type {GlobalContextType}");
-                    return null;
-                }
+                    if (gcType == null)
+                    {
+                        Log.Warn($"Could not find type {GlobalContextType}");
+                        return null;
+                    }
                 
-                var propertyInfo = gcType.GetProperty("Properties", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
+                    var propertyInfo = gcType.GetProperty("Properties", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
                 
-                if (propertyInfo == null)
-                {
-                    Log.Warn($"Expected static property 'Properties' on {gcType}");
-                    return null;
+                    if (propertyInfo == null)
+                    {
+                        Log.Warn($"Expected static property 'Properties' on {gcType}");
+                        return null;
+                    }
+
+                    var getMethod = propertyInfo.GetGetMethod();
+
+                    if (getMethod == null)
+                    {
+                        Log.Warn($"No getter on 'Properties' property for type {gcType}");
+                        return null;
+                    }
+
+                    // Assigned inside the factory as well, so the field already holds the value before
+                    // _Initialized is published.
+                    _GlobalContextProperties = getMethod.Invoke(null, null);
+
+                    if (_GlobalContextProperties == null)
+                    {
+                        Log.Warn("GlobalContext.Properties is null or could not be retrieved.");
+                    }
+
+                    // Set only when reflection got this far; an exception leaves it false so the
+                    // lookup can be retried.
+                    _Initialized = true;
                 }
-
-                var getMethod = propertyInfo.GetGetMethod();
-
-                if (getMethod == null)
+                catch (Exception ex)
                 {
-                    Log.Warn($"No getter on 'Properties' property for type {gcType}");
-                    return null;
+                    Log.Error(ex, "Failed to resolve object required to inject global metadata");
                 }
-
-                // Assigned inside the factory as well, so the field already holds the value before
-                // _Initialized is published.
-                _GlobalContextProperties = getMethod.Invoke(null, null);
-
-                if (_GlobalContextProperties == null)
-                {
-                    Log.Warn("GlobalContext.Properties is null or could not be retrieved.");
-                }
-
-                // Set only when reflection got this far; an exception leaves it false so the
-                // lookup can be retried.
-                _Initialized = true;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(ex, "Failed to resolve object required to inject global metadata");
-            }
-            return _GlobalContextProperties;
-        });
+                return _GlobalContextProperties;
+            });
+        }
+        catch (InvalidOperationException)
+        {
+            // The factory returned null; there is nothing to cache yet.
+            return null;
+        }
     }
 
     private static void SetProperty(string key, string value)
