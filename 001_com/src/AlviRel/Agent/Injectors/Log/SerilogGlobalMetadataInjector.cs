@@ -14,19 +14,22 @@ internal class SerilogGlobalMetadataInjector : SerilogMetadataInjectorBase
     private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.loganalytics.SerilogGlobalMetadataInjector");
 
     /// <summary>
-    /// Plain Dictionary with no locking, shared across threads.
+    /// Dictionary shared across threads; replaced as a whole under a lock on each change, never modified in place.
     /// </summary>
-    private static Dictionary<string, object> _logEventProperties;
+    private static volatile Dictionary<string, object> _logEventProperties;
+
+    private static readonly object PropertiesLock = new object();
     
     public static void ApplyPropertiesToLogEvent(Marker<ILogEvent, object> logEvent)
     {
-        if (_logEventProperties == null || _logEventProperties.Count == 0)
+        var properties = _logEventProperties;
+        if (properties == null || properties.Count == 0)
         {
             return;
         }
         
-        Log.Debug($"Applying {_logEventProperties.Count} properties to LogEvent");
-        ApplyPropertiesToLogEvent(logEvent, _logEventProperties.Values);
+        Log.Debug($"Applying {properties.Count} properties to LogEvent");
+        ApplyPropertiesToLogEvent(logEvent, properties.Values);
     }
 
     public SerilogGlobalMetadataInjector() : base(Log)
@@ -37,16 +40,27 @@ internal class SerilogGlobalMetadataInjector : SerilogMetadataInjectorBase
     {
         // Created lazily, so ApplyPropertiesToLogEvent returns early until the first property is
         // set.
-        _logEventProperties ??= new Dictionary<string, object>();
+        lock (PropertiesLock)
+        {
+            var properties = _logEventProperties == null
+                ? new Dictionary<string, object>()
+                : new Dictionary<string, object>(_logEventProperties);
                 
-        _logEventProperties[key] = property;
+            properties[key] = property;
+            _logEventProperties = properties;
+        }
     }
 
     protected override void RemoveProperty(string key)
     {
-        if (_logEventProperties != null && _logEventProperties.ContainsKey(key))
+        lock (PropertiesLock)
         {
-            _logEventProperties.Remove(key);
+            if (_logEventProperties != null && _logEventProperties.ContainsKey(key))
+            {
+                var properties = new Dictionary<string, object>(_logEventProperties);
+                properties.Remove(key);
+                _logEventProperties = properties;
+            }
         }
     }
 }
