@@ -204,6 +204,18 @@ namespace AlviRel.Agent.Interceptors
                 true, ctc.getRequestGUIDAndCreateTicIfNotExist());
             downStreamTxIdCtx.setAddRegisteredName(name);
 
+            if (!UpdateCallerChainAndSnapshotSequence(ctc, addId, downStreamTxIdCtx))
+            {
+                if (!_chainTooLongWarned)
+                {
+                    Log.Warn("Chain of tracked thread activities too long. Will stop tracking here.");
+                    _chainTooLongWarned = true;
+                }
+
+                Log.Debug($"Chain of tracked thread activities too long. Stack trace: {Environment.StackTrace}");
+                return null;
+            }
+
             if (TransactionMonitorHelper.determineIfETELatencyDefinedTransaction(ctc))
             {
                 TransactionMonitorHelper.markTIContextAsETELatencyTransaction(ctc, downStreamTxIdCtx);
@@ -224,17 +236,6 @@ namespace AlviRel.Agent.Interceptors
                 downStreamTxIdCtx.setETELatencyTimestamp(timestamp);
             }
 
-            if (!UpdateCallerChainAndSnapshotSequence(ctc, addId, downStreamTxIdCtx))
-            {
-                if (!_chainTooLongWarned)
-                {
-                    Log.Warn("Chain of tracked thread activities too long. Will stop tracking here.");
-                    _chainTooLongWarned = true;
-                }
-
-                Log.Debug($"Chain of tracked thread activities too long. Stack trace: {Environment.StackTrace}");
-                return null;
-            }
             return downStreamTxIdCtx;
         }
 
@@ -250,6 +251,7 @@ namespace AlviRel.Agent.Interceptors
             if (((ITransactionDelegate)TransactionMonitoringService.getTransactionDelegate()).trackJobIfAbsent(identifyingObject, downStreamTxIdCtx) != null)
             {
                 Log.Debug($"{identifyingObject} already tracked.");
+                downStreamTxIdCtx.getETELatencyTimestamp()?.addOperations(-1);
                 return false;
             }
             return true;
