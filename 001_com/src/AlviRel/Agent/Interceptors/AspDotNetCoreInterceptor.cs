@@ -33,8 +33,10 @@ namespace AlviRel.Agent.Interceptors
 		/// Captured in MethodBegin and read later by GetHttpRequest, GetHttpResponse and
 		/// afterInitPayLoad.
 		/// </summary>
-		private object _httpRequestObject;
-		private object _httpResponseObject;
+		[ThreadStatic]
+		private static object _httpRequestObject;
+		[ThreadStatic]
+		private static object _httpResponseObject;
 
 		public AspDotNetCoreInterceptor(
 			IAspDotNetCoreMvcNamingInitializer mvcNamingInitializer)
