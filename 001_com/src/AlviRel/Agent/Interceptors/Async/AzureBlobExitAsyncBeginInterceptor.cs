@@ -22,7 +22,8 @@ namespace AlviRel.Agent.Interceptors.Async
         /// <summary>
         /// One resolver per call: built lazily on first use and dropped in MethodEnd.
         /// </summary>
-        private AzureBlobResolver _resolver;
+        [ThreadStatic]
+        private static AzureBlobResolver _resolver;
 
         public override int getInterceptorId()
         {
