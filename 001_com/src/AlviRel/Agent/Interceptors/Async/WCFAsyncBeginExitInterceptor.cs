@@ -26,7 +26,8 @@ internal class WCFAsyncBeginExitInterceptor : AExitPointInterceptorAsyncBegin
     [ThreadStatic]
     public static ContinuationType ContinuationType;
 
-    private BackendResolvers.WCFAsyncResolver? _resolver;
+    [ThreadStatic]
+    private static BackendResolvers.WCFAsyncResolver? _resolver;
 
     public override string getName() => Name;
 
