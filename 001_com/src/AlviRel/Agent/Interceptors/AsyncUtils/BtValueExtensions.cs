@@ -53,12 +53,17 @@ namespace AlviRel.Agent.Interceptors.AsyncUtils
             // same BtValue pushes none of them again.
             if (val.serviceEndpoints != null)
             {
+                var drainedEndpoints = new System.Collections.Generic.Stack<object>();
                 while (!val.serviceEndpoints.isEmpty())
+                {
+                    drainedEndpoints.Push(val.serviceEndpoints.pop());
+                }
+                while (drainedEndpoints.Count > 0)
                 {
                     transactionMonitor.getBTContext()
                         .pushServiceEndPoint(
                             ((com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpoints
-                                .ServiceEndPointADD)val.serviceEndpoints.pop()));
+                                .ServiceEndPointADD)drainedEndpoints.Pop()));
                 }
             }
             var currentTransaction = transactionMonitor.getBTContext().getCurrentTransaction();
