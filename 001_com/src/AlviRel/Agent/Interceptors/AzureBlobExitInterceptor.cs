@@ -84,7 +84,7 @@ namespace AlviRel.Agent.Interceptors
             onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), env.Exception as Exception, env.Returnvalue, -1);
 
             // Dropping the resolver stops state from carrying over to the next call on this
-            // interceptor instance.
+            // thread.
             _resolver = null;
         }
 
@@ -139,6 +139,7 @@ namespace AlviRel.Agent.Interceptors
             return TransactionExitPointType.FILE_SERVER;
         }
 
-        private AzureBlobResolver _resolver;
+        [ThreadStatic]
+        private static AzureBlobResolver _resolver;
     }
 }
