@@ -18,7 +18,8 @@ namespace AlviRel.Agent.Interceptors
         public const string Name = "Azure Queue Send Exit";
 
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.AzureQueueSendInterceptor");
-        private AzureQueueResolver _resolver = null;
+        [ThreadStatic]
+        private static AzureQueueResolver _resolver = null;
 
         public string TransactionName { get; set; }
 
