@@ -171,6 +171,9 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
             String id, host, port;
             id = GetID(uri, out host, out port);
 
+            if (id == null)
+                return null;
+
             if (!string.IsNullOrEmpty(uri.AbsolutePath))
             {
                 StringBuilder sb = new StringBuilder(id);
