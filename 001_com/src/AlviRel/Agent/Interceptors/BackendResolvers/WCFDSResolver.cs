@@ -224,7 +224,7 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
         public String GetRemoteAddress()
         {
             // Returns the address as originally written rather than the normalised AbsoluteUri.
-            return Uri.OriginalString;
+            return Uri?.OriginalString;
         }
     }
 }
