@@ -168,6 +168,12 @@ namespace AlviRel.Agent.Interceptors
                 return;
             }
 
+            // begin did nothing for an object without a captured exit call, so there is nothing to restore
+            if (cachedCecs.get(invokedObject)?.get() == null)
+            {
+                return;
+            }
+
             // restore the original exit call from this thread as it was there before the callback was invoked
             var originalExitCall = originalCecs.remove(invokedObject)?.get();
             if (originalExitCall == null)
