@@ -18,12 +18,6 @@ namespace AlviRel.Agent.Interceptors
 
         public new const string Name = "HTTPRequest BeginGetRequestStream";
 
-        /// <summary>
-        /// Instance state set by OnMethodBegin and read by OnMethodEnd; a false value from one call
-        /// stays for later calls on the same instance.
-        /// </summary>
-        private bool _shouldTrack = true;
-
         public override string getName()
         {
             return Name;
@@ -35,14 +29,12 @@ namespace AlviRel.Agent.Interceptors
             // not tracked.
             if (env.ParameterValues[0] == null)
             {
-                _shouldTrack = false;
                 return null;
             }
 
             ICurrentTransactionContext current = TransactionMonitoringService.getTransactionMonitor().getCurrentTransaction();
             if (current == null)
             {
-                _shouldTrack = false;
                 return null;
             }
 
@@ -51,7 +43,6 @@ namespace AlviRel.Agent.Interceptors
             if (current.getCurrentExitCall() != null)
             {
                 Log.Debug("Existing exit call is detected. BeginGetRequestStream callback will not be detected.");
-                _shouldTrack = false;
                 return null;
             }
 
@@ -73,11 +64,6 @@ namespace AlviRel.Agent.Interceptors
 
         protected override void OnMethodEnd(object state, MethodExecutionEnv env)
         {
-            if (!_shouldTrack)
-            {
-                return;
-            }
-
             if (state == null)
             {
                 return;
