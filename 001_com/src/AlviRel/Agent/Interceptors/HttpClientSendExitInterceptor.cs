@@ -24,7 +24,7 @@ namespace AlviRel.Agent.Interceptors
         /// </summary>
         [ThreadStatic] private static int _interceptionDepth;
 
-        private HttpRequestMessageResolver _resolver;
+        [ThreadStatic] private static HttpRequestMessageResolver _resolver;
 
         public override string getName()
         {
