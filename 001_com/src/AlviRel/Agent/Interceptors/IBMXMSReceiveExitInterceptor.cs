@@ -19,7 +19,8 @@ namespace AlviRel.Agent.Interceptors
 
         private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.tm.IBMXMSExitInterceptor");
 
-        private IBMXMSIMessageResolver _resolver;
+        [ThreadStatic]
+        private static IBMXMSIMessageResolver _resolver;
 
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor,
             object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
