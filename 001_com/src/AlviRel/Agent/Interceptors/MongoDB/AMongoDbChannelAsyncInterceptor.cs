@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using AlviRel.Agent.Interceptors.Async;
 using AlviRel.Agent.Interceptors.NoDependency.Task.Reflectors;
 using AlviRel.Agent.Interceptors.Reflectors;
@@ -42,6 +43,9 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         /// </summary>
         protected AMongoDbChannelInterceptorHelper InterceptorHelper { get; private set; }
 
+        private readonly ConditionalWeakTable<CurrentExitCall, AMongoDbChannelInterceptorHelper> _helpersByExitCall =
+            new ConditionalWeakTable<CurrentExitCall, AMongoDbChannelInterceptorHelper>();
+
 
         public override string getDescription()
         {
@@ -59,8 +63,15 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         {
             try
             {
-                InterceptorHelper = CreateInterceptorHelper(className, methodName, invokedObject, paramValues);
-                return InterceptorHelper.CreateCurrentExitCall(this);
+                var helper = CreateInterceptorHelper(className, methodName, invokedObject, paramValues);
+                InterceptorHelper = helper;
+                var exitCall = helper.CreateCurrentExitCall(this);
+                if (exitCall != null)
+                {
+                    _helpersByExitCall.Remove(exitCall);
+                    _helpersByExitCall.Add(exitCall, helper);
+                }
+                return exitCall;
             }
             catch (Exception ex)
             {
@@ -112,7 +123,12 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         {
             // Helper details are written first, then the base class gets its turn with the same
             // snapshot entry.
-            InterceptorHelper.AddBackendCallDetailsForSnapshot(exitCallDetail);
+            AMongoDbChannelInterceptorHelper helper;
+            if (currentExitCall == null || !_helpersByExitCall.TryGetValue(currentExitCall, out helper))
+            {
+                helper = InterceptorHelper;
+            }
+            helper.AddBackendCallDetailsForSnapshot(exitCallDetail);
             base.addBackendCallDetailsForSnapshot(currentExitCall, invokedObject, className, methodName, paramValues, thrownException, returnValue, exitCallDetail);
         }
         protected internal override string GetContinuationDetails(object invokedObject, object[] paramValues, Exception thrownException,
