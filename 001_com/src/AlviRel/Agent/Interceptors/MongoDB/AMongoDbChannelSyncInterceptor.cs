@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using AlviRel.Agent.Interceptors.Reflectors;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
@@ -26,7 +27,8 @@ namespace AlviRel.Agent.Interceptors.MongoDB
         }
 
         protected abstract AMongoDbChannelInterceptorHelper CreateInterceptorHelper(string className, string methodName, object invokedObject, object[] paramValues);
-        protected AMongoDbChannelInterceptorHelper InterceptorHelper { get; private set; }
+        private readonly ThreadLocal<AMongoDbChannelInterceptorHelper> _interceptorHelper = new ThreadLocal<AMongoDbChannelInterceptorHelper>();
+        protected AMongoDbChannelInterceptorHelper InterceptorHelper { get { return _interceptorHelper.Value; } private set { _interceptorHelper.Value = value; } }
 
 
         public object MethodBegin(MethodExecutionEnv env)
