@@ -69,7 +69,7 @@ namespace AlviRel.Agent.Interceptors.MongoDB
                         Type firstGenericArgType = _target.GetType().GetGenericArguments()[0];
                         var serializer = SerializerGetterMethod.Invoke(BsonSerializerRegistry, new object[] { firstGenericArgType });
                         var rendered = renderMethod.Invoke(_target, new object[] { serializer, BsonSerializerRegistry });
-                        masked = string.Format("{0}", rendered);
+                        masked = string.Format("{0}", rendered).MaskMongoDbCommandJsonIfNeeded();
                     }
                     else
                     {
