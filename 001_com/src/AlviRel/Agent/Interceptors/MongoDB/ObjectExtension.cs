@@ -70,9 +70,9 @@ namespace AlviRel.Agent.Interceptors.MongoDB
             BsonBinaryWriterConstructor = bsonBinaryWriterType.GetConstructor(new[] { typeof(MemoryStream) });
             if (BsonBinaryWriterConstructor == null)
             {
-                // No return here, so a missing constructor does not block the serializer lookups.
-                // IsCorrectlyInitialized can still end up true.
+                // A missing constructor stops initialization, so IsCorrectlyInitialized stays false.
                 Log.Warn("Unable to find expected constructor for MongoDB.Bson.IO.BsonBinaryWriter");
+                return;
             }
 
             var bsonSeriazlierType = Type.GetType("MongoDB.Bson.Serialization.BsonSerializer, MongoDB.Bson");
