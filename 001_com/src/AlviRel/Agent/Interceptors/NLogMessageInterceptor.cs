@@ -62,12 +62,12 @@ namespace AlviRel.Agent.Interceptors
                         }
                         break;
                     case 2:
-                        // A provider paired with a message object runs the object's text through
-                        // string.Format, so braces in that text are read as placeholders.
+                        // A provider paired with a message object converts the object to text with
+                        // that provider; braces in the text are kept as they are.
                         if (paramValues[0] is IFormatProvider format)
                         {
                             // (provider, message object)
-                            logMsg = string.Format(format, paramValues[1].ToString());
+                            logMsg = Convert.ToString(paramValues[1], format);
                         }
                         else if (paramValues[0] is string msgStr && paramValues[1] is object[] inserts)
                         {
