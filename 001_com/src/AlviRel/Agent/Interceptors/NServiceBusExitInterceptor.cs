@@ -40,14 +40,15 @@ namespace AlviRel.Agent.Interceptors
 		}
 
         /// <summary>
-        /// Per-call resolver state; it is created lazily and cleared in MethodEnd, so one instance
-        /// must not handle overlapping calls.
+        /// Per-call resolver state, kept separately for each thread; it is created lazily and
+        /// cleared in MethodEnd.
         /// </summary>
-        private NServiceBusResolver _resolver;
+        [ThreadStatic]
+        private static NServiceBusResolver _resolver;
 
         protected internal NServiceBusResolver GetResolver(Object invokedObject, Object[] paramValues)
         {
-            return this._resolver ?? (this._resolver = new NServiceBusResolver(invokedObject, paramValues));
+            return _resolver ?? (_resolver = new NServiceBusResolver(invokedObject, paramValues));
         }
 
         public string TransactionName { get; set; }
