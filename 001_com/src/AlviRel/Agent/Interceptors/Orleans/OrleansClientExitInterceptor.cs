@@ -35,6 +35,9 @@ namespace AlviRel.Agent.Interceptors.Orleans
             // method are ignored.
             if (env.This.GetType().FullName != "Orleans.Messaging.GatewayConnection")
                 return null;
+            // This nested call returns no state, so MethodEnd does not clear the resolver; each call
+            // starts without the previous one's.
+            _resolver = null;
             return onMethodBeginTracked(env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), -1);
         }
 
@@ -48,10 +51,11 @@ namespace AlviRel.Agent.Interceptors.Orleans
         }
 
         /// <summary>
-        /// Per instance and shared between MethodBegin and MethodEnd; concurrent calls on one
-        /// interceptor would share it.
+        /// Per thread and shared between MethodBegin and MethodEnd; concurrent calls on other
+        /// threads each keep their own.
         /// </summary>
-        private OrleansBackendResolver _resolver;
+        [ThreadStatic]
+        private static OrleansBackendResolver _resolver;
 
         protected internal override void addBackendCallDetailsForSnapshot(CurrentExitCall currentExitCall, object invokedObject, string className, string methodName,
                 object[] paramValues, Exception thrownException, object returnValue, com.alvirel.ee.controller.api.dto.transactionmonitor.SnapshotExitCall exitCallDetail)
