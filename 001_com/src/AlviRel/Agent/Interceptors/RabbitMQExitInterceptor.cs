@@ -22,9 +22,11 @@ namespace AlviRel.Agent.Interceptors
         private static bool _dictionaryError = false;
 
         public const string Name = "RabbitMQ Exit Send";
-        private bool _isCorrelatedUpstream;
+        [ThreadStatic]
+        private static bool _isCorrelatedUpstream;
 
-        private RabbitMQResolver _resolver;
+        [ThreadStatic]
+        private static RabbitMQResolver _resolver;
 
         protected internal override CurrentExitCall
             createCurrentExitCall(IBTContext btContext,
@@ -65,6 +67,7 @@ namespace AlviRel.Agent.Interceptors
             }
 
             Log.Trace("RabbitMQ Exit Send transaction started");
+            _resolver = null;
             return onMethodBeginTracked(env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), -1);
         }
 
