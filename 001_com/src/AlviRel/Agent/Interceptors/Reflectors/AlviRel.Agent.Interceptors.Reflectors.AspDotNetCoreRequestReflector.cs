@@ -429,9 +429,13 @@ namespace AlviRel.Agent.Interceptors.Reflectors
 
         public void setAttribute(object request, string name, object value)
         {
-            // IDictionary.Add throws when the key already exists, and nothing here catches it.
+            // Setting a key that already exists replaces its value.
             // Nothing is stored when Items is null.
-            _getHttpContextItems.Invoke(Marker.Mark<IHttpRequest>(request))?.Add(name, value);
+            var items = _getHttpContextItems.Invoke(Marker.Mark<IHttpRequest>(request));
+            if (items != null)
+            {
+                items[name] = value;
+            }
         }
 
         public string getAttribute(object request, string attributeKey)
@@ -537,7 +541,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
 
         public override string GetRawUrl(Marker<IHttpRequest> request)
         {
-            return GetHostString(request) + getURI(request) + getQueryString(request);
+            return GetHostString(request) + GetUri(request) + GetQueryString(request);
         }
 
         public override string GetFilePath(Marker<IHttpRequest> request)
@@ -594,12 +598,12 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         public override string[] GetUserLanguages(Marker<IHttpRequest> request)
         {
             var headers = GetHeadersObject(request);
-            // Returns null when there are no headers or no Content-Language values.
+            // Returns null when there are no headers or no Accept-Language values.
             if (headers == null)
             {
                 return null;
             }
-            var contentLanguageHeaders = AspDotNetCoreRequestReflectorHelper.GetHeaderValues(headers, "Content-Language");
+            var contentLanguageHeaders = AspDotNetCoreRequestReflectorHelper.GetHeaderValues(headers, "Accept-Language");
             if (contentLanguageHeaders != null)
             {
                 return contentLanguageHeaders.ToArray();
