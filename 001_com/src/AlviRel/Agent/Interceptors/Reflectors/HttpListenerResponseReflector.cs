@@ -99,11 +99,21 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                 {
                     return 0;
                 }
-                // GetValues returns null when no Set-Cookie header exists, giving 0.
+                // Appended cookies are kept in the Cookies collection until the headers are sent.
+                int cookieCnt = 0;
+                foreach (Cookie c in httpListenerResponse.Cookies)
+                {
+                    if (c != null && c.Name != null && c.Name.StartsWith("ADRUM_BT"))
+                    {
+                        cookieCnt++;
+                    }
+                }
+
+                // GetValues returns null when no Set-Cookie header exists, giving the cookie count.
                 var vals = httpListenerResponse.Headers.GetValues("Set-Cookie");
                 if (vals == null)
                 {
-                    return 0;
+                    return cookieCnt;
                 }
 
                 int cnt = 0;
@@ -116,7 +126,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
                         cnt++;
                     }
                 }
-                return cnt;
+                return Math.Max(cnt, cookieCnt);
             }
             catch (Exception e)
             {
