@@ -23,7 +23,8 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric
         /// Filled in MethodBegin and read later by getTransactionAcceptor and
         /// isCorrelationHeaderFound.
         /// </summary>
-        private string _correlationHeader;
+        [ThreadStatic]
+        private static string _correlationHeader;
 
         public override string getName() { return Name; }
 
