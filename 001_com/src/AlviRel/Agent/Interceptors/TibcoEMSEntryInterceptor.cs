@@ -378,13 +378,12 @@ internal class TibcoRVEntryInterceptor : ATransactionEntryPointInterceptor, IInt
     }
 
     /// <summary>
-    /// Always returns false. The property read result is discarded, so Rendezvous callbacks are
-    /// never treated as carrying a correlation header.
+    /// The header counts as found only when a message exists and its "ralbevelheader" property
+    /// is non-null.
     /// </summary>
     protected internal override bool isCorrelationHeaderFound(object? invokedObject, string? className, string? methodName, object[] paramValues) {
         initMessage(paramValues);
-        _message?.getStringProperty("ralbevelheader");
-        return false;
+        return _message != null && _message.getStringProperty("ralbevelheader") != null;
     }
 }
 
