@@ -25,9 +25,9 @@ namespace AlviRel.Agent.Interceptors
         protected override object OnMethodBegin(MethodExecutionEnv env)
         {
             var callMsg = (IMethodCallMessage)env.ParameterValues[0];
-            // With two or fewer arguments the second-to-last slot cannot hold the callback, so
+            // With fewer than two arguments the second-to-last slot cannot hold the callback, so
             // continuation tracking is turned off.
-            if (callMsg.ArgCount <= 2)
+            if (callMsg.ArgCount < 2)
             {
                 Log.Debug("IMethodCallMessage in ServiceChannelProxy.InvokeBeginService unexpectedly contains less than 2 arguments. Callback won't be tracked.");
                 WCFAsyncBeginExitInterceptor.ContinuationType = ContinuationType.None;
