@@ -27,7 +27,6 @@ internal class ActiveMQSendInterceptor : AFastTransactionExitPointInterceptor, I
     public string TransactionName { get; set; }
 
     private const string NMSSetObjectProperty = "SetObjectProperty";
-    private ActiveMQResolver _resolver;
 
     protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId) {
         return new CurrentExitCall(aFastTransactionExitPointInterceptor);
@@ -49,9 +48,6 @@ internal class ActiveMQSendInterceptor : AFastTransactionExitPointInterceptor, I
     public void MethodEnd(object state, MethodExecutionEnv env) {
         Log.Trace($"{Name} transaction ended");
         onMethodEndTracked(state, env.This, env.DeclaringType, env.MethodName, MethodExecutionEnvironmentUtils.ConvertParameters(env.ParameterValues), env.Exception as Exception, env.Returnvalue, -1);
-        // The resolver is cached per call through GetResolver; clearing it stops the next send
-        // from reusing this call's arguments.
-        _resolver = null;
     }
 
     protected internal override bool isMetricsReporter() {
@@ -63,9 +59,9 @@ internal class ActiveMQSendInterceptor : AFastTransactionExitPointInterceptor, I
     }
 
     /// <summary>
-    /// The first caller's arguments fix the resolver until MethodEnd clears it.
+    /// Each call gets a resolver built from its own arguments.
     /// </summary>
-    protected internal ActiveMQResolver GetResolver(object[] paramValues) => _resolver ?? (_resolver = new ActiveMQResolver(paramValues));
+    protected internal ActiveMQResolver GetResolver(object[] paramValues) => new ActiveMQResolver(paramValues);
 
     protected internal override com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall) {
         return GetResolver(paramValues);
