@@ -22,7 +22,7 @@ namespace AlviRel.Agent.ManagedAPI
             var pStringBuffer = new Char[actualCountOfFunctionIDs * 500];
             var dwStringBufferSize = pStringBuffer.Length;
             var status =
-                ManagedAgentApi.Instance.getFunctionNamesStub(functionIDs, (UInt32) functionIDs.Length, pStringBuffer,
+                ManagedAgentApi.Instance.getFunctionNamesStub(functionIDs, (UInt32) actualCountOfFunctionIDs, pStringBuffer,
                     ref dwStringBufferSize);
             // On BufferTooSmall the stub has reported the size it needs; exactly one retry is made
             // with that size.
@@ -30,7 +30,7 @@ namespace AlviRel.Agent.ManagedAPI
             {
                 pStringBuffer = new Char[dwStringBufferSize];
                 status =
-                    ManagedAgentApi.Instance.getFunctionNamesStub(functionIDs, (UInt32) functionIDs.Length, pStringBuffer,
+                    ManagedAgentApi.Instance.getFunctionNamesStub(functionIDs, (UInt32) actualCountOfFunctionIDs, pStringBuffer,
                         ref dwStringBufferSize);
             }
 
