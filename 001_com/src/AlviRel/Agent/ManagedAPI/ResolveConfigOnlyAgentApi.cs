@@ -79,10 +79,9 @@ namespace AlviRel.Agent.ManagedAPI
         public override bool GetStandaloneAgentInfo(out string configPath, out string agentDirectory, out string appName, out bool isStandaloneMode)
         {
             configPath = _configPath;
-            // agentDirectory receives the full assembly file path, not the directory that contains
-            // it.
+            // agentDirectory receives the directory that contains the assembly file.
             var assemblyPath = typeof(ManagedAgentApi).Assembly.Location;
-            agentDirectory = assemblyPath;
+            agentDirectory = Path.GetDirectoryName(assemblyPath);
             appName = _appName;
             // Always reports standalone mode, with the config path and app name given to the
             // constructor.
