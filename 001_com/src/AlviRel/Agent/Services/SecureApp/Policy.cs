@@ -332,10 +332,10 @@ namespace AlviRel.Agent.Services.SecureApp
     public class TransactionBlockingProcessing
     {
         /// <summary>
-        /// Bound to the JSON key event_frequency_seconds but typed bool. A numeric value there is
+        /// Bound to the JSON key event_block_erase_stack and typed bool. A numeric value there is
         /// coerced to bool, so 0 becomes false and any other number true.
         /// </summary>
-        [JsonProperty("event_frequency_seconds")]
+        [JsonProperty("event_block_erase_stack")]
         public bool EventBlockEraseStack { get; set; }
 
         [JsonProperty("event_block_client_ips")]
