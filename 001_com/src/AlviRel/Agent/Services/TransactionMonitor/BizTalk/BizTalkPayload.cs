@@ -66,10 +66,12 @@ namespace AlviRel.Agent.Services.TransactionMonitor.BizTalk
             using (var reader = new StringReader(content))
             using (var xmlReader = XmlReader.Create(reader))
             {
-                // If no such element exists the reader ends at end of input and the following read
-                // fails rather than yielding null.
-                xmlReader.ReadToFollowing("ralbevelheader");
-                CorrelationHeaderValue = xmlReader.ReadElementContentAsString();
+                // If no such element exists the reader ends at end of input and the header stays
+                // null.
+                if (xmlReader.ReadToFollowing("ralbevelheader"))
+                {
+                    CorrelationHeaderValue = xmlReader.ReadElementContentAsString();
+                }
             }
         }
     }
