@@ -23,14 +23,14 @@ namespace AlviRel.Agent.Services.TransactionMonitor.BizTalk
         }
 
         /// <summary>
-        /// This overload never sets the naming scheme, so naming through an acceptor built here
-        /// dereferences a null field.
+        /// This overload also passes the agent properties to the base acceptor.
         /// </summary>
         public BizTalkTransactionAcceptor(ITransactionMonitor transactionMonitor,
                                           com.alvirel.ee.agent.appagent.kernel.AgentProperties agentProperties)
             : base(
                   transactionMonitor, agentProperties)
         {
+            _bizTalkNamingScheme = new BizTalkNamingScheme();
             _bizTalkMatcher = new BizTalkMatcher();
         }
 
