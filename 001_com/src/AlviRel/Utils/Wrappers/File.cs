@@ -130,7 +130,7 @@ namespace AlviRel.Utils.Wrappers
 
         public void delete()
         {
-            System.IO.File.Delete(this.fileName);
+            System.IO.File.Delete(ToString());
         }
 
         public bool isAbsolute()
@@ -140,7 +140,7 @@ namespace AlviRel.Utils.Wrappers
 
         public Stream Open()
         {
-            return new FileStream(Filename, FileMode.Open, FileAccess.Read);
+            return new FileStream(ToString(), FileMode.Open, FileAccess.Read);
         }
     }
 }
