@@ -19,8 +19,8 @@ namespace AlviRel.Utils.Wrappers
             this.append = append;
             try
             {
-                // OpenOrCreate creates a missing file and positions writes at offset zero.
-                fs = new FileStream(file.ToString(), FileMode.OpenOrCreate);
+                // Append creates a missing file and positions writes at its end; Create truncates an existing file.
+                fs = new FileStream(file.ToString(), append ? FileMode.Append : FileMode.Create);
             }
             catch (SecurityException)
             {
