@@ -233,9 +233,8 @@ namespace com.alvirel.ee.agent.appagent.kernel
             var serviceSetQueue = new ADHashSet<string>();
             serviceSetQueue.addAll(serviceSet);
             var servicesProcessingQueue = new ADHashSet<string>();
-            // Termination relies on analyzeDependencies throwing for undefined, disabled or
-            // directly circular dependencies; a longer cycle such as A to B to C to A passes those
-            // checks and leaves this loop running forever.
+            // analyzeDependencies throws for undefined, disabled or directly circular dependencies;
+            // a pass that starts nothing, such as with a longer cycle A to B to C to A, throws too.
             while (serviceSetQueue.isEmpty() == false)
             {
                 foreach (string serviceName in serviceSetQueue)
@@ -277,6 +276,10 @@ namespace com.alvirel.ee.agent.appagent.kernel
                 foreach (string serviceName in servicesProcessingQueue)
                 {
                     serviceSetQueue.remove(serviceName);
+                }
+                if (servicesProcessingQueue.isEmpty())
+                {
+                    throw new ServiceStartException("Could not start remaining services, their dependencies cannot be satisfied");
                 }
                 servicesProcessingQueue.clear();
             }
