@@ -112,7 +112,7 @@ namespace com.alvirel.ee.agent.appagent.services
 			var btCtx = this.currentThreadBTContext.get();
 			// The context read here belongs to the calling thread, not to the thread argument,
 			// even when the two differ.
-			if (btCtx != null)
+			if (btCtx != null && thread.ManagedThreadId == Thread.CurrentThread.ManagedThreadId)
 			{
 				// Reset comes before the slot is cleared so that a context still referenced
 				// elsewhere is left in its reset state.
