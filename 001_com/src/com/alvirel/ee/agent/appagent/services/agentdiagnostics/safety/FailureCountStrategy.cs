@@ -41,6 +41,7 @@ namespace com.alvirel.ee.agent.appagent.services.agentdiagnostics.safety
 			{
 				if (success)
 				{
+					handleSuccess(className, methodName, transformationId);
 					return;
 				}
 				handleFailure(className, methodName, transformationId, clazz);
