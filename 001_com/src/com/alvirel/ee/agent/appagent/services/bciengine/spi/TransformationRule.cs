@@ -37,9 +37,8 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine.spi
 
         public override int GetHashCode()
         {
-            // Throws if constructed without a context, because _transformationRuleContext is then
-            // null.
-            return _interceptorConstructor.GetHashCode() * 31 + _transformationRuleContext.GetHashCode();
+            // Uses only the context, as Equals does; a rule without a context hashes to zero.
+            return _transformationRuleContext == null ? 0 : _transformationRuleContext.GetHashCode();
         }
 
         public override bool Equals(Object rhs)
