@@ -285,7 +285,7 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instanceco
 		public virtual void updateInstanceCountingTaskInterval(int interval)
 		{
 			instanceCountingTaskIntervalInSecs = interval;
-			if (!initialized)
+			if (!initialized || disabled)
 			{
 				return;
 			}
