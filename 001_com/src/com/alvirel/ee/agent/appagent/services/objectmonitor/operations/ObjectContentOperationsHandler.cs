@@ -384,15 +384,27 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.operations
         }
 
         /// <summary>
-        /// The ids are removed from both queues, which are keyed by add id, while the CANCELLED
-        /// status is stored under the same value as an operation id.
+        /// The ids are operation ids; queued operations with a matching operation id are removed
+        /// from both queues, which are keyed by add id, and the CANCELLED status is stored per id.
         /// </summary>
         public virtual void cancelOperations(ICollection<long?> toCancel)
         {
             foreach (long? opId in toCancel)
             {
-                activeObjectContentSummaryOperations.remove(opId);
-                activeObjectContentDumpOperations.remove(opId);
+                foreach (OperationInfo opInfo in activeObjectContentSummaryOperations.getAllValues().ToList())
+                {
+                    if (opInfo.getOperationId() == opId)
+                    {
+                        activeObjectContentSummaryOperations.remove(opInfo.getAddId());
+                    }
+                }
+                foreach (OperationInfo opInfo in activeObjectContentDumpOperations.getAllValues().ToList())
+                {
+                    if (opInfo.getOperationId() == opId)
+                    {
+                        activeObjectContentDumpOperations.remove(opInfo.getAddId());
+                    }
+                }
                 operationStatus.put(opId, AppAgentOperationStatusWrapper.CANCELLED);
             }
         }
