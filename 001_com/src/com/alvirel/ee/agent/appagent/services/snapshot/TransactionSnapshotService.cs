@@ -968,7 +968,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
         /// override.
         /// </summary>
         private class PropertyChangeObservable : Observable {
-            public virtual void notifyObservers() {
+            public override void notifyObservers() {
                 setChanged();
                 base.notifyObservers();
             }
