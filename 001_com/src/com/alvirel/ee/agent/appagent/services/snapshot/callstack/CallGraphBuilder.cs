@@ -161,11 +161,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 
             findPointOfDivergence(previousSample, currentSample);
 
-            // Closing is skipped on the first processSample call after processFirstSample.
-            if (!previousSampleWasFirstSample)
-            {
-                closeCallElements(previousSample, currentSample);
-            }
+            // Nodes of the previous sample below the point of divergence are closed, including the first sample's.
+            closeCallElements(previousSample, currentSample);
 
             traceWriter.printCallGraph(callGraph, cpuTimeCapture);
             openCallElements(currentSample);
@@ -532,8 +529,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
                 }
 
                 node.setListOfResourceDelays(listOfDelays);
-                // The total is the sum of this batch of delays.
-                node.setResourceWaitTime(resourceWaitTime);
+                // The total is the sum of all delays recorded on the node.
+                node.setResourceWaitTime(node.getResourceWaitTime() + resourceWaitTime);
             }
         }
 
