@@ -239,8 +239,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
             for (int i = 0, size = excludedPackagePrefixes.Length; i < size; i++)
             {
                 var prefix = excludedPackagePrefixes[i];
-                // A null slot left by parsePackagePrefix makes StartsWith throw here.
-                if (className.StartsWith(prefix))
+                // A null slot left by parsePackagePrefix is skipped here.
+                if (prefix != null && className.StartsWith(prefix))
                 {
                     return true;
                 }
@@ -265,7 +265,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
             for (int i = 0; i < alwaysShowPackagePrefixes.Length; i++)
             {
                 String prefix = alwaysShowPackagePrefixes[i];
-                if (className.StartsWith(prefix))
+                if (prefix != null && className.StartsWith(prefix))
                 {
                     return true;
                 }
