@@ -162,9 +162,13 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.sla
 					{
 						logger.Debug("Snapshot Collection Config for BT [" + btid + " = " + globalSnapshotConfig.getConfigurations().get(btid) + "] Max Collections [" + (policy.getNumberOfSnapshotsToCollectOnSLAViolation() * policy.getOnSLAViolationSnapshotCollectionDurationInMinutes()) + "]" + "  Duration [" + policy.getOnSLAViolationSnapshotCollectionDurationInMinutes() + "] Slow percentage threshold [" + policy.getAutomaticSlowVolumePercentageThreshold() + "]" + "Error percentage threshold [" + policy.getAutomaticErrorVolumePercentageThreshold() + "]");
 					}
-					// Entries are only added or replaced, never removed, so a BT whose violation
-					// collection was later disabled keeps its earlier config.
+					// Entries are added or replaced here, and removed below when a BT's violation
+					// collection is disabled.
 					slaFailureSnapshotConfig.put(btid, config);
+				}
+				else
+				{
+					slaFailureSnapshotConfig.remove(btid);
 				}
 			}
 		}
