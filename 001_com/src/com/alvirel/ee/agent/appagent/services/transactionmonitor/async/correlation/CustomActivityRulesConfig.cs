@@ -37,13 +37,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 		}
 
 		/// <summary>
-		/// Each call replaces the rules list with a fresh copy. Rules added to the returned list
-		/// later do not show up in the list a previous caller holds.
+		/// Each call returns a fresh copy of the rules list. Rules added to the config later do not
+		/// show up in the list a previous caller holds.
 		/// </summary>
 		public virtual IList<AClassTransformationRule> getRulesToApply()
 		{
-			rules = createClonedList(rules);
-			return rules;
+			return createClonedList(rules);
 		}
 
 		protected internal virtual IList<AClassTransformationRule> getRules()
@@ -70,7 +69,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 			catch (Exception e)
 			{
 				logger.Error(e, $"{e} caught in createClonedList()");
-				// If copying fails, the original list is returned and stored again unchanged.
+				// If copying fails, the original list is returned.
 				return originalRules;
 			}
 		}
@@ -97,8 +96,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 		}
 
 		/// <summary>
-		/// rules is not synchronized. Adding while getRulesToApply swaps the list can put the new
-		/// rule into a list that has already been replaced.
+		/// rules is not synchronized. Adding while getRulesToApply copies the list can make the copy
+		/// fail, and the live list is then returned.
 		/// </summary>
 		public virtual void addRule(AClassTransformationRule rule)
 		{
@@ -126,9 +125,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 			// is excluded and not also included.
 			if (newAsyncMetricsEnabled)
 			{
-				// The filter constructor turns null lists into empty ones, so this null test does
-				// not catch empty exclude lists.
-				if (classFilter.getExcludes() == null && classFilter.getAcnpExcludes() == null)
+				// The filter constructor turns null lists into empty ones, so empty exclude lists
+				// count as no exclude patterns.
+				if ((classFilter.getExcludes() == null || classFilter.getExcludes().Count == 0) &&
+					(classFilter.getAcnpExcludes() == null || classFilter.getAcnpExcludes().Count == 0))
 				{
 					return false;
 				}
@@ -257,8 +257,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 				this.acnpExcludes = acnpExcludes == null ? CollectionHelper.emptySerializableList<StringMatch>() : new List<StringMatch>(acnpExcludes);
 				this.customActivityRulesConfig = customActivityRulesConfig;
 
-				// The hash is computed once at construction. It uses the reference hash codes of
-				// the list instances, so two filters with equal contents usually hash differently.
+				// The hash is computed once at construction. It is built from the hash codes of the
+				// patterns held in each list.
 				hashValue = getHashCode();
 			}
 
@@ -289,10 +289,20 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 
 			private int getHashCode()
 			{
-				var result = includes.GetHashCode();
-				result = 31 * result + acnpIncludes.GetHashCode();
-				result = 31 * result + excludes.GetHashCode();
-				result = 31 * result + acnpExcludes.GetHashCode();
+				var result = getListHashCode(includes);
+				result = 31 * result + getListHashCode(acnpIncludes);
+				result = 31 * result + getListHashCode(excludes);
+				result = 31 * result + getListHashCode(acnpExcludes);
+				return result;
+			}
+
+			private static int getListHashCode(IList<StringMatch> list)
+			{
+				var result = 0;
+				foreach (StringMatch stringMatch in list)
+				{
+					result += stringMatch == null ? 0 : stringMatch.GetHashCode();
+				}
 				return result;
 			}
 
@@ -310,8 +320,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async.corre
 
 				if (obj is CustomActivityRulesClassFilter filter)
 				{
-					// Because the cached hashes are compared first, filters built from separate
-					// lists with the same contents usually compare as unequal.
+					// The cached hashes are compared first as a quick check before the lists.
 					return (hashValue == filter.hashValue &&
 							EqualsUtil.safeCompareCollections(includes, filter.includes) &&
 							EqualsUtil.safeCompareCollections(acnpIncludes, filter.acnpIncludes) &&
