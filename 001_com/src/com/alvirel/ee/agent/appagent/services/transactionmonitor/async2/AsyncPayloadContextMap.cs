@@ -71,7 +71,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async2
 				// The entry may be removed concurrently between reading the key and this lookup,
 				// which would leave atc null.
 				var atc = asyncContextMap.get(key);
-				if (ReferenceEquals(atc.getCtc(), context))
+				if (atc != null && ReferenceEquals(atc.getCtc(), context))
 				{
 					asyncContextMap.remove(key);
 					logger.Debug("Found matching AsyncTransactionContext, cleaning up");
