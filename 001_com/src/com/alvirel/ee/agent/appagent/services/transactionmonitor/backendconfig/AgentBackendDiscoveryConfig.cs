@@ -65,7 +65,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfi
 		/// </summary>
 		public virtual void init ()
 		{
-			init (@delegate.getIdentityOptions (), null);
+			init (@delegate.getIdentityOptions () ?? new BackendIdentityOption[0], null);
 		}
 
 		public virtual void init (BackendIdentityOption[] defaultBios, ADMap defaultNameVsIdProperty)
@@ -146,11 +146,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfi
 		{
 			StringBuilder sb = new StringBuilder ();
 			sb.Append ("Config Name " + this.getName () + " priority " + this.getPriority () + " identity namingOptions ");
-			foreach (BackendIdentityOption option in this.getBackendIdentityOptions ()) {
+			foreach (BackendIdentityOption option in this.getBackendIdentityOptions () ?? new BackendIdentityOption[0]) {
 				sb.Append (option.ToString () + " : ");
 			}
 			sb.Append (" and discovery conditions");
-			foreach (BackendDiscoveryCondition condition in this.getDiscoveryConditions ()) {
+			foreach (BackendDiscoveryCondition condition in this.getDiscoveryConditions () ?? new BackendDiscoveryCondition[0]) {
 				sb.Append (condition.ToString () + " : ");
 			}
 			return sb.ToString ();
