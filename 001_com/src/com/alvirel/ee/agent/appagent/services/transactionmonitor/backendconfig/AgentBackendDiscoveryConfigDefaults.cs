@@ -143,7 +143,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.backendconfi
             JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Host", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.HOST));
             JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Port", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.PORT));
             JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Database", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.SCHEMA));
-            JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Vendor", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.PORT));
+            JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Vendor", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.VENDOR));
             JDBC_IDENTIFICATION_PROPERTIES_MAP.put("Version", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.MAJOR_VERSION));
             JDBC_IDENTIFICATION_PROPERTIES_MAP.put("URL", EnumHelper.getNameForEnumConstant(JDBCExitCallConstants.URL));
 
