@@ -101,8 +101,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				return ADDRegistrationResponse.getNullADDRegistrationResponse();
 			}
 
-			// This filtered list is only logged; the request below is built from the full adds
-			// list, blacklisted keys included.
+			// This filtered list is logged and the request below is built from it, so
+			// blacklisted keys are left out.
 			IList<ApplicationDiagnosticData> applicationADDs = new List<ApplicationDiagnosticData>();
 
 			foreach (ApplicationDiagnosticData addData in adds)
@@ -123,7 +123,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 			IBTRegistrationRequest registroRequest = getBtRegistrationRequest(btLogger);
 			registroRequest.setComponentNodeId(configChannel.getNodeIDString());
-			registroRequest.registerApplicationDiagnosticData(adds);
+			registroRequest.registerApplicationDiagnosticData(applicationADDs);
 
 			IHttpExecutionResponse response = registroRequest.sendRequest();
 			// Transport or HTTP failures leave the blacklist untouched, so the same ADDs are
@@ -209,7 +209,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 						IList<string> failedToRegistADDs = null;
 						// Any sent ADD without a non-negative id is blacklisted here, so keys
 						// rejected above are flagged a second time.
-						foreach (ApplicationDiagnosticData appADD in adds)
+						foreach (ApplicationDiagnosticData appADD in applicationADDs)
 						{
 							string addId = appADD.getKey();
 							if (!registeredADDNames.containsKey(addId))
