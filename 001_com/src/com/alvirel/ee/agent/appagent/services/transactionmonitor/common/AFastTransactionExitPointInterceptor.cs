@@ -321,7 +321,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
           if (isDebugEnabled) {
             logger.Debug($"hostResolver=true, compId={currentExitCall.getComponentID()}");
           }
-          if (currentExitCall.getComponentID() == null && currentExitCall.getExitCallInfo() == null && this.isFirstInChainOrNotCustomExitCall(currentExitCall, isFirstInChainExitCall) && !this.identifyBackend(currentExitCall, invokedObject, className, methodName, paramValues, null, null, currentTransaction)) {
+          if (currentExitCall.getComponentID() == null && currentExitCall.getExitCallInfo() == null && this.isFirstInChainOrNotCustomExitCall(currentExitCall, isFirstInChainExitCall) && !this.identifyBackend(currentExitCall, invokedObject, className, methodName, paramValues, null, null, requestDataStore)) {
             if (this.isTransactionCorrelationOnMethodBegin(transformationId)) {
               this.setupCorrelation(currentTransaction, currentExitCall, invokedObject, className, methodName, paramValues, null, null, transformationId, btContext.isDoNotPropagate());
             }
@@ -517,12 +517,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
           EUMContext.notifyEUMContextOnExitCallEnd(currentTransaction);
           this.addDataForAnalytics(invokedObject, className, paramValues, currentTransaction, currentExitCall, collectDataForAnalytics);
           requestDataStore.setCurrentExitCall(null);
+          if (thrownException != null)
+          {
+            this.recordSpanError(thrownException);
+          }
+          this.endSpan();
         }
-        if (thrownException != null)
-        {
-          this.recordSpanError(thrownException);
-        }
-        this.endSpan();
       }
       if (isTraceEnabled) {
         logger.Trace("onMethodEndTracked exiting normally");
