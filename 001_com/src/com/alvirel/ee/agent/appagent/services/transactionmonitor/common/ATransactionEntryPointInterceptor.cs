@@ -763,7 +763,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         protected internal virtual bool identifyLiveModeTransientBT(object invokedObject, string className, string methodName,
                                                                     object[] paramValues, int transformationId)
         {
-            ITransientSessionOperationsHandler handler = LifeCycleManager.getAgentTransientEventManager().getOperationsHandler(TransientOperationConstants.SESSION_TYPE.LIVE_MODE);
+            ITransientSessionOperationsHandler handler = LifeCycleManager.getAgentTransientEventManager()?.getOperationsHandler(TransientOperationConstants.SESSION_TYPE.LIVE_MODE);
             if (handler == null)
             {
                 return false;
@@ -1136,7 +1136,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                         }
                     }
 
-                    if (context.getEUMContext() != null) {
+                    if (snapshot != null && context.getEUMContext() != null) {
                         context.getEUMContext().notifySnapshotTaken(snapshot.getPolicy(), true);
                     }
 
