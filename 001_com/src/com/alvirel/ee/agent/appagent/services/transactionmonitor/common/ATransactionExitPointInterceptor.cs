@@ -806,9 +806,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             }
             propagateTransactionContext(env, context);
             // W3C trace headers follow the correlation header, and only when trace propagation is
-            // enabled and a trace context exists. A null configuration here would throw, as the
-            // no-injector constructor leaves it null.
-            if (traceContextConfiguration.isPropagationEnabled() && context != null && context.getTraceContext() != null) {
+            // enabled and a trace context exists. A null configuration, as the no-injector
+            // constructor leaves it, sends no trace headers.
+            if (traceContextConfiguration != null && traceContextConfiguration.isPropagationEnabled() && context != null && context.getTraceContext() != null) {
                 propagateTraceContext(env, context.getTraceContext());
             }
             currentExitCall.setPropogatedContext(true);
