@@ -54,7 +54,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         public void removeExitCall(CurrentExitCall cec)
         {
-            if (cec == null)
+            if (cec == null || cecId == null)
             {
                 return;
             }
