@@ -116,13 +116,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				return false;
 			}
 			BTInfo info = (BTInfo) o;
-			// Throws if this instance's internalName is null, although GetHashCode tolerates a
+			// A null internalName matches only another null name, as GetHashCode tolerates a
 			// null name.
-			if (!internalName.Equals(info.getInternalName()))
+			if (!string.Equals(internalName, info.getInternalName()))
 			{
 				return false;
 			}
-			if (!type.Equals(info.getType()))
+			if (!string.Equals(type, info.getType()))
 			{
 				return false;
 			}
