@@ -198,7 +198,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             numSets.incrementAndGet();
             // set returns true when the caller had to wait. numSets counts every call, and the
             // ratio of waits to sets decides whether queues are added.
-            if (queues[getQueueIndex()].set(metricValue, metricAggregator))
+            int idx = getQueueIndex();
+            if (queues[idx].set(metricValue, metricAggregator))
             {
                 numWaits.incrementAndGet();
             }
