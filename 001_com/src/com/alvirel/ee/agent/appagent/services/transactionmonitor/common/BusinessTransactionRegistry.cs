@@ -329,17 +329,17 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
       // with.
       if (localUnRegisteredTransactions != null)
       {
-        ((IBoundedCollection)localUnRegisteredTransactions).setNewUpperBound(maxTransactions);
+        ((IBoundedCollection)localUnRegisteredTransactions).setNewUpperBound(this.maxTransactions.get());
       }
 
       if (registeredBTInfos != null)
       {
-        ((IBoundedCollection)registeredBTInfos).setNewUpperBound(maxTransactions);
+        ((IBoundedCollection)registeredBTInfos).setNewUpperBound(this.maxTransactions.get());
       }
 
       if (registeredTransactions != null)
       {
-        ((IBoundedCollection)registeredTransactions).setNewUpperBound(maxTransactions);
+        ((IBoundedCollection)registeredTransactions).setNewUpperBound(this.maxTransactions.get());
       }
     }
 
