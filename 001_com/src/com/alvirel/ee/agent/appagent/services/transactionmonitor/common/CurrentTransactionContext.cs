@@ -994,10 +994,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				// if the request header asked for a snapshot, take the snapshot and stitch it up to the particular transaction.
 				if (btSnapshotEnabled != null)
 				{
-					// Convert.ToBoolean accepts only "true" or "false", case-insensitive and
-					// trimmed, and throws FormatException for any other header text. A header
+					// bool.TryParse accepts only "true" or "false", case-insensitive and
+					// trimmed, and yields false for any other header text. A header
 					// present with "false" returns false without looking further.
-					return Convert.ToBoolean(btSnapshotEnabled);
+					bool.TryParse(btSnapshotEnabled, out mustTakeSnapshot);
+					return mustTakeSnapshot;
 				}
 			}
 			return mustTakeSnapshot;
