@@ -129,8 +129,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            // A null subtype on this side matches any subtype on the other side. This check is not
-            // symmetric, while the hash includes the subtype only when it is set.
+            // A null subtype matches only a null subtype, in line with the hash, which includes
+            // the subtype only when it is set.
             if (exitPointSubtype != null)
             {
                 if (exitCallInfo.exitPointSubtype == null)
@@ -142,6 +142,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 {
                     return false;
                 }
+            }
+            else if (exitCallInfo.exitPointSubtype != null)
+            {
+                return false;
             }
 
             if ((identifyingProperties != null) ? (!EqualsUtil.safeCompareStringMapEqualsValueIgnoreCase(identifyingProperties, exitCallInfo.identifyingProperties)) : (exitCallInfo.identifyingProperties != null))
