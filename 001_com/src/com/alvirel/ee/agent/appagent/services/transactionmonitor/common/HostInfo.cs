@@ -141,12 +141,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				result = 37 * result + port.GetHashCode();
 			}
 
-			if (componentID != null)
+			if (host == null && componentID != null)
 			{
 				result = 37 * result + componentID.GetHashCode();
 			}
 
-			if (backendCallID != null)
+			if (host == null && componentID == null && backendCallID != null)
 			{
 				result = 37 * result + backendCallID.GetHashCode();
 			}
