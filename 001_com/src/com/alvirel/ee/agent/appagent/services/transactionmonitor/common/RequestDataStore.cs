@@ -457,7 +457,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common{
 		public virtual IList<SnapshotExitCall> getQueries() {
 			SqlQueryMapsHolder queryMapHolder = getSqlQueryMapsHolder();
 			if (queryMapHolder.getSqlQueriesMap(false) == null && queryMapHolder.getPsBatchSqlQueriesMap(false) == null) {
-				return AgentCollectionHelper.emptyList<SnapshotExitCall>();
+				return getCRCQueries();
 			}
 			List<SnapshotExitCall> list = map2list(queryMapHolder.getSqlQueriesMap(false), queryMapHolder.getPsBatchSqlQueriesMap(false));
 			// CRC queries are appended after the current ones.
