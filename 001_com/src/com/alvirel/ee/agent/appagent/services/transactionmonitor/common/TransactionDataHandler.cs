@@ -277,10 +277,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         }
 
         /// <summary>
-        /// Dereferences transaction without a null check, unlike reportMetric.
+        /// Reports nothing when there is no transaction, like reportMetric.
         /// </summary>
         virtual public void reportSegment(ICurrentTransactionContext context)
         {
+            if (transaction == null)
+            {
+                return;
+            }
             // The context itself is passed as the socket usage source.
             reportSocketUsage(context);
             resourceHandler.reportMetrics(totalTime);
