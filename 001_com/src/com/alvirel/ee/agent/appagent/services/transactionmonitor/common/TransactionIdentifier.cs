@@ -28,8 +28,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         }
 
         /// <summary>
-        /// A correlation header fills all three parts; a plain ID sets only the GUID and leaves the
-        /// other fields as they were, while the hash then covers just the GUID.
+        /// A correlation header fills all three parts; a plain ID sets the GUID and clears the
+        /// other fields, while the hash then covers just the GUID.
         /// </summary>
         public virtual void reset(string transactionId, bool isCorrelationHeader)
         {
@@ -45,6 +45,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             else
             {
                 requestGuid = transactionId;
+                snapshotSequenceString = null;
+                callerChain = AgentCollectionHelper.emptyList<ComponentLink>();
                 calculateHashCode(requestGuid, null, null);
             }
         }
