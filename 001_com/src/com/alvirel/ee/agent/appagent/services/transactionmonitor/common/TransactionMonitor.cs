@@ -668,7 +668,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
 				this.logger.Debug($"Analytics:notifyTransactionStart: {currentTransactionContext.getTransaction().getId()}");
 				analyticsCollector.notifyTransactionStart(currentTransactionContext);
 			} else {
-				this.logger.Debug($"Analytics:Did not notifyTransactionStart: {currentTransactionContext.getTransaction().getId()} reason:enabled={analyticsCollector.isEnabled()}, enabled for tx={this.shouldReportToAnalytics(currentTransactionContext)}");
+				this.logger.Debug($"Analytics:Did not notifyTransactionStart: {currentTransactionContext.getTransaction()?.getId()} reason:enabled={analyticsCollector.isEnabled()}, enabled for tx={this.shouldReportToAnalytics(currentTransactionContext)}");
 			}
 
 			// SocketEvents:  Time Tx start
@@ -1898,7 +1898,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common {
 			} else if (propertyName.Equals("use-old-servlet-split-for-get-parm-value-rule")) {
 				useOldServletSplitOnGetParameterRule = StringOperations.safeParseBoolean(newPropertyValue, useOldServletSplitOnGetParameterRule);
 			} else if (propertyName.Equals("enable-resultset-tracking")) {
-				ResultSetTracker.disabled = StringOperations.safeParseBoolean(newPropertyValue, false);
+				ResultSetTracker.disabled = !StringOperations.safeParseBoolean(newPropertyValue, true);
 			} else if (propertyName.Equals("deadlock-detection-interval-in-seconds")) {
 				// deadlockDetector is created in initialize and is not null-checked here, so this
 				// key must not be applied before initialize.
