@@ -116,6 +116,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
                 {
                     logger.Debug("InstrumentationPoint validation failed. No continuous transaction will be discovered");
                 }
+                if (state != null)
+                {
+                    base.onMethodEndTracked(state, invokedObject, className, methodName, paramValues, thrownException, returnValue, transformationId);
+                }
                 return;
             }
 
