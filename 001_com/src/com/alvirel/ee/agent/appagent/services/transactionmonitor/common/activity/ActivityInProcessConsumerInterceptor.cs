@@ -133,10 +133,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 
             // A transient wrapper is unwrapped first; the thread is flagged as inside a transient
             // BT even when no inner correlation exists.
+            var insideTransient = false;
             if (correlationInfo is TransientTransactionIdentificationContextWrapper wrapper)
             {
                 correlationInfo = wrapper.getInnerTransactionIdentificationContext();
                 TransactionMonitor.getBTContext().setInsideTransientBT(true);
+                insideTransient = true;
                 if (correlationInfo == null)
                 {
                     logger.Debug("transient bt no correlation found");
@@ -187,8 +189,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
                             // downstream correlation carries the registered id.
                             TransactionMonitor.setUpCorrelationSelfCleanup(
                                 CorrelationHeaders.create(transactionCorrelationHeader));
-                            return setupAffinityAndCallOnMethodBegin(invokedObject, className, methodName, paramValues,
-                                transformationId, isDebug, activityContext);
+                            return clearTransientOnNull(setupAffinityAndCallOnMethodBegin(invokedObject, className, methodName, paramValues,
+                                transformationId, isDebug, activityContext), insideTransient);
                         }
                     }
                     else
@@ -218,7 +220,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
                                 }
                             }
 
-                            return onMethodBeginTrackedReturn;
+                            return clearTransientOnNull(onMethodBeginTrackedReturn, insideTransient);
                         }
                         else
                         {
@@ -246,7 +248,16 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
             }
 
 
-            return null;
+            return clearTransientOnNull(null, insideTransient);
+        }
+
+        private object clearTransientOnNull(object result, bool insideTransient)
+        {
+            if (result == null && insideTransient)
+            {
+                transactionMonitoringService.get().getTransactionMonitorInstance().getBTContext().setInsideTransientBT(false);
+            }
+            return result;
         }
 
         protected internal virtual CustomActivityContext getCustomActivityContext(int transformationId)
@@ -355,11 +366,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
                     && windowsTxId != null
                 ) {
                 ICurrentRequestContext requestContext = btContext.getCurrentRequestContext();
-                // The state is unboxed as a byte here, so this branch relies on
-                // onMethodBeginTracked having returned a byte state, not null or the transient
-                // marker, whenever a request context exists. Bit 1 means this call owns the
+                // Only a byte state is checked here; null or the transient marker counts as not
+                // owning the request context. Bit 1 means this call owns the
                 // current request context.
-                if (requestContext != null && (((byte?)state).Value & 1 /*own CRC*/) > 0) {
+                if (requestContext != null && state is byte ownState && (ownState & 1 /*own CRC*/) > 0) {
                     if (requestContext.isTransactionIdentificationDisabled()) {
                         if (isDebug) {
                             logger.Debug($"transaction continuation info reset due to transaction identification disabled {btContext.getInProcessCorrelationInfo()}");
