@@ -65,7 +65,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
             ITransactionMonitor transactionMonitor = transactionMonitoringService.get().getTransactionMonitorInstance();
             ICurrentTransactionContext ctc = transactionMonitor.getCurrentTransaction();
             // With both a transaction and a begin state present, the base end routine is called
-            // twice: first with the merged state, then with the original state.
+            // once, with the merged state.
             if (ctc != null && state != null)
             {
                 object mergedStatus = state;
@@ -79,9 +79,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
                 mergedStatus = InterceptorStateUtils.mergeStatus(mergedStatus, (byte?)2);
 
                 base.onMethodEndTracked(mergedStatus, invokedObject, className, methodName, paramValues, thrownException, returnValue, transformationId);
+                return;
             }
 
-            // Runs in every case, so when there is no transaction or no state, only the original
+            // Runs only when there is no transaction or no state, so only the original
             // state reaches the base routine.
             base.onMethodEndTracked(state, invokedObject, className, methodName, paramValues, thrownException, returnValue, transformationId);
         }
