@@ -580,10 +580,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
           if (attributeMapForElement != null)
             activityNamingRule1.setPriority(StringOperations.safeParseInteger(attributeMapForElement.get("priority"), 1));
           Element dataGathererConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(ruleElem, "data-gatherer-config");
-          // When the rule has no <data-gatherer-config> child, this element is null and is passed
-          // on as it is.
-          MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(dataGathererConfigElem);
-          activityNamingRule1.setPayloadPointerConfig(invocationDataGathererConfig);
+          // When the rule has no <data-gatherer-config> child, this element is null and the
+          // payload pointer is left unset.
+          if (dataGathererConfigElem != null)
+          {
+            MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(dataGathererConfigElem);
+            activityNamingRule1.setPayloadPointerConfig(invocationDataGathererConfig);
+          }
           StringMatch[] stringMatchArray1 = AgentXMLParseUtility.parseStringMatches(ruleElem, "include-package");
           activityNamingRule1.setIncludePackagesConfig(stringMatchArray1);
           StringMatch[] stringMatchArray2 = AgentXMLParseUtility.parseStringMatches(ruleElem, "exclude-package");
