@@ -72,7 +72,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add
 				responseFromSuccessfulFastTrackADDs.getVerifiedRegisteredADDs().put(@add.getKey(), @add.getId());
 				// The pool yields registered items; removing them from the blacklist can clear the
 				// limit flag before the check below runs.
-				removeFromBlacklist(@add.getName());
+				removeFromBlacklist(@add.getKey());
 			}
 
 			if (addsToRegister.Count == 0)
@@ -120,10 +120,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add
 					return ADDRegistrationResponse.getNullADDRegistrationResponse();
 				}
 
-				// The full input list is passed rather than the filtered one, so items skipped as
-				// blacklisted are also absent from the response and are blacklisted and queued for
-				// retry again.
-				ADDRegistrationResponse inspectedADDRegistrationResponse = processADDRegistrationResponse(addsToRegister, logger, addSenderResponse.request, addSenderResponse.response);
+				// The filtered list is passed, so items skipped as blacklisted are not blacklisted
+				// and queued for retry again.
+				ADDRegistrationResponse inspectedADDRegistrationResponse = processADDRegistrationResponse(addsNotBlacklisted, logger, addSenderResponse.request, addSenderResponse.response);
 				if (hasSuccessfulFastTrackADDs)
 				{
 					// Ids from the retry chain are merged into the live response, so a key present
@@ -135,8 +134,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.add
 			catch (ResponseReadException ex)
 			{
 				logger.Error(ex, "Error in processing response from controller");
-				// Ids drained from the successful pool earlier in this call are not returned on
+				// Ids drained from the successful pool earlier in this call are still returned on
 				// this path.
+				if (hasSuccessfulFastTrackADDs)
+				{
+					return responseFromSuccessfulFastTrackADDs;
+				}
 				return ADDRegistrationResponse.getNullADDRegistrationResponse();
 			}
 		}
