@@ -586,10 +586,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 		}
 
 		private static bool compareNamingSubOptions(AgentBackendIdentityOption agentBackendIdentityOption, AgentBackendIdentityOption defaultAgentBackendIdentityOption) {
-			if ((agentBackendIdentityOption.getNamingActions() == null || agentBackendIdentityOption.getNamingActions().Length == 0) && defaultAgentBackendIdentityOption.getNamingActions() == null || defaultAgentBackendIdentityOption.getNamingActions().Length == 0) {
+			if ((agentBackendIdentityOption.getNamingActions() == null || agentBackendIdentityOption.getNamingActions().Length == 0) && (defaultAgentBackendIdentityOption.getNamingActions() == null || defaultAgentBackendIdentityOption.getNamingActions().Length == 0)) {
 				return true;
 			} else {
-				return EqualsUtilHelper.arrayEquals(agentBackendIdentityOption.getNamingOptions(), defaultAgentBackendIdentityOption.getNamingOptions());
+				return EqualsUtilHelper.arrayEquals(agentBackendIdentityOption.getNamingActions(), defaultAgentBackendIdentityOption.getNamingActions());
 			}
 		}
 
