@@ -519,6 +519,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 									disableHTTPMonitoring = true;
 									break;
 								case TransactionExitPointType.RMI:
+								case TransactionExitPointType.DOTNETRemoting:
 									disableRMIMonitoring = true;
 									break;
 								case TransactionExitPointType.THRIFT:
