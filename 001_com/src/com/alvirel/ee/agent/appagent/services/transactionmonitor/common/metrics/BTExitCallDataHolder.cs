@@ -284,7 +284,15 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 					perfDataHolder = newPerfDataHolder;
 				}
 			}
-			updateNanosecondAggregator(perfDataHolder, toCompId, exitType, callerChain, exitPointName, isElapsedTimeInNanos, exitComponent, componentID);
+			if ((isElapsedTimeInNanos) && (perfDataHolder.getAvgResponseTimeInNanosAggregator() == null))
+			{
+				IMetricAggregator resultAggregators = btPerformanceDataHolder.safeGetMetricAggregator(new BTIncomingExitCallPerformanceCounter(componentID, BTPerformanceCounterType.AVERAGE_RESPONSE_TIME_IN_NANOS, callerChain, exitType, exitPointName, toCompId, exitComponent));
+
+				if (resultAggregators != null)
+				{
+					perfDataHolder.setAvgResponseTimeInNanosAggregator(resultAggregators);
+				}
+			}
 			return perfDataHolder;
 		}
 
