@@ -197,7 +197,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		/// after releasing it.
 		/// </summary>
 		public override void release() {
-			if (canRecycleField && cache.get() == null) {
+			if (canRecycleField && cache.get() == null && GetType() == typeof(BTExitCallPerformanceCounter)) {
 				recycle();
 				cache.set(this);
 			}
@@ -206,6 +206,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		protected internal override void recycle() {
 			base.recycle();
 			exitType = null;
+			exitPointName = null;
 			toComponent = null;
 			exitCallInfo = null;
 		}
