@@ -34,7 +34,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			this.addTypeToMetricIdentifier = addTypeToMetricIdentifier;
 		}
 
-		public  ComponentExitCallCustomMetricCounter(long reportingComponentID, BTPerformanceCounterType? type, TransactionExitPointType? exitPointType, string toComponent, string customMetricName, bool addTypeToMetricIdentifier, string exitPointName, AExitComponent exitComponent) : base(reportingComponentID, null, type, exitPointType, toComponent,exitPointName, exitComponent)
+		public  ComponentExitCallCustomMetricCounter(long reportingComponentID, BTPerformanceCounterType? type, TransactionExitPointType? exitPointType, string toComponent, string customMetricName, bool addTypeToMetricIdentifier, string exitPointName, AExitComponent exitComponent) : base(reportingComponentID, null, type, exitPointType, null, toComponent, exitPointName, exitComponent)
 		{
 			this.customMetricName = customMetricName;
 			this.addTypeToMetricIdentifier = addTypeToMetricIdentifier;
