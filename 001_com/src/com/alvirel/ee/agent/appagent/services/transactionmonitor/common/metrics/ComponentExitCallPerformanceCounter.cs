@@ -159,9 +159,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 					return false;
 				}
 
-                // Same instance always matches here. Otherwise a null exitComponent never equals
-                // anything, so such counters match only themselves.
-                if (!ReferenceEquals(this, ob) && (exitComponent == null || !exitComponent.Equals(ob.exitComponent)))
+                // Same instance always matches here. Otherwise a null exitComponent equals only
+                // another null exitComponent.
+                if (!ReferenceEquals(this, ob) && (exitComponent == null ? ob.exitComponent != null : !exitComponent.Equals(ob.exitComponent)))
                 {
                     return false;
                 }
