@@ -68,8 +68,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			ComponentJMSExitCallPerformanceCounter ob = (ComponentJMSExitCallPerformanceCounter)o;
             if (base.Equals(ob))
             {
-                // A null fromComponent throws here. Hashing tolerates null, but equality does not.
-                if (!fromComponent.Equals(ob.getFromComponent()))
+                // A null fromComponent is compared safely here, as hashing also tolerates null.
+                if (!string.Equals(fromComponent, ob.getFromComponent()))
                 {
                     return false;
                 }                
