@@ -253,9 +253,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 					// Unresolved backends are named by their full wrapped id, since no target
 					// component is known for them.
 					root.addMetricLink("To", fullBackendIdIsUnresolved ? fullBackendId : toComponent);
-					root.addMetricLink("From:App", fromAppId);
-					root.addMetricLink("Exit Call", getExitType());
-					root.addMetricLink("To", toComponent);
 					break;
 
 				case MetricType.BT_METRIC_FOR_DOWNSTREAM_BT_SYNC:
