@@ -59,10 +59,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 
 			CustomInfoPointMetricPerformanceCounter that = (CustomInfoPointMetricPerformanceCounter) o;
 
-			// Equality uses the id through the base class plus counterName. Type feeds the hash
-			// but is not compared here, so counters that differ only in type are equal while their
-			// hashes differ.
-			return counterName.Equals(that.counterName);
+			// Equality uses the id through the base class plus counterName and type, so counters
+			// that differ only in type are not equal.
+			return counterName.Equals(that.counterName) && type == that.type;
 		}
 	}
 }
