@@ -221,7 +221,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			{
 				logger.Trace($"reportAverageCustomMetric for info point id={id}, counterName={counterName}");
 			}
-			getAverageCustomMetricAggregator(counterName, id, infoPointContext).report(value);
+			getAverageCustomMetricAggregator(counterName, id, infoPointContext)?.report(value);
 		}
 
 		/// <summary>Reports sum custom metric for a info-point.</summary>
