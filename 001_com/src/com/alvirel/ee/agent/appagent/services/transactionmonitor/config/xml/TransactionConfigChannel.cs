@@ -771,6 +771,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml
                 {
                     var seMatchConfigs = entryPointVsMatchConfigurations.get(entryPointType);
                     var seEntryPointDelegate = TransactionMonitoringService.getEntryPointDelegate(entryPointType);
+                    // Types without a registered delegate are skipped.
+                    if (seEntryPointDelegate == null)
+                    {
+                        continue;
+                    }
                     // A started delegate is reconfigured; one that has not started receives its
                     // initial configuration.
                     if (seEntryPointDelegate.isStarted())
