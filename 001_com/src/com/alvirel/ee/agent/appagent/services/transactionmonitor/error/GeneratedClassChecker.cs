@@ -26,12 +26,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error
          *  weblogic.wsee.jaxws.JAXWSAccessFilter$EjbExceptionFilter_WLStub
 		 */
 
-		private const string GENERATED_FORMAT_STRING = "generated{{0}}";
+		private const string GENERATED_FORMAT_STRING = "generated{{{0}}}";
 		/// <summary>
 		/// The doubled braces are format escapes, so the output keeps literal braces around the
 		/// pattern, such as "generated{weblogic..*_WLStub}".
 		/// </summary>
-		private const string GENERATED_START_END_FORMAT_STRING = "generated{{0}.*{1}}";
+		private const string GENERATED_START_END_FORMAT_STRING = "generated{{{0}.*{1}}}";
 
 		private static readonly IList<string> CONTAINS_DEFAULTS = CollectionHelper.asList("$$EnhancerByCGLIB$$", "$$EnhancerBySpringCGLIB$$", "$$FastClassByCGLIB$$");
 
