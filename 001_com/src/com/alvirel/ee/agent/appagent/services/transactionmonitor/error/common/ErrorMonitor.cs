@@ -78,6 +78,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		private volatile HttpErrorCodeConfig[] httpErrorCodeConfigs;
 		/// <summary>
+		/// The window of codes the reporter lets through, widened by the app-level ranges and
+		/// those of every BT while a configuration is applied.
+		/// </summary>
+		private ADInteger minErrors;
+		private ADInteger maxErrors;
+		/// <summary>
 		/// Class constructor
 		/// </summary>
 		/// <returns> None </returns>
@@ -398,6 +404,17 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		private void applyHttpErrorCodeConfiguration(ErrorConfiguration errorConfig)
 		{
+			TransactionMonitor tm = TransactionMonitoringService.getTransactionMonitor();
+			minErrors = null;
+			maxErrors = null;
+			// When default HTTP error codes are enabled, the static default range seeds the
+			// min/max window and configured ranges can only widen it. When they are not enabled
+			// and every range is disabled or none is given, both bounds stay null.
+			if (tm.isEnableDefaultHTTPErrorCode())
+			{
+				minErrors = new ADInteger(HttpErrorCodeConfig.getStaticErrorRange().getLowerBound());
+				maxErrors = new ADInteger(HttpErrorCodeConfig.getStaticErrorRange().getUpperBound());
+			}
 			applyAppLevelHttpErrorCodeConfig(errorConfig);
 			applyBTLevelHttpErrorCodeConfig(errorConfig.getEntityErrorConfigurations());
 		}
@@ -405,6 +422,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 		private void applyAppLevelHttpErrorCodeConfig(ErrorConfiguration errorConfig)
 		{
 			httpErrorCodeConfigs = applyHttpErrorCodeConfigurationInternal(errorConfig.getHttpErrorReturnCodes());
+			setCapturingErrorURLs();
 			if (httpErrorCodeConfigs.Length > 0)
 			{
 				logger.Info($"HTTP Error codes set to {CollectionHelper.collectionToString(httpErrorCodeConfigs)}");
@@ -439,18 +457,6 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		private HttpErrorCodeConfig[] applyHttpErrorCodeConfigurationInternal(HttpErrorReturnCode[] codes)
 		{
-			TransactionMonitor tm = TransactionMonitoringService.getTransactionMonitor();
-			ADInteger minErrors = null;
-			ADInteger maxErrors = null;
-			// When default HTTP error codes are enabled, the static default range seeds the
-			// min/max window and configured ranges can only widen it. When they are not enabled
-			// and every range is disabled or none is given, both bounds stay null.
-			if (tm.isEnableDefaultHTTPErrorCode())
-			{
-				minErrors = new ADInteger(HttpErrorCodeConfig.getStaticErrorRange().getLowerBound());
-				maxErrors = new ADInteger(HttpErrorCodeConfig.getStaticErrorRange().getUpperBound());
-			}
-
 			List<HttpErrorCodeConfig> codeList = new List<HttpErrorCodeConfig>();
 			if (codes != null)
 			{
@@ -475,12 +481,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 					codeList.Add(new HttpErrorCodeConfig(code.getName(), code.getLowerBound(), code.getUpperBound(), code.isDisable()));
 				}
 			}
-			// Each call replaces the reporter's window with the bounds worked out from this array
-			// alone.
+			// Each call hands the reporter the window widened so far, so after the last BT it
+			// covers the app-level ranges and those of every BT.
 			errorCodeInterceptorHelper.setMinMaxErrors(minErrors, maxErrors);
-			// This reads the httpErrorCodeConfigs field as it stands at this point. The caller
-			// assigns the returned array to that field only after this method returns.
-			setCapturingErrorURLs();
 			return CollectionHelper.collectionToArray<HttpErrorCodeConfig>(codeList, new HttpErrorCodeConfig[codeList.Count]);
 		}
 
