@@ -80,7 +80,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		public override bool Equals(object obj)
 		{
-			return realErrorObject.Equals(obj);
+			ProxyErrorObject other = obj as ProxyErrorObject;
+			return realErrorObject.Equals(other != null ? other.realErrorObject : obj);
 		}
 
 		public override string ToString()
