@@ -179,9 +179,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 						}
 					}
 				}
-				// The loop stops before index n, so after trimming cause[n] itself is left out of
-				// the hash.
-				for (int i = 0; i < n; i++)
+				// The loop runs through index n, so every cause frame left after trimming is
+				// hashed.
+				for (int i = 0; i <= n; i++)
 				{
 					if (cause[i] != null)
 					{
