@@ -26,8 +26,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger
 		{
 			tm = TransactionMonitoringService.getTransactionMonitor();
 			var injector = LifeCycleManager.getInjector();
-			// The scrubber is null when no injector exists, and masking later dereferences it
-			// without a check.
+			// The scrubber is null when no injector exists; masking is then skipped.
 			sensitiveDataScrubber = injector?.getSensitiveDataScrubber();
 		}
 
@@ -64,7 +63,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger
 							// still use up numbers.
 							int errorNumber = dataStore.getNextErrorLogMessageCounter();
 							IErrorObject errorObject1 = new LoggerMessageErrorObject(loggerName, message, key, errorNumber);
-							IErrorObject errorObject = sensitiveDataScrubber.maskErrorObjectIfSensitive(errorObject1);
+							IErrorObject errorObject = sensitiveDataScrubber != null ? sensitiveDataScrubber.maskErrorObjectIfSensitive(errorObject1) : errorObject1;
 							if (logger.IsDebugEnabled)
 							{
 								logger.Debug("Reporting Log Message [" + errorObject.getEventSummary() + "] for [" + key + "], @" + (btContext != null ? btContext.getCurrentTransaction().ToString() : "NULL"));
