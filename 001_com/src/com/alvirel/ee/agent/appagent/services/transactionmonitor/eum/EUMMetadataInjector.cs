@@ -228,10 +228,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum
                     {
                         if (("allow_bt_cookie").Equals(requestCookie.getName()))
                         {
-                            // Convert.ToBoolean accepts only "True" or "False" in any case, with
-                            // surrounding spaces allowed; any other value throws FormatException,
-                            // and a null value gives false.
-                            return Convert.ToBoolean(requestCookie.getValue());
+                            // bool.TryParse accepts only "True" or "False" in any case, with
+                            // surrounding spaces allowed; any other value, or a null value,
+                            // gives false.
+                            bool consentGiven;
+                            return bool.TryParse(requestCookie.getValue(), out consentGiven) && consentGiven;
                         }
                     }
                 }
