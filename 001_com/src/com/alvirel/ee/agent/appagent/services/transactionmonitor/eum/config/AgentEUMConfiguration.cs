@@ -228,7 +228,7 @@ public class AgentEUMConfiguration : com.alvirel.ee.agent.appagent.kernel.spi.IS
 
         injectedJSTemplate = value;
 
-        logger.Info("EUM injected JS code template: " + value.Substring(0, Math.Min(value.Length, 80)) + "...");
+        logger.Info("EUM injected JS code template: " + (value == null ? "null" : value.Substring(0, Math.Min(value.Length, 80))) + "...");
     }
 
     void setAppKey (String value)
