@@ -50,12 +50,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config
 
         internal bool isEUMEnabled(EUMATTRIBUTETYPE eumtype)
         {
-            // Both ASP.NET and MVC types read the aspdotnet flag, so the aspdotnetmvc flag has no
-            // effect here.
+            // The ASP.NET type reads the aspdotnet flag and the MVC type reads the aspdotnetmvc
+            // flag.
             if (EUMATTRIBUTETYPE.ASPDOTNET.Equals(eumtype)
                     || EUMATTRIBUTETYPE.ASPDOTNETMVC.Equals(eumtype))
             {
-                return aspdotnet;
+                return EUMATTRIBUTETYPE.ASPDOTNET.Equals(eumtype) ? aspdotnet : aspdotnetmvc;
             }
             return false;
         }
