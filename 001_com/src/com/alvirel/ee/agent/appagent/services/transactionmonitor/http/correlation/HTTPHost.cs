@@ -139,18 +139,18 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.correla
 		  {
 			  var urlStr = url != null ? url.ToString() : "";
 
-			  // An absolute URL is used as is; a non-empty query is joined with '#' in this
-			  // branch.
+			  // An absolute URL already carries its query, so it is used as is; the query is cut
+			  // off when query capture is off.
 			  if (urlStr.StartsWith(HTTP_PROTOCOL) || urlStr.StartsWith(HTTPS_PROTOCOL))
 			  {
-				  if (StringOperations.isEmpty(query))
+				  int queryStart = urlStr.IndexOf('?');
+				  if (queryStart == -1 || TransactionSnapshotService.isCaptureQueryParam())
 				  {
 					  displayURL = urlStr;
 				  }
 				  else
 				  {
-					  var buffer = new StringBuilder(urlStr.Length + 1 + query.Length);
-					  displayURL = buffer.Append(urlStr).Append("#").Append(query).ToString();
+					  displayURL = urlStr.Substring(0, queryStart);
 				  }
 			  }
 			  else if (StringOperations.isEmpty(query) || !TransactionSnapshotService.isCaptureQueryParam())
