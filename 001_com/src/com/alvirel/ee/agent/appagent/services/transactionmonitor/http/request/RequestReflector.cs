@@ -1029,8 +1029,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request
 				stream = _mInputStreamGetter(httpRequest);
 			if (stream == null)
 				return -1;
+			if (!stream.CanSeek)
+				return -1L;
 			Log.Trace($"GetStreamLength: Stream.Length = {stream.Length} TotalBytes = {httpRequest.TotalBytes} ContentLength = {httpRequest.ContentLength}");
-			return stream.CanSeek ? stream.Length : -1L;
+			return stream.Length;
 		}
 
 	    public override string GetPhysicalApplicationPath(Marker<IHttpRequest> request)
