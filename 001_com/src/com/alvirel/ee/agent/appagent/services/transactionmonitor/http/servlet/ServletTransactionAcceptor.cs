@@ -157,7 +157,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
     {
       if (txMonitor == null)
         txMonitor = TransactionMonitoringService.getTransactionMonitor();
-      txMonitor.setCurrentRequestContext(TransactionEntryPointTypeString.SERVLET, new BusinessTransactionType?(BusinessTransactionType.HTTP), matchPointRule, initialName);
+      txMonitor.setCurrentRequestContext(TransactionEntryPointTypeString.SERVLET, new BusinessTransactionType?(BusinessTransactionType.SERVLET), matchPointRule, initialName);
       IBTContext btContext = txMonitor.getBTContext();
       // Lets a later subordinate call create the transaction, because this entry point has not
       // created one yet.
