@@ -128,6 +128,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
                         }
                         break;
                     case URISuffixScheme.CUSTOM_EXPRESSION:
+                        if (txMonitor == null)
+                        {
+                            txMonitor = TransactionMonitoringService.getTransactionMonitor();
+                        }
                         if (suffixKey.Contains("getParameter") && shouldDeferReadingParameters(servletRequest, txMonitor))
                         {
                             setupDeferredTransactionIdentification(servletRequest, properties, segmentPrefix);
