@@ -118,16 +118,18 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc
             DataGathererConfigs dataGathererConfigs = serviceConfigData.getDataGathererConfigurations();
             if (dataGathererConfigs != null)
             {
-                // Stops at the first SQL gatherer found. The flag is only ever set to true here,
-                // so a later config without SQL gatherers leaves it true.
+                // Stops at the first SQL gatherer found. The flag is recomputed from every config
+                // that carries a gatherer list.
+                bool sqlGathererFound = false;
                 foreach (ADataGathererConfig dataGathererConfig in dataGathererConfigs.getDataGathererConfigs())
                 {
                     if (dataGathererConfig is SQLDataGathererConfig)
                     {
-                        isSqlDataGathererConfigured = true;
+                        sqlGathererFound = true;
                         break;
                     }
                 }
+                isSqlDataGathererConfigured = sqlGathererFound;
             }
             AnalyticsDynamicServiceConfig analyticsDynamicServiceConfig = serviceConfigData.getAnalyticsDynamicServiceConfig();
             if (analyticsDynamicServiceConfig != null)
