@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.jms.message;
@@ -375,10 +376,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jms
                     case JMSPropertyType.DOUBLE:
                         // Double and float compare by exact Equals, so "0.1" as FLOAT matches only
                         // a value stored as the same single-precision number.
-                        return Convert.ToDouble(messageMatchData.getValue().getMatchPattern()).Equals(jmsMessage.getDoubleProperty(name));
+                        return Convert.ToDouble(messageMatchData.getValue().getMatchPattern(), CultureInfo.InvariantCulture).Equals(jmsMessage.getDoubleProperty(name));
 
                     case JMSPropertyType.FLOAT:
-                        return Convert.ToSingle(messageMatchData.getValue().getMatchPattern()).Equals(jmsMessage.getFloatProperty(name));
+                        return Convert.ToSingle(messageMatchData.getValue().getMatchPattern(), CultureInfo.InvariantCulture).Equals(jmsMessage.getFloatProperty(name));
 
                     case JMSPropertyType.INT:
                         return Convert.ToInt32(messageMatchData.getValue().getMatchPattern()).Equals(jmsMessage.getIntProperty(name));
@@ -413,10 +414,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jms
                         return Convert.ToByte(messageMatchData.getValue().getMatchPattern()).Equals(mapMessage.getByte(name));
 
                     case JMSPropertyType.DOUBLE:
-                        return Convert.ToDouble(messageMatchData.getValue().getMatchPattern()).Equals(mapMessage.getDouble(name));
+                        return Convert.ToDouble(messageMatchData.getValue().getMatchPattern(), CultureInfo.InvariantCulture).Equals(mapMessage.getDouble(name));
 
                     case JMSPropertyType.FLOAT:
-                        return Convert.ToSingle(messageMatchData.getValue().getMatchPattern()).Equals(mapMessage.getFloat(name));
+                        return Convert.ToSingle(messageMatchData.getValue().getMatchPattern(), CultureInfo.InvariantCulture).Equals(mapMessage.getFloat(name));
 
                     case JMSPropertyType.INT:
                         return Convert.ToInt32(messageMatchData.getValue().getMatchPattern()).Equals(mapMessage.getInt(name));
