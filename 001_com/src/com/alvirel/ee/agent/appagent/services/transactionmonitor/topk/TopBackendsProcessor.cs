@@ -492,9 +492,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.topk
             {
                 var numToProcess = MAX_TO_PROCESS_PER_RUN;
                 Object exitCallObj;
-                // Poll is checked before the count, so when the cap is reached, one more item is
-                // polled and dropped.
-                while ((exitCallObj = buffer.poll()) != null && numToProcess > 0)
+                // The count is checked before polling, so once the cap is reached, remaining items
+                // stay buffered for the next run.
+                while (numToProcess > 0 && (exitCallObj = buffer.poll()) != null)
                 {
                     tbp.handleExitCallsObj(exitCallObj, false, null);
                     numToProcess--;
