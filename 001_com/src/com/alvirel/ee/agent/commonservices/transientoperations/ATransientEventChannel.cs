@@ -431,6 +431,11 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 					{
 						StringOperations.setLength(stringBuilder, 0);
 						var sessionId = channel.activeSessions.get(sessionType);
+						if (sessionId == null)
+						{
+							channel.activityTimestamps.remove(sessionType);
+							continue;
+						}
 						// The handler's endSession is called here and again through stopSession,
 						// which also removes the session's entries from both maps.
 						channel.handlers.get(sessionType).endSession(sessionId);
