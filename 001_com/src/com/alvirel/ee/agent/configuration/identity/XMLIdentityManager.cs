@@ -74,9 +74,11 @@ namespace com.alvirel.ee.agent.configuration.identity {
                 throw new ConfigException("Could not find identity xml file at:" + StringOperations.convertToCommaSeparateString(xmlFile));
             }
             // The memento holds the incomplete values as strings so another resolver can fill in
-            // the gaps. A complete identity leaves the field untouched.
+            // the gaps. A complete identity clears the field.
             if (isPartiallyResolved(agentIdentity)) {
                 saveToMemento(agentIdentity);
+            } else {
+                controllerInfoMemento = null;
             }
             return agentIdentity;
         }
@@ -325,6 +327,8 @@ namespace com.alvirel.ee.agent.configuration.identity {
                 // Configuration errors are logged and swallowed so the runnable never throws.
                 // Callers detect failure through resolutionSucceeded.
                 logger.Warn(e, "Error reading agent identity");
+            } catch (FormatException e) {
+                logger.Warn(e, "Error reading agent identity");
             }
 			logger.Debug($"{getName()} finished running");
         }
@@ -338,7 +342,7 @@ namespace com.alvirel.ee.agent.configuration.identity {
         //IResolver implementation
         public virtual bool resolutionPartiallyCompleted() {
             // True whenever configureInstance found some identity fields missing or invalid.
-            // Nothing in this class clears the memento afterwards.
+            // A later complete identity clears the memento.
             return controllerInfoMemento != null;
         }
         //IResolver implementation
