@@ -45,10 +45,9 @@ namespace com.alvirel.ee.agent.util
 
 		public void remove()
 		{
-			// Swaps out the holder atomically, so values of all threads are dropped and a
-			// concurrent remove disposes it at most once.
-			var toRemove = Interlocked.Exchange(ref _value, null);
-			toRemove?.Dispose();
+			// Swaps out the holder atomically, so values of all threads are dropped. The old
+			// holder is not disposed, as another thread may still be in get or set on it.
+			Interlocked.Exchange(ref _value, null);
 		}
 
 		/// <summary>
@@ -67,7 +66,7 @@ namespace com.alvirel.ee.agent.util
 		public void Dispose()
 		{
 			_isDisposed = true;
-			remove();
+			Interlocked.Exchange(ref _value, null)?.Dispose();
 		}
 	}
 
