@@ -49,7 +49,7 @@ namespace com.alvirel.ee.agent.util.bounded.collections
         {
             private ConcurrentReferenceHashMap.StaleEntryListener staleEntryListener_;
             public StaleEntryListenerDelegate(ConcurrentReferenceHashMap.StaleEntryListener staleEntryListener) => staleEntryListener_ = staleEntryListener;
-            public void removedValue(object a) => staleEntryListener_.removed();
+            public void removedValue(object a) => staleEntryListener_?.removed();
         }
     }
 }
