@@ -41,9 +41,9 @@ namespace com.alvirel.ee.agent.util.expression.eval
 				{
 					logger.Debug(e, $"Exception {e.ToString()}" + " caught trying to evaluate expression \"" + originalExpression + "\"");
 				}
-				// The error is returned as the value rather than thrown, so the caller's catch
-				// block is not reached from here.
-				return new RuntimeExpressionError(e);
+				// The error is thrown rather than returned as the value, so the caller's catch
+				// block handles it.
+				throw new RuntimeExpressionError(e);
 			}
 
 			return value;
