@@ -64,7 +64,7 @@ namespace com.alvirel.ee.agent.util.reflect
 
 		private static string GetFullNameNoAssembly(Type type)
 		{
-			string fullName = type.FullName;
+			string fullName = type.FullName ?? (type.IsGenericType ? type.GetGenericTypeDefinition().FullName : type.Name);
 			int index = fullName.IndexOf('[');
 			if (index != -1)
 			{
