@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
@@ -6,6 +7,7 @@ using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.configuration.impl;
+using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.service.analytics.collector;
 using com.alvirel.ee.service.analytics.common;
 using com.alvirel.ee.util.csspecific.collections;
@@ -131,6 +133,17 @@ namespace AlviRel.Agent.Tests
             Assert.Equal(new[] { "System.Byte[]", "Shop.Order", "Shop.Tiny" }, counted.Select(i => i.getClassName()));
             Assert.Equal(new[] { "SYSTEM", "APPLICATION", "CUSTOM" }, counted.Select(i => i.getProperties().get("SUB_TYPE")));
             Assert.Equal(50L, counted[1].getCount());
+        }
+
+        [Fact]
+        public void SnapshotQueryStringsAreScrubbedWithOrWithoutTheirQuestionMark()
+        {
+            var scrubber = new SensitiveDataScrubber();
+            scrubber.setUrlFilters(new List<SensitiveURLConfig> { new SensitiveURLConfig(null, "/", "CONTAINS", "/login", "password") });
+
+            // System.Web gives the query string without its '?', ASP.NET Core with it.
+            Assert.Equal("password=*****&x=1", scrubber.scrubQueryParamsWithoutUrl("http://shop/login", "password=secret&x=1"));
+            Assert.Equal("?password=*****&x=1", scrubber.scrubQueryParamsWithoutUrl("http://shop/login", "?password=secret&x=1"));
         }
     }
 }

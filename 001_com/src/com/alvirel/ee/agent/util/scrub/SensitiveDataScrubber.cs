@@ -374,10 +374,10 @@ namespace com.alvirel.ee.agent.util.scrub
 			public virtual string scrubQueryParams(string scrubbedURL, Pattern queryParamPattern, string value, bool complete)
 			{
 				// Check to see if the queryParam is present.
-				int queryParamIndex = complete ? scrubbedURL.IndexOf(QUESTION_REGEX, StringComparison.Ordinal) : 0;
+				int queryParamIndex = complete ? scrubbedURL.IndexOf(QUESTION_REGEX, StringComparison.Ordinal) : (scrubbedURL.StartsWith(QUESTION_REGEX, StringComparison.Ordinal) ? 0 : -1);
 				// A '?' in the last position means the query is empty, so there is nothing to
 				// scrub.
-				if (queryParamIndex == -1 || queryParamIndex == scrubbedURL.Length - 1)
+				if ((complete && queryParamIndex == -1) || queryParamIndex == scrubbedURL.Length - 1)
 				{
 					// No query parameters
 					return scrubbedURL;
