@@ -61,6 +61,10 @@ namespace com.alvirel.ee.agent.util.scrub
 				{
 					logger.Warn(ae, "Failed to parse sensitive url filter");
 				}
+				catch (System.FormatException fe)
+				{
+					logger.Warn(fe, "Failed to parse sensitive url filter");
+				}
 			}
 
 			// Filters are ordered by match type priority, most specific first.
@@ -166,8 +170,8 @@ namespace com.alvirel.ee.agent.util.scrub
 			{
 				if (StringOperations.isEmpty(segment) == false)
 				{
-					// A non-numeric entry throws FormatException, which the parse loop does not
-					// catch.
+					// A non-numeric entry throws FormatException, which the parse loop logs
+					// and skips.
 					adSet.add(Convert.ToInt32(segment));
 				}
 			}
