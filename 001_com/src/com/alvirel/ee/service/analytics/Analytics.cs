@@ -509,8 +509,8 @@ namespace com.alvirel.ee.service.analytics {
 
 		/// <summary>
 		/// Each delegate holds the writer master it was created with, so the sink writer task
-		/// references it hands out come from that instance. The workspace, however, reads the
-		/// current writer master from the service each time.
+		/// references it hands out come from that instance. The workspace is built on that same
+		/// instance.
 		/// </summary>
 		private class AnalyticsCollectorDelegate : AnalyticsCollectorFactory.CollectorDelegate {
 			private readonly Analytics analytics;
@@ -539,7 +539,7 @@ namespace com.alvirel.ee.service.analytics {
 					this.analytics.transactionSpy = transactionSpy;
 				}
 
-				var ws = new LocalWorkspace(analytics.writerMaster);
+				var ws = new LocalWorkspace(finalWM);
 
 				return AnalyticsHelper.createSpyMaster(tag, LOGGER, ws, analytics.headerFooterSpy, transactionSpy,
 					new UserDataSpy(
