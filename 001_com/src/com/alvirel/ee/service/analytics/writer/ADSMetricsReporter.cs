@@ -46,7 +46,7 @@ namespace com.alvirel.ee.service.analytics.writer
 				if (metricsReporterTask != null)
 				{
 					// cancel the current task and start a new one
-					shutDown();
+					metricsReporterTask.cancel(true);
 				}
 
 				writerMasterMetricsReporterTask = new WriterMasterMetricsReporterTask(this);
