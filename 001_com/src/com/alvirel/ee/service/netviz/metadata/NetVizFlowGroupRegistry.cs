@@ -1133,9 +1133,9 @@ namespace com.alvirel.ee.service.netviz.metadata
                             else
                             {
                                 unmappedCallChainSegmentsByFlowGroup.remove(flowGroup);
-                                // The mapped set is removed and then put back, so the stored set
-                                // is always the one that includes cs.
-                                ADConcurrentHashSet<CallChainSegment> callchainSegments = mappedCallChainSegmentsByFlowGroup.remove(flowGroup);
+                                // The mapped set is read in place and put back after the add, so
+                                // the stored set is the one that includes cs.
+                                ADConcurrentHashSet<CallChainSegment> callchainSegments = mappedCallChainSegmentsByFlowGroup.get(flowGroup);
                                 if (callchainSegments == null)
                                 {
                                     callchainSegments = new BoundedConcurrentHashSet<CallChainSegment>(maxCallChainSegmentCount,
