@@ -56,7 +56,7 @@ namespace com.alvirel.ee.service.netviz.rest.agent
 		private INetVizCollectorService netVizCollectorService;
 		private static string AGENT_VERSION = "agentVersion=";
 		private static string AGENT_TYPE = "agentType=";
-		private static string VERSION_PATTERN_REGEX = "(.*)([0-9]+)\\.([0-9]+)\\.([0-9]+)(\\sGA\\s)(.*)";
+		private static string VERSION_PATTERN_REGEX = "(.*?)([0-9]+)\\.([0-9]+)\\.([0-9]+)(\\sGA\\s)(.*)";
 		private string appAgentVersion;
 		private AgentType? agentType;
 
