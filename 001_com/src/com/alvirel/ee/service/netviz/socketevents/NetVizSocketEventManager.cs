@@ -100,12 +100,6 @@ namespace com.alvirel.ee.service.netviz.socketevents
 			socketEventManager.setReporter(new SocketEventReporter());
 			socketEventManager.setEnabled(true);
 			log.Info("NetViz: started socket event manager");
-			// In QE mode the reporter stays enabled but the notifier is swapped for a no-op, so
-			// NetViz handlers get no events after a start.
-			if (propertyReader.isNetvizQeModeEnabled())
-			{
-				socketEventManager.setNetVizNotifier(new NoOpNetVizSocketEventNotifier());
-			}
 		}
 		/// <summary>
 		/// The order stop then start matters: stop installs no-op handlers, and start then replaces
