@@ -43,9 +43,9 @@ namespace com.alvirel.ee.service.netviz.util {
 			const string protocol = "6";
 			const string counterProtocol = "TCP";
 			
-			// A flow whose protocol is "6" is labelled TCP, and any other protocol is labelled
-			// "6".
-			string flowString = flowGroup.getProtocol().Equals(protocol) ? counterProtocol : protocol;
+			// A flow whose protocol is "6" is labelled TCP, and any other protocol keeps its own
+			// label.
+			string flowString = flowGroup.getProtocol().Equals(protocol) ? counterProtocol : System.Convert.ToString(flowGroup.getProtocol());
 
 			return string.Format("ADVANCED_NETWORK|Flows|src-{0};dst-{1};dport-{2};proto-{3}|{4}|{5}", flowGroup.getSrcIP(), flowGroup.getDestIP(), System.Convert.ToString(flowGroup.getDestPort()), flowString, category, name);
 		}
