@@ -113,9 +113,9 @@ namespace com.alvirel.ee.service.perftool
 			foreach (FlowGroup flowGroup in flowGroups)
 			{
 				IList<NetvizMetric> flowMetrics = new List<NetvizMetric>();
-				// netVizDMMMode is set only in getTestAgentInfo, so until agent info has been
-				// built it holds the enum default.
-				IList<string> metricNames = getFlowsMetricsForDmmMode(netVizDMMMode);
+				// The mode is read from the loaded settings on each call, so it does not depend on
+				// whether this instance built the agent info.
+				IList<string> metricNames = getFlowsMetricsForDmmMode(getNetVizDMMMode(PerfToolSocketCollectorService.perfToolDmmModeValue));
 				for (int i = 0; i < metricNames.Count; i++)
 				{
 					// Each metric gets a fresh random value from 1 to 100 inclusive on every call.
@@ -137,7 +137,7 @@ namespace com.alvirel.ee.service.perftool
 		public virtual HostMetrics createHostMetrics(MetricAggregatorType? dynamicMetricAggregationType, string dynamicMetricCategory)
 		{
 			IList<NetvizMetric> hostMetrics = new List<NetvizMetric>();
-			IList<string> metricNames = getHostMetricsForDmmMode(netVizDMMMode);
+			IList<string> metricNames = getHostMetricsForDmmMode(getNetVizDMMMode(PerfToolSocketCollectorService.perfToolDmmModeValue));
 			for (int i = 0; i < metricNames.Count; i++)
 			{
 				// Host metrics use collective rollup and the caller's category, where flow metrics
