@@ -18,12 +18,15 @@ namespace com.alvirel.ee.util.csspecific.locks
 
         private Thread _currentOwner;
 
+        private int _holdCount;
+
         public void acquireLock()
         {
             Monitor.Enter(this);
             // The owner is recorded only after Monitor.Enter returns, so it is written only while
             // the lock is held.
             _currentOwner = Thread.CurrentThread;
+            _holdCount++;
         }
 
         public bool tryLock(long timeout, TimeUnit unit)
@@ -57,6 +60,7 @@ namespace com.alvirel.ee.util.csspecific.locks
             if (lockAcquired)
             {
                 _currentOwner = Thread.CurrentThread;
+                _holdCount++;
             }
             return lockAcquired;
             
@@ -66,7 +70,10 @@ namespace com.alvirel.ee.util.csspecific.locks
         {
             // Cleared before Exit, while still held. Clearing after Exit could wipe the owner just
             // recorded by the next thread to acquire.
-            _currentOwner = null;
+            if (Monitor.IsEntered(this) && --_holdCount == 0)
+            {
+                _currentOwner = null;
+            }
             Monitor.Exit(this);
         }
 
