@@ -160,9 +160,9 @@ namespace com.alvirel.ee.util.dtobootimpl
 		/// </summary>
 		public override bool Equals(object o)
 		{
-			if (o == null && !matchType.Equals(StringMatchBootType.NOT_EMPTY))
+			if (o == null)
 			{
-				return true;
+				return false;
 			}
 			if (!(o is StringMatchBoot))
 			{
