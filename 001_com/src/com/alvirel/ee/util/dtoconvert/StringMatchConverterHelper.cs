@@ -5,7 +5,7 @@ namespace com.alvirel.ee.util.dtoconvert
 {
 	internal class StringMatchConverterHelper : ABootConverter
 	{
-		private static readonly StringMatchBoot ALWAYS_MATCH = new StringMatchBoot(true);
+		private static readonly StringMatchBoot ALWAYS_MATCH = StringMatchBoot.ALWAYS_MATCH;
 
 		public static StringMatchBoot convertToStringMatchBoot(StringMatch stringMatch, StringMatchBootType? stringMatchBootType)
 		{
