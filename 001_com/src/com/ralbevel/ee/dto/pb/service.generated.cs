@@ -24,7 +24,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _sum != null;
-        if (shouldExist != doesExist) _sum = shouldExist ? sum : (long?)default(long);
+        if (shouldExist != doesExist) _sum = shouldExist ? sum : (long?)null;
       }
     }
     private bool ShouldSerializesum() { return sumSpecified; }
@@ -45,7 +45,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _count != null;
-        if (shouldExist != doesExist) _count = shouldExist ? count : (long?)default(long);
+        if (shouldExist != doesExist) _count = shouldExist ? count : (long?)null;
       }
     }
     private bool ShouldSerializecount() { return countSpecified; }
@@ -66,7 +66,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _min != null;
-        if (shouldExist != doesExist) _min = shouldExist ? min : (long?)default(long);
+        if (shouldExist != doesExist) _min = shouldExist ? min : (long?)null;
       }
     }
     private bool ShouldSerializemin() { return minSpecified; }
@@ -87,7 +87,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _max != null;
-        if (shouldExist != doesExist) _max = shouldExist ? max : (long?)default(long);
+        if (shouldExist != doesExist) _max = shouldExist ? max : (long?)null;
       }
     }
     private bool ShouldSerializemax() { return maxSpecified; }
@@ -108,7 +108,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _current != null;
-        if (shouldExist != doesExist) _current = shouldExist ? current : (long?)default(long);
+        if (shouldExist != doesExist) _current = shouldExist ? current : (long?)null;
       }
     }
     private bool ShouldSerializecurrent() { return currentSpecified; }
@@ -277,7 +277,7 @@ namespace com.ralbevel.ee.dto.pb
       {
         bool shouldExist = value;
         bool doesExist = _lineNumber != null;
-        if (shouldExist != doesExist) _lineNumber = shouldExist ? lineNumber : (int?)default(int);
+        if (shouldExist != doesExist) _lineNumber = shouldExist ? lineNumber : (int?)null;
       }
     }
     private bool ShouldSerializelineNumber() { return lineNumberSpecified; }
