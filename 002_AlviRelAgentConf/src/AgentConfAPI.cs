@@ -131,7 +131,7 @@ namespace AlviRel.Agent.Conf
 
             foreach (var service in serviceControllers)
             {
-                var query = string.Format(CultureInfo.CurrentCulture, "SELECT PathName FROM Win32_Service WHERE Name = '{0}'", service.ServiceName);
+                var query = string.Format(CultureInfo.CurrentCulture, "Win32_Service.Name='{0}'", service.ServiceName);
                 var searcher = new ManagementObject(query);
                 var config = (string)searcher.GetPropertyValue("PathName");
                 // A service whose PathName is null or empty gets no entries, so every lookup for
