@@ -24,10 +24,11 @@ namespace AlviRel.Agent.Conf
 			string environmentDir = Environment.GetEnvironmentVariable(INSTALL_DIR_ENVIRONMENT_VARIABLE);
 			if(!string.IsNullOrEmpty(environmentDir))
 			{
-				// Goes up two levels and adds no trailing separator, so "C:\A\B\C" gives "C:\A".
+				// Goes up two levels and adds a trailing separator, so "C:\A\B\C" gives "C:\A\".
 				// This result is not stored in the cache, so the variable is read again on each
 				// call.
-				return Path.GetDirectoryName(Path.GetDirectoryName(environmentDir));
+				string dir = Path.GetDirectoryName(Path.GetDirectoryName(environmentDir));
+				return string.IsNullOrEmpty(dir) ? dir : dir + "\\";
 			}
 			
 			using(RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(AgentInformationRegistry.ALVIREL_KEY))

@@ -13,7 +13,7 @@ namespace AlviRel.Agent.Conf.Tests
             Environment.SetEnvironmentVariable("INSTALL_DIR_ENVIRONMENT_VARIABLE", Path.Combine(installation, "Profiler", "x64"));
             try
             {
-                Assert.Equal(installation, AgentInformation.GetInstallationDir());
+                Assert.Equal(installation + "\\", AgentInformation.GetInstallationDir());
             }
             finally
             {
