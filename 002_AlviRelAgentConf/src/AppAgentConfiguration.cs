@@ -278,29 +278,13 @@ namespace AlviRel.Agent.Conf
             xdoc.XmlResolver = null;
             xdoc.LoadXml(app_agent_xml);
 
-            XmlElement profilerConfig = null;
-            // Walks only the direct children of the root. With the default template the first
-            // child is configuration-properties, not agent-service. The loop variable is typed
-            // XmlElement, so a text or comment child at this level throws InvalidCastException.
-            foreach (XmlElement agentService in xdoc.DocumentElement.ChildNodes)
-            {
-                if (agentService.Name.Equals("agent-service"))
-                {
-                    profilerConfig = agentService;
-                    break;
-                }
-            }
-            if (profilerConfig == null)
-            {
-                profilerConfig = xdoc.CreateElement("agent-service");
-                // InsertAfter with a null reference node inserts the element as the first child of
-                // the root.
-                xdoc.DocumentElement.InsertAfter(profilerConfig, null);
-            }
+            // The disabled features go in an agent-service of their own, a direct child of
+            // agent-services, where the agent reads its services.
+            XmlElement profilerConfig = xdoc.DocumentElement["agent-services"];
 
             XmlElement disabledFeature = null;
-            // The same cast rule applies here: any non-element child of the chosen agent-service
-            // throws.
+            // The loop variable is typed XmlElement, so a text or comment child of agent-services
+            // throws InvalidCastException.
             foreach (XmlElement configElement in profilerConfig.ChildNodes)
             {
                 if (configElement.Name.Equals("ProfilerConfiguration"))
