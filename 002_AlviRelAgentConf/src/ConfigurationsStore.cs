@@ -379,7 +379,7 @@ namespace AlviRel.Agent.Conf
             strList.Add(eachSegmentName);
             // The loop stops when no separator is left or the only one is at index 0, so a name
             // that starts with a separator keeps it in its last segment.
-            while ((startLocation = eachSegmentName.LastIndexOf(IO.Path.DirectorySeparatorChar)) > 0)
+            while ((startLocation = eachSegmentName.IndexOf(IO.Path.DirectorySeparatorChar, 1)) > 0)
             {
                 eachSegmentName = eachSegmentName.Substring(startLocation + 1);
                 strList.Add(eachSegmentName);
