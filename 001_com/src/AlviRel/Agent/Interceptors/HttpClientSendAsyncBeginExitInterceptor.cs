@@ -22,7 +22,8 @@ namespace AlviRel.Agent.Interceptors
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.HttpClientSendAsyncBeginExitInterceptor");
 
         public const string Name = "HttpClient SendAsync Begin Exit";
-        private HttpRequestMessageResolver _asyncResolver;
+        [ThreadStatic]
+        private static HttpRequestMessageResolver _asyncResolver;
 
         public override int getInterceptorId()
         {
