@@ -76,7 +76,8 @@ namespace AlviRel.Agent.Interceptors
             return "HttpWebRequest GetResponse exit Interceptor";
         }
 
-        private BackendResolvers.HTTPRequestResolver _resolver; 
+        [ThreadStatic]
+        private static BackendResolvers.HTTPRequestResolver _resolver;
 
         public string InterceptorName =>
             Name;
