@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using AlviRel.Agent.Interceptors.Async;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 using static com.alvirel.ee.agent.appagent.kernel.DotNetAgent;
@@ -18,14 +19,13 @@ namespace AlviRel.Agent.Interceptors
     {
         /// <summary>
         /// The resolver is created lazily on first use and dropped at MethodEnd, so each begin/end
-        /// pair works with a fresh instance.
+        /// pair works with a fresh instance; each thread keeps its own.
         /// </summary>
-        private HTTPRequestResolver _resolver;
+        private readonly ThreadLocal<HTTPRequestResolver> _resolver = new ThreadLocal<HTTPRequestResolver>();
 
         private HTTPRequestResolver GetResolver()
         {
-            // Not thread-safe; two threads sharing this interceptor could each create a resolver.
-            return _resolver ?? (_resolver = new HTTPRequestResolver());
+            return _resolver.Value ?? (_resolver.Value = new HTTPRequestResolver());
         }
 
         protected internal override bool isMetricsReporter()
@@ -80,7 +80,7 @@ namespace AlviRel.Agent.Interceptors
         {
             base.MethodEnd(state, env);
             // Reset after base end processing, which may still call GetResolver.
-            _resolver = null;
+            _resolver.Value = null;
         }
     }
 }
