@@ -72,7 +72,8 @@ namespace AlviRel.Agent.Interceptors
             return true;
         }
 
-        private IBMXMSResolver _resolver;
+        [ThreadStatic]
+        private static IBMXMSResolver _resolver;
 
 
         protected internal IBMXMSResolver GetResolver()
