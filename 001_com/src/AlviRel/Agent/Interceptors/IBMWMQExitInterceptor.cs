@@ -56,7 +56,8 @@ namespace AlviRel.Agent.Interceptors
 
 
 
-        private IBMWMQResolver _resolver;
+        [ThreadStatic]
+        private static IBMWMQResolver _resolver;
 
         public object MethodBegin(MethodExecutionEnv env) {
             return onMethodBeginTracked(env.This, env.DeclaringType, env.MethodName, 
