@@ -21,7 +21,8 @@ namespace AlviRel.Agent.Interceptors
         private static readonly Log.LazyLogger Log = new Log.LazyLogger("com.alvirel.tm.MicrosoftServiceBusExitInterceptor");
 
 
-        private MicrosoftServiceBusResolver _resolver;
+        [ThreadStatic]
+        private static MicrosoftServiceBusResolver _resolver;
 
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor,
             object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
