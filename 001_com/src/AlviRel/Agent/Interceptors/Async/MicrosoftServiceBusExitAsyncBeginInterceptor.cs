@@ -18,7 +18,8 @@ namespace AlviRel.Agent.Interceptors.Async
     {
         public const string Name = "Microsoft ServiceBus Exit Async Begin";
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.MicrosoftServiceBusExitAsyncBeginInterceptor");
-        private MicrosoftServiceBusResolver _resolver;
+        [ThreadStatic]
+        private static MicrosoftServiceBusResolver _resolver;
 
         public override int getInterceptorId()
         {
