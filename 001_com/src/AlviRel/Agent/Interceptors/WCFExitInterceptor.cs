@@ -21,8 +21,10 @@ namespace AlviRel.Agent.Interceptors
         public const string CORRELATION_GLOBAL_HEADER_NAMESPACE = "http://alvirel.com";
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.WCFExitInterceptor");
 
-        private WCFSyncResolver _resolver;
-        private bool _correlator = true;
+        [ThreadStatic]
+        private static WCFSyncResolver _resolver;
+        [ThreadStatic]
+        private static bool _correlator;
 
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
