@@ -18,10 +18,11 @@ namespace AlviRel.Agent.Interceptors
         public const string Name = "Remoting exit";
 
         /// <summary>
-        /// Per-call resolver that is built lazily and cleared in MethodEnd, so calls on one
-        /// instance must not overlap.
+        /// Per-call resolver that is built lazily and cleared in MethodEnd; each thread keeps its
+        /// own.
         /// </summary>
-        private RemotingResolver _resolver;
+        [ThreadStatic]
+        private static RemotingResolver _resolver;
         
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
@@ -71,7 +72,7 @@ namespace AlviRel.Agent.Interceptors
 
         protected internal RemotingResolver GetResolver(object[] paramValues)
         {
-            return this._resolver ?? (this._resolver = new RemotingResolver( paramValues));
+            return _resolver ?? (_resolver = new RemotingResolver( paramValues));
         }
         protected internal override IFastBackendResolver getBackendResolver(object invokedObject, string className, string methodName, object[] paramValues, Exception thrownException, object returnValue, IRequestDataStore context, CurrentExitCall exitCall)
         {
