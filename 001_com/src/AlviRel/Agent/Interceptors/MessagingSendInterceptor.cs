@@ -37,7 +37,8 @@ namespace AlviRel.Agent.Interceptors
         [ThreadStatic]
         private static bool _shouldPropagateCorrelation = false;
 
-        private MessagingResolver _resolver;
+        [ThreadStatic]
+        private static MessagingResolver _resolver;
 
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor,
             object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
