@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
@@ -21,15 +22,14 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric
         #endregion
 
         /// <summary>
-        /// Built on first use in a call and dropped when the call ends, so calls on one instance must
-        /// not overlap.
+        /// Built on first use in a call and dropped when the call ends; each thread keeps its own.
         /// </summary>
-        private ServiceFabricBackendResolver _resolver;
+        private readonly ThreadLocal<ServiceFabricBackendResolver> _resolver = new ThreadLocal<ServiceFabricBackendResolver>();
 
         public override void MethodEnd(object state, MethodExecutionEnv env)
         {
             base.MethodEnd(state, env);
-            _resolver = null;
+            _resolver.Value = null;
         }
 
         #region Configuration
@@ -133,17 +133,17 @@ namespace AlviRel.Agent.Interceptors.ServiceFabric
 
         private ServiceFabricBackendResolver GetResolver(object invokedObject, object[] paramValues)
         {
-            if (_resolver == null)
+            if (_resolver.Value == null)
             {
                 var serviceTypeInfo = ServiceFabricExitMethodNameInterceptor.ServiceType;
                 // Without the service type captured by ServiceFabricExitMethodNameInterceptor, the
                 // resolver uses a null type, non-actor, method id 0.
-                _resolver = serviceTypeInfo == null
+                _resolver.Value = serviceTypeInfo == null
                     ? new ServiceFabricBackendResolver(null, false, IsV2Remoting, 0, invokedObject, paramValues)
                     : new ServiceFabricBackendResolver(serviceTypeInfo.ServiceType, serviceTypeInfo.IsActor, IsV2Remoting, serviceTypeInfo.MethodId, invokedObject, paramValues);
             }
 
-            return _resolver;
+            return _resolver.Value;
         }
     }
 }
