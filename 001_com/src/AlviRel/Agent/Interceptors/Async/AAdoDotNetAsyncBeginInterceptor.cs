@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using AlviRel.Agent.Interceptors.BackendResolvers;
 using AlviRel.Agent.Interceptors.BackendResolvers.ADO;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor;
@@ -17,7 +18,7 @@ namespace AlviRel.Agent.Interceptors.Async
     /// </summary>
     internal abstract class AAdoDotNetAsyncBeginInterceptor : AExitPointInterceptorAsyncBegin
     {
-        private AADOdotNETBackendResolver _resolver;
+        private readonly ThreadLocal<AADOdotNETBackendResolver> _resolver = new ThreadLocal<AADOdotNETBackendResolver>();
 
         public override String getDescription()
         {
@@ -49,8 +50,8 @@ namespace AlviRel.Agent.Interceptors.Async
             }
             // The resolver is kept in a field so the snapshot and continuation-details steps of
             // the same call can read it; this assumes getBackendResolver runs first.
-            _resolver = ADOUtils.CreateBackendResolver(connection);
-            return _resolver;
+            _resolver.Value = ADOUtils.CreateBackendResolver(connection);
+            return _resolver.Value;
         }
 
         /// <summary>
@@ -71,7 +72,7 @@ namespace AlviRel.Agent.Interceptors.Async
             // resolver go into the snapshot instead of query text.
             if (command == null)
             {
-                ADOUtils.AddConnectionOpenBackendCallDetailsForSnapshot(_resolver, exitCallDetail);
+                ADOUtils.AddConnectionOpenBackendCallDetailsForSnapshot(_resolver.Value, exitCallDetail);
             }
             else
             {
@@ -109,7 +110,7 @@ namespace AlviRel.Agent.Interceptors.Async
             Exception thrownException, object returnValue, CurrentExitCall currentExitCall)
         {
             // Uses the database name from the resolver stored in getBackendResolver.
-            return _resolver.DatabaseName;
+            return _resolver.Value.DatabaseName;
         }
 
         /// <summary>
