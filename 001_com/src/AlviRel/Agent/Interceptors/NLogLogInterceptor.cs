@@ -127,7 +127,7 @@ namespace AlviRel.Agent.Interceptors
                                 var provider = paramValues[1] as IFormatProvider;
                                 if (provider != null)
                                 {
-                                    message = string.Format(provider, paramValues[2].ToString(), Array.Empty<object>());
+                                    message = Convert.ToString(paramValues[2], provider);
                                 }
                             }
                         }
