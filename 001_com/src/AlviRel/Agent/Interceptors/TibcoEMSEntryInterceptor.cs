@@ -103,7 +103,8 @@ internal class TibcoEMSEntryInterceptor : ATransactionEntryPointInterceptor, IIn
 internal class TibcoEMSReceiveInterceptor : AFastTransactionExitPointInterceptor, IInterceptor {
     public const string Name = "TIBCO.EMS exit receive";
     private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.TibcoEMSReceiveInterceptor");
-    private BackendResolvers.TibcoEMSResolver _resolver;
+    [ThreadStatic]
+    private static BackendResolvers.TibcoEMSResolver _resolver;
 
     public override string getName() {
         return Name;
@@ -202,7 +203,8 @@ internal class TibcoEMSSendInterceptor : AFastTransactionExitPointInterceptor, I
     public const string Name = "TIBCO.EMS exit send";
     private const string EMSSetObjectProperty = "SetObjectProperty";
     private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.TibcoEMSSendInterceptor");
-    private BackendResolvers.TibcoEMSResolver _resolver;
+    [ThreadStatic]
+    private static BackendResolvers.TibcoEMSResolver _resolver;
 
     public string? TransactionName { get; set; }
 
@@ -395,7 +397,8 @@ internal class TibcoRVSendInterceptor : AFastTransactionExitPointInterceptor, II
     public const string Name = "TIBCO.Rendezvous exit send";
     private const string RVSetObjectProperty = "AddField";
     private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.TibcoRVSendInterceptor");
-    private BackendResolvers.TibcoRVResolver _resolver;
+    [ThreadStatic]
+    private static BackendResolvers.TibcoRVResolver _resolver;
 
     public string? TransactionName { get; set; }
 
