@@ -27,11 +27,11 @@ namespace AlviRel.Agent.Interceptors
         private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.WCFExitInterceptor");
 
         /// <summary>
-        /// The resolver is created lazily and shared by all callbacks of one call; unlike
-        /// WCFExitInterceptor, MethodEnd here never resets it, so it survives Cleanup-free reuse of
-        /// this instance.
+        /// The resolver is created lazily and shared by all callbacks of one call; MethodEnd resets
+        /// it, and each thread keeps its own.
         /// </summary>
-        private WCFDSResolver _resolver;
+        [ThreadStatic]
+        private static WCFDSResolver _resolver;
 
         protected internal override CurrentExitCall createCurrentExitCall(IBTContext btContext, AFastTransactionExitPointInterceptor aFastTransactionExitPointInterceptor, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
