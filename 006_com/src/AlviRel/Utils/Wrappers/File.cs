@@ -140,7 +140,7 @@ namespace AlviRel.Utils.Wrappers
 
         public void delete()
         {
-            System.IO.File.Delete(this.fileName);
+            System.IO.File.Delete(this.ToString());
         }
 
         public bool isAbsolute()
@@ -150,7 +150,7 @@ namespace AlviRel.Utils.Wrappers
 
         public Stream Open()
         {
-            return new FileStream(Filename, FileMode.Open, FileAccess.Read);
+            return new FileStream(this.ToString(), FileMode.Open, FileAccess.Read);
         }
     }
 }
