@@ -22,9 +22,9 @@ namespace AlviRel.Utils.Wrappers
             try
             {
 
-                // OpenOrCreate keeps existing content and starts at offset 0, so writes overwrite
-                // from the beginning.
-                fs = new FileStream(file.ToString(), FileMode.OpenOrCreate);
+                // Append creates a missing file and positions writes at its end; Create truncates
+                // an existing file.
+                fs = new FileStream(file.ToString(), append ? FileMode.Append : FileMode.Create);
             }
             catch (SecurityException)
             {
