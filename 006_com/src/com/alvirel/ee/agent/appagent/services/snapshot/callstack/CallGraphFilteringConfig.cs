@@ -289,8 +289,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 					log.warn("Unable to parse always show package string " + @string, t);
 				}
 			}
-			// Slots whose entry failed to parse remain null in the returned array, and the arrays
-			// are scanned later with StartsWith.
+			// Slots whose entry failed to parse remain null in the returned array; the scans skip
+			// them.
 			return tmp;
 		}
 
@@ -388,7 +388,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 			for (int i = 0, le = this.excludePrefixes.Length; i < le; i++)
 			{
 				pkgString = this.excludePrefixes[i];
-				if (className.StartsWith(pkgString))
+				if (pkgString != null && className.StartsWith(pkgString))
 				{
 					if (debugFiltering && log.isTraceEnabled())
 					{
@@ -435,7 +435,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 			for (int i = 0; i < alwaysShowPrefixes.Length; i++)
 			{
 				pkgString = this.alwaysShowPrefixes[i];
-				if (className.StartsWith(pkgString))
+				if (pkgString != null && className.StartsWith(pkgString))
 				{
 					if (debugFiltering && log.isTraceEnabled())
 					{
