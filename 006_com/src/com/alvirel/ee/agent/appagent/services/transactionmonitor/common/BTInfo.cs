@@ -89,8 +89,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 			BTInfo that = (BTInfo) o;
 			
-			// Throws when this instance's internal name is null.
-			if (!this.btInfo.bdq.Equals(that.getInternalName()))
+			// A null internal name matches only another null name.
+			if (!string.Equals(this.btInfo.bdq, that.getInternalName()))
 				return false;
 			// Compares the nullable types as values, so two nulls are equal.
 			if (type != that.getType())
