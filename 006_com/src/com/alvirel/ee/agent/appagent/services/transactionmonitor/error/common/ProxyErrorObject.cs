@@ -155,8 +155,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
         /// <summary>
         /// Hash and equality delegate to the wrapped object. A proxy therefore hashes like its
-        /// target, but Equals compares the target against obj as given, so proxy.Equals(proxy)
-        /// depends on the target's Equals accepting the proxy.
+        /// target, and Equals compares the target against obj, or against obj's target when obj
+        /// is a proxy too.
         /// </summary>
         public override int GetHashCode()
         {
@@ -165,7 +165,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
         public override bool Equals(object obj)
         {
-            return realErrorObject.Equals(obj);
+            ProxyErrorObject other = obj as ProxyErrorObject;
+            return realErrorObject.Equals(other != null ? other.realErrorObject : obj);
         }
 
         public override string ToString()
