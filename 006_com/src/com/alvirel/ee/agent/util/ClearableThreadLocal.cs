@@ -46,11 +46,12 @@ namespace com.alvirel.ee.agent.util
 		}
 
 		/// <summary>
-		/// Drops the values of all threads.
+		/// Drops the values of all threads. The old holder is not disposed, as another thread may
+		/// still be in get or set on it.
 		/// </summary>
 		public void remove()
 		{
-			Interlocked.Exchange(ref _value, null)?.Dispose();
+			Interlocked.Exchange(ref _value, null);
 		}
 
 		public void unsafeClear()
@@ -66,7 +67,7 @@ namespace com.alvirel.ee.agent.util
 		public void Dispose()
 		{
 			_isDisposed = true;
-			remove();
+			Interlocked.Exchange(ref _value, null)?.Dispose();
 		}
 	}
 }
