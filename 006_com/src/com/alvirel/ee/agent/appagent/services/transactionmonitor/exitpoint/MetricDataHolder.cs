@@ -69,10 +69,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint
 			{
 				if (elapsedTimeNanos)
 				{
-					// Min and max stay in nanoseconds here, and the same values go unchanged into
+					// Min and max stay in nanoseconds here and are converted, like the total, for
 					// the millisecond aggregator below.
 					perfHolder.getAvgResponseTimeInNanosAggregator().report(totalElapsedTime, count, getMinimum(), maximumTime);
-					perfHolder.getAvgResponseTimeAggregator().report(Clock.NanosToMillis(totalElapsedTime), count, getMinimum(), maximumTime);
+					perfHolder.getAvgResponseTimeAggregator().report(Clock.NanosToMillis(totalElapsedTime), count, Clock.NanosToMillis(getMinimum()), Clock.NanosToMillis(maximumTime));
 				}
 				else
 				{
