@@ -139,10 +139,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             if (toReportARTAndErrorMetric) {
                 if (isTimeInNanos) {
                     // The nanosecond aggregator must have been set beforehand, or this throws. The
-                    // millisecond aggregator gets the converted total; min and max are passed
-                    // unchanged.
+                    // millisecond aggregator gets the total, min and max converted.
                     getAvgResponseTimeInNanosAggregator().processValue(timeTaken);
-                    getAvgResponseTimeAggregator().processValue(ConversionUtil.convertNanosToMillis(timeTaken), numOfCalls, min, max);
+                    getAvgResponseTimeAggregator().processValue(ConversionUtil.convertNanosToMillis(timeTaken), numOfCalls, ConversionUtil.convertNanosToMillis(min), ConversionUtil.convertNanosToMillis(max));
                 } else {
                     getAvgResponseTimeAggregator().processValue(timeTaken, numOfCalls, min, max);
                 }
