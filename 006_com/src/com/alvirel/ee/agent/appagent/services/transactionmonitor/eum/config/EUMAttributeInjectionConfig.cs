@@ -42,8 +42,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config
         }
         internal void update(no<string> enabledTypes)
         {
-            // aspDotNetMvcEnabled is updated and logged, but isEnabled and isEnabledFor never read
-            // it, so MVC always reports false.
+            // aspDotNetMvcEnabled is read by isEnabled for the MVC type only.
             aspDotNetEnabled = updateFlag(enabledTypes, aspDotNetEnabled, STRASPDOTNET);
             aspDotNetMvcEnabled = updateFlag(enabledTypes, aspDotNetMvcEnabled, STRASPDOTNETMVC);
         }
@@ -52,6 +51,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum.config
             switch(type) {
                 case EUMATTRIBUTETYPE.ASPDOTNET:
                     return aspDotNetEnabled;                    
+                case EUMATTRIBUTETYPE.ASPDOTNETMVC:
+                    return aspDotNetMvcEnabled;
                 default:
                     return false;
             }
