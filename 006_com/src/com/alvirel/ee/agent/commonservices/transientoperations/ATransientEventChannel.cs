@@ -462,6 +462,11 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 					{
 						StringUtils.setLength(s, 0);
 						object sessionId = outerInstance.sessionIDs.get(next);
+						if (sessionId == null)
+						{
+							outerInstance.lastAccessed.remove(next);
+							continue;
+						}
 						object handle = outerInstance.handlers.get(next);
 						((ITransientSessionOperationsHandler) handle).endSession(sessionId as string);
 						s.Append("Session to track transient operations with sessionId:").Append(sessionId as string).Append(" and sessionType:").Append(next).Append(" is not being accessed (no access for ").Append(outerInstance.sessionInactivityTimeout).Append(" ms)." + "\n" + "Issuing a stop command on the session to cleanup channel resources (the framework using it is already finished or has yet to begin using any session)");
