@@ -72,12 +72,15 @@ namespace com.alvirel.ee.agent.configuration.identity
 			{
 				throw new global::com.alvirel.ee.agent.configuration.impl.ConfigException(global::AlviRel.Coordinator.CoordinatorService.uf.d(0, 1880723805, null) + global::com.alvirel.ee.util.stringop.ox.bs(xmlFile));
 			}
-			// The memento is only written, never cleared, on this path. Once set,
-			// resolutionSucceeded stays false for this instance even if a later run yields a
-			// complete identity.
+			// A partial identity writes the memento and a complete one clears it, so a later run
+			// that yields a complete identity lets resolutionSucceeded report true.
 			if (requiresControllerInfoResolution(agentIdentity))
 			{
 				storeControllerInfoMemento(agentIdentity);
+			}
+			else
+			{
+				controllerInfoMemento = null;
 			}
 			return agentIdentity;
 		}
@@ -380,7 +383,7 @@ namespace com.alvirel.ee.agent.configuration.identity
 					context.q = null;
 				}
 			}
-			catch (global::com.alvirel.ee.agent.configuration.impl.ConfigException ex)
+			catch (Exception ex) when (ex is global::com.alvirel.ee.agent.configuration.impl.ConfigException || ex is FormatException)
 			{
 				context.a.warn(global::AlviRel.Utils.Wrappers.br.s(4, 20, 8, 1011679537), ex);
 			}
