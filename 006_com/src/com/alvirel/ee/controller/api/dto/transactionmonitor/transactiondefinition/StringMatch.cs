@@ -174,9 +174,9 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		/// </summary>
 		public override bool Equals(object o)
 		{
-			if (o == null && !this.matchType.Equals(StringMatchType.NOT_EMPTY))
+			if (o == null)
 			{
-				return true;
+				return false;
 			}
 			if (!(o is StringMatch))
 			{
