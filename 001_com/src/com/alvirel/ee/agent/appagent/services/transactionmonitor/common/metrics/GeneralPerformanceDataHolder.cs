@@ -262,7 +262,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
                             // the value converted to milliseconds goes to the regular response
                             // time aggregator.
                             getAvgResponseTimeInNanosAggregator().report(timeTaken);
-                            getAvgResponseTimeAggregator().report(ClockUtilsHelper.convertNanoSecstoMilliSecs(timeTaken), numOfCalls, min, max);
+                            getAvgResponseTimeAggregator().report(ClockUtilsHelper.convertNanoSecstoMilliSecs(timeTaken), numOfCalls, ClockUtilsHelper.convertNanoSecstoMilliSecs(min), ClockUtilsHelper.convertNanoSecstoMilliSecs(max));
                         }
                         else 
                         {
