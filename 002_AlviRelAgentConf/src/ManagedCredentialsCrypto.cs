@@ -28,7 +28,7 @@ namespace AlviRel.Agent.Conf
 
         /// <summary>
         /// This is filled once, on first access, and then reused. It is not thread-safe, and a
-        /// failed or skipped load leaves it empty for the life of the process.
+        /// failed or skipped load leaves it without credentials for the life of the process.
         /// </summary>
         private static Dictionary<String, String> _secured_credentials_store;
 
@@ -96,10 +96,14 @@ namespace AlviRel.Agent.Conf
             try
             {
                 _log.Debug("Credentials shim unable to load correctly. Skipping load of credentials from Core");
-                // If the module fails to load, the dictionary stays empty. The finally block still
-                // calls release.
+                // If the module fails to load, every key is stored with a null value. The finally
+                // block still calls release.
                 if (!LoadCredentialsDll())
                 {
+                    foreach (var key in new[] { ControllerAccountNameKey, ControllerAccountPasswordKey, ProxyAccountNameKey, ProxyAccountPasswordKey, ProxyAccountDomainKey })
+                    {
+                        credentials.Add(key, null);
+                    }
                     return;
                 }
 
