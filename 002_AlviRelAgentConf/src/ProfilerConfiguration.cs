@@ -78,7 +78,7 @@ namespace AlviRel.Agent.Conf
                                         false),
                 new FilterConfiguration(FilterConfiguration.PRELOAD_FILTER5_STARTS_WITH, FilterOnType.FUNCTION, StringMatchType.STARTS_WITH, true,
                                         false),
-                new FilterConfiguration(FilterConfiguration.TYPE1_FILTER4_STARTS_WITH, FilterOnType.ASSEMBLY, StringMatchType.EQUALS, false,
+                new FilterConfiguration(FilterConfiguration.TYPE1_FILTER4_STARTS_WITH, FilterOnType.ASSEMBLY, StringMatchType.STARTS_WITH, false,
                                         true),
                 new FilterConfiguration(typeof(NGENOption).AssemblyQualifiedName, FilterOnType.ASSEMBLY, StringMatchType.STARTS_WITH, false,
                                         true),
