@@ -349,11 +349,11 @@ namespace AlviRel.Agent.Communication.IPC.proto {
       get
       {
         // Any non-empty report_name overrides the built name. For example, category "Memory" and
-        // name "Bytes" give \Memory(Bytes.
+        // name "Bytes" give \Memory(Bytes).
         if ( string.IsNullOrEmpty(report_name) )
         { 
           System.Text.StringBuilder sb = new System.Text.StringBuilder();
-          sb.Append("\\").Append(category).Append("(").Append(name);
+          sb.Append("\\").Append(category).Append("(").Append(name).Append(")");
           return sb.ToString();
         }
         else
