@@ -267,10 +267,8 @@ namespace AlviRel.Agent.Conf {
         [DebuggerNonUserCode]
         [GeneratedCode("protoc", null)]
         void IBufferMessage.InternalWriteTo(ref WriteContext output) {
-            if (Enabled) {
-                output.WriteRawTag(8);
-                output.WriteBool(Enabled);
-            }
+            output.WriteRawTag(8);
+            output.WriteBool(Enabled);
             if (TimeWindow != 0) {
                 output.WriteRawTag(16);
                 output.WriteInt32(TimeWindow);
@@ -308,9 +306,7 @@ namespace AlviRel.Agent.Conf {
         [GeneratedCode("protoc", null)]
         public int CalculateSize() {
             int size = 0;
-            if (Enabled) {
-                size += 1 + 1;
-            }
+            size += 1 + 1;
             if (TimeWindow != 0) {
                 size += 1 + CodedOutputStream.ComputeInt32Size(TimeWindow);
             }
@@ -344,9 +340,7 @@ namespace AlviRel.Agent.Conf {
             if (other == null) {
                 return;
             }
-            if (other.Enabled) {
-                Enabled = other.Enabled;
-            }
+            Enabled = other.Enabled;
             if (other.TimeWindow != 0) {
                 TimeWindow = other.TimeWindow;
             }
