@@ -28,8 +28,16 @@ namespace AlviRel.Agent.Conf
                 string BinaryPathName = null;
                 // The service name is placed inside quotes in the WMI path without escaping; Get
                 // throws if the query fails.
-                var mo = new ManagementObject(string.Format(CultureInfo.InvariantCulture, "Win32_Service.Name='{0}'", service.ServiceName));
-                BinaryPathName = (string)mo.GetPropertyValue("PathName");
+                try
+                {
+                    var mo = new ManagementObject(string.Format(CultureInfo.InvariantCulture, "Win32_Service.Name='{0}'", service.ServiceName));
+                    BinaryPathName = (string)mo.GetPropertyValue("PathName");
+                }
+                catch (Exception ex) when (ex is ManagementException || ex is COMException || ex is UnauthorizedAccessException)
+                {
+                    Log.Warn($"Could not query service '{service.ServiceName}': {ex.Message}");
+                    continue;
+                }
 
                 if (string.IsNullOrEmpty(BinaryPathName))
                 {
