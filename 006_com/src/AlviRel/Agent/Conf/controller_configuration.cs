@@ -500,10 +500,8 @@ namespace AlviRel.Agent.Conf {
         output.WriteRawTag(128, 1);
         output.WriteBool(EnableTls12);
       }
-      if (EnableConfigDeployment != false) {
-        output.WriteRawTag(136, 1);
-        output.WriteBool(EnableConfigDeployment);
-      }
+      output.WriteRawTag(136, 1);
+      output.WriteBool(EnableConfigDeployment);
       if (ForceHttpWebRequest != false) {
         output.WriteRawTag(144, 1);
         output.WriteBool(ForceHttpWebRequest);
@@ -585,9 +583,7 @@ namespace AlviRel.Agent.Conf {
         // Fields 16 to 22 use the two-byte tag written in InternalWriteTo.
         size += 2 + 1;
       }
-      if (EnableConfigDeployment != false) {
-        size += 2 + 1;
-      }
+      size += 2 + 1;
       if (ForceHttpWebRequest != false) {
         size += 2 + 1;
       }
@@ -820,9 +816,9 @@ namespace AlviRel.Agent.Conf {
     /// <summary>
     /// Runs at the start of every constructor, including the copy constructor and the parser
     /// factory, so these defaults are set before any copied, parsed or XML values overwrite them.
-    /// Because proto3 skips a field equal to its zero value, a Port of 0, an empty Username or an
-    /// EnableConfigDeployment of false is never written, and a reader ends up back at 8090, the
-    /// built-in username or true.
+    /// Because proto3 skips a field equal to its zero value, a Port of 0 or an empty Username is
+    /// never written, and a reader ends up back at 8090 or the built-in username.
+    /// EnableConfigDeployment is always written, so a false value reads back as false.
     /// </summary>
     partial void OnConstruction()
     {
