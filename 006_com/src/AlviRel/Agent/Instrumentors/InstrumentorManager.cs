@@ -31,8 +31,8 @@ namespace AlviRel.Agent.Instrumentors
 
 		public InstrumentorManager(Dictionary<string, bool> instrumentorStatus, Dictionary<string, string> instrumentorArgs, IEnumerable<CustomActivityDefinition> customActivityDefinitions, string defaultDisabledFeatures)
 		{
-			// If any constructor throws, the catch keeps this partly filled list unsanitized,
-			// including instrumentors that are disabled by default.
+			// If any constructor throws, the catch keeps this partly filled list after
+			// sanitizing it, so instrumentors that are disabled by default stay out.
 			var tempList = new List<AInstrumentor>();
             try
             {
@@ -174,6 +174,7 @@ namespace AlviRel.Agent.Instrumentors
             catch (Exception e)
             {
                 Log.Warn(e.ToString());
+                tempList = SanitizeDisabledInstrumentors(tempList, instrumentorStatus);
             }
 
             _instrumentors = tempList; 
@@ -272,7 +273,7 @@ namespace AlviRel.Agent.Instrumentors
 		/// <param name="ruleConfigs">The newly fetched rule configs.</param>
 		public void UpdatePocoInstrumentation(IEnumerable<POCOBasedRuleConfig> ruleConfigs)
 		{
-			_pocoInstrumentor.UpdateInstrumentation(ruleConfigs);
+			_pocoInstrumentor?.UpdateInstrumentation(ruleConfigs);
 		}
 
 		/// <summary>
@@ -287,7 +288,7 @@ namespace AlviRel.Agent.Instrumentors
             // custom exit points, loggers, info points and data gatherers stay apart in
             // GetCustomTransformationIdMap.
             var intMapper = _idMapper.CreateTypedInstrumentationMapper(CustomTransformation.Types.CustomTransformationType.CustomExitPoint);
-            _customExitPointInstrumentor.UpdateInstrumentation(exitPointDefinitions, intMapper);
+            _customExitPointInstrumentor?.UpdateInstrumentation(exitPointDefinitions, intMapper);
 		}
 
         /// <summary>
@@ -297,7 +298,7 @@ namespace AlviRel.Agent.Instrumentors
         public void UpdateCustomLoggerInstrumentation(Dictionary<string, CustomLoggerDefinition[]> customLoggers)
         {
             var intMapper = _idMapper.CreateTypedInstrumentationMapper(CustomTransformation.Types.CustomTransformationType.CustomLogger);
-            _customLoggerInstrumentor.UpdateInstrumentation(customLoggers, intMapper);
+            _customLoggerInstrumentor?.UpdateInstrumentation(customLoggers, intMapper);
         }
 
         /// <summary>
@@ -307,7 +308,7 @@ namespace AlviRel.Agent.Instrumentors
         public void UpdateEteLatencyDemarcatorInstrumentation(Dictionary<string, AsyncTransactionConfigs> appToAsyncTransactionConfigs)
         {
             // n.b.: There is no need for a context id mapper because this basically instruments transaction demarcation endpoints.
-            _eteLatencyDemarcatorInstrumentor.UpdateInstrumentation(appToAsyncTransactionConfigs);
+            _eteLatencyDemarcatorInstrumentor?.UpdateInstrumentation(appToAsyncTransactionConfigs);
         }
 
         /// <summary>
@@ -317,7 +318,7 @@ namespace AlviRel.Agent.Instrumentors
         public void UpdateInfoPointInstrumentation(Dictionary<string, InfoPointGathererConfigs> appToIpgcs)
         {
             var intMapper = _idMapper.CreateTypedInstrumentationMapper(CustomTransformation.Types.CustomTransformationType.InfoPoint);
-            _infoPointInstrumentor.UpdateInstrumentation(appToIpgcs, intMapper);
+            _infoPointInstrumentor?.UpdateInstrumentation(appToIpgcs, intMapper);
         }
 
         /// <summary>
@@ -327,7 +328,7 @@ namespace AlviRel.Agent.Instrumentors
         public void UpdatePocoDataGathererInstrumentation(Dictionary<string, List<POJODataGathererConfig>> dgcs)
         {
             var intMapper = _idMapper.CreateTypedInstrumentationMapper(CustomTransformation.Types.CustomTransformationType.PocoDataGatherer);
-            _pocoDataGathererInstrumentor.UpdateInstrumentation(dgcs, intMapper);
+            _pocoDataGathererInstrumentor?.UpdateInstrumentation(dgcs, intMapper);
         }
     }
 }
