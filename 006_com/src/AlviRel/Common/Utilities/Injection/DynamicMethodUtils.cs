@@ -73,9 +73,11 @@ namespace AlviRel.Common.Utilities.Injection
             {
                 return null;
             }
-            // The cache key is the owner's runtime type and the name. The factory runs only on a
+            // The cache key is the owner's runtime type and the name, together with the type
+            // arguments, binding flags and resolution mode. The factory runs only on a
             // cache miss.
-            return (SafeGetterDelegate<TRet, TOwner>)TypeCache.CacheSafeGetterDelegate.GetOrCreate(owner.GetType(), name, null,
+            return (SafeGetterDelegate<TRet, TOwner>)TypeCache.CacheSafeGetterDelegate.GetOrCreate(owner.GetType(),
+                name + "|" + typeof(TRet).AssemblyQualifiedName + "|" + typeof(TOwner).AssemblyQualifiedName + "|" + bindingAttr + "|" + resolveMultipleWithMostDerived, null,
                 new TypeCache.CreateSafeGetterDelegate(() =>
                 {
                     SafeGetterDelegate<TRet, TOwner> safeDelegate = null;
@@ -317,11 +319,11 @@ namespace AlviRel.Common.Utilities.Injection
                 // value because that value is the result.
                 if (fieldInfo.FieldType.IsValueType && current + 1 < last)
                 {
-                    getGenerator.Emit(OpCodes.Ldflda, fieldInfo);
+                    getGenerator.Emit(fieldInfo.IsStatic ? OpCodes.Ldsflda : OpCodes.Ldflda, fieldInfo);
                 }
                 else
                 {
-                    getGenerator.Emit(OpCodes.Ldfld, fieldInfo);
+                    getGenerator.Emit(fieldInfo.IsStatic ? OpCodes.Ldsfld : OpCodes.Ldfld, fieldInfo);
                 }
             }
             else
@@ -415,7 +417,7 @@ namespace AlviRel.Common.Utilities.Injection
                     generator.Emit(OpCodes.Stloc, local);
                     generator.Emit(OpCodes.Ldloca, local);
                 }
-                else if (declaringType.IsValueType)
+                else if (declaringType.IsValueType && declaringType != typeof(TOwner))
                 {
                     generator.Emit(OpCodes.Box, declaringType);
                 }
@@ -523,10 +525,7 @@ namespace AlviRel.Common.Utilities.Injection
             }
             else if (!typeof(TOwner).IsValueType && declaringType.IsValueType)
             {
-                LocalBuilder local = generator.DeclareLocal(declaringType);
-                generator.Emit(OpCodes.Unbox_Any, declaringType);
-                generator.Emit(OpCodes.Stloc, local);
-                generator.Emit(OpCodes.Ldloca, local);
+                generator.Emit(OpCodes.Unbox, declaringType);
             }
             else if (declaringType.IsValueType)
             {
