@@ -140,6 +140,8 @@ namespace AlviRel.Common.Utilities.Injection
                 dynamicMethodParamTypes,
                 ilGenerator);
 
+            if (methodInfo.ReturnType != typeof(void))
+                ilGenerator.Emit(OpCodes.Pop);
             ilGenerator.Emit(OpCodes.Ret);
         }
 
@@ -323,6 +325,8 @@ namespace AlviRel.Common.Utilities.Injection
             }
 
             ilGenerator.Emit(OpCodes.Call, methodInfo);
+            if (methodInfo.ReturnType != typeof(void))
+                ilGenerator.Emit(OpCodes.Pop);
 
             ilGenerator.Emit(OpCodes.Ret);
 
