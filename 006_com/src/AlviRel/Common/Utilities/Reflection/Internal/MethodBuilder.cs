@@ -55,9 +55,9 @@ namespace AlviRel.Common.Utilities.Reflection.Internal
 
             var invokeMethod = fieldType.GetMethod("Invoke");
 
-            // Each field name is the method name plus a suffix, and _staticFieldValues.Add throws
-            // on a duplicate key. Two overloads with the same name therefore fail here.
-            var method = AddStaticParameterMethodDelegate(methodInfo.Name + "OneParameterMethod", fieldType, modifiers.Name, paramRuntimeTypes);
+            // Each field name is the method name plus a suffix and the current field count, so
+            // overloads with the same name get distinct keys in _staticFieldValues.
+            var method = AddStaticParameterMethodDelegate(methodInfo.Name + "OneParameterMethod" + _staticFieldValues.Count, fieldType, modifiers.Name, paramRuntimeTypes);
 
             _log.Debug($"Building method [{methodInfo}] using {fieldType}");
             GenerateMethodIL(methodInfo, paramTypes, method, invokeMethod);
