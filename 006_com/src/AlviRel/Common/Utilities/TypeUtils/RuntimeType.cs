@@ -70,6 +70,17 @@ public sealed class RuntimeType
         return fullName;
     }
 
+    private static string TrimGenericArgument(string argument)
+    {
+        var trimmed = argument.Trim();
+        if (trimmed.Length >= 2 && trimmed[0] == '[' && trimmed[trimmed.Length - 1] == ']')
+        {
+            trimmed = trimmed.Substring(1, trimmed.Length - 2).Trim();
+        }
+
+        return trimmed;
+    }
+
     private string TypeNameAsGenericArgument
     {
         get
@@ -167,7 +178,7 @@ public sealed class RuntimeType
                 {
                     // Trimming spaces and brackets turns " [A, Asm]" into "A, Asm" before it is
                     // parsed again as its own name.
-                    var genericArgumentName = fullName.Substring(genericArgumentStartPosition, (i - genericArgumentStartPosition)).Trim([' ', '[', ']']);
+                    var genericArgumentName = TrimGenericArgument(fullName.Substring(genericArgumentStartPosition, (i - genericArgumentStartPosition)));
                     genericArguments.Add(new RuntimeType((RuntimeTypeName)genericArgumentName));
                     genericArgumentStartPosition = i + 1;
                 }
@@ -178,7 +189,7 @@ public sealed class RuntimeType
                     // leaves the outer argument still open.
                     if (genericBracketCount == 0)
                     {
-                        var genericArgumentName = fullName.Substring(genericArgumentStartPosition, (i - genericArgumentStartPosition)).Trim([' ', '[', ']']);
+                        var genericArgumentName = TrimGenericArgument(fullName.Substring(genericArgumentStartPosition, (i - genericArgumentStartPosition)));
                         genericArguments.Add(new RuntimeType((RuntimeTypeName)genericArgumentName));
                     }
                 }
