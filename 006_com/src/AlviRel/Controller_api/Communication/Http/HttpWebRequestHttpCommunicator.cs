@@ -423,7 +423,7 @@ namespace AlviRel.Controller_api.Communication.Http
                 try
                 {
                     // BUG AIT-41383: use async API. The sync web request leaves OS native socket resources lingering when the server throws an exception.
-                    response = (HttpWebResponse) request.GetResponseAsync().Result;
+                    response = (HttpWebResponse) request.GetResponseAsync().GetAwaiter().GetResult();
                 }
                 catch (WebException e) when (e.Response is HttpWebResponse r)
                 {
