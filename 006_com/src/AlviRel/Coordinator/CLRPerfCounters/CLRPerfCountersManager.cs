@@ -185,9 +185,8 @@ namespace AlviRel.Coordinator.CLRPerfCounters
                                 else if (!GetInstance(metricDefinition,
                                                       out instance))
                                 {
-                                    // Returns early and leaves the rest of the list unread, and
-                                    // nothing was parked for a second pass.
-                                    return returnValues;
+                                    // This slot stays null; the rest of the list is still read.
+                                    continue;
                                     // Instance not found - may not exist yet (e.g. the .NET process hasn't started yet)
                                 }
 
