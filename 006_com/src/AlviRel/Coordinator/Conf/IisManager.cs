@@ -243,10 +243,9 @@ namespace AlviRel.Coordinator.Conf
                     string siteName = wasClusterNode.Properties["ServerComment"].Value.ToString();
                     if (siteNames.ContainsKey(siteName.ToLower()))
                     {
-                        // A name seen three or more times would call Add again for the same key
-                        // and throw, which the outer catch turns into a warning that stops the
-                        // whole IIS 6 scan.
-                        _duplicateSiteNames.Add(siteName.ToLower(), null);
+                        // A name seen three or more times sets the same key again, which leaves
+                        // one entry per duplicated name.
+                        _duplicateSiteNames[siteName.ToLower()] = null;
                     }
                     else
                     {
