@@ -269,6 +269,7 @@ namespace AlviRel.Coordinator
         private static void LogError(string msg, Exception ex = null)
         {
             LastErrorMsg = msg;
+            _lastConfigUpdateTime = -1;
             if (!_lastUpdateFailed)
             {
                 if (ex != null)
