@@ -20,8 +20,8 @@ namespace AlviRel.Coordinator.InstrumentationConfiguration
         public static AsyncTransactionsConfiguration Instance => MachineAgentManager.Instance.InstrumentationConfig.AsyncTransactionConfig;
 
         /// <summary>
-        /// Entries are replaced per app but never removed, so apps gone from Config keep their last
-        /// definitions.
+        /// Entries are replaced per app, and apps gone from Config are removed on each successful
+        /// rebuild.
         /// </summary>
         private readonly Dictionary<string, AsyncTransactionConfigs> _appToAsyncTransactionConfigs = new Dictionary<string, AsyncTransactionConfigs>();
 
@@ -58,6 +58,14 @@ namespace AlviRel.Coordinator.InstrumentationConfiguration
                     asyncTransactionConfigs.setAsyncTransactionConfigs(asyncTransactionConfigList);
 
                     _appToAsyncTransactionConfigs[appName] = asyncTransactionConfigs;
+                }
+
+                foreach (string staleApp in new List<string>(_appToAsyncTransactionConfigs.Keys))
+                {
+                    if (!Config.ContainsKey(staleApp))
+                    {
+                        _appToAsyncTransactionConfigs.Remove(staleApp);
+                    }
                 }
 
                 // Called on every successful rebuild, including when Config is empty.
