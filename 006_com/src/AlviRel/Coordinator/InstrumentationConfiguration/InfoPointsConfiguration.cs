@@ -56,8 +56,9 @@ namespace AlviRel.Coordinator.InstrumentationConfiguration
         {
             try
             {
-                // The map is not cleared first, so an application missing from Config keeps its
-                // earlier entry and is still passed to the update.
+                // The map is cleared first, so an application missing from Config is no longer
+                // passed to the update.
+                appToIpgcs.Clear();
                 foreach (KeyValuePair<string, XmlNode> variable in Config)
                 {
 
