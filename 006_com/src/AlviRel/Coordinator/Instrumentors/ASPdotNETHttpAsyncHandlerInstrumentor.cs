@@ -24,7 +24,7 @@ namespace AlviRel.Coordinator.Instrumentors
             this.Instrumentation.AddClassToIgnore("AlviRel.WebAppsDiscovery.dll", StringMatchType.EndsWith);
             // Inherits matching reaches subclasses of this base, while the line below matches only
             // the exact class.
-            this.Instrumentation.AddClassToInstrument("System.Web.DI.HttpApplication", ClassMatchType.Inherits, A);
+            this.Instrumentation.AddClassToInstrument("System.Web.HttpApplication", ClassMatchType.Inherits, A);
             this.Instrumentation.AddClassToInstrument("System.Web.HttpApplication", ClassMatchType.ExactMatch, A);
         }
 	}
