@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using AlviRel.Coordinator.InstrumentationConfiguration;
 using AlviRel.Coordinator.MachineAgent.Metric;
 using com.alvirel.ee.controller.api.dto;
@@ -39,9 +40,9 @@ namespace AlviRel.Coordinator.Instrumentors
             else
             {
                 // Given types, for example "Send" with String and Int32, the pattern becomes
-                // ^Send\(String,Int32\).* and picks one overload; the name and types go into the
-                // regex unescaped.
-                object parameterTypeList = string.Join(",", (System.String[])methodParameterTypes);
+                // ^Send\(String,Int32\).* and picks one overload; the types are escaped for the
+                // regex, the name goes in unescaped.
+                object parameterTypeList = Regex.Escape(string.Join(",", (System.String[])methodParameterTypes));
                 StringMatch pattern = new StringMatch(string.Format("^{0}\\({1}\\).*", methodName, parameterTypeList), StringMatchType.REGEX);
                 classMatch.method_matches.Add(new MethodMatch(pattern, MethodMatchType.REGEX, new MethodTransformation(POJOHelper.Convert(MethodTransformationType.CUSTOM_EXIT), exitPointType)));
             }
