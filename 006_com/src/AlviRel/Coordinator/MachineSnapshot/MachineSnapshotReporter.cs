@@ -35,7 +35,7 @@ namespace AlviRel.Coordinator.MachineSnapshot
         {
             if (Disabled) return false;
 
-            if (_queuedMachineSnapshots.Count > QueueLimit)
+            if (_queuedMachineSnapshots.Count >= QueueLimit)
             {
                 Log.Debug($"Machine snapshot dropped because MachineSnapshotReporter queue is full. Limit is {QueueLimit}");
                 return false;
