@@ -436,8 +436,17 @@ namespace AlviRel.Coordinator
             catch (Exception ex)
             {
                 // Process.Id and ProcessName may themselves throw here once the process is gone,
-                // escaping the handler.
-                Log.Warn(ex, $"Unable to send process shutdown event to controller for process '{process.ProcessName}' with pid '{process.Id}'");
+                // so they are read inside their own guard.
+                string processDescription;
+                try
+                {
+                    processDescription = $"'{process.ProcessName}' with pid '{process.Id}'";
+                }
+                catch (Exception)
+                {
+                    processDescription = "that has exited";
+                }
+                Log.Warn(ex, $"Unable to send process shutdown event to controller for process {processDescription}");
             }
         }
 
