@@ -218,9 +218,9 @@ namespace AlviRel.Log.Nlog
 
         internal static NLogManager FromFileConfiguration(string fileName)
         {
-            // The second argument asks NLog to report configuration errors as exceptions, which
+            // The second argument marks the file as required, so a missing file throws, which
             // CreateNLogManager relies on to fall back to the null manager.
-            Setup().LoadConfigurationFromFile(fileName, true);
+            Setup().LoadConfigurationFromFile(fileName, false);
             return new NLogManager();
         }
 
