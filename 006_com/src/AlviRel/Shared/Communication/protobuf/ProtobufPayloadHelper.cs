@@ -371,7 +371,7 @@ namespace AlviRel.Shared.Communication.protobuf
                 Instrumented = data.isInstrumented(),
                 AbstractMethod = data.isAbstractMethod(),
                 FinalMethod = data.isFinalMethod(),
-                NativeMethod = data.isFinalMethod(),
+                NativeMethod = data.isNativeMethod(),
                 StaticMethod = data.isStaticMethod(),
                 SynchronizedMethod = data.isSynchronizedMethod(),
                 PrivateMethod = data.isPrivateMethod(),
