@@ -68,7 +68,7 @@ namespace AlviRel.Shared
 		public static string GetFileVersionFormatted(Assembly assembly)
 		{
 			var version = GetFileVersion(assembly);
-			return $"{version.ToString(3)}-{version.Build}";
+			return $"{version.ToString(3)}-{version.Revision}";
 		}
 
 		private static System.Version GetFileVersion(Assembly assembly)
