@@ -184,11 +184,11 @@ namespace AlviRel.Utils.Injection
 
         private static void BoxIfNeeded(Type type, Type fieldType, ILGenerator generator)
         {
-            // Boxing only applies when the target type is a value type that differs from the
-            // member type; equal types are returned unboxed.
-            if (type.IsValueType && type != fieldType)
+            // A value-type member is boxed when the target type is a reference type such as object;
+            // a value-type target is returned unboxed.
+            if (fieldType.IsValueType && !type.IsValueType)
             {
-                generator.Emit(OpCodes.Box, type);
+                generator.Emit(OpCodes.Box, fieldType);
             }
         }
 
@@ -331,7 +331,7 @@ namespace AlviRel.Utils.Injection
                 if (isField(members[i]))
                 {
                     FieldInfo fieldInfo = (FieldInfo)members[i];
-                    generator.Emit(OpCodes.Ldfld, fieldInfo);
+                    generator.Emit(fieldInfo.IsStatic ? OpCodes.Ldsfld : OpCodes.Ldfld, fieldInfo);
                     // This check runs after the opcode is already emitted, but returning null
                     // discards the whole method, so nothing half-built is ever used.
                     if (i > 0 && fieldInfo.IsStatic)
@@ -344,7 +344,7 @@ namespace AlviRel.Utils.Injection
                 {
                     PropertyInfo propertyInfo = (PropertyInfo)members[i];
                     MethodInfo getMethod = propertyInfo.GetGetMethod(true);
-                    generator.Emit(OpCodes.Call, getMethod);
+                    generator.Emit(getMethod.IsVirtual ? OpCodes.Callvirt : OpCodes.Call, getMethod);
                     // A static getter later in the chain would not consume the value already on
                     // the stack, so the chain is rejected.
                     if (i > 0 && getMethod.IsStatic)
