@@ -26,7 +26,7 @@ namespace AlviRel.Utils.Wrappers
                 Type.GetType(className)
                 ?? Assembly.GetCallingAssembly().GetType(className)
                 ?? Assembly.GetExecutingAssembly().GetType(className)
-                ?? Assembly.GetEntryAssembly().GetType(className)
+                ?? Assembly.GetEntryAssembly()?.GetType(className)
                 ?? Find(className);
         }
 
