@@ -109,8 +109,9 @@ namespace AlviRel.Utils.Wrappers
         {
             try
             {
-                // The int is written as its decimal text, not as a single byte.
-                w.Write(b);
+                // Pending text is flushed first so the single byte follows it in order.
+                w.Flush();
+                w.BaseStream.WriteByte((byte) b);
             }
             catch (ThreadInterruptedException)
             {
@@ -131,9 +132,9 @@ namespace AlviRel.Utils.Wrappers
         {
             try
             {
-                // A byte array passes through StreamWriter.Write(object), so its ToString text is
-                // written, not the raw bytes.
-                w.Write(b);
+                // Pending text is flushed first so the raw bytes follow it in order.
+                w.Flush();
+                w.BaseStream.Write(b, 0, b.Length);
             }
             catch (ThreadInterruptedException)
             {
