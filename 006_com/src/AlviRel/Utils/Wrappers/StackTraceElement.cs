@@ -51,7 +51,7 @@ namespace AlviRel.Utils.Wrappers
         public override int GetHashCode()
         {
             // Example: class hash 2 and method hash 5 give 31*2+5 = 67.
-            return 31*declaringClass.GetHashCode() + methodName.GetHashCode();
+            return 31*declaringClass.GetHashCode() + (methodName == null ? 0 : methodName.GetHashCode());
         }
 
         public string getFileName()
