@@ -53,6 +53,7 @@ namespace com.ralbevel.ee.dto.pb
 			get { return _moveNode != null; }
 			set { if (value == (_moveNode == null))_moveNode = value ? this.moveNode : (bool?)null; }
 		}
+		private bool ShouldSerializemoveNode() { return hasMoveNode; }
 		
 		private string _currentApplicationName;
 		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"currentApplicationName", DataFormat = global::ProtoBuf.DataFormat.Default)]
@@ -70,6 +71,7 @@ namespace com.ralbevel.ee.dto.pb
 			// Read-only. Presence can only be cleared by assigning null to currentApplicationName.
 			get { return _currentApplicationName != null; }
 		}
+		private bool ShouldSerializecurrentApplicationName() { return hasCurrentApplicationName; }
 		
 		private string _currentComponentName;
 		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"currentComponentName", DataFormat = global::ProtoBuf.DataFormat.Default)]
@@ -174,6 +176,7 @@ namespace com.ralbevel.ee.dto.pb
 			// Read-only. Assign null to newNodeName to mark it absent.
 			get { return _newNodeName != null; }
 		}
+		private bool ShouldSerializenewNodeName() { return hasNewNodeName; }
 		
 		/// <summary>
 		/// Holds fields with tags this class does not declare, so they can pass through a decode
