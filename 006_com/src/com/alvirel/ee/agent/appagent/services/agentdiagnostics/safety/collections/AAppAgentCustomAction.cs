@@ -71,7 +71,7 @@ namespace com.alvirel.ee.agent.appagent.services.agentdiagnostics.safety.collect
 			if (propertyName.Equals(actionOverridePropertyName))
 			{
 				// A value that cannot be read as a boolean is treated as false.
-				disabled = StringUtils.getBoolean(newPropertyValue, false);
+				disabled = !StringUtils.getBoolean(newPropertyValue, false);
 			}
 		}
 	}
