@@ -97,9 +97,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				return false;
 			if (this.btInfo.i != that.getComponentID())
 				return false;
-			// When this side has links and the other has none, this check does not return false;
-			// only a null here against links there, or two unequal lists, gives false.
-			if (this.btInfo.p != null?that.getComponentLinks() != null && !com.alvirel.ee.util.collections.vd.i<ComponentLink>(this.btInfo.p, that.getComponentLinks()):that.getComponentLinks() != null)
+			// Links are compared only when both sides have them, so a null list on either side
+			// matches any list.
+			if (this.btInfo.p != null && that.getComponentLinks() != null && !com.alvirel.ee.util.collections.vd.i<ComponentLink>(this.btInfo.p, that.getComponentLinks()))
 				return false;
 			
 			return true;
@@ -118,8 +118,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 		public override string ToString()
 		{
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			// type.Value throws when the type is null.
-			sb.Append(com.alvirel.ee.controller.api.dto.CustomExitPointDefinition.k(5L, 2, 543356240)).Append(btInfo.bdq).Append(com.alvirel.ee.controller.api.dto.CustomExitPointDefinition.k(7L, 2, 543356203)).Append(com.alvirel.ee.util.enums.xt.d<com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionEntryPointType>((int) type.Value, type)).Append(AlviRel.Utils.Wrappers.br.s(2, 16, 13, 1011695032)).Append(btInfo.i).Append(AlviRel.Coordinator.CoordinatorService.uf.d(3, 1880734198, null));
+			// A null type is written as "null".
+			sb.Append(com.alvirel.ee.controller.api.dto.CustomExitPointDefinition.k(5L, 2, 543356240)).Append(btInfo.bdq).Append(com.alvirel.ee.controller.api.dto.CustomExitPointDefinition.k(7L, 2, 543356203)).Append(type.HasValue ? (object) com.alvirel.ee.util.enums.xt.d<com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionEntryPointType>((int) type.Value, type) : "null").Append(AlviRel.Utils.Wrappers.br.s(2, 16, 13, 1011695032)).Append(btInfo.i).Append(AlviRel.Coordinator.CoordinatorService.uf.d(3, 1880734198, null));
 			return sb.ToString();
 		}
 
