@@ -28,9 +28,9 @@ public class ThreadChainParserUtil
 		{
 			if (builder.Length > 0)
 			{
-				// The new entry is joined to the previous ones with a colon rather than the
-				// separator used between existing entries.
-				builder.Append(':');
+				// The new entry is joined to the previous ones with the same separator used
+				// between existing entries.
+				builder.Append(com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi.yi.l(null, 1289256437, 'Á', 6));
 			}
 			builder.Append(newExitCallPosition).Append(':').Append(latestThreadAddId);
 		}
