@@ -26,9 +26,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             {
                 throw new ArgumentException("Counter " + counterType + " metric identifier generation failed.");
             }
-            // A kind can have an aggregator and still reach the throw at the end, because this
-            // switch lists fewer kinds. PHP_MAX_REQUEST_MEMORY_SIZE maps to OBSERVATION in the
-            // aggregator switch but has no case here, so it always throws.
+            // A kind that has an aggregator but no case in this switch reaches the throw at the
+            // end, so every kind in the aggregator switch is listed here too.
             switch(counterType.Value)
             {
                 // Averaged values keep the time-averaged value per node. They are not merged
@@ -49,6 +48,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
                 case BTPerformanceCounterType.EUM_DOWNLOAD_TIME:
                 case BTPerformanceCounterType.EUM_DOWNLOAD_SIZE:
                 case BTPerformanceCounterType.CONTENT_LENGTH:
+                case BTPerformanceCounterType.PHP_MAX_REQUEST_MEMORY_SIZE:
                 case BTPerformanceCounterType.PERCENTILE_RESPONSE_TIME:
                 case BTPerformanceCounterType.AVERAGE_ASYNC_PROCESSING_TIME:
                 case BTPerformanceCounterType.AVERAGE_END_TO_END_LATENCY_TIME:
