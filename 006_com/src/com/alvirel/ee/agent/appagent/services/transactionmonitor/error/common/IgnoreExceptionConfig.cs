@@ -96,7 +96,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
                 foreach (StringMatch c in ignoreMsgPatternList)
                 {
-                    if (c.matchString(message))
+                    if (c != null && c.matchString(message))
                     {
                         return true;
                     }
@@ -131,7 +131,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
             // The root is a leaf only for single-name entries. Its pattern is then tried against
             // the top-level message.
-            if (currMap.isEnd() && currMap.getMatchingPatternInMessage().matchString(exceptionMsg))
+            if (currMap.isEnd() && currMap.getMatchingPatternInMessage() != null &&
+                    currMap.getMatchingPatternInMessage().matchString(exceptionMsg))
             {
                 return true;
             }
@@ -156,7 +157,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
                 {
                     ExceptionCauseMap nextCauseMap = causeMap.get(exceptionClass);
 
-                    if (nextCauseMap.isEnd() && nextCauseMap.getMatchingPatternInMessage().matchString(msgText))
+                    if (nextCauseMap.isEnd() && nextCauseMap.getMatchingPatternInMessage() != null &&
+                            nextCauseMap.getMatchingPatternInMessage().matchString(msgText))
                     {
                         return true;
                     }
