@@ -13,7 +13,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc
     {
         private string name;
 
-        private LogGuidInjector.o bean;
+        private LogGuidInjector.o bean = new LogGuidInjector.o();
 
         public  CustomJDBCBackend(string name)
         {
