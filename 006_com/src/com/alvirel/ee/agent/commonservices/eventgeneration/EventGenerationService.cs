@@ -342,9 +342,13 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			if (!egs.applicationEvents.isEmpty())
 			{
 			  applicationEvents = new SharedBoundedArrayList<AgentEventData>(500);
-			  // The queue is copied and then cleared, so an event added between the copy and the
-			  // clear is lost.
-			  EventGenerationServiceHelper.addToList(applicationEvents, egs.applicationEvents);
+			  // The queue is drained one event at a time, so an event added meanwhile is either
+			  // taken now or left for the next cycle.
+			  AgentEventData applicationEvent;
+			  while ((applicationEvent = egs.applicationEvents.poll()) != null)
+			  {
+				applicationEvents.Add(applicationEvent);
+			  }
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {applicationEvents.Count} Application events for the timeslice.");
@@ -353,21 +357,23 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			  // queue.
 			  adjustEventDataTimeStampWithSkew(applicationEvents, timeSkewSnapshot);
 			  eventsToPublish.setApplicationEvents(applicationEvents);
-			  egs.applicationEvents.clear();
 			}
 
 			List<BTEventData> btEvents;
 			if (!egs.btEvents.isEmpty())
 			{
 			  btEvents = new SharedBoundedArrayList<BTEventData>(500);
-			  EventGenerationServiceHelper.addToList(btEvents, egs.btEvents);
+			  BTEventData btEvent;
+			  while ((btEvent = egs.btEvents.poll()) != null)
+			  {
+				btEvents.Add(btEvent);
+			  }
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {btEvents.Count} BT events for the timeslice.");
 			  }
 			  adjustEventDataTimeStampWithSkew(btEvents, timeSkewSnapshot);
 			  eventsToPublish.setBtEvents(btEvents);
-			  egs.btEvents.clear();
 			  // Per-BT counters reset only when BT events were queued. This starts each BT's cap
 			  // afresh in the next timeslice.
 			  egs.btCounter.clear();
@@ -377,14 +383,17 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			if (!egs.machineEvents.isEmpty())
 			{
 			  machineEvents = new SharedBoundedArrayList<MachineEventData>(500);
-			  EventGenerationServiceHelper.addToList(machineEvents, egs.machineEvents);
+			  MachineEventData machineEvent;
+			  while ((machineEvent = egs.machineEvents.poll()) != null)
+			  {
+				machineEvents.Add(machineEvent);
+			  }
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {machineEvents.Count} machine events for the timeslice.");
 			  }
 			  adjustEventDataTimeStampWithSkew(machineEvents, timeSkewSnapshot);
 			  eventsToPublish.setMachineEvents(machineEvents);
-			  egs.machineEvents.clear();
 			}
 
 
