@@ -170,12 +170,13 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
 				logger.Warn($"Problem registering metrics: {httpExecutionResponse.getExceptionMessage()}");
 				// When the connection limit is active, this returns an empty list before any error
 				// handling, so nothing is blacklisted and the same metrics can be retried on a
-				// later call. Other failures still fall through and try to parse the body.
+				// later call. Other failures are handled and then also return an empty list.
 				if (httpExecutionResponse.isConnectionLimitActive())
 				{
 					return registeredMetricsSet;
 				}
 				handleRegistrationRequestError(unregisteredMetrics, httpExecutionResponse);
+				return registeredMetricsSet;
 			}
 			string responseBody = httpExecutionResponse.getResponseBody();
 			if (logger.IsDebugEnabled)
