@@ -375,9 +375,9 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration {
             // after the controller has rolled over. Example: 12,000 ms becomes 72,000 ms; 45,000
             // ms stays 45,000 ms.
             long delayTmp = delay > 30000 ? delay : delay + MILLISECONDS_PER_MINUTE;
-            // After rescheduling, the aggregator runs on the reporter's executor rather than the
-            // aggregator executor used in the constructor.
-            metricAggregatorScheduledFuture = schedulerManager.getAgentMetricReporter()
+            // After rescheduling, the aggregator runs on the same aggregator executor used in the
+            // constructor.
+            metricAggregatorScheduledFuture = schedulerManager.getAgentMetricAggregator()
                .scheduleAtFixedRate(this.metricAggregator, delayTmp, aggregationFrequencyInMillis, AgentTimeUnit.MILLISECONDS);
             logger.Info($"MetricAggregation re-scheduled at {delayTmp} every {aggregationFrequencyInMillis}");
         }
