@@ -89,9 +89,10 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration.aggregation
 				sum += value;
 				current = value;
 				//Std Dev using Welford with stat-batching
-				float delta = value - stdMean;
-				stdMean += delta/count;
-				stdM2 += delta * (value - stdMean);
+				float batchMean = (float)value / aCount;
+				float delta = batchMean - stdMean;
+				stdMean += delta * aCount / count;
+				stdM2 += delta * (batchMean - stdMean) * aCount;
 			}
 		}
 
