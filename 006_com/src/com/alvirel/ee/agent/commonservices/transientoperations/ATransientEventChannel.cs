@@ -101,7 +101,7 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 
 		public virtual void handleOperations<T>(IList<T> operations) where T : Operation
 		{
-			extractOperations(operations);
+			CollectionUtils.addAll(toSend, extractOperations(operations));
 		}
 
 		private void executeSessionOperation(string sessionid, TransientOperationConstants.SESSION_TYPE? sessiontype, string operation)
@@ -368,6 +368,7 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 						// drainTo moves everything queued so far, including operations that
 						// sendOperationResults adds from controller replies while this loop is
 						// running only on the next pass.
+						opsToCollect.Clear();
 						outerInstance.receivedOperations.drainTo(opsToCollect);
 						foreach (Operation flushover in opsToCollect)
 						{
