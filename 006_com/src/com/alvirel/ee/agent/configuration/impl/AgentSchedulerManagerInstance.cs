@@ -339,6 +339,42 @@ namespace com.alvirel.ee.agent.configuration.impl
 				}
 				proxyShutdownReqProcessor = null;
 			}
+			if (proxyControlReqProcessor != null)
+			{
+				try
+				{
+					proxyControlReqProcessor.shutdownNow();
+				}
+				catch (Exception e)
+				{
+					ex = new Exception("Failed to shut down proxy control request processor", e);
+				}
+				proxyControlReqProcessor = null;
+			}
+			if (hostNameRequestScheduler != null)
+			{
+				try
+				{
+					hostNameRequestScheduler.shutdownNow();
+				}
+				catch (Exception e)
+				{
+					ex = new Exception("Failed to shut down hostname request scheduler", e);
+				}
+				hostNameRequestScheduler = null;
+			}
+			if (coalescableScheduler != null)
+			{
+				try
+				{
+					coalescableScheduler.shutdownNow();
+				}
+				catch (Exception e)
+				{
+					ex = new Exception("Failed to shut down coalescable scheduler", e);
+				}
+				coalescableScheduler = null;
+			}
 			// The throw comes before listener notification, so a single failing pool stops
 			// onShutdown from being called.
 			if (ex != null)
