@@ -125,11 +125,12 @@ namespace com.alvirel.ee.agent.resolver {
 						return allResolved;
 					}
 
-					// The account key is decrypted whenever the controller info resolver exists,
-					// so agentAccountInfo must be set by this point.
+					// The account key is decrypted only when agentAccountInfo has been set.
 					bj credentialStore = (bj)new bb().f((string)controllerHostInfo.hw(), controllerHostInfo.ha() as string);
-					object decryptedKey = credentialStore.yf(agentAccountInfo.nn());
-					agentAccountInfo = new ok(agentAccountInfo.nf(), (string)decryptedKey, false);
+					if (agentAccountInfo != null) {
+						object decryptedKey = credentialStore.yf(agentAccountInfo.nn());
+						agentAccountInfo = new ok(agentAccountInfo.nf(), (string)decryptedKey, false);
+					}
 
 
 					// The controller password is decrypted only when present; an empty or missing
