@@ -276,11 +276,11 @@ namespace com.alvirel.ee.agent.resolver
 			}
 
 			/// <summary>
-			/// This overload takes the validation argument but always forwards UNSPECIFIED, so the
-			/// trust manager validation field of a memento built through it is always marked
-			/// invalid.
+			/// This overload takes the validation argument and forwards it as given, so the
+			/// trust manager validation field is marked invalid only when it is null or
+			/// UNSPECIFIED.
 			/// </summary>
-			public ControllerInfoMemento(string controllerHostName, string controllerPort, string sslEnabled, string keystoreFileName, string keystorePassword, string useEncryptedCredentials, string credentialStoreFilename, string credentialStorePassword, string useSslClientAuth, string asymmetricKeysStoreFilename, string asymmetricKeysStorePassword, string asymmetricKeyPassword, string asymmetricKeyAlias, TrustManagerShouldDoDefaultValidation? validation) : this(controllerHostName, controllerPort, sslEnabled, keystoreFileName, keystorePassword, useEncryptedCredentials, credentialStoreFilename, credentialStorePassword, null, useSslClientAuth, asymmetricKeysStoreFilename, asymmetricKeysStorePassword, asymmetricKeyPassword, asymmetricKeyAlias, TrustManagerShouldDoDefaultValidation.UNSPECIFIED)
+			public ControllerInfoMemento(string controllerHostName, string controllerPort, string sslEnabled, string keystoreFileName, string keystorePassword, string useEncryptedCredentials, string credentialStoreFilename, string credentialStorePassword, string useSslClientAuth, string asymmetricKeysStoreFilename, string asymmetricKeysStorePassword, string asymmetricKeyPassword, string asymmetricKeyAlias, TrustManagerShouldDoDefaultValidation? validation) : this(controllerHostName, controllerPort, sslEnabled, keystoreFileName, keystorePassword, useEncryptedCredentials, credentialStoreFilename, credentialStorePassword, null, useSslClientAuth, asymmetricKeysStoreFilename, asymmetricKeysStorePassword, asymmetricKeyPassword, asymmetricKeyAlias, validation)
 			{
 			}
 
