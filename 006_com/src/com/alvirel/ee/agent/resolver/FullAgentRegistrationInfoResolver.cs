@@ -146,12 +146,11 @@ namespace com.alvirel.ee.agent.resolver
 									}
 								}
 							}
-							// Convert.ToBoolean throws FormatException on any text other than
-							// "true"/"false" (case-insensitive, trimmed); a missing element gives
-							// null, which converts to false. The value is overwritten by each
+							// A missing element, or text that does not parse as a boolean, gives
+							// false. The value is overwritten by each
 							// identity file that parses, so the last parsed file decides forced
 							// registration.
-							value = System.Convert.ToBoolean(com.alvirel.ee.util.xml.XmlUtil.getChildElementText(uT, com.alvirel.ee.agent.configuration.identity.TagNames.FORCE_AGENT_REGISTRATION));
+							value = com.alvirel.ee.util.stringop.StringOperations.parseBoolean(com.alvirel.ee.util.xml.XmlUtil.getChildElementText(uT, com.alvirel.ee.agent.configuration.identity.TagNames.FORCE_AGENT_REGISTRATION), false);
 							if (value)
 							{
 								this.logger.info(this.getName() + " Ctlr registration forced");
