@@ -298,8 +298,8 @@ namespace com.alvirel.ee.agent.util.container
 		public string GetShortContainerId()
 		{
 			string id = getContainerID();
-			// The id must be at least 12 characters long, or Substring throws.
-			return id == null ? null : id.Substring(0, 12);
+			// Ids shorter than 12 characters are returned whole.
+			return id == null ? null : (id.Length > 12 ? id.Substring(0, 12) : id);
 		}
 
 		/// <summary>
