@@ -44,10 +44,11 @@ namespace com.alvirel.ee.agent.util.resource {
 
             /// <summary>
             /// Primes getCpuTime with three calls, then times 1000 calls. Returns true when the
-            /// total, not the per-call average, is at or below the threshold. For example, 1000
-            /// calls taking 800000 ns in total against a threshold of 1000 returns false.
+            /// per-call average is at or below the budget for 1000 calls, which in milliseconds
+            /// equals the per-call budget in microseconds. For example, 1000 calls taking 800000
+            /// ns in total (800 ns each) against a budget of 10 ms (10000 ns each) returns true.
             /// </summary>
-            public virtual bool measureCPUTimeCaptureOverHeadAndDetermineIfToEnable(int enableThreadSnapshotCPUTimeIfMetricOverHeadIsBelowThisInNanos) {
+            public virtual bool measureCPUTimeCaptureOverHeadAndDetermineIfToEnable(int budgetInMillisFor1000Calls) {
                 getCpuTime(); //first invocation is always 0, based on that we want to do it once to avoid the first time it starts up
                 getCpuTime(); //we want to hit CPU part code more than once to prime it
                 getCpuTime(); //we want to hit CPU part code more than once to prime it
@@ -57,18 +58,17 @@ namespace com.alvirel.ee.agent.util.resource {
                 for (int i = 0; i<1000; i++) {
                     getCpuTime();
                 }
-                // This value is the elapsed time for all 1000 calls, even though the log text
-                // calls it an average.
-                long overHead = com.alvirel.ee.util.clock.Clock.nanoTime() - startTimeNanos;
-                if (overHead <= enableThreadSnapshotCPUTimeIfMetricOverHeadIsBelowThisInNanos) {
+                // This value is the average elapsed time per call over the 1000 calls.
+                long overHead = (com.alvirel.ee.util.clock.Clock.nanoTime() - startTimeNanos) / 1000;
+                if (overHead <= budgetInMillisFor1000Calls * 1000L) {
                     logger.Info("CPU Timing overhead is < 1000 nanos, average:" + overHead
-                            + " nanos, enabling CPU data, if required, current config is:" + enableThreadSnapshotCPUTimeIfMetricOverHeadIsBelowThisInNanos);
+                            + " nanos, enabling CPU data, if required, current config is:" + budgetInMillisFor1000Calls);
 
                     return true;
                 } else {
                     //disable
                     logger.Info("CPU Timing overhead is > 1000 nanos, average:" + overHead
-                            + " nanos, disabling CPU data, current config is:" + enableThreadSnapshotCPUTimeIfMetricOverHeadIsBelowThisInNanos);
+                            + " nanos, disabling CPU data, current config is:" + budgetInMillisFor1000Calls);
 
 
                     return false;
