@@ -211,8 +211,8 @@ namespace com.alvirel.ee.controller.api.dto {
 		private void readObject(ObjectInputStream @in) {
 			setName((string) @in.readObject());
 			setSummary((string) @in.readObject());
-			// The cast to the non-nullable enum fails if a null type was written.
-			setDiagnosticType((ApplicationDiagnosticDataType) @in.readObject());
+			// The cast to the nullable enum also accepts a null type.
+			setDiagnosticType((ApplicationDiagnosticDataType?) @in.readObject());
 			setUniqueKey((string) @in.readObject());
 
 			string version = null;
