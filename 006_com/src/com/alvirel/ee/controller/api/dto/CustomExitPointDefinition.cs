@@ -37,7 +37,7 @@ namespace com.alvirel.ee.controller.api.dto
 		public virtual void deepCopy(CustomExitPointDefinition dto)
 		{
 			base.deepCopy(dto);
-			setApplicationComponentId(0L);
+			dto.setApplicationComponentId(0L);
 			dto.setInstrumentationPoint((InstrumentationPoint) instrumentationPoint.copy());
 			// Identifier order is kept. An empty source array gives an empty array in dto.
 			List<MethodInvocationDataGathererConfig> idsCopies = new List<MethodInvocationDataGathererConfig>();
