@@ -171,7 +171,7 @@ namespace com.alvirel.ee.controller.api.dto
 			try
 			{
 				// A type that cannot be read becomes null instead of failing the whole read.
-				entityType = (EntityType) ois.readObject();
+				entityType = (EntityType?) ois.readObject();
 			}
 			catch (AlviRel.Utils.Wrappers.InvalidObjectException)
 			{
