@@ -128,7 +128,7 @@ namespace com.alvirel.ee.controller.api.dto
             // Hashes the whole definition while Equals compares only its name, so equal properties
             // with different definition objects can hash differently.
             int result = (definition != null ? definition.GetHashCode() : 0);
-            result = 31 * result + (getPropertyValue(this).GetHashCode());
+            result = 31 * result + (getPropertyValue(this)?.GetHashCode() ?? 0);
             return result;
         }
 
