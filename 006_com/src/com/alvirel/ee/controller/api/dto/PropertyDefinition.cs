@@ -99,6 +99,7 @@ namespace com.alvirel.ee.controller.api.dto
                 switch (type)
                 {
                     case PropertyType.BOOLEAN:
+                        setDefaultStringValue(newState.getDefaultStringValue());
                         break;
                     case PropertyType.STRING:
                         setStringMaxLen(newState.getStringMaxLen());
@@ -237,14 +238,13 @@ namespace com.alvirel.ee.controller.api.dto
         }
 
         /// <summary>
-        /// Every non-STRING type returns the default file, so BOOLEAN and numeric definitions yield
-        /// null or a file, never their string default.
+        /// FILE definitions return the default file; every other type returns its string default.
         /// </summary>
         public static object getDefaultValue(PropertyDefinition definition)
         {
             if (definition != null)
             {
-                if (definition.getType() == PropertyType.STRING)
+                if (definition.getType() != PropertyType.FILE)
                 {
                     return definition.getDefaultStringValue();
                 }
