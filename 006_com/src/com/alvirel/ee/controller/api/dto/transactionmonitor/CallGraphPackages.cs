@@ -80,7 +80,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
         /// </summary>
         public static string createConfigString(string name, string desc, bool isSystem)
         {
-            return new StringBuilder().Append(NAME).Append("=").Append(name).Append(SEPARATOR).Append(DESCRIPTION).Append("=").Append(desc).Append(SEPARATOR).Append(SYSTEM).Append("=").Append(isSystem).ToString();
+            return new StringBuilder().Append(NAME).Append("=").Append(name).Append(SEPARATOR).Append(DESCRIPTION).Append("=").Append(desc).Append(SEPARATOR).Append(SYSTEM).Append("=").Append(isSystem.ToString().ToLowerInvariant()).ToString();
         }
     }
 }
