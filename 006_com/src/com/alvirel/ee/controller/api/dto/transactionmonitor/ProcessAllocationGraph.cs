@@ -104,6 +104,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 			if (numRoots > 0)
 			{
 				int numRoots = 0;
+				roots = new AllocationElement[this.numRoots];
 				ILinkedList<AllocationEleTreeDeserializationHelper> stack = new LinkedListImpl<AllocationEleTreeDeserializationHelper>();
 				var rootAllocationEle = new AllocationElement();
 				// A synthetic parent whose children are the real roots.
