@@ -145,6 +145,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 			if (numRoots > 0)
 			{
 				int numRoots = 0;
+				roots = new CallElement[this.numRoots];
 				ILinkedList<CallGraph.CallElementTreeDeserializationHelper> stack = new LinkedListImpl<CallGraph.CallElementTreeDeserializationHelper>();
 				var rootCallEle = new CallElement();
 				// The synthetic parent's children are the real roots, so this element is not part
