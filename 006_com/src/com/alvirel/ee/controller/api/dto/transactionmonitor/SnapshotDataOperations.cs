@@ -265,7 +265,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 				.Append(", timeTaken=").Append(totalTime)
 				.Append(" ms, minTime=").Append(minTime)
 				.Append("ms, maxTime=").Append(maxTime)
-				.Append("ms, averageTime=").Append(totalTime / count)
+				.Append("ms, averageTime=").Append(count == 0 ? 0 : totalTime / count)
 				.Append("ms, rollupType=").Append(rollupType)
 				.Append(", timestamp=").Append(new System.DateTime(startTime))
 				.Append(", snapshots=");
