@@ -75,8 +75,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         }
 
         /// <summary>
-        /// objectDataFilter and useToString are not copied, so the copy can be unequal to the
-        /// source when either is set.
+        /// useToString is not copied, so the copy can be unequal to the source when it is set.
+        /// objectDataFilter is shared with the source, not copied.
         /// </summary>
         public virtual ObjectDataTransformer deepCopy()
         {
@@ -98,6 +98,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
             result.setFieldName(getFieldName());
             result.setUserDefinedName(getUserDefinedName());
             result.setRegex(getRegex());
+            result.setObjectDataFilter(getObjectDataFilter());
             return result;
         }
 
