@@ -141,11 +141,11 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 				return false;
 			}
 			TransactionFlowItemIdentifier other = (TransactionFlowItemIdentifier) obj;
-			if (entityDefinition != null)
+			if (entityDefinition != null || other.entityDefinition != null)
 			{
-				// Only this side's definition is checked, so a.Equals(b) can differ from
-				// b.Equals(a) when just one of them has a definition.
-				return entityDefinition.Equals(other.entityDefinition);
+				// When either side has a definition, both definitions are compared, so the
+				// result is the same in both directions.
+				return object.Equals(entityDefinition, other.entityDefinition);
 			}
 			if (componentIdentifier != other.componentIdentifier)
 			{
