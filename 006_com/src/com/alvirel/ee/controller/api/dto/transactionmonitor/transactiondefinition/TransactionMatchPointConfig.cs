@@ -93,12 +93,12 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         /// </summary>
         public virtual bool deleteCustomMatchPointDefinitions(long[] ids)
         {
-            bool retVal = false;
+            bool retVal = true;
             // check iteratively whether each rule is existing in the arraylist.
             for (int index = 0; index < ids.Length; index++)
             {
-                // retVal starts false and is combined with &=, so this overload returns false
-                // whatever the deletions do.
+                // retVal starts true and is combined with &=, so this overload returns true
+                // only when every deletion succeeds.
                 retVal &= deleteCustomMatchPointDefinitions(ids[index]);
             }
             return retVal;
@@ -148,14 +148,15 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         /// <returns> <seealso cref="TransactionMatchPointConfig"/> </returns>
         public virtual TransactionMatchPointConfig toDTO()
         {
-            // The copy leaves entryPointType unset. The setter below still fills it in when the
-            // string is a legacy type.
+            // The entry point type is copied after the string, so the copy keeps the same enum
+            // value as this config.
             TransactionMatchPointConfig transactionMatchPoint = new TransactionMatchPointConfig();
 
             //Set the property in Transaction Match Point
             transactionMatchPoint.setEnabled(enabled);
             transactionMatchPoint.setAgentType(agentType);
             transactionMatchPoint.setEntryPointTypeString(entryPointTypeString);
+            transactionMatchPoint.setEntryPointType(entryPointType);
             transactionMatchPoint.setAttachedEntity(attachedEntity);
             transactionMatchPoint.setDiscoveryConfig(discoveryConfig);
 
