@@ -83,9 +83,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 			}
 			DestinationMatchData matchData = (DestinationMatchData) o;
 
-            // Throws when this object's destinationNameData is null, even if the other object's is
-            // null too.
-            return (destinationType == matchData.getDestinationType()) && destinationNameData.Equals(matchData.getDestinationNameData());
+            // Two null destinationNameData values count as equal.
+            return (destinationType == matchData.getDestinationType()) && object.Equals(destinationNameData, matchData.getDestinationNameData());
 		}
 
 		public override string ToString()
