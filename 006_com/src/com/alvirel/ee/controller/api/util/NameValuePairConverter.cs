@@ -88,7 +88,7 @@ namespace com.alvirel.ee.controller.api.util
         }
 
         /// <summary>
-        /// A null input gives an empty map, but an empty string is still split. An odd number of
+        /// A null or empty input gives an empty map. An odd number of
         /// pieces makes values[i + 1] run past the end. Duplicate names go through put, so the
         /// map's put decides which value survives.
         /// </summary>
@@ -96,7 +96,7 @@ namespace com.alvirel.ee.controller.api.util
         {
             ADMap nameValuePairs = new ADHashMap();
 
-            if (nameValuesStr == null)
+            if (nameValuesStr == null || nameValuesStr.Length == 0)
             {
                 return nameValuePairs;
             }
@@ -114,7 +114,7 @@ namespace com.alvirel.ee.controller.api.util
         }
 
         /// <summary>
-        /// Unlike the map variant, this returns an empty array for both null and "".
+        /// Like the map variant, this returns an empty array for both null and "".
         /// </summary>
         public NameValuePair[] parseNameValuePairs(string nameValuesStr)
         {
