@@ -57,10 +57,10 @@ namespace com.alvirel.ee.events
 
 			MachineEventData that = (MachineEventData) o;
 
-			//If MachineEventData is sub-typed, then compare sub-types
+			//If either MachineEventData is sub-typed, then compare sub-types
 			//otherwise don't care about sub-types
 			//i.e. (machineDown and machineUp can compare as equal)
-			if (this.getSubType() != null && !this.getSubType().Equals(that.getSubType()))
+			if ((this.getSubType() != null || that.getSubType() != null) && !object.Equals(this.getSubType(), that.getSubType()))
 			{
 				return false;
 			}
@@ -81,8 +81,8 @@ namespace com.alvirel.ee.events
 			// Folds the 64-bit id into 32 bits by XORing its high and low halves, the usual long
 			// hash.
 			result = 37 * result + (int)(this.machineID ^ ((long)((ulong)this.machineID >> 32)));
-			// The sub-type enters the hash only when this side has one, which matches the
-			// one-sided check in Equals.
+			// The sub-type enters the hash only when set; Equals requires equal sub-types
+			// whenever either side has one.
 			if (this.getSubType() != null)
 			{
 				result = 37 * result + this.getSubType().GetHashCode();
