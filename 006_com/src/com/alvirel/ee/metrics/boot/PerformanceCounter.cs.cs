@@ -251,12 +251,15 @@ namespace com.alvirel.ee.metrics.boot
 			IStringTokenizer stk = StringOperations.createStringTokenizer(metricString, PerformanceCounter.METRIC_PATH_SEPARATOR);
 
 			int totalTokens = stk.countTokens();
+			if (totalTokens < 3)
+			{
+				return new PerformanceCounter(new CategoryNav(metricString), metricString, metricString);
+			}
 			CategoryNav monitorNav = new CategoryNav(stk.nextToken());
 			PerformanceCounter performanceCounter;
 			int i = 1;
-			// A do-while always takes one middle token, so with exactly three tokens the category
-			// token is consumed as a link and the next nextToken call must fail.
-			do
+			// Only middle tokens are taken as links, so with exactly three tokens no link is added.
+			while (i < (totalTokens  - 2))
 			{
 				string token;
 				try
@@ -288,7 +291,7 @@ namespace com.alvirel.ee.metrics.boot
 				}
 				monitorNav.addMetricLink(catLink);
 
-			} while (i < (totalTokens  - 2));
+			}
 
 			string strLastCatChunk = stk.nextToken();
 
