@@ -122,7 +122,7 @@ namespace com.alvirel.ee.rest {
 
 		/// <summary>
 		/// Only sends increment invocationCount, so every average, including read and write times
-		/// on the server side, is divided by the send count.
+		/// on the server side, is divided by the send count (by one in an interval without sends).
 		/// </summary>
 		public static void reportSendRequest(Type clazz, long startTime, long endTime, int byteCount) {
 			RESTRequestTracker tracker = getTracker(clazz);
@@ -230,26 +230,27 @@ namespace com.alvirel.ee.rest {
 				int requestByteCount = tracker.requestBytesCount.getAndSet(0);
 				int responseByteCount = tracker.responseBytesCount.getAndSet(0);
 
-				// Types with no sends in the interval are skipped, yet their other counters were
-				// already cleared above, so those times and bytes are dropped.
-				if (invocations != 0) {
+				// Types with no activity in the interval are skipped. Types with no sends still
+				// report their server-side totals, divided by one instead of the send count.
+				float divisor = invocations != 0 ? invocations : 1;
+				if (invocations != 0 || readRequestTime != 0 || writeResponseTime != 0 || requestByteCount != 0 || responseByteCount != 0) {
 					buffer.AppendLine().Append(ReflectionUtilityCommon.getClassSimpleName(clazz)).Append(", Invocations=").Append((int) invocations);
 					if (sendRequestTime != 0) {
 						// Example: 3 sends totalling 6,000,000 time units give 6000000 / 3 /
 						// 1000000 = 2 ms.
-						float sendRequestMillis = sendRequestTime / invocations / 1000000;
+						float sendRequestMillis = sendRequestTime / divisor / 1000000;
 						buffer.Append(", Avg SendRequest Time=").Append(sendRequestMillis).Append(" ms");
 					}
 					if (readResponseTime != 0) {
-						float readResponseMillis = readResponseTime / invocations / 1000000;
+						float readResponseMillis = readResponseTime / divisor / 1000000;
 						buffer.Append(", Avg ReadResponse Time=").Append(readResponseMillis).Append(" ms");
 					}
 					if (readRequestTime != 0) {
-						float readRequestMillis = readRequestTime / invocations / 1000000;
+						float readRequestMillis = readRequestTime / divisor / 1000000;
 						buffer.Append(", Avg ReadRequest Time=").Append(readRequestMillis).Append(" ms");
 					}
 					if (writeResponseTime != 0) {
-						float writeResponseMillis = writeResponseTime / invocations / 1000000;
+						float writeResponseMillis = writeResponseTime / divisor / 1000000;
 						buffer.Append(", Avg WriteResponse Time=").Append(writeResponseMillis).Append(" ms");
 					}
 					if (requestByteCount > 0) {
