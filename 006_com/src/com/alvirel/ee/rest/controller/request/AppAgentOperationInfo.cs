@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace com.alvirel.ee.rest.controller.request
 {
     using AppAgentOperation = com.alvirel.ee.controller.api.dto.AppAgentOperation;
+    using Arrays = com.alvirel.Arrays;
     using Objects = com.alvirel.Objects;
     using RalbevelSerializable = com.alvirel.ee.controller.api.dto.RalbevelSerializable;
 
@@ -78,20 +80,20 @@ namespace com.alvirel.ee.rest.controller.request
                 return false;
             }
 
-            // Equals on an IList compares references unless the list type overrides it, so two
-            // separate lists with equal contents may not be equal here.
-            if (!newOperations.Equals(otherOperationInfo.newOperations))
+            // The lists are compared element by element, so two separate lists with equal
+            // contents are equal here.
+            if (!newOperations.SequenceEqual(otherOperationInfo.newOperations))
             {
                 return false;
             }
 
-            return cancelOperationIds.Equals(otherOperationInfo.cancelOperationIds);
+            return cancelOperationIds.SequenceEqual(otherOperationInfo.cancelOperationIds);
         }
 
         public override int GetHashCode()
         {
-            // The hash is built from the same two fields that Equals uses.
-            return Objects.hash(new object[] { this.newOperations, this.cancelOperationIds });
+            // The hash is built from the contents of the same two lists that Equals compares.
+            return Objects.hash(new object[] { Arrays.GetHashCode(this.newOperations?.Cast<object>().ToArray()), Arrays.GetHashCode(this.cancelOperationIds?.Cast<object>().ToArray()) });
         }
     }
 }
