@@ -258,9 +258,9 @@ namespace com.alvirel.ee.rest.controller.request
 			BusinessTransaction business_tx = new BusinessTransaction();
 			business_tx.setApplicationId(pbBT.Parent.Parent.ApplicationId);
 			business_tx.setComponentId(pbBT.ComponentId);
-			// CreatedOn is read as seconds since the Unix epoch. For example, 86400 becomes
+			// CreatedOn is read as milliseconds since the Unix epoch. For example, 86400000 becomes
 			// 1970-01-02 00:00.
-			business_tx.setCreatedOn(new DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(pbBT.CreatedOn));
+			business_tx.setCreatedOn(new DateTime(1970, 1, 1, 0, 0, 0, 0).AddMilliseconds(pbBT.CreatedOn));
 			
 			business_tx.setDataGathererConfigIds(new List<long>(pbBT.DataGathererConfigIds).ToArray());
 			
