@@ -65,7 +65,7 @@ namespace com.alvirel.ee.rest.controller.request
         /// </summary>
         public virtual void setTimestamp(System.DateTime timestamp)
         {
-            base.Payload.AddEntry("timestamp", ((timestamp - new System.DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalMilliseconds.ToString());
+            base.Payload.AddEntry("timestamp", ((long)((timestamp - new System.DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalMilliseconds).ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>
