@@ -29,8 +29,8 @@ namespace com.alvirel.ee.service.analytics.collector
 		{
 			int length = b.Length;
 			// Builders of two characters or fewer never get a separator. The check looks at the
-			// last character for '{' but at the one before it for '['.
-			if (length > 2 && b[length - 1] != '{' && b[length - 2] != '[')
+			// last character for both '{' and '['.
+			if (length > 2 && b[length - 1] != '{' && b[length - 1] != '[')
 			{
 				b.Append(AlviRel.Utils.Wrappers.br.s(1, 28, 3, 1011680038));
 			}
