@@ -250,12 +250,11 @@ namespace com.alvirel.ee.transactiondefinition.config.xml.http.servlet
                 {
                     headerKeyMatch.setValue(ParserUtil.convertNode(valueElem));
                 }
-                // The path element is also passed to setValue, so when both are present the path
-                // replaces the cookie value.
+                // The optional path element is stored as the cookie path, separate from the value.
                 Element pathElem = XMLParseUtility.getFirstDirectChildUnderWithName(cookieElement, "path");
                 if (pathElem != null)
                 {
-                    headerKeyMatch.setValue(ParserUtil.convertNode(pathElem));
+                    headerKeyMatch.setPath(ParserUtil.convertNode(pathElem));
                 }
                 return headerKeyMatch;
             }
