@@ -32,7 +32,7 @@ namespace com.alvirel.ee.util
 
 				// Every class name is appended with a trailing colon, so the last one is dropped
 				// to give "A:B" rather than "A:B:".
-				if(stackTraceName[stackTraceName.Length-1] == ':')
+				if(stackTraceName.Length > 0 && stackTraceName[stackTraceName.Length-1] == ':')
 				{
 					StringOperations.setLength(stackTraceName, stackTraceName.Length-1);
 				}
