@@ -44,10 +44,9 @@ namespace com.alvirel.ee.util.collections {
                         Array.ForEach((Int64[])obj, x => builder.Append(x));
                         break;
                     case ArrayUtils.ArrayType.OBJECT: // for arrays of objects
-                        // A string array reaches this case too, since covariance lets the object[]
-                        // cast work. A value-type array mapped to OBJECT would make the cast
-                        // throw.
-                        Array.ForEach((object[])obj, x => builder.Append(x));
+                        // A string array reaches this case too, as does an array of a struct or
+                        // nullable type, so the elements are read through Array.
+                        foreach (object x in (Array)obj) builder.Append(x);
                         break;
                 }
             }
