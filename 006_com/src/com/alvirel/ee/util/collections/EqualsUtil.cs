@@ -40,8 +40,12 @@ namespace com.alvirel.ee.util.collections
             {
                 object field1 = obj1Fields[i];
                 object field2 = obj2Fields[i];
-                // When both fields are null the second check fires, so the pair counts as unequal.
-                // This differs from arrayEquals, where two nulls match.
+                // When both fields are null the pair counts as equal.
+                // This matches arrayEquals, where two nulls match.
+                if (field1 == null && field2 == null)
+                {
+                    continue;
+                }
                 if (field1 == null && field2 != null)
                 {
                     return false;
