@@ -18,8 +18,8 @@ namespace com.alvirel.ee.util.csspecific.atomic {
         }
 
         public Double get() {
-            // Exchanging the value with itself serves as an atomic read.
-            return Interlocked.Exchange(ref value, value);
+            // A compare-exchange that never changes the value serves as an atomic read.
+            return Interlocked.CompareExchange(ref value, 0.0, 0.0);
         }
     }
 }
