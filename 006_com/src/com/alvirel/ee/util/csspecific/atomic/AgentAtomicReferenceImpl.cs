@@ -36,8 +36,9 @@ namespace com.alvirel.ee.util.csspecific.atomic {
         }
 
         public override string ToString() {
-            // Throws when the held reference is null.
-            return value.ToString();
+            // Reports "null" when the held reference is null.
+            V current = value;
+            return current == null ? "null" : current.ToString();
         }
     }
 }
