@@ -216,9 +216,8 @@ namespace com.alvirel.ee.util.csspecific.collections
             {
                 throw new ArgumentNullException(nameof(array));
             }
-            // An empty set always throws here, because no index satisfies index < 0 at size 0. The
-            // array length is not checked.
-            if (index < 0 || index >= size())
+            // The array must have room for every element from index onward.
+            if (index < 0 || index > array.Length || array.Length - index < size())
             {
                 throw new ArgumentOutOfRangeException(nameof(array));
             }
