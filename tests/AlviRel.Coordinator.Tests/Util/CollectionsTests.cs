@@ -20,8 +20,8 @@ namespace AlviRel.Coordinator.Tests.Util
             Assert.Null(map.get("missing"));
             map.put("n", null);
             Assert.Null(map.remove("n"));
-            Assert.True(map.containsKey("n"));
-            Assert.Equal(2, map.Size);
+            Assert.False(map.containsKey("n"));
+            Assert.Equal(1, map.Size);
         }
 
         [Fact]

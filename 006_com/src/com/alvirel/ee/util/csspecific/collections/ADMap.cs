@@ -45,9 +45,8 @@ namespace com.alvirel.ee.util.csspecific.collections {
 
         internal static TVal remove<TKey, TVal>(IDictionary<TKey, TVal> dict, TKey key) {
             TVal val = get(dict, key);
-            // Removal depends on the stored value being non-null; a key mapped to null stays in
-            // the dictionary.
-            if (val != null) {
+            // Removal applies whenever the key is present, including a key mapped to null.
+            if (dict.ContainsKey(key)) {
                 dict.Remove(key);
             }
             return val;
