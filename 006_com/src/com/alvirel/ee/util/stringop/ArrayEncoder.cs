@@ -2,6 +2,7 @@ using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using AlviRel.Common;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.stringop;
@@ -208,8 +209,8 @@ namespace com.alvirel.ee.util.stringop
 
         public static string[] safeStringToStringArray(String input, char delimiter)
         {
-            // The char goes in as a regex, so characters like '|' or '.' are read as regex syntax.
-            var strs = stringToStringArray(input, delimiter.ToString() ?? "");
+            // The char is escaped before use as a regex, so characters like '|' or '.' match literally.
+            var strs = stringToStringArray(input, Regex.Escape(delimiter.ToString()));
             return strs ?? EMPTY_STRING_ARRAY;
         }
 
