@@ -17,6 +17,7 @@ namespace com.alvirel.ee.util.stringop
 
             internal readonly Regex regex;
             internal readonly string stringPattern;
+            private Regex wholeTextRegex;
 
             private Pattern(string matchPattern)
             {
@@ -53,6 +54,11 @@ namespace com.alvirel.ee.util.stringop
             public Matcher matcher(string newPropertyValue)
             {
                 return new Matcher(this, newPropertyValue);
+            }
+
+            internal Regex WholeTextRegex
+            {
+                get { return wholeTextRegex ?? (wholeTextRegex = new Regex(@"\A(?:" + stringPattern + @")\z", regex.Options)); }
             }
 
             public string[] Split(string input)
@@ -101,9 +107,8 @@ namespace com.alvirel.ee.util.stringop
 
             public bool matches()
             {
-                currentMatch = pattern.regex.Match(text);
-                // Requires the first match to cover the whole text, like Java's matches(); a
-                // shorter leftmost match fails even if a full one exists.
+                currentMatch = pattern.WholeTextRegex.Match(text);
+                // Requires a match covering the whole text, like Java's matches().
                 if (currentMatch.Success && currentMatch.Index == 0 && currentMatch.Length == text.Length)
                 {
                     matchSuccess = true;
@@ -116,9 +121,8 @@ namespace com.alvirel.ee.util.stringop
 
             public bool find()
             {
-                // Always searches from the start, so repeated calls return the same first match
-                // rather than advancing.
-                currentMatch = pattern.regex.Match(text);
+                // Continues after the previous successful match; otherwise searches from the start.
+                currentMatch = (currentMatch != null && matchSuccess) ? currentMatch.NextMatch() : pattern.regex.Match(text);
                 matchSuccess = currentMatch.Success;
                 return matchSuccess;
             }
