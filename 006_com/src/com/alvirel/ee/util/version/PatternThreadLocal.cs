@@ -24,7 +24,7 @@ namespace com.alvirel.ee.util.version
 
 		public virtual Pattern get()
 		{
-			return value;
+			return value ?? (value = initialValue());
 		}
 
 		protected internal Pattern initialValue()
