@@ -318,7 +318,7 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
             {
                 Host = agentConfiguration.Address,
                 PortSpecified = !string.IsNullOrEmpty(agentConfiguration.PortNumber),
-                Port = Convert.ToInt32(agentConfiguration.PortNumber),
+                Port = string.IsNullOrEmpty(agentConfiguration.PortNumber) ? 0 : Convert.ToInt32(agentConfiguration.PortNumber),
                 SslSpecified = true,
                 Ssl = agentConfiguration.SslIsEnabled,
                 Enable_Tls12Specified = true,
