@@ -82,9 +82,9 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
         }
 
         /// <summary>
-        /// Updates the value of an existing setting element or appends a new setting under
-        /// applicationSettings, then saves the whole file. A missing section is reported as a
-        /// failed result rather than thrown.
+        /// Updates the value of an existing setting element or appends a new setting to the
+        /// settings-class section within applicationSettings, then saves the whole file. A missing
+        /// section is reported as a failed result rather than thrown.
         /// </summary>
         private static OperationResult SaveAppSetting(string key, string value)
         {
@@ -113,14 +113,21 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
                     }
                     else
                     {
+                        var section = nodes.SelectSingleNode(typeof(Properties.Settings).FullName);
+                        if (section == null)
+                        {
+                            return new SimpleOperationResult(Resources.ApplicationSettingsHandler_SaveAppSetting_AppSettingsSectionNotFound);
+                        }
+
                         var valueElement = doc.CreateElement("value");
                         valueElement.InnerText = value;
 
                         node = doc.CreateElement("setting");
                         node.SetAttribute("name", key);
+                        node.SetAttribute("serializeAs", "String");
                         node.AppendChild(valueElement);
 
-                        nodes.AppendChild(node);
+                        section.AppendChild(node);
                     }
 
                     // Saving writes over the file the running process loaded its settings from;
