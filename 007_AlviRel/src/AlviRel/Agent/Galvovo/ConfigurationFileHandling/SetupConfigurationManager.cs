@@ -286,13 +286,13 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
                 agentConfiguration.AccessKey = agentServerSettingsElement.GetAttribute("account-access-key");
 
                 var proxyHostElement =
-                    agentServerSettingsElement.SelectSingleNode(OldControllerProxyHostNodeName, true);
+                    setupConfigurationXmlDocument.SelectSingleNode(OldControllerProxyHostNodeName, true);
                 agentConfiguration.ProxyAddress = proxyHostElement.InnerText;
 
-                var proxyPortElement = agentServerSettingsElement.SelectSingleNode(OldControllerProxyPortNodeName, true);
+                var proxyPortElement = setupConfigurationXmlDocument.SelectSingleNode(OldControllerProxyPortNodeName, true);
                 agentConfiguration.ProxyPortNumber = proxyPortElement.InnerText;
 
-                var proxyElement = agentServerSettingsElement.SelectSingleNode(OldControllerProxyNodeName, true);
+                var proxyElement = setupConfigurationXmlDocument.SelectSingleNode(OldControllerProxyNodeName, true);
                 // Proxy is in use unless its disable attribute parses as true.
                 agentConfiguration.UseProxy = !ToBoolean(proxyElement, "disable");
 
