@@ -67,9 +67,6 @@ namespace AlviRel.Agent.Galvovo.Model.IIS.IIS6
             // constructor.
             this.Children = new List<IIISSiteChild>();
 
-            // the following is used for debug only
-            LogToText(this.PathtoUse + " ---" + this.Path + "---" + this.PhysicalPath);
-
             // Each child constructor calls BuildChildren in turn, so the whole metabase tree below
             // this node is read recursively during construction.
             this.BuildChildren();
@@ -207,16 +204,6 @@ namespace AlviRel.Agent.Galvovo.Model.IIS.IIS6
                 }
             }
             Logger.LogDebug(LoggingResources.ResourceManager, "IIS6Application_BuildChildrenCompleted", Children.Count.ToString(CultureInfo.InvariantCulture));
-        }
-
-        private static void LogToText(string text)
-        {
-            // this is a temp solution to the debugging problem in the js tests that is unable to allow us to see VS console output.  So...we log to text
-            using (var sw = File.AppendText("c:\\log.txt"))
-            {
-                sw.WriteLine(text);
-                sw.Close();
-            }
         }
     }
 }
