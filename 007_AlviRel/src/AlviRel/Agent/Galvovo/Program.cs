@@ -275,6 +275,10 @@ namespace AlviRel.Agent.Galvovo
                                 return;
                             }
                         }
+                        else
+                        {
+                            throw;
+                        }
                     }
                 }
                 Application.Run(galvovoMainForm);
