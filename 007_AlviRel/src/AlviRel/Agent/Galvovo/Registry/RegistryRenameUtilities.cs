@@ -46,7 +46,7 @@ namespace AlviRel.Agent.Galvovo.Registry
             // Null or empty newValueName keeps the original name, which is how RecurseCopyKey
             // copies values unchanged.
             var subKeyNewValueName = String.IsNullOrEmpty(newValueName) ? valueName : newValueName;
-            var value = sourceKey.GetValue(valueName);
+            var value = sourceKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
             // GetValue returns null for a missing value, so nothing is written in that case.
             if (value != null)
             {
