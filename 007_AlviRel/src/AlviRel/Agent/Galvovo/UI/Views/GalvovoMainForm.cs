@@ -2052,6 +2052,10 @@ namespace AlviRel.Agent.Galvovo.UI.Views
             {
                 this.buttonRemove.Enabled = true;
             }
+            else
+            {
+                this.buttonRemove.Enabled = this.listViewIdentity.SelectedItems.Count > 0;
+            }
         }
 
         private void Wizard_BeforeSwitchPages(object sender, BeforeSwitchPagesEventArgs e)
