@@ -881,7 +881,7 @@ namespace AlviRel.Agent.Galvovo.ViewModel
                 }
                 // Descent stops once a node's depth reaches IISModelTraversingDeepth, which is 2
                 // by default.
-                if (childItem.DepthOfNode < IISModelTraversingDeepth && child.Children != null)
+                if (childItem.DepthOfNode < IISModelTraversingDeepth && childItem.Children != null)
                 {
                     AddNodes(childItem, childItem.Children, true);
                 }
