@@ -512,13 +512,14 @@ public class BackendResolverViewModel : IDisposable
         foreach (Backend backend in this.selectedBackends)
         {
             // Tier and node are exclusive. The unused destination's ID is set to "0". If the
-            // chosen tier or node name is empty, the backend's IDs are left as they were.
-            if (this.ResolveToType == ResolveToType.Tier && !string.IsNullOrEmpty(this.TierName))
+            // chosen tier or node name is empty or not in the current list, the backend's IDs are
+            // left as they were.
+            if (this.ResolveToType == ResolveToType.Tier && !string.IsNullOrEmpty(this.TierName) && this.Tiers.ContainsItemWithItemName(this.TierName))
             {
                 backend.TierID = this.Tiers.GetItemWithItemName(this.TierName).ID;
                 backend.ApplicationComponentNodeId = "0";
             }
-            else if (this.ResolveToType == ResolveToType.Node && !string.IsNullOrEmpty(this.ApplicationNodeName))
+            else if (this.ResolveToType == ResolveToType.Node && !string.IsNullOrEmpty(this.ApplicationNodeName) && this.ApplicationNodes.ContainsItemWithItemName(this.ApplicationNodeName))
             {
                 backend.TierID = "0";
                 backend.ApplicationComponentNodeId = this.ApplicationNodes.GetItemWithItemName(this.ApplicationNodeName).ID;
@@ -629,8 +630,9 @@ public class BackendResolverViewModel : IDisposable
         if (this.ResolveToType == ResolveToType.Tier)
         {
             // The constructor creates an empty Tiers list, so this load only happens after a
-            // controller call has assigned null. ApplicationNodes is not created in the
-            // constructor, so the first switch to Node loads it.
+            // controller call has assigned null or the application changed while resolving to
+            // nodes. ApplicationNodes is not created in the constructor and is dropped when the
+            // application changes while resolving to tiers, so the next switch to Node loads it.
             if (this.Tiers == null)
             {
                 this.LoadTierListFromController();
@@ -665,10 +667,12 @@ public class BackendResolverViewModel : IDisposable
         if (this.ResolveToType == ResolveToType.Tier)
         {
             this.LoadTierListFromController();
+            this.applicationNodes = null;
         }
         else
         {
             this.LoadApplicationNodeListFromController();
+            this.tiers = null;
         }
 
         // The existing backends must be loaded before the selectable list is built from them. The
