@@ -97,17 +97,18 @@ namespace AlviRel.Infrastructure.Common.Collections
             get { return items[index]; }
             set
             {
+                itemNameToItemDictionary.Remove(items[index].Name);
                 items[index] = value;
                 // The entry under the new item's name is overwritten. The replaced item's name
-                // entry is not removed.
+                // entry is removed first.
                 itemNameToItemDictionary[value.Name] = value;
             }
         }
 
         public void Add(T item)
         {
-            items.Add(item);
             itemNameToItemDictionary.Add(item.Name, item);
+            items.Add(item);
         }
 
         /// <summary>
@@ -225,9 +226,9 @@ namespace AlviRel.Infrastructure.Common.Collections
         public bool Remove(T item)
         {
             bool isNameRemoved = items.Remove(item);
-            bool isItemRemoved = itemNameToItemDictionary.Remove(item.Name);
-            // Both the list and the dictionary are always attempted; the result is true only if
-            // both removals succeed.
+            bool isItemRemoved = isNameRemoved && itemNameToItemDictionary.Remove(item.Name);
+            // The dictionary entry is removed only when the item was removed from the list; the
+            // result is true only if both removals succeed.
             return isNameRemoved && isItemRemoved;
         }
 
@@ -252,8 +253,16 @@ namespace AlviRel.Infrastructure.Common.Collections
         public void Insert(int index, T item)
         {
             items.Insert(index, item);
-            // A name already present makes this throw after the list insert has already happened.
-            itemNameToItemDictionary.Add(item.Name, item);
+            // A name already present makes this throw; the list insert is then undone.
+            try
+            {
+                itemNameToItemDictionary.Add(item.Name, item);
+            }
+            catch
+            {
+                items.RemoveAt(index);
+                throw;
+            }
         }
 
         public void RemoveAt(int index)
@@ -270,8 +279,8 @@ namespace AlviRel.Infrastructure.Common.Collections
 
         void ICollection<T>.Add(T item)
         {
-            items.Add(item);
             itemNameToItemDictionary.Add(item.Name, item);
+            items.Add(item);
         }
         #endregion
     }
