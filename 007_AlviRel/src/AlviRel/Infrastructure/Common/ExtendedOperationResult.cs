@@ -217,7 +217,7 @@ namespace AlviRel.Infrastructure.Common
                 return (object)operationResult1 == null;
             }
             return (operationResult1 != null && operationResult2 != null && operationResult1.Success == operationResult2.Success &&
-                    ReferenceEquals(operationResult1.messages.AsReadOnly(), operationResult2.Messages));
+                    ReferenceEquals(operationResult1.messages, operationResult2.messages));
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace AlviRel.Infrastructure.Common
 
         public override bool Equals(Object obj)
         {
-            return this == (ExtendedOperationResult)obj;
+            return this == (obj as ExtendedOperationResult);
         }
 
         public override int GetHashCode()
