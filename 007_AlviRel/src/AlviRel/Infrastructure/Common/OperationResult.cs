@@ -104,7 +104,7 @@ namespace AlviRel.Infrastructure.Common
 
         public override bool Equals(object obj)
         {
-            return this == (OperationResult)obj;
+            return this == (obj as OperationResult);
         }
 
         public override int GetHashCode()
