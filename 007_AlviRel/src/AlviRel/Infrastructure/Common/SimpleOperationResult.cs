@@ -142,7 +142,7 @@ namespace AlviRel.Infrastructure.Common
 
         public override bool Equals(Object obj)
         {
-            return this == (SimpleOperationResult)obj;
+            return this == (obj as SimpleOperationResult);
         }
 
         public override int GetHashCode()
