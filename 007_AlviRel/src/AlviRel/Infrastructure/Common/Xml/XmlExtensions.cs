@@ -17,10 +17,10 @@ namespace AlviRel.Infrastructure.Common.Xml
         #region Constants
 
         /// <summary>
-        /// Wraps a node name as "//name", so the search covers the whole subtree and returns the
+        /// Wraps a node name as ".//name", so the search covers the whole subtree and returns the
         /// first match in document order.
         /// </summary>
-        private const string SingleNodeSearchString = "//{0}";
+        private const string SingleNodeSearchString = ".//{0}";
         private const string ClassName = "XmlExtensions";
 
         #endregion
@@ -46,7 +46,11 @@ namespace AlviRel.Infrastructure.Common.Xml
                 // With a null XmlResolver, external DTDs and entities are not fetched while the
                 // file is loaded.
                 xmlDocument = new XmlDocument { XmlResolver = null };
-                xmlDocument.Load(XmlReader.Create(new StreamReader(filePath, Encoding.UTF8)));
+                using (StreamReader streamReader = new StreamReader(filePath, Encoding.UTF8))
+                using (XmlReader xmlReader = XmlReader.Create(streamReader))
+                {
+                    xmlDocument.Load(xmlReader);
+                }
             }
             catch (Exception e)
             {
