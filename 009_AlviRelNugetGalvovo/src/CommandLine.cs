@@ -262,7 +262,7 @@ namespace AlviRel.Nuget.Galvovo
                         // starts the next chunk and is then trimmed off.
                         int lastspace = line.LastIndexOfAny(new[] { ' ', '\t', '\r', '\n', '"', '\'' });
                         // A break at position 0 would leave i unchanged and loop forever.
-                        if (lastspace >= 0)
+                        if (lastspace > 0)
                         {
                             sb.Append(switchName.PadRight(longestTagNameLength));
                             sb.Append('\t');
