@@ -163,7 +163,7 @@ namespace AlviRel.Nuget.Galvovo
                 this.UseWaitCursor = true;
                 this.connectionStatusStripLabel.ForeColor = Color.Black;
                 this.connectionStatusStripLabel.Text = "Connecting";
-                testConnectionWorker.RunWorkerAsync();
+                testConnectionWorker.RunWorkerAsync(new object[] { txtBoxControllerHost.Text.Trim(), txtBoxControllerPort.Text.Trim(), GetUserName(), GetPassword(), checkBoxSsl.Checked });
             }
             else //else ok, continue to install
             {
@@ -301,7 +301,8 @@ namespace AlviRel.Nuget.Galvovo
             // string to show.
             try
             {
-                var controllerCommunicator = new ControllerCommunicator(txtBoxControllerHost.Text.Trim(), txtBoxControllerPort.Text.Trim(), GetUserName(), GetPassword(), checkBoxSsl.Checked);
+                var args = (object[])e.Argument;
+                var controllerCommunicator = new ControllerCommunicator((string)args[0], (string)args[1], (string)args[2], (string)args[3], (bool)args[4]);
                 string reasonOfFailure;
                 controllerCommunicator.TestConnection(out reasonOfFailure);
                 e.Result = reasonOfFailure;
