@@ -398,7 +398,7 @@ namespace ControllerStub
         /// application: business-transactions (BusinessTransactionList {repeated BusinessTransaction
         /// = 2}, id at parent.parent.parent.parent.id; a discovered one, posted with its
         /// internalName (3) only, is named by it at parent.parent.parent.name; createdOn = 7 set to
-        /// now in seconds, as the agent reads it); unregistered-backends, answered as
+        /// now in milliseconds, as the agent writes it); unregistered-backends, answered as
         /// registered-backends (UnresolvedBackendCallInfoList {repeated = 2}, id at parent.id, named by exit point type
         /// and display name) and held as the application's backends. application-diagnostic-data
         /// (ApplicationDiagnosticDataList {repeated = 2}) is answered as Entries of diagnosticType
@@ -423,7 +423,7 @@ namespace ControllerStub
                 byte[] named = PayloadEntries.Field(1, PayloadEntries.Int64(2, IdOf("transaction:" + application.Name + "/" + name)))
                     .Concat(PayloadEntries.Field(2, Encoding.UTF8.GetBytes(name))).ToArray();
                 byte[] parent = new[] { 1, 1, 1 }.Aggregate(named, (message, field) => PayloadEntries.Field(field, message));
-                byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
+                byte[] createdOn = PayloadEntries.Int64(7, (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds);
                 transactions.AddRange(PayloadEntries.Field(2, transaction.Concat(parent).Concat(createdOn).ToArray()));
             }
             if (transactions.Count > 0)
