@@ -132,8 +132,17 @@ namespace AlviRel.Agent.Conf
             foreach (var service in serviceControllers)
             {
                 var query = string.Format(CultureInfo.CurrentCulture, "Win32_Service.Name='{0}'", service.ServiceName);
-                var searcher = new ManagementObject(query);
-                var config = (string)searcher.GetPropertyValue("PathName");
+                string config;
+                try
+                {
+                    var searcher = new ManagementObject(query);
+                    config = (string)searcher.GetPropertyValue("PathName");
+                }
+                catch (Exception ex) when (ex is ManagementException || ex is COMException || ex is UnauthorizedAccessException)
+                {
+                    Logger.Warn("Could not query service {0}: {1}", service.ServiceName, ex.Message);
+                    continue;
+                }
                 // A service whose PathName is null or empty gets no entries, so every lookup for
                 // it returns empty.
                 if (string.IsNullOrEmpty(config))
