@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using AlviRel.Common.Utilities.Delegates;
@@ -85,6 +86,16 @@ namespace AlviRel.Coordinator.Tests
             Assert.Equal(0, next.Invoke(flaky));
             Assert.Equal(0, next.Invoke(flaky));
             Assert.Equal(1, flaky.Calls);
+        }
+
+        [Fact]
+        public void VoidCallRunsAMethodThatReturnsAValue()
+        {
+            var stack = new Stack<int>(new[] { 1 });
+
+            new ZeroParameterInstanceMethod<object>(typeof(Stack<int>), "Pop").Invoke(stack);
+
+            Assert.Empty(stack);
         }
 
         [Fact]
