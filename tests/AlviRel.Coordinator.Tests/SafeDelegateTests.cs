@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using AlviRel.Common.Utilities.Delegates;
+using AlviRel.Common.Utilities.Injection;
 using AlviRel.Controller_api.OpenTelemetry;
 using com.alvirel.ee.agent.util;
 using Xunit;
@@ -96,6 +97,15 @@ namespace AlviRel.Coordinator.Tests
             new ZeroParameterInstanceMethod<object>(typeof(Stack<int>), "Pop").Invoke(stack);
 
             Assert.Empty(stack);
+        }
+
+        [Fact]
+        public void CachedGettersOfOneMemberServeEachReturnType()
+        {
+            var inner = new Inner();
+
+            Assert.Equal("inner", DynamicMethodUtils.InitOnceGetterDelegateCache<string, object>(inner, "Name").Call(inner));
+            Assert.Equal("inner", DynamicMethodUtils.InitOnceGetterDelegateCache<object, object>(inner, "Name").Call(inner));
         }
 
         [Fact]
