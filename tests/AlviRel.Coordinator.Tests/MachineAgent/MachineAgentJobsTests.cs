@@ -95,6 +95,23 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
         }
 
         [Fact]
+        public void AnAssignedConfigurationWhoseBackupFailedIsSavedOnTheNextPull()
+        {
+            string configFile = Path.Combine(_root, "Config", "config.xml");
+            _controller.AssignDeployerConfiguration(Environment.MachineName, File.ReadAllText(configFile).Replace("SampleApp", "AssignedApp"));
+            CoordinatorService.Instance.InitManagers(false, true);
+            // A file where the backup folder belongs makes the backup fail once.
+            string backupFolder = Path.Combine(_root, "Config", "Backup");
+            File.WriteAllText(backupFolder, string.Empty);
+            Assert.False(ConfigurationDeploymentManager.PullDeployerConfigFromController());
+            File.Delete(backupFolder);
+
+            Assert.True(ConfigurationDeploymentManager.PullDeployerConfigFromController());
+
+            Assert.Contains("AssignedApp", File.ReadAllText(configFile));
+        }
+
+        [Fact]
         public void NodesOfAnExitedProcessAreMarkedHistorical()
         {
             StartAndRegister();
