@@ -22,7 +22,7 @@ namespace AlviRel.Utils.Wrappers
         {
             // The first match wins: Type.GetType, then the calling, executing and entry
             // assemblies, then every loaded assembly.
-            return Type.GetType(className) ?? Assembly.GetCallingAssembly().GetType(className) ?? Assembly.GetExecutingAssembly().GetType(className) ?? Assembly.GetEntryAssembly().GetType(className) ?? Find(className);
+            return Type.GetType(className) ?? Assembly.GetCallingAssembly().GetType(className) ?? Assembly.GetExecutingAssembly().GetType(className) ?? Assembly.GetEntryAssembly()?.GetType(className) ?? Find(className);
         }
 
         /// <summary>
