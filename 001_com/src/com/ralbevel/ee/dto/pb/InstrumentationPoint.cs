@@ -446,6 +446,7 @@ namespace com.ralbevel.ee.dto.pb {
           _newNodeName = value ? newNodeName : null;
       }
     }
+    private bool ShouldSerializenewNodeName() { return newNodeNameSpecified; }
     /// <summary>
     /// Unknown fields read into this ticket are kept here and written back out with it.
     /// </summary>
