@@ -152,7 +152,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 					{
 						logger.Trace($"Attempting to match pattern : {p}");
 					}
-					if (p.matchString(message))
+					if (p != null && p.matchString(message))
 					{
 						return true;
 					}
