@@ -94,7 +94,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 		{
 			foreach (StringMatch errorMessagePattern in matchingPatternsInMessage)
 			{
-				if (errorMessagePattern.matchString(errorMessage))
+				if (errorMessagePattern != null && errorMessagePattern.matchString(errorMessage))
 				{
 					// Only overwritten on a match; a later failed match leaves the previous
 					// pattern in place.
