@@ -6,6 +6,7 @@ using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.service.analytics.collector;
@@ -144,6 +145,16 @@ namespace AlviRel.Agent.Tests
             // System.Web gives the query string without its '?', ASP.NET Core with it.
             Assert.Equal("password=*****&x=1", scrubber.scrubQueryParamsWithoutUrl("http://shop/login", "password=secret&x=1"));
             Assert.Equal("?password=*****&x=1", scrubber.scrubQueryParamsWithoutUrl("http://shop/login", "?password=secret&x=1"));
+        }
+
+        [Fact]
+        public void AWildcardIgnoreEntryWithoutMessagePatternsIgnoresNoException()
+        {
+            // As the controller sends it: ignored exceptions listed, no message patterns.
+            var config = new IgnoreExceptionsConfiguration(new[] { "*" }, null);
+
+            Assert.True(config.allExceptionsWildcardPresent());
+            Assert.False(config.ignoredExceptions.get("*").patternMatchFoundInMessage(new System.InvalidOperationException("boom")));
         }
     }
 }
