@@ -94,7 +94,7 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 
 		public virtual void  handleOperations<T> (IList<T> operations) where T:ITransientOperationInfo
 		{
-			this.executeOperations (operations);
+			CollectionHelper.addAll(this.eventsToSend, this.executeOperations (operations));
 		}
 
 		private void  notifyOperationHandlers (string sessionID, SESSION_TYPE? sessionType, string operationName)
