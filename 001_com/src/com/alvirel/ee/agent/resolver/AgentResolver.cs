@@ -203,9 +203,8 @@ namespace com.alvirel.ee.agent.resolver
 		}
 
 		/// <summary>
-		/// Uses agentAccountInfo when encrypted credentials are on, so account info must be
-		/// resolved by then. Any failure here, including that one, is rethrown as
-		/// InvalidOperationException.
+		/// Decrypts the account key when encrypted credentials are on and account info was
+		/// resolved. Any failure here is rethrown as InvalidOperationException.
 		/// </summary>
 		private void decryptControllerInfo()
 		{
@@ -221,10 +220,13 @@ namespace com.alvirel.ee.agent.resolver
 					// A null or empty store format falls back to JCEKS.
 					encryptionWrapper = new com.alvirel.ee.util.security.credentialstore.KeyStoreBasedEncryptionWrapperFactory().createWithObfuscatedPassword
 					(credentialStoreFilename, credentialStorePassword, System.String.ReferenceEquals(format, null) || format.Length <= 0 ? JCEKS_FORMAT : format);
-					string realDecryptedAccountAccessKey = encryptionWrapper.decryptCipherTextString(agentAccountInfo.getAccountAccessKey());
-					// Replaced rather than changed in place, keeping the name and swapping in the
-					// decrypted key.
-					agentAccountInfo = new AgentAccountInfo(agentAccountInfo.getAccountName(), realDecryptedAccountAccessKey, false);
+					if (agentAccountInfo != null)
+					{
+						string realDecryptedAccountAccessKey = encryptionWrapper.decryptCipherTextString(agentAccountInfo.getAccountAccessKey());
+						// Replaced rather than changed in place, keeping the name and swapping in the
+						// decrypted key.
+						agentAccountInfo = new AgentAccountInfo(agentAccountInfo.getAccountName(), realDecryptedAccountAccessKey, false);
+					}
 
 					// what about the ssl credentials, do they need decrypting too?
 					// we can't decrypt what's null or empty - save some CPU cycles
