@@ -200,10 +200,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         /// <param name="dto"> -- A DTO instance </param>
         public virtual void deepCopy(TransactionMatchPointConfig dto)
         {
-            // The ordering matters here. The base copy runs first, and only then is this object's
-            // own component id reset to 0, not the id on dto.
+            // The ordering matters here. The base copy runs first, and only then is the component
+            // id on dto reset to 0.
             base.deepCopy(dto);
-            this.setApplicationComponentId(0);
+            dto.setApplicationComponentId(0);
             dto.setEnabled(this.enabled);
             dto.setEntryPointTypeString(this.entryPointTypeString);
 
