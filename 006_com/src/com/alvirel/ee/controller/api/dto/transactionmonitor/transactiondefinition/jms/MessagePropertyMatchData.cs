@@ -74,8 +74,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 
 			MessagePropertyMatchData matchData = (MessagePropertyMatchData) o;
 
-			// Throws when name is null on this side.
-			if (!name.Equals(matchData.getName()))
+			if (!object.Equals(name, matchData.getName()))
 			{
 				return false;
 			}
@@ -91,7 +90,6 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 				return false;
 			}
 
-			// Only value is compared null-safely here.
 			if (value != null ? !value.Equals(matchData.getValue()) : matchData.getValue() != null)
 			{
 				return false;
