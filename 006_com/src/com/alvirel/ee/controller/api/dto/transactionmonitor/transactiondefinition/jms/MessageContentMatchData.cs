@@ -100,8 +100,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 			// a MAP match ignores the text data.
 			if (messageMatchType == MessageType.TEXT)
 			{
-                // Throws when textMessageMatchData is null on this side.
-                return textMessageMatchData.Equals(matchData.getTextMessageMatchData());
+                return object.Equals(textMessageMatchData, matchData.getTextMessageMatchData());
 			}
 
 			if (messageMatchType == MessageType.MAP)
