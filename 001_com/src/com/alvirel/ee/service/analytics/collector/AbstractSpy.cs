@@ -24,7 +24,7 @@ namespace com.alvirel.ee.service.analytics.collector
 		internal static void appendArrayElement(StringBuilder sb)
 	    {
 		    int len = sb.Length;
-		    if (len > 2 && sb[len - 1] != '{' && sb[len - 2] != '[')
+		    if (len > 2 && sb[len - 1] != '{' && sb[len - 1] != '[')
 		    {
 			    sb.Append(",\n");
 		    }
