@@ -81,6 +81,13 @@ namespace AlviRel.Coordinator.Tests.Util
             Assert.Null(SharedBoundsEnforcer.parseBoundsPolicyString("FAIL"));
         }
 
+        [Fact]
+        public void ArrayOfStructsRendersItsElements()
+        {
+            // A data gatherer's value of type int?[] renders like any other array.
+            Assert.Equal("12", com.alvirel.ee.util.collections.ArrayUtils.arrayFriendlyToString(new int?[] { 1, 2 }));
+        }
+
         private sealed class SizedCollection : IBoundedCollection
         {
             public int Size;
