@@ -76,5 +76,19 @@ namespace AlviRel.Coordinator.Tests.Util
             condition.setObservedValue(-0.25);
             Assert.Equal(-0.2, condition.getObservedValue());
         }
+
+        [Fact]
+        public void MatcherMatchesTheWholeTextAndFindsEachMatchInTurn()
+        {
+            Assert.True(StringRegexOperations.Pattern.compile("Order|OrderDetails").matcher("OrderDetails").matches());
+            Assert.False(StringRegexOperations.Pattern.compile("Order").matcher("OrderDetails").matches());
+
+            StringRegexOperations.Matcher matcher = StringRegexOperations.Pattern.compile("[0-9]+").matcher("v4.12");
+            Assert.True(matcher.find());
+            Assert.Equal("4", matcher.group());
+            Assert.True(matcher.find());
+            Assert.Equal("12", matcher.group());
+            Assert.False(matcher.find());
+        }
     }
 }
