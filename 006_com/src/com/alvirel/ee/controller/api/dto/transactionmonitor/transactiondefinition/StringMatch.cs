@@ -94,6 +94,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 			match.setExtendedMatchPattern(this.getExtendedMatchPattern());
 			match.setRegexGroups(this.getRegexGroups());
 			match.setCaseInsensitive(this.isCaseInsensitive());
+			match.alwaysMatch = this.alwaysMatch;
 
 			string[] list = this.getInList();
 			if (list != null)
@@ -133,7 +134,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		{
 			if (this.matchType == StringMatchType.REGEX)
 			{
-				this.regexPattern = com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(matchPattern);
+				this.regexPattern = this.compileRegex(matchPattern);
 			}
 			if (this.matchType == StringMatchType.INLIST)
 			{
@@ -166,6 +167,19 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		public virtual void setCaseInsensitive(bool caseInsensitive)
 		{
 			this.caseInsensitive = caseInsensitive;
+			if (this.matchType == StringMatchType.REGEX && this.matchPattern != null)
+			{
+				this.regexPattern = this.compileRegex(this.matchPattern);
+			}
+		}
+
+		private com.alvirel.ee.util.stringop.StringRegexOperations.Pattern compileRegex(string pattern)
+		{
+			if (this.caseInsensitive)
+			{
+				return com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(pattern, 1);
+			}
+			return com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(pattern);
 		}
 
 		/// <summary>
@@ -334,6 +348,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 				}
                 else if (this.@extendedMatchType.Equals("REGEX_VALUE"))
                 {
+					if (this.regexPattern == null)
+					{
+						this.regexPattern = com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(this.extendedMatchPattern);
+					}
 					result = this.regexPattern.matcher(inputString).matches();
 				}
                 else
@@ -487,6 +505,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 					return intInput > intPattern[0];
 				}
 			}
+			catch (System.OverflowException)
+			{
+				return false;
+			}
 			catch (System.FormatException)
 			{
 				return false;
@@ -508,6 +530,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 				{
 					return intInput < intPattern[0];
 				}
+			}
+			catch (System.OverflowException)
+			{
+				return false;
 			}
 			catch (System.FormatException)
 			{
@@ -535,6 +561,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 				}
 
 				return true;
+			}
+			catch (System.OverflowException)
+			{
+				return false;
 			}
 			catch (System.FormatException)
 			{
@@ -750,7 +780,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 
 			if ("REGEX".Equals(this.extendedMatchType) || "REGEX_VALUE".Equals(this.extendedMatchType))
 			{
-				this.regexPattern = com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(extendedMatchPattern);
+				this.regexPattern = "REGEX".Equals(this.extendedMatchType) ? this.compileRegex(extendedMatchPattern) : com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(extendedMatchPattern);
 				return;
 			}
 			else if ("INLIST".Equals(this.extendedMatchType))
