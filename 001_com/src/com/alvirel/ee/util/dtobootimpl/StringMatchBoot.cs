@@ -82,7 +82,7 @@ namespace com.alvirel.ee.util.dtobootimpl
 		/// <summary>
 		/// Type setters run before pattern setters so the pattern setters rebuild the regex, list
 		/// and number caches. The in-list is copied into a new array so the two rules don't share
-		/// it. alwaysMatch is not carried over.
+		/// it. alwaysMatch is carried over too.
 		/// </summary>
 		public virtual StringMatchBoot deepCopy() 
 		{
@@ -93,6 +93,7 @@ namespace com.alvirel.ee.util.dtobootimpl
 			copy.setExtendedMatchType(getExtendedMatchType());
 			copy.setExtendedMatchPattern(getExtendedMatchPattern());
 			copy.setRegexGroups(getRegexGroups());
+			copy.alwaysMatch = alwaysMatch;
 			string[] inList = getInList();
 			if (inList != null)
 			{
@@ -320,6 +321,10 @@ namespace com.alvirel.ee.util.dtobootimpl
 				}
 				else if (extendedMatchType.Equals("REGEX_VALUE"))
 				{
+					if (regexPattern == null)
+					{
+						regexPattern = StringRegexOperations.Pattern.compile(extendedMatchPattern);
+					}
 					result = regexPattern.matcher(inputString).matches();
 				}
 				else
@@ -405,8 +410,8 @@ namespace com.alvirel.ee.util.dtobootimpl
 		}
 
 		/// <summary>
-		/// The bound is parsed once and cached. Non-numeric input gives false. Input beyond the int
-		/// range throws OverflowException, which propagates to the caller.
+		/// The bound is parsed once and cached. Non-numeric input, or input beyond the int range,
+		/// gives false.
 		/// </summary>
 		private bool matchGreaterThan(string inputString, bool orEquals)
 		{
@@ -424,6 +429,10 @@ namespace com.alvirel.ee.util.dtobootimpl
 					return (input >= iValues[0]);
 				}
                 
+			}
+			catch (OverflowException)
+			{
+				return false;
 			}
 			catch (FormatException)
 			{
@@ -445,6 +454,9 @@ namespace com.alvirel.ee.util.dtobootimpl
 					int iTest = Convert.ToInt32(inputString);
 					return iTest <= iValues[0];
 				}
+			} catch (OverflowException)
+			{
+				return false;
 			} catch (FormatException)
 			{
 				return false;
@@ -461,6 +473,9 @@ namespace com.alvirel.ee.util.dtobootimpl
 			{
 				int iTest = Convert.ToInt32(inputString);
 				return (iTest >= iValues[0]) && (iTest <= iValues[1]);
+			} catch (OverflowException)
+			{
+				return false;
 			} catch (FormatException)
 			{
 				return false;
