@@ -90,5 +90,13 @@ namespace AlviRel.Coordinator.Tests.Util
             Assert.Equal("12", matcher.group());
             Assert.False(matcher.find());
         }
+
+        [Fact]
+        public void NumericStringMatchDoesNotMatchNumbersBeyondTheIntRange()
+        {
+            var greater = new com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.StringMatch("GT", "10");
+            Assert.False(greater.matchString("99999999999"));
+            Assert.True(greater.matchString("11"));
+        }
     }
 }
