@@ -143,29 +143,20 @@ namespace AlviRel.Agent.Configurations
             // The write runs on a pool thread so that registration does not wait on file I/O.
             // Filename resolution and JSON generation also run there, and read the fields at that
             // later time.
-            ThreadPool.QueueUserWorkItem(state =>
-            {
-                try
-                {
-                    MetadataWriteThread(ResolveAppMetadataFilename(), GenerateJson());
-                }
-                catch (Exception e)
-                {
-                    Log.Warn(e, $"Failed to write app metadata. {e.Message}");
-                }
-            });
+            ThreadPool.QueueUserWorkItem(state => MetadataWriteThread());
         }
 
         /// <summary>
         /// Failures are logged and swallowed, so a write error never reaches the thread pool, where
         /// an unhandled exception would end the process.
         /// </summary>
-        private static void MetadataWriteThread(string fileName, string jsonContent)
+        private void MetadataWriteThread()
         {
             try
             {
+                string fileName = ResolveAppMetadataFilename();
                 Log.Info($"Writing app metadata to {fileName}");
-                FileUtils.WriteToFileWithRetry(fileName, jsonContent);
+                FileUtils.WriteToFileWithRetry(fileName, GenerateJson());
             }
             catch (Exception e)
             {

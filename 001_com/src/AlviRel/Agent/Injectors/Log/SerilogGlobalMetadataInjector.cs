@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using AlviRel.Agent.Interceptors.Loggers.Serilog;
 using AlviRel.Common.Utilities.TypeUtils;
 using AlviRel.Log;
+using com.alvirel.ee.util.collections;
 
 namespace AlviRel.Agent.Injectors.Log;
 
@@ -14,22 +15,20 @@ internal class SerilogGlobalMetadataInjector : SerilogMetadataInjectorBase
     private static readonly LazyLogger Log = new LazyLogger("com.alvirel.tm.loganalytics.SerilogGlobalMetadataInjector");
 
     /// <summary>
-    /// Dictionary shared across threads; replaced as a whole under a lock on each change, never modified in place.
+    /// Shared across threads; each change swaps in a new copy, so a reader keeps one snapshot.
     /// </summary>
-    private static volatile Dictionary<string, object> _logEventProperties;
-
-    private static readonly object PropertiesLock = new object();
+    private static readonly CopyOnWriteMap<string, object> _logEventProperties = new CopyOnWriteMap<string, object>();
     
     public static void ApplyPropertiesToLogEvent(Marker<ILogEvent, object> logEvent)
     {
-        var properties = _logEventProperties;
-        if (properties == null || properties.Count == 0)
+        var properties = _logEventProperties.values();
+        if (properties.Count == 0)
         {
             return;
         }
         
         Log.Debug($"Applying {properties.Count} properties to LogEvent");
-        ApplyPropertiesToLogEvent(logEvent, properties.Values);
+        ApplyPropertiesToLogEvent(logEvent, properties);
     }
 
     public SerilogGlobalMetadataInjector() : base(Log)
@@ -38,29 +37,11 @@ internal class SerilogGlobalMetadataInjector : SerilogMetadataInjectorBase
 
     protected override void AddProperty(string key, object property)
     {
-        // Created lazily, so ApplyPropertiesToLogEvent returns early until the first property is
-        // set.
-        lock (PropertiesLock)
-        {
-            var properties = _logEventProperties == null
-                ? new Dictionary<string, object>()
-                : new Dictionary<string, object>(_logEventProperties);
-                
-            properties[key] = property;
-            _logEventProperties = properties;
-        }
+        _logEventProperties.put(key, property);
     }
 
     protected override void RemoveProperty(string key)
     {
-        lock (PropertiesLock)
-        {
-            if (_logEventProperties != null && _logEventProperties.ContainsKey(key))
-            {
-                var properties = new Dictionary<string, object>(_logEventProperties);
-                properties.Remove(key);
-                _logEventProperties = properties;
-            }
-        }
+        _logEventProperties.remove(key);
     }
 }

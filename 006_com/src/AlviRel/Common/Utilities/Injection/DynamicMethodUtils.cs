@@ -77,7 +77,7 @@ namespace AlviRel.Common.Utilities.Injection
             // arguments, binding flags and resolution mode. The factory runs only on a
             // cache miss.
             return (SafeGetterDelegate<TRet, TOwner>)TypeCache.CacheSafeGetterDelegate.GetOrCreate(owner.GetType(),
-                name + "|" + typeof(TRet).AssemblyQualifiedName + "|" + typeof(TOwner).AssemblyQualifiedName + "|" + bindingAttr + "|" + resolveMultipleWithMostDerived, null,
+                name + "|" + bindingAttr + "|" + resolveMultipleWithMostDerived, new[] { typeof(TRet), typeof(TOwner) },
                 new TypeCache.CreateSafeGetterDelegate(() =>
                 {
                     SafeGetterDelegate<TRet, TOwner> safeDelegate = null;

@@ -2,7 +2,6 @@ using StringOperations = com.alvirel.ee.util.stringop.StringOperations;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Text.RegularExpressions;
 using AlviRel.Common;
 using com.alvirel.ee.util.collections;
 using com.alvirel.ee.util.stringop;
@@ -210,7 +209,7 @@ namespace com.alvirel.ee.util.stringop
         public static string[] safeStringToStringArray(String input, char delimiter)
         {
             // The char is escaped before use as a regex, so characters like '|' or '.' match literally.
-            var strs = stringToStringArray(input, Regex.Escape(delimiter.ToString()));
+            var strs = stringToStringArray(input, StringRegexOperations.Pattern.quote(delimiter.ToString()));
             return strs ?? EMPTY_STRING_ARRAY;
         }
 

@@ -342,13 +342,9 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			if (!egs.applicationEvents.isEmpty())
 			{
 			  applicationEvents = new SharedBoundedArrayList<AgentEventData>(500);
-			  // The queue is drained one event at a time, so an event added meanwhile is either
-			  // taken now or left for the next cycle.
-			  AgentEventData applicationEvent;
-			  while ((applicationEvent = egs.applicationEvents.poll()) != null)
-			  {
-				applicationEvents.Add(applicationEvent);
-			  }
+			  // The queue is drained event by event, so an event added meanwhile is either taken
+			  // now or left for the next cycle.
+			  egs.applicationEvents.drainTo(applicationEvents);
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {applicationEvents.Count} Application events for the timeslice.");
@@ -363,11 +359,7 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			if (!egs.btEvents.isEmpty())
 			{
 			  btEvents = new SharedBoundedArrayList<BTEventData>(500);
-			  BTEventData btEvent;
-			  while ((btEvent = egs.btEvents.poll()) != null)
-			  {
-				btEvents.Add(btEvent);
-			  }
+			  egs.btEvents.drainTo(btEvents);
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {btEvents.Count} BT events for the timeslice.");
@@ -383,11 +375,7 @@ namespace com.alvirel.ee.agent.commonservices.eventgeneration
 			if (!egs.machineEvents.isEmpty())
 			{
 			  machineEvents = new SharedBoundedArrayList<MachineEventData>(500);
-			  MachineEventData machineEvent;
-			  while ((machineEvent = egs.machineEvents.poll()) != null)
-			  {
-				machineEvents.Add(machineEvent);
-			  }
+			  egs.machineEvents.drainTo(machineEvents);
 			  if (egs.logger.IsDebugEnabled)
 			  {
 				egs.logger.Debug($"Publishing {machineEvents.Count} machine events for the timeslice.");

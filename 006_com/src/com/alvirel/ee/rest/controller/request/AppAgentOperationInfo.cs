@@ -5,7 +5,7 @@ using System.Linq;
 namespace com.alvirel.ee.rest.controller.request
 {
     using AppAgentOperation = com.alvirel.ee.controller.api.dto.AppAgentOperation;
-    using Arrays = com.alvirel.Arrays;
+    using CollectionHelper = com.alvirel.ee.util.collections.CollectionHelper;
     using Objects = com.alvirel.Objects;
     using RalbevelSerializable = com.alvirel.ee.controller.api.dto.RalbevelSerializable;
 
@@ -93,7 +93,7 @@ namespace com.alvirel.ee.rest.controller.request
         public override int GetHashCode()
         {
             // The hash is built from the contents of the same two lists that Equals compares.
-            return Objects.hash(new object[] { Arrays.GetHashCode(this.newOperations?.Cast<object>().ToArray()), Arrays.GetHashCode(this.cancelOperationIds?.Cast<object>().ToArray()) });
+            return Objects.hash(new object[] { CollectionHelper.getJavaAlgorithmCollectionHashCode(this.newOperations), CollectionHelper.getJavaAlgorithmCollectionHashCode(this.cancelOperationIds) });
         }
     }
 }

@@ -260,7 +260,7 @@ namespace com.alvirel.ee.rest.controller.request
 			business_tx.setComponentId(pbBT.ComponentId);
 			// CreatedOn is read as milliseconds since the Unix epoch. For example, 86400000 becomes
 			// 1970-01-02 00:00.
-			business_tx.setCreatedOn(new DateTime(1970, 1, 1, 0, 0, 0, 0).AddMilliseconds(pbBT.CreatedOn));
+			business_tx.setCreatedOn(com.alvirel.ee.util.clock.ClockUtilsHelper.getDateFromLong(pbBT.CreatedOn));
 			
 			business_tx.setDataGathererConfigIds(new List<long>(pbBT.DataGathererConfigIds).ToArray());
 			

@@ -56,7 +56,7 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine.instrumentationutil
             // Type.GetType resolves only assembly-qualified names or types in the calling assembly
             // and mscorlib, so a bare name from another assembly is looked up in the loaded
             // assemblies instead.
-            Type targetClass = Type.GetType(targetClassName) ?? FindLoadedType(targetClassName);
+            Type targetClass = new AlviRel.Utils.Wrappers.ClassLoader().loadClass(targetClassName);
             com.alvirel.ee.util.dtobootimpl.StringMatchBoot targetClassSt = new com.alvirel.ee.util.dtobootimpl.StringMatchBoot(com.alvirel.ee.util.dtobootimpl.StringMatchBootType.EQUALS,
             targetClassName);
 
@@ -193,23 +193,6 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine.instrumentationutil
             }
 
             return opResult;
-        }
-
-        private static Type FindLoadedType(string name)
-        {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                try
-                {
-                    Type found = assembly.GetType(name, false);
-                    if (found != null)
-                        return found;
-                }
-                catch (ArgumentException)
-                {
-                }
-            }
-            return null;
         }
 
         private bool IsClassFiltered(Type type)

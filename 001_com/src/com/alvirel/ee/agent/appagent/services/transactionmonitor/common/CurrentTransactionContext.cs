@@ -994,11 +994,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				// if the request header asked for a snapshot, take the snapshot and stitch it up to the particular transaction.
 				if (btSnapshotEnabled != null)
 				{
-					// bool.TryParse accepts only "true" or "false", case-insensitive and
+					// safeParseBoolean accepts only "true" or "false", case-insensitive and
 					// trimmed, and yields false for any other header text. A header
 					// present with "false" returns false without looking further.
-					bool.TryParse(btSnapshotEnabled, out mustTakeSnapshot);
-					return mustTakeSnapshot;
+					return StringOperations.safeParseBoolean(btSnapshotEnabled, false);
 				}
 			}
 			return mustTakeSnapshot;

@@ -228,11 +228,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum
                     {
                         if (("allow_bt_cookie").Equals(requestCookie.getName()))
                         {
-                            // bool.TryParse accepts only "True" or "False" in any case, with
+                            // safeParseBoolean accepts only "True" or "False" in any case, with
                             // surrounding spaces allowed; any other value, or a null value,
                             // gives false.
-                            bool consentGiven;
-                            return bool.TryParse(requestCookie.getValue(), out consentGiven) && consentGiven;
+                            return StringOperations.safeParseBoolean(requestCookie.getValue(), false);
                         }
                     }
                 }

@@ -134,7 +134,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 		{
 			if (this.matchType == StringMatchType.REGEX)
 			{
-				this.regexPattern = this.compileRegex(matchPattern);
+				this.regexPattern = com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(matchPattern, this.caseInsensitive);
 			}
 			if (this.matchType == StringMatchType.INLIST)
 			{
@@ -169,17 +169,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 			this.caseInsensitive = caseInsensitive;
 			if (this.matchType == StringMatchType.REGEX && this.matchPattern != null)
 			{
-				this.regexPattern = this.compileRegex(this.matchPattern);
+				this.regexPattern = com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(this.matchPattern, this.caseInsensitive);
 			}
-		}
-
-		private com.alvirel.ee.util.stringop.StringRegexOperations.Pattern compileRegex(string pattern)
-		{
-			if (this.caseInsensitive)
-			{
-				return com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(pattern, 1);
-			}
-			return com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(pattern);
 		}
 
 		/// <summary>
@@ -780,7 +771,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
 
 			if ("REGEX".Equals(this.extendedMatchType) || "REGEX_VALUE".Equals(this.extendedMatchType))
 			{
-				this.regexPattern = "REGEX".Equals(this.extendedMatchType) ? this.compileRegex(extendedMatchPattern) : com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(extendedMatchPattern);
+				this.regexPattern = "REGEX".Equals(this.extendedMatchType) ? com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(extendedMatchPattern, this.caseInsensitive) : com.alvirel.ee.util.stringop.StringRegexOperations.Pattern.compile(extendedMatchPattern);
 				return;
 			}
 			else if ("INLIST".Equals(this.extendedMatchType))
