@@ -344,7 +344,7 @@ namespace AlviRel.Utils.Injection
                 {
                     PropertyInfo propertyInfo = (PropertyInfo)members[i];
                     MethodInfo getMethod = propertyInfo.GetGetMethod(true);
-                    generator.Emit(getMethod.IsVirtual ? OpCodes.Callvirt : OpCodes.Call, getMethod);
+                    generator.Emit(getMethod.IsVirtual && !getMethod.DeclaringType.IsValueType ? OpCodes.Callvirt : OpCodes.Call, getMethod);
                     // A static getter later in the chain would not consume the value already on
                     // the stack, so the chain is rejected.
                     if (i > 0 && getMethod.IsStatic)
