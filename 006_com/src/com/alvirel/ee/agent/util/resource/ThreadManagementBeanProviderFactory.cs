@@ -61,13 +61,13 @@ namespace com.alvirel.ee.agent.util.resource {
                 // This value is the average elapsed time per call over the 1000 calls.
                 long overHead = (com.alvirel.ee.util.clock.Clock.nanoTime() - startTimeNanos) / 1000;
                 if (overHead <= budgetInMillisFor1000Calls * 1000L) {
-                    logger.Info("CPU Timing overhead is < 1000 nanos, average:" + overHead
+                    logger.Info("CPU Timing overhead is <= " + budgetInMillisFor1000Calls * 1000L + " nanos, average:" + overHead
                             + " nanos, enabling CPU data, if required, current config is:" + budgetInMillisFor1000Calls);
 
                     return true;
                 } else {
                     //disable
-                    logger.Info("CPU Timing overhead is > 1000 nanos, average:" + overHead
+                    logger.Info("CPU Timing overhead is > " + budgetInMillisFor1000Calls * 1000L + " nanos, average:" + overHead
                             + " nanos, disabling CPU data, current config is:" + budgetInMillisFor1000Calls);
 
 
