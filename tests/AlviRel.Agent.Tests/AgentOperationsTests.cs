@@ -59,17 +59,6 @@ namespace AlviRel.Agent.Tests
             var manager = new DotNetAgentOperationsManager();
             manager.addOperations(new List<AppAgentOperation> { Operation(9, "OPERATION_APP_AGENT_LOGS") });
 
-            manager.cancelOperations(new List<long?> { 9 });
-
-            Assert.False(manager.getOperationsStatusUpdate().containsKey(9));
-        }
-
-        [Fact]
-        public void CancelOfAnIdNotHeldStillCancelsTheOthers()
-        {
-            var manager = new DotNetAgentOperationsManager();
-            manager.addOperations(new List<AppAgentOperation> { Operation(9, "OPERATION_APP_AGENT_LOGS") });
-
             manager.cancelOperations(new List<long?> { 5, 9 });
 
             Assert.False(manager.getOperationsStatusUpdate().containsKey(9));
