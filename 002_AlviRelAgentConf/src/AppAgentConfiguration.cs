@@ -281,6 +281,11 @@ namespace AlviRel.Agent.Conf
             // The disabled features go in an agent-service of their own, a direct child of
             // agent-services, where the agent reads its services.
             XmlElement profilerConfig = xdoc.DocumentElement["agent-services"];
+            if (profilerConfig == null)
+            {
+                profilerConfig = xdoc.CreateElement("agent-services");
+                xdoc.DocumentElement.AppendChild(profilerConfig);
+            }
 
             XmlElement disabledFeature = null;
             // The loop variable is typed XmlElement, so a text or comment child of agent-services
