@@ -17,7 +17,7 @@ namespace com.alvirel.ee.util.csspecific.scheduler
     /// Each scheduled task gets its own DotNetThreadImpl. Weak references let shutdown cancel the
     /// threads that are still reachable.
     /// </summary>
-    internal class AgentScheduledExecutorServiceImpl : ci
+    internal class AgentScheduledExecutorServiceImpl : IAgentScheduledExecutorService
     {
         private static readonly LazyLogger Log = new LazyLogger(DotNetLogContext.ROOT+"AgentScheduledExecutorServiceImpl");
 
