@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 	{
 		private readonly string serviceEndpointName;
 		private readonly ServiceEndpointType? serviceEndpointType;
-		private readonly cl addId = new com.alvirel.ee.util.csspecific.atomic.ds();
+		private readonly IAgentAtomicLong addId = new com.alvirel.ee.util.csspecific.atomic.AtomicLong();
 		private readonly int hashCode;
 		private SQLStatementDetails.u flags = new SQLStatementDetails.u();
 
@@ -104,7 +104,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 		/// </summary>
 		public virtual long? getAddID()
 		{
-			return Convert.ToInt64(addId.ba());
+			return Convert.ToInt64(addId.get());
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 		{
 			if (addID.HasValue)
 			{
-				this.addId.vt(vr.hq<long>(addID));
+				this.addId.set(vr.hq<long>(addID));
 
 				this.flags.r = true;
 			}
