@@ -9,10 +9,5 @@ namespace com.alvirel.ee.util.spi
 		bool hasMoreTokens();
 		string nextToken();
 		int countTokens();
-
-		// Obfuscated names of the same calls: xj hasMoreTokens, xh nextToken, xc countTokens.
-		bool xj();
-		string xh();
-		int xc();
 	}
 }

@@ -37,20 +37,5 @@ namespace com.alvirel.ee.util.stringop
         {
             return position < tokens.Length;
         }
-
-        public bool xj()
-        {
-            return hasMoreTokens();
-        }
-
-        public string xh()
-        {
-            return nextToken();
-        }
-
-        public int xc()
-        {
-            return countTokens();
-        }
     }
 }
