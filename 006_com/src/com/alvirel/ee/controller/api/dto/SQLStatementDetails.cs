@@ -59,12 +59,12 @@ namespace com.alvirel.ee.controller.api.dto
 		}
 
 		/// <summary>
-		/// The two flags ServiceEndpoint keeps under this obfuscated name: o excluded, r id set.
+		/// The two flags ServiceEndpoint keeps: whether it is excluded and whether its add id is set.
 		/// </summary>
-		internal struct u
+		internal struct ServiceEndpointFlags
 		{
-			internal bool o;
-			internal bool r;
+			internal bool excluded;
+			internal bool addIdSet;
 		}
 	}
 }

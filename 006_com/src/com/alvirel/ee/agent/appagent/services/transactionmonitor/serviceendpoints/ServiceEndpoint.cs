@@ -23,7 +23,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 		private readonly ServiceEndpointType? serviceEndpointType;
 		private readonly IAgentAtomicLong addId = new com.alvirel.ee.util.csspecific.atomic.AtomicLong();
 		private readonly int hashCode;
-		private SQLStatementDetails.u flags = new SQLStatementDetails.u();
+		private SQLStatementDetails.ServiceEndpointFlags flags = new SQLStatementDetails.ServiceEndpointFlags();
 
 		public ServiceEndpoint(string serviceEndPointName, ServiceEndpointType? serviceEndPointType) : this(serviceEndPointName, serviceEndPointType, false)
 		{
@@ -39,7 +39,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 			}
 			this.serviceEndpointName = serviceEndPointName;
 			this.serviceEndpointType = serviceEndPointType;
-			flags.o = bExcluded;
+			flags.excluded = bExcluded;
 
 			// The hash is computed once from the same three values Equals compares. All three are
 			// fixed after construction, so the cached value stays valid while the object sits in a
@@ -77,7 +77,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 
 		public virtual bool isExcluded()
 		{
-			return flags.o;
+			return flags.excluded;
 		}
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 				return false;
 			}
 			other = (ServiceEndpoint)obj;
-			return this.serviceEndpointType.Equals((object)other.getServiceEndPointType()) && this.serviceEndpointName.Equals(other.getServiceEndPointName()) && flags.o == other.isExcluded();
+			return this.serviceEndpointType.Equals((object)other.getServiceEndPointType()) && this.serviceEndpointName.Equals(other.getServiceEndPointName()) && flags.excluded == other.isExcluded();
 		}
 
 		/// <summary>
@@ -117,13 +117,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 			{
 				this.addId.set(vr.hq<long>(addID));
 
-				this.flags.r = true;
+				this.flags.addIdSet = true;
 			}
 		}
 
 		public virtual bool isAddIdSet()
 		{
-			return this.flags.r;
+			return this.flags.addIdSet;
 		}
 
 		public override int GetHashCode()
@@ -133,7 +133,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 
 		public override string ToString()
 		{
-			return "{name: " + serviceEndpointName + ", type: " + xt.d<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType) + ", excluded: " + this.flags.o + "}";
+			return "{name: " + serviceEndpointName + ", type: " + xt.d<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType) + ", excluded: " + this.flags.excluded + "}";
 		}
 	}
 }
