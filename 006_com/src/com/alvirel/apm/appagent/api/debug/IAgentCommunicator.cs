@@ -10,25 +10,25 @@ namespace com.alvirel.apm.appagent.api.debug
 	  /// </summary>
 	  bool waitForConfig(IConfigMatcher matcher, long waitTimeInSeconds);
 
-	  void notifyOnConfigChange(bq countDownLatch, IConfigMatcher matcher);
+	  void notifyOnConfigChange(CountDownLatch countDownLatch, IConfigMatcher matcher);
 
-	  void notifyOnTransactionConfig(bq notificationObject, String xmlRegex);
-	  void notifyOnTransientConfigChange(bq countDownLatch, ITransientConfigMatcher matcher);
-	  void notifyOnTransientTxnConfigCustomRule(bq countDownLatch, String entryPointType, String customRuleName);
-	  void notifyOnTransientTxnEntryPoint(bq countDownLatch, String entryPointType, bool enabled);
-	  void notifyOnTransientTxnDiscovery(bq countDownLatch, String entryPointType, bool enabled);
-	  void notifyOnTransientTxnConfigExcludeRule(bq countDownLatch, String entryPointType, String excludeRuleName);
-	  void notifyOnTransientFilterDetection(bq countDownLatch, String entryPointType, bool enabled);
-	  void notifyOnTransactionConfig(bq notificationObject, String xPathExpression, String xmlRegex);
-	  void notifyOnNodePropertyChange(bq notificationObject, String key, String value);
+	  void notifyOnTransactionConfig(CountDownLatch notificationObject, String xmlRegex);
+	  void notifyOnTransientConfigChange(CountDownLatch countDownLatch, ITransientConfigMatcher matcher);
+	  void notifyOnTransientTxnConfigCustomRule(CountDownLatch countDownLatch, String entryPointType, String customRuleName);
+	  void notifyOnTransientTxnEntryPoint(CountDownLatch countDownLatch, String entryPointType, bool enabled);
+	  void notifyOnTransientTxnDiscovery(CountDownLatch countDownLatch, String entryPointType, bool enabled);
+	  void notifyOnTransientTxnConfigExcludeRule(CountDownLatch countDownLatch, String entryPointType, String excludeRuleName);
+	  void notifyOnTransientFilterDetection(CountDownLatch countDownLatch, String entryPointType, bool enabled);
+	  void notifyOnTransactionConfig(CountDownLatch notificationObject, String xPathExpression, String xmlRegex);
+	  void notifyOnNodePropertyChange(CountDownLatch notificationObject, String key, String value);
 	  /// <summary>
 	  /// With params, callers may pass any number of matchers, including none.
 	  /// </summary>
-	  void notifyOnTransformation(bq notificationObject, params ITransformationMatch[] matchers);
+	  void notifyOnTransformation(CountDownLatch notificationObject, params ITransformationMatch[] matchers);
 	  /// <summary>
 	  /// As with notifyOnTransformation, the matchers array may be empty.
 	  /// </summary>
-	  void notifyOnLog(bq notificationObject, params ILogMatch[] matchers);
+	  void notifyOnLog(CountDownLatch notificationObject, params ILogMatch[] matchers);
 	  String[] getAgentLog(int timeout);
 	}
 }

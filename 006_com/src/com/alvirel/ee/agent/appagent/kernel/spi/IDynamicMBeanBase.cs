@@ -3,13 +3,13 @@ using AlviRel.Utils.Wrappers;
 namespace com.alvirel.ee.agent.appagent.kernel.spi
 {
 	/// <summary>
-	/// Both the enabled flag and the ba object name can be changed after creation.
+	/// Both the enabled flag and the object name can be changed after creation.
 	/// </summary>
 	public interface IDynamicMBeanBase : DoNotObfuscate
 	{
-	  ba getObjectName();
+	  ObjectName getObjectName();
 	  bool isEnabled();
 	  void setEnabled(bool enabled);
-	  void setObjectName(ba on);
+	  void setObjectName(ObjectName on);
 	}
 }

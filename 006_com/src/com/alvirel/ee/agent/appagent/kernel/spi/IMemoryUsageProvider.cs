@@ -16,8 +16,8 @@ namespace com.alvirel.ee.agent.appagent.kernel.spi
 	  long getMajorGCCount();
 
 	  /// <summary>
-	  /// Unlike the GC counters, heap usage comes back as a bn rather than a long.
+	  /// Unlike the GC counters, heap usage comes back as a MemoryUsage rather than a long.
 	  /// </summary>
-	  AlviRel.Utils.Wrappers.bn getHeapMemoryUsage();
+	  AlviRel.Utils.Wrappers.MemoryUsage getHeapMemoryUsage();
 	}
 }

@@ -1,9 +1,0 @@
-namespace AlviRel.Utils.Wrappers
-{
-    /// <summary>
-    /// Obfuscated name of MemoryUsage.
-    /// </summary>
-    public class bn : MemoryUsage
-    {
-    }
-}
