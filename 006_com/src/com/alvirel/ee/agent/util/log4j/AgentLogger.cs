@@ -3,7 +3,7 @@ namespace com.alvirel.ee.agent.util.log4j
 	/// <summary>
 	/// Agent logger that wraps an NLog logger.
 	/// </summary>
-	public class AgentLogger : com.alvirel.util.org.apache.log4j.dd
+	public class AgentLogger : com.alvirel.util.org.apache.log4j.Logger
 	{
 		public AgentLogger(NLog.Logger nlog) : base(nlog)
 		{

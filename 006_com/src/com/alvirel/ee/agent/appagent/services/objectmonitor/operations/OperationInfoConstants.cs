@@ -11,7 +11,7 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.operations
         public const long MAX_CONCURRENT_OBJECT_CONTENT_SUMMARY_OPERATIONS = 5;
         public const long MAX_CONCURRENT_OBJECT_CONTENT_OPERATIONS = 5;
         internal long defaultTimeoutMinutes;
-        internal @do log;
+        internal Level log;
 
         internal string configFileKey;
         internal string maxOperationPerTypeKey;
