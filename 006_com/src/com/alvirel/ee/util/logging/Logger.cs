@@ -1,6 +1,6 @@
 namespace com.alvirel.ee.util.logging
 {
-    public interface Logger : vr
+    public interface Logger : ILogger
     {
     }
 }

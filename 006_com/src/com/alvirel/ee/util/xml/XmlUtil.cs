@@ -11,7 +11,7 @@ namespace com.alvirel.ee.util.xml
         /// Loads the file; null when its root element is not the one named by rootPath ("/Name").
         /// Unreadable or malformed files throw.
         /// </summary>
-        public static Document parseFile(string path, string rootPath, vr logger)
+        public static Document parseFile(string path, string rootPath, ILogger logger)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(path);
