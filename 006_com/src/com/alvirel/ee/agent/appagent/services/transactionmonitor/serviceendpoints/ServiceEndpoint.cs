@@ -67,7 +67,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 
 		public virtual string getServiceEndpointTypeString()
 		{
-			return xt.d<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType);
+			return EnumHelper.getName<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType);
 		}
 
 		public virtual ServiceEndpointType? getServiceEndPointType()
@@ -115,7 +115,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 		{
 			if (addID.HasValue)
 			{
-				this.addId.set(vr.hq<long>(addID));
+				this.addId.set(NullableTypeUtil.getNonNullableValue<long>(addID));
 
 				this.flags.addIdSet = true;
 			}
@@ -133,7 +133,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 
 		public override string ToString()
 		{
-			return "{name: " + serviceEndpointName + ", type: " + xt.d<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType) + ", excluded: " + this.flags.excluded + "}";
+			return "{name: " + serviceEndpointName + ", type: " + EnumHelper.getName<ServiceEndpointType>((int)this.serviceEndpointType.Value, this.serviceEndpointType) + ", excluded: " + this.flags.excluded + "}";
 		}
 	}
 }
