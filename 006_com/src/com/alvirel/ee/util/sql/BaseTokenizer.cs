@@ -32,7 +32,7 @@ namespace com.alvirel.ee.util.sql
         public BaseTokenizer(String newStr)
         {
             if (newStr == null)
-                newStr = stringop.ox.q;
+                newStr = "";
             // Upper-casing the whole input once lets matches() and isFullNumeric() compare against
             // upper-case literals such as 'E' without any case-folding.
             fullArray = newStr.ToUpper().ToCharArray();
