@@ -40,13 +40,13 @@ namespace AlviRel.Coordinator.Tests.Util
         }
     
         [Fact]
-        public void ObfuscatedMapAnswersContainsKey()
+        public void HashMapAnswersContainsKey()
         {
-            ns<string, string> props = new nv<string, string>();
-            props.t("host", "db1");
-            props.t("port", "1433");
-            Assert.True(props.d("port"));
-            Assert.False(props.d("user"));
+            ADMap<string, string> props = new HashMap<string, string>();
+            props.put("host", "db1");
+            props.put("port", "1433");
+            Assert.True(props.containsKey("port"));
+            Assert.False(props.containsKey("user"));
         }
 
         [Fact]

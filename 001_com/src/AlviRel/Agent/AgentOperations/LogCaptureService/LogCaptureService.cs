@@ -127,7 +127,7 @@ namespace AlviRel.Agent.AgentOperations.LogCaptureService
 
         public ADMap<long?, AppAgentOperationStatus?> getOperationStatusUpdates()
         {
-            ns<long?, AppAgentOperationStatus?> map = new nv<long?, AppAgentOperationStatus?>();
+            ADMap<long?, AppAgentOperationStatus?> map = new HashMap<long?, AppAgentOperationStatus?>();
 
             Enumeration<long?> iter = operations.keys();
 

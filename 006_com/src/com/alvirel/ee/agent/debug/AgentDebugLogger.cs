@@ -103,7 +103,7 @@ namespace com.alvirel.ee.agent.debug
 		/// </summary>
 		internal sealed class MetricSnapshot
 		{
-			internal ns<string, RawMetricValue> metrics;
+			internal ADMap<string, RawMetricValue> metrics;
 			internal System.DateTime timestamp;
 		}
 	}

@@ -6,6 +6,6 @@ namespace com.alvirel.apm.appagent.api.debug
 	/// </summary>
 	public interface IConfigMatcher
 	{
-	  bool configMatches(com.alvirel.ee.util.csspecific.collections.ns<String, Object> payload);
+	  bool configMatches(com.alvirel.ee.util.csspecific.collections.ADMap<String, Object> payload);
 	}
 }
