@@ -8,7 +8,7 @@ namespace com.alvirel.ee.util.csspecific.collections {
        Simple Iterator implementation wrapping .NET Enumerator
     */
 
-    public class ADIterator<K> : ni<K> {
+    public class ADIterator<K> : Iterator<K> {
         protected readonly Iterator<K> it;
 
         /// <summary>
@@ -47,14 +47,6 @@ namespace com.alvirel.ee.util.csspecific.collections {
 
         public virtual K next() {
             return it.next();
-        }
-
-        public virtual bool qt() {
-            return hasNext();
-        }
-
-        public virtual K qv() {
-            return next();
         }
 
         /// <summary>
