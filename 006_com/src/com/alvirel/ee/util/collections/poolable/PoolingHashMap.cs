@@ -7,7 +7,7 @@ namespace com.alvirel.ee.util.collections.poolable
     /// </summary>
     public class PoolingHashMap<K, V> : HashMap<K, V>
     {
-        public PoolingHashMap(ok<K, V> entryFactory)
+        public PoolingHashMap(PoolableEntryFactory<K, V> entryFactory)
         {
         }
     }

@@ -2,7 +2,7 @@ namespace com.alvirel.ee.util.collections.poolable
 {
     public class SynchronizedPoolingHashMap<K, V> : PoolingHashMap<K, V>
     {
-        public SynchronizedPoolingHashMap(ok<K, V> entryFactory) : base(entryFactory)
+        public SynchronizedPoolingHashMap(PoolableEntryFactory<K, V> entryFactory) : base(entryFactory)
         {
         }
     }
