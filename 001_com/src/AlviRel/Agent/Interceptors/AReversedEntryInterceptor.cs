@@ -43,7 +43,7 @@ namespace AlviRel.Agent.Interceptors
 
 		private bool _isSafe;
 
-		private ITransactionMonitor MonitoringService => baj;
+		private ITransactionMonitor MonitoringService => transactionMonitor;
 
 		protected abstract RequestDataStoreMetadataType RequestDataStoreMetadataType { get; }
 

@@ -87,7 +87,7 @@ namespace AlviRel.Agent.Interceptors.NServiceBus
 
         protected internal override void addDisplayNameForSnapshot(IBTContext btContext, string className, IMatchPointPayload payload)
         {
-            var snapshot = baj.getCurrentTransaction().getSnapshot();
+            var snapshot = transactionMonitor.getCurrentTransaction().getSnapshot();
 
             // No snapshot is being collected for this transaction, so there is nothing to record.
             if (snapshot == null)

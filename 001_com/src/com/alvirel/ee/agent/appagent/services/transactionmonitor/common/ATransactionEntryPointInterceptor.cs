@@ -74,7 +74,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// Object responsible for monitoring BTs.
         /// 
         /// </summary>
-        protected ITransactionMonitor baj;
+        protected ITransactionMonitor transactionMonitor;
 
         private IAgentProperties agentProperties;
         private TopBackendsProcessor topBackendsProcessor;
@@ -156,7 +156,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                                 //one report per period
                                 1,
                                 NESTED_SEP_REPORT_PERIOD);
-            baj = TransactionMonitoringService.getTransactionMonitor();
+            transactionMonitor = TransactionMonitoringService.getTransactionMonitor();
             agentProperties = AgentProperties.getInstance();
             //-- Can not use TransactionMonitorConfigService.getTopBackendsProcessor() in here, because this class maybe loaded be boot loader
             ServiceComponent agentServiceComponents = LifeCycleManager.getInjector();
@@ -186,7 +186,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         public ATransactionEntryPointInterceptor(ATEPConstructorArgs args) : this()
         {
 
-            baj = args.getTransactionMonitor();
+            transactionMonitor = args.getTransactionMonitor();
             agentProperties = args.getAgentProperties();
             topBackendsProcessor = args.getTopBackendsProcessor();
         }
@@ -270,7 +270,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         protected internal virtual string provideSpanName(object invokedObject, string className, string methodName, object[] paramValues, int transformationId, IBTContext btContext) 
         {
-            ICurrentTransactionContext currentTransactionContext = baj.getCurrentTransaction();
+            ICurrentTransactionContext currentTransactionContext = transactionMonitor.getCurrentTransaction();
             if (currentTransactionContext != null && currentTransactionContext.getTransaction() != null)
             {
                 if (StringOperations.isNotEmpty(currentTransactionContext.getTransaction().getInternalName()))
@@ -298,7 +298,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         public override object onMethodBeginTracked(object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
-            IBTContext btContext = baj.getBTContext();
+            IBTContext btContext = transactionMonitor.getBTContext();
             CrossAppBreadCrumb cbc = btContext.getCrossAppBreadCrumb();
             // If a cross-app breadcrumb appears during the begin call and was not there before,
             // the state is wrapped inside that breadcrumb. The end handler unwraps it again and
@@ -327,7 +327,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             bool isDebug = logger.IsDebugEnabled;
 
             // Get existing contexts
-            IBTContext btContext = baj.getBTContext();
+            IBTContext btContext = transactionMonitor.getBTContext();
             ICurrentRequestContext requestContext = btContext.getCurrentRequestContext();
             ICurrentTransactionContext transactionContext = btContext.getCurrentTransaction();
             // Keep track of the initial context objects
@@ -346,7 +346,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             // With ignore-on-re-entry enabled, an exit call still open on the context is dropped
             // before this entry is handled, so the nested entry is not treated as part of that
             // call.
-            if (baj.isIgnoreExitCallOnReEntry())
+            if (transactionMonitor.isIgnoreExitCallOnReEntry())
             {
                 popExitCallIfExists(transactionContext);
             }
@@ -379,7 +379,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                         payload = getPayLoad(btContext, invokedObject, className, methodName, paramValues, isServiceEndPoint, transformationId);
 
                         //reinit the downstream limit since BT is just being detected
-                        baj.enableDownstreamTransactionDetection();
+                        transactionMonitor.enableDownstreamTransactionDetection();
 
                         // Captured before acceptance so that, if acceptance fails, the code can
                         // tell whether a subordinate call switched this flag on during this
@@ -432,7 +432,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                                 //check if snapshot should be enabled. Otherwise discard the just created snapshot 
                                 bool snap1 = transactionContext.isSnapshotEnabled();
                                 // report tx
-                                baj.onTransactionStart(transactionContext, getRootNodeDefinition());
+                                transactionMonitor.onTransactionStart(transactionContext, getRootNodeDefinition());
                                 //send debug event if  a snapshot could have been created
                                 if (transactionContext.isSnapshotEnabled() && transactionContext.getSnapshot() != null)
                                 {
@@ -442,12 +442,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
                                     if (AgentDebugEventSender.hasSnapshotListeners)
                                     {
-                                        baj.getSnapshotService().sendSnapshotDebugEvent();
+                                        transactionMonitor.getSnapshotService().sendSnapshotDebugEvent();
                                     }
                                 }
                                 else if (snap1 && AgentDebugEventSender.hasSnapshotListeners)
                                 {
-                                    baj.getSnapshotService().sendSnapshotDebugEvent();
+                                    transactionMonitor.getSnapshotService().sendSnapshotDebugEvent();
                                 }
                                 // Add Custom data to snapshot and analytics event.  Present in All config and Snapshot events regardless of whether thet requires a snapshot to be captured
                                 addCustomDataForSnapshotAndAnalytics(btContext, payload, transactionContext.isSnapshotEnabled());
@@ -544,7 +544,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
                     if (shouldDiscoverServiceEndPoint(transformationId))
                     {
-                        sepContext = getTransactionAcceptor().acceptAndIdentifyServiceEndPoint(btContext, transactionContext, invokedObject, className, methodName, paramValues, transformationId, baj, entryPointDelegate, payload);
+                        sepContext = getTransactionAcceptor().acceptAndIdentifyServiceEndPoint(btContext, transactionContext, invokedObject, className, methodName, paramValues, transformationId, transactionMonitor, entryPointDelegate, payload);
                         if (sepContext != null)
                         {
                             ICurrentTransactionContext currentTransactionContext = btContext.getCurrentTransaction();
@@ -695,7 +695,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            IBTContext btContext = baj.getBTContext();
+            IBTContext btContext = transactionMonitor.getBTContext();
             if (btContext.isInsideTransientBT())
             {
                 return false; // no nested transient bt
@@ -748,7 +748,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                     if (btName != null)
                     {
                         TransientBTUtil.reportTransientBT(btName, logger, getEntryPointType(), isRequestPayload,
-                                                          payload, baj, agentProperties, handler);
+                                                          payload, transactionMonitor, agentProperties, handler);
                         return true;
                     }
                 }
@@ -776,7 +776,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            IBTContext btContext = baj.getBTContext();
+            IBTContext btContext = transactionMonitor.getBTContext();
             IMatchPointPayload payload = getPayLoad(btContext, invokedObject, className, methodName, paramValues, false,
                                                     transformationId);
             ITransactionAcceptor transactionAcceptor = getTransactionAcceptor();
@@ -830,7 +830,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                         }
                     }
                 }
-                baj.removeTransaction();
+                transactionMonitor.removeTransaction();
             }
             catch (Exception)
             {
@@ -851,7 +851,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         protected internal virtual void checkIfServletRequestAndCRCShouldBeRemovedOnEnclosingTransactionEnd(
                                     bool servletRequestSetOnCRC, ServletRequest servletRequest, ICurrentRequestContext requestContext)
         {
-            ICurrentTransactionContext transactionContext = baj.getCurrentTransaction();
+            ICurrentTransactionContext transactionContext = transactionMonitor.getCurrentTransaction();
             if (transactionContext != null)
             {
                 servletRequest.setReleaseOnEnclosingTransactionEnd(servletRequestSetOnCRC);
@@ -878,7 +878,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             // reported as ended even when that logic returned early.
             if (state is CrossAppBreadCrumb cbc)
             {
-                baj.getCrossAppMetricReporter().reportDownstreamCallEnded();
+                transactionMonitor.getCrossAppMetricReporter().reportDownstreamCallEnded();
             }
         }
 
@@ -915,13 +915,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             // Transient BT
             if (((byte?)state & 8) == 8)
             {
-                IBTContext btContext = baj.getBTContext();
+                IBTContext btContext = transactionMonitor.getBTContext();
                 endTransientBT(btContext);
             }
             // LiveModeBT
             if (((byte?)state & 16) == 16)
             {
-                IBTContext btContext = baj.getBTContext();
+                IBTContext btContext = transactionMonitor.getBTContext();
                 endLiveModeBT(btContext);
             }
 
@@ -932,7 +932,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return;
             }
 
-            IBTContext btCtx = baj.getBTContext();
+            IBTContext btCtx = transactionMonitor.getBTContext();
             ICurrentTransactionContext context = btCtx.getCurrentTransaction();
             ICurrentRequestContext requestContext = btCtx.getCurrentRequestContext();
             // Ownership needs both the bit from the state and a live context. A context that is
@@ -988,7 +988,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                     // rules match.
                     if (thrownException != null)
                     {
-                        baj.getErrorMonitor().reportError(ErrorObjectFactory.getErrorObject(thrownException, null, -1L));
+                        transactionMonitor.getErrorMonitor().reportError(ErrorObjectFactory.getErrorObject(thrownException, null, -1L));
                     }
                 }
             }
@@ -1011,13 +1011,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                     {
                         // Passing ownsRequestContext lets the monitor know whether the request
                         // context goes away together with the transaction.
-                        baj.removeTransaction(ownsRequestContext);
+                        transactionMonitor.removeTransaction(ownsRequestContext);
                     }
 
                     // Uses the non-short-circuit &, so all three conditions are evaluated.
                     if ((btCtx != null && context != null) & ownsTransactionContext)
                     {
-                        baj.getIdManager().removeTransaction(context);
+                        transactionMonitor.getIdManager().removeTransaction(context);
                         // remove current transaction context, if this only owns a txCtx.
                         if (context.isStartOfAsync())
                         {
@@ -1150,7 +1150,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             if (thrownException != null)
             {
                 IErrorObject eo = ErrorObjectFactory.getErrorObject(thrownException, null, btId);
-                baj.getErrorMonitor().reportError(eo);
+                transactionMonitor.getErrorMonitor().reportError(eo);
             }
 
             // Ends the segment before total time is read, so that value covers the finished
@@ -1164,7 +1164,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             if (!context.isSnapshotEnabled() && context.getErrors() != null)
             {
                 // we do capture some snapshots even for fast BTs with errors
-                baj.startSnapshotForSampledError(context, btId);
+                transactionMonitor.startSnapshotForSampledError(context, btId);
                 if (context.isSnapshotEnabled())
                 {
                     context.getSnapshot().processSavedExitCalls(context);
@@ -1201,7 +1201,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                     analyticsCollector.addEumContext(btContext.getEUMContext());
                     btContext.getEUMContext().notifyBTEnd(totalTime);
                 }
-                if (analyticsCollector.isEnabled() && baj.shouldReportToAnalytics(context))
+                if (analyticsCollector.isEnabled() && transactionMonitor.shouldReportToAnalytics(context))
                 {
                     // Requires csdProcessorHelper, which is set only when the injector was
                     // available at construction.
@@ -1212,8 +1212,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
                 if (context.isSnapshotEnabled())
                 {
-                    baj.fillSnapshotWithCSD(context, currentRequestContext);
-                    baj.onTransactionEnd(context);
+                    transactionMonitor.fillSnapshotWithCSD(context, currentRequestContext);
+                    transactionMonitor.onTransactionEnd(context);
                 }
             }
             logger.Debug($"Transaction end for [{context.getTransactionName()}], timeTaken [{context.getTotalTime()}]");
@@ -1239,7 +1239,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                         lastComponentLinkThreadLocal.remove();
                     }
                     if(lastComponentLink != null){
-                        baj.getComponentMetricReporter().addToIncomingCallOccurrence(lastComponentLink.getFromComponentID(), 
+                        transactionMonitor.getComponentMetricReporter().addToIncomingCallOccurrence(lastComponentLink.getFromComponentID(), 
                             context.getCallerComponentList(), 
                             lastComponentLink.getExitPointType(), 
                             lastComponentLink.getExitPointSubType());
@@ -1262,7 +1262,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            return baj.getAsyncMetricReporter().endAsyncSegment(tic);
+            return transactionMonitor.getAsyncMetricReporter().endAsyncSegment(tic);
         }
 
         private void reportAsyncSegmentMetrics(ICurrentTransactionContext context, bool segmentEnded)
@@ -1274,7 +1274,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return;
             }
 
-            baj.getAsyncMetricReporter().reportAsyncSegmentMetrics(tic, segmentEnded);
+            transactionMonitor.getAsyncMetricReporter().reportAsyncSegmentMetrics(tic, segmentEnded);
         }
 
         // Compatible with Java agent, only Apache MQ use this function, seems like async would be propagated
@@ -1386,7 +1386,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         protected internal virtual bool isTxnToBeIdentified(ICurrentRequestContext requestContext, object invokedObject, string className, string methodName, object[] paramValues, int transformationId)
         {
-            if (!TransactionDiscoveryUtils.isAgentEnabled(baj))
+            if (!TransactionDiscoveryUtils.isAgentEnabled(transactionMonitor))
             {
                 if (logger.IsTraceEnabled)
                 {
@@ -1395,11 +1395,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            if (baj.isPaused())
+            if (transactionMonitor.isPaused())
             {
                 // paused agent does not potentially find downstream transactions,
                 // which causes "lonely ut" just by continuing.
-                baj.disableDownstreamTransactionDetection();
+                transactionMonitor.disableDownstreamTransactionDetection();
 
                 if (logger.IsTraceEnabled)
                 {
@@ -1408,11 +1408,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return false;
             }
 
-            if (!TransactionDiscoveryUtils.isAgentRegistered(baj))
+            if (!TransactionDiscoveryUtils.isAgentRegistered(transactionMonitor))
             {
                 // Not registered agent does not potentially find downstream transactions,
                 // which causes "lonely ut" just by continuing.
-                baj.disableDownstreamTransactionDetection();
+                transactionMonitor.disableDownstreamTransactionDetection();
 
                 if (logger.IsTraceEnabled)
                 {
