@@ -14,7 +14,7 @@ using Xunit;
 namespace AlviRel.Coordinator.Tests
 {
     /// <summary>
-    /// Issue 8: AlviRel.Coordinator.exe run in console mode with a watched PID, as README shows.
+    /// AlviRel.Coordinator.exe run in console mode with a watched PID, as README shows.
     /// </summary>
     public class ConsoleModeTests : IDisposable
     {

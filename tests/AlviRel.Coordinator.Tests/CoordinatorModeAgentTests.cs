@@ -17,7 +17,7 @@ using StandaloneAgentConfiguration = agent::AlviRel.Agent.StandaloneAgentConfigu
 namespace AlviRel.Coordinator.Tests
 {
     /// <summary>
-    /// Issue 16: the app agent in coordinator mode against AlviRel.Coordinator.exe in console mode
+    /// The app agent in coordinator mode against AlviRel.Coordinator.exe in console mode
     /// and the controller stand-in. (Here, not in the agent's tests: the coordinator's pipe is one
     /// per machine, and this assembly's tests run one after another.)
     /// </summary>
