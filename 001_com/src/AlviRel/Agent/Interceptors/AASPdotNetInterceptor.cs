@@ -336,7 +336,7 @@ abstract class AASPdotNetInterceptor : AWebRequestInterceptor, ICachedIntercepto
         // servlet request is filled in instead.
         if (currentRequestContext == null)
         {
-            currentRequestContext = (ICurrentRequestContext)TransactionMonitoringService.getTransactionMonitor().setupServletRequestContext(_httpRequest, _httpResponse, TransactionEntryPointTypeStringHelper.getString(TransactionEntryPointType.ASP_DOTNET), BusinessTransactionType.ASP_DOTNET);
+            currentRequestContext = TransactionMonitoringService.getTransactionMonitor().setupServletRequestContext(_httpRequest, _httpResponse, TransactionEntryPointTypeStringHelper.getString(TransactionEntryPointType.ASP_DOTNET), BusinessTransactionType.ASP_DOTNET);
             if (currentRequestContext != null)
             {
                 currentRequestContext.setServletRequest(servletPayload);

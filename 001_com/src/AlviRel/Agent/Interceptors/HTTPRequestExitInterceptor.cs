@@ -181,7 +181,7 @@ namespace AlviRel.Agent.Interceptors
             else
             {
                 // Otherwise the full address is used, still passed through the URL scrubber.
-                var webRequest = (HttpWebRequest)GetResolver().GetWebRequest(invokedObject);
+                var webRequest = GetResolver().GetWebRequest(invokedObject);
                 exitCallDetail.setDetailString(DotNetAgent.Kernel.getDataScrubber().
                     scrubURL(webRequest.Address.ToString()));
             }

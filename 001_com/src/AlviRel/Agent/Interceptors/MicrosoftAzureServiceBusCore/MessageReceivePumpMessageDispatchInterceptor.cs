@@ -44,7 +44,7 @@ namespace AlviRel.Agent.Interceptors.MicrosoftAzureServiceBusCore
 
         public override string getEntryPointType()
         {
-            return (string) TransactionEntryPointTypeString.DOTNET_JMS;
+            return TransactionEntryPointTypeString.DOTNET_JMS;
         }
 
         protected internal override RootNode getRootNodeDefinition()

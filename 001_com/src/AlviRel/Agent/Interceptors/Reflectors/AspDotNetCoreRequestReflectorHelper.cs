@@ -78,7 +78,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         private static readonly TwoParameterStaticMethod<string, object, string> _getSessionValueString =
             new TwoParameterStaticMethod<string, object, string>(RuntimeTypes.AspNetCore.SessionExtensions,
                                                                  methodName: "GetString",
-                                                                 paramTypes: new[] { (RuntimeType)RuntimeTypes.AspNetCore.ISession, typeof(string) });
+                                                                 paramTypes: new[] { RuntimeTypes.AspNetCore.ISession, typeof(string) });
 
         private static readonly SafeGetter<object> _getHttpContextFeatures =
             new SafeGetter<object>(RuntimeTargets.AspNetCore.HttpContext, "Features");

@@ -142,7 +142,7 @@ namespace AlviRel.Agent.Interceptors.Reflectors
         private IResponseCookies getCookiesFromResponse(object response)
         {
             var responseCookies = _getCookies.Invoke(Marker.Mark<IHttpResponse>(response));
-            return (IResponseCookies)_responseCookiesActivator.New(responseCookies).Wrapper;
+            return _responseCookiesActivator.New(responseCookies).Wrapper;
         }
         
         [CanBeNull]

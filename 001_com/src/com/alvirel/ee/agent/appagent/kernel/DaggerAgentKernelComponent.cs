@@ -158,32 +158,32 @@ namespace com.alvirel.ee.agent.appagent.kernel
         }
         public IAgentInstallManager getInstallManager()
         {
-            return (IAgentInstallManager)getInstallManagerProvider.Get();
+            return getInstallManagerProvider.Get();
         }
   
         public IAgentSchedulerManager getSchedulerManager()
         {
-            return (IAgentSchedulerManager)getAgentSchedulerManagerProvider.Get();
+            return getAgentSchedulerManagerProvider.Get();
         }
 
         public AgentKernel getKernel()
         {
-            return (AgentKernel)getKernelProvider.Get();
+            return getKernelProvider.Get();
         }
   
         public EventHandler getEventHandler()
         {
-            return (EventHandler)eventHandlerProvider.Get();
+            return eventHandlerProvider.Get();
         }
   
         public MetricHandler getMetricHandler()
         {
-            return (MetricHandler)getMetricHandlerProvider.Get();
+            return getMetricHandlerProvider.Get();
         }
 
         public MetricAndEventReporter getMetricAndEventReporter()
         {
-            return (MetricAndEventReporter)metricAndEventReporterProvider.Get();
+            return metricAndEventReporterProvider.Get();
         }
   
         /// <summary>
@@ -732,27 +732,27 @@ namespace com.alvirel.ee.agent.appagent.kernel
             /// </summary>
             public IAgentInstallManager getInstallManager()
             {
-                return (IAgentInstallManager)_parent.getInstallManagerProvider.Get();
+                return _parent.getInstallManagerProvider.Get();
             }
   
             public IAgentSchedulerManager getSchedulerManager()
             {
-                return (IAgentSchedulerManager)_parent.getAgentSchedulerManagerProvider.Get();
+                return _parent.getAgentSchedulerManagerProvider.Get();
             }
 
             public EventHandler getEventHandler()
             {
-                return (EventHandler)_parent.eventHandlerProvider.Get();
+                return _parent.eventHandlerProvider.Get();
             }
             
             public SensitiveDataScrubber getSensitiveDataScrubber()
             {
-                return (SensitiveDataScrubber)_parent.getDataScrubberProvider.Get();
+                return _parent.getDataScrubberProvider.Get();
             }
 
             public IConfigManager getConfigManager()
             {
-                return (IConfigManager)_parent.getConfigManagerProvider.Get();
+                return _parent.getConfigManagerProvider.Get();
             }
 
             public ActivityInProcessConsumerConfiguration activityInProcessConsumerConfiguration()
@@ -843,7 +843,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
             /// </summary>
             public BCIEngineService getBCIEngineService()
             {
-                return (BCIEngineService)bCIEngineServiceProvider.Get();
+                return bCIEngineServiceProvider.Get();
             }
 
             /// <summary>
@@ -852,7 +852,7 @@ namespace com.alvirel.ee.agent.appagent.kernel
             /// </summary>
             public IBCIEngineService getIBCIEngineService()
             {
-                return (IBCIEngineService)this.getBCIEngineServiceProvider.Get();
+                return this.getBCIEngineServiceProvider.Get();
             }
             
             public ReaperBasedCPMLimiterRegistry getReaperBasedCPMLimiterRegistry()
@@ -917,27 +917,27 @@ namespace com.alvirel.ee.agent.appagent.kernel
 
             public BatchSqlQueryDetailStringUtil getBatchSqlQueryDetailStringUtil()
             {
-                return (BatchSqlQueryDetailStringUtil)batchSqlQueryDetailStringUtilProvider.Get();
+                return batchSqlQueryDetailStringUtilProvider.Get();
             }
 
             public SnapshotPolicyHandler getSnapshotPolicyHandler()
             {
-                return (SnapshotPolicyHandler)snapshotPolicyHandlerProvider.Get();
+                return snapshotPolicyHandlerProvider.Get();
             }
             
             public GeneratedClassChecker getGeneratedClassChecker()
             {
-                return (GeneratedClassChecker)generatedClassCheckerProvider.Get();
+                return generatedClassCheckerProvider.Get();
             }
             
             public DisablingHeaderReader getDisablingHeaderReader()
             {
-                return (DisablingHeaderReader)disablingHeaderReaderProvider.Get();
+                return disablingHeaderReaderProvider.Get();
             }
 
             public ServiceEndPointADDRegistrar getServiceEndPointAddRegistrar()
             {
-                return (ServiceEndPointADDRegistrar)serviceEndPointADDRegistrarProvider.Get();
+                return serviceEndPointADDRegistrarProvider.Get();
             }
 
             /// <summary>
@@ -946,37 +946,37 @@ namespace com.alvirel.ee.agent.appagent.kernel
             /// </summary>
             public ServiceEndpointDetector getServiceEndpointDelegate()
             {
-                return (ServiceEndpointDetector)serviceEndpointDetectorProvider.Get();
+                return serviceEndpointDetectorProvider.Get();
             }
 
             public AsyncLocalStorageManager getAsyncLocalStorageManager()
             {
-                return (AsyncLocalStorageManager)asyncLocalStorageManagerProvider.Get();
+                return asyncLocalStorageManagerProvider.Get();
             }
             
             public InfoPointRateLimitManager getInfoPointRateLimitManager()
             {
-                return (InfoPointRateLimitManager)infoPointRateLimitManagerProvider.Get();
+                return infoPointRateLimitManagerProvider.Get();
             }
             
             public MongoMasker getMongoMasker()
             {
-                return (MongoMasker)mongoMaskerProvider.Get();
+                return mongoMaskerProvider.Get();
             }
 
             public AsyncConfiguration getAsyncConfiguration()
             {
-                return (AsyncConfiguration)asyncConfigurationProvider.Get();
+                return asyncConfigurationProvider.Get();
             }
             
             public OpenTelemetryModule getOpenTelemetryModule()
             {
-                return (OpenTelemetryModule)openTelemetryModuleProvider.Get();
+                return openTelemetryModuleProvider.Get();
             }
 
             public TorlelinOpenTelemetryConfiguration getTorlelinOpenTelemetryConfiguration()
             {
-                return (TorlelinOpenTelemetryConfiguration)torlelinOpenTelemetryConfigurationProvider.Get();
+                return torlelinOpenTelemetryConfigurationProvider.Get();
             }
 
             /// <summary>
@@ -985,32 +985,32 @@ namespace com.alvirel.ee.agent.appagent.kernel
             /// </summary>
             public FindEntryPointConfiguration findEntryPointReporter()
             {
-                return (FindEntryPointConfiguration)findEntryPointConfigurationProvider.Get();
+                return findEntryPointConfigurationProvider.Get();
             }
 
             public FindEntryPointEventChannel getFindEntryPointEventChannel()
             {
-                return (FindEntryPointEventChannel)findEntryPointEventChannelProvider.Get();
+                return findEntryPointEventChannelProvider.Get();
             }
 
             public BoundedOverflowErrorConfig boundedOverflowConfig()
             {
-                return (BoundedOverflowErrorConfig)boundedOverflowErrorConfigProvider.Get();
+                return boundedOverflowErrorConfigProvider.Get();
             }
 
             public SensitiveDataConfiguration sensitiveDataConfiguration()
             {
-                return (SensitiveDataConfiguration)sensitiveDataConfigurationProvider.Get();
+                return sensitiveDataConfigurationProvider.Get();
             }
 
             public IgnoreNestedExceptionMessageConfig ignoreNestedExceptionMessageConfig()
             {
-                return (IgnoreNestedExceptionMessageConfig)ignoreNestedExceptionMessageConfigProvider.Get();
+                return ignoreNestedExceptionMessageConfigProvider.Get();
             }
 
             public OtelBridge getOtelBridge()
             {
-                return (OtelBridge)otelBridgeProvider.Get();
+                return otelBridgeProvider.Get();
             }
         }
     }

@@ -50,7 +50,7 @@ namespace com.alvirel.ee.agent.configuration.identity {
                 // failure of an existing file aborts the whole call.
                 if (eachXMLFile != null && XMLIdentityManagerHelper.checkIfFileExistsOrDotNet(eachXMLFile)) {
                     try {
-                        identityConfigXmlDoc = (Document)XMLParseUtility.getXMLDocument(
+                        identityConfigXmlDoc = XMLParseUtility.getXMLDocument(
                         eachXMLFile, "Agent Identity XML File", logger);
                     } catch (XMLParseException e) {
                         logger.Error(e, "Error reading identity xml file");
@@ -91,7 +91,7 @@ namespace com.alvirel.ee.agent.configuration.identity {
         public virtual AgentIdentity getAgentIdentity(InputStream inStream) {
             try {
                 // Any failure, including parse or I/O errors, is rethrown as ConfigException.
-                Document doc = (Document)XMLParseUtility.getXMLDocument(inStream, "Config Bootstrap Input XML Stream", logger);
+                Document doc = XMLParseUtility.getXMLDocument(inStream, "Config Bootstrap Input XML Stream", logger);
                 if (logger.IsDebugEnabled) {
 					logger.Debug($"Config bootstrap doc generated:{doc.getDocumentElement()}");
                 }

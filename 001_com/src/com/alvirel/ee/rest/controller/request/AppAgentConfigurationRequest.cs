@@ -174,7 +174,7 @@ namespace com.alvirel.ee.rest.controller.request {
             if (this._mpcs != null) {
                 return this._mpcs;
             }
-            this._mpcs = (string)this.Payload.GetFirstValueByKeyString("transaction-monitoring-service");
+            this._mpcs = this.Payload.GetFirstValueByKeyString("transaction-monitoring-service");
             if (string.IsNullOrEmpty(this._mpcs)) {
                 return null;
             }
@@ -411,7 +411,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>the machine ID as a string</returns>
         public virtual string getMachineID() {
-            return (string)this.Payload.GetFirstValueByKeyString("machine-id");
+            return this.Payload.GetFirstValueByKeyString("machine-id");
 
         }
 
@@ -420,7 +420,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>the Component ID as s string</returns>
         public virtual string getComponentID() {
-            return (string)this.Payload.GetFirstValueByKeyString("component-id");
+            return this.Payload.GetFirstValueByKeyString("component-id");
 
         }
 
@@ -429,7 +429,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>the applicaiton id as a string</returns>
         public virtual String getApplicationID() {
-            return (string)this.Payload.GetFirstValueByKeyString("application-id");
+            return this.Payload.GetFirstValueByKeyString("application-id");
 
         }
 
@@ -447,12 +447,12 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>the servier ID as a string</returns>
         public virtual String getServerID() {
-            return (string)this.Payload.GetFirstValueByKeyString("server-id");
+            return this.Payload.GetFirstValueByKeyString("server-id");
 
         }
 
         public string getVendorId() {
-            return (string)this.Payload.GetFirstValueByKeyString("vendor-id");
+            return this.Payload.GetFirstValueByKeyString("vendor-id");
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>trie if the controller wants a full configuration update</returns>
         public virtual bool isFullConfigUpdateRequested() {
-            return (bool)this.Payload.GetFirstValueByKeyBool("full-config-update-requested");
+            return this.Payload.GetFirstValueByKeyBool("full-config-update-requested");
 
         }
 
@@ -494,12 +494,12 @@ namespace com.alvirel.ee.rest.controller.request {
         public virtual bool isAppAgentReregistrationRequested() {
             // This value arrives as text, not as a bool. safeConvertToBoolean maps it: "True" ->
             // true, " false " -> false, "yes" -> false, null -> false.
-            return safeConvertToBoolean((string)this.Payload.GetFirstValueByKeyString("app-agent-reregistration"));
+            return safeConvertToBoolean(this.Payload.GetFirstValueByKeyString("app-agent-reregistration"));
 
         }
 
         public virtual bool isInitialAgentRegistrationAttempt() {
-            return (bool)this.Payload.GetFirstValueByKeyBool("initial-agent-registration-attempt");
+            return this.Payload.GetFirstValueByKeyBool("initial-agent-registration-attempt");
         }
 
         /// <summary>
@@ -507,7 +507,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>true if the agent should send initialization information</returns>
         public virtual bool hasInitializationInfo() {
-            return (bool)this.Payload.GetFirstValueByKeyBool("app-agent-init");
+            return this.Payload.GetFirstValueByKeyBool("app-agent-init");
 
         }
 
@@ -679,7 +679,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>trie if the agent should be in AutoResolution moide</returns>
         public virtual bool isAutoResolution() {
-            return (bool)this.Payload.GetFirstValueByKeyBool("auto-naming-mode");
+            return this.Payload.GetFirstValueByKeyBool("auto-naming-mode");
         }
 
         RequestThreshold Convert(Com.Ralbevel.Ee.Dto.Pb.RequestThreshold rt) {
@@ -847,7 +847,7 @@ namespace com.alvirel.ee.rest.controller.request {
         }
 
         public bool isUseNewAsyncActivityTracking() {
-            return (bool)this.Payload.GetFirstValueByKeyBool("use-new-async-activity-tracking");
+            return this.Payload.GetFirstValueByKeyBool("use-new-async-activity-tracking");
         }
 
         /// <summary> 
@@ -906,7 +906,7 @@ namespace com.alvirel.ee.rest.controller.request {
         /// </summary>
         /// <returns>the configuration timestamp from the controller</returns>
         public virtual long getApplicationConfigTimestamp() {
-            return (long)this.Payload.GetFirstValueByKeyLong("application-configuration-timestamp");
+            return this.Payload.GetFirstValueByKeyLong("application-configuration-timestamp");
         }
 
         /// <summary>
@@ -1017,7 +1017,7 @@ namespace com.alvirel.ee.rest.controller.request {
         }
 
         public virtual long getAppAgentOperationInfoTimestamp() {
-            return (long)this.Payload.GetFirstValueByKeyLong("app-agent-operation-info-timestamp");
+            return this.Payload.GetFirstValueByKeyLong("app-agent-operation-info-timestamp");
         }
 
         public virtual ADMap<long?, ADMap<long?, String[]>> getBTRuleDiagnosticSessions() {
@@ -1219,7 +1219,7 @@ namespace com.alvirel.ee.rest.controller.request {
 
             // Returns -1 when the key is absent, which is distinct from any real timestamp the
             // controller sends.
-            return (long)this.Payload.GetFirstValueByKeyLong(AppAgentConfigurationRequest.BACKGROUND_TRANSACTIONS_TIMESTAMP, -1);
+            return this.Payload.GetFirstValueByKeyLong(AppAgentConfigurationRequest.BACKGROUND_TRANSACTIONS_TIMESTAMP, -1);
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace com.alvirel.ee.service.analytics.collector
                     appendErrorDetails(sb, exception, errorType, ((RedactedMessageErrorObjectWrapper)exception).getContextForErrorCode());
                     return;
                 }
-                exception = (IErrorObject)((StringErrorWrapper)exception).getErrorObj();
+                exception = ((StringErrorWrapper)exception).getErrorObj();
             }
             // A null type, or a type with no case below, falls through to the generic numeric
             // error code.

@@ -27,7 +27,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
                 EventType.DIAGNOSTIC_SESSION,
                 msg,
                 new long[] { btID },
-                (long)(startTime + (config.getDurationInMins() * 60 * 1000)),
+                startTime + (config.getDurationInMins() * 60 * 1000),
                 diagSessionId,
                 EnumHelper.getNameForEnumConstant(SnapshotPolicy.SLOW_DIAGNOSTIC_SESSION),
                 new EntityDefinition(EntityType.APPLICATION_COMPONENT_NODE, TransactionMonitoringService.getNodeID())
@@ -50,7 +50,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
                 EventType.DIAGNOSTIC_SESSION,
                 msg,
                 new long[] { btID },
-                (long)(startTime + (config.getDurationInMins() * 60 * 1000)),
+                startTime + (config.getDurationInMins() * 60 * 1000),
                 diagSessionId,
                 EnumHelper.getNameForEnumConstant(SnapshotPolicy.ERROR_DIAGNOSTIC_SESSION),
                 new EntityDefinition(EntityType.APPLICATION_COMPONENT_NODE, TransactionMonitoringService.getNodeID())

@@ -389,7 +389,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
         public virtual void addListener(string serviceName, string propertyName, IServicePropertyListener listener)
         {
             configPropertyMap.setServiceNameForProperty(serviceName, propertyName);
-            ADMap<string, ADHashSet<IServicePropertyListener>> mapServiceProperties = (ADMap<string, ADHashSet<IServicePropertyListener>>)servicePropertyListeners.get(serviceName);
+            ADMap<string, ADHashSet<IServicePropertyListener>> mapServiceProperties = servicePropertyListeners.get(serviceName);
 
             if (mapServiceProperties == null)
             {

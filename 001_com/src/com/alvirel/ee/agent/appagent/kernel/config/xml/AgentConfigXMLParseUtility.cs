@@ -61,7 +61,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config.xml
 			foreach (string key in agentConfigPropertyMap.Keys)
 			{
 				// Only the value survives the conversion; origin and mutability are dropped.
-				AgentConfigPropertyValue currAgentConfigProperty = (AgentConfigPropertyValue)agentConfigPropertyMap.@get(key);
+				AgentConfigPropertyValue currAgentConfigProperty = agentConfigPropertyMap.@get(key);
 				propertyMap.put(key, currAgentConfigProperty.getValue());
 			}
 			return propertyMap;

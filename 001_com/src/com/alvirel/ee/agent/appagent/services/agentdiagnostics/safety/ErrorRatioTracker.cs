@@ -84,7 +84,7 @@ namespace com.alvirel.ee.agent.appagent.services.agentdiagnostics.safety
 			double locationFailureCount = getFailureCounter(transformationId).get();
 			// SUCCESS_WEIGHT keeps the divisor above zero and damps early ratios; e.g. 30 failures
 			// and 10 successes give 30 / 60 = 0.5.
-			double ratio = (double)locationFailureCount / (locationSuccessCount + SUCCESS_WEIGHT);
+			double ratio = locationFailureCount / (locationSuccessCount + SUCCESS_WEIGHT);
 			// we cannot expect all locations/transformation Ids to have > 0 success rate for various reasons
 			// so defaulting to SUCCESS_WEIGHT rather than just handling 0.
 			return ratio;

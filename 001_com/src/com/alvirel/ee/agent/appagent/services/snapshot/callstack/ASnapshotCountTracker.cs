@@ -218,7 +218,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
 			this.scheduleTask(resetCountersTask, SECONDS_IN_MINUTE, AgentTimeUnit.SECONDS);
 			// Fifteen minutes times sixty gives 900 seconds between clearing the event-sent flag,
 			// matching the period named in the event text.
-			this.scheduleTask(resetSendEventTask, (long)(LIMIT_CHECK_EVENT_PERIOD_IN_MIN * SECONDS_IN_MINUTE), AgentTimeUnit.SECONDS);
+			this.scheduleTask(resetSendEventTask, LIMIT_CHECK_EVENT_PERIOD_IN_MIN * SECONDS_IN_MINUTE, AgentTimeUnit.SECONDS);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]

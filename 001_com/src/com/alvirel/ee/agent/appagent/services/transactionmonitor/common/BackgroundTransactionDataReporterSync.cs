@@ -462,7 +462,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 float waitPercentage = queue.getWaitPercentage();
                 if (waitPercentage > 0)
                 {
-                    float scaleFactor = (float)10f;
+                    float scaleFactor = 10f;
                     // The search starts at row 1 and takes the factor of the row before the first
                     // threshold above waitPercentage. For example, a wait of 0.05 stops at 0.1 and
                     // takes 1.5, so a queue of 100 grows to 150. A wait of 0.01 takes 1.25. A wait

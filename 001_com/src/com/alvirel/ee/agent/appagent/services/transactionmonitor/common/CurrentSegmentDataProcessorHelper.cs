@@ -73,7 +73,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 					// list always starts with one HTTP gatherer entry when configuration exists.
 					var httpGatherers = HTTPDataGatherer.EMPTY_HTTP_GATHERER;
 					if ( requestContext != null ) {
-						var input = (ServletRequest) requestContext.getServletRequest();
+						var input = requestContext.getServletRequest();
 						httpGatherers = new HTTPDataGatherer(analyticsConfigState, analyticsCollector, scrubber, currentContext, gathererList.getHttpGatherers(), input, requestContext.getParamsForStrutsRequest());
 					}
 

@@ -43,7 +43,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.eum
 
         public virtual bool isEnabledForTransaction(long btId)
         {
-            return injectionEnabledList.containsKey((long)btId);
+            return injectionEnabledList.containsKey(btId);
         }
 
         public virtual void finishReconfigure()

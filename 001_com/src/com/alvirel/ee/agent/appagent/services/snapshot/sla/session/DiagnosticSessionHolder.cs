@@ -78,7 +78,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.sla.session
 	    {
 		    DiagnosticRequestCaptureSession session = new DiagnosticRequestCaptureSession(policy, agentBT, collectionConfig.collectOutliersOnly(), diagnosticSessionId);
 
-		    session.setMaxSessionDurationMillis((int) (collectionConfig.getDurationInMins() * 60 * 1000));
+		    session.setMaxSessionDurationMillis(collectionConfig.getDurationInMins() * 60 * 1000);
 		    session.setPerMinuteCollectionLimit(collectionConfig.getMaxAttemptsPerMin());
 		    session.setPerMinuteMaxAttemptsForOutliers(collectionConfig.getMaxAttemptsPerMinForOutliers());
 		    session.setSnapshotPolicy(policy);

@@ -792,7 +792,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.api
 			{
 				if (valueRemoved != null)
 				{
-					TransactionIdentificationContext tic = (TransactionIdentificationContext)valueRemoved;
+					TransactionIdentificationContext tic = valueRemoved;
 					if (logger.IsDebugEnabled)
 					{
 							logger.Debug($"Cleaning up async task which never ran: {valueRemoved}");

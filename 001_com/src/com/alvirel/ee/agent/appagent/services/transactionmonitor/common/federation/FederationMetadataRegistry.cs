@@ -87,7 +87,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.feder
 				long? existingRegistrationAttempt = unregisteredMetadataItems.get(metadataKey).get();
 				// If the stored count is null, the comparison with the threshold is false and the
 				// key goes back into the map with a null count.
-				long? nextRegistrationAttempt = (existingRegistrationAttempt == null ? null : (long?) existingRegistrationAttempt + 1);
+				long? nextRegistrationAttempt = (existingRegistrationAttempt == null ? null : existingRegistrationAttempt + 1);
 
 				// For example, a stored count of 99 gives 100, so the key moves to the blacklist
 				// instead of being updated.

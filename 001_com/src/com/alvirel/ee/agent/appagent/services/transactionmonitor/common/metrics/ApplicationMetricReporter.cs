@@ -315,13 +315,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			{//Resource to ComponentID to ADLong(Time)
 				// Keys come from the same map, so the inner map is expected to exist for every
 				// resource.
-				ADMap<string, ADLong> componentIdToTimeMap = (ADMap<string, ADLong>)resourceToComponentIdToTime.get(resource);
+				ADMap<string, ADLong> componentIdToTimeMap = resourceToComponentIdToTime.get(resource);
 				foreach (string metricTypeKey in componentIdToTimeMap.Keys)
 				{
-					ADLong time = (ADLong)componentIdToTimeMap.get(metricTypeKey);
+					ADLong time = componentIdToTimeMap.get(metricTypeKey);
 					// All time is attributed to this agent's own component ID, not one stored per
 					// entry; the inner map key is passed as the metric type.
-					incrementResource((IResource) resource, TransactionMonitoringService.getComponentIDString(), metricTypeKey, time.get().Value);
+					incrementResource(resource, TransactionMonitoringService.getComponentIDString(), metricTypeKey, time.get().Value);
 				}
 			}
 		}

@@ -62,7 +62,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		{
 			// The "To" part of the path is taken from exitComponent and toComponent; the
 			// ExitCallInfo constructors pass no toComponent.
-			string exitComponentIdentifier = ExitComponentHelper.constructFormattedExitComponentIdentifier(exitComponent, (string)this.toComponent);
+			string exitComponentIdentifier = ExitComponentHelper.constructFormattedExitComponentIdentifier(exitComponent, this.toComponent);
 
 			CategoryNav metricRootsCatNav = generateBTMetricRoot(btID);
 
@@ -85,8 +85,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			// counter types with one custom name stay distinct.
 			if (addTypeToMetricIdentifier)
 			{
-				identifier.Append((string) " ");
-				identifier.Append((string) BTPerformanceCounterTypeHelper.getID(this.type));
+				identifier.Append(" ");
+				identifier.Append(BTPerformanceCounterTypeHelper.getID(this.type));
 			}
 
 			PerformanceCounter perfCounter = new PerformanceCounter(metricRootsCatNav, identifier.ToString());

@@ -250,11 +250,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 				subtypePerfDataHolderMap = getExistingSubTypePerformanceDataHolder(toCompId);
 			}
 
-			perfDataHolder = (GeneralPerformanceDataHolder)subtypePerfDataHolderMap.get(exitPointName);
+			perfDataHolder = subtypePerfDataHolderMap.get(exitPointName);
 			if (perfDataHolder == null)
 			{
 				GeneralPerformanceDataHolder newPerfDataHolder = createBTExitCallPerfDataHolderFromCompId(toCompId, exitType, callerChain, exitPointName, exitComponent, componentID);
-				perfDataHolder = (GeneralPerformanceDataHolder)subtypePerfDataHolderMap.putIfAbsent(exitPointName, newPerfDataHolder);
+				perfDataHolder = subtypePerfDataHolderMap.putIfAbsent(exitPointName, newPerfDataHolder);
 				if (perfDataHolder == null)
 				{
 					perfDataHolder = newPerfDataHolder;
@@ -274,11 +274,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 				subtypePerfDataHolderMap = getExistingSubTypePerformanceDataHolder(toCompId);
 			}
 
-			perfDataHolder = (GeneralPerformanceDataHolder)subtypePerfDataHolderMap.get(exitPointName);
+			perfDataHolder = subtypePerfDataHolderMap.get(exitPointName);
 			if (perfDataHolder == null)
 			{
 				GeneralPerformanceDataHolder newPerfDataHolder = createIncomingBTExitCallPerfDataHolderFromCompId(toCompId, exitType, callerChain, exitPointName, exitComponent, componentID);
-				perfDataHolder = (GeneralPerformanceDataHolder)subtypePerfDataHolderMap.putIfAbsent(exitPointName, newPerfDataHolder);
+				perfDataHolder = subtypePerfDataHolderMap.putIfAbsent(exitPointName, newPerfDataHolder);
 				if (perfDataHolder == null)
 				{
 					perfDataHolder = newPerfDataHolder;
@@ -466,7 +466,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			// case no aggregator is created and null is returned.
 			if (rawMetricId != null)
 			{
-				aggregator = (IMetricAggregator)btPerformanceDataHolder.safeGetMetricAggregator(rawMetricId);
+				aggregator = btPerformanceDataHolder.safeGetMetricAggregator(rawMetricId);
 			}
 			return aggregator;
 		}

@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			while (keyIter.hasNext())
 			{
 				string key = keyIter.next();
-				DroppedTransaction value = (DroppedTransaction) map.get(key);
+				DroppedTransaction value = map.get(key);
 				toReturn.put(key, value);
 			}
 

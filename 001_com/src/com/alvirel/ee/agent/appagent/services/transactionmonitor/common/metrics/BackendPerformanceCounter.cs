@@ -54,7 +54,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 		{
 			// The counter ID becomes the leaf of the metric path; for example a CALLS_PER_MIN
 			// counter sits under BTM > Application Summary > Backends > <exit type or subtype>.
-			PerformanceCounter perfCounter = new PerformanceCounter(generateMetricRoot(), (string)BTPerformanceCounterTypeHelper.getID(counterType));
+			PerformanceCounter perfCounter = new PerformanceCounter(generateMetricRoot(), BTPerformanceCounterTypeHelper.getID(counterType));
 			if (logger.IsTraceEnabled)
 			{
 				logger.Trace($"Backend Performance counter generated [{perfCounter}]");
@@ -73,7 +73,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			// branch; all other types share one branch per enum value.
 			if (ExitTypeConfiguration.isGenericExitType(exitType, exitSubtype))
 			{
-				catNav.addMetricLink((string)exitSubtype);
+				catNav.addMetricLink(exitSubtype);
 			}
 			else
 			{

@@ -469,7 +469,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.request
 					return (string)context.Items["AspCookielessSession"];
 				var requestCookie = context.Request.Cookies[sessionConfiggg.CookieName];
 				if (requestCookie != null && requestCookie.Value != null)
-					return (string)idManager.Decode(requestCookie.Value);
+					return idManager.Decode(requestCookie.Value);
 			}
 			return null;
 		}

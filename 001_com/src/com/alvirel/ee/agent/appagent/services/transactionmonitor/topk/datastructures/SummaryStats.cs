@@ -56,10 +56,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.topk.datastr
             dto.setType(entry.exitCallName);
             dto.setRollupType(0);
             dto.setStartTime(startTime);
-            dto.setMaxTime((int)(entry.getMaxTime()));
-            dto.setMinTime((int)(entry.getMinTime()));
-            dto.setTotalTime((int)(entry.getTimeTaken()));
-            dto.setCount((int)(entry.getCount()));
+            dto.setMaxTime(entry.getMaxTime());
+            dto.setMinTime(entry.getMinTime());
+            dto.setTotalTime(entry.getTimeTaken());
+            dto.setCount(entry.getCount());
             String toKey = entry.getToComponentId();
             String toKeyString = toKey;
             TransactionFlowItemIdentifier toKeyIdentifier;
