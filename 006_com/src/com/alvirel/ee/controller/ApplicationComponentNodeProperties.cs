@@ -162,7 +162,7 @@ namespace com.alvirel.ee.controller
             propDef.setType (PropertyType.BOOLEAN);
             // Boolean.ToString gives "False" or "True" with a capital first letter. This is the
             // stored default text for every boolean built this way.
-            propDef.setDefaultStringValue (((System.Boolean) false).ToString ());
+            propDef.setDefaultStringValue (false.ToString ());
             // The Property starts with its value equal to the definition's default, so a fresh
             // node reports exactly the defaults set here.
             properties.Add (new Property (propDef, propDef.getDefaultStringValue ()));
@@ -171,7 +171,7 @@ namespace com.alvirel.ee.controller
             propDef.setName (ENABLE_INSTANCE_MONITORING);
             propDef.setDescription ("Enables / Disables Instance tracking feature on this node. Doesn't need a JVM restart.");
             propDef.setType (PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue (((System.Boolean) false).ToString ());
+            propDef.setDefaultStringValue (false.ToString ());
             properties.Add (new Property (propDef, propDef.getDefaultStringValue ()));
 
             propDef = new PropertyDefinition ();
@@ -179,7 +179,7 @@ namespace com.alvirel.ee.controller
             propDef.setDescription (
                     "Enables / Disables Collection monitoring feature on this node. Feature available only on JVMs versions 1.6 upwards and requires restart.");
             propDef.setType (PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue (((System.Boolean) false).ToString ());
+            propDef.setDefaultStringValue (false.ToString ());
             properties.Add (new Property (propDef, propDef.getDefaultStringValue ()));
 
             propDef = new PropertyDefinition ();
@@ -238,7 +238,7 @@ namespace com.alvirel.ee.controller
             propDef.setName(MEMORY_MONITORING_ENABLE);
 			propDef.setDescription("Enables Memory monitoring feature on this node. This flag can be used for global enable / disable of the feature.");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
@@ -299,7 +299,7 @@ namespace com.alvirel.ee.controller
                     "Enable logging of objects being monitored. Map<> objects contained in each of the object (upto 20 maps / object) will be logged in a file " +
                     "named by the object name in the agent logs directory. ");
             propDef.setType (PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue (((Boolean)false).ToString ());
+            propDef.setDefaultStringValue (false.ToString ());
             properties.Add (new Property (propDef, propDef.getDefaultStringValue ()));
 
             propDef = new PropertyDefinition ();
@@ -315,7 +315,7 @@ namespace com.alvirel.ee.controller
 			propDef.setName(CALL_TRACER_ENABLE);
 			propDef.setDescription("Enable or disable call tracer feature. This feature enables tracing calls to specific class and methods, doesn't need a JVM restart to take effect");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
@@ -366,20 +366,20 @@ namespace com.alvirel.ee.controller
 			propDef.setType(PropertyType.BOOLEAN);
 			// Correlation defaults to on (True), while SOAP header correlation below defaults to
 			// off.
-			propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+			propDef.setDefaultStringValue(true.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
 			propDef.setName(ENABLE_SOAP_HEADER_CORRELATION);
 			propDef.setDescription("Disable/enable web service transaction correlation, default value is false, doesn't require restart");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 			propDef = new PropertyDefinition();
 			propDef.setName(COLLECT_USER_DATA_SYNC);
 			propDef.setDescription("Collect user data from diagnostic pojo data collectors synchronously,  default value is true, doesn't require restart");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+			propDef.setDefaultStringValue(true.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
@@ -523,7 +523,7 @@ namespace com.alvirel.ee.controller
                 "Disable/enable automatic HTTP error code reporting for error codes between 400 - 505, default TRUE.");
             propDef.setType(PropertyType.BOOLEAN);
             // Defaults to True, so HTTP error code reporting is on unless it is turned off.
-            propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+            propDef.setDefaultStringValue(true.ToString());
             properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
@@ -533,7 +533,7 @@ namespace com.alvirel.ee.controller
                 "every 15 minutes, viewable through Event Viewer. Default TRUE. " +
                         "JVM needs restart if re-transformation is not supported for the JVM version. ");
             propDef.setType(PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+            propDef.setDefaultStringValue(true.ToString());
             properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
@@ -567,7 +567,7 @@ namespace com.alvirel.ee.controller
                                    "Defaults to false." +
                                    "Set this to true if you wish the continuing tiers to detect thier own transactions in the event of network failure on the upstream tiers.");
             propDef.setType(PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+            propDef.setDefaultStringValue(false.ToString());
             properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
@@ -576,14 +576,14 @@ namespace com.alvirel.ee.controller
                                     "turn this flag on to log all potential entry points that are hitting instrumented exit points or " +
                                     "loggers to the BusinessTransactions log file.");
             propDef.setType(PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+            propDef.setDefaultStringValue(false.ToString());
             properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
             propDef = new PropertyDefinition();
             propDef.setName(LOG_REQUEST_PAYLOAD);
             propDef.setDescription("Turn this on to log request payload(HTTP parameters/cookies/session keys etc) as part of a request snapshot. ");
             propDef.setType(PropertyType.BOOLEAN);
-            propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+            propDef.setDefaultStringValue(false.ToString());
             properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 
@@ -627,7 +627,7 @@ namespace com.alvirel.ee.controller
 			propDef.setDescription("Disable/enable the policy for startup request snapshots which will mean snapshots will be collected for all BTs for"
 				+ "all invocations for the first 2 minutes of an application server start. Default value is false.");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 
@@ -635,7 +635,7 @@ namespace com.alvirel.ee.controller
 			propDef.setName(ON_DEMAND_SNAPSHOTS);
 			propDef.setDescription("Collect snapshots for all business transactions executed in this node. Default value is false. Does not need a restart.");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
@@ -706,7 +706,7 @@ namespace com.alvirel.ee.controller
 			propDef.setType(PropertyType.BOOLEAN);
 			// Defaults to off. The description says the fixed granularity above is ignored when
 			// this is on.
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 		}
 
@@ -721,14 +721,14 @@ namespace com.alvirel.ee.controller
 			propDef.setName(ENABLE_JSON_BCI_RULES);
 			propDef.setDescription(" set this property to true to enable JSON Byte Code Instrumentation rules 'org.json.JSONObject'.'get/getString', default value is 'true', needs JVM restart. ");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+			propDef.setDefaultStringValue(true.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
 			propDef.setName(ENABLE_XML_BCI_RULES);
 			propDef.setDescription(" set this property to true to enable Java XML Binding and DOM Parser Byte Code Instrumentation rules, default value is 'true', needs JVM restart. ");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)true).ToString());
+			propDef.setDefaultStringValue(true.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 		}
@@ -753,14 +753,14 @@ namespace com.alvirel.ee.controller
 			propDef.setName(DISABLE_AGENT);
 			propDef.setDescription("Stops the agent from monitoring the server. Does not need a restart");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
 			propDef.setName(REST_STATS_TRACKING_ENABLED);
 			propDef.setDescription("Timing stats for agent and controller rest communication. Does not need a restart");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();
@@ -776,7 +776,7 @@ namespace com.alvirel.ee.controller
 			propDef.setName(INTERCEPTOR_STATS_TRACKING_ENABLED);
 			propDef.setDescription("Enable timing stats for interceptors. Does not need a restart");
 			propDef.setType(PropertyType.BOOLEAN);
-			propDef.setDefaultStringValue(((System.Boolean)false).ToString());
+			propDef.setDefaultStringValue(false.ToString());
 			properties.Add(new Property(propDef, propDef.getDefaultStringValue()));
 
 			propDef = new PropertyDefinition();

@@ -130,7 +130,7 @@ namespace com.alvirel.ee.util.collections
             // Each long? is unboxed to long, so a null element throws InvalidOperationException.
             foreach (long l in set)
             {
-                values[i++] = (long)l;
+                values[i++] = l;
             }
             return values;
         }

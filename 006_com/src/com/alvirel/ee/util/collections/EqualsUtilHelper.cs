@@ -19,7 +19,7 @@ namespace com.alvirel.ee.util.collections
             {
                 // This compares references only, because both parameters are typed object. Two
                 // equal but separate strings or boxed values count as different.
-                return (object)entryPointObject == owner;
+                return entryPointObject == owner;
             }
         }
 

@@ -71,7 +71,7 @@ namespace com.alvirel.ee.rest.controller.request
         public override int GetHashCode()
         {
             // Unlike the sibling classes, this uses long.GetHashCode for the timestamp.
-            int result = ((long)timestamp).GetHashCode();
+            int result = timestamp.GetHashCode();
             result = 31 * result + com.alvirel.ee.util.collections.ArrayUtils.getHashCode(nameValuePairs);
             return result;
         }

@@ -63,7 +63,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
         int num = list.Count;
         // Takes from the end of the list so the removal shifts no elements; an empty pool falls
         // back to a new record sized for one name.
-        resolvedCall = num == 0 ? new ResolvedCall(1) : (ResolvedCall)CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = num == 0 ? new ResolvedCall(1) : CollectionHelper.removeAt(list, num - 1);
       }
       // Setting values happens outside the lock, since the record has already left the shared pool
       // and no other caller can reach it.
@@ -85,7 +85,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
         List<ResolvedCall> list = resolvedCallTwoStringCache;
         int num = list.Count;
         // Same pattern as the one-name pool, sized for two names.
-        resolvedCall = num == 0 ? new ResolvedCall(2) : (ResolvedCall)CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = num == 0 ? new ResolvedCall(2) : CollectionHelper.removeAt(list, num - 1);
       }
       resolvedCall.twoStringSet(s1, s2, callType);
       return resolvedCall;
@@ -105,7 +105,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       {
         List<ResolvedCall> list = resolvedCallThreeStringCache;
         int num = list.Count;
-        resolvedCall = num == 0 ? new ResolvedCall(3) : (ResolvedCall)CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = num == 0 ? new ResolvedCall(3) : CollectionHelper.removeAt(list, num - 1);
       }
       resolvedCall.threeStringSet(s1, s2, s3, callType);
       return resolvedCall;
@@ -126,7 +126,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       {
         List<ResolvedCall> list = resolvedCallFourStringCache;
         int num = list.Count;
-        resolvedCall = num == 0 ? new ResolvedCall(4) : (ResolvedCall)CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = num == 0 ? new ResolvedCall(4) : CollectionHelper.removeAt(list, num - 1);
       }
       resolvedCall.fourStringSet(s1, s2, s3, s4, callType);
       return resolvedCall;

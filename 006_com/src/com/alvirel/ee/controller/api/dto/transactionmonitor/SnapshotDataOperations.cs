@@ -993,7 +993,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 			}
 			// The array is sized to the list count, so it matches the parsed entries exactly; an
 			// empty or blank input has already returned with a zero-length array, never null.
-			NameValuePair[] propertyListArray = (NameValuePair[]) CollectionHelper.collectionToArray(props, new NameValuePair[props.Count]);
+			NameValuePair[] propertyListArray = CollectionHelper.collectionToArray(props, new NameValuePair[props.Count]);
 			setTransactionProperties(propertyListArray);
 		}
 		

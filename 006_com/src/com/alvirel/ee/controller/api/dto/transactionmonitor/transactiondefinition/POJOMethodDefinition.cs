@@ -275,7 +275,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("POJOMethodDefinition");
-            sb.Append("{matchType=").Append((POJOMatchType?)matchType);
+            sb.Append("{matchType=").Append(matchType);
             sb.Append(", className='").Append(className).Append('\'');
             sb.Append(", methodName='").Append(methodName).Append('\'');
             sb.Append(", moduleName='").Append(moduleName).Append('\'');
