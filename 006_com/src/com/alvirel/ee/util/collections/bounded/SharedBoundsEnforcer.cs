@@ -131,8 +131,7 @@ namespace com.alvirel.ee.util.collections.bounded
 
         public virtual BoundsPolicy? getPolicyToUse()
         {
-            BoundsPolicy? globalPolicy = overridePolicy;
-            return globalPolicy ?? policy;
+            return overridePolicy ?? policy;
         }
 
         /// <summary>
