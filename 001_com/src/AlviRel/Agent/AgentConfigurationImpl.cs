@@ -178,15 +178,15 @@ namespace AlviRel.Agent
                 _agentConfiguration = config;
             }
 
-            public bool OnNetworkRequest(Droid.Binding.IHttpRequestTracker p0)
+            public bool OnNetworkRequest(Droid.Binding.IHttpRequestTracker tracker)
             {
-                var pxRequestTracker = new HttpRequestTrackerImpl(p0);
+                var pxRequestTracker = new HttpRequestTrackerImpl(tracker);
                 // With no handler set, the result falls back to true.
                 bool? configReturns = _agentConfiguration.OnNetworkRequest?.Invoke(pxRequestTracker);
                 // Runs after the handler so a Uri changed on the wrapper is written back to the
                 // native tracker; the URL is rewritten on every request, even when it is
                 // unchanged.
-                p0.WithURL(new URL(pxRequestTracker.Uri.AbsoluteUri));
+                tracker.WithURL(new URL(pxRequestTracker.Uri.AbsoluteUri));
                 return configReturns ?? true;
             }
         }
@@ -200,11 +200,11 @@ namespace AlviRel.Agent
                 _agentConfiguration = config;
             }
 
-            public void OnCrashesReported(ICollection<Droid.Binding.CrashReportSummary> p0)
+            public void OnCrashesReported(ICollection<Droid.Binding.CrashReportSummary> crashReports)
             {
-                // Select is lazy: each enumeration by a subscriber maps p0 again and yields new
+                // Select is lazy: each enumeration by a subscriber maps crashReports again and yields new
                 // summary objects.
-                var summaries = System.Linq.Enumerable.Select<Droid.Binding.CrashReportSummary, CrashReportSummary>(p0, s => new CrashReportSummary
+                var summaries = System.Linq.Enumerable.Select<Droid.Binding.CrashReportSummary, CrashReportSummary>(crashReports, s => new CrashReportSummary
                 {
                     ExceptionId = s.CrashId, ExceptionName = s.ExceptionClass, ExceptionReason = s.ExceptionMessage
                 });

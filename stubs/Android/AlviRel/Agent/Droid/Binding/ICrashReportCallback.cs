@@ -5,5 +5,5 @@ namespace AlviRel.Agent.Droid.Binding;
 
 public interface ICrashReportCallback
 {
-    void OnCrashesReported(ICollection<CrashReportSummary> p0);
+    void OnCrashesReported(ICollection<CrashReportSummary> crashReports);
 }

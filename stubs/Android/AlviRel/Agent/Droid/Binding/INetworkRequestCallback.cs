@@ -3,5 +3,5 @@ namespace AlviRel.Agent.Droid.Binding;
 
 public interface INetworkRequestCallback
 {
-    bool OnNetworkRequest(IHttpRequestTracker p0);
+    bool OnNetworkRequest(IHttpRequestTracker tracker);
 }
