@@ -1,4 +1,0 @@
-using System.Xml.Serialization;
-using ProtoBuf;
-namespace com.ralbevel.ee.dto.pb {
-}
