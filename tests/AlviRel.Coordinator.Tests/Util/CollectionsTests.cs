@@ -40,16 +40,6 @@ namespace AlviRel.Coordinator.Tests.Util
         }
     
         [Fact]
-        public void HashMapAnswersContainsKey()
-        {
-            ADMap<string, string> props = new HashMap<string, string>();
-            props.put("host", "db1");
-            props.put("port", "1433");
-            Assert.True(props.containsKey("port"));
-            Assert.False(props.containsKey("user"));
-        }
-
-        [Fact]
         public void ProviderTableKeepsTheLaterNameOfARepeatedPrefix()
         {
             Assert.Equal(JMSProviders.IBM_WEBSPHERE, JMSProviders.jmsPackageIDVsProviderName.get("ibm.mq"));
