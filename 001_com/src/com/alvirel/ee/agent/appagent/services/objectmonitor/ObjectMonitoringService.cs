@@ -214,9 +214,9 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
             // Replays every configured property through the change handler once at start, so the
             // state matches the config before any live change arrives. This must run after opsMgr
             // and midsManager are created, because several branches use them.
-            foreach (string text in configProperties.Keys)
+            foreach (string propertyName in configProperties.Keys)
             {
-                servicePropertyChanged("ObjectMonitoringService", text, configProperties.get(text));
+                servicePropertyChanged("ObjectMonitoringService", propertyName, configProperties.get(propertyName));
             }
         }
 
@@ -306,8 +306,8 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
             logger.Info($"{serviceName} property {propertyName} changed to {newPropertyValue}");
             if (AObjectMonitoringServiceTags.ENABLE_INSTANCE_MONITORING_PROPERTY.Equals(propertyName))
             {
-                bool flag = StringOperations.safeParseBoolean(newPropertyValue, false);
-                ObjectMonitoringServiceConfig.setInstanceMonitoringEnabled(flag);
+                bool enabled = StringOperations.safeParseBoolean(newPropertyValue, false);
+                ObjectMonitoringServiceConfig.setInstanceMonitoringEnabled(enabled);
                 // The getter is read back instead of using the parsed flag, because the config may
                 // refuse to enable instance monitoring; when it does, the branch below logs why
                 // and disables counting.
@@ -317,7 +317,7 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
                     return;
                 }
 
-                if (flag)
+                if (enabled)
                 {
                     logger.Info("Object Instance Monitoring cannot be enabled on this platform");
                 }
@@ -347,9 +347,9 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
                     CollectionTracker.enableWithNoInitInstrumentation();
                     if (!PeriodicCollectionCaptureTriggerRule.ENABLE_PERIODIC_COLLECTION_CAPTURE)
                     {
-                        string text = "Collection capture was enabled after server startup. Please use on demand sessions to capture growing collections";
-                        logger.Info(text);
-                        sendEvent(text, "Collections Tracking");
+                        string message = "Collection capture was enabled after server startup. Please use on demand sessions to capture growing collections";
+                        logger.Info(message);
+                        sendEvent(message, "Collections Tracking");
                         return;
                     }
                 }
@@ -415,18 +415,18 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
                     }
                     else if (AObjectMonitoringServiceTags.MEMORY_CALCULATOR_TOTAL_OBJECTS.Equals(propertyName))
                     {
-                        int num = StringOperations.safeParseInteger(newPropertyValue, 500000);
-                        CollectionTracker.setCalculatorMaxVisit(num);
-                        objectRegistry.setCalculatorMaxVisit(num);
+                        int maxVisit = StringOperations.safeParseInteger(newPropertyValue, 500000);
+                        CollectionTracker.setCalculatorMaxVisit(maxVisit);
+                        objectRegistry.setCalculatorMaxVisit(maxVisit);
                         return;
                     }
                     else if (AObjectMonitoringServiceTags.MEMORY_CALCULATOR_MAX_DEPTH.Equals(propertyName))
                     {
                         // The max-depth setting shares the 500000 fallback used for the
                         // total-objects setting.
-                        int num2 = StringOperations.safeParseInteger(newPropertyValue, 500000);
-                        CollectionTracker.setCalculatorMaxDepth(num2);
-                        objectRegistry.setCalculatorMaxDepth(num2);
+                        int maxDepth = StringOperations.safeParseInteger(newPropertyValue, 500000);
+                        CollectionTracker.setCalculatorMaxDepth(maxDepth);
+                        objectRegistry.setCalculatorMaxDepth(maxDepth);
                         return;
                     }
                     else if (AObjectMonitoringServiceTags.COLLECTION_CAPTURE_PERIOD_IN_MINUTES.Equals(propertyName))
@@ -586,12 +586,12 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
-                // The check passes any non-empty split, so a value with no comma reaches array[1]
+                string[] parts = StringRegexOperations.Split(newPropertyValue, ",");
+                // The check passes any non-empty split, so a value with no comma reaches parts[1]
                 // and throws; the catch below only logs it and no dump is started.
-                if (array != null && array.Length != 0)
+                if (parts != null && parts.Length != 0)
                 {
-                    opsMgr.getAgentThreadDumpService().handleCaptureThreadDumps(array[0], array[1]);
+                    opsMgr.getAgentThreadDumpService().handleCaptureThreadDumps(parts[0], parts[1]);
                 }
             }
             catch (Exception)
@@ -609,17 +609,17 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
+                string[] parts = StringRegexOperations.Split(newPropertyValue, ",");
                 // Only a non-empty split is checked here; a value with fewer than three comma
-                // parts throws on array[1] or array[2], and the catch logs the expected format
+                // parts throws on parts[1] or parts[2], and the catch logs the expected format
                 // instead of starting a capture.
-                if (array != null && array.Length != 0)
+                if (parts != null && parts.Length != 0)
                 {
-                    string loggerName = array[0];
-                    string levelValue = array[1];
+                    string loggerName = parts[0];
+                    string levelValue = parts[1];
                     // A duration that does not parse falls back to the parser's own default rather
                     // than throwing.
-                    int durationInMinutes = StringOperations.safeParseInteger(array[2]);
+                    int durationInMinutes = StringOperations.safeParseInteger(parts[2]);
                     opsMgr.getAgentLogCaptureService().handleCaptureAgentLogs(loggerName, levelValue,
                         durationInMinutes);
                 }
@@ -639,12 +639,12 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
-                if (array != null && array.Length != 0)
+                string[] methodNames = StringRegexOperations.Split(newPropertyValue, ",");
+                if (methodNames != null && methodNames.Length != 0)
                 {
                     // The set is built but not kept, so this call only checks that the value can
                     // be split.
-                    new ADHashSet<string>(array.Length).addAll(CollectionHelper.asList(array));
+                    new ADHashSet<string>(methodNames.Length).addAll(CollectionHelper.asList(methodNames));
                 }
             }
             catch (Exception)
@@ -662,38 +662,38 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
+                string[] classNames = StringRegexOperations.Split(newPropertyValue, ",");
                 if (AObjectMonitoringServiceTags.MAP_CLASSES_FOR_INIT_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeCustomMapClassesForInitInstrumentation(array);
+                    CollectionsRuleApplier.includeCustomMapClassesForInitInstrumentation(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.MAP_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeCustomMapClassesForActivityTrace(array);
+                    CollectionsRuleApplier.includeCustomMapClassesForActivityTrace(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.COLLECTION_CLASSES_FOR_INIT_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeCustomCollectionClassesForInitInstrumentation(array);
+                    CollectionsRuleApplier.includeCustomCollectionClassesForInitInstrumentation(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.COLLECTION_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeCustomCollectionClassesForActivityTrace(array);
+                    CollectionsRuleApplier.includeCustomCollectionClassesForActivityTrace(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.EXCLUSIVE_MAP_CLASSES_FOR_INIT_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeExclusiveMapClassesForInitInstrumentation(array);
+                    CollectionsRuleApplier.includeExclusiveMapClassesForInitInstrumentation(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.EXCLUSIVE_MAP_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeExclusiveMapClassesForActivityTrace(array);
+                    CollectionsRuleApplier.includeExclusiveMapClassesForActivityTrace(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.EXCLUSIVE_COLLECTION_CLASSES_FOR_INIT_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeExclusiveCollectionClassesForInitInstrumentation(array);
+                    CollectionsRuleApplier.includeExclusiveCollectionClassesForInitInstrumentation(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.EXCLUSIVE_COLLECTION_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION.Equals(propertyName))
                 {
-                    CollectionsRuleApplier.includeExclusiveCollectionClassesForActivityTrace(array);
+                    CollectionsRuleApplier.includeExclusiveCollectionClassesForActivityTrace(classNames);
                 }
                 else if (AObjectMonitoringServiceTags.ENABLE_COLLECTION_INIT_INSTRUMENTATION.Equals(propertyName))
                 {
@@ -753,39 +753,39 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ":");
+                string[] parts = StringRegexOperations.Split(newPropertyValue, ":");
                 // Exactly three colon parts are required, className:methodName:minutes. A class
                 // name containing a colon therefore yields the wrong part count and is rejected
                 // with the warning below.
-                if (array != null && array.Length == 3)
+                if (parts != null && parts.Length == 3)
                 {
-                    string text = array[0];
-                    string text2 = array[1];
-                    if (StringOperations.isEmpty(text) || StringOperations.isEmpty(text2))
+                    string className = parts[0];
+                    string methodName = parts[1];
+                    if (StringOperations.isEmpty(className) || StringOperations.isEmpty(methodName))
                     {
-                        logger.Info($"Can't start activity trace for {text}, {text2}, both must be non empty");
+                        logger.Info($"Can't start activity trace for {className}, {methodName}, both must be non empty");
                         return;
                     }
 
                     // The prefix check also rejects every nested type of ThreadLocal, since their
                     // names start with the same text.
-                    if (text.StartsWith("java.lang.ThreadLocal"))
+                    if (className.StartsWith("java.lang.ThreadLocal"))
                     {
                         logger.Info("Can't start Activity Trace for java.lang.ThreadLocal and it's inner classes");
                         return;
                     }
 
                     // "init" is accepted as an alias and mapped to the .NET constructor name.
-                    if ("init".Equals(text2))
+                    if ("init".Equals(methodName))
                     {
-                        text2 = ".ctor";
+                        methodName = ".ctor";
                     }
 
                     // Unlike the other parsers this one throws on a non-numeric duration, so the
                     // catch logs the error and no trace starts.
-                    int durationInMinutes = Convert.ToInt32(array[2]);
-                    logger.Info($"Starting On Demand activity trace session for {text}, {text2}, for {durationInMinutes} mins.");
-                    opsMgr.getLeakDetectionService().handleActivityTraceForClassAndMethod(text, text2, durationInMinutes);
+                    int durationInMinutes = Convert.ToInt32(parts[2]);
+                    logger.Info($"Starting On Demand activity trace session for {className}, {methodName}, for {durationInMinutes} mins.");
+                    opsMgr.getLeakDetectionService().handleActivityTraceForClassAndMethod(className, methodName, durationInMinutes);
                 }
                 else
                 {
@@ -816,23 +816,22 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
+                string[] classNames = StringRegexOperations.Split(newPropertyValue, ",");
                 // Duplicate names collapse in the set; the new set replaces the previous custom
                 // include or exclude list.
-                ADHashSet<string> adHashSet = new ADHashSet<string>(array.Length);
-                string[] array2 = array;
-                foreach (string item in array2)
+                ADHashSet<string> classNameSet = new ADHashSet<string>(classNames.Length);
+                foreach (string className in classNames)
                 {
-                    adHashSet.add(item);
+                    classNameSet.add(className);
                 }
 
                 if (isExclude)
                 {
-                    objectRegistry.setCalculatorCustomExcludes(adHashSet);
+                    objectRegistry.setCalculatorCustomExcludes(classNameSet);
                 }
                 else
                 {
-                    objectRegistry.setCalculatorCustomIncludes(adHashSet);
+                    objectRegistry.setCalculatorCustomIncludes(classNameSet);
                 }
             }
             catch (Exception e)
@@ -850,13 +849,12 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ",");
-                string[] array2 = array;
-                foreach (string text in array2)
+                string[] classIds = StringRegexOperations.Split(newPropertyValue, ",");
+                foreach (string classIdText in classIds)
                 {
                     // Every comma-separated part must be a whole number; the first one that is not
                     // aborts the loop, and dumps already started for earlier ids are not undone.
-                    long classId = Convert.ToInt64(text);
+                    long classId = Convert.ToInt64(classIdText);
                     opsMgr.getLeakDetectionService().handleContentDumpOperation(classId,
                         "OPERATION_DUMP_OBJECT_CONTENTS", 0L, -1L);
                 }
@@ -876,17 +874,17 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(newPropertyValue, ":");
-                // A value with no colon passes this check and throws on array[1]; the catch logs
+                string[] parts = StringRegexOperations.Split(newPropertyValue, ":");
+                // A value with no colon passes this check and throws on parts[1]; the catch logs
                 // the error and no capture starts. Parts that are present but do not parse fall
                 // back to the current handler defaults, so "5:x" captures for 5 minutes with the
                 // default minimum age.
-                if (array != null && array.Length != 0)
+                if (parts != null && parts.Length != 0)
                 {
                     int durationInMins =
-                        StringOperations.safeParseInteger(array[0], OnDemandCollectionCaptureHandler.ON_DEMAND_CAPTURE_COLLECTION_DURATION_IN_MINS);
+                        StringOperations.safeParseInteger(parts[0], OnDemandCollectionCaptureHandler.ON_DEMAND_CAPTURE_COLLECTION_DURATION_IN_MINS);
                     int ageInMinutes =
-                        StringOperations.safeParseInteger(array[1],
+                        StringOperations.safeParseInteger(parts[1],
                             OnDemandCollectionCaptureHandler.ON_DEMAND_CAPTURED_COLLECTION_MINIMUM_AGE_IN_MINS);
                     opsMgr.getLeakDetectionService().handleCaptureCollectionOperation(durationInMins, ageInMinutes);
                 }
@@ -910,18 +908,17 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(traceOps.Trim(), ",");
-                string[] array2 = array;
-                foreach (string text in array2)
+                string[] entries = StringRegexOperations.Split(traceOps.Trim(), ",");
+                foreach (string entry in entries)
                 {
-                    string[] array3 = StringRegexOperations.Split(text.Trim(), ":");
+                    string[] parts = StringRegexOperations.Split(entry.Trim(), ":");
                     // Each entry must have the form classId:value; a missing colon, a non-numeric
                     // id or an int overflow throws, and the catch stops the remaining entries in
                     // the list as well.
-                    long classId = Convert.ToInt64(array3[0].Trim());
+                    long classId = Convert.ToInt64(parts[0].Trim());
                     // The seconds value is multiplied by 1000 before the call, so "42:3" passes
                     // 3000 for class id 42.
-                    int depthInSeconds = Convert.ToInt32(array3[1].Trim()) * 1000;
+                    int depthInSeconds = Convert.ToInt32(parts[1].Trim()) * 1000;
                     opsMgr.getLeakDetectionService().handleActivityTraceOperation(classId, "OPERATION_TRACE_ACTIVITY",
                         depthInSeconds, -1L);
                 }
@@ -941,15 +938,14 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
 
             try
             {
-                string[] array = StringRegexOperations.Split(contentSummaryOps.Trim(), ",");
-                string[] array2 = array;
-                foreach (string text in array2)
+                string[] entries = StringRegexOperations.Split(contentSummaryOps.Trim(), ",");
+                foreach (string entry in entries)
                 {
-                    string[] array3 = StringRegexOperations.Split(text.Trim(), ":");
-                    long classId = Convert.ToInt64(array3[0].Trim());
+                    string[] parts = StringRegexOperations.Split(entry.Trim(), ":");
+                    long classId = Convert.ToInt64(parts[0].Trim());
                     // As with activity traces, the number after the colon is scaled by 1000, so
                     // "7:2" passes 2000 for class id 7.
-                    int maxCollectionSize = Convert.ToInt32(array3[1].Trim()) * 1000;
+                    int maxCollectionSize = Convert.ToInt32(parts[1].Trim()) * 1000;
                     opsMgr.getLeakDetectionService().handleContentSummaryOperation(classId,
                         "OPERATION_CAPTURE_OBJECT_CONTENT_SUMMARY", maxCollectionSize, -1L);
                 }

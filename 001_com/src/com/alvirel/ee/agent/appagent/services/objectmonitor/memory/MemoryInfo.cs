@@ -143,14 +143,14 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor.memory
 		{
 			StringBuilder buffer = new StringBuilder();
 			buffer.Append("MemoryInfo");
-			object obj = getObject();
-			if (obj == null)
+			object target = getObject();
+			if (target == null)
 			{
 				buffer.Append("[ object GCed");
 			}
 			else
 			{
-				buffer.Append("[ obj=").Append(com.alvirel.ee.util.reflect.ReflectionUtilityCommon.getName(obj.GetType()));
+				buffer.Append("[ obj=").Append(com.alvirel.ee.util.reflect.ReflectionUtilityCommon.getName(target.GetType()));
 			}
 			buffer.Append(", uniqueKey='").Append(uniqueKey).Append('\'');
 			buffer.Append(", name='").Append(name).Append('\'');

@@ -84,10 +84,10 @@ public abstract class BaseAgentOperationsManager : IAgentOperationsManager
     {
         if (service != null)
         {
-            var tmp = service.getOperationStatusUpdates();
-            if (tmp != null)
+            var updates = service.getOperationStatusUpdates();
+            if (updates != null)
             {
-                status.putAll(tmp);
+                status.putAll(updates);
             }
         }
     }
