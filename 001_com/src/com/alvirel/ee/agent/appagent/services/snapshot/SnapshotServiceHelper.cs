@@ -21,7 +21,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
         {
             // Expected end is startTime plus minutes converted to milliseconds, e.g. a 10 minute
             // session starting at 1000 ends at 1000 + 600000 = 601000.
-            DiagnosticSessionEventData event1 = new DiagnosticSessionEventData(
+            DiagnosticSessionEventData sessionEvent = new DiagnosticSessionEventData(
                 startTime,
                 NotificationSeverity.WARN,
                 EventType.DIAGNOSTIC_SESSION,
@@ -34,7 +34,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
             );
             // Bypasses the event service's limits, so this session event is not dropped when
             // ordinary event limits are reached.
-            eventHandler.getEventService().addApplicationEventIgnoreLimits(event1);
+            eventHandler.getEventService().addApplicationEventIgnoreLimits(sessionEvent);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
         public static void sendErrorDiagSessionEvent(IEventHandler eventHandler, long btID, SnapshotCollectionConfig config, string msg, long startTime,
                 string diagSessionId)
         {
-            DiagnosticSessionEventData event1 = new DiagnosticSessionEventData(
+            DiagnosticSessionEventData sessionEvent = new DiagnosticSessionEventData(
                 startTime,
                 NotificationSeverity.WARN,
                 EventType.DIAGNOSTIC_SESSION,
@@ -55,7 +55,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
                 EnumHelper.getNameForEnumConstant(SnapshotPolicy.ERROR_DIAGNOSTIC_SESSION),
                 new EntityDefinition(EntityType.APPLICATION_COMPONENT_NODE, TransactionMonitoringService.getNodeID())
             );
-            eventHandler.getEventService().addApplicationEventIgnoreLimits(event1);
+            eventHandler.getEventService().addApplicationEventIgnoreLimits(sessionEvent);
         }
     }
 }

@@ -248,12 +248,12 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 		/// </summary>
 		protected internal virtual void handleThreadContentionProperty(string threadContentionMonitoringValue) {
 			if (StringOperations.isNotEmpty(threadContentionMonitoringValue)) {
-				bool flag = StringOperations.safeParseBoolean(threadContentionMonitoringValue, false);
-				if (ThreadManagementBeanProviderFactory.getThreadManagementBeanProvider().isThreadContentionMonitoringEnabled() != flag) {
-					logger.Info($"Setting value for Thread Contention Monitoring: {flag}");
-					ThreadManagementBeanProviderFactory.getThreadManagementBeanProvider().enableThreadContentionMonitoring(flag);
+				bool enable = StringOperations.safeParseBoolean(threadContentionMonitoringValue, false);
+				if (ThreadManagementBeanProviderFactory.getThreadManagementBeanProvider().isThreadContentionMonitoringEnabled() != enable) {
+					logger.Info($"Setting value for Thread Contention Monitoring: {enable}");
+					ThreadManagementBeanProviderFactory.getThreadManagementBeanProvider().enableThreadContentionMonitoring(enable);
 				} else {
-					logger.Info($"Ignoring value for Thread Contention Monitoring: {flag}. Is already set.");
+					logger.Info($"Ignoring value for Thread Contention Monitoring: {enable}. Is already set.");
 				}
 			}
 		}
@@ -264,15 +264,15 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 			// concurrent limits, truncated. With the defaults, (100 + 5) * 1.2 = 126. Only values
 			// present when start runs count; later changes to either limit do not resize the
 			// pools.
-			int num = (int)((double)(maxContinuingConcurrentSnapshots + maxOriginatingConcurrentSnapshots) * 1.2);
+			int computedCapacity = (int)((double)(maxContinuingConcurrentSnapshots + maxOriginatingConcurrentSnapshots) * 1.2);
 
 			// The system property overrides the computed capacity. If it is absent or does not
 			// parse as an integer, the computed value is used.
-			int num2 = StringOperations.safeParseInteger(property, num);
+			int capacity = StringOperations.safeParseInteger(property, computedCapacity);
 
 			IAgentScheduledExecutorService agentGlobalScheduler = schedulerManager.getAgentGlobalScheduler();
 			if (logger.IsDebugEnabled) {
-				String message = property != null ? "System property: 'alvirel.agent.internal.devonly.snapshot.maxallowed' is set to " + num2 : "Snapshot service scheduler is cap at " + num2;
+				String message = property != null ? "System property: 'alvirel.agent.internal.devonly.snapshot.maxallowed' is set to " + capacity : "Snapshot service scheduler is cap at " + capacity;
 				logger.Debug(message);
 			}
 			IEventGenerationService eventService = kernel.getLifeCycleManager().getEventHandler().getEventService();
@@ -281,8 +281,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 			// Pool sizes and capacity are read once here. Later changes to the thread pool size
 			// properties update the fields but do not rebuild the pools. When the bound is
 			// exceeded, the custom action is called instead of queueing more work.
-			schedulerManager.initSnapshotServiceSamplerPool(callSamplerThreadPoolSize, num2, BoundsPolicy.CALL_ACTION_IF_BOUND_EXCEEDED, ss, logger);
-			schedulerManager.initSnapshotServiceSampleProcessorPool(callSampleProcessorThreadPoolSize, num2, BoundsPolicy.CALL_ACTION_IF_BOUND_EXCEEDED, samplingProcessor, logger);
+			schedulerManager.initSnapshotServiceSamplerPool(callSamplerThreadPoolSize, capacity, BoundsPolicy.CALL_ACTION_IF_BOUND_EXCEEDED, ss, logger);
+			schedulerManager.initSnapshotServiceSampleProcessorPool(callSampleProcessorThreadPoolSize, capacity, BoundsPolicy.CALL_ACTION_IF_BOUND_EXCEEDED, samplingProcessor, logger);
 			LoopReportDelegate loopDelegate = new LoopReportDelegate();
 			loopDelegate.addLoopReportingInterceptors(bciEngineService, serviceProperties);
 		}
@@ -506,8 +506,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 				shouldOptimizeCustomActivityHandOffCallForSampling = StringOperations.safeParseBoolean(newPropertyValue, shouldOptimizeCustomActivityHandOffCallForSampling);
 			} else if (propertyName.Equals(USE_PRE_3_DOT_6_STYLE_SNAPSHOTS)) {
 				// A missing or invalid value switches to the newer style, not to the current one.
-				bool flag = StringOperations.safeParseBoolean(newPropertyValue, false);
-				snapshotPolicyhandler.switchSnapshotStyle(flag);
+				bool usePre3Dot6StyleSnapshots = StringOperations.safeParseBoolean(newPropertyValue, false);
+				snapshotPolicyhandler.switchSnapshotStyle(usePre3Dot6StyleSnapshots);
 			} else if (propertyName.Equals(EXTENDED_CPU_TIME_CAPTURE_ENABLED)) {
 				extendedCpuTimeCaptureEnabled = StringOperations.safeParseBoolean(newPropertyValue, extendedCpuTimeCaptureEnabled);
 			} else if (propertyName.Equals(CAPTURE_SPRING_BEAN_NAMES)) {
@@ -518,11 +518,11 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 				enableContentionTracking = StringOperations.safeParseBoolean(newPropertyValue, enableContentionTracking);
 				CoalescedCallStackSampler.setContentionTracking(enableContentionTracking);
 			} else if (propertyName.Equals(SHOULD_MONITOR_LEAK)) {
-				bool flag2 = StringOperations.safeParseBoolean(newPropertyValue, shouldMonitorLeak);
+				bool monitorLeak = StringOperations.safeParseBoolean(newPropertyValue, shouldMonitorLeak);
 				// Monitoring is started or stopped only on a real change, so repeated updates with
 				// the same value do not restart it.
-				if (shouldMonitorLeak != flag2) {
-					shouldMonitorLeak = flag2;
+				if (shouldMonitorLeak != monitorLeak) {
+					shouldMonitorLeak = monitorLeak;
 					if (shouldMonitorLeak) {
 						ObjectMonitor.getInstance().startMonitoring();
 					} else {
@@ -549,92 +549,92 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot {
 				// Every property from here on is numeric. A negative result, which is presumably
 				// also what unparseable input yields, is rejected before any field changes and
 				// returns without notifying observers.
-				int num = StringOperations.safeParseInteger(newPropertyValue);
-				if (num < 0) {
+				int value = StringOperations.safeParseInteger(newPropertyValue);
+				if (value < 0) {
 					logger.Warn($"Invalid input value {propertyName}, {newPropertyValue}");
 					return;
 				}
 				if (propertyName.Equals(MAX_CONCURRENT_SNAPSHOTS)) {
-					maxConcurrentSnapshots = num;
+					maxConcurrentSnapshots = value;
 				} else if (propertyName.Equals(MAX_SNAPSHOTS_PER_MINUTE)) {
-					maxSnapshotsPerMinute.set(num);
+					maxSnapshotsPerMinute.set(value);
 				} else if (propertyName.Equals(MAX_SNAPSHOTS_PER_ID_PER_MINUTE)) {
-					maxSnapshotsPerIdPerMinute.set(num);
+					maxSnapshotsPerIdPerMinute.set(value);
 				} else if (propertyName.Equals(MAX_ERROR_SNAPSHOTS_PER_MINUTE)) {
 					// While dev mode is active, the live value is the relaxed one. The new limit
 					// is stored in the saved constraints and takes effect when dev mode ends and
 					// restore runs. The same applies to the other saved limits below.
 					if (savedSnapshotConstraints != null) {
-						savedSnapshotConstraints.setMaxErrorSnapshotsPerMinute(num);
+						savedSnapshotConstraints.setMaxErrorSnapshotsPerMinute(value);
 					} else {
-						maxErrorSnapshotsPerMinute.set(num);
+						maxErrorSnapshotsPerMinute.set(value);
 					}
 				} else if (propertyName.Equals(MAX_ERROR_TRACES_PER_MINUTE)) {
-					maxErrorTracesPerMinute.set(num);
+					maxErrorTracesPerMinute.set(value);
 				} else if (propertyName.Equals(MAX_ORIGINATING_CONCURRENT_SNAPSHOTS)) {
-					maxOriginatingConcurrentSnapshots = num;
+					maxOriginatingConcurrentSnapshots = value;
 				} else if (propertyName.Equals(MAX_CONTINUING_CONCURRENT_SNAPSHOTS)) {
-					maxContinuingConcurrentSnapshots = num;
+					maxContinuingConcurrentSnapshots = value;
 				} else if (propertyName.Equals(MAX_CONTINUING_SNAPSHOTS_PER_MINUTE)) {
-					maxContinuingSnapshotsPerMinute = num;
+					maxContinuingSnapshotsPerMinute = value;
 				} else if (propertyName.Equals(MAX_ORIGINATING_SNAPSHOTS_PER_MINUTE)) {
-					maxOriginatingSnapshotsPerMinute = num;
+					maxOriginatingSnapshotsPerMinute = value;
 				} else if (propertyName.Equals(MAX_FORCED_SNAPSHOTS_PER_MINUTE)) {
-					maxForcedSnapshotsPerMinute = num;
+					maxForcedSnapshotsPerMinute = value;
 				} else if (propertyName.Equals(MAX_SAMPLES_PER_HALF_SECOND)) {
 					if (savedSnapshotConstraints != null) {
-						savedSnapshotConstraints.setMaxSamplesPerHalfSecond(num);
+						savedSnapshotConstraints.setMaxSamplesPerHalfSecond(value);
 					} else {
-						maxSamplesPerHalfSecond = num;
+						maxSamplesPerHalfSecond = value;
 					}
 				} else if (propertyName.Equals(MAX_SAMPLES_PER_MINUTE)) {
 					if (savedSnapshotConstraints != null) {
-						savedSnapshotConstraints.setMaxSamplesPerMinute(num);
+						savedSnapshotConstraints.setMaxSamplesPerMinute(value);
 					} else {
-						maxSamplesPerMinute = num;
+						maxSamplesPerMinute = value;
 					}
 				} else if (propertyName.Equals(MAX_JDBC_CALLS_PER_SNAPSHOT)) {
-					maxJDBCCallsPerSnapshot = num;
+					maxJDBCCallsPerSnapshot = value;
 				} else if (propertyName.Equals(MAX_JDBC_CALL_SAMPLES_PER_CALLGRAPH)) {
-					maxJDBCCallSamplesPerCallgraph = num;
+					maxJDBCCallSamplesPerCallgraph = value;
 				} else if (propertyName.Equals(MAX_CALLSAMPLE_QUEUE_LENGTH)) {
-					maxCallSampleQueueLength = num;
+					maxCallSampleQueueLength = value;
 				} else if (propertyName.Equals(MIN_DURATION_FOR_JDBC_CALL_SAMPLE)) {
 					if (savedSnapshotConstraints != null) {
-						savedSnapshotConstraints.setMinDurationForJDBCCallSample(num);
+						savedSnapshotConstraints.setMinDurationForJDBCCallSample(value);
 					} else {
-						minDurationForJDBCCallSample = num;
+						minDurationForJDBCCallSample = value;
 					}
 				} else if (propertyName.Equals(CALLSAMPLE_THREADPOOL_SIZE)) {
-					callSamplerThreadPoolSize = num;
+					callSamplerThreadPoolSize = value;
 				} else if (propertyName.Equals(CALLSAMPLE_PROCESSOR_THREADPOOL_SIZE)) {
-					callSampleProcessorThreadPoolSize = num;
+					callSampleProcessorThreadPoolSize = value;
 				} else if (propertyName.Equals(CALLSAMPLE_PROCESSOR_INTERVAL)) {
-					callSampleProcessorInterval = num;
+					callSampleProcessorInterval = value;
 				} else if (propertyName.Equals(MIN_DURATION_FOR_EXIT_CALL_SAVE)) {
-					minDurationForExitCallSave = num;
+					minDurationForExitCallSave = value;
 				} else if (propertyName.Equals(MAX_EXIT_CALLS)) {
-					maxExitCalls = num;
+					maxExitCalls = value;
 				} else if (propertyName.Equals(MAX_CUSTOM_ACTIVITY_HANDOFFS)) {
-					maxCustomActivityHandOffs = num;
+					maxCustomActivityHandOffs = value;
 				} else if (propertyName.Equals(MIN_DURATION_FOR_CUSTOM_ACTIVITY_HAND_OFF_CALL_SAMPLE)) {
-					minDurationForCustomActivityHandOffCallSample = num;
+					minDurationForCustomActivityHandOffCallSample = value;
 				} else if (propertyName.Equals(MIN_JDBC_SUMMARY_TIME)) {
-					minJdbcSummaryTime = num;
+					minJdbcSummaryTime = value;
 				} else if (propertyName.Equals(MIN_JDBC_SUMMARY_COUNT)) {
-					minJdbcSummaryCount = num;
+					minJdbcSummaryCount = value;
 				} else if (propertyName.Equals(ADAPTIVE_SAMPLING_SNAPSHOT_THRESHOLD)) {
-					adaptiveSamplingSnapshotThreshold = num;
+					adaptiveSamplingSnapshotThreshold = value;
 				} else if (propertyName.Equals(MAX_CALL_ELEMENTS_PER_SNAPSHOT)) {
-					maxCallElementsPerSnapshot = num;
+					maxCallElementsPerSnapshot = value;
 				} else if (propertyName.Equals(MAX_SNAPSHOT_HOLD_TIME_IN_MS)) {
-					maxSnapshotHoldTimeInMs = num;
+					maxSnapshotHoldTimeInMs = value;
 				} else if (propertyName.Equals(DELAY_BEFORE_SAMPLING_STARTS_MINS)) {
-					delayBeforeSamplingStartsMins.set(num);
+					delayBeforeSamplingStartsMins.set(value);
 				} else if (propertyName.Equals(MAX_NESTED_ASYNC_CALLS_INSIDE_CUSTOM_EXITS)) {
-					maxNestedAsyncCallsInsideCustomExits = num;
+					maxNestedAsyncCallsInsideCustomExits = value;
 				} else if (propertyName.Equals(MAX_THREAD_POOL_QUEUE_SIZE)) {
-					maxThreadPoolQueueSize = num;
+					maxThreadPoolQueueSize = value;
 				} else {
 					// Unknown names still fall through to the observer notification below.
 					logger.Info($"Unknown property name [{propertyName}], failed to set value.");

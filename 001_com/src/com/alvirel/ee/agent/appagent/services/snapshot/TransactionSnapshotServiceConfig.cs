@@ -48,8 +48,8 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot
 			jdbcConfiguration.setNormalizePreparedStatements(propertyReader.getBooleanProperty("normalize-prepared-statements", jdbcConfiguration.isNormalizePreparedStatements(), logger));
 			// The call-stack sampling mode is handed to switchCallStackSamplingPolicy on every
 			// call, even when the value matches the current mode.
-			bool flag = propertyReader.getBooleanProperty("coalesced-cg-generation", snapshotPolicyHandler.isCoalescedCallStackSampling(), logger);
-			snapshotPolicyHandler.switchCallStackSamplingPolicy(flag);
+			bool coalescedCallStackSampling = propertyReader.getBooleanProperty("coalesced-cg-generation", snapshotPolicyHandler.isCoalescedCallStackSampling(), logger);
+			snapshotPolicyHandler.switchCallStackSamplingPolicy(coalescedCallStackSampling);
 			// Keys are read one after another with nothing rolled back, so if one read or setter
 			// throws, the settings before it stay applied.
 			sqlCacheHolder.setMaxJDBCCallsPerSnapshot(propertyReader.getIntProperty("max-jdbc-calls-per-snapshot", sqlCacheHolder.getMaxJDBCCallsPerSnapshot(), logger));

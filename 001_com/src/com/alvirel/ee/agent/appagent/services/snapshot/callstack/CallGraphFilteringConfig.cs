@@ -329,12 +329,12 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.callstack
                     for (int inner = currentElementIndex - 1; inner >= 0; inner--)
                     {
 
-                        string c2 = currentCompleteStack._get(inner).getClassName();
-                        if (isDefiniteControllerClass(c2))
+                        string innerClassName = currentCompleteStack._get(inner).getClassName();
+                        if (isDefiniteControllerClass(innerClassName))
                         {
                             break;
                         }
-                        else if (isDefiniteAgentClassIfController(c2))
+                        else if (isDefiniteAgentClassIfController(innerClassName))
                         {
                             isAgentClass = true;
                             break;
