@@ -140,11 +140,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 					if (payloadObj is ICollection)
 					{
 						ICollection payloadCollection = (ICollection) payloadObj;
-						foreach (object obj in payloadCollection)
+						foreach (object element in payloadCollection)
 						{
 							// Each element is resolved again through the payload pointer; elements
 							// that resolve to null are skipped without an exit.
-							object payload = InstrumentationPointUtil.extractObjectForMethod(obj, className, methodName, paramValues, returnValue, activityContext.getPayloadPointerConfig());
+							object payload = InstrumentationPointUtil.extractObjectForMethod(element, className, methodName, paramValues, returnValue, activityContext.getPayloadPointerConfig());
 							if (payload != null)
 							{
 								createExit(payload, activityContext, currentTransaction, invokedObject, className, methodName, paramValues, thrownException, returnValue, transformationId);
@@ -161,9 +161,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
 						// The cast needs a reference-type array; an array of value types throws
 						// InvalidCastException, which the callers catch and log.
 						object[] payloadObjArr = (object[]) payloadObj;
-						foreach (object obj in payloadObjArr)
+						foreach (object element in payloadObjArr)
 						{
-							object payload = InstrumentationPointUtil.extractObjectForMethod(obj, className, methodName, paramValues, returnValue, activityContext.getPayloadPointerConfig());
+							object payload = InstrumentationPointUtil.extractObjectForMethod(element, className, methodName, paramValues, returnValue, activityContext.getPayloadPointerConfig());
 							if (payload != null)
 							{
 								createExit(payload, activityContext, currentTransaction, invokedObject, className, methodName, paramValues, thrownException, returnValue, transformationId);

@@ -200,26 +200,26 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
         throw new InvalidActivityXmlConfigException("No activities element found.");
       // A missing <naming-config> is still passed on, and parseNamingRules then falls back to its
       // default rule.
-      CustomActivityNamingRule[] array = CustomActivityXmlConfigParser.parseNamingRules(XMLParseUtility.getFirstDirectChildUnderWithName(documentElement, "naming-config"));
-      IList<StringMatch> stringMatches1 = CustomActivityXmlConfigParser.parseIncludes(documentElement);
-      IList<StringMatch> stringMatches2 = CustomActivityXmlConfigParser.parseExcludes(documentElement);
-      CustomActivityRulesConfig activityRulesConfig = (CustomActivityRulesConfig) new CustomActivityCorrelationRulesConfig(stringMatches1, stringMatches2);
+      CustomActivityNamingRule[] namingRules = CustomActivityXmlConfigParser.parseNamingRules(XMLParseUtility.getFirstDirectChildUnderWithName(documentElement, "naming-config"));
+      IList<StringMatch> includes = CustomActivityXmlConfigParser.parseIncludes(documentElement);
+      IList<StringMatch> excludes = CustomActivityXmlConfigParser.parseExcludes(documentElement);
+      CustomActivityRulesConfig activityRulesConfig = (CustomActivityRulesConfig) new CustomActivityCorrelationRulesConfig(includes, excludes);
       // The include and exclude filters parsed here are marked as the default rules configuration.
       activityRulesConfig.setDefault(true);
-      List<Element> siblingsUnderWithName1 = XMLParseUtility.getListOfDirectSiblingsUnderWithName(documentElement, "producer");
-      if (siblingsUnderWithName1 != null)
+      List<Element> producerElems = XMLParseUtility.getListOfDirectSiblingsUnderWithName(documentElement, "producer");
+      if (producerElems != null)
       {
-        foreach (Element element in siblingsUnderWithName1)
+        foreach (Element element in producerElems)
         {
           ActivityProducerConsumerConfiguration consumerConfiguration = CustomActivityXmlConfigParser.parseProducerConfig(element);
           if (consumerConfiguration != null)
             producerConsumerConfigurations.Add(consumerConfiguration);
         }
       }
-      List<Element> siblingsUnderWithName2 = XMLParseUtility.getListOfDirectSiblingsUnderWithName(documentElement, "consumer");
-      if (siblingsUnderWithName2 != null)
+      List<Element> consumerElems = XMLParseUtility.getListOfDirectSiblingsUnderWithName(documentElement, "consumer");
+      if (consumerElems != null)
       {
-        foreach (Element element in siblingsUnderWithName2)
+        foreach (Element element in consumerElems)
         {
           ActivityProducerConsumerConfiguration consumerConfiguration = CustomActivityXmlConfigParser.parseConsumerConfig(element);
           if (consumerConfiguration != null)
@@ -227,7 +227,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
         }
       }
       ActivitiesConfig activitiesConfig = new ActivitiesConfig();
-      activitiesConfig.setNamingRules(array);
+      activitiesConfig.setNamingRules(namingRules);
       activitiesConfig.setRulesConfig(activityRulesConfig);
       // With no producers or consumers parsed, the configuration array is left unset rather than
       // set to an empty array.
@@ -246,13 +246,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       foreach (Element siblingsUnderWithName in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "excludes"))
       {
         ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(siblingsUnderWithName);
-        string str = attributeMapForElement.get("filter-value");
-        if (StringOperations.isNotEmpty(str))
+        string filterValue = attributeMapForElement.get("filter-value");
+        if (StringOperations.isNotEmpty(filterValue))
         {
-          string[] strArray = StringRegexOperations.Split(str, ",");
-          if (strArray != null)
+          string[] filterValues = StringRegexOperations.Split(filterValue, ",");
+          if (filterValues != null)
           {
-            foreach (string input in strArray)
+            foreach (string input in filterValues)
             {
               string stringValue = input.Trim();
               if (StringOperations.isNotEmpty(stringValue))
@@ -274,13 +274,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       foreach (Element siblingsUnderWithName in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "includes"))
       {
         ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(siblingsUnderWithName);
-        string str = attributeMapForElement.get("filter-value");
-        if (StringOperations.isNotEmpty(str))
+        string filterValue = attributeMapForElement.get("filter-value");
+        if (StringOperations.isNotEmpty(filterValue))
         {
-          string[] strArray = StringRegexOperations.Split(str, ",");
-          if (strArray != null)
+          string[] filterValues = StringRegexOperations.Split(filterValue, ",");
+          if (filterValues != null)
           {
-            foreach (string input in strArray)
+            foreach (string input in filterValues)
             {
               string stringValue = input.Trim();
               if (StringOperations.isNotEmpty(stringValue))
@@ -355,15 +355,15 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
           consumerConfiguration.setExitPointDefinition(exitPointDef);
         }
       }
-      Element consumerElem1 = XMLParseUtility.getFirstDirectChildUnderWithName(producerElem, "pointer-to-payloadcollection");
+      Element payloadCollectionElem = XMLParseUtility.getFirstDirectChildUnderWithName(producerElem, "pointer-to-payloadcollection");
       // Split exits need the payload collection pointer whether or not the producer is in process.
       // This check runs after the identifier block, so a missing pointer is reported only once the
       // identifiers are valid.
-      if (consumerConfiguration.isSplitExit() && consumerElem1 == null)
+      if (consumerConfiguration.isSplitExit() && payloadCollectionElem == null)
         throw new InvalidActivityXmlConfigException("<pointer-to-payloadcollection> cannot be null when [splitExit=true]");
-      if (consumerElem1 != null)
+      if (payloadCollectionElem != null)
       {
-        MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(consumerElem1);
+        MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(payloadCollectionElem);
         consumerConfiguration.setPointerToPayloadCollection(invocationDataGathererConfig);
       }
       return consumerConfiguration;
@@ -395,31 +395,31 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
     private static ActivityProducerConsumerConfiguration parseConsumerConfig(
       Element consumerElem)
     {
-      ActivityProducerConsumerConfiguration consumerConfiguration1 = new ActivityProducerConsumerConfiguration();
-      consumerConfiguration1.setActivityProducer(false);
-      CustomActivityXmlConfigParser.parseAttributesOnProducerConsumerElem(consumerElem, consumerConfiguration1);
-      Element consumerElem1 = XMLParseUtility.getFirstDirectChildUnderWithName(consumerElem, "instrumentation");
-      if (consumerElem1 == null)
+      ActivityProducerConsumerConfiguration consumerConfiguration = new ActivityProducerConsumerConfiguration();
+      consumerConfiguration.setActivityProducer(false);
+      CustomActivityXmlConfigParser.parseAttributesOnProducerConsumerElem(consumerElem, consumerConfiguration);
+      Element instrumentationElem = XMLParseUtility.getFirstDirectChildUnderWithName(consumerElem, "instrumentation");
+      if (instrumentationElem == null)
         throw new InvalidActivityXmlConfigException("<instrumentation> cannot be empty");
-      POJOMethodDefinition pojoMethodDefinition = CustomActivityXmlConfigParserHelper.parseInstrumentationConfig(consumerElem1);
-      consumerConfiguration1.setInstrumentationConfig(pojoMethodDefinition);
-      Element consumerElem2 = XMLParseUtility.getFirstDirectChildUnderWithName(consumerElem1, "validator-config");
-      if (consumerElem2 != null)
+      POJOMethodDefinition pojoMethodDefinition = CustomActivityXmlConfigParserHelper.parseInstrumentationConfig(instrumentationElem);
+      consumerConfiguration.setInstrumentationConfig(pojoMethodDefinition);
+      Element validatorConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(instrumentationElem, "validator-config");
+      if (validatorConfigElem != null)
       {
-        ValidatorConfig validatorConfig = CustomActivityXmlConfigParser.parseValidatorConfig(consumerElem2);
-        consumerConfiguration1.setInstrumentationPointValidatorConfig(validatorConfig);
+        ValidatorConfig validatorConfig = CustomActivityXmlConfigParser.parseValidatorConfig(validatorConfigElem);
+        consumerConfiguration.setInstrumentationPointValidatorConfig(validatorConfig);
       }
       Element correlationElem = XMLParseUtility.getFirstDirectChildUnderWithName(consumerElem, "correlation");
       if (correlationElem != null)
-        consumerConfiguration1.setCorrelationConfiguration(CustomActivityXmlConfigParser.parseCorrelationConfiguration(correlationElem, false));
+        consumerConfiguration.setCorrelationConfiguration(CustomActivityXmlConfigParser.parseCorrelationConfiguration(correlationElem, false));
       // Demarcator and pojo-entry consumers need an instrumentation point under <correlation>.
       // Without a <correlation> element, getCorrelationConfiguration() returns whatever the
       // configuration holds by default, so this check depends on that value.
-      if (consumerConfiguration1.isActivityDemarcator() && consumerConfiguration1.getCorrelationConfiguration().getInstrumentationConfig() == null)
+      if (consumerConfiguration.isActivityDemarcator() && consumerConfiguration.getCorrelationConfiguration().getInstrumentationConfig() == null)
         throw new InvalidActivityXmlConfigException("<instrumentation> under <correlation> cannot be null when activity-demarcator=true");
-      if (consumerConfiguration1.isPojoEntry() && consumerConfiguration1.getCorrelationConfiguration().getInstrumentationConfig() == null)
+      if (consumerConfiguration.isPojoEntry() && consumerConfiguration.getCorrelationConfiguration().getInstrumentationConfig() == null)
         throw new InvalidActivityXmlConfigException("<instrumentation> under <correlation> cannot be null when pojo-entry=true");
-      return consumerConfiguration1;
+      return consumerConfiguration;
     }
 
     private static void parseAttributesOnProducerConsumerElem(
@@ -447,42 +447,42 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       bool producer)
     {
       CorrelationConfiguration correlationConfiguration = new CorrelationConfiguration();
-      Element consumerElem1 = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "instrumentation");
-      if (consumerElem1 != null)
+      Element instrumentationElem = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "instrumentation");
+      if (instrumentationElem != null)
       {
-        POJOMethodDefinition pojoMethodDefinition = CustomActivityXmlConfigParserHelper.parseInstrumentationConfig(consumerElem1);
+        POJOMethodDefinition pojoMethodDefinition = CustomActivityXmlConfigParserHelper.parseInstrumentationConfig(instrumentationElem);
         correlationConfiguration.setInstrumentationConfig(pojoMethodDefinition);
-        Element validatorConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(consumerElem1, "validator-config");
+        Element validatorConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(instrumentationElem, "validator-config");
         if (validatorConfigElem != null)
         {
           ValidatorConfig validatorConfig = CustomActivityXmlConfigParser.parseValidatorConfig(validatorConfigElem);
           correlationConfiguration.setInstrumentationPointValidatorConfig(validatorConfig);
         }
       }
-      Element consumerElem2 = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "payload-pointer");
+      Element payloadPointerElem = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "payload-pointer");
       // Every correlation block needs a payload pointer, for producers and consumers alike.
-      if (consumerElem2 == null)
+      if (payloadPointerElem == null)
         throw new InvalidActivityXmlConfigException("<payload-pointer> cannot be null");
-      MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(consumerElem2);
+      MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(payloadPointerElem);
       correlationConfiguration.setPayloadPointerConfig(invocationDataGathererConfig);
-      Element consumerElem3 = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "payload-operation");
-      if (consumerElem3 != null)
+      Element payloadOperationElem = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "payload-operation");
+      if (payloadOperationElem != null)
       {
-        string accessTypeStr = XMLParseUtility.getTextForTagForElement(consumerElem3, "access-type");
+        string accessTypeStr = XMLParseUtility.getTextForTagForElement(payloadOperationElem, "access-type");
         correlationConfiguration.setAccessType(CustomActivityXmlConfigParser.parseAccessType(accessTypeStr));
-        string tagForElement1 = XMLParseUtility.getTextForTagForElement(consumerElem3, "access-method");
-        correlationConfiguration.setAccessMethod(tagForElement1);
-        string tagForElement2 = XMLParseUtility.getTextForTagForElement(consumerElem3, "field-name");
-        correlationConfiguration.setFieldName(tagForElement2);
-        long num = XMLParseUtility.safeParseLongValue(consumerElem3, "crc-autopurge-timeout");
+        string accessMethod = XMLParseUtility.getTextForTagForElement(payloadOperationElem, "access-method");
+        correlationConfiguration.setAccessMethod(accessMethod);
+        string fieldName = XMLParseUtility.getTextForTagForElement(payloadOperationElem, "field-name");
+        correlationConfiguration.setFieldName(fieldName);
+        long autoPurgeTimeout = XMLParseUtility.safeParseLongValue(payloadOperationElem, "crc-autopurge-timeout");
         // A negative result is treated as "not given" and leaves the configuration's own timeout
         // untouched, so 0 is the smallest value that gets stored.
-        if (num >= 0L)
-          correlationConfiguration.setCrcAutoPurgeTimeout(num);
-        string tagForElement3 = XMLParseUtility.getTextForTagForElement(consumerElem3, "header-key");
-        correlationConfiguration.setHeaderKey(tagForElement3);
-        string str1 = XMLParseUtility.getTextForTagForElement(consumerElem3, "param-types");
-        correlationConfiguration.setTypes(StringOperations.parseCommaSeparatedStringToArray(str1));
+        if (autoPurgeTimeout >= 0L)
+          correlationConfiguration.setCrcAutoPurgeTimeout(autoPurgeTimeout);
+        string headerKey = XMLParseUtility.getTextForTagForElement(payloadOperationElem, "header-key");
+        correlationConfiguration.setHeaderKey(headerKey);
+        string paramTypes = XMLParseUtility.getTextForTagForElement(payloadOperationElem, "param-types");
+        correlationConfiguration.setTypes(StringOperations.parseCommaSeparatedStringToArray(paramTypes));
         correlationConfiguration.setParamClasses(InstrumentationPointUtil.getParamClasses(correlationConfiguration.getTypes()));
         if (correlationConfiguration.getParamClasses() != null)
         {
@@ -490,9 +490,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
           // most 2 parameter classes and a consumer at most 1, so "a.B,c.D" passes for a producer
           // but throws for a consumer.
           if (producer && correlationConfiguration.getParamClasses().Length > 2)
-            throw new InvalidActivityXmlConfigException("<param-types> must contain atleast 1 and utmost 2 types for a producer. Ex: setCorrelationMetadata(java.lang.Object metaData). Found :  " + str1);
+            throw new InvalidActivityXmlConfigException("<param-types> must contain atleast 1 and utmost 2 types for a producer. Ex: setCorrelationMetadata(java.lang.Object metaData). Found :  " + paramTypes);
           if (!producer && correlationConfiguration.getParamClasses().Length > 1)
-            throw new InvalidActivityXmlConfigException("<param-types> must contain utmost 1 type for a consumer. Ex: getCorrelationMetadata(), ConcurrentHashMap.get(java.lang.Object). Found : " + str1);
+            throw new InvalidActivityXmlConfigException("<param-types> must contain utmost 1 type for a consumer. Ex: getCorrelationMetadata(), ConcurrentHashMap.get(java.lang.Object). Found : " + paramTypes);
         }
       }
       Element validatorConfigElem1 = XMLParseUtility.getFirstDirectChildUnderWithName(correlationElem, "validator-config");
@@ -532,26 +532,26 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
         {
           MethodInvocationDataMatchCondition dataMatchCondition = new MethodInvocationDataMatchCondition();
           ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(dataMatchConditionElem);
-          string input1 = attributeMapForElement.get("match-type");
-          string input2 = attributeMapForElement.get("class-match-type");
-          string str = attributeMapForElement.get("match-pattern");
-          if (StringOperations.isNotEmpty(input1))
+          string matchType = attributeMapForElement.get("match-type");
+          string classMatchType = attributeMapForElement.get("class-match-type");
+          string matchPattern = attributeMapForElement.get("match-pattern");
+          if (StringOperations.isNotEmpty(matchType))
           {
-            dataMatchCondition.setMatch(new StringMatch(AgentXMLParseUtility.parseStringMatchType(input1), str));
-            Element elem = XMLParseUtility.getFirstDirectChildUnderWithName(dataMatchConditionElem, "data-match-config");
-            if (elem != null)
-              dataMatchCondition.setMethodDataGathererConfig(CustomActivityXmlConfigParser.parseDataGathererConfig(elem));
+            dataMatchCondition.setMatch(new StringMatch(AgentXMLParseUtility.parseStringMatchType(matchType), matchPattern));
+            Element dataMatchConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(dataMatchConditionElem, "data-match-config");
+            if (dataMatchConfigElem != null)
+              dataMatchCondition.setMethodDataGathererConfig(CustomActivityXmlConfigParser.parseDataGathererConfig(dataMatchConfigElem));
             dataMatchConditionList.Add(dataMatchCondition);
           }
           else
           {
-            if (StringOperations.isEmpty(input2))
+            if (StringOperations.isEmpty(classMatchType))
               continue;
-            ClassMatchCondition classMatchCondition = new ClassMatchCondition(CustomActivityXmlConfigParserHelper.parsePOJOMatchType(input2), str);
-            Element elem1 = XMLParseUtility.getFirstDirectChildUnderWithName(dataMatchConditionElem, "data-match-config");
-            if (elem1 != null)
+            ClassMatchCondition classMatchCondition = new ClassMatchCondition(CustomActivityXmlConfigParserHelper.parsePOJOMatchType(classMatchType), matchPattern);
+            Element dataMatchConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(dataMatchConditionElem, "data-match-config");
+            if (dataMatchConfigElem != null)
             {
-              MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(elem1);
+              MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(dataMatchConfigElem);
               classMatchCondition.setDataGathererConfig(invocationDataGathererConfig);
             }
             classMatchConditionList.Add(classMatchCondition);
@@ -575,27 +575,27 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       {
         foreach (Element ruleElem in siblingsUnderWithName)
         {
-          CustomActivityNamingRule activityNamingRule1 = new CustomActivityNamingRule();
+          CustomActivityNamingRule namingRule = new CustomActivityNamingRule();
           ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(ruleElem);
           if (attributeMapForElement != null)
-            activityNamingRule1.setPriority(StringOperations.safeParseInteger(attributeMapForElement.get("priority"), 1));
+            namingRule.setPriority(StringOperations.safeParseInteger(attributeMapForElement.get("priority"), 1));
           Element dataGathererConfigElem = XMLParseUtility.getFirstDirectChildUnderWithName(ruleElem, "data-gatherer-config");
           // When the rule has no <data-gatherer-config> child, this element is null and the
           // payload pointer is left unset.
           if (dataGathererConfigElem != null)
           {
             MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(dataGathererConfigElem);
-            activityNamingRule1.setPayloadPointerConfig(invocationDataGathererConfig);
+            namingRule.setPayloadPointerConfig(invocationDataGathererConfig);
           }
-          StringMatch[] stringMatchArray1 = AgentXMLParseUtility.parseStringMatches(ruleElem, "include-package");
-          activityNamingRule1.setIncludePackagesConfig(stringMatchArray1);
-          StringMatch[] stringMatchArray2 = AgentXMLParseUtility.parseStringMatches(ruleElem, "exclude-package");
-          activityNamingRule1.setExcludePackagesConfig(stringMatchArray2);
-          StringMatch[] stringMatches1 = AgentXMLParseUtility.parseStringMatches(ruleElem, "include-name");
-          activityNamingRule1.setIncludeNames(stringMatches1);
-          StringMatch[] stringMatches2 = AgentXMLParseUtility.parseStringMatches(ruleElem, "exclude-name");
-          activityNamingRule1.setExcludeNames(stringMatches2);
-          customActivityNamingRuleList.Add(activityNamingRule1);
+          StringMatch[] includePackages = AgentXMLParseUtility.parseStringMatches(ruleElem, "include-package");
+          namingRule.setIncludePackagesConfig(includePackages);
+          StringMatch[] excludePackages = AgentXMLParseUtility.parseStringMatches(ruleElem, "exclude-package");
+          namingRule.setExcludePackagesConfig(excludePackages);
+          StringMatch[] includeNames = AgentXMLParseUtility.parseStringMatches(ruleElem, "include-name");
+          namingRule.setIncludeNames(includeNames);
+          StringMatch[] excludeNames = AgentXMLParseUtility.parseStringMatches(ruleElem, "exclude-name");
+          namingRule.setExcludeNames(excludeNames);
+          customActivityNamingRuleList.Add(namingRule);
         }
       }
       // With no <naming-rule> entries, including when <naming-config> itself is absent, a single
@@ -629,12 +629,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       Element dataGathererConfigElem)
     {
       MethodInvocationDataGathererConfig invocationDataGathererConfig = new MethodInvocationDataGathererConfig();
-      ObjectDataTransformer objectDataTransformer1 = new ObjectDataTransformer();
-      invocationDataGathererConfig.setObjectDataTransformer(objectDataTransformer1);
-      string str1 = XMLParseUtility.getAttributeMapForElement(dataGathererConfigElem).get("name");
+      ObjectDataTransformer objectDataTransformer = new ObjectDataTransformer();
+      invocationDataGathererConfig.setObjectDataTransformer(objectDataTransformer);
+      string name = XMLParseUtility.getAttributeMapForElement(dataGathererConfigElem).get("name");
       // Only a missing attribute triggers the fallback name. An attribute that is present but
       // empty is stored as it is.
-      if (str1 == null)
+      if (name == null)
       {
         string tagName = dataGathererConfigElem.getTagName();
         ILogger logger = CustomActivityXmlConfigParser.logger;
@@ -650,53 +650,53 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
           interpolatedStringHandler.AppendLiteral("' as a default");
         }
         logger.Warn(interpolatedStringHandler);
-        str1 = "unknown-data-gatherer-name";
+        name = "unknown-data-gatherer-name";
       }
-      invocationDataGathererConfig.setName(str1);
-      string tagForElement1 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "data-gatherer-type");
-      if (StringOperations.eqIgnoresCase(tagForElement1, "INVOKED"))
+      invocationDataGathererConfig.setName(name);
+      string gathererType = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "data-gatherer-type");
+      if (StringOperations.eqIgnoresCase(gathererType, "INVOKED"))
         invocationDataGathererConfig.setGathererType("INVOKED_OBJECT_GATHERER_TYPE");
-      else if (StringOperations.eqIgnoresCase(tagForElement1, "RETURN"))
+      else if (StringOperations.eqIgnoresCase(gathererType, "RETURN"))
         invocationDataGathererConfig.setGathererType("RETURN_VALUE_GATHERER_TYPE");
-      else if (StringOperations.eqIgnoresCase(tagForElement1, "POSITION"))
+      else if (StringOperations.eqIgnoresCase(gathererType, "POSITION"))
         invocationDataGathererConfig.setGathererType("POSITION_GATHERER_TYPE");
       // The chain above maps only the three known keywords, so a non-empty but unmapped value
       // leaves the gatherer type empty and is rejected here. An absent value is accepted and may
       // be filled in later by checkAndSetUpDefaultValues.
-      if (StringOperations.isNotEmpty(tagForElement1) && StringOperations.isEmpty(invocationDataGathererConfig.getGathererType()))
-        throw new InvalidActivityXmlConfigException("Invalid 'data-gatherer-type' = [" + tagForElement1 + "]. Must be of type " + ArrayUtils.arrayFriendlyToString((object[]) CustomActivityXmlConfigParser.DG_TYPES));
-      string tagForElement2 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "field-name");
-      objectDataTransformer1.setFieldName(tagForElement2);
-      string tagForElement3 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "user-defined-name");
-      objectDataTransformer1.setUserDefinedName(tagForElement3);
-      string tagForElement4 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "getter-chain");
-      if (StringOperations.isNotEmpty(tagForElement4))
-        objectDataTransformer1.setObjectStateGetterMethods(ReflectionUtility.parseGetterChainMethods(tagForElement4));
-      string tagForElement5 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "position");
-      if (StringOperations.isNotEmpty(tagForElement5))
+      if (StringOperations.isNotEmpty(gathererType) && StringOperations.isEmpty(invocationDataGathererConfig.getGathererType()))
+        throw new InvalidActivityXmlConfigException("Invalid 'data-gatherer-type' = [" + gathererType + "]. Must be of type " + ArrayUtils.arrayFriendlyToString((object[]) CustomActivityXmlConfigParser.DG_TYPES));
+      string fieldName = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "field-name");
+      objectDataTransformer.setFieldName(fieldName);
+      string userDefinedName = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "user-defined-name");
+      objectDataTransformer.setUserDefinedName(userDefinedName);
+      string getterChain = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "getter-chain");
+      if (StringOperations.isNotEmpty(getterChain))
+        objectDataTransformer.setObjectStateGetterMethods(ReflectionUtility.parseGetterChainMethods(getterChain));
+      string positionValue = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "position");
+      if (StringOperations.isNotEmpty(positionValue))
       {
         // Non-numeric text falls back to -1 and is rejected by the check below, the same as an
         // explicit negative number. For example "abc" and "-2" both throw, while "0" is accepted
         // as the first position.
-        int num = StringOperations.safeParseInteger(tagForElement5, -1);
-        if (num < 0)
-          throw new InvalidActivityXmlConfigException("Invalid <position> value : " + num.ToString());
-        invocationDataGathererConfig.setPosition(num);
+        int position = StringOperations.safeParseInteger(positionValue, -1);
+        if (position < 0)
+          throw new InvalidActivityXmlConfigException("Invalid <position> value : " + position.ToString());
+        invocationDataGathererConfig.setPosition(position);
       }
-      string tagForElement6 = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "transformer-type");
-      if (StringOperations.isNotEmpty(tagForElement6))
+      string transformerType = XMLParseUtility.getTextForTagForElement(dataGathererConfigElem, "transformer-type");
+      if (StringOperations.isNotEmpty(transformerType))
       {
-        if (StringOperations.eqIgnoresCase("TO_STRING", tagForElement6))
-          objectDataTransformer1.setTransformerType("TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE");
-        else if (StringOperations.eqIgnoresCase("SIMPLE_CLASS_NAME", tagForElement6))
-          objectDataTransformer1.setTransformerType("SIMPLE_CLASS_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
-        else if (StringOperations.eqIgnoresCase("GETTER_METHODS", tagForElement6))
-          objectDataTransformer1.setTransformerType("GETTER_METHODS_OBJECT_DATA_TRANSFORMER_TYPE");
-        else if (StringOperations.eqIgnoresCase("FIELD_NAME", tagForElement6))
-          objectDataTransformer1.setTransformerType("FIELD_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
-        else if (StringOperations.eqIgnoresCase("USER_DEFINED_NAME", tagForElement6))
+        if (StringOperations.eqIgnoresCase("TO_STRING", transformerType))
+          objectDataTransformer.setTransformerType("TO_STRING_OBJECT_DATA_TRANSFORMER_TYPE");
+        else if (StringOperations.eqIgnoresCase("SIMPLE_CLASS_NAME", transformerType))
+          objectDataTransformer.setTransformerType("SIMPLE_CLASS_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
+        else if (StringOperations.eqIgnoresCase("GETTER_METHODS", transformerType))
+          objectDataTransformer.setTransformerType("GETTER_METHODS_OBJECT_DATA_TRANSFORMER_TYPE");
+        else if (StringOperations.eqIgnoresCase("FIELD_NAME", transformerType))
+          objectDataTransformer.setTransformerType("FIELD_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
+        else if (StringOperations.eqIgnoresCase("USER_DEFINED_NAME", transformerType))
         {
-          objectDataTransformer1.setTransformerType("USER_DEFINED_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
+          objectDataTransformer.setTransformerType("USER_DEFINED_NAME_OBJECT_DATA_TRANSFORMER_TYPE");
         }
         else
         {
@@ -710,7 +710,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
             interpolatedStringHandler.AppendLiteral("Unknown '");
             interpolatedStringHandler.AppendFormatted("transformer-type");
             interpolatedStringHandler.AppendLiteral("' = [");
-            interpolatedStringHandler.AppendFormatted(tagForElement6);
+            interpolatedStringHandler.AppendFormatted(transformerType);
             interpolatedStringHandler.AppendLiteral("]. Valid entries are ");
             interpolatedStringHandler.AppendFormatted(ArrayUtils.arrayFriendlyToString((object[]) CustomActivityXmlConfigParser.TRANSFORMER_TYPES));
           }
