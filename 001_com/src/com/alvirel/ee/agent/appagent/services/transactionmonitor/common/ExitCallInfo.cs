@@ -163,18 +163,18 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                 return null;
             }
 
-            ADHashMap<string, string> aDHashMap = new ADHashMap<string, string>();
+            ADHashMap<string, string> fixedMap = new ADHashMap<string, string>();
             foreach (string key in map.Keys)
             {
-                string text = map.get(key);
-                if (!StringOperations.isEmpty(text))
+                string value = map.get(key);
+                if (!StringOperations.isEmpty(value))
                 {
-                    text = text.Replace(';', '_');
-                    aDHashMap.put(key, text);
+                    value = value.Replace(';', '_');
+                    fixedMap.put(key, value);
                 }
             }
 
-            return aDHashMap;
+            return fixedMap;
         }
 
         public virtual bool isDoNotResolve()
@@ -193,23 +193,23 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         public override int GetHashCode()
         {
-            int num = 17;
+            int hash = 17;
             if (exitPointType.HasValue)
             {
-                num = 37 * num + EnumHelper.getHashCode((int)exitPointType);
+                hash = 37 * hash + EnumHelper.getHashCode((int)exitPointType);
             }
 
             if (exitPointSubtype != null)
             {
-                num = 37 * num + exitPointSubtype.GetHashCode();
+                hash = 37 * hash + exitPointSubtype.GetHashCode();
             }
 
             if (identifyingProperties != null)
             {
-                num = 37 * num + CollectionHelper.calculateCaseInsensitiveValueStringVsStringMapHash(identifyingProperties);
+                hash = 37 * hash + CollectionHelper.calculateCaseInsensitiveValueStringVsStringMapHash(identifyingProperties);
             }
 
-            return num;
+            return hash;
         }
 
         public override string ToString()

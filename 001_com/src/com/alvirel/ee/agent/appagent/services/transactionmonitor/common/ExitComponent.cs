@@ -62,9 +62,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         public override int GetHashCode()
         {
-            int num = base.GetHashCode();
-            num = 31 * num + ((componentId != null) ? componentId.GetHashCode() : 0);
-            return num;
+            int hash = base.GetHashCode();
+            hash = 31 * hash + ((componentId != null) ? componentId.GetHashCode() : 0);
+            return hash;
         }
     }
 }

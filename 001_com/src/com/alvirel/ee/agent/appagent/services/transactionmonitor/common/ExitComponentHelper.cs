@@ -16,21 +16,21 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         public static string constructFormattedExitComponentIdentifier(AExitComponent exitComponent, string toComponent)
         {
-            string text = toComponent;
-            bool flag = isForeignComponent(exitComponent);
-            if (flag)
+            string identifier = toComponent;
+            bool isForeign = isForeignComponent(exitComponent);
+            if (isForeign)
             {
                 if (exitComponent.getExitComponentScope().GetValueOrDefault() == ExitComponentScope.FEDERATED)
                 {
-                    text = "ExApp:" + toComponent;
+                    identifier = "ExApp:" + toComponent;
                 }
                 else if (exitComponent.getExitComponentScope().GetValueOrDefault() == ExitComponentScope.CROSS_APPLICATION)
                 {
-                    text = "App:" + toComponent;
+                    identifier = "App:" + toComponent;
                 }
             }
 
-            return text;
+            return identifier;
         }
     }
 }

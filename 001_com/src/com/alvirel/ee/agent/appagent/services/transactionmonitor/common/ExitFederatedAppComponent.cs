@@ -85,11 +85,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         public override int GetHashCode()
         {
-            int num = base.GetHashCode();
-            num = 31 * num + federatedAccountId.GetHashCode();
-            num = 31 * num + federatedAppId.GetHashCode();
-            num = 31 * num + federatedApplicationEntityId.GetHashCode();
-            return num;
+            int hash = base.GetHashCode();
+            hash = 31 * hash + federatedAccountId.GetHashCode();
+            hash = 31 * hash + federatedAppId.GetHashCode();
+            hash = 31 * hash + federatedApplicationEntityId.GetHashCode();
+            return hash;
         }
     }
 }

@@ -358,16 +358,16 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 			IStringTokenizer stringTokenizer = StringOperations.createStringTokenizer(monitoringProperty, ",");
 			while (stringTokenizer.hasMoreTokens())
 			{
-				string text = stringTokenizer.nextToken().Trim();
+				string token = stringTokenizer.nextToken().Trim();
 				// A failing token is logged and skipped, and the remaining tokens are still
 				// applied.
 				try
 				{
 					// The prefix test runs before upper-casing, so it is case-sensitive, and the
 					// custom names after it keep their case.
-					if (text.StartsWith(CUSTOM_EXIT_INITIAL))
+					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
-						IList<string> customExitPointNames = getCustomExitPointNames(text);
+						IList<string> customExitPointNames = getCustomExitPointNames(token);
 						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
@@ -383,8 +383,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					{
 						// An English-locale upper-casing keeps the enum lookup independent of the
 						// machine culture, for example the Turkish dotless i.
-						text = StringOperations.toUppercaseEnglishLocale(text);
-						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(text);
+						token = StringOperations.toUppercaseEnglishLocale(token);
+						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(token);
 						logger.Info($"{EnumHelper.getName(exitPointFromToken.Value)} exit call Correlation is disabled, outgoing calls will not be correlated");
 						if (exitPointFromToken.HasValue)
 						{
@@ -412,19 +412,19 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 									disableCustomCorrelationField = true;
 									break;
 								default:
-									logger.Info("Invalid configuration specified for exit call correlation flag " + text);
+									logger.Info("Invalid configuration specified for exit call correlation flag " + token);
 									break;
 							}
 						}
 						else
 						{
-							logger.Info("Invalid configuration specified for exit call correlation flag " + text);
+							logger.Info("Invalid configuration specified for exit call correlation flag " + token);
 						}
 					}
 				}
 				catch (global::System.Exception)
 				{
-					logger.Warn("Invalid configuration specified for exit call correlation flag " + text);
+					logger.Warn("Invalid configuration specified for exit call correlation flag " + token);
 				}
 			}
 		}
@@ -473,13 +473,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 			IStringTokenizer stringTokenizer = StringOperations.createStringTokenizer(monitoringProperty, ",");
 			while (stringTokenizer.hasMoreTokens())
 			{
-				string text = stringTokenizer.nextToken().Trim();
+				string token = stringTokenizer.nextToken().Trim();
 				// Each token is parsed on its own, so one bad entry does not undo the others.
 				try
 				{
-					if (text.StartsWith(CUSTOM_EXIT_INITIAL))
+					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
-						IList<string> customExitPointNames = getCustomExitPointNames(text);
+						IList<string> customExitPointNames = getCustomExitPointNames(token);
 						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
@@ -490,14 +490,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					}
 					else
 					{
-						text = StringOperations.toUppercaseEnglishLocale(text);
+						token = StringOperations.toUppercaseEnglishLocale(token);
 						// Both spellings are aliases for the WEB_SERVICE enum name, which the
 						// lookup needs.
-						if (text.Equals("WEBSERVICE") || text.Equals("WEB-SERVICE"))
+						if (token.Equals("WEBSERVICE") || token.Equals("WEB-SERVICE"))
 						{
-							text = EnumHelper.getNameForEnumConstant(TransactionExitPointType.WEB_SERVICE);
+							token = EnumHelper.getNameForEnumConstant(TransactionExitPointType.WEB_SERVICE);
 						}
-						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(text);
+						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(token);
 						logger.Info($"{EnumHelper.getName(exitPointFromToken.Value)} exit call Monitoring is disabled,no average data will be reported for calls");
 						if (exitPointFromToken.HasValue)
 						{
@@ -529,19 +529,19 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 									disableWCFMonitoring = true;
 									break;
 								default:
-									logger.Info("Invalid configuration specified for exit call monitoring flag " + text);
+									logger.Info("Invalid configuration specified for exit call monitoring flag " + token);
 									break;
 							}
 						}
 						else
 						{
-							logger.Info("Invalid configuration specified for exit call monitoring flag " + text);
+							logger.Info("Invalid configuration specified for exit call monitoring flag " + token);
 						}
 					}
 				}
 				catch (global::System.Exception)
 				{
-					logger.Warn("Invalid configuration specified for exit call monitoring flag " + text);
+					logger.Warn("Invalid configuration specified for exit call monitoring flag " + token);
 				}
 			}
 		}
@@ -564,14 +564,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 			IStringTokenizer stringTokenizer = StringOperations.createStringTokenizer(snapshotProperty, ",");
 			while (stringTokenizer.hasMoreTokens())
 			{
-				string text = stringTokenizer.nextToken().Trim();
+				string token = stringTokenizer.nextToken().Trim();
 				try
 				{
 					// Prefix matching works as in readCorrelationFlags. Names after the colon are
 					// case-sensitive, and the last custom token wins.
-					if (text.StartsWith(CUSTOM_EXIT_INITIAL))
+					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
-						IList<string> customExitPointNames = getCustomExitPointNames(text);
+						IList<string> customExitPointNames = getCustomExitPointNames(token);
 						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
@@ -582,14 +582,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					}
 					else
 					{
-						text = StringOperations.toUppercaseEnglishLocale(text);
+						token = StringOperations.toUppercaseEnglishLocale(token);
 						// The two web-service spellings are normalised here just as they are for
 						// metrics.
-						if (text.Equals("WEBSERVICE") || text.Equals("WEB-SERVICE"))
+						if (token.Equals("WEBSERVICE") || token.Equals("WEB-SERVICE"))
 						{
-							text = EnumHelper.getNameForEnumConstant(TransactionExitPointType.WEB_SERVICE);
+							token = EnumHelper.getNameForEnumConstant(TransactionExitPointType.WEB_SERVICE);
 						}
-						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(text);
+						TransactionExitPointType? exitPointFromToken = getExitPointFromToken(token);
 						logger.Info($"No {EnumHelper.getName(exitPointFromToken.Value)} exit calls will be reported in snapshots");
 						if (exitPointFromToken.HasValue)
 						{
@@ -624,19 +624,19 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 									disableCustomSnapshotsField = true;
 									break;
 								default:
-									logger.Info("Invalid configuration specified for exit call snapshots flag " + text);
+									logger.Info("Invalid configuration specified for exit call snapshots flag " + token);
 									break;
 							}
 						}
 						else
 						{
-							logger.Info("Invalid configuration specified for exit call snapshots flag " + text);
+							logger.Info("Invalid configuration specified for exit call snapshots flag " + token);
 						}
 					}
 				}
 				catch (global::System.Exception)
 				{
-					logger.Warn("Invalid configuration specified for exit call snapshots flag " + text);
+					logger.Warn("Invalid configuration specified for exit call snapshots flag " + token);
 				}
 			}
 		}
