@@ -89,14 +89,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			PerformanceCounter performanceCounter = new PerformanceCounter(metricRoot, BTPerformanceCounterTypeHelper.getID(type));
 			if (logger.IsTraceEnabled) {
 				ILogger logger = BTExitCallPerformanceCounter.logger;
-				ILogger iLogger = logger;
-				ILogger.TraceLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.TraceLogInterpolatedStringHandler(32, 1, logger, out bool flag);
-				if (flag) {
+				ILogger.TraceLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.TraceLogInterpolatedStringHandler(32, 1, logger, out bool enabled);
+				if (enabled) {
 					logInterpolatedStringHandler.AppendLiteral("BT Exit Call Metric Generated [");
 					logInterpolatedStringHandler.AppendFormatted(performanceCounter.getStringRepresentation());
 					logInterpolatedStringHandler.AppendLiteral("]");
 				}
-				iLogger.Trace(logInterpolatedStringHandler);
+				logger.Trace(logInterpolatedStringHandler);
 			}
 			return MetricCounterUtil.generateMetricIdentifier(performanceCounter.getStringRepresentation(), type);
 		}

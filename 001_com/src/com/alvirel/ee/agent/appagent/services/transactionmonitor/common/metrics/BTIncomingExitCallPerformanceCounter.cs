@@ -51,15 +51,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			if (logger.IsTraceEnabled)
 			{
 				ILogger logger = BTIncomingExitCallPerformanceCounter.logger;
-				ILogger iLogger = logger;
-				ILogger.TraceLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.TraceLogInterpolatedStringHandler(43, 1, logger, out bool flag);
-				if (flag)
+				ILogger.TraceLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.TraceLogInterpolatedStringHandler(43, 1, logger, out bool enabled);
+				if (enabled)
 				{
 					logInterpolatedStringHandler.AppendLiteral("BT In comming Exit Call Metric Generated [");
 					logInterpolatedStringHandler.AppendFormatted(performanceCounter.getStringRepresentation());
 					logInterpolatedStringHandler.AppendLiteral("]");
 				}
-				iLogger.Trace(logInterpolatedStringHandler);
+				logger.Trace(logInterpolatedStringHandler);
 			}
 			return MetricCounterUtil.generateMetricIdentifier(performanceCounter.getStringRepresentation(), type);
 		}

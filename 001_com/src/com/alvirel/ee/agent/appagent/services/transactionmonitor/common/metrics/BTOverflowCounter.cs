@@ -203,9 +203,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			if (logger.IsDebugEnabled)
 			{
 				ILogger logger = BTOverflowCounter.logger;
-				ILogger iLogger = logger;
-				ILogger.DebugLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.DebugLogInterpolatedStringHandler(36, 2, logger, out bool flag);
-				if (flag)
+				ILogger.DebugLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.DebugLogInterpolatedStringHandler(36, 2, logger, out bool enabled);
+				if (enabled)
 				{
 					logInterpolatedStringHandler.AppendLiteral("Unmonitored Transaction [");
 					logInterpolatedStringHandler.AppendFormatted(key);
@@ -213,7 +212,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 					logInterpolatedStringHandler.AppendFormatted(dropped.getCount());
 					logInterpolatedStringHandler.AppendLiteral("]");
 				}
-				iLogger.Debug(logInterpolatedStringHandler);
+				logger.Debug(logInterpolatedStringHandler);
 			}
 		}
 
@@ -273,14 +272,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 					if (logger.IsDebugEnabled)
 					{
 						ILogger logger = BTOverflowCounter.logger;
-						ILogger iLogger = logger;
-						ILogger.DebugLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.DebugLogInterpolatedStringHandler(35, 1, logger, out bool flag);
-						if (flag)
+						ILogger.DebugLogInterpolatedStringHandler logInterpolatedStringHandler = new ILogger.DebugLogInterpolatedStringHandler(35, 1, logger, out bool enabled);
+						if (enabled)
 						{
 							logInterpolatedStringHandler.AppendLiteral("Reporting unmonitored transactions:");
 							logInterpolatedStringHandler.AppendFormatted(eventMsg);
 						}
-						iLogger.Debug(logInterpolatedStringHandler);
+						logger.Debug(logInterpolatedStringHandler);
 					}
 					AgentEventData @event = new AgentEventData(btOverflowCounter.startTimestamp, NotificationSeverity.WARN, EventType.AGENT_DIAGNOSTICS, eventMsg, "OVERFLOW_BT");
 					@event.setEndTime(currentTime);

@@ -78,9 +78,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 			{
 				logger.Trace($"Component Performance counter generated [{perfCounter}]");
 			}
-			AgentRawMetricIdentifier identifier = MetricCounterUtil.generateMetricIdentifier(perfCounter.getStringRepresentation(), type);
-
-			return identifier;
+			return MetricCounterUtil.generateMetricIdentifier(perfCounter.getStringRepresentation(), type);
 		}
 
 		public override int GetHashCode()
