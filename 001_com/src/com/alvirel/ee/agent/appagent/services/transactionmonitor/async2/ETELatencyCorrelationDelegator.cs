@@ -229,9 +229,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
                     scheduleForAsyncTimestampRetentionScan();
                     if (logger.IsDebugEnabled)
                     {
-                        ILogger debugEnabled = logger;
 
-                        debugEnabled.Debug($"Created new ETELatencyTimestamp with time {timestamp.getBeginOnNodeTimestamp()}");
+                        logger.Debug($"Created new ETELatencyTimestamp with time {timestamp.getBeginOnNodeTimestamp()}");
                     }
                 }
             }
@@ -288,8 +287,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
                 {
                     if (logger.IsDebugEnabled)
                     {
-                        ILogger debugEnabled = logger;
-                        debugEnabled.Debug($"{timestamp} is being purged as it was created {Convert.ToInt64(timeTakenSoFar):D} milli-seconds ago");
+                        logger.Debug($"{timestamp} is being purged as it was created {Convert.ToInt64(timeTakenSoFar):D} milli-seconds ago");
                     }
                     btidVsTimestampMap.remove(btId);
                 }
@@ -298,8 +296,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.@async2
 
             if (logger.IsDebugEnabled)
             {
-                ILogger debugEnabled = logger;
-                debugEnabled.Debug($"{Convert.ToInt32(btidVsTimestampMap.Count):D} Async2Timestamp objects now being maintained");
+                logger.Debug($"{Convert.ToInt32(btidVsTimestampMap.Count):D} Async2Timestamp objects now being maintained");
             }
 
             // When the configured interval has changed, the current schedule is cancelled without

@@ -73,8 +73,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 			// and logged.
 			if (currentTransaction.isContinuingTransaction())
 			{
-				ILogger txIdLogger = logger;
-				txIdLogger.Warn($"In setUniqueIdentifierForTransaction: cannot set transaction id on a continuing transaction [{currentTransaction.getTransaction().getInternalName()}]");
+				logger.Warn($"In setUniqueIdentifierForTransaction: cannot set transaction id on a continuing transaction [{currentTransaction.getTransaction().getInternalName()}]");
 				return false;
 			}
 
@@ -141,8 +140,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 #pragma warning restore 612, 618
 				if (logger.IsDebugEnabled)
 				{
-					ILogger txIdLogger = logger;
-					txIdLogger.Debug($"In removeTransaction, removed context {context}");
+					logger.Debug($"In removeTransaction, removed context {context}");
 				}
 
 				return true;
@@ -220,8 +218,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 			if (logger.IsDebugEnabled)
 			{
-				ILogger txIdLogger = logger;
-				txIdLogger.Debug($"In initTransactionId initializing transaction id for ctc {currentCtx}, id set to {transactionId}");
+				logger.Debug($"In initTransactionId initializing transaction id for ctc {currentCtx}, id set to {transactionId}");
 			}
 
 			return transactionIdentificationContext;

@@ -156,8 +156,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 								// Removal from monitoredThreads is left to the cleaner; this loop
 								// never deletes entries itself.
 								transactionCleaner.removeThreadFromTransaction(context);
-								ILogger txIdLogger = logger;
-								txIdLogger.Warn($"Remove Current Thread was not invoked, cleaning up thread's activity {context.getActivityName()}");
+								logger.Warn($"Remove Current Thread was not invoked, cleaning up thread's activity {context.getActivityName()}");
 							}
 						}
 					}
@@ -178,8 +177,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 						// ago is killed, e.g. start 1000, now 31001.
 						if (now - transactionInfo.startTime > (apiTransactionTimeout.get() * 1000))
 						{
-							ILogger txIdLogger = logger;
-							txIdLogger.Warn($"End Transaction was not invoked, cleaning up timedout transaction with  :{transactionInfo}");
+							logger.Warn($"End Transaction was not invoked, cleaning up timedout transaction with  :{transactionInfo}");
 							// Continuing and originating transactions need different cleanup,
 							// chosen by the flag saved when watching began.
 							if (transactionInfo.isContinuingTx)
@@ -212,8 +210,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
 		public virtual void servicePropertyChanged(string serviceName, string propertyName, string newPropertyValue)
 		{
-			ILogger txIdLogger = logger;
-			txIdLogger.Info($"Property {propertyName}, Value {newPropertyValue}");
+			logger.Info($"Property {propertyName}, Value {newPropertyValue}");
 			// Negative results are ignored, so an unparsable value, if safeParseInteger reports it
 			// as negative, keeps the old timeout; zero is accepted.
 			int parsed = StringOps.safeParseInteger(newPropertyValue);

@@ -60,8 +60,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 				limiter.reset();
 				if (debugEnabled)
 				{
-					ILogger txIdLogger = logger;
-					txIdLogger.Debug($"Reset {limiter}");
+					logger.Debug($"Reset {limiter}");
 				}
 			}
 		}

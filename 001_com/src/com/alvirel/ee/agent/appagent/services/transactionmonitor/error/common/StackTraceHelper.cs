@@ -76,13 +76,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 			}
 			int numFramesInRootCause = (Mode.OPTIMIZED_FRAMES_MODE == mode) ? maxFramesInRootCause : ALL_FRAMES;
 			Exception nestedThrowable = t;
-			ILogger local_logger = logger;
 			while (nestedThrowable != null)
 			{
 				Exception nextCause = nestedThrowable.InnerException;
 				if (nextCause == null)
 				{
-					StackTraceElement[] stackFrames = ThreadUtil.getStackTraceOptimized(nestedThrowable, numFramesInRootCause, local_logger);
+					StackTraceElement[] stackFrames = ThreadUtil.getStackTraceOptimized(nestedThrowable, numFramesInRootCause, logger);
 					// The limit is clamped to the array length, so a short trace never overruns.
 					int maxFrames = stackFrames != null && numFramesInRootCause < stackFrames.Length ? (numFramesInRootCause) : (stackFrames != null ? stackFrames.Length : 0);
 					if (stackFrames != null && stackFrames.Length != 0)
@@ -98,7 +97,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 				}
 				else
 				{
-					StackTraceElement[] stackFrames = ThreadUtil.getStackTraceOptimized(nestedThrowable, 1, local_logger);
+					StackTraceElement[] stackFrames = ThreadUtil.getStackTraceOptimized(nestedThrowable, 1, logger);
 					if (stackFrames != null && stackFrames.Length != 0 && stackFrames[0] != null)
 					{
 						identifyingFrameList.Add(stackFrames[0]);
