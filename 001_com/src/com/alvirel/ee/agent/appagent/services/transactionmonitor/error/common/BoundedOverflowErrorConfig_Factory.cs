@@ -19,8 +19,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		public BoundedOverflowErrorConfig Get()
 		{
-			BoundedOverflowErrorConfig result = new BoundedOverflowErrorConfig(configManagerProvider.Get());
-			return result;
+			return new BoundedOverflowErrorConfig(configManagerProvider.Get());
 		}
 
 		public static Factory<BoundedOverflowErrorConfig> create(IServiceProvider<IConfigManager> configManagerProvider)

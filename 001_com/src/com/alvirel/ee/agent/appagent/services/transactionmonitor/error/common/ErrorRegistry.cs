@@ -175,11 +175,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 				{
 					// Not within a bt.
 					// Must get error object from within sep
-					ICurrentTransactionContext ctc2 = tms.get().getTransactionMonitorInstance().getCurrentTransaction();
+					ICurrentTransactionContext currentTransaction = tms.get().getTransactionMonitorInstance().getCurrentTransaction();
 					IBTContext btContext = tms.get().getTransactionMonitorInstance().getBTContext();
 					// With no context given, the current transaction is looked up, and the error
 					// also goes to the innermost service endpoint on the BT context.
-					reportCTCAndSEPError(ctc2, btContext, errorObject);
+					reportCTCAndSEPError(currentTransaction, btContext, errorObject);
 				}
 			}
 
@@ -287,8 +287,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common
 
 		public virtual ADMap<string, long?> getErrorsDiscovered()
 		{
-			ADMap<string, long?> errorsDiscovered = errorProcessor.listErrors();
-			return errorsDiscovered;
+			return errorProcessor.listErrors();
 		}
 
 		public virtual void queueErrorObjectForStackTraceRegistration(IErrorObject errorObject)

@@ -62,8 +62,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.error.logger
 							// The counter is consumed before the ignore check, so ignored messages
 							// still use up numbers.
 							int errorNumber = dataStore.getNextErrorLogMessageCounter();
-							IErrorObject errorObject1 = new LoggerMessageErrorObject(loggerName, message, key, errorNumber);
-							IErrorObject errorObject = sensitiveDataScrubber != null ? sensitiveDataScrubber.maskErrorObjectIfSensitive(errorObject1) : errorObject1;
+							IErrorObject unmaskedErrorObject = new LoggerMessageErrorObject(loggerName, message, key, errorNumber);
+							IErrorObject errorObject = sensitiveDataScrubber != null ? sensitiveDataScrubber.maskErrorObjectIfSensitive(unmaskedErrorObject) : unmaskedErrorObject;
 							if (logger.IsDebugEnabled)
 							{
 								logger.Debug("Reporting Log Message [" + errorObject.getEventSummary() + "] for [" + key + "], @" + (btContext != null ? btContext.getCurrentTransaction().ToString() : "NULL"));
