@@ -93,10 +93,10 @@ namespace com.alvirel.ee.service.netviz.service
 		{
 			// Current enabled state is the fallback for an unparsable debug value, so debug output
 			// only prints on bad input while the service is running.
-			bool flag = netVizService.isEnabled();
+			bool enabled = netVizService.isEnabled();
 			log.Info($"NetViz: Service Property received setting {propertyName} to {newPropertyValue}");
 			// Debug printing is a one-shot action on a true value; false does nothing.
-			if ("netviz.print.debugdata".Equals(propertyName) && parseBooleanPropertyValue(newPropertyValue, flag))
+			if ("netviz.print.debugdata".Equals(propertyName) && parseBooleanPropertyValue(newPropertyValue, enabled))
 			{
 				netVizService.printDebugInfo();
 			}

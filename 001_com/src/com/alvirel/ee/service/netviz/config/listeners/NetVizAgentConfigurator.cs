@@ -27,11 +27,11 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 		{
 			// Only a non-empty status map is attached, so the request carries no status field when
 			// nothing has finished.
-			ADMap<long?, NetVizAgentConfigActionStatus> admap = collectConfigurationStatus();
-			if (admap.Count != 0)
+			ADMap<long?, NetVizAgentConfigActionStatus> actionStatus = collectConfigurationStatus();
+			if (actionStatus.Count != 0)
 			{
-				NetVizAgentConfigurator.log.Info($"NetViz: sending configuration actions status [{admap}] to controller");
-				netVizRequest.setConfigActionStatus(admap);
+				NetVizAgentConfigurator.log.Info($"NetViz: sending configuration actions status [{actionStatus}] to controller");
+				netVizRequest.setConfigActionStatus(actionStatus);
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 		/// </summary>
 		private ADMap<long?, NetVizAgentConfigActionStatus> collectConfigurationStatus()
 		{
-			ADMap<long?, NetVizAgentConfigActionStatus> admap = new ADHashMap<long?, NetVizAgentConfigActionStatus>();
+			ADMap<long?, NetVizAgentConfigActionStatus> actionStatus = new ADHashMap<long?, NetVizAgentConfigActionStatus>();
 			try
 			{
 				if (inprogressConfigActionIds.Count != 0)
@@ -86,20 +86,20 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 					{
 						while (enumerator.MoveNext())
 						{
-							long? num = enumerator.Current;
+							long? actionId = enumerator.Current;
 							// Ids still in progress stay in the set and are polled again next
 							// time.
-							if (!netVizConfigStatus.get(num).getNetVizAgentConfigActionState().Equals(NetVizAgentConfigActionState.INPROGRESS))
+							if (!netVizConfigStatus.get(actionId).getNetVizAgentConfigActionState().Equals(NetVizAgentConfigActionState.INPROGRESS))
 							{
-								inprogressConfigActionIds.remove(num);
-								admap.put(num, netVizConfigStatus.get(num));
+								inprogressConfigActionIds.remove(actionId);
+								actionStatus.put(actionId, netVizConfigStatus.get(actionId));
 							}
 						}
 					}
 				}
-				foreach (long? num2 in completedConfigActionStatus.Keys)
+				foreach (long? actionId in completedConfigActionStatus.Keys)
 				{
-					admap.put(num2, completedConfigActionStatus.get(num2));
+					actionStatus.put(actionId, completedConfigActionStatus.get(actionId));
 				}
 				completedConfigActionStatus.clear();
 			}
@@ -107,7 +107,7 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 			{
 				NetVizAgentConfigurator.log.Warn($"NetViz: error [{ex.Message}] while collecting status agent");
 			}
-			return admap;
+			return actionStatus;
 		}
 
 		private static readonly ILogger log = new LazyLogger(string.Concat(LogUtils.LOG_CONTEXT, "NetVizAgentConfigurator"));

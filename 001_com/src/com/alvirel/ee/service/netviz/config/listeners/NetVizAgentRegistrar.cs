@@ -117,9 +117,9 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 
 		private long handleTimeSkew(long timeInSecs)
 		{
-			long num = timeInSecs * 1000L;
-			long num2 = timeSkewHandler.adjustWithSkew(num);
-			return num2 / 1000L;
+			long timeInMillis = timeInSecs * 1000L;
+			long adjustedTimeInMillis = timeSkewHandler.adjustWithSkew(timeInMillis);
+			return adjustedTimeInMillis / 1000L;
 		}
 
 		private static readonly ILogger log = new LazyLogger(string.Concat(LogUtils.LOG_CONTEXT, "NetVizAgentRegistrar"));

@@ -41,12 +41,12 @@ namespace com.alvirel.ee.service.netviz.config.properties
 
 		public virtual string readDSProperty(string name, string defaultValue, ADMap<string, string> allProperties)
 		{
-			string text = getValueFromNodePropertyIfAvailable(name);
-			if (text == null)
+			string value = getValueFromNodePropertyIfAvailable(name);
+			if (value == null)
 			{
-				text = readProperty(name, defaultValue, allProperties);
+				value = readProperty(name, defaultValue, allProperties);
 			}
-			return text;
+			return value;
 		}
 
 		/// <summary>
@@ -61,10 +61,10 @@ namespace com.alvirel.ee.service.netviz.config.properties
 			}
 			// Only names listed in ENV_NAME_BY_PROPERTY can be overridden by a system property;
 			// other names go straight to the map.
-			string text = ENV_NAME_BY_PROPERTY.get(name);
-			if (text != null)
+			string systemPropertyName = ENV_NAME_BY_PROPERTY.get(name);
+			if (systemPropertyName != null)
 			{
-				string property = SystemUtils.getProperty(text);
+				string property = SystemUtils.getProperty(systemPropertyName);
 				if (property != null)
 				{
 					return property;
@@ -75,12 +75,12 @@ namespace com.alvirel.ee.service.netviz.config.properties
 
 		public virtual string readProperty(string name, string defaultValue, ADMap<string, string> allProperties)
 		{
-			string text = readProperty(name, allProperties);
-			if (text == null)
+			string value = readProperty(name, allProperties);
+			if (value == null)
 			{
 				return defaultValue;
 			}
-			return text;
+			return value;
 		}
 
 		/// <summary>
@@ -93,14 +93,14 @@ namespace com.alvirel.ee.service.netviz.config.properties
 			{
 				return true;
 			}
-			bool flag = true;
+			bool defaultEnabled = true;
 			if (AgentProperties.getInstance().isDotNet())
 			{
-				flag = false;
+				defaultEnabled = false;
 			}
 			// Unlike getValueFromNodePropertyIfAvailable, this dereferences dynamicServiceManager
 			// without a null check, so one must have been set by this point.
-			return StringOperations.safeParseBoolean(dynamicServiceManager.getNodeProperty("socket-enabled"), SystemUtils.getPropertyAsBool("alvirel.socket.collection.bci.enable", flag));
+			return StringOperations.safeParseBoolean(dynamicServiceManager.getNodeProperty("socket-enabled"), SystemUtils.getPropertyAsBool("alvirel.socket.collection.bci.enable", defaultEnabled));
 		}
 
 		public virtual bool isNetvizQeModeEnabled()
