@@ -105,11 +105,11 @@ namespace com.alvirel.ee.agent.appagent.kernel
                 {
                     // Whenever snapshots or analytics are uploaded, also upload to the other.
                     // If both are on, upload to both...
-                    bool added = currBtTxnContext.addCustomSnapshotData(key, value, dataScopes);
+                    bool addedToSnapshot = currBtTxnContext.addCustomSnapshotData(key, value, dataScopes);
                     // Both calls always run, with no short-circuit, so each store receives the
                     // data; the result is true if either accepted it.
-                    bool added2 = currBtTxnContext.addCustomAnalyticsData(key, value, dataScopes);
-                    return added || added2;
+                    bool addedToAnalytics = currBtTxnContext.addCustomAnalyticsData(key, value, dataScopes);
+                    return addedToSnapshot || addedToAnalytics;
                 }
             }
             return false;

@@ -117,19 +117,19 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 
 		public virtual bool getBooleanProperty(string key, bool defaultBoolVal)
 		{
-			bool flag;
+			bool value;
 			string property = getProperty(key);
 			// Only exact lowercase "true" or "false" is parsed. "True", "yes" or "1" all give
 			// defaultBoolVal.
 			if (property != null && (property.Equals("true") || property.Equals("false")))
 			{
-				flag = Convert.ToBoolean(property);
+				value = Convert.ToBoolean(property);
 			}
 			else
 			{
-				flag = defaultBoolVal;
+				value = defaultBoolVal;
 			}
-			return flag;
+			return value;
 		}
 
 		public virtual void addListener(string propertyName, IPropertyChangeListener listener)
@@ -137,10 +137,10 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 			kernelPropertyListeners.put(propertyName, listener);
 			// A listener added after load is called at once with the current value, so it does not
 			// wait for the next change. Null or empty values are not delivered.
-			var str = kernelProperties.get(propertyName);
-			if (!StringOperations.isEmpty(str))
+			var value = kernelProperties.get(propertyName);
+			if (!StringOperations.isEmpty(value))
 			{
-				listener.propertyChanged(propertyName, str);
+				listener.propertyChanged(propertyName, value);
 				ILogger logger = this.logger;
 				ILogger.InfoLogInterpolatedStringHandler infoLogInterpolatedStringHandler = new ILogger.InfoLogInterpolatedStringHandler(64, 3, logger, out bool isEnabled);
 				if (isEnabled)
@@ -150,7 +150,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 					infoLogInterpolatedStringHandler.AppendLiteral("' added listener '");
 					infoLogInterpolatedStringHandler.AppendFormatted(AgentReflectionUtility.getClassName(listener.GetType()));
 					infoLogInterpolatedStringHandler.AppendLiteral("', notified with value '");
-					infoLogInterpolatedStringHandler.AppendFormatted(str);
+					infoLogInterpolatedStringHandler.AppendFormatted(value);
 					infoLogInterpolatedStringHandler.AppendLiteral("'");
 				}
 				logger.Info(infoLogInterpolatedStringHandler);
@@ -164,36 +164,36 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 
 		private void notifyListeners(ADMap<string, string> oldProps, ADMap<string, string> newProps)
 		{
-			foreach (var str in kernelPropertyListeners.Keys)
+			foreach (var propertyName in kernelPropertyListeners.Keys)
 			{
 				// Read outside the try so the catch can log the value.
-				string str1 = newProps.get(str);
+				string newValue = newProps.get(propertyName);
 				try
 				{
 					// A listener is called only when its property is present in the new set and
 					// differs from the old value. For example, old "5" and new "5" gives no call,
 					// and old "5" with no new value gives no call either.
-					if (str1 == null)
+					if (newValue == null)
 					{
 						continue;
 					}
-					string str2 = oldProps.get(str);
-					if (str2 != null && str2.Equals(str1))
+					string oldValue = oldProps.get(propertyName);
+					if (oldValue != null && oldValue.Equals(newValue))
 					{
 						continue;
 					}
-					IPropertyChangeListener listener = kernelPropertyListeners.get(str);
-					listener.propertyChanged(str, str1);
+					IPropertyChangeListener listener = kernelPropertyListeners.get(propertyName);
+					listener.propertyChanged(propertyName, newValue);
 					ILogger logger = this.logger;
 					ILogger.InfoLogInterpolatedStringHandler infoLogInterpolatedStringHandler = new ILogger.InfoLogInterpolatedStringHandler(61, 4, logger, out bool isEnabled);
 					if (isEnabled)
 					{
 						infoLogInterpolatedStringHandler.AppendLiteral("Kernel property='");
-						infoLogInterpolatedStringHandler.AppendFormatted(str);
+						infoLogInterpolatedStringHandler.AppendFormatted(propertyName);
 						infoLogInterpolatedStringHandler.AppendLiteral("', old value='");
-						infoLogInterpolatedStringHandler.AppendFormatted(str2);
+						infoLogInterpolatedStringHandler.AppendFormatted(oldValue);
 						infoLogInterpolatedStringHandler.AppendLiteral("', new value='");
-						infoLogInterpolatedStringHandler.AppendFormatted(str1);
+						infoLogInterpolatedStringHandler.AppendFormatted(newValue);
 						infoLogInterpolatedStringHandler.AppendLiteral("' notified to '");
 						infoLogInterpolatedStringHandler.AppendFormatted(AgentReflectionUtility.getClassName(listener.GetType()));
 						infoLogInterpolatedStringHandler.AppendLiteral("'");
@@ -202,17 +202,16 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 				}
 				catch (Exception exception)
 				{
-					ILogger logger1 = this.logger;
-					Exception exception1 = exception;
-					ILogger.ErrorLogInterpolatedStringHandler errorLogInterpolatedStringHandler = new ILogger.ErrorLogInterpolatedStringHandler(35, 2, logger1, out bool logLogger);
+					ILogger logger = this.logger;
+					ILogger.ErrorLogInterpolatedStringHandler errorLogInterpolatedStringHandler = new ILogger.ErrorLogInterpolatedStringHandler(35, 2, logger, out bool logLogger);
 					if (logLogger)
 					{
 						errorLogInterpolatedStringHandler.AppendLiteral("Error in upating kernel property ");
-						errorLogInterpolatedStringHandler.AppendFormatted(str);
+						errorLogInterpolatedStringHandler.AppendFormatted(propertyName);
 						errorLogInterpolatedStringHandler.AppendLiteral(", ");
-						errorLogInterpolatedStringHandler.AppendFormatted(str1);
+						errorLogInterpolatedStringHandler.AppendFormatted(newValue);
 					}
-					logger1.Error(exception1, errorLogInterpolatedStringHandler);
+					logger.Error(exception, errorLogInterpolatedStringHandler);
 				}
 			}
 		}
