@@ -424,13 +424,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                             //build tic
                             initializeRequestGuid(transactionContext);
 
-                            // snap1 is read before onTransactionStart because that call can turn
+                            // snapshotEnabledBefore is read before onTransactionStart because that call can turn
                             // snapshotting off. A debug event is still sent if a snapshot was
                             // enabled beforehand.
                             if (needSnapshot(transformationId))
                             {
                                 //check if snapshot should be enabled. Otherwise discard the just created snapshot 
-                                bool snap1 = transactionContext.isSnapshotEnabled();
+                                bool snapshotEnabledBefore = transactionContext.isSnapshotEnabled();
                                 // report tx
                                 transactionMonitor.onTransactionStart(transactionContext, getRootNodeDefinition());
                                 //send debug event if  a snapshot could have been created
@@ -445,7 +445,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                                         transactionMonitor.getSnapshotService().sendSnapshotDebugEvent();
                                     }
                                 }
-                                else if (snap1 && AgentDebugEventSender.hasSnapshotListeners)
+                                else if (snapshotEnabledBefore && AgentDebugEventSender.hasSnapshotListeners)
                                 {
                                     transactionMonitor.getSnapshotService().sendSnapshotDebugEvent();
                                 }

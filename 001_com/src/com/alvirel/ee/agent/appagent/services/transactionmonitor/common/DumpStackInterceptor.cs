@@ -102,12 +102,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         {
             foreach (string item in classNames)
             {
-                string text = item.Trim().Replace("/", ".");
-                ADHashSet<Type> classesByName = bciEngine.getClassesByName(text);
+                string className = item.Trim().Replace("/", ".");
+                ADHashSet<Type> classesByName = bciEngine.getClassesByName(className);
                 if (classesByName != null)
                 {
-                    logger.Info($"Found [{classesByName.Count}] objects for class [{text}]");
-                    foreach (Type item2 in classesByName)
+                    logger.Info($"Found [{classesByName.Count}] objects for class [{className}]");
+                    foreach (Type loadedType in classesByName)
                     {
                         StringBuilder stringBuilder = new StringBuilder();
                         // A failure while printing one type is logged, and whatever was built
@@ -115,18 +115,18 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
                         // dumped.
                         try
                         {
-                            ReflectionUtility.printClassStructure(item2, stringBuilder);
+                            ReflectionUtility.printClassStructure(loadedType, stringBuilder);
                         }
                         catch (Exception ex)
                         {
-                            logger.Error(ex, $"Error printing class structure for [{text}]");
+                            logger.Error(ex, $"Error printing class structure for [{className}]");
                         }
                         logger.Info(stringBuilder.ToString());
                     }
                 }
                 else
                 {
-                    logger.Info($"Found **NO** class objects for class [{text}]");
+                    logger.Info($"Found **NO** class objects for class [{className}]");
                 }
             }
         }

@@ -661,8 +661,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         public virtual bool hasError()
         {
             // Reads the field directly so that checking for errors never creates an ErrorHandler.
-            var hasError = errorHandler != null && errorHandler.hasError();
-            return hasError;
+            return errorHandler != null && errorHandler.hasError();
         }
 
         public virtual ErrorHandler getErrorHandler()

@@ -43,13 +43,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.jdbc
 				return new SqlQueryParamIndices(sqlQueryUpperCase, newConfig.getMethodDataGathererConfigs());
 			}
 
-			MethodInvocationDataGathererConfig[] from1 = existing.getDataGathererConfigs();
-			MethodInvocationDataGathererConfig[] from2 = newConfig.getMethodDataGathererConfigs();
+			MethodInvocationDataGathererConfig[] existingConfigs = existing.getDataGathererConfigs();
+			MethodInvocationDataGathererConfig[] newConfigs = newConfig.getMethodDataGathererConfigs();
 
 			// Existing configs come first, then the new ones. Duplicates are kept.
-			MethodInvocationDataGathererConfig[] mergedSet = new MethodInvocationDataGathererConfig[from1.Length + from2.Length];
-			Array.Copy(from1, 0, mergedSet, 0, from1.Length);
-			Array.Copy(from2, 0, mergedSet, from1.Length, from2.Length);
+			MethodInvocationDataGathererConfig[] mergedSet = new MethodInvocationDataGathererConfig[existingConfigs.Length + newConfigs.Length];
+			Array.Copy(existingConfigs, 0, mergedSet, 0, existingConfigs.Length);
+			Array.Copy(newConfigs, 0, mergedSet, existingConfigs.Length, newConfigs.Length);
 
 			return new SqlQueryParamIndices(sqlQueryUpperCase, mergedSet);
 		}

@@ -91,11 +91,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.topk
         /// </summary>
         public virtual ADMap<String, SummaryStats> getAndReset()
         {
-            var tmp = summaryStatsMap;
+            var collectedStats = summaryStatsMap;
             // The replacement is a plain ADHashMap, not the bounded pooling map built in the
             // constructor.
             summaryStatsMap = new ADHashMap<String, SummaryStats>();
-            return tmp;
+            return collectedStats;
         }
     }
 }

@@ -35,8 +35,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
             CurrentExitCall cxc = ctc.getCurrentExitCall();
             // This path has no oversize handling, so a CorrelationHeaderOverSizedException reaches
             // the caller, unlike the caller-chain overload.
-            string correlationHeader = com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.TransactionCorrelator.getCorrelationHeader(ctc, cxc.getExitType(), cxc.getExitSubtype(), cxc.getComponentID(), ctc.getCorrelatedExitCallCounter(), false, doNotResolve, cxc.getExitComponent(), false, CorrelationEntryHeaderType.BOTH, configurationChannel);
-            return correlationHeader;
+            return com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall.TransactionCorrelator.getCorrelationHeader(ctc, cxc.getExitType(), cxc.getExitSubtype(), cxc.getComponentID(), ctc.getCorrelatedExitCallCounter(), false, doNotResolve, cxc.getExitComponent(), false, CorrelationEntryHeaderType.BOTH, configurationChannel);
         }
 
         public virtual string getCorrelationHeader(ICurrentTransactionContext ctc, System.Collections.Generic.IList<ComponentLink> callerChain)

@@ -47,12 +47,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.segme
 		{
 			int currentPermits = numberOfIssuedPermits.get();
 			// Known segments that hold no permit yet; negative values count as zero below.
-			int num = knownSegments - currentPermits;
+			int unpermittedSegments = knownSegments - currentPermits;
 			int roomForMoreSegments = maxSegments - currentPermits;
 			// Allows up to eight times the free room in unpermitted segments. With max 10, 4
 			// permits and 50 known: 8*6=48 is not greater than 46? It is, so room remains; at 53
 			// known (49 unpermitted) room is refused.
-			bool hasRoom = OVERBOOKING_FACTOR * roomForMoreSegments > Math.Max(0, num);
+			bool hasRoom = OVERBOOKING_FACTOR * roomForMoreSegments > Math.Max(0, unpermittedSegments);
 			if (hasRoom)
 			{
 				logger.Trace($"Still room for announcements, knownSegments={knownSegments}, #permits={currentPermits}" + $", free room={roomForMoreSegments}");

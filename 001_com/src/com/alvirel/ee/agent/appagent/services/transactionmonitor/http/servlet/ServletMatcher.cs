@@ -523,7 +523,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
 				{
 					foreach (CookieMatchData matchData in cookieMatchData)
 					{
-						bool match1 = false;
+						bool cookieMatched = false;
 						// Each cookie rule scans the cookies until the first hit; the rule then
 						// decides whether that hit is required or forbidden.
 						foreach (RequestCookie cookie in cookies)
@@ -533,13 +533,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
 								case ParameterMatchType.CHECK_FOR_EXISTENCE:
 									if (matchParameter(matchData.getName(), cookie.getName()))
 									{
-										match1 = true;
+										cookieMatched = true;
 									}
 									break;
 								case ParameterMatchType.CHECK_FOR_NON_EXISTENCE:
 									if (matchParameter(matchData.getName(), cookie.getName()))
 									{
-										match1 = true;
+										cookieMatched = true;
 									}
 									break;
 								case ParameterMatchType.COMPARE_VALUE:
@@ -550,12 +550,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
 									{
 										if (matchParameter(matchData.getValue(), cookie.getValue()))
 										{
-											match1 = true;
+											cookieMatched = true;
 										}
 									}
 									break;
 							}
-							if (match1)
+							if (cookieMatched)
 							{
 								break;
 							}
@@ -564,14 +564,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
 						// that is present fails it too.
 						if ((matchData.getMatchType() == ParameterMatchType.CHECK_FOR_EXISTENCE) || (matchData.getMatchType() == ParameterMatchType.COMPARE_VALUE))
 						{
-							if (!match1)
+							if (!cookieMatched)
 							{
 								return false;
 							}
 						}
 						if (matchData.getMatchType() == ParameterMatchType.CHECK_FOR_NON_EXISTENCE)
 						{
-							if (match1)
+							if (cookieMatched)
 							{
 								return false;
 							}

@@ -68,14 +68,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
         return false;
       // The request is attached as the transaction payload only after the base class accepts it,
       // and only when a current request context exists.
-      bool flag = base.acceptAndIdentifyTransaction(matchPointPayLoad, transformationId, entryPointDelegate);
-      if (flag)
+      bool accepted = base.acceptAndIdentifyTransaction(matchPointPayLoad, transformationId, entryPointDelegate);
+      if (accepted)
       {
         ICurrentRequestContext requestContext = TransactionMonitoringService.getTransactionMonitor().getCurrentRequestContext();
         if (requestContext != null)
           TransactionMonitoringService.getTransactionMonitor().getCurrentTransaction().setPayload(requestContext.getServletRequest());
       }
-      return flag;
+      return accepted;
     }
 
     private bool isStaticContentRequest(ServletRequest matchPointPayLoad)
@@ -109,14 +109,14 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.http.servlet
       // traceparent header exists; tracestate may be null.
       if (this.traceContextConfiguration != null && this.traceContextConfiguration.isPropagationEnabled())
       {
-        string header1 = servletRequest.getHeader("traceparent");
-        if (header1 != null)
+        string traceparent = servletRequest.getHeader("traceparent");
+        if (traceparent != null)
         {
-          string header2 = servletRequest.getHeader("tracestate");
+          string tracestate = servletRequest.getHeader("tracestate");
           ILogger levelFilter = ServletTransactionAcceptor.logger;
           if (levelFilter.IsDebugEnabled)
-            levelFilter.Debug($"Trace context traceparent read {header1}, tracestate read {header2} from servlet headers");
-          traceContext = new TraceContext(header1, header2);
+            levelFilter.Debug($"Trace context traceparent read {traceparent}, tracestate read {tracestate} from servlet headers");
+          traceContext = new TraceContext(traceparent, tracestate);
           // The trace context is stored on the BT context before the correlation check, so it is
           // kept even when no correlation header leads to a continuation.
           btContext.setTraceContext(traceContext);

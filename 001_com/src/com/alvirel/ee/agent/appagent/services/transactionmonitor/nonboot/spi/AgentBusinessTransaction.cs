@@ -117,10 +117,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 
 		public override string ToString()
 		{
-			StringBuilder str1 = new StringBuilder();
-			str1.Append("Business Transaction [").Append(getDisplayName()).Append("] Entry Point Type [".ToString()).Append(this.entryPointType).Append("] Component ID [".ToString()).Append(this.componentId).Append("]");
+			StringBuilder builder = new StringBuilder();
+			builder.Append("Business Transaction [").Append(getDisplayName()).Append("] Entry Point Type [".ToString()).Append(this.entryPointType).Append("] Component ID [".ToString()).Append(this.componentId).Append("]");
 
-			return str1.ToString();
+			return builder.ToString();
 		}
 
 		public virtual void setId(long id)
@@ -145,13 +145,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 
 		public virtual BusinessTransaction toDTO()
 		{
-			BusinessTransaction transaction1 = new BusinessTransaction();
-			transaction1.setId(this.id.get());
-			transaction1.setInternalName(this.internalName);
-			transaction1.setMatchCriteria(this.matchCriteria);
-			transaction1.setComponentId(this.componentId);
-			transaction1.setEntryPointTypeString(this.entryPointType);
-			transaction1.setBackground(AgentBusinessTransactionUtil.isMarkedBackgroundByRule(this));
+			BusinessTransaction dto = new BusinessTransaction();
+			dto.setId(this.id.get());
+			dto.setInternalName(this.internalName);
+			dto.setMatchCriteria(this.matchCriteria);
+			dto.setComponentId(this.componentId);
+			dto.setEntryPointTypeString(this.entryPointType);
+			dto.setBackground(AgentBusinessTransactionUtil.isMarkedBackgroundByRule(this));
 
 			// This changes this.matchCriteria in place, so later calls and callers of
 			// getMatchCriteria see the attached rule. The branches run in order of precedence, and
@@ -189,18 +189,18 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 				}
 			}
 
-			return transaction1;
+			return dto;
 		}
 
 		public static IList<BusinessTransaction> convertToDTO(ICollection<AgentBusinessTransaction> @list)
 		{
-			IList<BusinessTransaction> list1 = new List<BusinessTransaction>();
-			foreach (AgentBusinessTransaction type1 in @list)
+			IList<BusinessTransaction> dtos = new List<BusinessTransaction>();
+			foreach (AgentBusinessTransaction transaction in @list)
 			{
-				list1.Add(type1.toDTO());
+				dtos.Add(transaction.toDTO());
 			}
 
-			return list1;
+			return dtos;
 		}
 
 		public virtual long[] getDataGatherers()
@@ -229,10 +229,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 		/// </summary>
 		public static AgentBusinessTransaction convertFromDTO(BusinessTransaction transaction, BTPerformanceDataHolder performanceDataHolder)
 		{
-			AgentBusinessTransaction agentBusinessTransaction1 = new AgentBusinessTransaction(transaction.getComponentId(), transaction.getEntryPointTypeString(), transaction.getId(), transaction.getInternalName(), transaction.getMatchCriteria(), performanceDataHolder);
-			agentBusinessTransaction1.setDataGatherers(transaction.getDataGathererConfigIds());
-			agentBusinessTransaction1.setAsync2ConfigIds(transaction.getAsync2ConfigurationIds());
-			return agentBusinessTransaction1;
+			AgentBusinessTransaction agentBusinessTransaction = new AgentBusinessTransaction(transaction.getComponentId(), transaction.getEntryPointTypeString(), transaction.getId(), transaction.getInternalName(), transaction.getMatchCriteria(), performanceDataHolder);
+			agentBusinessTransaction.setDataGatherers(transaction.getDataGathererConfigIds());
+			agentBusinessTransaction.setAsync2ConfigIds(transaction.getAsync2ConfigurationIds());
+			return agentBusinessTransaction;
 		}
 
 		public override int GetHashCode()

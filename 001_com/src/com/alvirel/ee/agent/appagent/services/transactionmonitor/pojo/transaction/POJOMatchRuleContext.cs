@@ -17,11 +17,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.transac
 		private int computeHash(params object[] args)
 		{
 			int hashCode = 17;
-			foreach (object obj in args)
+			foreach (object arg in args)
 			{
-				if (obj != null)
+				if (arg != null)
 				{
-					hashCode = 37 * hashCode + obj.GetHashCode();
+					hashCode = 37 * hashCode + arg.GetHashCode();
 				}
 			}
 			return hashCode;

@@ -42,8 +42,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.topk.datastr
             ICollection<TopSummaryStatsItem> ret = new List<TopSummaryStatsItem>(size);
             for (int i = 0; i < size; i++)
             {
-                Entry obj = objs[i];
-                TopSummaryStatsItem a = this.constructDTO(obj, startTime);
+                Entry entry = objs[i];
+                TopSummaryStatsItem a = this.constructDTO(entry, startTime);
                 ret.Add(a);
             }
             return ret;
