@@ -172,7 +172,6 @@ namespace com.alvirel.ee.agent.debug
             else
             {
                 System.Nullable<long>  tmp = numListener;
-                int diff1 = diff;
                 System.Nullable<long> value;
                 if(tmp == null)
                 {
@@ -183,7 +182,7 @@ namespace com.alvirel.ee.agent.debug
                 {
                     // Later removals are not clamped, so removing more than was added leaves a
                     // negative count and the flag stays false.
-                    value = tmp + diff1;
+                    value = tmp + diff;
                 }
                 numListener = value;
                 listeners.put(name, new ADLong(numListener));

@@ -43,8 +43,8 @@ namespace com.ralbevel.ee.dto.pb
             {
                 // Acts only on a real change between set and unset; setting true on an unset name
                 // stores "".
-                bool flag = value == (_name == null);
-                if (flag) _name = value ? name : null;
+                bool isChange = value == (_name == null);
+                if (isChange) _name = value ? name : null;
             }
         }
 
@@ -73,10 +73,10 @@ namespace com.ralbevel.ee.dto.pb
             get { return _disable != null; }
             set
             {
-                bool flag = value == !_disable.HasValue;
+                bool isChange = value == !_disable.HasValue;
                 // Turning this on for an unset value stores false explicitly, and it will then be
                 // serialized.
-                if (flag) _disable = value ? disable : (bool?)null;
+                if (isChange) _disable = value ? disable : (bool?)null;
             }
         }
 

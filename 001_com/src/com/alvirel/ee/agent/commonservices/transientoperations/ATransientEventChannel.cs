@@ -209,15 +209,15 @@ namespace com.alvirel.ee.agent.commonservices.transientoperations
 					if (existingSessionForThisRequestSessionType == null || !existingSessionForThisRequestSessionType.Equals(operation.getSessionId()))
 					{
 						this.startSession(operation);
-						var eventData1 = this.executeOperationInternal(operation);
+						var eventData = this.executeOperationInternal(operation);
 
-						if (eventData1 != null) {
-							eventsToSend.Add (eventData1);
+						if (eventData != null) {
+							eventsToSend.Add (eventData);
 						}
 					} else {
-						var eventData2 = this.executeOperationInternal(operation);
-						if (eventData2 != null) {
-							eventsToSend.Add (eventData2);
+						var eventData = this.executeOperationInternal(operation);
+						if (eventData != null) {
+							eventsToSend.Add (eventData);
 						}
 					}
 					break;

@@ -591,7 +591,7 @@ namespace com.alvirel.ee.agent.util.reflect
 
     private static void parseParams(string arrayParamStr, int braceIndex = -1)
     {
-      List<Type> params1 = new List<Type>();
+      List<Type> types = new List<Type>();
       List<Object> objects = new List<Object>();
       int arrayLen = arrayParamStr.Length;
       int index = braceIndex + 1;
@@ -669,64 +669,64 @@ namespace com.alvirel.ee.agent.util.reflect
         // 2. Got the ')' value
         // 3. Reached the end of line
 				
-				if (valueEnd == 0 && c != ',' && params1.Count == 0)
+				if (valueEnd == 0 && c != ',' && types.Count == 0)
 				{
 					break; // If there is just () in the string break
 				}
         //Parse the underlying value defined as '/'
-        string str = builder.ToString();
-        string paramType = str.Substring(0, colonIndex).ToLower().Trim();
-        string paramValue = str.Substring(valueStart, valueEnd - valueStart);
-        Type cls1;
-        Object o1;
+        string paramSpec = builder.ToString();
+        string paramType = paramSpec.Substring(0, colonIndex).ToLower().Trim();
+        string paramValue = paramSpec.Substring(valueStart, valueEnd - valueStart);
+        Type paramClass;
+        Object paramObject;
         switch (paramType)
         {
           case "float":
-            cls1 = typeof(float);
-            o1 = Convert.ToSingle(paramValue);
+            paramClass = typeof(float);
+            paramObject = Convert.ToSingle(paramValue);
             break;
           case "double":
-            cls1 = typeof(double);
-            o1 = Convert.ToDouble(paramValue);
+            paramClass = typeof(double);
+            paramObject = Convert.ToDouble(paramValue);
             break;
           case "bool":
           case "boolean":
-            cls1 = typeof(bool);
-            o1 = Convert.ToBoolean(paramValue);
+            paramClass = typeof(bool);
+            paramObject = Convert.ToBoolean(paramValue);
             break;
           case "int":
-            cls1 = typeof(int);
-            o1 = Convert.ToInt32(paramValue);
+            paramClass = typeof(int);
+            paramObject = Convert.ToInt32(paramValue);
             break;
           case "long":
-            cls1 = typeof(long);
-            o1 = Convert.ToInt64(paramValue);
+            paramClass = typeof(long);
+            paramObject = Convert.ToInt64(paramValue);
             break;
           case "object":
-            cls1 = typeof(object);
-            o1 = paramValue;
+            paramClass = typeof(object);
+            paramObject = paramValue;
             break;
           case "char[]":
-            cls1 = typeof(char[]);
-            o1 = paramValue.ToCharArray();
+            paramClass = typeof(char[]);
+            paramObject = paramValue.ToCharArray();
             break;
           case "string":
-            cls1 = typeof(string);
-            o1 = paramValue;
+            paramClass = typeof(string);
+            paramObject = paramValue;
             break;
           default:
             //for constructors - eg: "new(3[2]/java.lang.StringBuilder,2[-1]/java.lang.String)
-            cls1 = typeof(string);
-            o1 = str.Substring(0, valueEnd);
+            paramClass = typeof(string);
+            paramObject = paramSpec.Substring(0, valueEnd);
             break;
 				}
 
-				params1.Add(cls1);
-        objects.Add(o1);
+				types.Add(paramClass);
+        objects.Add(paramObject);
 
       }
       // finally put into the parameter cache
-      paramCache.put(arrayParamStr, params1.ToArray());
+      paramCache.put(arrayParamStr, types.ToArray());
       valuesCache.put(arrayParamStr, objects.ToArray());
     }
 

@@ -144,11 +144,11 @@ namespace com.alvirel.ee.agent.appagent.entrypoint.bciengine
             // slots stay null. For example [a, null, b] gives [typeof a, typeof b, null].
             Type[] childClazz = new Type[paramValues.Length];
             int i = 0;
-            foreach (var obj in paramValues)
+            foreach (var paramValue in paramValues)
             {
-                if (obj != null)
+                if (paramValue != null)
                 {
-                    childClazz[i++] = obj.GetType();
+                    childClazz[i++] = paramValue.GetType();
                 }
             }
             return childClazz;

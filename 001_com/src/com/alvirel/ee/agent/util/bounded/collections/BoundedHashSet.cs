@@ -170,15 +170,15 @@ namespace com.alvirel.ee.agent.util.bounded.collections
 		/// </summary>
 		public override bool add(E e)
 		{
-			bool flag = false;
+			bool added = false;
 			// contains runs first, so duplicates never trigger an overflow warning even at the
 			// limit.
 			if (contains(e) || boundsEnforcer.checkCapacity(1))
 			{
 				// A refused add returns false, the same result as adding a duplicate.
-				flag = base.add(e);
+				added = base.add(e);
 			}
-			return flag;
+			return added;
 		}
 
 		public virtual int getCurrentSize()

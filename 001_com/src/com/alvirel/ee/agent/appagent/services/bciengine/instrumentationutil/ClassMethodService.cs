@@ -165,9 +165,9 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine.instrumentationutil
                     mInfo.setName(method.Name);
                     mInfo.setReturnType(ReflectionUtility.getClassSimpleName(method.ReturnType));
                     mInfo.setParamLength(method.GetParameters() != null ? method.GetParameters().Length : 0);
-                    mInfo.setParams(CollectionHelper.collect(method.GetParameters(), delegate(ParameterInfo obj)
+                    mInfo.setParams(CollectionHelper.collect(method.GetParameters(), delegate(ParameterInfo parameter)
                     {
-                        return obj.ToString();
+                        return parameter.ToString();
                     }));
                     // Instrumented, native and synchronized are always reported false here.
                     mInfo.setInstrumented(false);
