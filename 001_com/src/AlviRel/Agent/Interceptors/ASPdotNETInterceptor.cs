@@ -46,14 +46,14 @@ namespace AlviRel.Agent.Interceptors
                 return null;
             }
 
-            var objArray = env.ParameterValues;
+            var parameterValues = env.ParameterValues;
             HttpContext httpContext;
 
             // With exactly one parameter, that parameter is taken as the HttpContext. Otherwise
             // the context is read from the invoked object's "_context" member.
-            if (objArray != null && objArray.Length == 1)
+            if (parameterValues != null && parameterValues.Length == 1)
             {
-                httpContext = objArray[0] as HttpContext;
+                httpContext = parameterValues[0] as HttpContext;
             }
             else
             {

@@ -91,10 +91,10 @@ namespace AlviRel.Agent.Interceptors
                                 }
                                 else
                                 {
-                                    var text = paramValues[1];
-                                    if (text != null)
+                                    var messageValue = paramValues[1];
+                                    if (messageValue != null)
                                     {
-                                        message = text.ToString();
+                                        message = messageValue.ToString();
                                     }
                                 }
                             }

@@ -39,8 +39,8 @@ namespace AlviRel.Agent.ManagedAPI
             // exception.
             if (status == ManagedAgentApiStatus.Ok)
             {
-                var str = new String(pStringBuffer, 0, dwStringBufferSize);
-                var split = str.Split(ManagedAgentApi.FunctionNamesDelimiter, StringSplitOptions.RemoveEmptyEntries);
+                var joinedNames = new String(pStringBuffer, 0, dwStringBufferSize);
+                var split = joinedNames.Split(ManagedAgentApi.FunctionNamesDelimiter, StringSplitOptions.RemoveEmptyEntries);
                 // Entries come in pairs, each pair giving the two parts of one MethodName, so an
                 // odd count means the output cannot be paired.
                 if (split.Length%2 != 0)

@@ -77,8 +77,8 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
             }
             // Without a context the downstream side still gets a header, one that disables
             // correlation rather than none at all.
-            string headerValue2 = context != null ? TransactionCorrelator.getCorrelationHeader(context, context.getCurrentExitCall()) : TransactionCorrelator.getDisablingCorrelationHeader();
-            AddCorrelationHeader(message, headerValue2);
+            string outgoingHeader = context != null ? TransactionCorrelator.getCorrelationHeader(context, context.getCurrentExitCall()) : TransactionCorrelator.getDisablingCorrelationHeader();
+            AddCorrelationHeader(message, outgoingHeader);
         }
 
         /// <summary>
@@ -158,10 +158,10 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
         static string GetHttpHeader(Message request, string header)
         {
             string rtnValue = string.Empty;
-            object obj;
-            if (request.Properties.TryGetValue(HttpRequestMessageProperty.Name, out obj))
+            object property;
+            if (request.Properties.TryGetValue(HttpRequestMessageProperty.Name, out property))
             {
-                HttpRequestMessageProperty httpRequest = obj as HttpRequestMessageProperty;
+                HttpRequestMessageProperty httpRequest = property as HttpRequestMessageProperty;
                 if (httpRequest != null)
                 {
                     rtnValue = httpRequest.Headers[header];
@@ -178,10 +178,10 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
         public static void AddHttpHeader(Message request, string header, string value)
         {
             HttpRequestMessageProperty httpRequest;
-            object obj;
-            if (request.Properties.TryGetValue(HttpRequestMessageProperty.Name, out obj))
+            object property;
+            if (request.Properties.TryGetValue(HttpRequestMessageProperty.Name, out property))
             {
-                httpRequest = obj as HttpRequestMessageProperty;
+                httpRequest = property as HttpRequestMessageProperty;
                 if (httpRequest == null)
                 {
                     return;

@@ -85,15 +85,15 @@ namespace AlviRel.Agent.Interceptors.BackendResolvers
                 return;
             }
 
-            var arg2 = new object[2];
-            arg2[0] = headerName;
-            arg2[1] = headerValue;
+            var addArguments = new object[2];
+            addArguments[0] = headerName;
+            addArguments[1] = headerValue;
 
             // A value that fails sanitizing is not added, and any existing header of that name is
             // removed, so a rejected value never leaves a header behind.
             if (HttpHeaderSanitizer.IsHeaderValueSafeToAdd(headerName, headerValue))
             {
-                ReflectionUtility.invokeMethod(headers, "Add", typesOfAddParameters, arg2);
+                ReflectionUtility.invokeMethod(headers, "Add", typesOfAddParameters, addArguments);
             }
             else
             {

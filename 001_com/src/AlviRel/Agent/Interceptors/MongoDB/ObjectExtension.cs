@@ -225,8 +225,8 @@ namespace AlviRel.Agent.Interceptors.MongoDB
                                 deserializeParams[i] = Type.Missing;
                             }
 
-                            var obj = BsonSerializerDerializeMethod.Invoke(null, deserializeParams);
-                            masked = (string)ToJsonMethod.Invoke(null, new[] { obj, obj.GetType(), null, null, null, null });
+                            var document = BsonSerializerDerializeMethod.Invoke(null, deserializeParams);
+                            masked = (string)ToJsonMethod.Invoke(null, new[] { document, document.GetType(), null, null, null, null });
                         }
                         catch (Exception e)
                         {

@@ -48,11 +48,11 @@ internal class MoveNextRunnerReflector : IMoveNextRunnerReflector
     {
         // The getter is built from the first object passed in and reused for every later one.
         DynamicMethodUtils.InitOnceGetterDelegate(ref _getStateMachine, o!, "m_stateMachine");
-        var obj = _getStateMachine!.Call(o!);
-        if (obj == null)
+        var stateMachine = _getStateMachine!.Call(o!);
+        if (stateMachine == null)
             return null;
 
-        return obj.GetType();
+        return stateMachine.GetType();
     }
 
     public bool HasAlviRelStateField()
