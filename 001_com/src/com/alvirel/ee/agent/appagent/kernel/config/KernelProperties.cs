@@ -54,7 +54,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 		public virtual void load(ADMap<string, string> newKernelProps)
 		{
 
-            ADMap<string, string> aDMap;
+            ADMap<string, string> oldProps;
 			if (logger.IsDebugEnabled)
 			{
 				ILogger logger = this.logger;
@@ -71,12 +71,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 			}
 			// This snapshot must be taken before the clear. Without it notifyListeners could not
 			// tell changed values from unchanged ones.
-			aDMap = new ADHashMap<string, string>(kernelProperties);
+			oldProps = new ADHashMap<string, string>(kernelProperties);
 			kernelProperties.clear();
 			com.alvirel.ee.util.collections.CollectionHelper.putAll(kernelProperties, newKernelProps);
 			// Listeners run only after the new values are stored, so a listener that calls
 			// getProperty sees the new set.
-			notifyListeners(aDMap, newKernelProps);
+			notifyListeners(oldProps, newKernelProps);
 		}
 
 		public virtual string getProperty(string key)
@@ -96,7 +96,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 
 		public virtual int getIntegerProperty(string key, int defaultIntVal)
 		{
-			int int32;
+			int intValue;
 			string property = getProperty(key);
 			if (property == null)
 			{
@@ -106,13 +106,13 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 			// "3000000000" throws OverflowException to the caller.
 			try
 			{
-				int32 = Convert.ToInt32(property);
+				intValue = Convert.ToInt32(property);
 			}
 			catch (FormatException)
 			{
 				return defaultIntVal;
 			}
-			return int32;
+			return intValue;
 		}
 
 		public virtual bool getBooleanProperty(string key, bool defaultBoolVal)

@@ -121,15 +121,15 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
             if (customConfig != null)
             {
                 Element element = (Element)customConfig.getConfigElement();
-                Element firstDirectChildUnderWithName = XMLParseUtility.getFirstDirectChildUnderWithName(element, AObjectMonitoringServiceTags.MAP_CLASS_NAMES);
-                if (firstDirectChildUnderWithName != null)
+                Element mapClassNamesElem = XMLParseUtility.getFirstDirectChildUnderWithName(element, AObjectMonitoringServiceTags.MAP_CLASS_NAMES);
+                if (mapClassNamesElem != null)
                 {
-                    mapClassesToInclude = ParserUtil.convertNode(firstDirectChildUnderWithName).getInList();
+                    mapClassesToInclude = ParserUtil.convertNode(mapClassNamesElem).getInList();
                 }
-                Element firstDirectChildUnderWithName2 = XMLParseUtility.getFirstDirectChildUnderWithName(element, AObjectMonitoringServiceTags.COLLECTION_CLASS_NAMES);
-                if (firstDirectChildUnderWithName2 != null)
+                Element collectionClassNamesElem = XMLParseUtility.getFirstDirectChildUnderWithName(element, AObjectMonitoringServiceTags.COLLECTION_CLASS_NAMES);
+                if (collectionClassNamesElem != null)
                 {
-                    collectionClassesToInclude = ParserUtil.convertNode(firstDirectChildUnderWithName2).getInList();
+                    collectionClassesToInclude = ParserUtil.convertNode(collectionClassNamesElem).getInList();
                 }
             }
             string[] propertyKeysToRegister = new string[]
@@ -715,10 +715,10 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
                 }
                 else if (AObjectMonitoringServiceTags.COLLECTION_CAPTURE_PERIODIC_TASK_INTERVAL_IN_MIN.Equals(propertyName))
                 {
-                    PeriodicCollectionCaptureTriggerRule periodicCollectionCaptureTriggerRule2 = CollectionTracker.getPeriodicCollectionCaptureTriggerRule();
-                    if (periodicCollectionCaptureTriggerRule2 != null)
+                    PeriodicCollectionCaptureTriggerRule periodicCollectionCaptureTriggerRule = CollectionTracker.getPeriodicCollectionCaptureTriggerRule();
+                    if (periodicCollectionCaptureTriggerRule != null)
                     {
-                        periodicCollectionCaptureTriggerRule2.handlePropertyChange(propertyName, newPropertyValue);
+                        periodicCollectionCaptureTriggerRule.handlePropertyChange(propertyName, newPropertyValue);
                     }
                     else
                     {
@@ -727,10 +727,10 @@ namespace com.alvirel.ee.agent.appagent.services.objectmonitor
                 }
                 else if (AObjectMonitoringServiceTags.INITIAL_DELAY_TO_START_PERIODIC_COLLECTION_CAPTURE_IN_MINS.Equals(propertyName))
                 {
-                    PeriodicCollectionCaptureTriggerRule periodicCollectionCaptureTriggerRule3 = CollectionTracker.getPeriodicCollectionCaptureTriggerRule();
-                    if (periodicCollectionCaptureTriggerRule3 != null)
+                    PeriodicCollectionCaptureTriggerRule periodicCollectionCaptureTriggerRule = CollectionTracker.getPeriodicCollectionCaptureTriggerRule();
+                    if (periodicCollectionCaptureTriggerRule != null)
                     {
-                        periodicCollectionCaptureTriggerRule3.handlePropertyChange(propertyName, newPropertyValue);
+                        periodicCollectionCaptureTriggerRule.handlePropertyChange(propertyName, newPropertyValue);
                     }
                     else
                     {
