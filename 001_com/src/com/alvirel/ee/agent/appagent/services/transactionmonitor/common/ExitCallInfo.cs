@@ -69,24 +69,24 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         /// </summary>
         public virtual ADMap<string, string> getIdentifyingProperties()
         {
-            ADMap<string, string> aDMap = new ADHashMap<string, string>();
+            ADMap<string, string> copy = new ADHashMap<string, string>();
             if (identifyingProperties != null)
             {
-                aDMap.putAll(identifyingProperties);
+                copy.putAll(identifyingProperties);
             }
 
-            return aDMap;
+            return copy;
         }
 
         public virtual ADMap<string, string> getOptionalProperties()
         {
-            ADMap<string, string> aDMap = new ADHashMap<string, string>();
+            ADMap<string, string> copy = new ADHashMap<string, string>();
             if (optionalProperties != null)
             {
-                aDMap.putAll(optionalProperties);
+                copy.putAll(optionalProperties);
             }
 
-            return aDMap;
+            return copy;
         }
 
         public virtual string getDisplayName()
@@ -122,9 +122,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
             }
 
             ExitCallInfo exitCallInfo = (ExitCallInfo)o;
-            TransactionExitPointType? transactionExitPointType = exitPointType;
-            TransactionExitPointType? transactionExitPointType2 = exitCallInfo.exitPointType;
-            if (!((transactionExitPointType.GetValueOrDefault() == transactionExitPointType2.GetValueOrDefault()) && (transactionExitPointType.HasValue == transactionExitPointType2.HasValue)))
+            TransactionExitPointType? thisExitPointType = exitPointType;
+            TransactionExitPointType? otherExitPointType = exitCallInfo.exitPointType;
+            if (!((thisExitPointType.GetValueOrDefault() == otherExitPointType.GetValueOrDefault()) && (thisExitPointType.HasValue == otherExitPointType.HasValue)))
             {
                 return false;
             }

@@ -35,28 +35,28 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
 
         public virtual int getIdForName(string name)
         {
-            ADInteger aDInteger = nameToId.get(name);
-            if (aDInteger != null)
+            ADInteger id = nameToId.get(name);
+            if (id != null)
             {
-                return aDInteger.get();
+                return id.get();
             }
 
             // The id is taken before inserting the name. When another thread wins the race, the
             // counter is decremented again, but a number taken in between by a third thread can
             // still leave gaps or cause reuse.
-            aDInteger = new ADInteger(exitTypeNameCounter.getAndIncrement());
-            ADInteger aDInteger2 = nameToId.putIfAbsent(name, aDInteger);
-            if (aDInteger2 == null)
+            id = new ADInteger(exitTypeNameCounter.getAndIncrement());
+            ADInteger existingId = nameToId.putIfAbsent(name, id);
+            if (existingId == null)
             {
-                logger.Info($"Adding to Exit Type Mapping {aDInteger}, {name}");
+                logger.Info($"Adding to Exit Type Mapping {id}, {name}");
                 // The reverse entry is added after the forward one, so getNameForId can briefly
                 // return null for an id that has just been issued.
-                idToName.put(aDInteger, name);
-                return aDInteger.get();
+                idToName.put(id, name);
+                return id.get();
             }
 
             exitTypeNameCounter.decrementAndGet();
-            return aDInteger2.get();
+            return existingId.get();
         }
 
         public virtual string getNameForId(int id)

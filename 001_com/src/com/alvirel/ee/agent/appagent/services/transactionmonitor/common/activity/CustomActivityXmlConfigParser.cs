@@ -243,9 +243,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
     private static IList<StringMatch> parseExcludes(Element activitiesElem)
     {
       List<StringMatch> stringMatchList = new List<StringMatch>();
-      foreach (Element siblingsUnderWithName in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "excludes"))
+      foreach (Element excludesElem in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "excludes"))
       {
-        ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(siblingsUnderWithName);
+        ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(excludesElem);
         string filterValue = attributeMapForElement.get("filter-value");
         if (StringOperations.isNotEmpty(filterValue))
         {
@@ -271,9 +271,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
     private static IList<StringMatch> parseIncludes(Element activitiesElem)
     {
       List<StringMatch> stringMatchList = new List<StringMatch>();
-      foreach (Element siblingsUnderWithName in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "includes"))
+      foreach (Element includesElem in XMLParseUtility.getListOfDirectSiblingsUnderWithName(activitiesElem, "includes"))
       {
-        ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(siblingsUnderWithName);
+        ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(includesElem);
         string filterValue = attributeMapForElement.get("filter-value");
         if (StringOperations.isNotEmpty(filterValue))
         {
@@ -323,19 +323,19 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       // the identifier and exit-point setup entirely.
       if (!consumerConfiguration.isInProcess())
       {
-        Element elem = XMLParseUtility.getFirstDirectChildUnderWithName(producerElem, "identifiers");
-        List<MethodInvocationDataGathererConfig> list = new List<MethodInvocationDataGathererConfig>();
-        if (elem != null)
+        Element identifiersElem = XMLParseUtility.getFirstDirectChildUnderWithName(producerElem, "identifiers");
+        List<MethodInvocationDataGathererConfig> identifierConfigs = new List<MethodInvocationDataGathererConfig>();
+        if (identifiersElem != null)
         {
-          ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(elem);
+          ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(identifiersElem);
           consumerConfiguration.setUsePayloadForExitCallNaming(StringOperations.safeParseBoolean(attributeMapForElement.get("use-payload"), false));
-          List<Element> siblingsUnderWithName = XMLParseUtility.getListOfDirectSiblingsUnderWithName(elem, "identifier");
-          if (siblingsUnderWithName != null)
+          List<Element> identifierElems = XMLParseUtility.getListOfDirectSiblingsUnderWithName(identifiersElem, "identifier");
+          if (identifierElems != null)
           {
-            foreach (Element identifierElem in siblingsUnderWithName)
+            foreach (Element identifierElem in identifierElems)
             {
               MethodInvocationDataGathererConfig invocationDataGathererConfig = CustomActivityXmlConfigParser.parseDataGathererConfig(identifierElem);
-              list.Add(invocationDataGathererConfig);
+              identifierConfigs.Add(invocationDataGathererConfig);
             }
           }
         }
@@ -343,15 +343,15 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
         // generated CustomExitPointDefinition. Both paths require at least one <identifier>.
         if (consumerConfiguration.isSplitExit())
         {
-          if (list.Count == 0)
+          if (identifierConfigs.Count == 0)
             throw new InvalidActivityXmlConfigException("<identifiers> cannot be empty when [splitExit=true]");
-          consumerConfiguration.setExitIdentifiers(CollectionHelper.collectionToArray<MethodInvocationDataGathererConfig>((ICollection<MethodInvocationDataGathererConfig>) list, new MethodInvocationDataGathererConfig[list.Count]));
+          consumerConfiguration.setExitIdentifiers(CollectionHelper.collectionToArray<MethodInvocationDataGathererConfig>((ICollection<MethodInvocationDataGathererConfig>) identifierConfigs, new MethodInvocationDataGathererConfig[identifierConfigs.Count]));
         }
         else
         {
-          if (list.Count == 0)
+          if (identifierConfigs.Count == 0)
             throw new InvalidActivityXmlConfigException("<identifiers> cannot be empty for a CustomExitPointDefinition");
-          CustomExitPointDefinition exitPointDef = CustomActivityXmlConfigParser.createCustomExitPointDef(consumerConfiguration, (IList<MethodInvocationDataGathererConfig>) list);
+          CustomExitPointDefinition exitPointDef = CustomActivityXmlConfigParser.createCustomExitPointDef(consumerConfiguration, (IList<MethodInvocationDataGathererConfig>) identifierConfigs);
           consumerConfiguration.setExitPointDefinition(exitPointDef);
         }
       }
@@ -525,10 +525,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       List<MethodInvocationDataMatchCondition> dataMatchConditionList = new List<MethodInvocationDataMatchCondition>();
       // A validator with a match-type becomes a data match condition. Otherwise a class-match-type
       // makes a class condition. A validator with neither is skipped silently.
-      List<Element> siblingsUnderWithName = XMLParseUtility.getListOfDirectSiblingsUnderWithName(validatorConfigElem, "validator");
-      if (siblingsUnderWithName != null)
+      List<Element> validatorElems = XMLParseUtility.getListOfDirectSiblingsUnderWithName(validatorConfigElem, "validator");
+      if (validatorElems != null)
       {
-        foreach (Element dataMatchConditionElem in siblingsUnderWithName)
+        foreach (Element dataMatchConditionElem in validatorElems)
         {
           MethodInvocationDataMatchCondition dataMatchCondition = new MethodInvocationDataMatchCondition();
           ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(dataMatchConditionElem);
@@ -570,10 +570,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activ
       Element namingConfigElem)
     {
       List<CustomActivityNamingRule> customActivityNamingRuleList = new List<CustomActivityNamingRule>();
-      List<Element> siblingsUnderWithName = XMLParseUtility.getListOfDirectSiblingsUnderWithName(namingConfigElem, "naming-rule");
-      if (siblingsUnderWithName != null)
+      List<Element> ruleElems = XMLParseUtility.getListOfDirectSiblingsUnderWithName(namingConfigElem, "naming-rule");
+      if (ruleElems != null)
       {
-        foreach (Element ruleElem in siblingsUnderWithName)
+        foreach (Element ruleElem in ruleElems)
         {
           CustomActivityNamingRule namingRule = new CustomActivityNamingRule();
           ADMap<string, string> attributeMapForElement = XMLParseUtility.getAttributeMapForElement(ruleElem);

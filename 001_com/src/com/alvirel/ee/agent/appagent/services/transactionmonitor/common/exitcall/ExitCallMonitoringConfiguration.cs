@@ -368,15 +368,15 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
 						IList<string> customExitPointNames = getCustomExitPointNames(token);
-						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
+						ADHashSet<string> customNames = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
-							aDHashSet.add(item);
+							customNames.add(item);
 						}
 						// A later custom token replaces the set from an earlier one instead of
 						// merging into it. The new set is filled completely before it is published
 						// through the volatile field.
-						disableCustomCorrelationTypes = aDHashSet;
+						disableCustomCorrelationTypes = customNames;
 						logger.Info($"Custom Exit call Correlation disabled for {disableCustomCorrelationTypes}");
 					}
 					else
@@ -480,12 +480,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
 						IList<string> customExitPointNames = getCustomExitPointNames(token);
-						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
+						ADHashSet<string> customNames = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
-							aDHashSet.add(item);
+							customNames.add(item);
 						}
-						disableCustomMonitoringTypes = aDHashSet;
+						disableCustomMonitoringTypes = customNames;
 						logger.Info($"Custom Exit call Monitoring disabled for {disableCustomMonitoringTypes}");
 					}
 					else
@@ -572,12 +572,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 					if (token.StartsWith(CUSTOM_EXIT_INITIAL))
 					{
 						IList<string> customExitPointNames = getCustomExitPointNames(token);
-						ADHashSet<string> aDHashSet = new ADHashSet<string>(customExitPointNames.Count);
+						ADHashSet<string> customNames = new ADHashSet<string>(customExitPointNames.Count);
 						foreach (string item in customExitPointNames)
 						{
-							aDHashSet.add(item);
+							customNames.add(item);
 						}
-						disableCustomSnapshotsTypes = aDHashSet;
+						disableCustomSnapshotsTypes = customNames;
 						logger.Info($"Custom Exit call Snapshots disabled for {disableCustomSnapshotsTypes}");
 					}
 					else
