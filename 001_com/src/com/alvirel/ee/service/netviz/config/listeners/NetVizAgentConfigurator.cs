@@ -61,10 +61,10 @@ namespace com.alvirel.ee.service.netviz.config.listeners
 					catch (NetVizAgentException ex)
 					{
 						NetVizAgentConfigurator.log.Warn($"NetViz: error [{ex.Message}] while configuring [{configAction}] agent");
-						NetVizAgentConfigActionStatus netVizAgentConfigActionStatus2 = new NetVizAgentConfigActionStatus();
-						netVizAgentConfigActionStatus2.setErrorMessage("Failed to apply configuration on netviz-agent");
-						netVizAgentConfigActionStatus2.setNetVizAgentConfigActionState(new NetVizAgentConfigActionState?(NetVizAgentConfigActionState.FAILURE));
-						completedConfigActionStatus.put(new long?(configAction.getConfigActionId()), netVizAgentConfigActionStatus2);
+						NetVizAgentConfigActionStatus failureStatus = new NetVizAgentConfigActionStatus();
+						failureStatus.setErrorMessage("Failed to apply configuration on netviz-agent");
+						failureStatus.setNetVizAgentConfigActionState(new NetVizAgentConfigActionState?(NetVizAgentConfigActionState.FAILURE));
+						completedConfigActionStatus.put(new long?(configAction.getConfigActionId()), failureStatus);
 					}
 				}
 			}

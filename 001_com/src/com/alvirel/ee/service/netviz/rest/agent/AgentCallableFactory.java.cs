@@ -87,8 +87,8 @@ namespace com.alvirel.ee.service.netviz.rest.agent
 			{
 				// Convert.ToInt64 throws FormatException for non-numeric text and
 				// OverflowException past the long range, before any task is made.
-				long eventTimestampInSecs1 = Convert.ToInt64(eventTimestampInSecs);
-				return new EventsCallable(netvizAgentRequest, appNodePid, eventTimestampInSecs1);
+				long parsedTimestampInSecs = Convert.ToInt64(eventTimestampInSecs);
+				return new EventsCallable(netvizAgentRequest, appNodePid, parsedTimestampInSecs);
 			}
 
 			return null;

@@ -71,8 +71,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.serviceendpo
 		// it is the wrapped one.
 		if (other is ServiceEndpointDefinitionAdapter)
 		{
-		  ServiceEndpointDefinitionAdapter other2 = (ServiceEndpointDefinitionAdapter)other;
-		  return @delegate.Equals(other2.@delegate);
+		  ServiceEndpointDefinitionAdapter otherAdapter = (ServiceEndpointDefinitionAdapter)other;
+		  return @delegate.Equals(otherAdapter.@delegate);
 		}
 		return false;
 	  }

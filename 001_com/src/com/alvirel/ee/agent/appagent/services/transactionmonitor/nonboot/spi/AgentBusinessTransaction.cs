@@ -215,12 +215,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi
 		public virtual void setDataGatherers(long[] dataGatherers)
 		{
 			this.dataGatherers = dataGatherers;
-			ADHashSet<long?> dataGathererSet1 = new ADHashSet<long?>();
+			ADHashSet<long?> gathererIdSet = new ADHashSet<long?>();
 			for (int i = 0; dataGatherers != null && i < dataGatherers.Length; i++)
 			{
-				dataGathererSet1.add(dataGatherers[i]);
+				gathererIdSet.add(dataGatherers[i]);
 			}
-			this.dataGathererSet = dataGathererSet1;
+			this.dataGathererSet = gathererIdSet;
 		}
 
 		/// <summary>
