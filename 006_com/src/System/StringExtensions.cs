@@ -31,8 +31,8 @@ namespace System
             }
 
             int matchLength;
-            int num = FindReplacementMatch(text, oldValue, 0, comparisonType, out matchLength);
-            if (num < 0)
+            int matchIndex = FindReplacementMatch(text, oldValue, 0, comparisonType, out matchLength);
+            if (matchIndex < 0)
             {
                 return text;
             }
@@ -45,31 +45,31 @@ namespace System
             }
 
             // A null newValue removes each match.
-            string text2 = newValue ?? string.Empty;
+            string replacement = newValue ?? string.Empty;
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(text.Length);
-            int num2 = 0;
+            int copyStart = 0;
             do
             {
-                stringBuilder.Append(text, num2, num - num2);
-                stringBuilder.Append(text2);
+                stringBuilder.Append(text, copyStart, matchIndex - copyStart);
+                stringBuilder.Append(replacement);
                 // The search resumes after the matched span, so inserted text is never searched
                 // again and overlapping matches are skipped: "aaa" with "aa" replaced by "b" gives
                 // "ba".
-                num2 = num + matchLength;
-                num = FindReplacementMatch(text, oldValue, num2, comparisonType, out matchLength);
+                copyStart = matchIndex + matchLength;
+                matchIndex = FindReplacementMatch(text, oldValue, copyStart, comparisonType, out matchLength);
             }
-            while (num >= 0);
-            stringBuilder.Append(text, num2, text.Length - num2);
+            while (matchIndex >= 0);
+            stringBuilder.Append(text, copyStart, text.Length - copyStart);
             return stringBuilder.ToString();
         }
 
         private static int FindReplacementMatch(string text, string oldValue, int startIndex, StringComparison comparisonType, out int matchLength)
         {
-            int num = text.IndexOf(oldValue, startIndex, comparisonType);
-            if (num >= 0)
+            int matchIndex = text.IndexOf(oldValue, startIndex, comparisonType);
+            if (matchIndex >= 0)
             {
-                matchLength = GetReplacementMatchLength(text, oldValue, num, comparisonType);
-                return num;
+                matchLength = GetReplacementMatchLength(text, oldValue, matchIndex, comparisonType);
+                return matchIndex;
             }
             matchLength = 0;
             return -1;
