@@ -167,17 +167,17 @@ public class MultiAppWideConfigXmlConverter :RESTTagNames
         destElement.appendChild(listElem);
         if (objArray != null)
         {
-            foreach (Object obj in objArray)
+            foreach (Object entry in objArray)
             {
-                addItem(writer, listElem, obj);
+                addItem(writer, listElem, entry);
             }
         }
     }
 
-    private static void addItem(XMLWriter writer, Element newElem, Object obj)
+    private static void addItem(XMLWriter writer, Element newElem, Object entry)
     {
         Element item = writer.createElement(ITEM);
-        item.setAttribute(VALUE, obj.ToString());
+        item.setAttribute(VALUE, entry.ToString());
         newElem.appendChild(item);
     }
 

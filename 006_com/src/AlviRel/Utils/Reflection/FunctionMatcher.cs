@@ -60,15 +60,15 @@ namespace AlviRel.Utils.Reflection
             {
                 return false;
             }
-            int num = 0;
+            int requiredCount = 0;
             foreach (ParameterInfo parameterInfo in parameters)
             {
                 if (!parameterInfo.IsOut && !parameterInfo.IsOptional)
                 {
-                    num++;
+                    requiredCount++;
                 }
             }
-            if (_args.Length < num)
+            if (_args.Length < requiredCount)
             {
                 return false;
             }

@@ -170,14 +170,14 @@ namespace AlviRel.Common.Utilities.Reflection
         {
             // A weak reflected object may already have lost its target, which is handled the same
             // way as a null argument.
-            var obj = reflectedObject == null ? null : reflectedObject.Object;
-            if (obj == null)
+            var objectToWrap = reflectedObject == null ? null : reflectedObject.Object;
+            if (objectToWrap == null)
             {
                 return Reflector<TOwner, TWrapper>.Null;
             }
             // The existing owner delegate is reused, so the new wrapper keeps the source wrapper's
             // strong or weak mode.
-            return new Reflector<TOwner, TWrapper>(reflectedObject, EnsureCompatibleDelegate(obj));
+            return new Reflector<TOwner, TWrapper>(reflectedObject, EnsureCompatibleDelegate(objectToWrap));
         }
 
         /// <summary>
