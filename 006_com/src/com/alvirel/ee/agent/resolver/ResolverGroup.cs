@@ -310,22 +310,21 @@ namespace com.alvirel.ee.agent.resolver
 			// that earlier ones left empty.
 			if ((resolver is IAgentAccountInfoResolver) && resolver.resolutionSucceeded())
 			{
-				Object obj = ((IAgentAccountInfoResolver)resolver).getAgentAccountInfo();
+				AgentAccountInfo accountInfo = ((IAgentAccountInfoResolver)resolver).getAgentAccountInfo();
 				if (this.outcome.accountInfo == null)
 				{
-					this.outcome.accountInfo = (AgentAccountInfo)obj;
+					this.outcome.accountInfo = accountInfo;
 				}
 				else
 				{
-					this.outcome.accountInfo.merge((AgentAccountInfo)obj);
+					this.outcome.accountInfo.merge(accountInfo);
 				}
 			}
 			// Registration info, host identifier and IP addresses keep the first successful value;
 			// later successes are ignored.
 			if ((resolver is IAgentRegistrationInfoResolver) && !resolvedAgentRegistrationInfo() && resolver.resolutionSucceeded())
 			{
-				Object obj = ((IAgentRegistrationInfoResolver)resolver).getAgentRegistrationInfo();
-				this.outcome.agentRegistrationInfo = (AgentRegistrationInfo)obj;
+				this.outcome.agentRegistrationInfo = ((IAgentRegistrationInfoResolver)resolver).getAgentRegistrationInfo();
 			}
 			// A success returning null leaves the identifier unresolved, so a later resolver can
 			// still set it.

@@ -73,8 +73,8 @@ namespace com.alvirel.ee.agent.util.javalang
             {
                 return false;
             }
-            var obj = (ADInteger)@object;
-            return _value.val == obj._value.val;
+            var other = (ADInteger)@object;
+            return _value.val == other._value.val;
         }
 
         public override int GetHashCode()

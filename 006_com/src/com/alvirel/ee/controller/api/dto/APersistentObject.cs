@@ -102,9 +102,9 @@ public abstract class APersistentObject : RalbevelSerializable
     public static int calculateHashCode(params object[] hashCodeArgs)
     {
         int result = 17;
-        foreach (object obj in hashCodeArgs)
-            if (obj != null)
-                result = 37 * result + obj.GetHashCode();
+        foreach (object arg in hashCodeArgs)
+            if (arg != null)
+                result = 37 * result + arg.GetHashCode();
         return result;
     }
 

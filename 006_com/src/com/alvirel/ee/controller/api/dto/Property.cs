@@ -212,14 +212,14 @@ namespace com.alvirel.ee.controller.api.dto
             // A null input gives an empty array rather than null.
             if (properties == null) return new PropertyDefinition[0];
 
-            PropertyDefinition[] array = new PropertyDefinition[properties.Length];
+            PropertyDefinition[] definitions = new PropertyDefinition[properties.Length];
             int i = 0;
             foreach (Property property in properties)
             {
-                array[i++] = property.getDefinition();
+                definitions[i++] = property.getDefinition();
             }
 
-            return array;
+            return definitions;
         }
     }
 }
