@@ -122,14 +122,14 @@ namespace com.alvirel.ee.events.translate
             eventDetailsMap.put(EVENT_KEY_SCOPE_TYPE, EnumHelper.getName<EntityType>((int) scopeEntityDefinition.getEntityType().Value, scopeEntityDefinition.getEntityType()));
             eventDetailsMap.put(EVENT_KEY_SCOPE_ID, System.Convert.ToString(scopeEntityDefinition.getEntityId()));
 
-            int num = 1;
+            int conditionNumber = 1;
             // With null or no conditions, no per-condition keys and no count key are written, and
             // the decoder then leaves the conditions unset.
             if (conditions != null && conditions.Length != 0)
             {
                 foreach (TriggeredCondition triggeredCondition in conditions)
                 {
-                    string conditionKeyPrefix = num + ":";
+                    string conditionKeyPrefix = conditionNumber + ":";
 
                     eventDetailsMap.put(conditionKeyPrefix + EVENT_KEY_CONDITION_NAME, triggeredCondition.getConditionName());
                     eventDetailsMap.put(conditionKeyPrefix + EVENT_KEY_CONDITION_ID, System.Convert.ToString(triggeredCondition.getConditionId()));
@@ -139,7 +139,7 @@ namespace com.alvirel.ee.events.translate
                     eventDetailsMap.put(conditionKeyPrefix + EVENT_KEY_VALUE_FUNCTION, EnumHelper.getName((int) triggeredCondition.getValueFunction().getType().Value, triggeredCondition.getValueFunction().getType()));
                     eventDetailsMap.put(conditionKeyPrefix + EVENT_KEY_THRESHOLD_VALUE, System.Convert.ToString(triggeredCondition.getThresholdValue()));
                     eventDetailsMap.put(conditionKeyPrefix + EVENT_KEY_OBSERVED_VALUE, System.Convert.ToString(triggeredCondition.getObservedValue()));
-                    ++num;
+                    ++conditionNumber;
                 }
 
                 // The count is written after the loop and equals the number of prefixed groups, 1

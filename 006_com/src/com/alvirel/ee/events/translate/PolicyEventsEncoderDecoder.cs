@@ -72,10 +72,10 @@ namespace com.alvirel.ee.events.translate
 			}
 			// A missing count or a count of "0" leaves the conditions unset rather than an empty
 			// array. A non-numeric count throws.
-			string num1 = eventDetailsMap.get(EVENT_KEY_NUM_CONDITIONS);
-			if (num1 != null && Convert.ToInt32(num1) != 0)
+			string conditionCount = eventDetailsMap.get(EVENT_KEY_NUM_CONDITIONS);
+			if (conditionCount != null && Convert.ToInt32(conditionCount) != 0)
 			{
-				TriggeredCondition[] conditionValues = new TriggeredCondition[Convert.ToInt32(num1)];
+				TriggeredCondition[] conditionValues = new TriggeredCondition[Convert.ToInt32(conditionCount)];
 				for (int i = 0;i < conditionValues.Length; i++)
 				{
 					TriggeredCondition triggeredCondition = new TriggeredCondition();

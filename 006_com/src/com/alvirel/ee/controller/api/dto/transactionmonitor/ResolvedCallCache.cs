@@ -60,10 +60,10 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       lock (resolvedCallOneStringCache)
       {
         List<ResolvedCall> list = resolvedCallOneStringCache;
-        int num = list.Count;
+        int count = list.Count;
         // Takes from the end of the list so the removal shifts no elements; an empty pool falls
         // back to a new record sized for one name.
-        resolvedCall = num == 0 ? new ResolvedCall(1) : CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = count == 0 ? new ResolvedCall(1) : CollectionHelper.removeAt(list, count - 1);
       }
       // Setting values happens outside the lock, since the record has already left the shared pool
       // and no other caller can reach it.
@@ -83,9 +83,9 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       lock (resolvedCallTwoStringCache)
       {
         List<ResolvedCall> list = resolvedCallTwoStringCache;
-        int num = list.Count;
+        int count = list.Count;
         // Same pattern as the one-name pool, sized for two names.
-        resolvedCall = num == 0 ? new ResolvedCall(2) : CollectionHelper.removeAt(list, num - 1);
+        resolvedCall = count == 0 ? new ResolvedCall(2) : CollectionHelper.removeAt(list, count - 1);
       }
       resolvedCall.twoStringSet(s1, s2, callType);
       return resolvedCall;
@@ -104,8 +104,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       lock (resolvedCallThreeStringCache)
       {
         List<ResolvedCall> list = resolvedCallThreeStringCache;
-        int num = list.Count;
-        resolvedCall = num == 0 ? new ResolvedCall(3) : CollectionHelper.removeAt(list, num - 1);
+        int count = list.Count;
+        resolvedCall = count == 0 ? new ResolvedCall(3) : CollectionHelper.removeAt(list, count - 1);
       }
       resolvedCall.threeStringSet(s1, s2, s3, callType);
       return resolvedCall;
@@ -125,8 +125,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
       lock (resolvedCallFourStringCache)
       {
         List<ResolvedCall> list = resolvedCallFourStringCache;
-        int num = list.Count;
-        resolvedCall = num == 0 ? new ResolvedCall(4) : CollectionHelper.removeAt(list, num - 1);
+        int count = list.Count;
+        resolvedCall = count == 0 ? new ResolvedCall(4) : CollectionHelper.removeAt(list, count - 1);
       }
       resolvedCall.fourStringSet(s1, s2, s3, s4, callType);
       return resolvedCall;

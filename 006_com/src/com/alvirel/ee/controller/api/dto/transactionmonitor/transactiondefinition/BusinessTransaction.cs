@@ -224,13 +224,13 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         /// </summary>
         public override int GetHashCode()
         {
-            int num = 17;
-            num = 37 * num + this.internalName.GetHashCode();
+            int hash = 17;
+            hash = 37 * hash + this.internalName.GetHashCode();
             // A Nullable with no value hashes to 0 here.
-            num = 37 * num + this.entryPointType.GetHashCode();
-            num = 37 * num + (this.entryPointTypeString != null ? this.entryPointTypeString.GetHashCode() : 0);
-            num = 37 * num + Convert.ToInt64(this.componentId).GetHashCode();
-            return num;
+            hash = 37 * hash + this.entryPointType.GetHashCode();
+            hash = 37 * hash + (this.entryPointTypeString != null ? this.entryPointTypeString.GetHashCode() : 0);
+            hash = 37 * hash + Convert.ToInt64(this.componentId).GetHashCode();
+            return hash;
         }
 
         /// <summary>

@@ -184,13 +184,13 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
         /// </summary>
         public override int GetHashCode()
         {
-            int num = this.enabled ? 1 : 0;
-            num = 31 * num + ((this.namingScheme != null) ? this.namingScheme.GetHashCode() : 0);
-            num = 31 * num + ArrayUtils.getHashCode<ExcludeRule>(this.excludes);
-            num = 31 * num + (this.discoveryResolution.HasValue ? this.discoveryResolution.GetHashCode() : 0);
-            num = 31 * num + ((this.namingSchemeProperties != null) ? this.namingSchemeProperties.GetHashCode() : 0);
-            num = 31 * num + ((this.namingConfig != null) ? this.namingConfig.GetHashCode() : 0);
-            return num;
+            int hash = this.enabled ? 1 : 0;
+            hash = 31 * hash + ((this.namingScheme != null) ? this.namingScheme.GetHashCode() : 0);
+            hash = 31 * hash + ArrayUtils.getHashCode<ExcludeRule>(this.excludes);
+            hash = 31 * hash + (this.discoveryResolution.HasValue ? this.discoveryResolution.GetHashCode() : 0);
+            hash = 31 * hash + ((this.namingSchemeProperties != null) ? this.namingSchemeProperties.GetHashCode() : 0);
+            hash = 31 * hash + ((this.namingConfig != null) ? this.namingConfig.GetHashCode() : 0);
+            return hash;
         }
     }
 }
