@@ -86,14 +86,14 @@ namespace com.alvirel.ee.rest.controller.request
 						{
 							string name = nestedEntry.Key;
 							long? id = null;
-							LongPB value1 = ProtobufPayload.SafeConvertEntryValue<LongPB>(LongPB.Parser, nestedEntry
+							LongPB idValue = ProtobufPayload.SafeConvertEntryValue<LongPB>(LongPB.Parser, nestedEntry
 								);
 							// Zero and a missing value are treated alike: the name is still
 							// recorded, but with a null id. For example, an entry "x" carrying 0
 							// ends up as x -> null.
-							if (value1 != null && value1.Entry != 0)
+							if (idValue != null && idValue.Entry != 0)
 							{
-								id = System.Convert.ToInt64(value1.Entry);
+								id = System.Convert.ToInt64(idValue.Entry);
 							}
 							value.Add(name, id);
 						}
@@ -173,21 +173,21 @@ namespace com.alvirel.ee.rest.controller.request
 				javaResolutionInfo.setExitPointSubtype(resolutionInfo.ExitPointSubtype);
 				javaResolutionInfo.setDoNotResolve(resolutionInfo.DoNotResolve);
 				javaResolutionInfo.setDoNotResolveReason(resolutionInfo.DoNotResolveReason);
-				List<NameValuePair> list1 = new List<NameValuePair>();
-				ProtobufPayloadHelper.Convert(list1, resolutionInfo.Properties);
-				javaResolutionInfo.setProperties(list1.ToArray());
+				List<NameValuePair> properties = new List<NameValuePair>();
+				ProtobufPayloadHelper.Convert(properties, resolutionInfo.Properties);
+				javaResolutionInfo.setProperties(properties.ToArray());
 				info.setResolutionInfo(javaResolutionInfo);
 			}
-			List<NameValuePair> list2 = new List<NameValuePair>();
-			ProtobufPayloadHelper.Convert(list2, pbUnresolvedBackendCallInfo.MetaInfo);
-			info.setMetaInfo(list2.ToArray());
+			List<NameValuePair> metaInfo = new List<NameValuePair>();
+			ProtobufPayloadHelper.Convert(metaInfo, pbUnresolvedBackendCallInfo.MetaInfo);
+			info.setMetaInfo(metaInfo.ToArray());
 			info.setApplicationId(pbUnresolvedBackendCallInfo.ApplicationId);
 			info.setCreatedOn(pbUnresolvedBackendCallInfo.CreatedOn);
 			info.setDisplayName(pbUnresolvedBackendCallInfo.DisplayName);
-			List<NameValuePair> list = new List<NameValuePair>();
-			ProtobufPayloadHelper.Convert(list, pbUnresolvedBackendCallInfo.VisualizationProperties
+			List<NameValuePair> visualizationProperties = new List<NameValuePair>();
+			ProtobufPayloadHelper.Convert(visualizationProperties, pbUnresolvedBackendCallInfo.VisualizationProperties
 				);
-			info.setVisualizationProperties(list.ToArray());
+			info.setVisualizationProperties(visualizationProperties.ToArray());
 			info.setApplicationComponentNodeId(pbUnresolvedBackendCallInfo.ApplicationComponentNodeId);
 			info.setApplicationComponentId(pbUnresolvedBackendCallInfo.ApplicationComponentId
 				);
@@ -231,15 +231,15 @@ namespace com.alvirel.ee.rest.controller.request
 					javaResolutionInfo.setExitPointSubtype(resolutionInfo.ExitPointSubtype);
 					javaResolutionInfo.setDoNotResolve(resolutionInfo.DoNotResolve);
 					javaResolutionInfo.setDoNotResolveReason(resolutionInfo.DoNotResolveReason);
-					NameValuePair[] list2 = new NameValuePair[resolutionInfo.Properties.Count];
+					NameValuePair[] properties = new NameValuePair[resolutionInfo.Properties.Count];
 					for (int i = 0; i < resolutionInfo.Properties.Count; i++)
 					{
 						NameValuePair pair = new NameValuePair();
 						pair.setName(resolutionInfo.Properties[i].Name);
 						pair.setValue(resolutionInfo.Properties[i].Value);
-						list2[i] = pair;
+						properties[i] = pair;
 					}
-					javaResolutionInfo.setProperties(list2);				
+					javaResolutionInfo.setProperties(properties);				
 				}
 				// The indexer is used, so a repeated id keeps the last entry.
 				map[id] = javaResolutionInfo;
