@@ -50,8 +50,7 @@ namespace AlviRel.Agent
 		public override int GetHashCode()
 		{
 			// Throws if method is null, because the constructor accepts null without checking.
-			int result = method.GetHashCode();
-            return result;
+			return method.GetHashCode();
 		}
 
         /// <summary>

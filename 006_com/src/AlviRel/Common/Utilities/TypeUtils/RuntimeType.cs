@@ -66,8 +66,7 @@ public sealed class RuntimeType
 
     private static string GetFullGenericName(RuntimeTypeName genericTypeName, RuntimeType[] genericTypeArguments)
     {
-        string fullName = genericTypeName.FullName + "<" + string.Join(", ", genericTypeArguments.Select(a => a.TypeNameAsGenericArgument).ToArray()) + ">";
-        return fullName;
+        return genericTypeName.FullName + "<" + string.Join(", ", genericTypeArguments.Select(a => a.TypeNameAsGenericArgument).ToArray()) + ">";
     }
 
     private static string TrimGenericArgument(string argument)

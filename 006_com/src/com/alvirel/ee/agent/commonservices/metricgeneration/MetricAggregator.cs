@@ -132,8 +132,7 @@ namespace com.alvirel.ee.agent.commonservices.metricgeneration
 		{
 			long actualTimestamp = cachedSkewSnapshot.adjustForSkew(timeMillis);
 			long adjustedTimestamp = actualTimestamp - METRIC_TIMESTAMP_ADJUSTMENT_FACTOR;
-			DateTime timestamp = ClockUtilsHelper.getDateRoundedToMinute(adjustedTimestamp);
-			return timestamp;
+			return ClockUtilsHelper.getDateRoundedToMinute(adjustedTimestamp);
 		}
 
 		internal virtual DateTime nextTimeslice()

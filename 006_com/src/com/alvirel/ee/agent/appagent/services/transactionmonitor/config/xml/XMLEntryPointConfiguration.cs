@@ -33,8 +33,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.config.xml
         public virtual EntryPointConfigurationType? getType()
         {
             // Always XML for this class. The nullable type is what the interface signature uses.
-            EntryPointConfigurationType? type = EntryPointConfigurationType.XML;
-            return type;
+            return EntryPointConfigurationType.XML;
         }
     }
 }
