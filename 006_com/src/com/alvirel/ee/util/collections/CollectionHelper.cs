@@ -346,9 +346,9 @@ namespace com.alvirel.ee.util.collections
                 return 0;
             }
 
-            foreach (Object obj in collection)
+            foreach (Object element in collection)
             {
-                result = 31 * result + ((obj == null) ? 0 : obj.GetHashCode());
+                result = 31 * result + ((element == null) ? 0 : element.GetHashCode());
             }
             return result;
         }

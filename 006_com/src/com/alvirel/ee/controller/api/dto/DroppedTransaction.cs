@@ -83,9 +83,9 @@ namespace com.alvirel.ee.controller.api.dto
 			string[] s = StringRegexOperations.Split(value, ";");
 			if (s.Length == 2)
 			{
-				DroppedTransaction value0 = new DroppedTransaction(name, EnumHelper.getEnum<BusinessTransactionType>(typeof(BusinessTransactionType), s[0]));
-				value0.count.set(System.Convert.ToInt32(s[1]));
-				return value0;
+				DroppedTransaction droppedTransaction = new DroppedTransaction(name, EnumHelper.getEnum<BusinessTransactionType>(typeof(BusinessTransactionType), s[0]));
+				droppedTransaction.count.set(System.Convert.ToInt32(s[1]));
+				return droppedTransaction;
 			}
 			else
 			{

@@ -331,22 +331,22 @@ namespace com.alvirel.ee.rest.controller.request
             buffer.Append("ExitCallInfo {");
             // This can decompress the payload, so the ToString call itself may be expensive. The
             // getter never returns null, so the check below always passes.
-            var javatemp0 = getResolutionInfo();
-            if (javatemp0 != null)
+            var resolutionInfos = getResolutionInfo();
+            if (resolutionInfos != null)
             {
                 buffer.Append("resolutionInfo (backend id, component id, resolution info)={");
-                foreach (UnresolvedBackendCallInfo info in javatemp0)
+                foreach (UnresolvedBackendCallInfo info in resolutionInfos)
                 {
                     buffer.Append('(').Append(info.getId()).Append(',').Append(info.getApplicationComponentId()).Append(',').Append((object)info.getResolutionInfo()).Append(") ");
                 }
                 buffer.Append('}');
             }
 
-            var javatemp1 = getCrossAppResolutionInfo();
-            if (javatemp1 != null)
+            var crossAppResolutionInfos = getCrossAppResolutionInfo();
+            if (crossAppResolutionInfos != null)
             {
                 buffer.Append("cross-app resolutionInfo (backend id, destination application id, resolution info)={");
-                foreach (UnresolvedBackendCallInfo info in javatemp1)
+                foreach (UnresolvedBackendCallInfo info in crossAppResolutionInfos)
                 {
                     buffer.Append('(').Append(info.getId()).Append(',').Append(info.getDestinationApplicationId()).Append(',').Append((object)info.getResolutionInfo()).Append(") ");
                 }
