@@ -340,10 +340,10 @@ namespace AlviRel.Controller_api.Communication.Http
                 }
 
                 var trustedCertificates = string.Empty;
-                var enumerator = _trustedCertificates.GetEnumerator();
-                while (enumerator.MoveNext())
+                var trustedCertificateEnumerator = _trustedCertificates.GetEnumerator();
+                while (trustedCertificateEnumerator.MoveNext())
                 {
-                    var c = enumerator.Current;
+                    var c = trustedCertificateEnumerator.Current;
 
                     trustedCertificates += ("\n" + c.Subject);
                 }
@@ -366,10 +366,10 @@ namespace AlviRel.Controller_api.Communication.Http
             {
                 var chainElement = chainElements.Current;
 
-                var enumerator = collection.GetEnumerator();
-                while (enumerator.MoveNext())
+                var trustedCertificateEnumerator = collection.GetEnumerator();
+                while (trustedCertificateEnumerator.MoveNext())
                 {
-                    var trustedCertificate = enumerator.Current;
+                    var trustedCertificate = trustedCertificateEnumerator.Current;
 
                     // Public keys are compared instead of whole certificates, so a reissued
                     // certificate with the same key still matches.
