@@ -100,62 +100,62 @@ using com.alvirel.ee.util.spi;
 			XmlElement root = Payload.CreateElement("request");
 			Payload.AppendChild(root);
 
-			XmlElement element1 = Payload.CreateElement("agent-type");
-			element1.AppendChild(Payload.CreateTextNode("DOT_NET_MACHINE_AGENT"));
-			root.AppendChild(element1);
+			XmlElement agentTypeElement = Payload.CreateElement("agent-type");
+			agentTypeElement.AppendChild(Payload.CreateTextNode("DOT_NET_MACHINE_AGENT"));
+			root.AppendChild(agentTypeElement);
 
-			XmlElement element11 = Payload.CreateElement("agent-version");
-			element11.AppendChild(Payload.CreateTextNode(getAgentVersion()));
-			root.AppendChild(element11);
+			XmlElement agentVersionElement = Payload.CreateElement("agent-version");
+			agentVersionElement.AppendChild(Payload.CreateTextNode(getAgentVersion()));
+			root.AppendChild(agentVersionElement);
 
-			XmlElement element15 = Payload.CreateElement("number-of-license-units");
-			element15.AppendChild(Payload.CreateTextNode("1"));
-			root.AppendChild(element15);
+			XmlElement licenseUnitsElement = Payload.CreateElement("number-of-license-units");
+			licenseUnitsElement.AppendChild(Payload.CreateTextNode("1"));
+			root.AppendChild(licenseUnitsElement);
 					
-			XmlElement element2 = Payload.CreateElement("jvm-args");
-			element2.AppendChild(Payload.CreateTextNode(Environment.CommandLine));
-			root.AppendChild(element2);
+			XmlElement jvmArgsElement = Payload.CreateElement("jvm-args");
+			jvmArgsElement.AppendChild(Payload.CreateTextNode(Environment.CommandLine));
+			root.AppendChild(jvmArgsElement);
 			
-			XmlElement element3 = Payload.CreateElement("jvm-info");
+			XmlElement jvmInfoElement = Payload.CreateElement("jvm-info");
 			// The jvm-info text is pipe-separated key=value pairs, for example
 			// "clr.version=4.0.30319.42000|agent.version.assemblyversion=...|agent.version.fileversion=...",
 			// followed by the release key text with no separator added here.
-			element3.AppendChild(Payload.CreateTextNode("clr.version=" + getJVMInfo() + "|agent.version.assemblyversion=" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version + "|agent.version.fileversion=" + getAgentVersion() + Version.ConfigurationReleaseKeyText));
-			root.AppendChild(element3);
-			XmlElement element4 = Payload.CreateElement("unique-host-identifier");
-			element4.AppendChild(Payload.CreateTextNode(getUniqueHostInformation()));
-			root.AppendChild(element4);
+			jvmInfoElement.AppendChild(Payload.CreateTextNode("clr.version=" + getJVMInfo() + "|agent.version.assemblyversion=" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version + "|agent.version.fileversion=" + getAgentVersion() + Version.ConfigurationReleaseKeyText));
+			root.AppendChild(jvmInfoElement);
+			XmlElement hostIdentifierElement = Payload.CreateElement("unique-host-identifier");
+			hostIdentifierElement.AppendChild(Payload.CreateTextNode(getUniqueHostInformation()));
+			root.AppendChild(hostIdentifierElement);
 
-			XmlElement element5 = Payload.CreateElement("machine-info");
-			element5.AppendChild(Payload.CreateTextNode(getMachineInfo()));
-			root.AppendChild(element5);
+			XmlElement machineInfoElement = Payload.CreateElement("machine-info");
+			machineInfoElement.AppendChild(Payload.CreateTextNode(getMachineInfo()));
+			root.AppendChild(machineInfoElement);
 
-			XmlElement element6 = Payload.CreateElement("install-dir");
-			element6.AppendChild(Payload.CreateTextNode(getInstallDir()));
-			root.AppendChild(element6);
+			XmlElement installDirElement = Payload.CreateElement("install-dir");
+			installDirElement.AppendChild(Payload.CreateTextNode(getInstallDir()));
+			root.AppendChild(installDirElement);
 
-			XmlElement element7 = Payload.CreateElement("server-version");
-			element7.AppendChild(Payload.CreateTextNode(Environment.Version.ToString()));
-			root.AppendChild(element7);
+			XmlElement serverVersionElement = Payload.CreateElement("server-version");
+			serverVersionElement.AppendChild(Payload.CreateTextNode(Environment.Version.ToString()));
+			root.AppendChild(serverVersionElement);
 
 			XmlElement os_version = Payload.CreateElement("dotnet-os-ver");
 			os_version.AppendChild(Payload.CreateTextNode(Environment.OSVersion.VersionString));
 			root.AppendChild(os_version);
 
-			XmlElement element8 = Payload.CreateElement("windows-process-id");
+			XmlElement processIdElement = Payload.CreateElement("windows-process-id");
 			// Invariant culture keeps the process id and the CPU count below free of
 			// locale-specific digits or grouping.
-			element8.AppendChild(Payload.CreateTextNode(global::System.Diagnostics.Process.GetCurrentProcess().Id.ToString(CultureInfo.InvariantCulture)
+			processIdElement.AppendChild(Payload.CreateTextNode(global::System.Diagnostics.Process.GetCurrentProcess().Id.ToString(CultureInfo.InvariantCulture)
 ));
-			root.AppendChild(element8);
-			XmlElement element9 = Payload.CreateElement("clr-architecture");
-			element9.AppendChild(Payload.CreateTextNode(SystemInformation.ClrArchitecture));
-			root.AppendChild(element9);
+			root.AppendChild(processIdElement);
+			XmlElement clrArchitectureElement = Payload.CreateElement("clr-architecture");
+			clrArchitectureElement.AppendChild(Payload.CreateTextNode(SystemInformation.ClrArchitecture));
+			root.AppendChild(clrArchitectureElement);
 
-			XmlElement element10 = Payload.CreateElement("force-agent-registration");
+			XmlElement forceRegistrationElement = Payload.CreateElement("force-agent-registration");
 			// bool.ToString gives "True" or "False" with a leading capital.
-			element10.AppendChild(Payload.CreateTextNode(isForceAgentRegistrationConfig().ToString()));
-			root.AppendChild(element10);
+			forceRegistrationElement.AppendChild(Payload.CreateTextNode(isForceAgentRegistrationConfig().ToString()));
+			root.AppendChild(forceRegistrationElement);
 			// A single application name wins: when it is set, the set of names is ignored even if
 			// it is not empty.
 			if ((getApplicationName() != null) || ((getSetOfApplicationNames() != null) && getSetOfApplicationNames().size() > 0))
@@ -165,12 +165,12 @@ using com.alvirel.ee.util.spi;
 				// not as plain text.
 				applist.SetAttribute("rest-argument-type", "XML");
 
-				XmlElement element12 = Payload.CreateElement("application-name-list");
+				XmlElement applicationNameListElement = Payload.CreateElement("application-name-list");
 				if (getApplicationName() != null)
 				{
 					XmlElement appel = Payload.CreateElement("application-name");
 					appel.SetAttribute("name", getApplicationName());
-					element12.AppendChild(appel);
+					applicationNameListElement.AppendChild(appel);
 				}
 				else
 				{
@@ -178,10 +178,10 @@ using com.alvirel.ee.util.spi;
 					{
 						XmlElement appel = Payload.CreateElement("application-name");
 						appel.SetAttribute("name", appName);
-						element12.AppendChild(appel);
+						applicationNameListElement.AppendChild(appel);
 					}
 				}
-				applist.AppendChild(element12);
+				applist.AppendChild(applicationNameListElement);
 		
 				root.AppendChild(applist);
 
@@ -208,10 +208,10 @@ using com.alvirel.ee.util.spi;
 				root.AppendChild(nodeElement);
 			}
 
-			XmlElement element13 = Payload.CreateElement("number-of-vcpus");
-			element13.AppendChild(Payload.CreateTextNode(Environment.ProcessorCount.ToString(CultureInfo.InvariantCulture)
+			XmlElement vcpuCountElement = Payload.CreateElement("number-of-vcpus");
+			vcpuCountElement.AppendChild(Payload.CreateTextNode(Environment.ProcessorCount.ToString(CultureInfo.InvariantCulture)
 ));
-			root.AppendChild(element13);
+			root.AppendChild(vcpuCountElement);
 		}
 
 		/// <summary>

@@ -70,10 +70,10 @@ using com.alvirel.ee.util.csspecific.collections;
 			System.Xml.XmlElement root = Payload.CreateElement("request");
 			Payload.AppendChild(root);
 
-			System.Xml.XmlElement element1 = Payload.CreateElement("account-key");
+			System.Xml.XmlElement accountKeyElement = Payload.CreateElement("account-key");
 			// The payload carries only the account key; the machine id travels in the URL.
-			element1.AppendChild(Payload.CreateTextNode(AccountKey));
-			root.AppendChild(element1);
+			accountKeyElement.AppendChild(Payload.CreateTextNode(AccountKey));
+			root.AppendChild(accountKeyElement);
 		}
 
 		public bool isSystemAgentReregistrationRequested()
