@@ -75,7 +75,7 @@ namespace com.alvirel.ee.rest.controller.request
 					// Enum.Parse throws ArgumentException on a key that names no
 					// ApplicationDiagnosticDataType member, so one unknown category fails the
 					// whole reply.
-					ApplicationDiagnosticDataType clae = (ApplicationDiagnosticDataType)Enum.Parse(typeof(
+					ApplicationDiagnosticDataType dataType = (ApplicationDiagnosticDataType)Enum.Parse(typeof(
 						ApplicationDiagnosticDataType), entry.Key);
 					ADHashMap<string, long?> value = new ADHashMap<string, long?>();
 					Entries nestedEntries = ProtobufPayload.SafeConvertEntryValue<Entries>(Entries.Parser, entry
@@ -100,7 +100,7 @@ namespace com.alvirel.ee.rest.controller.request
 					}
 					// Add, not the indexer, is used here, so a category repeated in the reply is
 					// not merged or overwritten silently.
-					add_map.Add(clae, value);
+					add_map.Add(dataType, value);
 				}
 			}
 		}
