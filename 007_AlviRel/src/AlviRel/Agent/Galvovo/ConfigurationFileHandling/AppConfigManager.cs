@@ -1080,18 +1080,18 @@ namespace AlviRel.Agent.Galvovo.ConfigurationFileHandling
                     // next group, so the layout must stay in strict groups of four.
                     while (i < filters.Length)
                     {
-                        var text = filters[i];
-                        var total = filters[++i];
+                        var filterText = filters[i];
                         var filterOnType = filters[++i];
+                        var filterMatchType = filters[++i];
                         var includeFunction = filters[++i];
 
                         config.App_Agents.Profiler.Filters.Add(new ProfilerTypeFiltersFilter()
                         {
                             Explicit = true,
                             ExplicitSpecified = true,
-                            Text = text,
-                            Filter_On_Type = total == "0" ? FilterOnType.Function.ToString() : FilterOnType.Assembly.ToString(),
-                            Filter_Match_Type = filterOnType == "0" ? StringMatchType.Equals.ToString() : StringMatchType.StartsWith.ToString(),
+                            Text = filterText,
+                            Filter_On_Type = filterOnType == "0" ? FilterOnType.Function.ToString() : FilterOnType.Assembly.ToString(),
+                            Filter_Match_Type = filterMatchType == "0" ? StringMatchType.Equals.ToString() : StringMatchType.StartsWith.ToString(),
                             Include_Function_If_Rule_AppliesSpecified = true,
                             Include_Function_If_Rule_Applies = includeFunction != "0"
                         });
