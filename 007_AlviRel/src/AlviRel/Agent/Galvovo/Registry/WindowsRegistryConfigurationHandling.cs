@@ -961,16 +961,16 @@ namespace AlviRel.Agent.Galvovo.Registry
         /// </summary>
         public static bool CheckConfigUpgradeStatus(ConfigUpgradeStatus status)
         {
-            object s = null;
+            object storedStatus = null;
             using (var windowsKey = Registry.LocalMachine.OpenSubKey(DotNetAgentRegistryKey))
             {
-                s = windowsKey.GetValue("ConfigUpgradeStatus");
+                storedStatus = windowsKey.GetValue("ConfigUpgradeStatus");
             }
 
-            if (s == null)
+            if (storedStatus == null)
                 return false;
 
-            return ((int)s == (int)status);
+            return ((int)storedStatus == (int)status);
         }
         #endregion
     }
