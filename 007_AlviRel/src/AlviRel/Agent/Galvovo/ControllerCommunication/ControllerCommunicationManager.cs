@@ -132,8 +132,8 @@ namespace AlviRel.Agent.Galvovo.ControllerCommunication
             // request is still attempted.
             if ( isntValidConfiguration )
             {
-                var operationResult2 = isValidConfigurationForCommunicationResult as OperationResult;
-                operationResult.AddWarning(string.Format(Resources.ControllerCommunicationManager_GetApplicationListInvalidControllerConfiguration, operationResult2));
+                var validationResult = isValidConfigurationForCommunicationResult as OperationResult;
+                operationResult.AddWarning(string.Format(Resources.ControllerCommunicationManager_GetApplicationListInvalidControllerConfiguration, validationResult));
             }
 
             try
@@ -381,8 +381,7 @@ namespace AlviRel.Agent.Galvovo.ControllerCommunication
                 backendsNode.AppendChild(CreateResolvedBackend(doc, backend));
             }
 
-            var data = doc.OuterXml;
-            return data;
+            return doc.OuterXml;
         }
         private static System.Xml.XmlElement CreateResolvedBackend(System.Xml.XmlDocument xmlDocument, Backend backend)
         {
