@@ -62,8 +62,7 @@ namespace AlviRel.Infrastructure.Windows.Authentication
                 throw new ArgumentException(Properties.Resources.SystemUserCredential_GetUserSecurityIdentifierAccountNameInvalid);
             }
             var account = new NTAccount(accountName);
-            var securityIdentifier = (SecurityIdentifier)account.Translate(typeof(SecurityIdentifier));
-            return securityIdentifier;
+            return (SecurityIdentifier)account.Translate(typeof(SecurityIdentifier));
         }
     }
 }
