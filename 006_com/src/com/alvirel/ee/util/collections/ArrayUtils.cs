@@ -264,14 +264,6 @@ namespace com.alvirel.ee.util.collections
             return result;
         }
 
-        /// <summary>
-        /// Java's Arrays.toString.
-        /// </summary>
-        public static string toString(object[] array)
-        {
-            return array == null ? "null" : "[" + string.Join(", ", array) + "]";
-        }
-
 
         /** Create an array of size <code>size</code>, where all elements are <code>obj</code>.*/
         public static T[] createArrayContainingElement<T>(T obj, int size)

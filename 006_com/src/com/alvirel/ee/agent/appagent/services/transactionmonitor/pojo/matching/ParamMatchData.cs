@@ -62,7 +62,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.pojo.matchin
         }
 
         public override System.String ToString() {
-            return "ParamMatchData{" + "index=" + index_Renamed + ", operation=" + com.alvirel.ee.util.collections.ArrayUtils.toString(operation) + ", matchData=" + matchData + '}';
+            return "ParamMatchData{" + "index=" + index_Renamed + ", operation=" + com.alvirel.ee.util.collections.CollectionHelper.arrayToString(operation) + ", matchData=" + matchData + '}';
         }
     }
 }
