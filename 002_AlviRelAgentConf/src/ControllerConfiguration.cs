@@ -123,8 +123,8 @@ namespace AlviRel.Agent.Conf
 		{
 			_application_names = new List<string>();
 			_host = "localhost";
-			// 0x1f92 is 8090, matching the field initializer and the port DefaultValue.
-			_port = 0x1f92;
+			// 0x1f9a is 8090, matching the field initializer and the port DefaultValue.
+			_port = 0x1f9a;
 			_username = "ralbevel-agent";
 			_password = "";
 			_proxy_host = "localhost";
@@ -161,7 +161,7 @@ namespace AlviRel.Agent.Conf
 			}
 		}
 
-		[ProtoMember(3, IsRequired = false, Name = "port", DataFormat = DataFormat.TwosComplement), DefaultValue(0x1f92)]
+		[ProtoMember(3, IsRequired = false, Name = "port", DataFormat = DataFormat.TwosComplement), DefaultValue(0x1f9a)]
 		public int port
 		{
 			get
