@@ -164,11 +164,11 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _className = value; }
         }
         /// <summary>
-        /// Declared ZigZag although the type is unsigned; the peer must use the same encoding for
-        /// tags 2 and 3 or counts and sizes decode as different numbers.
+        /// Unsigned values sent as plain varints (TwosComplement), as the peer's uint64 fields for
+        /// tags 2 and 3 are.
         /// </summary>
         private ulong _shallowSize = default(ulong);
-        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(2, IsRequired = false, Name=@"shallowSize", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong shallowSize
         {
@@ -176,7 +176,7 @@ namespace AlviRel.Agent.Communication.IPC.proto
           set { _shallowSize = value; }
         }
         private ulong _count = default(ulong);
-        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
+        [global::ProtoBuf.ProtoMemberAttribute(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue(default(ulong))]
         public ulong count
         {
