@@ -18,5 +18,14 @@ namespace AlviRel.Agent.Tests
                 Assert.Contains(run.Controller.Received, r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains("Checkout API"));
             }
         }
+
+        [Fact]
+        public void ASynchronousApiExternalCallIsACustomBackend()
+        {
+            using (var run = new ProfilerHostRun(12, null, "ApiTransaction"))
+            {
+                Assert.Equal("CUSTOM", run.Controller.Applications.Single().Backends.Single().ExitPointType);
+            }
+        }
     }
 }

@@ -63,10 +63,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
             {
                 marker = externalCallDelegate.getCurrentExternalCallMarker();
             }
-            // Throws NullReferenceException if neither delegate has a current marker. A
-            // synchronous call maps to HTTP and an asynchronous one to the activity exit point
-            // type.
-            return marker.isSynchronous() ? com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType.HTTP : com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition.custom.activity.CustomThreadTransactionContext.ACTIVITY_EXIT_POINT_TYPE;
+            // The marker's own exit type, as the interceptor reports it; CUSTOM when neither
+            // delegate has a current marker.
+            return marker == null ? com.alvirel.ee.controller.api.dto.transactionmonitor.TransactionExitPointType.CUSTOM : marker.getExitPointType();
         }
 
         protected internal override ADMap<string, string> generateIdentifyingProperties(object invokedObject, string className, string methodName, object[] paramValues, System.Exception thrownException, object returnValue, CurrentExitCall exitCall)
