@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Text;
 using Com.Ralbevel.Ee.Dto.Pb;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
+using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
 using ControllerStub;
 using Xunit;
 
@@ -65,6 +67,15 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("SELECT TOTAL FROM INVOICES WHERE NUMBER = ?", details);
             Assert.Contains("SELECT COUNT(*) FROM ORDERS WHERE CUSTOMER = @CUSTOMER", details);
             Assert.DoesNotContain(_run.Controller.Received, r => new[] { "A-17", "alice", "s3cr3t" }.Any(Encoding.UTF8.GetString(r.RawBody).Contains));
+        }
+
+        [Fact]
+        public void NanosecondTimesReachTheMillisecondAverageOfAHolderWithoutANanosecondAverage()
+        {
+            var responseTime = new AverageMetricAggregator();
+            var holder = new GeneralPerformanceDataHolder(responseTime, new SumMetricAggregator(), new SumMetricAggregator());
+            holder.reportMetrics(true, 2000000, 1, 0, true, 2000000, 2000000);
+            Assert.Equal(2, responseTime.aggregate().getSum());
         }
 
         /// <summary>

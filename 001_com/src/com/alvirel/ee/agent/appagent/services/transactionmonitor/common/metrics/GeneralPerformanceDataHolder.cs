@@ -258,10 +258,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
                     {
                         if (isTimeInNanos) 
                         {
-                            // In nanosecond mode the raw value goes to the nanos aggregator, and
-                            // the value converted to milliseconds goes to the regular response
-                            // time aggregator.
-                            getAvgResponseTimeInNanosAggregator().report(timeTaken);
+                            // In nanosecond mode the raw value goes to the nanos aggregator, when
+                            // one was set, and the value converted to milliseconds goes to the
+                            // regular response time aggregator.
+                            if (getAvgResponseTimeInNanosAggregator() != null)
+                            {
+                                getAvgResponseTimeInNanosAggregator().report(timeTaken);
+                            }
                             getAvgResponseTimeAggregator().report(ClockUtilsHelper.convertNanoSecstoMilliSecs(timeTaken), numOfCalls, ClockUtilsHelper.convertNanoSecstoMilliSecs(min), ClockUtilsHelper.convertNanoSecstoMilliSecs(max));
                         }
                         else 
