@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Com.Ralbevel.Ee.Dto.Pb;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
+using com.alvirel.ee.controller.api.constants;
 using ControllerStub;
 using Xunit;
 
@@ -81,6 +83,12 @@ namespace AlviRel.Agent.Tests
             Assert.Contains("InfoPoint: 126 kg weighed", _run.Host.Output);
             Assert.Matches("name=\"BTM\\|IPs\\|IP:[0-9]+\\|Calls per Minute\"", _run.Posted("metricregistration"));
             Assert.Matches("name=\"BTM\\|IPs\\|IP:[0-9]+\\|Parameter 0\"", _run.Posted("metricregistration"));
+        }
+
+        [Fact]
+        public void InfoPointAverageCpuStaysPerNode()
+        {
+            Assert.Equal(MetricClusterRollupType.INDIVIDUAL, MetricCounterUtil.generateMetricIdentifier("BTM|IPs|IP:1|Average CPU Used (ms)", InfoPointPerformanceCounterType.AVERAGE_CPU_USED).getClusterRollupType());
         }
 
         [Fact]

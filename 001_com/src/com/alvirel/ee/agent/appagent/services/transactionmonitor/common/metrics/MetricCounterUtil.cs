@@ -255,8 +255,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
 
 
         /// <summary>
-        /// Unlike the business-transaction mapping, info-point average CPU is combined across
-        /// nodes, while average response time stays per node.
+        /// As in the business-transaction mapping, info-point averages (response time and CPU)
+        /// stay per node, while calls and errors are combined across nodes.
         /// </summary>
         public static AgentRawMetricIdentifier generateMetricIdentifier(string metricName, InfoPointPerformanceCounterType? counterType)
         {
@@ -279,7 +279,7 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
                         return new AgentRawMetricIdentifier(metricName, aggregatorType, MetricTimeRollupType.SUM, MetricClusterRollupType.COLLECTIVE, MetricHoleHandlingType.REGULAR_COUNTER);
 
                     case InfoPointPerformanceCounterType.AVERAGE_CPU_USED:
-                        return new AgentRawMetricIdentifier(metricName, aggregatorType, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.COLLECTIVE, MetricHoleHandlingType.REGULAR_COUNTER);
+                        return new AgentRawMetricIdentifier(metricName, aggregatorType, MetricTimeRollupType.AVERAGE, MetricClusterRollupType.INDIVIDUAL, MetricHoleHandlingType.REGULAR_COUNTER);
 
                 }
             }
