@@ -41,9 +41,8 @@ public static void reportTransientBT(string transientBTName, ILogger logger, str
 			TransientBTURLDataItem urlDataItem = new TransientBTURLDataItem();
 			urlDataItem.setNodeId(TransactionMonitoringService.getNodeID());
 			urlDataItem.setUrl(servletRequest.getUrl());
-			// This overwrites the node ID set two lines above with the transaction ID, or 0 when
-			// none exists.
-			urlDataItem.setNodeId(btID.HasValue ? btID.Value : 0);
+			// The transaction ID, or 0 when none exists.
+			urlDataItem.setBtId(btID.HasValue ? btID.Value : 0);
 			urlDataItem.setTimestamp(ClockUtils.getCurrentTime());
 			urlDataItem.setTransientSessionId(urlConfig.getTransientSessionId());
 			urlDataItem.setTransientSessionOpId(urlConfig.getTransientSessionOpId());
