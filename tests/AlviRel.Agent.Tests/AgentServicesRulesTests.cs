@@ -9,6 +9,7 @@ using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.util.scrub;
+using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.service.analytics.collector;
 using com.alvirel.ee.service.analytics.common;
 using com.alvirel.ee.util.csspecific.collections;
@@ -112,6 +113,16 @@ namespace AlviRel.Agent.Tests
             Assert.Null(MemoryConfigCache.getConfigInfo(9102));
             Assert.Equal(9101L, MemoryConfigCache.getConfigIdForClassName("Shop.Cart"));
             Assert.Equal(9104L, MemoryConfigCache.getConfigIdForClassName("Shop.Cache"));
+        }
+
+        [Fact]
+        public void ACopiedTrackedObjectKeepsItsInstanceCounting()
+        {
+            var tracked = new POJOObjectConfiguration();
+            tracked.setObjectType(POJOObjectConfiguration.CLASS_NAME_OBJECT_TYPE);
+            tracked.setTrackInstanceCount(true);
+
+            Assert.True(((POJOObjectConfiguration)tracked.copy()).isTrackInstanceCount());
         }
         [Fact]
         public void CountedClassesAreTheTrackedOnesAndTheLargestPerKindWithoutTheAgentsOwn()

@@ -92,12 +92,13 @@ namespace com.alvirel.ee.controller.api.dto
 
 		/// <summary>
 		/// Child objects are copied rather than shared, so changing the copy leaves this object
-		/// unchanged. trackInstanceCount is not carried over and stays false on the copy.
+		/// unchanged.
 		/// </summary>
 		public override APersistentObject copy()
 		{
 			POJOObjectConfiguration copy = new POJOObjectConfiguration();
 			copy.setObjectType(objectType);
+			copy.setTrackInstanceCount(trackInstanceCount);
 			if (classField != null)
 			{
 				copy.setClassField((ClassFieldDefinition)classField.copy());
