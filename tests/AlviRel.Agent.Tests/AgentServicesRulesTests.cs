@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
+using com.alvirel.ee.agent.appagent.services.objectmonitor;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activitytracing;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.util.scrub;
@@ -123,6 +125,23 @@ namespace AlviRel.Agent.Tests
             tracked.setTrackInstanceCount(true);
 
             Assert.True(((POJOObjectConfiguration)tracked.copy()).isTrackInstanceCount());
+        }
+
+        [Fact]
+        public void AccessMethodTracingIsSetByItsOwnPropertyName()
+        {
+            ObjectRegistry registry = ObjectMonitoringService.getObjectRegistry();
+            try
+            {
+                var service = new ObjectMonitoringService(null, null, null, null, null, null);
+                service.servicePropertyChanged("ObjectMonitoringService", "useAccessMethodsForActivityTracing", "true");
+                Assert.True(ActivityTraceSettings.useAccessMethodsForActivityTrace);
+            }
+            finally
+            {
+                ActivityTraceSettings.useAccessMethodsForActivityTrace = false;
+                ObjectMonitoringService.setObjectRegistry(registry);
+            }
         }
         [Fact]
         public void CountedClassesAreTheTrackedOnesAndTheLargestPerKindWithoutTheAgentsOwn()

@@ -78,10 +78,7 @@ namespace com.alvirel.ee.config
 		public static readonly string EXCLUSIVE_MAP_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION = "exclusiveMapClassNamesForActivityTraceInstrumentation";
 		public static readonly string EXCLUSIVE_COLLECTION_CLASSES_FOR_ACTIVITY_TRACE_INTRUMENTATION = "exclusiveCollectionClassNamesForActivityTraceInstrumentation";
 		public static readonly string METHODS_FOR_ACTIVITY_TRACING = "methodsForActivityTracing";
-		/// <summary>
-		/// This tag name is empty, so it cannot be told apart from any other empty key.
-		/// </summary>
-		public static readonly string USE_ACCESS_METHODS_FOR_ACTIVITY_TRACING = "";
+		public static readonly string USE_ACCESS_METHODS_FOR_ACTIVITY_TRACING = "useAccessMethodsForActivityTracing";
 		public static readonly string MEMORY_SIZE_INTERVAL_IN_MINUTES = "memorySizeIntervalInMinutes";
 		public static readonly string ENABLE_COLLECTION_INIT_INSTRUMENTATION = "enableCollectionInitInstrumentation";
 		public static readonly string ENABLE_PERIODIC_COLLECTION_CAPTURE = "enablePeriodicCollectionCapture";
