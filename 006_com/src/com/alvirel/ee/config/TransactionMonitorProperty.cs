@@ -59,7 +59,7 @@ namespace com.alvirel.ee.config
                 "com.alvirel.agent.ee.transactiondetection.jdbc.dbcam.integration.enabled";
 
         public static readonly string CAPTURE_RAW_SQL =
-                "com.alvirel.agent.ee.transactiondetection.jdbc.sql.captureRamp";
+                "com.alvirel.agent.ee.transactiondetection.jdbc.sql.captureRaw";
 
         public static readonly string ENABLE_RESULTSET_TRACKING =
                 "com.alvirel.agent.ee.transactiondetection.jdbc.resultset.tracking.enabled";
