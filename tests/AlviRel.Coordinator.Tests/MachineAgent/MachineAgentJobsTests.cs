@@ -17,6 +17,7 @@ using com.alvirel.ee.agent.commonservices.metricgeneration.metrics;
 using com.alvirel.ee.agent.commonservices.metricgeneration.metrics.spi;
 using com.alvirel.ee.agent.systemagent;
 using com.alvirel.ee.agent.systemagent.components.monitormanager.managed;
+using RawMetricIdentifier = com.alvirel.ee.controller.api.dto.RawMetricIdentifier;
 using RawMetricValue = com.alvirel.ee.controller.api.dto.RawMetricValue;
 using AlviRel.Log;
 using com.alvirel.ee.controller.api.constants;
@@ -169,6 +170,17 @@ namespace AlviRel.Coordinator.Tests.MachineAgent
             var payload = new ProtobufPayload();
             payload.Deserialize(new MemoryStream(_controller.Received.Last(r => r.Path.EndsWith("/metrics_PB_")).RawBody));
             Assert.Equal(id, Com.Ralbevel.Ee.Dto.Pb.RawMetricDataList.Parser.ParseFrom(payload.GetFirstValueByKey("metric")).RawmetricdataList.Single().MetricIdentifier.Id);
+        }
+
+        [Fact]
+        public void AMetricIdentifierEqualsOnlyOneWithTheSameHash()
+        {
+            var named = new RawMetricIdentifier(5);
+            named.setName("Hardware Resources|CPU|%Busy");
+            var unnamed = new RawMetricIdentifier(5);
+
+            Assert.Equal(named.Equals(unnamed), named.GetHashCode() == unnamed.GetHashCode());
+            Assert.Equal(unnamed.Equals(named), named.GetHashCode() == unnamed.GetHashCode());
         }
 
         [Fact]

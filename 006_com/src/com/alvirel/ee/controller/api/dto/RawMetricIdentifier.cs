@@ -143,8 +143,9 @@ namespace com.alvirel.ee.controller.api.dto
 		}
 
 		/// <summary>
-		/// Names are compared when both sides have one. If either name is null, the ids are
-		/// compared instead. Any RawMetricIdentifier subclass can match.
+		/// Names are compared when both sides have one, ids when neither has; a named identifier
+		/// never equals an unnamed one, as GetHashCode requires. Any RawMetricIdentifier subclass
+		/// can match.
 		/// </summary>
 		public override bool Equals(object o)
 		{
@@ -159,11 +160,11 @@ namespace com.alvirel.ee.controller.api.dto
 			{
 				if (metricIdentifier.getName() == null)
 				{
-					return metricIdentifier.getId() == getId();
+					return false;
 				}
 				return metricIdentifier.getName().Equals(getName());
 			}
-			return metricIdentifier.getId() == getId();
+			return metricIdentifier.getName() == null && metricIdentifier.getId() == getId();
 		}
 
 		/// <summary>
