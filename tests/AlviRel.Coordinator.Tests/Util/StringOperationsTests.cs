@@ -78,6 +78,17 @@ namespace AlviRel.Coordinator.Tests.Util
         }
 
         [Fact]
+        public void AbsoluteConditionUsesThePlainOperatorName()
+        {
+            var condition = new TriggeredCondition();
+            condition.setOperator(com.alvirel.ee.controller.api.constants.ConditionOperator.EQUALS);
+            condition.setValueUnitType(com.alvirel.ee.controller.api.constants.ConditionUnitType.ABSOLUTE);
+            Assert.Equal("equal to", condition.getOperatorDisplayName());
+            condition.setValueUnitType(com.alvirel.ee.controller.api.constants.ConditionUnitType.BASELINE_PERCENTAGE);
+            Assert.Equal("within", condition.getOperatorDisplayName());
+        }
+
+        [Fact]
         public void MatcherMatchesTheWholeTextAndFindsEachMatchInTurn()
         {
             Assert.True(StringRegexOperations.Pattern.compile("Order|OrderDetails").matcher("OrderDetails").matches());

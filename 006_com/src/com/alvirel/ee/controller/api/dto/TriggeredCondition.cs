@@ -101,8 +101,8 @@ namespace com.alvirel.ee.controller.api.dto
 		}
 
 		/// <summary>
-		/// The operator label depends on the unit type: NOT_ASSIGNED uses the plain operator name,
-		/// while absolute and baseline units use the baseline form. A null unit type, or any other
+		/// The operator label depends on the unit type: NOT_ASSIGNED and absolute units use the plain
+		/// operator name, while baseline units use the baseline form. A null unit type, or any other
 		/// value, returns null.
 		/// </summary>
 		public virtual string getOperatorDisplayName()
@@ -110,8 +110,8 @@ namespace com.alvirel.ee.controller.api.dto
 			switch (valueUnitType)
 			{
 				case ConditionUnitType.NOT_ASSIGNED:
-					return ConditionOperatorHelper.getDisplayName(@operator);
 				case ConditionUnitType.ABSOLUTE:
+					return ConditionOperatorHelper.getDisplayName(@operator);
 				case ConditionUnitType.BASELINE_STANDARD_DEVIATION:
 				case ConditionUnitType.BASELINE_PERCENTAGE:
 					return ConditionOperatorHelper.getDisplayNameForBaseline(@operator);
