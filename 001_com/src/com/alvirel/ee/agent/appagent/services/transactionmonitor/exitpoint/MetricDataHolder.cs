@@ -49,8 +49,8 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint
 		}
 
 		/// <summary>
-		/// In nanosecond mode the nanosecond average gets the raw total, min and max, and the
-		/// millisecond average gets them converted; count goes unconverted to both. Errors are reported only when nonzero.
+		/// In nanosecond mode the nanosecond average, when the holder has one, gets the raw total,
+		/// min and max, and the millisecond average gets them converted; count goes unconverted to both. Errors are reported only when nonzero.
 		/// </summary>
 		protected internal virtual void flushMetrics(GeneralPerformanceDataHolder perfHolder)
 		{
@@ -58,7 +58,10 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint
 			{
 				if (elapsedTimeNanos)
 				{
-					((IMetricReporter) perfHolder.getAvgResponseTimeInNanosAggregator()).report(timeTaken, count, Min, max);
+					if (perfHolder.getAvgResponseTimeInNanosAggregator() != null)
+					{
+						((IMetricReporter) perfHolder.getAvgResponseTimeInNanosAggregator()).report(timeTaken, count, Min, max);
+					}
 					((IMetricReporter) perfHolder.getAvgResponseTimeAggregator()).report(ClockUtilsHelper.convertNanoSecstoMilliSecs(timeTaken), count, ClockUtilsHelper.convertNanoSecstoMilliSecs(Min), ClockUtilsHelper.convertNanoSecstoMilliSecs(max));
 				}
 				else

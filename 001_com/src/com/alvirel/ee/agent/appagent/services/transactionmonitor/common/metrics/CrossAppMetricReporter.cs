@@ -157,12 +157,15 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             gpdh.getCallsPerMinAggregator().report(1L);
             if (toReportARTAndErrorMetric)
             {
-                // Nanosecond timings feed both aggregators, with the millisecond one fed from the
-                // converted value, e.g. 2,500,000 ns gives 2 or 3 ms depending on the conversion's
-                // rounding.
+                // Nanosecond timings feed both aggregators, the nanosecond one when the holder has
+                // one, with the millisecond one fed from the converted value, e.g. 2,500,000 ns
+                // gives 2 or 3 ms depending on the conversion's rounding.
                 if (isElapsedTimeInNanos)
                 {
-                    gpdh.getAvgResponseTimeInNanosAggregator().report(timeTaken);
+                    if (gpdh.getAvgResponseTimeInNanosAggregator() != null)
+                    {
+                        gpdh.getAvgResponseTimeInNanosAggregator().report(timeTaken);
+                    }
                     gpdh.getAvgResponseTimeAggregator().report(ClockUtilsHelper.convertNanoSecstoMilliSecs(timeTaken));
                 }
                 else
