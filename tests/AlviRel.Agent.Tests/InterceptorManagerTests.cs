@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using AlviRel.Agent.Interceptors;
+using AlviRel.Agent.Interceptors.CosmosDb;
 using com.alvirel.ee.agent.appagent.entrypoint.bciengine;
 using com.alvirel.ee.agent.appagent.kernel;
 using com.alvirel.ee.agent.appagent.kernel.bootimpl;
@@ -129,6 +132,26 @@ namespace AlviRel.Agent.Tests
             InterceptorManager.MethodEnd(env);
 
             Assert.Equal(new[] { "begin timing 7", "begin stopping", "end timing 42 -> ", "cleanup timing" }, Calls);
+        }
+
+        [Fact]
+        public void ASharedAsyncExitInterceptorCorrelatesACallOnAnotherThreadWithThatCallsTask()
+        {
+            var interceptor = new CosmosDbExitInterceptor(null, new CosmosDbExitCollector());
+            var first = Task.FromResult("first");
+            var second = Task.FromResult("second");
+            object seenFirst = null, seenSecond = null;
+
+            // The first call is still ending on its thread when the second one ends on another.
+            var firstThread = new Thread(() => seenFirst = interceptor.GetCorrelationObject(null, new object[] { null }, first));
+            firstThread.Start();
+            firstThread.Join();
+            var secondThread = new Thread(() => seenSecond = interceptor.GetCorrelationObject(null, new object[] { null }, second));
+            secondThread.Start();
+            secondThread.Join();
+
+            Assert.Same(first, seenFirst);
+            Assert.Same(second, seenSecond);
         }
     }
 }

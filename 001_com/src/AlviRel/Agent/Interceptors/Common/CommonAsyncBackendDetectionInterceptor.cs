@@ -27,7 +27,8 @@ namespace AlviRel.Agent.Interceptors.Common
         private readonly IBackendDetector _backendDetector;
         private readonly IAsyncExitCollector _asyncExitCollector;
         private readonly IBackendCorrelationSetter _backendCorrelationSetter;
-        private IAsyncExitInfo _asyncExitInfo;
+        [ThreadStatic]
+        private static IAsyncExitInfo _asyncExitInfo;
 
         protected CommonAsyncBackendDetectionInterceptor(
             IBackendDetector backendDetector, 
@@ -70,8 +71,8 @@ namespace AlviRel.Agent.Interceptors.Common
         }
 
         /// <summary>
-        /// Collects once per call and caches the result on this instance until the call's begin
-        /// method has ended.
+        /// Collects once per call and caches the result for the calling thread until the call's
+        /// begin method has ended.
         /// </summary>
         protected override IAsyncExitInfo GetAsyncExitInfo(object invokedObject, object[] paramValues, Exception thrownException, object returnValue)
         {
