@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
+using com.alvirel.ee.agent.appagent.kernel.config;
 using com.alvirel.ee.agent.appagent.services.objectmonitor;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.config;
 using com.alvirel.ee.agent.appagent.services.objectmonitor.memory;
@@ -185,6 +186,17 @@ namespace AlviRel.Agent.Tests
 
             Assert.True(config.allExceptionsWildcardPresent());
             Assert.False(config.ignoredExceptions.get("*").patternMatchFoundInMessage(new System.InvalidOperationException("boom")));
+        }
+
+        [Fact]
+        public void AServiceAddedAsDisabledIsReportedDisabled()
+        {
+            var repository = new ServiceBootStrapRepository();
+            repository.addEnabledService("Snapshots", "SnapshotService", new ADHashSet<string>(), new ADHashSet<string>(), new ADHashMap<string, string>(), null);
+            repository.addDisabledService("Analytics", "AnalyticsService", new ADHashSet<string>(), new ADHashSet<string>(), new ADHashMap<string, string>(), null);
+
+            Assert.True(repository.getInfoForService("Snapshots").isEnabled());
+            Assert.False(repository.getInfoForService("Analytics").isEnabled());
         }
     }
 }

@@ -24,7 +24,7 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 
 		public virtual void addDisabledService(string serviceName, string serviceClassName, ADHashSet<string> dependencies, ADHashSet<string> optionalDependencies, ADMap<string, string> serviceProperties, IServiceConfigData configData)
 		{
-			disabledServiceConfigMap.put(serviceName, new ServiceInfo(serviceName, serviceClassName, dependencies, optionalDependencies, serviceProperties, configData));
+			disabledServiceConfigMap.put(serviceName, new ServiceInfo(serviceName, serviceClassName, dependencies, optionalDependencies, serviceProperties, configData, false));
 		}
 
 		/// <summary>

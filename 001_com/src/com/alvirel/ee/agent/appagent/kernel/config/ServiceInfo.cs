@@ -17,9 +17,12 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 
 		private ADHashSet<string> optionalDependecies;
 
-		public ServiceInfo(string serviceName, string serviceClassName, ADHashSet<string> serviceDependencies, ADHashSet<string> optionalDeps, ADMap<string, string> props, IServiceConfigData configData)
+		private readonly bool enabled;
+
+		public ServiceInfo(string serviceName, string serviceClassName, ADHashSet<string> serviceDependencies, ADHashSet<string> optionalDeps, ADMap<string, string> props, IServiceConfigData configData, bool enabled = true)
 		{
 			this.serviceName = serviceName;
+			this.enabled = enabled;
 			dependentServices = serviceDependencies;
 			optionalDependecies = optionalDeps;
 			serviceConfig = new ServiceConfig(serviceClassName, props, configData);
@@ -41,11 +44,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 		}
 
 		/// <summary>
-		/// Every configured service reports as enabled.
+		/// False only for a service the repository holds as disabled.
 		/// </summary>
 		public virtual bool isEnabled()
 		{
-			return true;
+			return enabled;
 		}
 
 		public virtual void setDependentServices(ADHashSet<string> dependentServices)

@@ -32,7 +32,7 @@ using System.Collections.Concurrent;
 
         public virtual void addDisabledService(string serviceName, string serviceClassName, ISet<string> dependencies, ISet<string> optionalDependencies, IDictionary<string, string> serviceProperties, string serviceClassPath, string serviceIntfClassPath, IServiceConfigData configData)
         {
-            disabledServices[serviceName] = new ServiceInfo(serviceName, serviceClassName, dependencies, optionalDependencies, serviceProperties, serviceClassPath, serviceIntfClassPath, configData);
+            disabledServices[serviceName] = new ServiceInfo(serviceName, serviceClassName, dependencies, optionalDependencies, serviceProperties, serviceClassPath, serviceIntfClassPath, configData, false);
         }
 
         /// <summary>

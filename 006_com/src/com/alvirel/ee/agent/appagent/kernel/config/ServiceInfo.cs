@@ -11,13 +11,15 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 		private readonly yr configuration;
 		private no<string> optionalDependecies;
 		private o serviceState;
+		private readonly bool enabled;
 		/// <summary>
 		/// All arguments are stored as given without null checks; the dependency collections are
 		/// kept by reference, not copied.
 		/// </summary>
-		public ServiceInfo(string serviceName, string serviceClassName, no<string> serviceDependencies, no<string> optionalDeps, ns<string, string> props, string serviceClasspath, string serviceIntfClasspath, IServiceConfigData configData)
+		public ServiceInfo(string serviceName, string serviceClassName, no<string> serviceDependencies, no<string> optionalDeps, ns<string, string> props, string serviceClasspath, string serviceIntfClasspath, IServiceConfigData configData, bool enabled = true)
 		{
 			this.serviceState.r = serviceName;
+			this.enabled = enabled;
 			this.serviceState.y = serviceDependencies;
 			this.optionalDependecies = optionalDeps;
 			this.configuration = new yr(serviceClassName, props, serviceClasspath, serviceIntfClasspath, configData);
@@ -35,11 +37,11 @@ namespace com.alvirel.ee.agent.appagent.kernel.config
 			return this.configuration;
 		}
 		/// <summary>
-		/// Every service described this way reports itself enabled.
+		/// False only for a service the repository holds as disabled.
 		/// </summary>
 		public virtual bool isEnabled()
 		{
-			return true;
+			return this.enabled;
 		}
 		/// <summary>
 		/// This replaces the list returned by getServicesDependingOn, which shares the field the
