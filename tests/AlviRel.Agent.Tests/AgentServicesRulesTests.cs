@@ -9,12 +9,15 @@ using com.alvirel.ee.agent.appagent.services.objectmonitor.memory.instancecount;
 using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activitytracing;
+using com.alvirel.ee.agent.appagent.services.snapshot.sla.session;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.configuration.impl;
 using com.alvirel.ee.agent.util.scrub;
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.service.analytics.collector;
 using com.alvirel.ee.service.analytics.common;
+using com.alvirel.ee.controller.api.dto.transactionmonitor;
 using com.alvirel.ee.util.csspecific.collections;
 using Xunit;
 
@@ -197,6 +200,16 @@ namespace AlviRel.Agent.Tests
 
             Assert.True(repository.getInfoForService("Snapshots").isEnabled());
             Assert.False(repository.getInfoForService("Analytics").isEnabled());
+        }
+
+        [Fact]
+        public void TwoDiagnosticSessionsForTheSameBtAndPolicyAreOneKey()
+        {
+            var first = new DiagnosticRequestCaptureSession(SnapshotPolicy.SLOW_DIAGNOSTIC_SESSION, new AgentBusinessTransaction(7, null), false, "session-1");
+            var second = new DiagnosticRequestCaptureSession(SnapshotPolicy.SLOW_DIAGNOSTIC_SESSION, new AgentBusinessTransaction(7, null), false, "session-1");
+
+            Assert.Equal(first, second);
+            Assert.Contains(second, new HashSet<DiagnosticRequestCaptureSession> { first });
         }
     }
 }

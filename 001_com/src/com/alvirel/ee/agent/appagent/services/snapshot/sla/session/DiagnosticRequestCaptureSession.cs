@@ -284,8 +284,7 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.sla.session
 		}
 
 		/// <summary>
-		/// Equality uses only the transaction ID and policy, but GetHashCode also mixes in limits
-		/// and counter objects, so two equal sessions can have different hash codes.
+		/// Equality and GetHashCode use only the transaction ID and policy.
 		/// </summary>
 		public override bool Equals(object o)
 		{
@@ -332,10 +331,6 @@ namespace com.alvirel.ee.agent.appagent.services.snapshot.sla.session
 			// Folds the 64-bit ID into 32 bits by XOR-ing the high and low halves; the unsigned
 			// shift keeps the sign from spreading into the high bits.
 			result = 31 * result + (int) (btID ^ (long) ((ulong) btID >> 32));
-			result = 31 * result + perMinuteCollectionLimit;
-			result = 31 * result + maxSessionDurationMillis;
-			result = 31 * result + (collectionsLastMinute != null ? collectionsLastMinute.GetHashCode() : 0);
-			result = 31 * result + (currentCollectionCount != null ? currentCollectionCount.GetHashCode() : 0);
 			return result;
 		}
 
