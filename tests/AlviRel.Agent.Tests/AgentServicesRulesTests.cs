@@ -10,6 +10,8 @@ using com.alvirel.ee.agent.appagent.services.snapshot.callstack;
 using com.alvirel.ee.agent.appagent.services.snapshot.policy;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.activitytracing;
 using com.alvirel.ee.agent.appagent.services.snapshot.sla.session;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correlation;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.nonboot.spi;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.error.common;
 using com.alvirel.ee.agent.configuration.impl;
@@ -210,6 +212,22 @@ namespace AlviRel.Agent.Tests
 
             Assert.Equal(first, second);
             Assert.Contains(second, new HashSet<DiagnosticRequestCaptureSession> { first });
+        }
+
+        private sealed class ContextFromComponent : TransactionIdentificationContext
+        {
+            public override AgentBusinessTransaction getBusinessTransaction() => new AgentBusinessTransaction(7, null);
+
+            public override IList<ComponentLink> getCallerChain() => new List<ComponentLink> { new ComponentLink("web-tier", "12") };
+        }
+
+        [Fact]
+        public void AnEndToEndLatencyFromACallerWithANonNumericComponentIdIsLoggedNotThrown()
+        {
+            var timestamp = new ETELatencyTimestamp(1000, "1000", null);
+            timestamp.setEndTimestamp(1250);
+
+            Assert.Null(Record.Exception(() => timestamp.reportProcessingTime(null, null, null, new ContextFromComponent())));
         }
     }
 }

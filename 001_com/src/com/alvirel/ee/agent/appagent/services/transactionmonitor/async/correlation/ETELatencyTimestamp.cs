@@ -143,14 +143,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.async.correl
 				if (callerChain != null && callerChain.Count > 0)
 				{
 					ComponentLink link = callerChain[0];
-					// A non-numeric component id throws here, outside the try, so the catch below
-					// does not handle it.
-					long componentId = System.Convert.ToInt64(link.getFromComponentID());
-					// Not necessary for ETE, but for sharing code, we will use this list
-					// to pass it to getBTPerformanceCounterAggregator later for consistency
-					callerChain = com.alvirel.ee.util.collections.CollectionHelper.emptySerializableList<ComponentLink>();
 					try
 					{
+						// A non-numeric component id throws here, and the catch below logs it.
+						long componentId = System.Convert.ToInt64(link.getFromComponentID());
+						// Not necessary for ETE, but for sharing code, we will use this list
+						// to pass it to getBTPerformanceCounterAggregator later for consistency
+						callerChain = com.alvirel.ee.util.collections.CollectionHelper.emptySerializableList<ComponentLink>();
 						ICurrentTransactionContext ctc = txMonitor.getCurrentTransaction();
 						if (ctc != null)
 						{
