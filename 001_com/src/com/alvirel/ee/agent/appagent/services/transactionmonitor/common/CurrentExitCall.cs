@@ -341,12 +341,12 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common
         }
 
         /// <summary>
-        /// Returns the stored elapsed value narrowed to int. Its unit is nanoseconds or
-        /// milliseconds, as reported by isTimeElapsedInNanos.
+        /// Returns the stored elapsed value as an int, capped at int.MaxValue (about 2.1 s in
+        /// nanoseconds). Its unit is nanoseconds or milliseconds, as reported by isTimeElapsedInNanos.
         /// </summary>
         public virtual int getElapsedTime()
         {
-            return (int)elapsedTime;
+            return (int)Math.Min(elapsedTime, int.MaxValue);
         }
 
         public virtual string getExitPointIDInString()
