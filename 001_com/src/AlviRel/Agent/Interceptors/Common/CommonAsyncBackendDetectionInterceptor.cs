@@ -27,8 +27,7 @@ namespace AlviRel.Agent.Interceptors.Common
         private readonly IBackendDetector _backendDetector;
         private readonly IAsyncExitCollector _asyncExitCollector;
         private readonly IBackendCorrelationSetter _backendCorrelationSetter;
-        [ThreadStatic]
-        private static IAsyncExitInfo _asyncExitInfo;
+        private readonly System.Threading.ThreadLocal<IAsyncExitInfo> _asyncExitInfo = new System.Threading.ThreadLocal<IAsyncExitInfo>();
 
         protected CommonAsyncBackendDetectionInterceptor(
             IBackendDetector backendDetector, 
@@ -71,13 +70,13 @@ namespace AlviRel.Agent.Interceptors.Common
         }
 
         /// <summary>
-        /// Collects once per call and caches the result for the calling thread until the call's
-        /// begin method has ended.
+        /// Collects once per call and caches the result on this instance, for the calling thread,
+        /// until the call's begin method has ended.
         /// </summary>
         protected override IAsyncExitInfo GetAsyncExitInfo(object invokedObject, object[] paramValues, Exception thrownException, object returnValue)
         {
-            return _asyncExitInfo ?? (
-                _asyncExitInfo = _asyncExitCollector.Collect(
+            return _asyncExitInfo.Value ?? (
+                _asyncExitInfo.Value = _asyncExitCollector.Collect(
                     new MethodContext(invokedObject, paramValues, thrownException, returnValue)));
         }
 
@@ -89,7 +88,7 @@ namespace AlviRel.Agent.Interceptors.Common
             }
             finally
             {
-                _asyncExitInfo = null;
+                _asyncExitInfo.Value = null;
             }
         }
 
