@@ -69,9 +69,13 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.exitpoint
 			{
 				if (elapsedTimeNanos)
 				{
-					// Min and max stay in nanoseconds here and are converted, like the total, for
-					// the millisecond aggregator below.
-					perfHolder.getAvgResponseTimeInNanosAggregator().report(totalElapsedTime, count, getMinimum(), maximumTime);
+					// Min and max stay in nanoseconds here, for the nanosecond aggregator when the
+					// holder has one, and are converted, like the total, for the millisecond
+					// aggregator below.
+					if (perfHolder.getAvgResponseTimeInNanosAggregator() != null)
+					{
+						perfHolder.getAvgResponseTimeInNanosAggregator().report(totalElapsedTime, count, getMinimum(), maximumTime);
+					}
 					perfHolder.getAvgResponseTimeAggregator().report(Clock.NanosToMillis(totalElapsedTime), count, Clock.NanosToMillis(getMinimum()), Clock.NanosToMillis(maximumTime));
 				}
 				else

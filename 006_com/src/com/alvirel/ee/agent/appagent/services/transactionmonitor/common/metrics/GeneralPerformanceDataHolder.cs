@@ -138,9 +138,11 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metri
             }
             if (toReportARTAndErrorMetric) {
                 if (isTimeInNanos) {
-                    // The nanosecond aggregator must have been set beforehand, or this throws. The
-                    // millisecond aggregator gets the total, min and max converted.
-                    getAvgResponseTimeInNanosAggregator().processValue(timeTaken);
+                    // The nanosecond aggregator gets the total when one was set. The millisecond
+                    // aggregator gets the total, min and max converted.
+                    if (getAvgResponseTimeInNanosAggregator() != null) {
+                        getAvgResponseTimeInNanosAggregator().processValue(timeTaken);
+                    }
                     getAvgResponseTimeAggregator().processValue(ConversionUtil.convertNanosToMillis(timeTaken), numOfCalls, ConversionUtil.convertNanosToMillis(min), ConversionUtil.convertNanosToMillis(max));
                 } else {
                     getAvgResponseTimeAggregator().processValue(timeTaken, numOfCalls, min, max);
