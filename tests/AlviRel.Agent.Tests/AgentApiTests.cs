@@ -16,14 +16,7 @@ namespace AlviRel.Agent.Tests
             {
                 Assert.Matches("ApiTransaction: transaction [0-9a-f-]{36}, exit call .*exitguid=1, ended True", run.Output);
                 Assert.Contains(run.Controller.Received, r => r.Path.EndsWith("/btregistration_PB_") && r.Body.Contains("Checkout API"));
-            }
-        }
-
-        [Fact]
-        public void ASynchronousApiExternalCallIsACustomBackend()
-        {
-            using (var run = new ProfilerHostRun(12, null, "ApiTransaction"))
-            {
+                // The synchronous external call's backend is registered as a custom one.
                 Assert.Equal("CUSTOM", run.Controller.Applications.Single().Backends.Single().ExitPointType);
             }
         }
