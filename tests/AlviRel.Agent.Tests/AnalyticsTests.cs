@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.alvirel.ee.controller.api.dto;
+using com.alvirel.ee.service.analytics.common;
+using com.alvirel.ee.service.analytics.writer;
 using Xunit;
 
 namespace AlviRel.Agent.Tests
@@ -19,6 +22,28 @@ namespace AlviRel.Agent.Tests
                 string records = string.Concat(run.Controller.Received.Where(r => r.Path == "/v2/sinks/bt").Select(r => r.Body));
                 Assert.Contains("\"transactionName\":\"Checkout API\"", records);
                 Assert.Contains("\"tier\":\"HostTier\"", records);
+            }
+        }
+
+        [Fact]
+        public void TypeConversionRulesSurviveACollectorRestart()
+        {
+            var analytics = new LocalAnalytics();
+            analytics.setAgentlessSinkConfigContainer(new AgentlessSinkConfigContainer(null));
+            analytics.typeConversionConfigChanged("TYPE_CONVERSION", new List<AnalyticsBTTypeConversionConfig> { new AnalyticsBTTypeConversionConfig("orderTotal", "TYPE_NUM", "MIDC") });
+
+            analytics.doStartIfNeeded();
+            analytics.doStartIfNeeded();
+            analytics.doStopIfNeeded();
+
+            Assert.NotNull(analytics.tcContainer.getUserDataTypeConversions().get("orderTotal"));
+        }
+
+        private class LocalAnalytics : com.alvirel.ee.service.analytics.Analytics
+        {
+            protected internal override WriterMaster getWriterMaster(WriterParameters writerParameters, SinkParameters sinkParameters)
+            {
+                return new AnalyticsWriterTests.HttpWriterMaster(writerParameters, SinkParameters.Builder.start().setServerUrlHttp("http://localhost:9/v2/sinks/bt").end());
             }
         }
     }

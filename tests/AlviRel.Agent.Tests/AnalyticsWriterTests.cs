@@ -154,7 +154,7 @@ namespace AlviRel.Agent.Tests
         /// The agent's writer master in agent mode (DotNetWriteMaster's HttpSink branch), with the
         /// communicator pointed at the sink parameters' server.
         /// </summary>
-        private class HttpWriterMaster : WriterMaster
+        internal class HttpWriterMaster : WriterMaster
         {
             private readonly HttpCommunicator communicator;
 

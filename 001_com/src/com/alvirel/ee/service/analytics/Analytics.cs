@@ -213,9 +213,8 @@ namespace com.alvirel.ee.service.analytics {
 			headerFooterSpy = null;
 			transactionSpy = null;
 
-			// Type conversion rules are dropped on stop; they are refilled only when a new type
-			// conversion config arrives.
-			tcContainer.reset();
+			// Type conversion rules are kept: the controller resends them only when they change,
+			// so a restart must not drop them.
 
 			LOGGER.Info($"Stopped [{NAME}] collector");
 		}
