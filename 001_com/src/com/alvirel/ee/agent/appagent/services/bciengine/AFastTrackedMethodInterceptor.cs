@@ -17,14 +17,14 @@ namespace com.alvirel.ee.agent.appagent.services.bciengine
     {
         private static readonly ILogger logger = new LazyLogger("com.alvirel.AFastTrackedMethodInterceptor");
         /// <summary>
-        /// Single-bit flags (1, 2, 4, 8, 16, 32) that can be OR-combined into one byte.
+        /// Single-bit flags (1, 2, 4, 8, 16, 32, 64) that can be OR-combined into one byte.
         /// </summary>
         public const byte INTERCEPTOR_OWNS_CRC = 1;
         public const byte INTERCEPTOR_OWNS_CTC = 2;
         public const byte SERVICE_ENDPOINT_MARKER = 4;
         public const byte TRANSIENT_BT_MARKER = 8;
         public const byte LIVEMODE_BT_MARKER = 16;
-        public const byte BT_CONTEXT_STASHED = 22;
+        public const byte BT_CONTEXT_STASHED = 64;
 
         public const byte DOTNET_INTERCEPTOR_OWNS_EUM = 32;
 
