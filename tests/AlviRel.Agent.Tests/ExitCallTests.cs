@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using Com.Ralbevel.Ee.Dto.Pb;
+using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitcall;
 using com.alvirel.ee.agent.appagent.services.transactionmonitor.common.metrics;
 using com.alvirel.ee.agent.commonservices.metricgeneration.aggregation;
 using ControllerStub;
@@ -76,6 +77,14 @@ namespace AlviRel.Agent.Tests
             var holder = new GeneralPerformanceDataHolder(responseTime, new SumMetricAggregator(), new SumMetricAggregator());
             holder.reportMetrics(true, 2000000, 1, 0, true, 2000000, 2000000);
             Assert.Equal(2, responseTime.aggregate().getSum());
+        }
+
+        [Fact]
+        public void AnAppLevelMonitoringFlagThatIsNotABooleanKeepsTheDefault()
+        {
+            var props = new com.alvirel.ee.util.csspecific.collections.ADHashMap<string, string>();
+            props.put(ExitCallMonitoringConfiguration.DISABLE_APP_LEVEL_EXIT_CALL_MONITORING, "yes");
+            Assert.True(new ExitCallMonitoringConfiguration(props, null, null).isAppLevelExitCallMonitoringDisabled());
         }
 
         /// <summary>

@@ -449,9 +449,9 @@ namespace com.alvirel.ee.agent.appagent.services.transactionmonitor.common.exitc
 			disableAppLevelExitCallMonitoring = true;
 			if (!StringOperations.isEmpty(monitoringPropValue))
 			{
-				// Convert.ToBoolean accepts only "true" or "false", ignoring case and surrounding
-				// spaces. Any other text throws FormatException, and nothing here catches it.
-				disableAppLevelExitCallMonitoring = global::System.Convert.ToBoolean(monitoringPropValue);
+				// Only "true" or "false" count, ignoring case and surrounding spaces; any other text
+				// keeps the default.
+				disableAppLevelExitCallMonitoring = StringOperations.safeParseBoolean(monitoringPropValue, true);
 			}
 		}
 
