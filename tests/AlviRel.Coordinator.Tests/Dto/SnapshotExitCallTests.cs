@@ -1,5 +1,6 @@
 using com.alvirel.ee.controller.api.dto;
 using com.alvirel.ee.controller.api.dto.transactionmonitor;
+using com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefinition;
 using Xunit;
 
 namespace AlviRel.Coordinator.Tests.Dto
@@ -58,6 +59,12 @@ namespace AlviRel.Coordinator.Tests.Dto
             Assert.False(copy.isCloned());
             Assert.Equal(30, original.getTimeTakenInMillis());
             Assert.Equal(4, original.getCount());
+        }
+
+        [Fact]
+        public void AMatchPointConfigWithoutEntryPointTypeConvertsToADto()
+        {
+            Assert.Null(new TransactionMatchPointConfig(true, null, null).toDTO().getEntryPointTypeString());
         }
     }
 }

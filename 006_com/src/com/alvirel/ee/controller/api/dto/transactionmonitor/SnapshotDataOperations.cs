@@ -393,7 +393,7 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
 		
 		public static bool isLegacyType(String entryPointType)
 		{
-			return (entryPointTypeToFields.containsKey(entryPointType) && entryPointTypeToFields.get(entryPointType).isLegacyType);
+			return (entryPointType != null && entryPointTypeToFields.containsKey(entryPointType) && entryPointTypeToFields.get(entryPointType).isLegacyType);
 		}
 
 		public static bool isValidType(String entryPointType)
