@@ -62,6 +62,22 @@ namespace AlviRel.Coordinator.Tests.Dto
         }
 
         [Fact]
+        public void ADeepCopiedMatchPointConfigLeavesTheSourceExcludeRulesAlone()
+        {
+            var rule = new ExcludeRule("health", null);
+            rule.setId(7);
+            var source = new TransactionMatchPointConfig(true, new MatchPointDiscoveryConfig(true, null, new[] { rule }), null);
+
+            var copy = new TransactionMatchPointConfig();
+            source.deepCopy(copy);
+            new TransactionMatchPointConfig(true, null, null).deepCopy(new TransactionMatchPointConfig());
+
+            Assert.Equal(7, rule.getId());
+            Assert.Equal("health", copy.getDiscoveryConfig().getExcludes()[0].getName());
+            Assert.Equal(0, copy.getDiscoveryConfig().getExcludes()[0].getId());
+        }
+
+        [Fact]
         public void AMatchPointConfigWithoutEntryPointTypeConvertsToADto()
         {
             Assert.Null(new TransactionMatchPointConfig(true, null, null).toDTO().getEntryPointTypeString());

@@ -207,12 +207,21 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor.transactiondefini
             dto.setEnabled(this.enabled);
             dto.setEntryPointTypeString(this.entryPointTypeString);
 
-            // Exclude-rule ids are reset to 0 on this config's own rules, and then that same
-            // discovery object is handed to dto. This throws if discoveryConfig is null.
+            // dto gets its own discovery object holding new exclude rules with id 0, so this
+            // config's rules keep their ids. With no discovery config or no excludes, dto shares
+            // this config's discovery object.
             MatchPointDiscoveryConfig discoveryConfig = this.getDiscoveryConfig();
-            foreach (ExcludeRule thisData in discoveryConfig.getExcludes())
+            if (discoveryConfig != null && discoveryConfig.getExcludes() != null)
             {
-                thisData.setId(0);
+                List<ExcludeRule> excludeCopies = new List<ExcludeRule>();
+                foreach (ExcludeRule thisData in discoveryConfig.getExcludes())
+                {
+                    excludeCopies.Add(new ExcludeRule(thisData.getName(), thisData.getMatchPointRule()));
+                }
+                MatchPointDiscoveryConfig discoveryCopy = new MatchPointDiscoveryConfig(discoveryConfig.isEnabled(), discoveryConfig.getNamingScheme(), CollectionHelper.collectionToArray(excludeCopies, new ExcludeRule[excludeCopies.Count]));
+                discoveryCopy.setDiscoveryResolution(discoveryConfig.getDiscoveryResolution());
+                discoveryCopy.setNamingConfig(discoveryConfig.getNamingConfig());
+                discoveryConfig = discoveryCopy;
             }
             dto.setDiscoveryConfig(discoveryConfig);
         }
