@@ -62,6 +62,12 @@ namespace AlviRel.Coordinator.Tests.Dto
         }
 
         [Fact]
+        public void ASnapshotWithoutExitCallsValidates()
+        {
+            Assert.True(new TransactionSnapshot().validate());
+        }
+
+        [Fact]
         public void ADeepCopiedMatchPointConfigLeavesTheSourceExcludeRulesAlone()
         {
             var rule = new ExcludeRule("health", null);

@@ -734,9 +734,8 @@ namespace com.alvirel.ee.controller.api.dto.transactionmonitor
             {
                 throw new System.ArgumentException("Negative value for 'OffsetFromStart' for Snapshot: " + this);
             }
-			// The exit calls must be set before calling this, because the loop reads the array
-			// directly.
-			foreach(SnapshotExitCall exitCall in snapshotExitCalls)
+			// A null exit call array has no exit calls to check.
+			foreach(SnapshotExitCall exitCall in snapshotExitCalls ?? new SnapshotExitCall[0])
 			{
 				if (exitCall.getTimeTakenInMillis() < 0)
 				{
