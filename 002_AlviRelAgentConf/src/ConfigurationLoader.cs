@@ -52,11 +52,11 @@ namespace AlviRel.Agent.Conf
 
                 try
                 {
-                    // The registry is written first. If that throws, ConfigurationFile and
-                    // _rootStoragePath keep their old values and the error is only logged.
-                    SaveRootStoragePathToRegistry(value);
+                    // The new path is taken first, so a registry that cannot be written (no admin
+                    // rights) only loses the remembered value and the error is only logged.
                     ConfigurationFile = Path.Combine(value, Path.Combine(ConfigurationDir, ConfigurationFileName));
                     _rootStoragePath = value;
+                    SaveRootStoragePathToRegistry(value);
                 }
                 catch (Exception e)
                 {
