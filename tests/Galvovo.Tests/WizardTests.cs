@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using AlviRel.Agent.Conf;
 using AlviRel.Agent.Galvovo.UI.Views;
+using AlviRel.Agent.Galvovo.ViewModel;
 using AlviRel.Properties;
 using ControllerStub;
 using LanmeVia.Controls;
@@ -51,6 +53,16 @@ namespace Galvovo.Tests
                 // The Applying page listed the coordinator stopped, then started: it runs again.
                 Assert.Equal("4", machine.CoordinatorStatus());
             }
+        }
+
+        [Fact]
+        public void DisableEumFlagTurnsEndUserMonitoringOff()
+        {
+            var viewModel = new AgentConfigurationViewModel(new ConfigurationLoader(null), "Wizard");
+            viewModel.Initialize(new string[0]);
+            Assert.True(viewModel.IsEndUserMonitoringEnabled);
+            viewModel.Initialize(new[] { "-ADService_DisableEUM" });
+            Assert.False(viewModel.IsEndUserMonitoringEnabled);
         }
 
         internal static IEnumerable<Func<bool>> Script(int port)

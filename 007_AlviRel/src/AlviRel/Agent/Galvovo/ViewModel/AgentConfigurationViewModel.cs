@@ -602,8 +602,8 @@ namespace AlviRel.Agent.Galvovo.ViewModel
                     extendedOperationResult.AddResult(_iisManager.Cleanup());
                 }
 
-                // EUM is forced on in the saved settings when the flag was set from the command
-                // line. Otherwise the existing setting is kept.
+                // EUM is forced on in the saved settings unless the disable flag was set from the
+                // command line. With the flag, the existing setting is kept.
                 if(IsEndUserMonitoringEnabled)
                 {
                     AgentConfiguration.EumEnabled = true;
@@ -808,7 +808,7 @@ namespace AlviRel.Agent.Galvovo.ViewModel
 
         private void InitializeEndUserMonitoring(string[] commandLineArguments)
         {
-            IsEndUserMonitoringEnabled = commandLineArguments.HasArgument("-ADService_DisableEUM");
+            IsEndUserMonitoringEnabled = !commandLineArguments.HasArgument("-ADService_DisableEUM");
         }
 
         private ExtendedOperationResult CheckFor3rdPartyOverwrittenProfilers()
